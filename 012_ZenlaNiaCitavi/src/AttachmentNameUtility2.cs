@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Settings;
+
+namespace ZenlaNia.Citavi
+{
+    public static class AttachmentNameUtility2
+    {
+        private const int DefaultMaxLength = 192;
+
+        /// <summary>
+        /// Desktop-cloud projects get only a name, no local file; covers keep the generated name,
+        /// other attachments get a suffix unique among the reference's cloud attachments.
+        /// </summary>
+        internal static string CreateUniqueAttachmentFile(this Reference reference, string fileNameOrExtension, AttachmentNaming naming, AttachmentType attachmentType)
+        {
+            if (reference == null) throw new ArgumentNullException(nameof(reference));
+
+            // Generate a attachment name based on reference's settings
+            var attachmentName = reference.GetAttachmentName(fileNameOrExtension, naming);
+
+            if (reference.Project.ProjectType == ProjectType.DesktopCloud)
+            {
+                if (attachmentType == AttachmentType.Cover)
+                    return attachmentName;
+
+                return GetUniqueFilenameForLocationInCloud(reference, attachmentName);
+            }
+
+            DirectoryInfo directory;
+            if (attachmentType == AttachmentType.Cover)
+            {
+                reference.Project.Addresses.EnsureFolderExists(CitaviFolder.Covers);
+                directory = new DirectoryInfo(reference.Project.Addresses.GetFolderPath(CitaviFolder.Covers));
+            }
+            else
+            {
+                reference.Project.Addresses.EnsureFolderExists(CitaviFolder.Attachments);
+                directory = new DirectoryInfo(reference.Project.Addresses.GetFolderPath(CitaviFolder.Attachments));
+            }
+
+            return Path2.CreateUniqueFile(directory, attachmentName);
+        }
+
+        internal static string CreateUniqueAttachmentFile(this KnowledgeItem knowledgeItem, string fileNameOrExtension, AttachmentNaming naming)
+        {
+            if (knowledgeItem == null) throw new ArgumentNullException(nameof(knowledgeItem));
+
+            // Generate a attachment name based on reference's settings
+            var attachmentName = knowledgeItem.GetAttachmentName(fileNameOrExtension, naming);
+
+            if (knowledgeItem.Project.ProjectType == ProjectType.DesktopCloud)
+                return attachmentName;
+
+            knowledgeItem.Project.Addresses.EnsureFolderExists(CitaviFolder.Attachments);
+
+            var directory = new DirectoryInfo(knowledgeItem.Project.Addresses.GetFolderPath(CitaviFolder.Attachments));
+
+            return Path2.CreateUniqueFile(directory, attachmentName);
+        }
+
+        internal static string GetAttachmentName(this Reference reference, string fileNameOrExtension, AttachmentNaming naming)
+        {
+            if (reference == null) throw new ArgumentNullException(nameof(reference));
+
+            // Renaming info from reference
+            var separator = string.Empty;
+
+            // Create a list of all reference properties which have to be considered renaming
+            if(naming == AttachmentNaming.Rename)
+            {
+                var listRaw = new List<ReferencePropertyId>
+            {
+                ReferencePropertyId.ShortTitle,
+            };
+                // Only the short title feeds the name; parts that are empty or consist only of
+                // periods are dropped before joining with a dash.
+                var descriptorPairs = listRaw.Select(propertyId => new { propertyId, namePart = GetNamePart(reference, propertyId) });
+                // Remove the period from the original string
+                var preparedStrings = descriptorPairs
+                    .Where(a => !string.IsNullOrWhiteSpace(a.namePart))
+                    .Select(a => new { a, strippedNamePart = a.namePart.Replace(".", string.Empty) })
+                    .Where(a => !string.IsNullOrWhiteSpace(a.strippedNamePart))
+                    .Select(a => a.strippedNamePart);
+
+                separator = string.Join(FileNameSeparator.Dash.ToStringSeparator(), preparedStrings);
+            }
+            return GetAttachmentName(separator, fileNameOrExtension, reference.Project.Engine.Settings.Rename);
+        }
+
+        private static string GetAttachmentName(this KnowledgeItem knowledgeItem, string fileNameOrExtension, AttachmentNaming naming)
+        {
+            if (knowledgeItem == null) throw new ArgumentNullException(nameof(knowledgeItem));
+            if (knowledgeItem.Reference is not null)
+            {
+                return knowledgeItem.Reference.GetAttachmentName(fileNameOrExtension, naming);
+            }
+
+            // Renaming info from knowledge item
+            if (naming is AttachmentNaming.Auto)
+                naming = knowledgeItem.Project.Engine.Settings.Rename.IsAutoGenerated ? AttachmentNaming.Auto : AttachmentNaming.Rename;
+            
+            var separator = string.Empty;
+            
+            if (naming == AttachmentNaming.Rename)
+            {
+                // The image description wins over the core statement; periods are stripped so they
+                // cannot be read as an extension separator.
+                separator = string.IsNullOrEmpty(knowledgeItem.ImageDescription) ? knowledgeItem.CoreStatement : knowledgeItem.ImageDescription;
+                separator = separator.Replace(".", string.Empty);
+            }
+
+            return GetAttachmentName(separator, fileNameOrExtension, knowledgeItem.Project.Engine.Settings.Rename);
+        }
+
+        internal static string GetAttachmentName(string proposition, string fileNameOrExtension, RenameSettings settings)
+        {
+            var autoGenerated = false;
+
+            // Without a proposition the source file name is used, and a random name if that is
+            // empty too; the original extension is then appended as is.
+            if (string.IsNullOrEmpty(proposition))
+            {
+                proposition = Path.GetFileNameWithoutExtension(fileNameOrExtension);
+
+                if (string.IsNullOrEmpty(proposition))
+                    proposition = Path.GetFileNameWithoutExtension(Path.GetRandomFileName());
+
+                autoGenerated = true;
+            }
+
+            proposition = Path2.GetValidFileName(StringUtility.Clean(proposition));
+
+            var maxLength = settings?.IsAutoGenerated == true ? settings.MaxNameLength : DefaultMaxLength;
+            maxLength = Math.Max(maxLength, 15);
+
+            proposition = StringUtility.Truncate(proposition, maxLength, appendEllipsis: true);
+
+            var extension = Path.GetExtension(fileNameOrExtension);
+
+            if (!string.IsNullOrEmpty(extension))
+            {
+                if (autoGenerated)
+                {
+                    proposition += extension;
+                }
+                else
+                {
+                    // A proposition from entity data has its extension replaced, so a title like
+                    // "Report v2" becomes "Report v2.pdf" for ".pdf".
+                    proposition = Path.ChangeExtension(proposition, extension);
+                }
+            }
+
+            return proposition;
+        }
+
+        private static string GetNamePart(Reference reference, ReferencePropertyId propertyId)
+        {
+            switch(propertyId)
+            {
+                case ReferencePropertyId.AuthorsOrEditorsOrOrganizations:
+                    var personToRename = reference.AuthorsOrEditorsOrOrganizations.FirstOrDefault();
+                    return personToRename?.LastName;
+
+                case ReferencePropertyId.Periodical:
+                    var periodical = reference.Periodical;
+                    if (periodical == null)
+                        return null;
+
+                    var standardAbbreviation = periodical.StandardAbbreviation;
+                    return standardAbbreviation;
+
+                default:
+                    return ReferencePropertyDescriptor.GetPropertyDescriptor(propertyId).GetValueAsString(reference);
+            }
+        }
+
+        private static string GetUniqueFilenameForLocationInCloud(Reference reference, string originalFileName)
+        {
+            // Attributes are fetched for every remote attachment because the file-name comparison
+            // reads their metadata properties.
+            var attachmentsInCloud = reference.Locations.Where(i => i.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote).ToList();
+            attachmentsInCloud.ForEach(i =>
+            {
+                // If the address metadata is not fetched yet, fetch it!
+                i.Address.FetchAttributes();
+            });
+
+            // Check if the file is already in database
+            // If so, a number has to be appended to the filename
+            // Determine which number we should use
+            var numberForDuplication = attachmentsInCloud.Count(i => i.Address.Properties?.FileName?.Equals(originalFileName, StringComparison.OrdinalIgnoreCase) ?? false);
+            // The count of exact matches is the first suffix tried; with two files named "a.pdf"
+            // the loop tries "a (3).pdf" first and keeps counting while names collide, ignoring
+            // case.
+            if (numberForDuplication == 0)
+            {
+                return originalFileName;
+            }
+
+            var hasSameFile = true;
+            var newFileName = string.Empty;
+
+            while (hasSameFile)
+            {
+                numberForDuplication += 1;
+                newFileName = $"{Path.GetFileNameWithoutExtension(originalFileName)} ({numberForDuplication}){Path.GetExtension(originalFileName)}";
+
+                hasSameFile = attachmentsInCloud.Any(i => i.Address.Properties?.FileName?.Equals(newFileName, StringComparison.OrdinalIgnoreCase) ?? false);
+            }
+
+            return newFileName;
+        }
+
+        /// <summary>
+        /// Unknown separators yield an empty string, so the parts are concatenated with nothing
+        /// between them.
+        /// </summary>
+        public static string ToStringSeparator(this FileNameSeparator separator)
+        {
+            switch (separator)
+            {
+                case FileNameSeparator.Period:
+                    return ".";
+
+                case FileNameSeparator.Dash:
+                    return "-";
+
+                case FileNameSeparator.Underline:
+                    return "_";
+
+                case FileNameSeparator.Comma:
+                    return ",";
+
+                default:
+                    return string.Empty;
+            }
+        }
+    }
+}

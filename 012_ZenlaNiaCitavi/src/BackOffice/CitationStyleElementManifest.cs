@@ -1,0 +1,18 @@
+using System.Runtime.Serialization;
+using static ZenlaNia.Citavi.BackOffice.BackOfficeAPIConstants;
+
+namespace ZenlaNia.Citavi.BackOffice
+{
+	/// <summary>
+	/// Manifest for a citation style element. It adds a culture name to the base manifest fields.
+	/// </summary>
+	[DataContract]
+	public class CitationStyleElementManifest : CitaviResourceManifest
+    {
+		/// <summary>
+		/// The culture name of the citation style element.
+		/// </summary>
+		[DataMember]
+		public string Language { get; set; }
+	}
+}

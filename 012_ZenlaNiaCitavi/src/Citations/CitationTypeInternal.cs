@@ -1,0 +1,18 @@
+namespace ZenlaNia.Citavi.Citations
+{
+	/// <summary>
+	/// The first three members keep the same order and positions as CitationType.
+	/// </summary>
+	internal enum CitationTypeInternal
+	{
+		Bibliography,
+		Footnote,
+		InText,
+		/// <summary>
+		/// The three preview kinds follow the public kinds and have no public counterpart.
+		/// </summary>
+		Preview,
+		StyleEditorPreview,
+		LargeTitlePreview,
+	}
+}

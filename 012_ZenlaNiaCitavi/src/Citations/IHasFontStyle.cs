@@ -1,0 +1,9 @@
+using ZenlaNia.Drawing;
+
+namespace ZenlaNia.Citavi.Citations
+{
+	public interface IHasFontStyle
+	{
+		FontStyle FontStyle { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace ZenlaNia.Citavi.Citations
+{
+	public interface ITemplateConditionMacro
+	{
+		bool IsTemplateForReference(ConditionalTemplate template, Citation citation);
+	}
+}

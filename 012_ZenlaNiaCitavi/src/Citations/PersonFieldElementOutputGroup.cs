@@ -1,0 +1,10 @@
+namespace ZenlaNia.Citavi.Citations
+{
+	/// <summary>
+	/// Only two groups, unlike the formatting group.
+	/// </summary>
+	public enum PersonFieldElementOutputGroup
+	{
+		First, Second
+	}
+}

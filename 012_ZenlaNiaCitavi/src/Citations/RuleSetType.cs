@@ -1,0 +1,13 @@
+namespace ZenlaNia.Citavi.Citations
+{
+	/// <summary>
+	/// Values are powers of two, so they can be combined bitwise, but there is no Flags attribute
+	/// and no zero member.
+	/// </summary>
+	public enum RuleSetType
+	{
+		Bibliography = 1,
+		Footnote = 2,
+		InTextCitation = 4
+	}
+}

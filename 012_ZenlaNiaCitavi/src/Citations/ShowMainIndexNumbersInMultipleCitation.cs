@@ -1,0 +1,13 @@
+namespace ZenlaNia.Citavi.Citations
+{
+	/// <summary>
+	/// Always is the default value 0.
+	/// </summary>
+	public enum ShowMainIndexNumbersInMultipleCitation
+	{
+		Always,
+		AlwaysButOncePerRange,
+		Once,
+		OnceOnlyWhenAllReferencesAreOfSingleMainIndex
+	}
+}

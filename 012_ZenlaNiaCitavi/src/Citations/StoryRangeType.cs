@@ -1,0 +1,13 @@
+namespace ZenlaNia.Citavi.Citations
+{
+	/// <summary>
+	/// None is the default value 0.
+	/// </summary>
+	public enum StoryRangeType
+	{
+		None,
+		BodyText,
+		Footnote,
+		Shape
+	}
+}

@@ -1,0 +1,14 @@
+namespace ZenlaNia.Citavi.Citations
+{
+	/// <summary>
+	/// None is the default value 0.
+	/// </summary>
+	public enum TemplateUseCaseEditState
+	{
+		None,
+		NotNeeded,
+		UnderConstruction,
+		NeedsReview,
+		Completed
+	}
+}

@@ -1,0 +1,11 @@
+namespace ZenlaNia.Citavi.Composition
+{
+	/// <summary>
+	/// Internal row property ids.
+	/// </summary>
+	internal enum BibliographyCompositionRowPropertyId
+	{
+		TruncateAfter,
+		Visible
+	}
+}

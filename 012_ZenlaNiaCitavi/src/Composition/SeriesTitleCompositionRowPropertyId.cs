@@ -1,0 +1,10 @@
+namespace ZenlaNia.Citavi.Composition
+{
+	/// <summary>
+	/// Visible is the only property.
+	/// </summary>
+	internal enum SeriesTitleCompositionRowPropertyId
+	{
+		Visible
+	}
+}

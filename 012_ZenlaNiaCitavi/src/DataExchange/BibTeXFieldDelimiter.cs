@@ -1,0 +1,12 @@
+namespace ZenlaNia.Citavi.DataExchange
+{
+	/// <summary>
+	/// Values are explicit; Braces is 0.
+	/// </summary>
+	public enum BibTeXFieldDelimiter
+	{
+		Braces = 0,
+		Quotes = 1,
+		QuotesAndBraces = 2,
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+
+namespace ZenlaNia.Citavi
+{
+	[Serializable]
+	public sealed class LibraryLocationCollection : CitaviEntityCollection<Location>
+	{
+		#region Constructors
+
+		/// <summary>
+		/// Locations of one library. Project resolves through Parent, so Parent must be set and
+		/// non-null.
+		/// </summary>
+		internal LibraryLocationCollection(Library parent)
+			: base(parentCanDeleteItems: true,
+				   uniqueEntities: false,
+				   isIndependent: true,
+				   isInSync: false,
+				   parentProject: parent.Project)
+		{
+			Parent = parent;
+		}
+
+		#endregion
+
+		#region Properties
+
+		public Library Parent { get; private set; }
+		public override Project Project { get { return Parent.Project; } }
+
+		#endregion
+	}
+}

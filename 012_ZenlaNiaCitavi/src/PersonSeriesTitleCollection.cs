@@ -1,0 +1,33 @@
+using System;
+
+namespace ZenlaNia.Citavi
+{
+	[Serializable]
+	public sealed class PersonSeriesTitleCollection : CitaviEntityCollection<SeriesTitle>
+	{
+		#region Constructors
+
+		/// <summary>
+		/// Series titles of one person. Project resolves through Parent, so Parent must be set and
+		/// non-null.
+		/// </summary>
+		internal PersonSeriesTitleCollection(Person parent)
+			: base(parentCanDeleteItems: true,
+				   uniqueEntities: false,
+				   isIndependent: true,
+				   isInSync: false,
+				   parentProject: parent.Project)
+		{
+			Parent = parent;
+		}
+
+		#endregion
+
+		#region Properties
+
+		public Person Parent { get; private set; }
+		public override Project Project { get { return Parent.Project; } }
+
+		#endregion
+	}
+}

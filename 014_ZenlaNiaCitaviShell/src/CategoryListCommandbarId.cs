@@ -1,0 +1,10 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Toolbar identifier for the category list.
+	/// </summary>
+	public enum CategoryListCommandbarId
+	{
+		Toolbar
+	}
+}

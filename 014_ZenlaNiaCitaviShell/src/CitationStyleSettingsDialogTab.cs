@@ -1,0 +1,52 @@
+using System.Windows.Forms;
+using System.Runtime.CompilerServices;
+using ZenlaNia.Citavi.Localization;
+using ZenlaNia.Citavi.Citations.Entities;
+using ZenlaNia.Citavi.Citations;
+using ZenlaNia.Commands;
+using ZenlaNia.Citavi.Citations.Commands;
+using ZenlaNia.Controls.Commands;
+using ZenlaNia.AddOn;
+using Infragistics.Win.UltraWinToolbars;
+using ZenlaNia.MacroText;
+using Infragistics.Win.UltraWinTabControl;
+using Infragistics.Win.UltraWinTree;
+using ZenlaNia.Controls.Collections;
+using ZenlaNia.Citavi.Shell.Controls;
+using ZenlaNia.Controls.EventArgs;
+using ZenlaNia.Citavi.Controls.Wpf;
+using ZenlaNia.WordProcessing;
+using ZenlaNia.Autocompleter;
+using ZenlaNia.Citavi.Shell.Commands;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Collections;
+using ZenlaNia.Shell.Commands;
+using ZenlaNia.Controls;
+using ZenlaNia.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Shared;
+using Infragistics.Win.UltraWinEditors;
+using ZenlaNia.Controls.UltraWinGrid;
+using Infragistics.Win.Misc;
+using ZenlaNia.Drawing;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Tabs of the citation style settings dialog. If the tab pages are matched by ordinal, the
+	/// member order must follow the tab order.
+	/// </summary>
+	public enum CitationStyleSettingsDialogTab
+	{
+		HelpText,
+		Classification,
+		Bibliography,
+		AmbiguousReferences,
+		MultipleReferences,
+		QuotationAffixes,
+		Replacements,
+		TechnicalInformation
+	}
+}

@@ -1,0 +1,11 @@
+namespace ZenlaNia.Citavi.Shell.Controls.Preview
+{
+    /// <summary>
+    /// FitHeight is 0, so it is the default zoom.
+    /// </summary>
+    public enum PageZoom
+    {
+        FitHeight,
+        FitWidth
+    }
+}

@@ -1,0 +1,14 @@
+namespace ZenlaNia.Citavi.Shell.Controls.Preview
+{
+    /// <summary>
+    /// MainFormPreview is 0, so it is the default style.
+    /// </summary>
+    public enum PreviewControlStyle
+    {
+        MainFormPreview,
+        KnowledgeItemFileForm,
+        KnowledgeItemPreviewSmartRepeater,
+        QuotationSmartRepeater,
+        AiAssistantPreview
+    }
+}

@@ -1,0 +1,19 @@
+namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
+{
+    public enum SmartRepeaterRowSelectionType
+    {
+        Default,
+        FocusRectangle,
+        None
+    }
+
+    /// <summary>
+    /// Refresh modes are numbered 0 to 2 in declaration order.
+    /// </summary>
+    public enum SmartRepeaterRefresh
+    { 
+        RefreshDisplay,
+        ReloadData,
+        RefreshLinks
+    }
+}

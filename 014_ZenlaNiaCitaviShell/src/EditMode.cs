@@ -1,0 +1,8 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	public enum EditMode
+	{
+		Default,
+		Window
+	}
+}

@@ -1,0 +1,10 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Toolbar identifier for the group form.
+	/// </summary>
+	public enum GroupFormCommandbarId
+	{
+		Toolbar
+	}
+}

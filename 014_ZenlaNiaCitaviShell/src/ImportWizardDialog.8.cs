@@ -1,0 +1,87 @@
+using ZenlaNia.AddIn;
+using ZenlaNia.ApplicationInsights;
+using ZenlaNia.Citavi.Models;
+using ZenlaNia.Collections;
+using ZenlaNia.Collections.Generic;
+using ZenlaNia.Controls;
+using ZenlaNia.Drawing;
+using ZenlaNia.IO;
+using ZenlaNia.Text;
+using System.CodeDom.Compiler;
+using System.Collections.Concurrent;
+using System.Management;
+using static ZenlaNia.Citavi.Constants;
+using Strings = ZenlaNia.Resources.Strings;
+using Infragistics.Win.UltraWinGrid;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using ZenlaNia.AI.Desktop;
+using ZenlaNia.Citavi.Shell.Controls;
+using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
+using ZenlaNia.Citavi.Shell.Dialogs;
+using ZenlaNia.Citavi.Shell.Properties;
+using ZenlaNia.Citavi.WordAddIn;
+using ZenlaNia.Pdf;
+using ZenlaNia.Text.CitationProvider;
+using File = ZenlaNia.IO.File;
+using Folder = ZenlaNia.IO.Folder;
+using Label = ZenlaNia.Controls.Label;
+using MessageBox = System.Windows.Forms.MessageBox;
+using UltraTreeNode = Infragistics.Win.UltraWinTree.UltraTreeNode;
+using Directory = ZenlaNia.IO.Directory;
+using BRA.Models;
+using BRA;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace ZenlaNia.Citavi.Shell;
+
+public partial class ImportWizardDialog : ProjectShellForm
+{
+	/// <summary>
+	/// Holds one job's inputs: a root folder, its search depth and an explicit file list.
+	/// </summary>
+	private class DoWorkArgument
+	{
+		public string RootFolderPath { get; set; }
+		/// <summary>
+		/// TopDirectoryOnly searches only RootFolderPath; AllDirectories also searches its
+		/// subfolders.
+		/// </summary>
+		public SearchOption SearchOption { get; set; }
+		public List<string> FilePaths { get; set; }
+	}
+
+	/// <summary>
+	/// Each member's value comes from its explicit number, not its position, so Online is 2 though
+	/// listed fourth.
+	/// </summary>
+	private enum ImportSourceSelection
+	{
+		Application = 0,
+		TaggedTextFile = 1,
+		TabularTextFile = 3,
+		Online = 2,
+		PdfDocuments = 5,
+		Bibliograhy = 4,
+		NVivo = 6
+	}
+
+	private static SortedDictionary<string, EncodingInfo> _encodingDic = new SortedDictionary<string, EncodingInfo>();
+
+	/// <summary>
+	/// These statics live for the whole process, so choices carry from one wizard opening to the
+	/// next and reset only on restart.
+	/// </summary>
+	private static ImportSourceSelection _lastImportSourceSelection = ImportSourceSelection.NVivo;
+
+	private static bool _personParsingCheckboxChecked = true;
+
+	private static bool _encodingCheckBoxChecked = true;
+
+	private static bool _pdfImportRenameFileCheckboxChecked = false;
+
+	private static AttachmentAction _pdfImportAttachmentAction = AttachmentAction.AddAsLink;
+}

@@ -1,0 +1,11 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Command bar identifiers for the keyword list.
+	/// </summary>
+	public enum KeywordListCommandbarId
+	{
+		Menu,
+		Toolbar
+	}
+}

@@ -1,0 +1,34 @@
+using System;
+using ZenlaNia.Controls;
+using ZenlaNia.Citavi.Localization;
+using System.Windows.Forms;
+using ZenlaNia.Citavi.Annotations;
+using ZenlaNia.Citavi.Citations;
+using System.Security.AccessControl;
+using ZenlaNia.Citavi.Shell.Localization;
+using System.Security.Cryptography;
+using ZenlaNia.Controls.Collections;
+using System.Drawing.Drawing2D;
+using System.ComponentModel.Design;
+using ZenlaNia.Citavi.Shell.Commands;
+using ZenlaNia.Commands;
+using ZenlaNia.Citavi.Citations.Commands;
+using ZenlaNia.Citavi.Shell.Controls;
+using Infragistics.Win.UltraWinToolbars;
+using Infragistics.Win;
+using ZenlaNia.Citavi.Controls.Collections;
+
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Bit set of the two labels. Label1 | Label2 = 3 means both are set, and None = 0 means
+	/// neither.
+	/// </summary>
+	[Flags]
+	internal enum LabelState
+	{
+		None = 0,
+		Label1 = 1 << 0,
+		Label2 = 1 << 1
+	}
+}

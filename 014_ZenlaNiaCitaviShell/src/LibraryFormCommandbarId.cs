@@ -1,0 +1,10 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Toolbar identifier for the library form.
+	/// </summary>
+	public enum LibraryFormCommandbarId
+	{
+		Toolbar
+	}
+}

@@ -1,0 +1,6 @@
+namespace ZenlaNia.Citavi.Shell
+{
+    partial class MainForm
+    {
+    }
+}

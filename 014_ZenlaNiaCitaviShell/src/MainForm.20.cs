@@ -1,0 +1,137 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ZenlaNia.Net;
+using ZenlaNia.Citavi.Shell.Dashboard;
+using ZenlaNia.Net.Http;
+using ZenlaNia.Collections;
+using ZenlaNia.Controls.Tabs;
+using ZenlaNia.Controls.ToastControl;
+using ZenlaNia.Citavi.Shell.Controls.Tabs;
+using ZenlaNia.Citavi.Shell.Controls.Tabs.Settings;
+using ProjectSetting = ZenlaNia.Citavi.Settings.Setting;
+using ZenlaNia.Citavi.Shell.ThirdPartyProviders;
+using ZenlaNia.Citavi.Shell.ExportUtilityCitaviExpress;
+using ZenlaNia.Citavi.Shell.ThirdParty.Toolbox;
+using ZenlaNia.AdvancedSearch;
+using ZenlaNia.Diagnostics;
+using ZenlaNia.UserInterface.ProgressIndicator;
+using Infragistics.Win.UltraWinToolbars;
+using BarTool = Infragistics.Win.UltraWinToolbars.ButtonTool;
+using DesktopSettings = ZenlaNia.Citavi.Settings.DesktopSettings;
+using Infragistics.Win.UltraWinTabbedMdi;
+using ZenlaNia.Resources.Helpers;
+using ZenlaNia.Win32;
+using ZenlaNia.WordProcessing;
+using ZenlaNia.Citavi.BackgroundTasks;
+using ZenlaNia.Citavi.Controls.ToastControls;
+using ZenlaNia.Citavi.Projects;
+using ZenlaNia.Citavi.Shell.Controls.Panels;
+using ZenlaNia.Citavi.Shell.Controls.Tabs.Notes;
+using ZenlaNia.Citavi.Shell.Controls.Tabs.ReferenceEditor;
+using ZenlaNia.Citavi.Shell.Helpers;
+using ZenlaNia.Citavi.Shell.Properties;
+using ZenlaNia.Citavi.Shell.RibbonTab;
+using ZenlaNia.Citavi.Dialogs;
+using DesktopLocationsHelper = ZenlaNia.Citavi.Shell.Helpers.DesktopLocationsHelper;
+using Help = ZenlaNia.Citavi.Shell.Controls.Tabs.Help;
+using ZenlaNia.Logging;
+using ZenlaNia.Drawing;
+using ZenlaNia.Citavi.Shell.Controls;
+using ZenlaNia.Desktop.Licensing;
+using EuUsageData = ZenlaNia.Citavi.Shell.Providers.EuUsageData;
+using ZenlaNia.Desktop.Updates;
+using ZenlaNia.Citavi.AdvancedSearch;
+using Mnu = ZenlaNia.Citavi.Shell.Controls.Tabs.Menu;
+using PasUtil = ZenlaNia.Controls.ToastControl.ToastUtility;
+using ZenlaNia.Citavi.PDF;
+using ZenlaNia.Citavi.Shell.Controls.Winforms;
+using ZenlaNia.Drawing.Extensions;
+using ZenlaNia.Plugins;
+using ZenlaNia.Collaboration;
+using ZenlaNia.Resources;
+using ZenlaNia.Citavi.Shell.Controls.Panels.Marks;
+using ZenlaNia.Citavi.Shell.Trial;
+using ZenlaNia.Citavi.Shell.Controls.Panels.Classifications;
+using PDFFormPanel = ZenlaNia.Citavi.Shell.Controls.Panels.PDFFormPanel;
+using ZenlaNia.Controls;
+using ReferenceEditorWindow = ZenlaNia.Citavi.Shell.Controls.Panels.ReferenceEditorWindow;
+using AIFeedbackSender = ZenlaNia.AI.Desktop.AIFeedbackSender;
+using ZenlaNia.AI;
+
+using ZenlaNia.Citavi.Shell.Providers;
+using ZenlaNia.Citavi.Shell.Controls.Winforms.Dialogs.ReadingProgress;
+using ZenlaNia.Citavi.Shell.Commands;
+using ZenlaNia.Citavi.Shell.Commands.AI;
+using ZenlaNia.Citavi.Shared;
+using ZenlaNia.Citavi.Shell.ProjectLicense;
+using ZenlaNia.Citavi.Shared.Properties;
+using ZenlaNia.Citavi.Shell.Controls.Panels.ConnectedPapers;
+using ZenlaNia.Connectors;
+using ZenlaNia.Citavi.Shell.Controls.Panels.ProjectExplorer;
+
+namespace ZenlaNia.Citavi.Shell
+{
+	public partial class MainForm : ProjectShellForm, ISupportReferenceSelection
+	{
+		#region --- Toolbars: Acitvate ---
+		private bool IsCommandChecked(MainFormCommand command)
+		{
+			// Any means the check does not depend on which toolbar hosts the command.
+			return IsCommandChecked(command, MainFormToolbar.Any);
+		}
+
+		/// <summary>
+		/// Reports whether a sort command shows as checked by comparing the project's current sort
+		/// order with a preset one. The toolbar argument plays no part in the result.
+		/// </summary>
+		private bool IsCommandChecked(MainFormCommand command, MainFormToolbar toolbar)
+		{
+			try
+			{
+				// Copied into a list once so every case compares the same snapshot. SequenceEqual
+				// needs the same descriptors in the same order, so a preset with its keys
+				// reordered counts as unchecked.
+				var currentSortOrder = Project.ProjectUserSettings.SortOrder.ToList();
+				switch (command)
+				{
+					case MainFormCommand.SortReferencesAscending:
+						var shortTitleAscSortOrder = ReferenceComparer.ShortTitleAscending.GetSortDescriptors();
+						return currentSortOrder.SequenceEqual(shortTitleAscSortOrder);
+
+					case MainFormCommand.SortReferencesDescending:
+						var shortTitleDescSortOrder = ReferenceComparer.ShortTitleDescending.GetSortDescriptors();
+						return currentSortOrder.SequenceEqual(shortTitleDescSortOrder);
+
+					case MainFormCommand.SortReferencesByYearAscending:
+						var yearAscSortOrder = ReferenceComparer.YearAuthorTitleAscending.GetSortDescriptors();
+						return currentSortOrder.SequenceEqual(yearAscSortOrder);
+
+					case MainFormCommand.SortReferencesByYearDescending:
+						var yearDescSortOrder = ReferenceComparer.YearAuthorTitleDescending.GetSortDescriptors();
+						return currentSortOrder.SequenceEqual(yearDescSortOrder);
+
+					case MainFormCommand.SortReferencesByLocation:
+						var locationSortOrder = ReferenceComparer.Locations.GetSortDescriptors();
+						return currentSortOrder.SequenceEqual(locationSortOrder);
+
+					// Custom sorting is always shown as checked, whatever order is currently
+					// active, so it can be checked alongside a preset.
+					case MainFormCommand.SortReferencesCustom:
+						return true;
+				}
+			}
+			catch (Exception ex)
+			{
+				// Any failure, such as the project or its user settings not being available, is
+				// reported to telemetry and not rethrown, so updating the toolbar never stops on
+				// it.
+				ex.Track();
+			}
+			// Reached after a caught error or for any command not listed above; default is false,
+			// so the command shows as unchecked.
+			return default;
+		}
+		#endregion
+    }
+}

@@ -1,0 +1,115 @@
+using ZenlaNia.ApplicationInsights;
+using ZenlaNia.Azure;
+using ZenlaNia.Citavi.Ably;
+using ZenlaNia.Citavi.Citations;
+using ZenlaNia.Citavi.Citations.Cslx;
+using ZenlaNia.Citavi.Citations.Widgets;
+using ZenlaNia.Citavi.Collections;
+using ZenlaNia.Citavi.Completion;
+using ZenlaNia.Citavi.Connect;
+using ZenlaNia.Citavi.Connect.Proxies;
+using ZenlaNia.Citavi.Controls;
+using ZenlaNia.Citavi.Controls.Proofreading;
+using ZenlaNia.Citavi.DataExchange;
+using ZenlaNia.Citavi.ExceptionHandling;
+using ZenlaNia.Citavi.Licensing;
+using ZenlaNia.Citavi.Locations;
+using ZenlaNia.Citavi.Locations.Controls;
+using ZenlaNia.Citavi.Locations.ViewModels;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Metadata.Standards;
+using ZenlaNia.Citavi.Remoting.Proxies;
+using ZenlaNia.Citavi.Shell.ExceptionHandling;
+using ZenlaNia.Citavi.Shell.Ribbons;
+using ZenlaNia.Citavi.Shell.Ribbons.Filtering;
+using ZenlaNia.Citavi.Shell.Services;
+using ZenlaNia.Citavi.Shell.Widgets;
+using ZenlaNia.Citavi.Shell.Widgets.ReadingWidget.ProofreadingViewer;
+using ZenlaNia.Citavi.Shell.Widgets.TaskDetailsWidget;
+using ZenlaNia.Citavi.Shell.Widgets.WidgetPanel;
+using ZenlaNia.Citavi.Tasks.ProjectExchange;
+using ZenlaNia.Collections;
+using ZenlaNia.Codecs.Rtf;
+using ZenlaNia.Controls;
+using ZenlaNia.Drawing;
+using ZenlaNia.Email;
+using ZenlaNia.IO;
+using ZenlaNia.Licensing;
+using ZenlaNia.Logging;
+using ZenlaNia.Net.Http;
+using ZenlaNia.Net.Security;
+using ZenlaNia.Office;
+using ZenlaNia.Office.Interop.Word;
+using ZenlaNia.Resources;
+using ZenlaNia.Shell;
+using ZenlaNia.Twain;
+using ZenlaNia.Win32;
+using ZenlaNia.Win32.Win7;
+using System;
+using System.Management;
+using System.Net.Http;
+using System.Runtime;
+using System.Web;
+using System.Windows.Forms;
+
+namespace ZenlaNia.Citavi.Shell
+{
+    public partial class MainForm : ProjectShellForm, ISupportReferenceSelection
+    {
+        /// <summary>
+        /// Returns true when signed in or offline; otherwise it tries one sign-in and reports the
+        /// failure.
+        /// </summary>
+        internal static bool CheckCitaviAccountLogin(bool showLoginMessage = false, CloudConnectivityState state = CloudConnectivityState.Disconnected)
+        {
+            // Offline counts as logged in, so no sign-in attempt is made.
+            if (CitaviAccount.SignInState is CitaviAccountSignInState.Connected or CitaviAccountSignInState.Offline)
+                return true;
+
+            var result = CitaviAccount.SignIn();
+            if (result is not CitaviAccountSignInState.Connected)
+            {
+                var message = string.Empty;
+                // A Conflict state always shows the cannot-connect text, adding a retry hint for
+                // connection or authentication errors, whether or not showLoginMessage is set.
+                if (state is CloudConnectivityState.Conflict)
+                {
+                    message = $"{Strings.Ably_Notification_CannotConnect}{Environment.NewLine}" +
+                        $"{Strings.PermissionDialog_UnableToConnectToCitaviAccountMessage}";
+                    if (result is CitaviAccountSignInState.ConnectionProblems or CitaviAccountSignInState.AuthenticationError)
+                    {
+                        message += $"{Environment.NewLine}{Environment.NewLine}{Strings.ProjectPermisissionsOverview_TryAgain}";
+                    }
+                }
+                else if (showLoginMessage)
+                {
+                    switch (result)
+                    {
+                        case CitaviAccountSignInState.ConnectionProblems:
+                            message = Strings.CitaviAccount_SignInFaild_Text;
+                            break;
+                        case CitaviAccountSignInState.AuthenticationError:
+                            message = Strings.CitaviAccount_SignInFaild_AuthenticationError_Text;
+                            break;
+                        // These states are sent to the web application instead of showing a
+                        // message, and the call is not awaited.
+                        case CitaviAccountSignInState.TwoFactorCodeRequired:
+                        case CitaviAccountSignInState.AccountConfigurationRequired:
+                            CitaviAccount.OpenWebApplicationAsync(true);
+                            break;
+                        case CitaviAccountSignInState.VerificationError:
+                            message = Strings.CitaviAccount_SignInFaild_VerificationError_Text.FormatString(Program.Engine.Settings.General.UILanguage.ISOLanguageName);
+                            break;
+                    }
+                }
+                // An empty message means nothing to report, for example after opening the web
+                // application.
+                if (!string.IsNullOrEmpty(message))
+                    MessageBox.Show(message, ((Form)CitaviForms.MainForm).ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+
+            // Offline after the attempt still counts as success.
+            return result is CitaviAccountSignInState.Connected or CitaviAccountSignInState.Offline;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Toolbar identifier for the knowledge organizer categories pane.
+	/// </summary>
+	public enum MainFormKnowledgeOrganizerCategoriesCommandbarId
+	{
+		Toolbar
+	}
+}

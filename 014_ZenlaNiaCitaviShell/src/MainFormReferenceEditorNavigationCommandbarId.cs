@@ -1,0 +1,10 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Toolbar identifier for the navigation pane.
+	/// </summary>
+	public enum MainFormReferenceEditorNavigationCommandbarId
+	{
+		Toolbar
+	}
+}

@@ -1,0 +1,10 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Toolbar identifier for the tasks pane.
+	/// </summary>
+	public enum MainFormReferenceEditorTasksCommandbarId
+	{
+		Toolbar
+	}
+}

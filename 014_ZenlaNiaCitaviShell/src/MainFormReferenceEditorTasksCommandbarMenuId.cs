@@ -1,0 +1,10 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Menu identifier for the tasks toolbar.
+	/// </summary>
+	public enum MainFormReferenceEditorTasksCommandbarMenuId
+	{
+		NewRoutineTask
+	}
+}

@@ -1,0 +1,11 @@
+namespace ZenlaNia.Citavi.Shell
+{
+	/// <summary>
+	/// Command bar identifiers for the task planner.
+	/// </summary>
+	public enum MainFormTaskPlannerCommandbarId
+	{
+		Menu,
+		Toolbar
+	}
+}

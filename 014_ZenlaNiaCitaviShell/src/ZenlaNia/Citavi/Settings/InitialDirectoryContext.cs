@@ -1,0 +1,18 @@
+namespace ZenlaNia.Citavi.Settings
+{
+	/// <summary>
+	/// Identifies which dialog's last-used folder is remembered.
+	/// </summary>
+	public enum InitialDirectoryContext
+	{
+		Cover,
+		CreateProjectOutsideProjectFolder,
+		KnowledgeItemImageForm,
+		LocalFile,
+		Macros,
+		MacroEditorReferences,
+		PreviewSaveCopyAs,
+		SaveFileAs,
+		ExportPdf,
+	}
+}

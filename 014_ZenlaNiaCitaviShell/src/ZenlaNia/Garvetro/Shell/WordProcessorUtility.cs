@@ -1,0 +1,21 @@
+using ZenlaNia.Garvetro.ApplicationColor.Extensions;
+using ZenlaNia.Controls.WordProcessor;
+using ZenlaNia.Drawing;
+using ZenlaNia.PropertyCollections;
+using System;
+
+namespace ZenlaNia.Garvetro.Shell
+{
+    public static class WordProcessorUtility
+    {
+        public static void ResetDefaultFont(this WordProcessorControl wordProcessor)
+        {
+            // Converts the default RTF font size from points to screen pixels, rounded to a whole
+            // number.
+            var sizeInPoints = Convert.ToInt32(MeasurementUnit.Points.ConvertValue(ZenlaNia.Environment.DefaultFontForRtf.SizeInPoints, MeasurementUnitType.ScreenPixels));
+            // Applies the default RTF typeface at that size, in black, with the configured
+            // spell-check culture.
+            wordProcessor.SetTerDefaultFont(ZenlaNia.Environment.DefaultFontForRtf.Name, -sizeInPoints, 0,System.Drawing.Color.Black, Program.Settings.ProofingTools.DefaultSpellCheckCulture, false);
+        }
+    }
+}
