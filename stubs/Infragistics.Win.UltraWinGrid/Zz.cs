@@ -1,0 +1,2 @@
+// Stand-in for the Infragistics WinForms suite (namespace markers, temporary).
+namespace Infragistics.Win.UltraWinGrid { public class ZzProbeMarker {} }
