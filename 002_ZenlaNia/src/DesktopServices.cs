@@ -1,4 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
+using ZenlaNia.Azure.Shared.Services;
 
 namespace ZenlaNia;
 

@@ -63,7 +63,7 @@ namespace ZenlaNia.ApplicationInsights
 				Message = string.IsNullOrEmpty(telemetry.Message) ? telemetry.Exception?.Message : telemetry.Message,
 				ProblemId = telemetry.ProblemId,
 				Sequence = telemetry.Sequence,
-				SeverityLevel = telemetry.SeverityLevel,
+				SeverityLevel = (Microsoft.ApplicationInsights.DataContracts.SeverityLevel?)telemetry.SeverityLevel,
 				Timestamp = telemetry.TimeStamp
 			};
 

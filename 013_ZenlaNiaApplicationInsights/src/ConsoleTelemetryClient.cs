@@ -3,7 +3,6 @@ using Microsoft.ApplicationInsights.Channel;
 using Microsoft.ApplicationInsights.DataContracts;
 using Microsoft.ApplicationInsights.Extensibility;
 using Microsoft.ApplicationInsights.Extensibility.Implementation;
-using ZenlaNia.ApplicationInsights.Extensions;
 using System;
 using System.Configuration;
 using System.Runtime.Remoting.Messaging;
@@ -131,10 +130,10 @@ namespace ZenlaNia.ApplicationInsights
 			switch (value)
 			{
 				case ExceptionTelemetry exceptionTelemtry:
-					return exceptionTelemtry.SeverityLevel >= SeverityLevel.Warning;
+					return exceptionTelemtry.SeverityLevel >= Microsoft.ApplicationInsights.DataContracts.SeverityLevel.Warning;
 
 				case TraceTelemetry traceTelemetry:
-					return traceTelemetry.SeverityLevel >= SeverityLevel.Warning;
+					return traceTelemetry.SeverityLevel >= Microsoft.ApplicationInsights.DataContracts.SeverityLevel.Warning;
 			}
 			return false;
 		}
@@ -186,7 +185,7 @@ namespace ZenlaNia.ApplicationInsights
 					exception = exceptionTelemetry.Exception;
 					if (exceptionTelemetry.SeverityLevel.HasValue)
 					{
-						severityLevel = exceptionTelemetry.SeverityLevel.Value;
+						severityLevel = (SeverityLevel)exceptionTelemetry.SeverityLevel.Value;
 					}
 					sb.Append("Exception: ");
 					if (!string.IsNullOrEmpty(exceptionTelemetry.Message))
@@ -206,7 +205,7 @@ namespace ZenlaNia.ApplicationInsights
 				case TraceTelemetry traceTelemetry:
 					if (traceTelemetry.SeverityLevel.HasValue)
 					{
-						severityLevel = traceTelemetry.SeverityLevel.Value;
+						severityLevel = (SeverityLevel)traceTelemetry.SeverityLevel.Value;
 					}
 					sb.Append("Track: ");
 					if (!string.IsNullOrEmpty(traceTelemetry.Message))
@@ -321,21 +320,21 @@ namespace ZenlaNia.ApplicationInsights
 
 		void ITelemetryClient.TrackDependency(GarretraDependencyTelemetry telemetry, string callerFilePath, string callerMemberName) => base.TrackDependency(telemetry, callerFilePath, callerMemberName);
 
-		void ITelemetryClient.TrackDiagnostics(string message, (string PropertyName, object propertyValue) property1, (string PropertyName, object propertyValue) property2, (string PropertyName, object propertyValue) property3, string callerFilePath, string callerMemberName) => base.TrackDiagnostics(message, property1, property2, property3, callerFilePath, callerMemberName);
+		void ITelemetryClient.TrackDiagnostics(string message, (string key, object value) property1, (string key, object value) property2, (string key, object value) property3, string callerFilePath, string callerMemberName) => base.TrackDiagnostics(message, property1, property2, property3, callerFilePath, callerMemberName);
 
 		void ITelemetryClient.TrackDiagnostics(GarretraTraceTelemetry telemetry, string callerFilePath, string callerMemberName) => base.TrackDiagnostics(telemetry, callerFilePath, callerMemberName);
 
-		void ITelemetryClient.TrackDiagnostics(Exception exception, SeverityLevel severityLevel, ExceptionFlow flow, (string PropertyName, object propertyValue) property1, (string PropertyName, object propertyValue) property2, (string PropertyName, object propertyValue) property3, string callerFilePath, string callerMemberName) => base.TrackDiagnostics(exception, severityLevel, flow, property1, property2, property3, callerFilePath, callerMemberName);
+		void ITelemetryClient.TrackDiagnostics(Exception exception, SeverityLevel severityLevel, ExceptionFlow flow, (string key, object value) property1, (string key, object value) property2, (string key, object value) property3, string callerFilePath, string callerMemberName) => base.TrackDiagnostics(exception, severityLevel, flow, property1, property2, property3, callerFilePath, callerMemberName);
 
 		void ITelemetryClient.TrackDiagnostics(GarretraExceptionTelemetry telemetry, ExceptionFlow flow, string callerFilePath, string callerMemberName) => base.TrackDiagnostics(telemetry, flow, callerFilePath, callerMemberName);
 
-		void ITelemetryClient.TrackException(Exception exception, SeverityLevel severityLevel, ExceptionFlow flow, (string PropertyName, object propertyValue) property1, (string PropertyName, object propertyValue) property2, (string PropertyName, object propertyValue) property3, string callerFilePath, string callerMemberName) => base.TrackException(exception, severityLevel, flow, property1, property2, property3, callerFilePath, callerMemberName);
+		void ITelemetryClient.TrackException(Exception exception, SeverityLevel severityLevel, ExceptionFlow flow, (string key, object value) property1, (string key, object value) property2, (string key, object value) property3, string callerFilePath, string callerMemberName) => base.TrackException(exception, severityLevel, flow, property1, property2, property3, callerFilePath, callerMemberName);
 
 		void ITelemetryClient.TrackException(GarretraExceptionTelemetry telemetry, ExceptionFlow flow, string callerFilePath, string callerMemberName) => base.TrackException(telemetry, flow, callerFilePath, callerMemberName);
 
 		void ITelemetryClient.TrackMetric(GarretraMetricTelemetry telemetry, string callerFilePath, string callerMemberName) => base.TrackMetric(telemetry, callerFilePath, callerMemberName);
 
-		void ITelemetryClient.TrackTrace(string message, SeverityLevel severityLevel, (string PropertyName, object propertyValue) property1, (string PropertyName, object propertyValue) property2, (string PropertyName, object propertyValue) property3, string callerFilePath, string callerMemberName) => base.TrackTrace(message, severityLevel, property1, property2, property3, callerFilePath, callerMemberName);
+		void ITelemetryClient.TrackTrace(string message, SeverityLevel severityLevel, (string key, object value) property1, (string key, object value) property2, (string key, object value) property3, string callerFilePath, string callerMemberName) => base.TrackTrace(message, severityLevel, property1, property2, property3, callerFilePath, callerMemberName);
 
 		void ITelemetryClient.TrackTrace(GarretraTraceTelemetry telemetry, string callerFilePath, string callerMemberName) => base.TrackTrace(telemetry, callerFilePath, callerMemberName);
 

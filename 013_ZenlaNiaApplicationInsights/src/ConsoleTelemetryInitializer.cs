@@ -1,7 +1,6 @@
 using Microsoft.ApplicationInsights.Channel;
 using Microsoft.ApplicationInsights.Extensibility;
 using System;
-using ZenlaNia.ApplicationInsights.Extensions;
 using ZenlaNia.ApplicationInsights;
 using System.Security.Cryptography;
 using Microsoft.ApplicationInsights.DataContracts;

@@ -12,7 +12,7 @@ namespace ZenlaNia.Citavi.Shell
     /// <summary>
     /// Dialog showing a location's full-text extraction and its result, with re-extract and save.
     /// </summary>
-    public class FullTextForm : ProjectShellForm
+    public partial class FullTextForm : ProjectShellForm
     {
         #region Fields
 

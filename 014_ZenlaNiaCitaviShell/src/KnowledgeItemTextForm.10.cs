@@ -25,7 +25,6 @@ namespace ZenlaNia.Citavi.Shell
 {
     public partial class KnowledgeItemTextForm : ProjectShellForm, ICitaviEntityDataForm, IMessageFilter
     {
-        DateTime _lastTextEditorModified;
         #region Methods
   
         private void wordProcessor_Enter(object sender, EventArgs e)

@@ -13,7 +13,6 @@ namespace ZenlaNia.Citavi.Shell
 	public partial class MainForm : ProjectShellForm, ISupportReferenceSelection
 	{
 		#region Fields
-		ReferenceFilterSet _referenceEditorFilterSet;
 		private List<Reference> semantic_References = new List<Reference>();
 		private NotificationCollection<Reference> _references = new NotificationCollection<Reference>();
 		/// <summary>
@@ -86,12 +85,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// DateTime.MinValue means no disconnection has started.
 		/// </summary>
 		private DateTime _disconnectionStartTime = DateTime.MinValue;
-		internal ToolbarsManager MainTBM;
-		WordProcessorControlEx abstractEditor;
-		WordProcessorControlEx tableOfContentsEditor;
-		WordProcessorControlEx evaluationEditor;
 		bool shouldSetSize = false;
-		private ZenlaNia.Controls.UltraGrid referenceEditorNavigationGrid;
 		private KnowledgeOrganizerFilterTab _activeKnowledgeOrganizerFilterTab = KnowledgeOrganizerFilterTab.Categories;
 		private ReferenceEditorFilterTab _activeReferenceEditorFilterTab = ReferenceEditorFilterTab.Categories;
 		private RightPaneTab _activeRightPaneTab = RightPaneTab.Preview;
@@ -99,15 +93,6 @@ namespace ZenlaNia.Citavi.Shell
 		#endregion Fields
 		#region Properties
 		// ++ Main Editor
-		internal int VisibleRowCount
-		{
-			get
-			 {
-				 // Counts only rows the grid currently shows, so filtered-out rows are left out.
-				 return referenceEditorNavigationGrid.Rows.VisibleRowCount;
-			 }
-		}
-		public ZenlaNia.Citavi.Shell.Controls.Preview.PreviewControl PreviewControl { get; }
 		#endregion Properties
 		#region Constructors
 		/// <summary>

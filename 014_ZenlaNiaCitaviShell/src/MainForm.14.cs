@@ -21,22 +21,10 @@ namespace ZenlaNia.Citavi.Shell
     public partial class MainForm : ProjectShellForm, ISupportReferenceSelection
 	{
 		#region Fields
-		private bool _refreshOverviewPending;
-		private Timer _quickEditTimer;
-		private ReferenceSmartRepeaterQuickEditForm _quickEditForm;
 		#endregion Fields
 
 		#region Properties
 
-		public Reference ActiveReference { get; set; }
-
-		public MainFormReferencesTabPage ActiveReferenceEditorTabPage { get; set; }
-
-		public MainFormWorkspace ActiveWorkspace { get; set; }
-
-		public PreviewControl PreviewControl => _previewControl;
-
-		public bool IsRightPaneCollapsed { get; set; }
 		#endregion Properties
 
 		#region Events
@@ -175,11 +163,6 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			UpdateChatStateImage();
 		}
-		/// <summary>
-		/// Static, so one reconnect alert is allowed per lost/restored cycle across all main
-		/// windows; the check and set in TryClaimReconnectAlert are not atomic.
-		/// </summary>
-		static volatile bool _reconnectAlertShownForCurrentReconnect = false;
 		/// <summary>
 		/// Returns true to the first caller after a reset and false to every caller after that
 		/// until ResetReconnectAlert runs.

@@ -14,97 +14,11 @@ namespace ZenlaNia.Citavi.Shell
     {
         #region Controls
 
-        /// <summary>
-        /// UltraToolbarsManager for the Main ToolbarArea.
-        /// </summary>
-        internal ToolbarsManager MainTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the ReferenceEditor NavigationToolbar.
-        /// </summary>
-        ToolbarsManager ReferenceEditorNavigationTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the ReferenceEditor SourceEntityLinksToolbar.
-        /// </summary>
-        ToolbarsManager ReferenceEditorSourceEntityLinksTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the ReferenceEditor QuotationsToolbar.
-        /// </summary>
-        ToolbarsManager ReferenceEditorQuotationsTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the ReferenceEditor LocationsToolbar.
-        /// </summary>
-        ToolbarsManager ReferenceEditorLocationsTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the ReferenceEditor TasksToolbar.
-        /// </summary>
-        ToolbarsManager ReferenceEditorTasksTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the ReferenceEditor UriLocationsToolbar.
-        /// </summary>
-        ToolbarsManager ReferenceEditorUriLocationsTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the ReferenceEditor TargetEntityLinksToolbar.
-        /// </summary>
-        ToolbarsManager ReferenceEditorTargetEntityLinksTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the KnowledgeOrganizer KnowledgeItemsToolbar.
-        /// </summary>
-        ToolbarsManager KnowledgeOrganizerKnowledgeItemsTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the KnowledgeOrganizer CategoriesToolbar.
-        /// </summary>
-        ToolbarsManager KnowledgeOrganizerCategoriesTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the KnowledgeOrganizer KeywordsToolbar.
-        /// </summary>
-        ToolbarsManager KnowledgeOrganizerKeywordsTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the ReferenceEditor FilterToolbar.
-        /// </summary>
-        ToolbarsManager ReferenceEditorFilterTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the ReferenceEditor ExplorerBarToolbar.
-        /// </summary>
-        ToolbarsManager ReferenceEditorExplorerBarTBM;
-
-        /// <summary>
-        /// UltraToolbarsManager for the KnowledgeOrganizer GroupsToolbar.
-        /// </summary>
-        ToolbarsManager KnowledgeOrganizerGroupsTBM;
-        /// <summary>
-        /// Gets the PreviewControl.
-        /// </summary>
-        public PreviewControl PreviewControl { get; }
-
         #endregion
 
         #region Properties
 
-        /// <summary>
-        /// Gets or sets the active workspace.
-        /// </summary>
-        public MainFormWorkspace ActiveWorkspace { get; set; }
-
         #endregion
-
-        /// <summary>
-        /// The refresh shows FindFullText only when _activeReference is set and is not this
-        /// _newReference.
-        /// </summary>
-        Reference _newReference;
-        Reference _activeReference;
 
         #region Methods
 

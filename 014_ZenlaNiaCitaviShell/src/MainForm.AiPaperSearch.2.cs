@@ -30,37 +30,6 @@ namespace ZenlaNia.Citavi.Shell
     {
         #region AI/Paper Tool Cards
 
-        /// <summary>
-        /// Expands the selected card to four times the collapsed height of 72 and collapses every
-        /// other card.
-        /// </summary>
-        private void SelectAiPaperSearchResult(Panel card, Reference backingReference)
-        {
-            foreach (Panel pnl in _toolCardsPanel.Controls)
-            {
-                pnl.BackColor = Color.White;
-                pnl.Height = 72;
-            }
-            card.BackColor = Color.Gainsboro;
-            card.Height = 72 * 4;
-
-            if (contentDetailsHost.ReferenceEditor.PdfViewer != null)
-            {
-                // The preview opens only when the first location's file exists on disk.
-                if (backingReference.Locations.Count > 0 && File.Exists(backingReference.Locations[0].TargetPath.Current))
-                {
-                    contentDetailsHost.ReferenceEditor.PdfViewer.Open(backingReference.Locations[0].TargetPath.Current);
-                    Application.RibbonService.RequestRibbon(Ribbons.RibbonIdentifiers.AiSearchToolCardsRibbon);
-                }
-            }
-        }
-
-        private void PreviewAiPaperSearchPdfLocation(Panel card, Reference backingReference)
-        {
-            SelectAiPaperSearchResult(card, backingReference);
-            _rightTabControl.SelectNextVisibleWidget(WidgetNames.ReadingWidget);
-        }
-
         #endregion
 
         #region Add to Library (AI/Paper)

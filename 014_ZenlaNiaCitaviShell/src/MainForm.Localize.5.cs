@@ -19,8 +19,6 @@ namespace ZenlaNia.Citavi.Shell
     {
         #region Methods (3) 
 
-        public RightPaneTab ActiveRightPaneTab { get; set; }
-
         // Private Methods (3) 
 
         private void LocalizeSplitterPanes(MainFormWorkspace workspace, KnowledgeOrganizerFilterTab knowledgeOrganizerFilterTab)

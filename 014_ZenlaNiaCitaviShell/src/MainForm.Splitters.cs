@@ -11,18 +11,6 @@ namespace ZenlaNia.Citavi.Shell
 	{
 		#region Properties
 
-		internal bool _initializing;
-		private DragForm _splitterLeftDragForm;
-		private DragForm _splitterRightDragForm;
-		private Point _splitterLeftScreenLocation;
-		private Point _splitterRightScreenLocation;
-		private Rectangle _splitterParentScreenRect;
-		private int _splitterLeftExpandedMinimum;
-		private int _splitterRightExpandedMinimum;
-		private int _splitterLeftCollapsed;
-		private int _splitterRightCollapsed;
-		private int _splitterInitialX;
-
 		#endregion
 
 

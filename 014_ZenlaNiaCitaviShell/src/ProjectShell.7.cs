@@ -526,11 +526,6 @@ public sealed partial class ProjectShell : IDisposable
 
 	#region MainForm Events
 
-	private async void MainForm_Closing(object sender, CancelEventArgs e)
-	{
-		await SaveAfterClosingAsync();
-	}
-
 	#endregion
 
 	#region ClearCache

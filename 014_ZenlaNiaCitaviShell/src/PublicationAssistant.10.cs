@@ -38,31 +38,9 @@ namespace ZenlaNia.Citavi.Shell
 	{
 		#region Variables
 
-		private Tree referenceTree;
-		Tree knowledgeTree;
 		#region TreeFilterValues
 
-		string _lastKnowledgeFilter;
-		string _lastReferenceFilter;
-
 		#endregion
-		private bool _refreshKnowledgeWorkspacePending;
-		private bool _refreshReferencesWorkspacePending;
-
-		private static Lazy<Bitmap> _scaledReferenceIcon = new Lazy<Bitmap>(() =>
-		{
-			using (var icon = Icons.Reference16.ToBitmap())
-			{
-				// The scaled copy outlives the disposed 16px source bitmap and is created once, on
-				// first use, then shared by every reference node in both trees.
-				return (Bitmap)icon.ScaleImage(48, 48);
-			}
-		});
-		public PublicationAssistantArrangeItemsBy ArrangeReferencesBy { get; set; }
-		public PublicationAssistantArrangeItemsBy ArrangeKnowledgeItemsBy { get; set; }
-
-
-
 
 		#endregion
 

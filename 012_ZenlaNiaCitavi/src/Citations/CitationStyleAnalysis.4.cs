@@ -25,7 +25,6 @@ namespace ZenlaNia.Citavi.Citations
         /// Unknown doubles as "not computed yet". Once Yes or No is stored, it is never recomputed,
         /// so later edits to the style are not reflected.
         /// </summary>
-        StyleFinderStyleUsesProperty _bibliographyUsesDoi = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty BibliographyUsesDoi
         {
             get
@@ -46,7 +45,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _bibliographyUsesPubMedId = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty BibliographyUsesPubMedId
         {
             get
@@ -65,7 +63,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _bibliographyUsesPMCID = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty BibliographyUsesPMCID
         {
             get
@@ -84,7 +81,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _bibliographyUsesPublisher = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty BibliographyUsesPublisher
         {
             get
@@ -103,7 +99,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _bibliographyUsesIssueNumber = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty BibliographyUsesIssueNumber
         {
             get
@@ -128,7 +123,6 @@ namespace ZenlaNia.Citavi.Citations
         /// Only a non-empty result is cached. An input that reduces to nothing, such as " ; , ", is
         /// split again on every read.
         /// </summary>
-        string _generalAbbreviations;
         public string GeneralAbbreviations // Abbreviations
         {
             get
@@ -180,7 +174,6 @@ namespace ZenlaNia.Citavi.Citations
         /// A missing style returns Unknown without caching, so a style assigned later is still
         /// evaluated.
         /// </summary>
-        StyleFinderBibliographySorting _generalBibliographySorting = StyleFinderBibliographySorting.Unknown;
         public StyleFinderBibliographySorting GeneralBibliographySorting
         {
             get
@@ -237,7 +230,6 @@ namespace ZenlaNia.Citavi.Citations
         /// declaration order. "None" is cached as text when no flag matches, so later reads skip
         /// the scan.
         /// </summary>
-        string _generalConcentrationAreas = null;
         public string GeneralConcentrationArea
         {
             get
@@ -307,7 +299,6 @@ namespace ZenlaNia.Citavi.Citations
         /// "Unknown" is the not-yet-computed marker, so it must never be a real result. An empty
         /// result is cached as the empty string, so a style without scripts is scanned only once.
         /// </summary>
-        string _generalComponentPartScripts = "Unknown";
         public string GeneralComponentPartScripts // ComponentPartScripts: Any scripts that are used in any component part
         {
             get
@@ -417,7 +408,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        string _generalIsMaster;
         public string GeneralIsMaster // IsMaster
         {
             get
@@ -433,7 +423,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalJournalArticleHasFormattingBasedOnPagination = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralJournalArticleHasFormattingBasedOnPagination // JournalArticleHasFormattingBasedOnPagination
         {
             get
@@ -465,7 +454,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalJournalArticleUsesYearAndOriginalPublication = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralJournalArticleUsesYearAndOriginalPublication // JournalArticleUsesYearAndOriginalPublication
         {
             get
@@ -524,7 +512,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        string _generalKeywords;
         public string GeneralKeywords // Keywords
         {
             get
@@ -556,7 +543,6 @@ namespace ZenlaNia.Citavi.Citations
         /// A missing culture caches "Unknown" because the cache is non-empty. A culture assigned
         /// later is then not picked up. A missing style is not cached.
         /// </summary>
-        string _languageISOCode;
         public string GeneralLanguage
         {
             get
@@ -585,7 +571,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        string _generalMasterReplicaGroup;
         /// <summary>
         /// Returns null while no style is set, even if a group was assigned, and the stored value
         /// is kept.
@@ -620,7 +605,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalPersonFieldElementHasOrganizationNameFormattingDiscrepancy = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralPersonFieldElementHasOrganizationNameFormattingDiscrepancy // PersonFieldElementHasOrganizationNameFormattingDiscrepancy
         {
             get
@@ -662,7 +646,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalUsesBibliography = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralUsesBibliography // UsesBibliography
         {
             get
@@ -685,7 +668,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalUsesCitationKey = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralUsesCitationKey // UsesCitationKey
         {
             get
@@ -712,7 +694,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalUsesFirstFootnoteCitationNumber = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralUsesFirstFootnoteCitationNumber // UsesFirstFootnoteCitationNumber
         {
             get
@@ -733,7 +714,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalUsesFullReferenceInBibliography = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralUsesFullReferenceInBibliography // UsesFullReferenceInBibliography
         {
             get
@@ -755,7 +735,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalUsesFullReferenceInFootnote = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralUsesFullReferenceInFootnote // UsesFullReferenceInFootnote
         {
             get
@@ -776,7 +755,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalUsesIndexInBibliography = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralUsesIndexInBibliography // UsesIndexInBibliography
         {
             get
@@ -797,7 +775,6 @@ namespace ZenlaNia.Citavi.Citations
             }
         }
 
-        StyleFinderStyleUsesProperty _generalUsesLiteralElementIbid = StyleFinderStyleUsesProperty.Unknown;
         public StyleFinderStyleUsesProperty GeneralUsesLiteralElementIbid // UsesLiteralElementIbid
         {
             get

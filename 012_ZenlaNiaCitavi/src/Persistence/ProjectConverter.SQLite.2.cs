@@ -13,7 +13,6 @@ namespace ZenlaNia.Citavi.Persistence
       {
       #region Constants
 
-      private const string Select_ProjectSettings = "SELECT Settings, LastChangeTime, LastReferenceID, ProjectRecordVersion FROM ProjectSettings";
 
       #endregion
 

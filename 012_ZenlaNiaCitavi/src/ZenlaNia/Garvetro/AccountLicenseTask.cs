@@ -1,8 +1,8 @@
 using System.Linq;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Licensing;
+using ZenlaNia.Citavi.Licensing;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
     public class AccountLicenseTask : BackgroundTask
     {
@@ -19,31 +19,31 @@ namespace ZenlaNia.Garvetro
         {
             // Without a cached token the account cannot work offline, so its offline expiry date
             // is dropped even before the login check.
-            if (GarvetroAccount.HasCachedToken() == false)
-                GarvetroEngine.LicenseManager.RemoveOfflineExpiryDate(OfflineDateOrigin.Account);
+            if (CitaviAccount.HasCachedToken() == false)
+                CitaviEngine.LicenseManager.RemoveOfflineExpiryDate(OfflineDateOrigin.Account);
 
-            if (GarvetroAccount.IsLoggedIn == false)
+            if (CitaviAccount.IsLoggedIn == false)
                 return;
 
             var storeExpireDate = false;
 
             try
             {
-                var result = await GarvetroAccount.GetLicensesWithExpiryDateAsync();
+                var result = await CitaviAccount.GetLicensesWithExpiryDateAsync();
                 // An empty or null license list also removes the account's offline expiry date,
                 // via the finally block.
                 if (result?.Licenses?.Any() ?? false)
                 {
                     // Valid licenses of the highest major version become active; older or invalid
                     // Home licenses and invalid unverified Campus licenses go to their own lists.
-                    result.Licenses.Where(i => i.IsValid && i.GetIsHighestMajorVersion(result.Licenses)).ForEach(i => GarvetroEngine.LicenseManager.Licenses.AddInternal(i));
-                    result.Licenses.Where(i => (!i.IsValid || !i.GetIsHighestMajorVersion(result.Licenses)) && i.AccountLicenseType == AccountLicenseType.Home).ForEach(i => GarvetroEngine.LicenseManager.OlderVersionLicenses.AddInternal(i));
-                    result.Licenses.Where(i => (!i.IsValid && !i.IsVerified) && i.AccountLicenseType == AccountLicenseType.Campus).ForEach(i => GarvetroEngine.LicenseManager.UnverifiedCampusLicenses.AddInternal(i));
+                    result.Licenses.Where(i => i.IsValid && i.GetIsHighestMajorVersion(result.Licenses)).ForEach(i => CitaviEngine.LicenseManager.Licenses.AddInternal(i));
+                    result.Licenses.Where(i => (!i.IsValid || !i.GetIsHighestMajorVersion(result.Licenses)) && i.AccountLicenseType == AccountLicenseType.Home).ForEach(i => CitaviEngine.LicenseManager.OlderVersionLicenses.AddInternal(i));
+                    result.Licenses.Where(i => (!i.IsValid && !i.IsVerified) && i.AccountLicenseType == AccountLicenseType.Campus).ForEach(i => CitaviEngine.LicenseManager.UnverifiedCampusLicenses.AddInternal(i));
 
                     // Offline expiry is stored only with at least one valid license and a cached
                     // token to use offline.
-                    if (result.Licenses.Any(i => i.IsValid) && GarvetroAccount.HasCachedToken())
-                        GarvetroEngine.LicenseManager.StoreOfflineExpiryDate(result.OfflineExpiry);
+                    if (result.Licenses.Any(i => i.IsValid) && CitaviAccount.HasCachedToken())
+                        CitaviEngine.LicenseManager.StoreOfflineExpiryDate(result.OfflineExpiry);
                 }
                 else
                     storeExpireDate = true;
@@ -58,7 +58,7 @@ namespace ZenlaNia.Garvetro
             finally
             {
                 if (storeExpireDate)
-                    GarvetroEngine.LicenseManager.RemoveOfflineExpiryDate(OfflineDateOrigin.Account);
+                    CitaviEngine.LicenseManager.RemoveOfflineExpiryDate(OfflineDateOrigin.Account);
             }
         }
 

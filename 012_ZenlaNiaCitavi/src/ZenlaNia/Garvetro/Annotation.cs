@@ -1,7 +1,7 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Persistence;
-using ZenlaNia.Garvetro.Serialization;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Persistence;
+using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;
 using ZenlaNia.Extensions.IEnumerableT;
 using ZenlaNia.Pdf.Analysis;
@@ -15,14 +15,14 @@ using System.Runtime.Serialization;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
     /// <summary>
     /// Highlight annotation tied to one Location; ordered by the position of its quads and merged
     /// with edits from other users through property descriptors.
     /// </summary>
     [DataContract]
-    public class Annotation : GarvetroEntity, IGarvetroEntity<Annotation>, IGarvetroEntity, IComparable, IComparable<Annotation>, IResortAfterItemChange<Annotation>, IDetachable
+    public class Annotation : CitaviEntity, ICitaviEntity<Annotation>, ICitaviEntity, IComparable, IComparable<Annotation>, IResortAfterItemChange<Annotation>, IDetachable
     {
         #region Field
 
@@ -51,7 +51,7 @@ namespace ZenlaNia.Garvetro
         /// Tracking runs before the suspension check, so modification info and change tracking are
         /// recorded even while notifications are suspended.
         /// </summary>
-        private void OnPropertyChanged(GarvetroPropertyChangedEventArgs e, bool track)
+        private void OnPropertyChanged(CitaviPropertyChangedEventArgs e, bool track)
         {
             if (track == true)
             {
@@ -85,14 +85,14 @@ namespace ZenlaNia.Garvetro
         private void OnPropertyChanged(AnnotationPropertyDescriptor property, object oldValue, ICollectionChangedEventArgs collectionChangedTrigger, IPropertyChangedEventArgs propertyChangedTrigger, bool track)
         {
             // A null descriptor or enum yields an empty property name instead of throwing.
-            var eventArgs = new GarvetroPropertyChangedEventArgs(property?.PropertyEnum?.ToString() ?? string.Empty, property, oldValue, collectionChangedTrigger, propertyChangedTrigger);
+            var eventArgs = new CitaviPropertyChangedEventArgs(property?.PropertyEnum?.ToString() ?? string.Empty, property, oldValue, collectionChangedTrigger, propertyChangedTrigger);
             OnPropertyChanged(eventArgs, track);
         }
         #endregion
 
         #region IGarvetroEntity Members
 
-        event EventHandler IGarvetroEntity.PropertyChanged
+        event EventHandler ICitaviEntity.PropertyChanged
         {
             add
             {
@@ -104,7 +104,7 @@ namespace ZenlaNia.Garvetro
             }
         }
 
-        void IGarvetroEntity.EntityLinkChanged(EntityLink entityLink, CollectionChangedEventArgs<EntityLink> trigger)
+        void ICitaviEntity.EntityLinkChanged(EntityLink entityLink, CollectionChangedEventArgs<EntityLink> trigger)
         {
             // Not tracked: a link change is reported as an EntityLinks change but does not count
             // as a modification of this annotation.
@@ -124,8 +124,8 @@ namespace ZenlaNia.Garvetro
             if (obj is Annotation annotation)
                 return CompareTo(annotation);
 
-            var garvetroEntity = obj as IGarvetroEntity;
-            return GarvetroEntity.GetEntityCompareValue(this).CompareTo(GarvetroEntity.GetEntityCompareValue(garvetroEntity));
+            var garvetroEntity = obj as ICitaviEntity;
+            return CitaviEntity.GetEntityCompareValue(this).CompareTo(CitaviEntity.GetEntityCompareValue(garvetroEntity));
         }
 
         #endregion
@@ -276,7 +276,7 @@ namespace ZenlaNia.Garvetro
         /// Starts from the template's id; the base class decides from options.CreateNewId whether a
         /// new one replaces it.
         /// </summary>
-        internal Annotation(Location parentLocation, Annotation template, GarvetroEntityCloneOptions options) : base(parentLocation.Project, template.Id, options.CreateNewId)
+        internal Annotation(Location parentLocation, Annotation template, CitaviEntityCloneOptions options) : base(parentLocation.Project, template.Id, options.CreateNewId)
         {
             this._valueData = template._valueData.Clone(this);
             this._quads = template._quads.ToList();
@@ -466,7 +466,7 @@ namespace ZenlaNia.Garvetro
 
         #region Location
 
-        [GarvetroDataMember(Breeze = false, DesktopCloud = false, Entities = true,OnlineSearch = false, WordAddIn = false)]
+        [CitaviDataMember(Breeze = false, DesktopCloud = false, Entities = true,OnlineSearch = false, WordAddIn = false)]
         private Location DataContractLocation
         {
             get
@@ -514,7 +514,7 @@ namespace ZenlaNia.Garvetro
 
         #endregion Location
 
-        [GarvetroDataMember]
+        [CitaviDataMember]
         private string DataContractOriginalColor
         {
             get
@@ -535,7 +535,7 @@ namespace ZenlaNia.Garvetro
             }
         }
 
-        [GarvetroDataMember]
+        [CitaviDataMember]
         internal IEnumerable<Quad> DataContractQuads
         {
             get => _quads;
@@ -564,7 +564,7 @@ namespace ZenlaNia.Garvetro
         }
 
         [BreezeDataMember(Name = "Visible")]
-        [GarvetroDataMember]
+        [CitaviDataMember]
         [DefaultValue(true)]
         internal bool DataContractVisible
         {

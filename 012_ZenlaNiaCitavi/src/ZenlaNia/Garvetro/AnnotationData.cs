@@ -1,17 +1,17 @@
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Metadata;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
     /// <summary>
     /// Value part of an Annotation that can be cloned and diffed as a whole; Entity must be an
     /// Annotation.
     /// </summary>
     [Serializable]
-    internal class AnnotationData : GarvetroEntityData
+    internal class AnnotationData : CitaviEntityData
     {
         #region Field
 
@@ -113,7 +113,7 @@ namespace ZenlaNia.Garvetro
     /// Value part of an ImportGroup; Entity must be an ImportGroup.
     /// </summary>
     [Serializable]
-    internal class ImportGroupData : GarvetroEntityData
+    internal class ImportGroupData : CitaviEntityData
     {
         #region Field
 
@@ -219,7 +219,7 @@ namespace ZenlaNia.Garvetro
     /// Value part of a Group; Entity must be a Group.
     /// </summary>
     [Serializable]
-    internal class GroupData : GarvetroEntityData
+    internal class GroupData : CitaviEntityData
     {
         #region Field
 

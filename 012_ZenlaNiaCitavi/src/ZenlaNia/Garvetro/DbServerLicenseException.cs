@@ -1,6 +1,6 @@
 using System;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
 	/// <summary>
 	/// When there is a problem with the db server licensing

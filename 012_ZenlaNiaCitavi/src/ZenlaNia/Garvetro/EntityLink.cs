@@ -5,19 +5,19 @@ using System.Runtime.Serialization;
 using System.Xml;
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Persistence;
-using ZenlaNia.Garvetro.Serialization;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Persistence;
+using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
     [DataContract]
     public sealed class EntityLink
-        : GarvetroEntity,
+        : CitaviEntity,
         IProjectEntity<EntityLink>,
-        IGarvetroEntity<EntityLink>,
-        IGarvetroEntity,
+        ICitaviEntity<EntityLink>,
+        ICitaviEntity,
         IComparable,
         IComparable<EntityLink>,
         IResortAfterItemChange<EntityLink>,
@@ -35,8 +35,8 @@ namespace ZenlaNia.Garvetro
 
         #region Fields
         internal EntityLinkData _valueData;
-        internal IGarvetroEntity _source;
-        internal IGarvetroEntity _target;
+        internal ICitaviEntity _source;
+        internal ICitaviEntity _target;
 
         [NonSerialized]
         internal XmlDocument _reservedData;
@@ -63,7 +63,7 @@ namespace ZenlaNia.Garvetro
         /// Modification info is recorded before the suspension check, so a tracked change is kept
         /// even while notifications are suspended; only the events are skipped.
         /// </summary>
-        void OnPropertyChanged(GarvetroPropertyChangedEventArgs e, bool track)
+        void OnPropertyChanged(CitaviPropertyChangedEventArgs e, bool track)
         {
             if (track)
             {
@@ -96,7 +96,7 @@ namespace ZenlaNia.Garvetro
         {
             // A missing descriptor or enum becomes an empty property name rather than null.
             var propertyName = property?.PropertyEnum?.ToString() ?? string.Empty;
-            var e = new GarvetroPropertyChangedEventArgs(propertyName, property, oldValue, collectionChangedTrigger, propertyChangedTrigger);
+            var e = new CitaviPropertyChangedEventArgs(propertyName, property, oldValue, collectionChangedTrigger, propertyChangedTrigger);
             OnPropertyChanged(e, track);
         }
         #endregion
@@ -125,12 +125,12 @@ namespace ZenlaNia.Garvetro
         /// Clones the value data and both endpoints through ClonePool, so each endpoint is cloned
         /// into the target project under the same options as this link.
         /// </summary>
-        internal EntityLink(Project project, EntityLink template, GarvetroEntityCloneOptions options)
+        internal EntityLink(Project project, EntityLink template, CitaviEntityCloneOptions options)
             : base(project, template.Id, options.CreateNewId)
         {
             _valueData = template._valueData.Clone(this);
-            _source = template.Source == null ? null : (IGarvetroEntity)ClonePool.Instance.Clone((GarvetroEntity)template.Source, project, options);
-            _target = template.Target == null ? null : (IGarvetroEntity)ClonePool.Instance.Clone((GarvetroEntity)template.Target, project, options);
+            _source = template.Source == null ? null : (ICitaviEntity)ClonePool.Instance.Clone((CitaviEntity)template.Source, project, options);
+            _target = template.Target == null ? null : (ICitaviEntity)ClonePool.Instance.Clone((CitaviEntity)template.Target, project, options);
             // If neither endpoint could be taken from the template, the link falls back to the
             // template's pending ids. Both must be set and non-empty, and they are looked up
             // directly in this project.
@@ -190,7 +190,7 @@ namespace ZenlaNia.Garvetro
 
         #region Properties
 
-        public IGarvetroEntity Source
+        public ICitaviEntity Source
         {
             get { return _source; }
             set
@@ -337,7 +337,7 @@ namespace ZenlaNia.Garvetro
             }
         }
 
-        public IGarvetroEntity Target
+        public ICitaviEntity Target
         {
             get { return _target; }
             set
@@ -452,12 +452,12 @@ namespace ZenlaNia.Garvetro
 
         #region Methods
 
-        void ChangeSource(IGarvetroEntity newSource)
+        void ChangeSource(ICitaviEntity newSource)
         {
             Project.EntityLinks.ChangeSource(newSource, this);
         }
 
-        void ChangeTarget(IGarvetroEntity newTarget)
+        void ChangeTarget(ICitaviEntity newTarget)
         {
             Project.EntityLinks.ChangeTarget(newTarget, this);
         }
@@ -563,7 +563,7 @@ namespace ZenlaNia.Garvetro
         /// Maps a serialized type name plus id to an entity in the given project. An unknown name
         /// throws NotImplementedException. A known name with no match returns null.
         /// </summary>
-        internal static IGarvetroEntity FindEntity(Project project, string entityName, Guid id)
+        internal static ICitaviEntity FindEntity(Project project, string entityName, Guid id)
         {
             switch (entityName)
             {
@@ -891,7 +891,7 @@ namespace ZenlaNia.Garvetro
         /// Subscriptions made through the interface go to the base class event field that
         /// ObserveSource attaches to on other entities.
         /// </summary>
-        event EventHandler IGarvetroEntity.PropertyChanged
+        event EventHandler ICitaviEntity.PropertyChanged
         {
             add
             {
@@ -903,7 +903,7 @@ namespace ZenlaNia.Garvetro
             }
         }
 
-        void IGarvetroEntity.EntityLinkChanged(EntityLink entityLink, CollectionChangedEventArgs<EntityLink> trigger)
+        void ICitaviEntity.EntityLinkChanged(EntityLink entityLink, CollectionChangedEventArgs<EntityLink> trigger)
         {
             throw new NotSupportedException();
         }
@@ -917,7 +917,7 @@ namespace ZenlaNia.Garvetro
                 return CompareTo(e);
             }
 
-            var c = obj as IGarvetroEntity;
+            var c = obj as ICitaviEntity;
             return GetEntityCompareValue(this).CompareTo(GetEntityCompareValue(c));
         }
 
@@ -937,7 +937,7 @@ namespace ZenlaNia.Garvetro
             return true;
         }
 
-        GarvetroEntityCollection<EntityLink> IProjectEntity<EntityLink>.ProjectCollection => Project.EntityLinks;
+        CitaviEntityCollection<EntityLink> IProjectEntity<EntityLink>.ProjectCollection => Project.EntityLinks;
 
         /// <summary>
         /// Changes to the EntityLinks property do not cause this link to be resorted in its
@@ -962,7 +962,7 @@ namespace ZenlaNia.Garvetro
         /// Data contract setters write straight to the value data without events or tracking, for
         /// use during deserialization.
         /// </summary>
-        [GarvetroDataMember]
+        [CitaviDataMember]
         string DataContractIndication
         {
             get { return _valueData.Indication; }
@@ -973,7 +973,7 @@ namespace ZenlaNia.Garvetro
             }
         }
 
-        [GarvetroDataMember]
+        [CitaviDataMember]
         string DataContractNotes
         {
             get { return _valueData.Notes; }
@@ -984,7 +984,7 @@ namespace ZenlaNia.Garvetro
             }
         }
 
-        [GarvetroDataMember]
+        [CitaviDataMember]
         EntityLinkRelationType DataContractRelationType
         {
             get { return _valueData.RelationType; }
@@ -1021,8 +1021,8 @@ namespace ZenlaNia.Garvetro
 
         #region Source
 
-        [GarvetroDataMember(Breeze = false, WordAddIn = false, OnlineSearch = false, Entities = false)]
-        IGarvetroEntity DataContractSource
+        [CitaviDataMember(Breeze = false, WordAddIn = false, OnlineSearch = false, Entities = false)]
+        ICitaviEntity DataContractSource
         {
             get { return _source; }
             // Assigning here skips bookkeeping and observation. EndInitialize starts observing
@@ -1052,7 +1052,7 @@ namespace ZenlaNia.Garvetro
             }
         }
 
-        [GarvetroDataMember]
+        [CitaviDataMember]
         string DataContractSourceData
         {
             get { return _valueData.SourceData; }
@@ -1107,8 +1107,8 @@ namespace ZenlaNia.Garvetro
 
         #region Target
 
-        [GarvetroDataMember(Breeze = false, WordAddIn = false, OnlineSearch = false, Entities = false)]
-        IGarvetroEntity DataContractTarget
+        [CitaviDataMember(Breeze = false, WordAddIn = false, OnlineSearch = false, Entities = false)]
+        ICitaviEntity DataContractTarget
         {
             get { return _target; }
             set { _target = value; }
@@ -1136,7 +1136,7 @@ namespace ZenlaNia.Garvetro
             }
         }
 
-        [GarvetroDataMember]
+        [CitaviDataMember]
         string DataContractTargetData
         {
             get { return _valueData.TargetData; }

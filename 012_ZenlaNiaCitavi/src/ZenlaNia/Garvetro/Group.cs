@@ -1,8 +1,8 @@
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Persistence;
-using ZenlaNia.Garvetro.Serialization;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Persistence;
+using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;
 using System;
 using System.Collections.Generic;
@@ -11,10 +11,10 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
 	[DataContract]
-	public sealed class Group : GarvetroKeyedEntity, IGarvetroKeyedEntity<Group>, IProjectEntity<Group>, IGarvetroEntity<Group>, IGarvetroEntity, IComparable, IComparable<Group>, IResortAfterItemChange<Group>
+	public sealed class Group : CitaviKeyedEntity, ICitaviKeyedEntity<Group>, IProjectEntity<Group>, ICitaviEntity<Group>, ICitaviEntity, IComparable, IComparable<Group>, IResortAfterItemChange<Group>
 	{
 		#region Constructor
 
@@ -39,7 +39,7 @@ namespace ZenlaNia.Garvetro
 			_valueData = new GroupData(this);
 		}
 
-		internal Group(Project project, Group template, GarvetroEntityCloneOptions options) : base (project, template.Id, options.CreateNewId)
+		internal Group(Project project, Group template, CitaviEntityCloneOptions options) : base (project, template.Id, options.CreateNewId)
 		{
 			_valueData = template._valueData.Clone(this);
 			// Creation and modification info is copied unless a new Id is being created together
@@ -71,7 +71,7 @@ namespace ZenlaNia.Garvetro
 		[field: NonSerialized]
 		public event PropertyChangedEventHandler<Group> LegacyPropertyChanged;
 
-		private void OnPropertyChanged(ZenlaNia.Collections.GarvetroPropertyChangedEventArgs e, bool track)
+		private void OnPropertyChanged(ZenlaNia.Collections.CitaviPropertyChangedEventArgs e, bool track)
 		{
 			if (track)
 			{
@@ -99,7 +99,7 @@ namespace ZenlaNia.Garvetro
 
 		private void OnPropertyChanged(GroupPropertyDescriptor property, object oldValue, ICollectionChangedEventArgs collectionChangedTrigger, IPropertyChangedEventArgs propertyChangedTrigger, bool track)
 		{
-			var e = new ZenlaNia.Collections.GarvetroPropertyChangedEventArgs(property?.PropertyEnum?.ToString() ?? string.Empty, property, oldValue, collectionChangedTrigger, propertyChangedTrigger);
+			var e = new ZenlaNia.Collections.CitaviPropertyChangedEventArgs(property?.PropertyEnum?.ToString() ?? string.Empty, property, oldValue, collectionChangedTrigger, propertyChangedTrigger);
 			OnPropertyChanged(e, track);
 		}
 
@@ -491,7 +491,7 @@ namespace ZenlaNia.Garvetro
 			change = ReplaceContentByEditItem(editItem, ReplaceContentByEditItemOption.Standard);
 		}
 
-		internal bool ReplaceContentByEditItem(Group editItem, ReplaceContentByEditItemOption replaceContentOption, ZenlaNia.Collections.GarvetroPropertyChangedEventArgs e = null)
+		internal bool ReplaceContentByEditItem(Group editItem, ReplaceContentByEditItemOption replaceContentOption, ZenlaNia.Collections.CitaviPropertyChangedEventArgs e = null)
 		{
 			// Changes are collected before the data is replaced. Afterwards, one notification is
 			// sent for each changed property.
@@ -626,7 +626,7 @@ namespace ZenlaNia.Garvetro
 
 		#region IGarvetroEntity
 
-		event EventHandler IGarvetroEntity.PropertyChanged
+		event EventHandler ICitaviEntity.PropertyChanged
 		{
 			add
 			{
@@ -638,7 +638,7 @@ namespace ZenlaNia.Garvetro
 			}
 		}
 
-		void IGarvetroEntity.EntityLinkChanged(EntityLink entityLink, CollectionChangedEventArgs<EntityLink> trigger)
+		void ICitaviEntity.EntityLinkChanged(EntityLink entityLink, CollectionChangedEventArgs<EntityLink> trigger)
 		{
 			// Entity link changes are announced but not tracked as modifications, and
 			// SuppressResort skips re-sorting for them.
@@ -654,12 +654,12 @@ namespace ZenlaNia.Garvetro
 			if (other != null)
 				return CompareTo(other);
 
-			var entity = obj as IGarvetroEntity;
+			var entity = obj as ICitaviEntity;
 
-			return GarvetroEntity.GetEntityCompareValue(this).CompareTo(GarvetroEntity.GetEntityCompareValue(entity));
+			return CitaviEntity.GetEntityCompareValue(this).CompareTo(CitaviEntity.GetEntityCompareValue(entity));
 		}
 
-		GarvetroEntityCollection<Group> IProjectEntity<Group>.ProjectCollection => Project.Groups;
+		CitaviEntityCollection<Group> IProjectEntity<Group>.ProjectCollection => Project.Groups;
 
 		bool IResortAfterItemChange<Group>.SuppressResort(PropertyChangedEventArgs<Group> e)
 		{
@@ -677,7 +677,7 @@ namespace ZenlaNia.Garvetro
 
 		#region Data Contract Serialization
 
-		[GarvetroDataMember]
+		[CitaviDataMember]
 		GroupDisplayType DataContractDisplayType
 		{
 			get
@@ -716,7 +716,7 @@ namespace ZenlaNia.Garvetro
 			}
 		}
 
-		[GarvetroDataMember]
+		[CitaviDataMember]
 		string DataContractName
 		{
 			get
@@ -733,7 +733,7 @@ namespace ZenlaNia.Garvetro
 			}
 		}
 
-		[GarvetroDataMember]
+		[CitaviDataMember]
 		string DataContractNotes
 		{
 			get

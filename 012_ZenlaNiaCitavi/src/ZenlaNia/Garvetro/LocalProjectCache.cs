@@ -11,12 +11,12 @@ using Breeze.ContextProvider;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Licensing;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Persistence;
-using ZenlaNia.Garvetro.Serialization;
+using ZenlaNia.Citavi.Licensing;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Persistence;
+using ZenlaNia.Citavi.Serialization;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
   public static class LocalProjectCache
   {
@@ -64,9 +64,9 @@ namespace ZenlaNia.Garvetro
         return;
 
       var serializerSettings = new JsonSerializerSettings();
-      GarvetroJsonConfig.Configure(serializerSettings, GarvetroSerializationContextType.CloudOffline,
+      CitaviJsonConfig.Configure(serializerSettings, CitaviSerializationContextType.CloudOffline,
         StreamingContextStates.All,
-        GarvetroEntityCloneOption.RetainOriginalId, project);
+        CitaviEntityCloneOption.RetainOriginalId, project);
 
       await project.PersistenceManager.SaveMapExtractorSemaphore.WaitAsync();
       try
@@ -170,7 +170,7 @@ namespace ZenlaNia.Garvetro
       JObject jObject = null;
       // The file is extracted to disk before parsing and always deleted in the finally block, so
       // no loose change map stays behind.
-      var projectCacheFolder = Path.Combine(project.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.ProjectCache, project));
+      var projectCacheFolder = Path.Combine(project.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProjectCache, project));
       var offlineChangeMapFile = Path.Combine(projectCacheFolder, OfflineChangeMapFileName);
       var cacheFile = Path.Combine(projectCacheFolder, CacheFileName);
 
@@ -196,9 +196,9 @@ namespace ZenlaNia.Garvetro
         }
 
         var serializerSettings = new JsonSerializerSettings();
-        GarvetroJsonConfig.Configure(serializerSettings, GarvetroSerializationContextType.CloudOffline,
+        CitaviJsonConfig.Configure(serializerSettings, CitaviSerializationContextType.CloudOffline,
           StreamingContextStates.All,
-          GarvetroEntityCloneOption.RetainOriginalId, project);
+          CitaviEntityCloneOption.RetainOriginalId, project);
         jObject = JObject.Parse(File.ReadAllText(offlineChangeMapFile));
       }
       catch (Exception exception)
@@ -244,9 +244,9 @@ namespace ZenlaNia.Garvetro
       }
 
       return resultTokens.GroupBy(i =>
-          GarvetroPropertyDescriptor.GetTypeFromJsonEntityTypeName(i["entityAspect"]["entityTypeName"]
+          CitaviPropertyDescriptor.GetTypeFromJsonEntityTypeName(i["entityAspect"]["entityTypeName"]
             .Value<string>()))
-        .OrderBy(i => i.Key.Name.ParseEnum<GarvetroEntityId>());
+        .OrderBy(i => i.Key.Name.ParseEnum<CitaviEntityId>());
     }
 
     public static IOrderedEnumerable<IGrouping<Type, JToken>> ToMultiUserChangesUpdateGroups(this JObject jObject,
@@ -268,10 +268,10 @@ namespace ZenlaNia.Garvetro
 
       // This is only an initial value for the out variable; each TryParseEnum call below
       // overwrites it before the next Select reads it.
-      var normalOrder = GarvetroEntityId.Category;
+      var normalOrder = CitaviEntityId.Category;
       return resultTokens
         .GroupBy(i =>
-          GarvetroPropertyDescriptor.GetTypeFromJsonEntityTypeName(i["entityAspect"]["entityTypeName"]
+          CitaviPropertyDescriptor.GetTypeFromJsonEntityTypeName(i["entityAspect"]["entityTypeName"]
             .Value<string>()))
         .Select(group => new {group, isGarvetroEntity = group.Key.Name.TryParseEnum(out normalOrder)})
         .Select(a => new {a, orderValue = a.isGarvetroEntity ? (int) normalOrder : 1000})
@@ -299,7 +299,7 @@ namespace ZenlaNia.Garvetro
 
       return resultTokens.GroupBy(
           token =>
-            GarvetroPropertyDescriptor.GetTypeFromJsonEntityTypeName(token["entityAspect"]["entityTypeName"]
+            CitaviPropertyDescriptor.GetTypeFromJsonEntityTypeName(token["entityAspect"]["entityTypeName"]
               .Value<string>())
               .Name,
           token => new Guid(token.SelectToken("Id").Value<string>()))
@@ -316,9 +316,9 @@ namespace ZenlaNia.Garvetro
       {
         // Every .cache file under the cache root is scanned, across all projects, and true is
         // returned as soon as one holds a change map.
-        if (Directory.Exists(GarvetroDesktopEngineConfiguration.ProjectCacheFolder))
+        if (Directory.Exists(CitaviDesktopEngineConfiguration.ProjectCacheFolder))
         {
-          foreach (var file in Directory.GetFiles(GarvetroDesktopEngineConfiguration.ProjectCacheFolder, "*.cache",
+          foreach (var file in Directory.GetFiles(CitaviDesktopEngineConfiguration.ProjectCacheFolder, "*.cache",
                      SearchOption.AllDirectories))
           {
             try
@@ -346,7 +346,7 @@ namespace ZenlaNia.Garvetro
 
     public static async Task SaveAsync(Project project)
     {
-      var projectCacheFolder = Path.Combine(project.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.ProjectCache, project));
+      var projectCacheFolder = Path.Combine(project.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProjectCache, project));
 
       // A project marked DontCache is never written, and the cache index is not saved either.
       if (project.DesktopProjectConfiguration?.CloudProjectInfo?.DontCache == true)
@@ -356,7 +356,7 @@ namespace ZenlaNia.Garvetro
 
       // Without a cached sign-in token the user's whole cache is dropped instead of saving this
       // project.
-      if (!GarvetroAccount.HasCachedToken())
+      if (!CitaviAccount.HasCachedToken())
       {
         LocalCacheInfo.Instance.RemoveUserCache();
         return;
@@ -394,7 +394,7 @@ namespace ZenlaNia.Garvetro
       // map is deleted only after the cache has been saved.
       await CreateChangemapFileAsync(project, changeMapFile);
 
-      project.SaveAsXml(xmlFile, ProjectXmlExportCompatibility.Garvetro6);
+      project.SaveAsXml(xmlFile, ProjectXmlExportCompatibility.Citavi6);
 
       CreateZip(cacheFile, xmlFile, changeMapFile);
 
@@ -404,7 +404,7 @@ namespace ZenlaNia.Garvetro
 
     public async static Task OpenAsync(Project project, CancellationToken cancellationToken)
     {
-      var projectCacheFolder = project.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.ProjectCache, project);
+      var projectCacheFolder = project.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProjectCache, project);
       var xmlFile = Path.Combine(projectCacheFolder, XmlFileName);
       var cacheFile = Path.Combine(projectCacheFolder, CacheFileName);
 
@@ -463,7 +463,7 @@ namespace ZenlaNia.Garvetro
         LocalCacheInfo.Instance.Remove(project);
         LocalCacheInfo.Instance.SaveAsJson();
         
-        var projectCacheFolder = project.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.ProjectCache, project);
+        var projectCacheFolder = project.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProjectCache, project);
         if (!Directory.Exists(projectCacheFolder))
           return;
 
@@ -482,7 +482,7 @@ namespace ZenlaNia.Garvetro
         LocalCacheInfo.Instance.Remove(cacheKey);
         LocalCacheInfo.Instance.SaveAsJson();
 
-        var projectCacheFolder = Path.Combine(GarvetroDesktopEngineConfiguration.ProjectCacheFolder, cacheKey);
+        var projectCacheFolder = Path.Combine(CitaviDesktopEngineConfiguration.ProjectCacheFolder, cacheKey);
         if (!Directory.Exists(projectCacheFolder))
           return;
 
@@ -498,7 +498,7 @@ namespace ZenlaNia.Garvetro
     {
       try
       {
-        var cacheFile = Path.Combine(project.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.ProjectCache, project), CacheFileName);
+        var cacheFile = Path.Combine(project.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProjectCache, project), CacheFileName);
         if (!File.Exists(cacheFile))
           return;
 
@@ -516,7 +516,7 @@ namespace ZenlaNia.Garvetro
       {
         LocalCacheInfo.Instance.Remove(project);
 
-        var projectCacheFolder = Path.Combine(project.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.ProjectCache, project));
+        var projectCacheFolder = Path.Combine(project.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProjectCache, project));
         if (!Directory.Exists(projectCacheFolder))
           return;
         

@@ -1,7 +1,7 @@
 using ZenlaNia.Resources;
 using System;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
 	public class NotImplementedInCloudVersionException : NotImplementedException
 	{

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
 	public class PdfExportOptions
 	{
@@ -19,7 +19,7 @@ namespace ZenlaNia.Garvetro
 
 		public IEnumerable<AnnotType> DeleteExistingAnnotationTypes { get; set; }
 
-		public bool ExportGarvetroAnnotations { get; set; }
+		public bool ExportCitaviAnnotations { get; set; }
 
 		public bool ExportDocumentAnnotations { get; set; }
 

@@ -6,8 +6,8 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Azure.Shared;
 using ZenlaNia.Azure.Storage;
-using ZenlaNia.Garvetro.Licensing;
-using ZenlaNia.Garvetro.Settings;
+using ZenlaNia.Citavi.Licensing;
+using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Resources;
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
 	public class ProjectToCloudCopyTask : BackgroundTask
 	{
@@ -120,8 +120,8 @@ namespace ZenlaNia.Garvetro
 
 				// The project xml is written first and the settings store after; both files must
 				// exist before the zipping tasks read them.
-				Project.SaveAsXml( tempProjectXmlFullPath, CancellationToken, Progress, writeProjectDataToXmlSettings, ProjectXmlExportCompatibility.Garvetro6 );
-				var uploadProjectSettingsStore = new XmlSettingsStore( Path.Combine( tempDirectory.FullName, ProjectSettingsXmlFileName ), IdentityType.Garvetro );
+				Project.SaveAsXml( tempProjectXmlFullPath, CancellationToken, Progress, writeProjectDataToXmlSettings, ProjectXmlExportCompatibility.Citavi6 );
+				var uploadProjectSettingsStore = new XmlSettingsStore( Path.Combine( tempDirectory.FullName, ProjectSettingsXmlFileName ), IdentityType.Citavi );
 				// Settings are read from the provider before saving so the uploaded store holds
 				// current values rather than whatever was cached.
 				await Project.ProjectSettings.Provider.ReadSettingsAsync( CancellationToken, Project.ProjectSettings, Project.ProjectUserSettings );
@@ -155,7 +155,7 @@ namespace ZenlaNia.Garvetro
 				// Write Project.xml and ProjectSettings.xml
 
 				// Request Temporary Container
-				var temporaryContainerResponse = await GarvetroWebApiClient.GetFromGarvetroApiAsync( GarvetroAccount.WebApiClient, "getTemporaryContainer", CancellationToken, true );
+				var temporaryContainerResponse = await CitaviWebApiClient.GetFromCitaviApiAsync( CitaviAccount.WebApiClient, "getTemporaryContainer", CancellationToken, true );
 				// Throws on a non-success status, so no upload starts without a temporary
 				// container.
 				temporaryContainerResponse.EnsureSuccessStatusCode();
@@ -188,7 +188,7 @@ namespace ZenlaNia.Garvetro
 				ReportProgress( ProjectCloudUploadStatus.ProjectCreating, Strings.ProjectCloudUpload_WaitingForActivation );
 				// Waits up to 60000 for the server job, which builds the cloud project from the
 				// temporary container named by TemporaryKey.
-				var webJobres = await new GarvetroWebJob( GarvetroAccount.WebApiClient, "uploadEnd" ).RunAsync( requestBody, CancellationToken, Progress, 60000 );
+				var webJobres = await new CitaviWebJob( CitaviAccount.WebApiClient, "uploadEnd" ).RunAsync( requestBody, CancellationToken, Progress, 60000 );
 
 				// Keys missing from the job result leave ProjectKey or ProjectUrl null, and
 				// Complete is then reported with a null URL.

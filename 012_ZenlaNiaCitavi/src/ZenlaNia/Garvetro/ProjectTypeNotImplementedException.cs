@@ -1,6 +1,6 @@
 using System;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
 	/// <summary>
 	/// When the db server project type is not yet implemented

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Xml;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
 	/// <summary>
 	/// Ordered by Name using the current culture; CompareTo throws if other is null.

@@ -6,9 +6,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Breeze.ContextProvider;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Persistence;
+using ZenlaNia.Citavi.Persistence;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
     /// <summary>
     /// Saves a cloud project's merged change and live maps to "&lt;key&gt;.changemap" in the
@@ -46,7 +46,7 @@ namespace ZenlaNia.Garvetro
             if (Project.ProjectType != ProjectType.DesktopCloud)
                 return;
 
-            var folderInfo = new DirectoryInfo(Project.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.Restore, Project));
+            var folderInfo = new DirectoryInfo(Project.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Restore, Project));
             if (!folderInfo.Exists)
                 folderInfo.Create();
 
@@ -88,7 +88,7 @@ namespace ZenlaNia.Garvetro
             // The current restore file is backed up before being overwritten, even if the new
             // change map turns out empty.
             if (fileInfo.Exists)
-                await CreateBackupAsync(Project.Key, Project.Addresses.GetFolderPath(GarvetroFolder.RestoreBackup), fileInfo, 10);
+                await CreateBackupAsync(Project.Key, Project.Addresses.GetFolderPath(CitaviFolder.RestoreBackup), fileInfo, 10);
 
             // With no changes, no new file is written and any existing restore file stays as it
             // is.
@@ -113,7 +113,7 @@ namespace ZenlaNia.Garvetro
             {
                 // If a task for this project is already running, callers await that one instead of
                 // starting another.
-                var storeLiveMapBackgroundTask = GarvetroEngine.BackgroundTasks.OfType<StoreLiveMapBackgroundTask>().FirstOrDefault(i => i.Project == project);
+                var storeLiveMapBackgroundTask = CitaviEngine.BackgroundTasks.OfType<StoreLiveMapBackgroundTask>().FirstOrDefault(i => i.Project == project);
                 if (storeLiveMapBackgroundTask is null)
                 {
                     // The timestamp is set before starting, so calls during the run do not pass

@@ -3,9 +3,9 @@ using System.Linq;
 using System.Net.Http;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
-using ZenlaNia.Garvetro.Licensing;
+using ZenlaNia.Citavi.Licensing;
 
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
     public class ValidateCloudCacheTask : BackgroundTask
     {
@@ -27,7 +27,7 @@ namespace ZenlaNia.Garvetro
 
             try
             {
-                var response = await GarvetroAccount.WebApiClient.GetFromGarvetroApiAsync("GetProjectRoles", true);
+                var response = await CitaviAccount.WebApiClient.GetFromCitaviApiAsync("GetProjectRoles", true);
                 var projectRoles = await response.Content.ReadAsAsync<System.Collections.Generic.IEnumerable<CloudProjectRole>>();
 
                 foreach (var cacheInfo in cloudCacheInfos)

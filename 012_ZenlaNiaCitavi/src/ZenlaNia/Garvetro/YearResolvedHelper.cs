@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro
+namespace ZenlaNia.Citavi
 {
 	public static class YearResolvedHelper
 	{

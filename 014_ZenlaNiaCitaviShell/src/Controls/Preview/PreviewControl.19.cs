@@ -50,8 +50,6 @@ using ZenlaNia.Observation;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {
-    [ClassInterface(ClassInterfaceType.None)]
-    [ComVisible(true)]
     public partial class PreviewControl : CitaviUserControl, IObserveChildControls
     {
         public void ShowKnowledgeItemFilePreview(KnowledgeItem knowledgeItem)

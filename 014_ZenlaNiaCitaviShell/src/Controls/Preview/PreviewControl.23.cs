@@ -20,8 +20,6 @@ using System.Windows.Forms;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {
-    [ClassInterface(ClassInterfaceType.None)]
-    [ComVisible(true)]
     public partial class PreviewControl : CitaviUserControl, IObserveChildControls
     {
         private delegate void DownloadInvoker(DownloadInfo downloadInfo);

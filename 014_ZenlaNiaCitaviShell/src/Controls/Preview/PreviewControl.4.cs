@@ -19,42 +19,14 @@ using Label = ZenlaNia.Controls.Label;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {
-    [ComVisible(true)]
-    [ClassInterface(ClassInterfaceType.None)]
     public partial class PreviewControl : CitaviUserControl, IObserveChildControls
     {
-        private TextEditor _referenceAffiliationEditor;
-        internal PdfViewControl _pdfViewControl;
-        private bool _knowledgeItemHasNoFileLocalized;
-        private Label _referenceNotesLabel;
-        private TextEditor _referenceNotesEditor;
-        private bool _referenceNotesLocalized;
-        private bool _observingReferenceNotes;
-        private KnowledgeItemPreviewSmartRepeater _referenceQuotationsPreviewSmartRepeater;
-        public WebView2Ex _webView2Browser;
-        private KnowledgeItemPreviewSmartRepeater _knowledgeItemsSmartRepeater;
-        private bool _eventsSuspended;
-		internal ToolbarsManager toolbarsManager;
-        private ToolbarsManager zoomToolbar;
-        private UltraTabPageControl notesTabControlPage;
-        private Label knowledgeItemHasNoFileAddLabel;
-        private Label knowledgeItemHasNoFileTitleLabel;
-        private UltraStatusBar statusBar;
-        private MenuButton3 searchButton;
 
         private static bool AppIsShuttingDown => Program.IsShuttingDown || ZenlaNia.Citavi.Shell.Program.IsShuttingDown;
         private bool StatusBarUsable
         {
             get { return !this.IsDisposed && (statusBar != null) && !statusBar.IsDisposed && this.ParentForm is ProjectShellForm f && !f.IsDisposed; }
         }
-
-        private KnowledgeItem _activeKnowledgeItem { get; set; }
-        private bool HasWritePermissions => HasWritePermissionsForProject(Program.ProjectShellForm.Project);
-        private bool IsCitationKeyEnabled => IsCitationKeyEnabledForReference(_activeReference);
-        private Reference _activeReference { get; set; }
-        PreviewType _activePreviewType;
-        PreviewControlStyle _style;
-        public PreviewControlStyle Style { get => _style; set => SetStyle(value); }
 
         #region Methods
 

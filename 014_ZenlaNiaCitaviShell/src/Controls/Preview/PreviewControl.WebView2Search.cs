@@ -25,8 +25,6 @@ using ZenlaNia.ApplicationInsights;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {
-	[System.Runtime.InteropServices.ComVisible(true)]
-	[System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
 	public partial class PreviewControl : CitaviUserControl, IObserveChildControls
 	{
 		/// <summary>

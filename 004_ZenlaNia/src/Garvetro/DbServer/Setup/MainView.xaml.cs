@@ -5,7 +5,7 @@ using System.Threading;
 using System.Windows;
 using ZenlaNia.Resources;
 
-namespace ZenlaNia.Garvetro.DbServer.Setup
+namespace ZenlaNia.Citavi.DbServer.Setup
 {
   /// <summary>
   /// Interaction logic for MainView.xaml

@@ -5,7 +5,7 @@ using System.Windows.Input;
 using ZenlaNia.Resources;
 using WPFLocalizeExtension.Engine;
 
-namespace ZenlaNia.Garvetro.DbServer.Setup
+namespace ZenlaNia.Citavi.DbServer.Setup
 {
   /// <summary>
   /// Drives the wizard. It owns the pages and the current page, and passes page notifications,

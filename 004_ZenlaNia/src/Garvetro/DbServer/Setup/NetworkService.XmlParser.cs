@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.DbServer.Setup
+namespace ZenlaNia.Citavi.DbServer.Setup
 {
   /// <summary>
   /// Token kinds a tokenizer yields. EOF marks the end of input.

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 
-namespace ZenlaNia.Garvetro.DbServer.Setup
+namespace ZenlaNia.Citavi.DbServer.Setup
 {
   /// <summary>
   /// Base for one wizard page. All pages share one SetupParameters instance and move by their

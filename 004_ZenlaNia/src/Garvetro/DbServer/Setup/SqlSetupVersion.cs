@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.DbServer.Setup
+namespace ZenlaNia.Citavi.DbServer.Setup
 {
   public enum SqlSetupVersion
   {

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace ZenlaNia.Garvetro.DbServer.Setup
+namespace ZenlaNia.Citavi.DbServer.Setup
 {
   public abstract class ViewModelBase : INotifyPropertyChanged
   {

@@ -1,8 +1,8 @@
 using Aspose.Words;
 using Aspose.Words.Saving;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Citations.Html;
-using ZenlaNia.Garvetro.Shared;
+using ZenlaNia.Citavi.Citations.Html;
+using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
 using System;
@@ -13,7 +13,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
     public class CitationManager
     {
@@ -93,7 +93,7 @@ namespace ZenlaNia.Garvetro.Citations
         /// <summary>
         /// A manager created without references collects its citations later, from placeholders.
         /// </summary>
-        public CitationManager(GarvetroEngine engine, CitationStyle citationStyle)
+        public CitationManager(CitaviEngine engine, CitationStyle citationStyle)
             : this(engine, citationStyle, null)
         {
         }
@@ -103,7 +103,7 @@ namespace ZenlaNia.Garvetro.Citations
         /// the bibliography and also gets one in-text citation and one footnote citation, both with
         /// a page range of 11-13, so every kind of rule set has something to render.
         /// </summary>
-        public CitationManager(GarvetroEngine engine, CitationStyle citationStyle, IEnumerable<Reference> references)
+        public CitationManager(CitaviEngine engine, CitationStyle citationStyle, IEnumerable<Reference> references)
         {
             if (references != null)
                 this.IsPreview = true;
@@ -150,7 +150,7 @@ namespace ZenlaNia.Garvetro.Citations
                 // AutoIncludeParentReferences reads _citationStyle directly and does not get this
                 // fallback.
                 if (_citationStyle == null)
-                    return Engine.CitationStyleManager.GarvetroDefaultCitationStyle;
+                    return Engine.CitationStyleManager.CitaviDefaultCitationStyle;
                 return _citationStyle;
             }
         }
@@ -177,7 +177,7 @@ namespace ZenlaNia.Garvetro.Citations
             }
         }
 
-        internal GarvetroEngine Engine { get; private set; }
+        internal CitaviEngine Engine { get; private set; }
 
         public FootnoteCitationCollection FootnoteCitations
         {

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Drawing;
-using ZenlaNia.Garvetro.Shared;
+using ZenlaNia.Citavi.Shared;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
 	/// <summary>
 	/// Ordered list of the elements of one ComponentPart. Every insert path rejects an element from

@@ -1,11 +1,11 @@
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Shared;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Drawing;
 using System;
 using System.Xml;
 using ZenlaNia.Resources;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
 	/// <summary>
 	/// Base for elements that output a reference property. The cached text units and SuppressOutput

@@ -1,10 +1,10 @@
 using System;
 using ZenlaNia.Drawing;
-using ZenlaNia.Garvetro.Shared;
+using ZenlaNia.Citavi.Shared;
 using System.ComponentModel;
 using System.Xml;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
     /// <summary>
     /// Outputs fixed text under an ApplyCondition. Both the constructor and the Text setter pass

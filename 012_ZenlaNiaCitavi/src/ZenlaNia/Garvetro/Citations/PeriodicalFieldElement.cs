@@ -1,9 +1,9 @@
 using System;
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Drawing;
 using System.Xml;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
 	/// <summary>
 	/// Outputs the name of the reference's periodical, or one of its abbreviations, chosen by

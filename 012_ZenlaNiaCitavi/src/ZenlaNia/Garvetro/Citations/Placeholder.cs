@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Metadata;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
 	/// <summary>
 	/// A citation location in a document, holding one or more entries.

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.Serialization;
-using ZenlaNia.Garvetro.Serialization;
+using ZenlaNia.Citavi.Serialization;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
 	/// <summary>
 	/// One cited reference within a placeholder, with its display options. Setters raise

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
 	/// <summary>
 	/// Read-only to callers outside this assembly. Only internal code fills it, through the wrapped

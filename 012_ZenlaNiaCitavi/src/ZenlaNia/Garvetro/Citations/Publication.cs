@@ -1,11 +1,11 @@
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Metadata;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using ZenlaNia.ApplicationInsights;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
 	/// <summary>
 	/// Base for a set of documents whose citation placeholders are collected, analysed and
@@ -25,7 +25,7 @@ namespace ZenlaNia.Garvetro.Citations
 
 		public abstract void Format(BackgroundWorker backgroundWorker = null);
 
-		internal Publication(GarvetroEngine engine)
+		internal Publication(CitaviEngine engine)
 		{
 			if (engine == null) throw new ArgumentNullException("engine");
 
@@ -373,7 +373,7 @@ namespace ZenlaNia.Garvetro.Citations
 			get
 			{
 				if (_citationStyle == null)
-					return Engine.CitationStyleManager.GarvetroDefaultCitationStyle;
+					return Engine.CitationStyleManager.CitaviDefaultCitationStyle;
 
 				return _citationStyle;
 			}
@@ -385,7 +385,7 @@ namespace ZenlaNia.Garvetro.Citations
 			}
 		}
 
-		public GarvetroEngine Engine { get; private set; }
+		public CitaviEngine Engine { get; private set; }
 
 		#endregion
 	}

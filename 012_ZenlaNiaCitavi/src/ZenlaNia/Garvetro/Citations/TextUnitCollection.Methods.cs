@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using Aspose.Words;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Citations.Html;
+using ZenlaNia.Citavi.Citations.Html;
 using ZenlaNia.Drawing;
 using ZenlaNia.Globalization;
 using ZenlaNia.WordProcessing;
@@ -14,7 +14,7 @@ using Document = Aspose.Words.Document;
 using FontStyle = ZenlaNia.Drawing.FontStyle;
 using Run = Aspose.Words.Run;
 
-namespace ZenlaNia.Garvetro.Citations
+namespace ZenlaNia.Citavi.Citations
 {
 	public static class TextUnitCollectionUtility
 	{

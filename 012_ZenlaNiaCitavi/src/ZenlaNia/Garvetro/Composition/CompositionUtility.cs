@@ -8,11 +8,11 @@ using PDFNet = pdftron.PDF;
 using PDFNetFilter = pdftron.Filters.Filter;
 
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro;
-using ZenlaNia.Garvetro.Citations;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Shell;
-using ZenlaNia.Garvetro.WordAddIn.Interop;
+using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.Citations;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Shell;
+using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 
@@ -29,7 +29,7 @@ using System.Xml.Serialization;
 using MWord = Microsoft.Office.Interop.Word;
 using SWord = ZenlaNia.WordProcessing.Composition;
 
-namespace ZenlaNia.Garvetro.Composition;
+namespace ZenlaNia.Citavi.Composition;
 
 [EditorBrowsable(EditorBrowsableState.Never)]
 public static class CompositionUtility

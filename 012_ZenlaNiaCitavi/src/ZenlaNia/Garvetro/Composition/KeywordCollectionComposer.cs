@@ -8,17 +8,17 @@ using System.Threading;
 using Aspose.Words;
 using Aspose.Words.Tables;
 using Newtonsoft.Json;
-using ZenlaNia.Garvetro.Citations;
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Citations;
+using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Resources;
 
-namespace ZenlaNia.Garvetro.Composition
+namespace ZenlaNia.Citavi.Composition
 {
 	/// <summary>
 	/// <para>Composes keywords, for example to be exported in an RTF file.</para>
 	/// </summary>
 	[DataContract]
-	public sealed class KeywordCollectionComposer : GarvetroEntityCollectionComposer, IComposer<Keyword>, IComposer
+	public sealed class KeywordCollectionComposer : CitaviEntityCollectionComposer, IComposer<Keyword>, IComposer
 	{
 		#region Properties
 
@@ -38,10 +38,10 @@ namespace ZenlaNia.Garvetro.Composition
 		internal KeywordCollectionComposer()
 		{ }
 
-		public KeywordCollectionComposer(GarvetroEngine engine) : base(engine)
+		public KeywordCollectionComposer(CitaviEngine engine) : base(engine)
 		{
 		}
-		public KeywordCollectionComposer(GarvetroEngine engine, IList<Keyword> collection) : this(engine)
+		public KeywordCollectionComposer(CitaviEngine engine, IList<Keyword> collection) : this(engine)
 		{
 			Collection = collection;
 		}

@@ -7,15 +7,15 @@ using System.Runtime.Serialization;
 using System.Threading;
 using Aspose.Words;
 using Newtonsoft.Json;
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Metadata;
 
-namespace ZenlaNia.Garvetro.Composition
+namespace ZenlaNia.Citavi.Composition
 {
 	/// <summary>
 	/// <para>Composes periodicals, for example to be printed or exported as an RTF document.</para>
 	/// </summary>
 	[DataContract]
-	public sealed class PeriodicalCollectionComposer : GarvetroEntityCollectionComposer, IComposer<Periodical>, IComposer
+	public sealed class PeriodicalCollectionComposer : CitaviEntityCollectionComposer, IComposer<Periodical>, IComposer
 	{
 		#region Properties
 
@@ -35,10 +35,10 @@ namespace ZenlaNia.Garvetro.Composition
 		internal PeriodicalCollectionComposer()
 		{ }
 
-		public PeriodicalCollectionComposer(GarvetroEngine engine) : base(engine)
+		public PeriodicalCollectionComposer(CitaviEngine engine) : base(engine)
 		{
 		}
-		public PeriodicalCollectionComposer(GarvetroEngine engine, IList<Periodical> collection) : this(engine)
+		public PeriodicalCollectionComposer(CitaviEngine engine, IList<Periodical> collection) : this(engine)
 		{
 			Collection = collection;
 		}

@@ -1,6 +1,6 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.BibTeXCitationKey;
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.BibTeXCitationKey;
+using ZenlaNia.Citavi.Metadata;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace ZenlaNia.Garvetro.DataExchange
+namespace ZenlaNia.Citavi.DataExchange
 {
     /// <summary>
     /// Builds one BibTeX entry string per exported reference from the references passed in, plus

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Xml;
 
-namespace ZenlaNia.Garvetro.DataExchange
+namespace ZenlaNia.Citavi.DataExchange
 {
 	/// <summary>
 	/// Identity is the Id alone: Equals, GetHashCode and the == and != operators compare only Id,

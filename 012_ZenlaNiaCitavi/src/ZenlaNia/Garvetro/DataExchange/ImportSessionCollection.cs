@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
-using ZenlaNia.Garvetro;
+using ZenlaNia.Citavi;
 using ZenlaNia.ApplicationInsights;
 
-namespace ZenlaNia.Garvetro.DataExchange
+namespace ZenlaNia.Citavi.DataExchange
 {
 	/// <summary>
 	/// Bindable list of import sessions that only grows through Add or Insert; every removal path

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace ZenlaNia.Garvetro.DataExchange
+namespace ZenlaNia.Citavi.DataExchange
 {
     /// <summary>
     /// Lookup table between TeX commands and Unicode text. The table key is the TeX string and the

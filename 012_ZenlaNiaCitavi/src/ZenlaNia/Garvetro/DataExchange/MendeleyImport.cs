@@ -5,10 +5,10 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.BackOffice;
-using ZenlaNia.Garvetro.Text;
+using ZenlaNia.Citavi.BackOffice;
+using ZenlaNia.Citavi.Text;
 
-namespace ZenlaNia.Garvetro.DataExchange
+namespace ZenlaNia.Citavi.DataExchange
 {
 	/// <summary>
 	/// Imports a Mendeley library into the current project. Runs in this order: check the access
@@ -305,7 +305,7 @@ namespace ZenlaNia.Garvetro.DataExchange
 				return null;
 
 			// Determine reference type
-			var referenceType = MendeleyToGarvetroConverter.MapReferenceType(document.Type);
+			var referenceType = MendeleyToCitaviConverter.MapReferenceType(document.Type);
 			var reference = new Reference(Project, referenceType);
 
 			// Basic fields
@@ -335,7 +335,7 @@ namespace ZenlaNia.Garvetro.DataExchange
 					try
 					{
 						// An unparsable page range is logged and the reference is kept without it.
-						reference.PageRange = MendeleyToGarvetroConverter.ParsePageRange(document.Pages);
+						reference.PageRange = MendeleyToCitaviConverter.ParsePageRange(document.Pages);
 					}
 					catch (ArgumentOutOfRangeException ex)
 					{
@@ -377,7 +377,7 @@ namespace ZenlaNia.Garvetro.DataExchange
 			{
 				foreach (var authorDto in document.Authors)
 				{
-					var person = MendeleyToGarvetroConverter.CreatePerson(Project, authorDto);
+					var person = MendeleyToCitaviConverter.CreatePerson(Project, authorDto);
 					if (person != null)
 					{
 						reference.Authors.Add(person);
@@ -390,7 +390,7 @@ namespace ZenlaNia.Garvetro.DataExchange
 			{
 				foreach (var editorDto in document.Editors)
 				{
-					var person = MendeleyToGarvetroConverter.CreatePerson(Project, editorDto);
+					var person = MendeleyToCitaviConverter.CreatePerson(Project, editorDto);
 					if (person != null)
 					{
 						reference.Editors.Add(person);

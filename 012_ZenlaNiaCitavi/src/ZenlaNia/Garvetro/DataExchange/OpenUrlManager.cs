@@ -4,10 +4,10 @@ using GdPicture14;
 using Newtonsoft.Json.Linq;
 using ZenlaNia;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro;
-using ZenlaNia.Garvetro.BackOffice;
-using ZenlaNia.Garvetro.DataExchange.Fetchers;
-using ZenlaNia.Garvetro.Shared.Json;
+using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.BackOffice;
+using ZenlaNia.Citavi.DataExchange.Fetchers;
+using ZenlaNia.Citavi.Shared.Json;
 using ZenlaNia.Controls.DialogForms;
 using ZenlaNia.Logging;
 using ZenlaNia.Pdf;
@@ -21,10 +21,10 @@ using System.Net;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using ZenlaNia.Garvetro.Shared.Services;
-using ZenlaNia.Garvetro.Shared.ProgressInfos;
+using ZenlaNia.Citavi.Shared.Services;
+using ZenlaNia.Citavi.Shared.ProgressInfos;
 
-namespace ZenlaNia.Garvetro.DataExchange
+namespace ZenlaNia.Citavi.DataExchange
 {
     /// <summary>
     /// Looks up full texts for references through a fixed chain of sources. Registered and built-in

@@ -7,9 +7,9 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Microsoft.Win32;
-using ZenlaNia.Garvetro;
+using ZenlaNia.Citavi;
 
-namespace ZenlaNia.Garvetro.DataExchange
+namespace ZenlaNia.Citavi.DataExchange
 {
 	public enum RFResultCodes
 	{

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ZenlaNia.Garvetro;
+using ZenlaNia.Citavi;
 using System.Xml;
 using ZenlaNia.ApplicationInsights;
 
-namespace ZenlaNia.Garvetro.DataExchange
+namespace ZenlaNia.Citavi.DataExchange
 {
 	public class SRUFetchResultSet : IFetchResultSet
 	{

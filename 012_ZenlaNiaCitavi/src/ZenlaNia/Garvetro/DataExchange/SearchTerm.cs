@@ -4,10 +4,10 @@ using System.Text;
 using System.Web;
 using System.Xml;
 using System.Xml.Serialization;
-using ZenlaNia.Garvetro;
+using ZenlaNia.Citavi;
 using ZenlaNia.ApplicationInsights;
 
-namespace ZenlaNia.Garvetro.DataExchange
+namespace ZenlaNia.Citavi.DataExchange
 {
 	/// <summary>
 	/// Serialized under this XML namespace; changing it breaks reading stored search terms.

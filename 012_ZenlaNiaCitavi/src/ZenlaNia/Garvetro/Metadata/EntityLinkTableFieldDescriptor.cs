@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Transactions;
 
-namespace ZenlaNia.Garvetro.Metadata
+namespace ZenlaNia.Citavi.Metadata
 {
   /// <summary>
   /// Each column of the link table is a single static instance, and the constructor is private so
@@ -614,15 +614,15 @@ namespace ZenlaNia.Garvetro.Metadata
       switch (FieldId)
       {
         case EntityLinkTableFieldId.Indication:
-          return !ZenlaNia.Garvetro.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.Indication);
+          return !ZenlaNia.Citavi.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.Indication);
         case EntityLinkTableFieldId.Notes:
-          return !ZenlaNia.Garvetro.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.Notes);
+          return !ZenlaNia.Citavi.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.Notes);
         case EntityLinkTableFieldId.RelationType:
           return System.EnumUtility.WillUpdate(value, () => item._valueData.RelationType, EntityLinkRelationType.Neutral);
         case EntityLinkTableFieldId.ReservedData:
-          return !ZenlaNia.Garvetro.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.ReservedData);
+          return !ZenlaNia.Citavi.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.ReservedData);
         case EntityLinkTableFieldId.SourceData:
-          return !ZenlaNia.Garvetro.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.SourceData);
+          return !ZenlaNia.Citavi.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.SourceData);
         // The incoming id is parsed from its string form, and anything that does not parse counts
         // as no id. With no current source, only a parsable id is a change. With a current source,
         // a missing or unparsable id always counts as a change.
@@ -645,9 +645,9 @@ namespace ZenlaNia.Garvetro.Metadata
         // The type name is compared with the name stored from the database, not with the attached
         // entity's runtime type.
         case EntityLinkTableFieldId.SourceType:
-          return !ZenlaNia.Garvetro.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._dataContractSourceTypeName);
+          return !ZenlaNia.Citavi.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._dataContractSourceTypeName);
         case EntityLinkTableFieldId.TargetData:
-          return !ZenlaNia.Garvetro.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.TargetData);
+          return !ZenlaNia.Citavi.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._valueData.TargetData);
         case EntityLinkTableFieldId.TargetID:
           System.Guid? newTargetId;
           newTargetId = null;
@@ -664,7 +664,7 @@ namespace ZenlaNia.Garvetro.Metadata
           if (comparedTargetId == null) return true;
           return currentTargetId != comparedTargetId.GetValueOrDefault();
         case EntityLinkTableFieldId.TargetType:
-          return !ZenlaNia.Garvetro.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._dataContractTargetTypeName);
+          return !ZenlaNia.Citavi.Comparers.NullEqualsEmptyOrdinalStringEqualityComparer.Default.Equals(value?.ToString(), item._dataContractTargetTypeName);
         default:
           return base.WillUpdate(item, value);
       }
@@ -674,7 +674,7 @@ namespace ZenlaNia.Garvetro.Metadata
     #region Explicitly Implemented Interface Properties
 
 
-    IGarvetroPropertyDescriptor ITableFieldDescriptor<EntityLink>.CorrespondingPropertyDescriptor
+    ICitaviPropertyDescriptor ITableFieldDescriptor<EntityLink>.CorrespondingPropertyDescriptor
     {
       get { return CorrespondingPropertyDescriptor; }
     }

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using ZenlaNia.Garvetro.Comparers;
-using ZenlaNia.Garvetro.Persistence;
+using ZenlaNia.Citavi.Comparers;
+using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Security;
 
-namespace ZenlaNia.Garvetro.Metadata
+namespace ZenlaNia.Citavi.Metadata
 {
 	internal class KnowledgeItemCategoryTableFieldDescriptor : TableFieldDescriptor, ITableFieldDescriptor<KnowledgeItemCategory>
 	{
@@ -156,7 +156,7 @@ namespace ZenlaNia.Garvetro.Metadata
 
 		#region Interface ITableFieldDescriptor<KnowledgeItemCategory>
 
-		IGarvetroPropertyDescriptor ITableFieldDescriptor<KnowledgeItemCategory>.CorrespondingPropertyDescriptor
+		ICitaviPropertyDescriptor ITableFieldDescriptor<KnowledgeItemCategory>.CorrespondingPropertyDescriptor
 		{
 			get { return null; }
 		}

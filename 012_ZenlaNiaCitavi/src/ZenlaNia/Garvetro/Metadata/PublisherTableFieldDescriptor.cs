@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using ZenlaNia.Garvetro.Comparers;
+using ZenlaNia.Citavi.Comparers;
 using ZenlaNia.Security;
-using ZenlaNia.Garvetro.Metadata.SearchFields.Comparison;
-using ZenlaNia.Garvetro.Metadata.SearchFields;
+using ZenlaNia.Citavi.Metadata.SearchFields.Comparison;
+using ZenlaNia.Citavi.Metadata.SearchFields;
 
-namespace ZenlaNia.Garvetro.Metadata
+namespace ZenlaNia.Citavi.Metadata
 {
 	[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1815:OverrideEqualsAndOperatorEqualsOnValueTypes")]
 	internal class PublisherTableFieldDescriptor : TableFieldDescriptor, ITableFieldDescriptor<Publisher>
@@ -416,7 +416,7 @@ namespace ZenlaNia.Garvetro.Metadata
 			get { return FieldId; }
 		}
 
-		IGarvetroPropertyDescriptor ITableFieldDescriptor<Publisher>.CorrespondingPropertyDescriptor
+		ICitaviPropertyDescriptor ITableFieldDescriptor<Publisher>.CorrespondingPropertyDescriptor
 		{
 			get { return CorrespondingPropertyDescriptor; }
 		}

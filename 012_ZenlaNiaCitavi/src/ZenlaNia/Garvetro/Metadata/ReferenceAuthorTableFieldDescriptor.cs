@@ -1,10 +1,10 @@
-using ZenlaNia.Garvetro.Persistence;
+using ZenlaNia.Citavi.Persistence;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-namespace ZenlaNia.Garvetro.Metadata
+namespace ZenlaNia.Citavi.Metadata
 {
     /// <summary>
     /// Describes the columns of the author link table: two Guid keys and an Index position. The
@@ -151,6 +151,6 @@ namespace ZenlaNia.Garvetro.Metadata
         /// <summary>
         /// Returns null because these link columns map to no property descriptor.
         /// </summary>
-        IGarvetroPropertyDescriptor ITableFieldDescriptor<ReferenceAuthor>.CorrespondingPropertyDescriptor => null;
+        ICitaviPropertyDescriptor ITableFieldDescriptor<ReferenceAuthor>.CorrespondingPropertyDescriptor => null;
     }
 }

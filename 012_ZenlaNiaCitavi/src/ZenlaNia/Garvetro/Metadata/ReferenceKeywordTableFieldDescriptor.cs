@@ -1,8 +1,8 @@
-using ZenlaNia.Garvetro.Persistence;
+using ZenlaNia.Citavi.Persistence;
 using System;
 using System.Collections.Generic;
 
-namespace ZenlaNia.Garvetro.Metadata
+namespace ZenlaNia.Citavi.Metadata
 {
     /// <summary>
     /// Describes the two Guid columns of the reference-to-keyword link table. The constructor is
@@ -122,6 +122,6 @@ namespace ZenlaNia.Garvetro.Metadata
         /// <summary>
         /// Returns null because these link columns map to no property descriptor.
         /// </summary>
-        IGarvetroPropertyDescriptor ITableFieldDescriptor<ReferenceKeyword>.CorrespondingPropertyDescriptor => null;
+        ICitaviPropertyDescriptor ITableFieldDescriptor<ReferenceKeyword>.CorrespondingPropertyDescriptor => null;
     }
 }

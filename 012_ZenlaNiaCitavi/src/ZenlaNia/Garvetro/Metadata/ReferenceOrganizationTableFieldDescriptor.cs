@@ -1,10 +1,10 @@
-using ZenlaNia.Garvetro.Persistence;
+using ZenlaNia.Citavi.Persistence;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-namespace ZenlaNia.Garvetro.Metadata
+namespace ZenlaNia.Citavi.Metadata
 {
     /// <summary>
     /// Describes the columns of the organization link table: ReferenceID and PersonID as Guid keys,
@@ -152,6 +152,6 @@ namespace ZenlaNia.Garvetro.Metadata
         /// <summary>
         /// Returns null because these link columns map to no property descriptor.
         /// </summary>
-        IGarvetroPropertyDescriptor ITableFieldDescriptor<ReferenceOrganization>.CorrespondingPropertyDescriptor => null;
+        ICitaviPropertyDescriptor ITableFieldDescriptor<ReferenceOrganization>.CorrespondingPropertyDescriptor => null;
     }
 }

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using ZenlaNia.Garvetro.Comparers;
+using ZenlaNia.Citavi.Comparers;
 using System.Security.Cryptography;
-using ZenlaNia.Garvetro.Persistence;
-using ZenlaNia.Garvetro.Core;
+using ZenlaNia.Citavi.Persistence;
+using ZenlaNia.Citavi.Core;
 using ZenlaNia.Security;
 
-namespace ZenlaNia.Garvetro.Metadata
+namespace ZenlaNia.Citavi.Metadata
 {
 	internal class ReferenceReferenceTableFieldDescriptor : TableFieldDescriptor, ITableFieldDescriptor<ReferenceReference>
 	{
@@ -120,7 +120,7 @@ namespace ZenlaNia.Garvetro.Metadata
 
 		#region Interface ITableFieldDescriptor<ReferenceReference>
 
-		IGarvetroPropertyDescriptor ITableFieldDescriptor<ReferenceReference>.CorrespondingPropertyDescriptor
+		ICitaviPropertyDescriptor ITableFieldDescriptor<ReferenceReference>.CorrespondingPropertyDescriptor
 		{
 			get { return null; }
 		}

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using ZenlaNia.Garvetro.Comparers;
+using ZenlaNia.Citavi.Comparers;
 using System.Security.Cryptography;
-using ZenlaNia.Garvetro.Persistence;
-using ZenlaNia.Garvetro.Core;
+using ZenlaNia.Citavi.Persistence;
+using ZenlaNia.Citavi.Core;
 using ZenlaNia.Security;
 
-namespace ZenlaNia.Garvetro.Metadata
+namespace ZenlaNia.Citavi.Metadata
 {
 	internal class SeriesTitleEditorTableFieldDescriptor : TableFieldDescriptor, ITableFieldDescriptor<SeriesTitleEditor>
 	{
@@ -140,7 +140,7 @@ namespace ZenlaNia.Garvetro.Metadata
 		/// <summary>
 		/// Link rows have no matching property descriptor.
 		/// </summary>
-		IGarvetroPropertyDescriptor ITableFieldDescriptor<SeriesTitleEditor>.CorrespondingPropertyDescriptor
+		ICitaviPropertyDescriptor ITableFieldDescriptor<SeriesTitleEditor>.CorrespondingPropertyDescriptor
 		{
 			get { return null; }
 		}

@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.Persistence
+namespace ZenlaNia.Citavi.Persistence
 {
     /// <summary>
     /// Plain property bag with no validation; every flag defaults to false, so a new instance never

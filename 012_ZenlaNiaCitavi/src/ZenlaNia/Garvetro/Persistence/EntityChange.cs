@@ -1,5 +1,5 @@
 using Breeze.ContextProvider;
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Metadata;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -7,7 +7,7 @@ using Newtonsoft.Json.Linq;
 using System;
 
 
-namespace ZenlaNia.Garvetro.Persistence
+namespace ZenlaNia.Citavi.Persistence
 {
 	public class EntityChange
 	{

@@ -1,8 +1,8 @@
 using System.Text;
 
-using ZenlaNia.Garvetro.Search;
+using ZenlaNia.Citavi.Search;
 
-namespace ZenlaNia.Garvetro.Search {
+namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// A term query whose value is a decimal, optionally compared with a relational operator.
   /// </summary>
@@ -38,10 +38,10 @@ namespace ZenlaNia.Garvetro.Search {
           if (value) {
             var previousClause = Clause.Clauses[Clause.Index - 1].Query;
             switch (previousClause.QueryType) {
-              case ZenlaNia.Garvetro.Search.QueryType.Number:
+              case ZenlaNia.Citavi.Search.QueryType.Number:
                 break;
               // After a date term, only a number read as a year can narrow it.
-              case ZenlaNia.Garvetro.Search.QueryType.DateTime:
+              case ZenlaNia.Citavi.Search.QueryType.DateTime:
                 value = this.NumberTerm.IsYear;
                 break;
               default:

@@ -1,8 +1,8 @@
 using System;
 
-using ZenlaNia.Garvetro.Search;
+using ZenlaNia.Citavi.Search;
 
-namespace ZenlaNia.Garvetro.Search {
+namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// A numeric search value that also records whether its original text reads as a year.
   /// </summary>

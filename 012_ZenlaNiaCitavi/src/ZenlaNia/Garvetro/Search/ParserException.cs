@@ -1,6 +1,6 @@
 using System;
 
-namespace ZenlaNia.Garvetro.Search {
+namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// Carries a ParserError category plus the token or field details that the category needs.
   /// </summary>

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace ZenlaNia.Garvetro.Search {
+namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// Base of all parsed queries; each query knows the boolean clause it was added under.
   /// </summary>
@@ -68,7 +68,7 @@ namespace ZenlaNia.Garvetro.Search {
     /// Runs the full query engine over a one-item list, so it matches exactly as a normal search
     /// would.
     /// </summary>
-    public async Task<bool> IsMatchAsync<T>(T item) where T : GarvetroEntity {
+    public async Task<bool> IsMatchAsync<T>(T item) where T : CitaviEntity {
       return (await QueryEngine.CollectAsync(new List<T> { item }, this, null, CancellationToken.None)).Any();
     }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace ZenlaNia.Garvetro.Search {
+namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// Recursive-descent parser over lexer tokens; the current field starts at the default and is
   /// reset before every following clause.

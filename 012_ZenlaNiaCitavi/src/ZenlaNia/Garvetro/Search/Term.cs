@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.Search {
+namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// A field name plus a value; the field may still carry the quotes it was typed with.
   /// </summary>

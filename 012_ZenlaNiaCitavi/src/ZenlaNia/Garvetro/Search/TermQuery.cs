@@ -1,6 +1,6 @@
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Metadata;
 
-namespace ZenlaNia.Garvetro.Search {
+namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// A query holding one term.
   /// </summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace ZenlaNia.Garvetro.Search {
+namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// Term query for plain, quoted, GUID and ISBN text; TokenType records which of these was parsed.
   /// </summary>
@@ -37,7 +37,7 @@ namespace ZenlaNia.Garvetro.Search {
                                                                         this.TextTerm.RelationalOperator == RelationalOperator.LessThanOrEqual);
           if (value) {
             var previousClause = this.Clause.Clauses[this.Clause.Index - 1].Query;
-            if (previousClause.QueryType != ZenlaNia.Garvetro.Search.QueryType.Text) {
+            if (previousClause.QueryType != ZenlaNia.Citavi.Search.QueryType.Text) {
               if (previousClause is TermQuery previousTermQuery) {
                 value = previousTermQuery.Term.VirtualSearchField == this.Term.VirtualSearchField;
               }

@@ -6,7 +6,7 @@ using ZenlaNia.Resources;
 using SearchResources = ZenlaNia.Resources.Strings;
 using EnumResources = ZenlaNia.Resources.Enums;
 
-namespace ZenlaNia.Garvetro.Search {
+namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// A text search value; it can be a raw regex, an exact match, or a localized enum label.
   /// </summary>
@@ -56,7 +56,7 @@ namespace ZenlaNia.Garvetro.Search {
           case VirtualSearchFieldType.KnowledgeItemType: {
               foreach (KnowledgeItemType item in Enum.GetValues(typeof(KnowledgeItemType))) {
                 {
-                  foreach (CultureInfo culture in GarvetroEngine.InstalledUICultures) {
+                  foreach (CultureInfo culture in CitaviEngine.InstalledUICultures) {
                     var name = EnumResources.ResourceManager.GetString("KnowledgeItemType_" + item.ToString(), culture);
                     if (StringComparer.Ordinal.Compare(Text, name) == 0) {
                       this.EnumValue = item;
@@ -74,7 +74,7 @@ namespace ZenlaNia.Garvetro.Search {
           case VirtualSearchFieldType.QuotationType: {
               foreach (QuotationType item in Enum.GetValues(typeof(QuotationType))) {
                 {
-                  foreach (CultureInfo culture in GarvetroEngine.InstalledUICultures) {
+                  foreach (CultureInfo culture in CitaviEngine.InstalledUICultures) {
                     var name = EnumResources.ResourceManager.GetString("QuotationType_" + item.ToString(), culture);
                     if (StringComparer.Ordinal.Compare(Text, name) == 0) {
                       this.EnumValue = item;
@@ -92,7 +92,7 @@ namespace ZenlaNia.Garvetro.Search {
           case VirtualSearchFieldType.ReferenceType: {
               foreach (ReferenceTypeId item in Enum.GetValues(typeof(ReferenceTypeId))) {
                 {
-                  foreach (CultureInfo culture in GarvetroEngine.InstalledUICultures) {
+                  foreach (CultureInfo culture in CitaviEngine.InstalledUICultures) {
                     var name = ReferenceTypeLabels.ResourceManager.GetString(item.ToString(), culture);
                     if (StringComparer.Ordinal.Compare(Text, name) == 0) {
                       this.EnumValue = item;
@@ -110,7 +110,7 @@ namespace ZenlaNia.Garvetro.Search {
           case VirtualSearchFieldType.State: {
               foreach (TaskState item in Enum.GetValues(typeof(TaskState))) {
                 {
-                  foreach (CultureInfo culture in GarvetroEngine.InstalledUICultures) {
+                  foreach (CultureInfo culture in CitaviEngine.InstalledUICultures) {
                     var name = EnumResources.ResourceManager.GetString("TaskState_" + item.ToString(), culture);
                     if (StringComparer.Ordinal.Compare(Text, name) == 0) {
                       this.EnumValue = item;
@@ -128,7 +128,7 @@ namespace ZenlaNia.Garvetro.Search {
           case VirtualSearchFieldType.Importance: {
               foreach (TaskImportance item in Enum.GetValues(typeof(TaskImportance))) {
                 {
-                  foreach (CultureInfo culture in GarvetroEngine.InstalledUICultures) {
+                  foreach (CultureInfo culture in CitaviEngine.InstalledUICultures) {
                     var name = EnumResources.ResourceManager.GetString("TaskImportance_" + item.ToString(), culture);
                     if (StringComparer.Ordinal.Compare(Text, name) == 0) {
                       this.EnumValue = item;
@@ -146,7 +146,7 @@ namespace ZenlaNia.Garvetro.Search {
           case VirtualSearchFieldType.UpdateType: {
               foreach (UpdateType item in Enum.GetValues(typeof(UpdateType))) {
                 {
-                  foreach (CultureInfo culture in GarvetroEngine.InstalledUICultures) {
+                  foreach (CultureInfo culture in CitaviEngine.InstalledUICultures) {
                     var name = EnumResources.ResourceManager.GetString("UpdateType_" + item.ToString(), culture);
                     if (StringComparer.Ordinal.Compare(Text, name) == 0) {
                       this.EnumValue = item;

@@ -7,9 +7,9 @@ using Azure.Storage.Blobs.Specialized;
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
-using ZenlaNia.Garvetro.Licensing;
+using ZenlaNia.Citavi.Licensing;
 
-namespace ZenlaNia.Garvetro.Settings
+namespace ZenlaNia.Citavi.Settings
 {
   public class OrganizationSetting
   {
@@ -40,7 +40,7 @@ namespace ZenlaNia.Garvetro.Settings
       // The key is inserted into the query string without escaping.
       var url = UrlBuilder.Combine(UrlConstants.Authority, "api", "DeleteOrganizationSetting", $"?settingsKey={Key}");
       var requestMessage = new HttpRequestMessage(HttpMethod.Get, new Uri(url));
-      await GarvetroAccount.WebApiClient.SendToGarvetroApiAsync(requestMessage, token);
+      await CitaviAccount.WebApiClient.SendToCitaviApiAsync(requestMessage, token);
     }
 
     /// <summary>
@@ -96,7 +96,7 @@ namespace ZenlaNia.Garvetro.Settings
         Content = new StringContent(JsonConvert.SerializeObject(fileSaveModel), System.Text.Encoding.UTF8, "application/json"),
       };
 
-      var result = await GarvetroAccount.WebApiClient.SendToGarvetroApiAsync(request);
+      var result = await CitaviAccount.WebApiClient.SendToCitaviApiAsync(request);
       // A non-success status throws here, before any field is overwritten, so the object keeps its
       // previous values on failure.
       result.EnsureSuccessStatusCode();

@@ -3,9 +3,9 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
-using ZenlaNia.Garvetro.Licensing;
+using ZenlaNia.Citavi.Licensing;
 
-namespace ZenlaNia.Garvetro.Settings
+namespace ZenlaNia.Citavi.Settings
 {
   public class OrganizationSettingImportInfo
   {
@@ -25,7 +25,7 @@ namespace ZenlaNia.Garvetro.Settings
     public async Task<OrganizationSetting> GetOrganizationSettingUpdateAsync()
     {
       // Signed-out users get null without any request, the same result as "no update".
-      if (GarvetroAccount.IsLoggedIn == false) return null;
+      if (CitaviAccount.IsLoggedIn == false) return null;
 
       Telemetry.TrackTrace($"OrganizationSetting GetUpdateAsync: {AccountName}:{Name}", SeverityLevel.Verbose);
 
@@ -34,7 +34,7 @@ namespace ZenlaNia.Garvetro.Settings
       var url = UrlBuilder.Combine(UrlConstants.Authority, "api", "GetOrganizationSetting", $"?settingsKey={Key}&updatedOn={UpdatedOn.ToString("yyyy-MM-dd HH:mm:ss")}");
       try
       {
-        var view = await GarvetroAccount.WebApiClient.GetFromGarvetroApiAsync(url);
+        var view = await CitaviAccount.WebApiClient.GetFromCitaviApiAsync(url);
         var organizationSetting = JsonConvert.DeserializeObject<OrganizationSetting>(await view.Content.ReadAsStringAsync());
 
         // A null body from the server means nothing newer than UpdatedOn exists.

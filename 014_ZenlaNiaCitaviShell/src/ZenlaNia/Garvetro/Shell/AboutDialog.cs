@@ -1,11 +1,11 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using ZenlaNia.Garvetro.Shell.Properties;
+using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using ZenlaNia.Net;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	/// <summary>
 	/// Represents a form which allows user to see some information about Garvetro.
@@ -29,7 +29,7 @@ namespace ZenlaNia.Garvetro.Shell
 			Environment.ResetVersionCache( );
 			versionBuildValueLabel.Text = Environment.InformationalVersion.ToString( );
 
-			garvetroLogoPictureBox.Image = Program.GarvetroLogo;
+			garvetroLogoPictureBox.Image = Program.CitaviLogo;
 			base.OnLoad( e );
 		}
 		protected override void OnKeyDown(System.Windows.Forms.KeyEventArgs e)
@@ -73,7 +73,7 @@ namespace ZenlaNia.Garvetro.Shell
 		}
 		private void vistitLabel_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
-			OnlineLinks.ShowGarvetroOnline(this);
+			OnlineLinks.ShowCitaviOnline(this);
 		}
 		private void licenceAgreementLabel_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
@@ -131,7 +131,7 @@ namespace ZenlaNia.Garvetro.Shell
             // 
             // garvetroLogoPictureBox
             // 
-            this.garvetroLogoPictureBox.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.GarvetroLogo;
+            this.garvetroLogoPictureBox.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.CitaviLogo;
             this.garvetroLogoPictureBox.Location = new System.Drawing.Point(20, 20);
             this.garvetroLogoPictureBox.Name = "garvetroLogoPictureBox";
             this.garvetroLogoPictureBox.Size = new System.Drawing.Size(175, 58);
@@ -195,7 +195,7 @@ namespace ZenlaNia.Garvetro.Shell
             this.Controls.Add(this.garvetroLogoPictureBox);
             this.Controls.Add(this.versionLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-            this.Icon = global::ZenlaNia.Garvetro.Shell.Properties.Resources.QuoteBubble;
+            this.Icon = global::ZenlaNia.Citavi.Shell.Properties.Resources.QuoteBubble;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "AboutDialog";

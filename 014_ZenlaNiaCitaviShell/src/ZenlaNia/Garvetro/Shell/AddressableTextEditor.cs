@@ -1,6 +1,6 @@
-using ZenlaNia.Garvetro.Citations;
-using ZenlaNia.Garvetro.Composition;
-using ZenlaNia.Garvetro.Shell.Properties;
+using ZenlaNia.Citavi.Citations;
+using ZenlaNia.Citavi.Composition;
+using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Logging;
 using ZenlaNia.WordProcessing;
@@ -15,7 +15,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	/// <summary>
 	/// One shared instance per editor type, reached through the static properties or

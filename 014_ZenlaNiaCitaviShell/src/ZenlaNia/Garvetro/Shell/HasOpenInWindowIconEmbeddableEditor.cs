@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	/// <summary>
 	/// Grid editor for bool cells that only draws an icon. It never takes focus or keys, and its

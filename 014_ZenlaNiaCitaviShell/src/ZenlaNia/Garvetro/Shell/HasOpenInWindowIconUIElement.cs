@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	/// <summary>
 	/// Cell element that draws the icon and opens the knowledge item's form on a left click.

@@ -2,15 +2,15 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinStatusBar;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Controls;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Shell.Properties;
+using ZenlaNia.Citavi.Controls;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Pdf;
 using ZenlaNia.WordProcessing;
-using sc = ZenlaNia.Garvetro.Shell.Constants.Style;
+using sc = ZenlaNia.Citavi.Shell.Constants.Style;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -19,9 +19,9 @@ using System.Text.RegularExpressions;
 using System.Timers;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
-	public partial class KnowledgeItemTextForm : ProjectShellForm, IGarvetroEntityDataForm, IMessageFilter
+	public partial class KnowledgeItemTextForm : ProjectShellForm, ICitaviEntityDataForm, IMessageFilter
 	{
 		#region Methods
 
@@ -290,7 +290,7 @@ namespace ZenlaNia.Garvetro.Shell
 			if (!(sender is KnowledgeItem knowledgeItem))
 				return;
 
-			var garvetroPropertyChangeEvent = (e as GarvetroPropertyChangedEventArgs);
+			var garvetroPropertyChangeEvent = (e as CitaviPropertyChangedEventArgs);
 			var descriptor = garvetroPropertyChangeEvent?.PropertyDescriptor as KnowledgeItemPropertyDescriptor;
 
 			//If _inPlaceEditorClosing and if we are in the Reference Editor trying to Reset this form

@@ -4,7 +4,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
   /// <summary>
   /// Non-focusable editor for boolean cells that only supplies Label1UIElement, which does all

@@ -1,12 +1,12 @@
 using Infragistics.Win;
-using ZenlaNia.Garvetro.Shell.Properties;
+using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
   /// <summary>
   /// Draws a centred flag for a boolean cell and flips the reference's second label on a left

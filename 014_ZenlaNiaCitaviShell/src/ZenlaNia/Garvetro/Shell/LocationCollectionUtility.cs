@@ -1,9 +1,9 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Shell.Controls.Preview;
-using ZenlaNia.Garvetro.Shell.Presenters;
-using ZenlaNia.Garvetro.Shell.ViewModels;
+using ZenlaNia.Citavi.Shell.Controls.Preview;
+using ZenlaNia.Citavi.Shell.Presenters;
+using ZenlaNia.Citavi.Shell.ViewModels;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using ZenlaNia.Garvetro.Settings;
+using ZenlaNia.Citavi.Settings;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -13,7 +13,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
     ///<summary>This class provides extension methods to handle common location operations, such as renaming, attaching or copying files.</summary>
     public static class LocationCollectionUtility

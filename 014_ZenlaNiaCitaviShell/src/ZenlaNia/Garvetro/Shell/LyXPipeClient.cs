@@ -6,7 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	static class LyXPipeClient
 	{

@@ -4,25 +4,25 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.AzureShared.V3;
-using ZenlaNia.Garvetro;
-using ZenlaNia.Garvetro.Collaboration.References;
-using ZenlaNia.Garvetro.Composition;
-using ZenlaNia.Garvetro.Connectors.References;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.RichTextEditor;
-using ZenlaNia.Garvetro.Search;
-using ZenlaNia.Garvetro.Shell.Controls;
-using ZenlaNia.Garvetro.Shell.Controls.Editors;
-using ZenlaNia.Garvetro.Shell.Controls.KnowledgeOrganization;
-using ZenlaNia.Garvetro.Shell.Controls.LiteratureOrganization;
-using ZenlaNia.Garvetro.Shell.Controls.Preview;
-using ZenlaNia.Garvetro.Shell.Controls.References;
-using ZenlaNia.Garvetro.Shell.Controls.SmartRepeaters;
-using ZenlaNia.Garvetro.Shell.Controls.TaskPlanner;
-using ZenlaNia.Garvetro.Shell.ProTaskPane.Controls;
-using ZenlaNia.Garvetro.Templates;
-using ZenlaNia.Garvetro.ValueObjects;
-using ZenlaNia.Garvetro.VisualStudio.Code.Shell.Forms;
+using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.Collaboration.References;
+using ZenlaNia.Citavi.Composition;
+using ZenlaNia.Citavi.Connectors.References;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.RichTextEditor;
+using ZenlaNia.Citavi.Search;
+using ZenlaNia.Citavi.Shell.Controls;
+using ZenlaNia.Citavi.Shell.Controls.Editors;
+using ZenlaNia.Citavi.Shell.Controls.KnowledgeOrganization;
+using ZenlaNia.Citavi.Shell.Controls.LiteratureOrganization;
+using ZenlaNia.Citavi.Shell.Controls.Preview;
+using ZenlaNia.Citavi.Shell.Controls.References;
+using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
+using ZenlaNia.Citavi.Shell.Controls.TaskPlanner;
+using ZenlaNia.Citavi.Shell.ProTaskPane.Controls;
+using ZenlaNia.Citavi.Templates;
+using ZenlaNia.Citavi.ValueObjects;
+using ZenlaNia.Citavi.VisualStudio.Code.Shell.Forms;
 using ZenlaNia.Collaboration.ValueObjects;
 using ZenlaNia.Collections;
 using ZenlaNia.Collections.Specialized;
@@ -41,63 +41,19 @@ using System.Net.Http;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	public partial class MainForm : ProjectShellForm, ISupportReferenceSelection
 	{
 		#region Fields
 
-		bool _overviewTabPageInitialized;
-
-		ZenlaNia.Controls.ExplorerBar mainExplorerBar;
-		ZenlaNia.Controls.SplitContainerEx contentSplitContainer;
-		ZenlaNia.Controls.SplitContainerEx tableOfContentsEvaluationSplitContainer;
-		ZenlaNia.Controls.SplitContainerEx tasksAndLocationsSplitContainer;
-		internal ZenlaNia.Controls.TabControl referenceEditorTabControl;
-		ZenlaNia.Garvetro.Shell.Controls.SmartRepeaters.ReferenceSmartRepeater overviewSmartRepeater;
-		ZenlaNia.Controls.SplitContainerEx contextSplitContainer;
-		ZenlaNia.Controls.SplitContainerEx keywordsCategoriesSplitContainer;
-		ZenlaNia.Controls.CollapsiblePanel centerPanel;
-		ZenlaNia.Controls.SplitContainerEx entityLinksSplitContainer;
-		internal ZenlaNia.Garvetro.Shell.Controls.Editors.CategoryEditor knowledgeOrganizerCategoriesEditor;
-		ZenlaNia.Controls.SplitContainerEx entityLinksTextLinksSplitContainer;
-		internal ZenlaNia.Garvetro.Shell.Controls.Editors.CategoryEditor referenceEditorCategoriesEditor;
-		ZenlaNia.Controls.DesktopAlert desktopAlert;
 		#endregion Fields
 
 		#region Instance fields
 
-		bool _contentTabPageInitialized;
-		bool _contextTabPageInitialized;
-		bool _tasksAndLocationsTabPageInitialized;
-		bool _referenceEditorFilterTabsInitialized;
-		bool _taskPlannerInitialized;
-		private const string NewChatMessageAlertKey = "NewChatMessage";
-		private const string CloudConnectivityAlertKey = "CloudConnectivityAlert";
-		private const string PdfExportFinishedAlertKey = "PdfExportFinishedAlertKey ";
-		private const string AttachmentCachingStartedAlertKey = "AttachmentCachingStarted";
-		private const string SaveFaultedAlertKey = "SaveFaulted";
-		private const string DesktopAlertCloudAlertKey = "CloudAlert";
-		private const string ElementCutMessageKey = "ElementCut";
-		private Reference _activeReference;
-
 		#endregion Instance fields
 
 		#region Properties
-
-		public Reference ActiveReference { get; set; }
-
-		public MainFormReferencesTabPage ActiveReferenceEditorTabPage { get; set; }
-
-		public RightPaneTab ActiveRightPaneTab { get; set; }
-
-		public MainFormWorkspace ActiveWorkspace { get; set; }
-
-		public ZenlaNia.Garvetro.Shell.Controls.Preview.PreviewControl PreviewControl { get; }
-
-		public bool IsCenterPaneCollapsed { get; set; }
-
-		public bool IsRightPaneCollapsed { get; set; }
 
 		#endregion Properties
 
@@ -281,22 +237,22 @@ namespace ZenlaNia.Garvetro.Shell
 				case DesktopAlertContext.LazyUpdateOfKnowledgeItemsWithNoCategory:
 					info.Caption = ZenlaNia.Resources.Strings.DesktopAlertCaption_Hint;
 					info.Text = Strings.LazyUpdateOfKnowledgeItemsWithNoCategories;
-					info.FooterText = ZenlaNia.Resources.ControlTexts.GarvetroMessageBox_dontShowMessageAgainCheckBox;
+					info.FooterText = ZenlaNia.Resources.ControlTexts.CitaviMessageBox_dontShowMessageAgainCheckBox;
 					break;
 				case DesktopAlertContext.LazyUpdateOfKnowledgeItemsWithNoKeyword:
 					info.Caption = ZenlaNia.Resources.Strings.DesktopAlertCaption_Hint;
 					info.Text = Strings.LazyUpdateOfKnowledgeItemsWithNoKeywords;
-					info.FooterText = ZenlaNia.Resources.ControlTexts.GarvetroMessageBox_dontShowMessageAgainCheckBox;
+					info.FooterText = ZenlaNia.Resources.ControlTexts.CitaviMessageBox_dontShowMessageAgainCheckBox;
 					break;
 				case DesktopAlertContext.LazyUpdateOfKnowledgeItemsWithNoGroup:
 					info.Caption = ZenlaNia.Resources.Strings.DesktopAlertCaption_Hint;
 					info.Text = Strings.LazyUpdateOfKnowledgeItemsWithNoGroup;
-					info.FooterText = ZenlaNia.Resources.ControlTexts.GarvetroMessageBox_dontShowMessageAgainCheckBox;
+					info.FooterText = ZenlaNia.Resources.ControlTexts.CitaviMessageBox_dontShowMessageAgainCheckBox;
 					break;
 				case DesktopAlertContext.LazyUpdateOfReferencesWithNoCategory:
 					info.Caption = ZenlaNia.Resources.Strings.DesktopAlertCaption_Hint;
 					info.Text = Strings.LazyUpdateOfReferencesWithNoCategories;
-					info.FooterText = ZenlaNia.Resources.ControlTexts.GarvetroMessageBox_dontShowMessageAgainCheckBox;
+					info.FooterText = ZenlaNia.Resources.ControlTexts.CitaviMessageBox_dontShowMessageAgainCheckBox;
 					break;
 				case DesktopAlertContext.LazyUpdateOfReferencesWithNoKeyword:
 					info.Caption = ZenlaNia.Resources.Strings.DesktopAlertCaption_Hint;
@@ -304,13 +260,13 @@ namespace ZenlaNia.Garvetro.Shell
 					// others use the alert's default placement.
 					info.ScreenLocation = new Point(200, 200);
 					info.Text = Strings.LazyUpdateOfReferencesWithNoKeywords;
-					info.FooterText = ZenlaNia.Resources.ControlTexts.GarvetroMessageBox_dontShowMessageAgainCheckBox;
+					info.FooterText = ZenlaNia.Resources.ControlTexts.CitaviMessageBox_dontShowMessageAgainCheckBox;
 					break;
 				case DesktopAlertContext.LazyUpdateOfReferencesWithNoGroup:
 					info.Caption = ZenlaNia.Resources.Strings.DesktopAlertCaption_Hint;
 					info.ScreenLocation = new Point(200, 200);
 					info.Text = Strings.LazyUpdateOfReferencesWithNoGroup;
-					info.FooterText = ZenlaNia.Resources.ControlTexts.GarvetroMessageBox_dontShowMessageAgainCheckBox;
+					info.FooterText = ZenlaNia.Resources.ControlTexts.CitaviMessageBox_dontShowMessageAgainCheckBox;
 					break;
 				case DesktopAlertContext.LostConnectionToCloud:
 					// Lost connection has its own method with a keyed, non-closing alert, so this

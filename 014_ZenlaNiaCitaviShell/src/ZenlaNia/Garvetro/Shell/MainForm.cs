@@ -4,36 +4,16 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinStatusBar;
-using ZenlaNia.Garvetro.Shell.Controls.Editors;
-using ZenlaNia.Garvetro.Shell.Controls.Preview;
-using ZenlaNia.Garvetro.Shell.Controls.SmartRepeaters;
+using ZenlaNia.Citavi.Shell.Controls.Editors;
+using ZenlaNia.Citavi.Shell.Controls.Preview;
+using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
     public partial class MainForm : ISupportReferenceSelection
     {
-        System.Windows.Forms.Panel _aiPaperSearchResultsPanel;
-        int _aiPaperSearchDisplayedCount;
-        int _aiPaperSearchAlreadyInProjectCount;
-        Reference _aiPaperSearchActiveReference;
-        System.Windows.Forms.Panel _aiPaperSearchSelectedCard;
-        bool _observingProjectAllCategories;
-        bool _observingProjectKnowledgeItems;
-        bool _observingProjectAllTaskItems;
-        bool _observingProjectReferences;
-        bool _observingProjectReferencesWithNoCatgoryOrKeyword;
-        KnowledgeItemFilterSet _knowledgeOrganizerFilterSet;
-        KnowledgeItemFilterSet _referenceEditorQuotationsFilterSet;
-        internal ZenlaNia.Controls.StatusBar statusBar;
-        LocationSmartRepeater locationsSmartRepeater;
-        LocationSmartRepeater uriLocationsSmartRepeater;
-        internal CategoryEditor knowledgeOrganizerCategoriesEditor;
-        Reference _activeReference;
-        readonly List<ZenlaNia.Controls.CheckBox> _aiPaperSearchResultCheckBoxes = [];
-        AiPaperSearchPreviewMode _aiPaperSearchPreviewMode = AiPaperSearchPreviewMode.Abstract;
-        HashSet<Location> _smartRepeaterLocationSubscriptions = new HashSet<Location>();
 
         /// <summary>
         /// Removes the result cards for papers that were just imported and keeps the AI paper
@@ -127,20 +107,20 @@ namespace ZenlaNia.Garvetro.Shell
             if (start)
             {
                 statusBar.Panels["BusyIndicatorAnimation"].Control.Click += this.BusyIndicatorControlClick;
-                GarvetroEngine.BackgroundTasks.CollectionChanged += this.BackgroundTasks_CollectionChanged;
-                GarvetroEngine.BackgroundTasks.BackgroundTaskFaulted += this.BackgroundTasks_BackgroundTaskFaulted;
-                GarvetroEngine.BackgroundTasks.BackgroundTaskCompleted += this.BackgroundTasks_BackgroundTaskCompleted;
-                GarvetroEngine.BackgroundTasks.BackgroundTaskCleanupCompleted += this.BackgroundTasks_BackgroundTaskCleanupCompleted;
-                GarvetroEngine.BackgroundTasks.BackgroundTaskRestarted += this.BackgroundTasks_BackgroundTaskRestarted;
+                CitaviEngine.BackgroundTasks.CollectionChanged += this.BackgroundTasks_CollectionChanged;
+                CitaviEngine.BackgroundTasks.BackgroundTaskFaulted += this.BackgroundTasks_BackgroundTaskFaulted;
+                CitaviEngine.BackgroundTasks.BackgroundTaskCompleted += this.BackgroundTasks_BackgroundTaskCompleted;
+                CitaviEngine.BackgroundTasks.BackgroundTaskCleanupCompleted += this.BackgroundTasks_BackgroundTaskCleanupCompleted;
+                CitaviEngine.BackgroundTasks.BackgroundTaskRestarted += this.BackgroundTasks_BackgroundTaskRestarted;
             }
             else
             {
                 statusBar.Panels["BusyIndicatorAnimation"].Control.Click -= this.BusyIndicatorControlClick;
-                GarvetroEngine.BackgroundTasks.CollectionChanged -= this.BackgroundTasks_CollectionChanged;
-                GarvetroEngine.BackgroundTasks.BackgroundTaskFaulted -= this.BackgroundTasks_BackgroundTaskFaulted;
-                GarvetroEngine.BackgroundTasks.BackgroundTaskCompleted -= this.BackgroundTasks_BackgroundTaskCompleted;
-                GarvetroEngine.BackgroundTasks.BackgroundTaskCleanupCompleted -= this.BackgroundTasks_BackgroundTaskCleanupCompleted;
-                GarvetroEngine.BackgroundTasks.BackgroundTaskRestarted -= this.BackgroundTasks_BackgroundTaskRestarted;
+                CitaviEngine.BackgroundTasks.CollectionChanged -= this.BackgroundTasks_CollectionChanged;
+                CitaviEngine.BackgroundTasks.BackgroundTaskFaulted -= this.BackgroundTasks_BackgroundTaskFaulted;
+                CitaviEngine.BackgroundTasks.BackgroundTaskCompleted -= this.BackgroundTasks_BackgroundTaskCompleted;
+                CitaviEngine.BackgroundTasks.BackgroundTaskCleanupCompleted -= this.BackgroundTasks_BackgroundTaskCleanupCompleted;
+                CitaviEngine.BackgroundTasks.BackgroundTaskRestarted -= this.BackgroundTasks_BackgroundTaskRestarted;
             }
         }
         /// <summary>
@@ -389,8 +369,6 @@ namespace ZenlaNia.Garvetro.Shell
                 _previewControl.BrowserDocumentCompleted -= _previewControl_BrowserDocumentCompleted;
             }
         }
-        public PreviewControl PreviewControl => _previewControl;
-        internal PreviewControl _previewControl;
         /// <summary>
         /// The flag makes start and stop idempotent. A repeated start never adds a second handler,
         /// and a stop without a start does nothing.

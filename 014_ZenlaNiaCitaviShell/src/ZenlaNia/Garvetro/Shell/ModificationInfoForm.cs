@@ -1,5 +1,5 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Metadata;
+using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
@@ -8,7 +8,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
     public class ModificationInfoForm : ProjectShellForm
     {

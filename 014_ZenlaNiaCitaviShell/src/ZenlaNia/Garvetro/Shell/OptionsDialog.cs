@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
     public partial class OptionsDialog : FormBase
     {
@@ -308,7 +308,7 @@ namespace ZenlaNia.Garvetro.Shell
         {
             if (!telemetryScopeTraceCheckBox.Checked || _initializing) return;
 
-            using (var msgBox = new GarvetroMessageBox(this))
+            using (var msgBox = new CitaviMessageBox(this))
             {
                 msgBox.Description = Resources.Strings.QuestionTracingActivatedSendSessionId;
                 msgBox.Icon = MessageBoxIcon.Question;
@@ -387,7 +387,7 @@ namespace ZenlaNia.Garvetro.Shell
 
             // The current user data folder comes from the engine configuration, not from the
             // editor text.
-            var userDataFolder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.UserData);
+            var userDataFolder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UserData);
             var backupFolder = new System.IO.DirectoryInfo(backupFolderPathEditor.Text);
 
             // When the backup folder lies under the current user data folder, it moves with it and
@@ -414,11 +414,11 @@ namespace ZenlaNia.Garvetro.Shell
         /// </summary>
         private async void installSetupBetaLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            await Program.CheckForGarvetroUpdateAsync(this, true, BuildType.Beta);
+            await Program.CheckForCitaviUpdateAsync(this, true, BuildType.Beta);
         }
         private async void installSetupAlphaLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            await Program.CheckForGarvetroUpdateAsync(this, true, BuildType.Alpha);
+            await Program.CheckForCitaviUpdateAsync(this, true, BuildType.Alpha);
         }
         private void transformerTabControl_SelectedTabChanged(object sender, Infragistics.Win.UltraWinTabControl.SelectedTabChangedEventArgs e)
         {

@@ -1,8 +1,8 @@
-using ZenlaNia.Garvetro;
+using ZenlaNia.Citavi;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
         public partial class ProjectPropertiesDialog : ProjectShellForm
         {
@@ -50,7 +50,7 @@ namespace ZenlaNia.Garvetro.Shell
 
                 private ZenlaNia.Controls.Button cancelledButton;
 
-                private ZenlaNia.Garvetro.Shell.Controls.Help.GarvetroHelpBox helpBox;
+                private ZenlaNia.Citavi.Shell.Controls.Help.CitaviHelpBox helpBox;
 
                 /// <summary>
                 /// A Windows Forms Timer raises Tick on the UI thread, so its handler can touch the

@@ -1,6 +1,6 @@
 using ZenlaNia.Collections;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	/// <summary>
 	/// Change-notifying list of project shells; only this assembly can create it or remove items.

@@ -1,7 +1,7 @@
-using ZenlaNia.Garvetro.Citations;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Shell.ViewModels;
-using ZenlaNia.Garvetro.ViewModels;
+using ZenlaNia.Citavi.Citations;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Shell.ViewModels;
+using ZenlaNia.Citavi.ViewModels;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.DocumentWorkbenchPdfViewer;
 using ZenlaNia.Controls.DocumentWorkbenchPdfViewer.OcrView;
@@ -27,7 +27,7 @@ using Infragistics.Win.UltraWinSchedule;
 using Infragistics.Win.UltraWinToolbars;
 using PostSharp.Patterns.Model;
 
-namespace ZenlaNia.Garvetro.Shell {
+namespace ZenlaNia.Citavi.Shell {
 	public partial class PublicationAssistant : ProjectShellForm, IUIElementDrawFilter {
 		#region Private Methods
 

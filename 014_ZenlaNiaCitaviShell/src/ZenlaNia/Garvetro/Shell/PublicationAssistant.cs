@@ -1,6 +1,6 @@
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Settings;
+using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
     public partial class PublicationAssistant : ProjectShellForm, Infragistics.Win.IUIElementDrawFilter
     {

@@ -1,5 +1,5 @@
 using Infragistics.Win;
-using ZenlaNia.Garvetro.Shell.Properties;
+using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using System;
@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
   /// <summary>
   /// Draws five stars for a short rating and sets the reference's rating from the star that was

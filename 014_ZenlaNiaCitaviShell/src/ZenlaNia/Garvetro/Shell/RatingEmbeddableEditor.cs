@@ -4,7 +4,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
   /// <summary>
   /// Non-focusable editor for short rating cells that only supplies RatingUIElement, which does the

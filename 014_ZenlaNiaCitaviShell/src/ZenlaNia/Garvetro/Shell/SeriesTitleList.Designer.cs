@@ -5,11 +5,11 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
-using ZenlaNia.Garvetro.Shell.Controls.Help;
-using ZenlaNia.Garvetro.Shell.Properties;
+using ZenlaNia.Citavi.Shell.Controls.Help;
+using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
     partial class SeriesTitleList
     {
@@ -119,7 +119,7 @@ namespace ZenlaNia.Garvetro.Shell
 			Infragistics.Win.Appearance MainGrid_DisplayLayout_Override_RowAppearance = new Infragistics.Win.Appearance();
 			Infragistics.Win.Appearance MainGrid_DisplayLayout_Override_TemplateAddRowAppearance = new Infragistics.Win.Appearance();
 			Infragistics.Win.UltraWinScrollBar.ScrollBarLook MainGrid_DisplayLayout_ScrollBarLook = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
-			this.helpBox = new GarvetroHelpBox();
+			this.helpBox = new CitaviHelpBox();
 			this.toolbarsManager = new ZenlaNia.Controls.ToolbarsManager(this.components);
 			this._SeriesTitleList_Toolbars_Dock_Area_Left = new Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea();
 			this._SeriesTitleList_Toolbars_Dock_Area_Right = new Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea();
@@ -147,7 +147,7 @@ namespace ZenlaNia.Garvetro.Shell
 			// 
 			this.toolbarsManager.DesignerFlags = 1;
 			this.toolbarsManager.DockWithinContainer = this;
-			this.toolbarsManager.DockWithinContainerBaseType = typeof(ZenlaNia.Garvetro.Shell.ProjectShellForm);
+			this.toolbarsManager.DockWithinContainerBaseType = typeof(ZenlaNia.Citavi.Shell.ProjectShellForm);
 			this.toolbarsManager.ShowFullMenusDelay = 500;
 			_SeriesTitleList_Toolbars_Dock_Area_Left_Toolbar.DockedColumn = 0;
 			_SeriesTitleList_Toolbars_Dock_Area_Left_Toolbar.DockedRow = 0;
@@ -518,7 +518,7 @@ namespace ZenlaNia.Garvetro.Shell
 			// mainGridBindingSource
 			// 
 			this.mainGridBindingSource.AllowNew = false;
-			this.mainGridBindingSource.DataSource = typeof(ZenlaNia.Garvetro.Shell.SeriesTitleListDisplayCollection);
+			this.mainGridBindingSource.DataSource = typeof(ZenlaNia.Citavi.Shell.SeriesTitleListDisplayCollection);
 			// 
 			// SeriesTitleList
 			// 
@@ -533,7 +533,7 @@ namespace ZenlaNia.Garvetro.Shell
 			this.Controls.Add(this._SeriesTitleList_Toolbars_Dock_Area_Top);
 			this.MinimumSize = new System.Drawing.Size(500, 300);
 			this.Name = "SeriesTitleList";
-			this.StaticHelpContext = ZenlaNia.Garvetro.Shell.HelpContext.SeriesTitleList;
+			this.StaticHelpContext = ZenlaNia.Citavi.Shell.HelpContext.SeriesTitleList;
 			this.Text = "Schlagwörter";
 			((System.ComponentModel.ISupportInitialize)(this.toolbarsManager)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.mainGrid)).EndInit();
@@ -553,6 +553,6 @@ namespace ZenlaNia.Garvetro.Shell
 		private ZenlaNia.Controls.UltraGrid mainGrid;
 		private ZenlaNia.Controls.TextEditor goToEditor;
 		private System.Windows.Forms.BindingSource mainGridBindingSource;
-		private GarvetroHelpBox helpBox;
+		private CitaviHelpBox helpBox;
 	}
 }

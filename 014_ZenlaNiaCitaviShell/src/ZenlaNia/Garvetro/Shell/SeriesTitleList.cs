@@ -11,15 +11,15 @@ using Infragistics.Shared;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.Composition;
-using ZenlaNia.Garvetro.Shell.Controls.Help;
-using ZenlaNia.Garvetro.Shell.Properties;
+using ZenlaNia.Citavi.Composition;
+using ZenlaNia.Citavi.Shell.Controls.Help;
+using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	public partial class SeriesTitleList : ProjectShellForm
 	{
@@ -281,7 +281,7 @@ namespace ZenlaNia.Garvetro.Shell
 			base.LocalizeToolbars();
 
 			toolbarsManager.Toolbars["Standard"].Tools["Merge"].InstanceProps.Caption = Tools.Merge_ToolbarInstance;
-			MainToolbarsManager.Tools["ImportFromGarvetroProject"].SharedProps.Caption = Tools.ImportFromGarvetroProject;
+			MainToolbarsManager.Tools["ImportFromGarvetroProject"].SharedProps.Caption = Tools.ImportFromCitaviProject;
 		}
 
 		void ObserveMainGrid(bool start)
@@ -313,7 +313,7 @@ namespace ZenlaNia.Garvetro.Shell
 				toolbarsManager.Tools["Copy"].SharedProps.Enabled = hasRow;
 				toolbarsManager.Tools["Delete"].SharedProps.Enabled = isOwner && hasRow;
 				toolbarsManager.Tools["Merge"].SharedProps.Enabled = isOwner && hasRow;
-				toolbarsManager.Tools["Paste"].SharedProps.Enabled = isOwner && GarvetroClipboard.ContainsEntityCollection<SeriesTitle>();
+				toolbarsManager.Tools["Paste"].SharedProps.Enabled = isOwner && CitaviClipboard.ContainsEntityCollection<SeriesTitle>();
 				toolbarsManager.Tools["CollapseAll"].SharedProps.Enabled = mainGrid.Rows.Count > 0;
 				toolbarsManager.Tools["ExpandAll"].SharedProps.Enabled = mainGrid.Rows.Count > 0;
 			}
@@ -533,7 +533,7 @@ namespace ZenlaNia.Garvetro.Shell
 						try
 						{
 							Cursor = Cursors.WaitCursor;
-							var data = GarvetroClipboard.GetEntityCollection<SeriesTitle>();
+							var data = CitaviClipboard.GetEntityCollection<SeriesTitle>();
 							Project.SeriesTitles.AddRange(data.Entities.ToList());
 						}
 						catch(Exception ex)
@@ -822,13 +822,13 @@ namespace ZenlaNia.Garvetro.Shell
 		{
 			try
 			{
-				if(e.Data.GetDataPresent(typeof(GarvetroEntityDragDropHelper)) == false)
+				if(e.Data.GetDataPresent(typeof(CitaviEntityDragDropHelper)) == false)
 					goto DoNotDrop;
 
 				if(Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Owner)
 					goto DoNotDrop;
 
-				var cedd = e.Data.GetData(typeof(GarvetroEntityDragDropHelper)) as GarvetroEntityDragDropHelper;
+				var cedd = e.Data.GetData(typeof(CitaviEntityDragDropHelper)) as CitaviEntityDragDropHelper;
 				if(cedd.GetProject() != Project)
 					goto DoNotDrop;
 
@@ -858,7 +858,7 @@ namespace ZenlaNia.Garvetro.Shell
 
 				if(Program.Settings.Warnings.MergeSeriesTitlesDragDrop)
 				{
-					using(var dialog = new GarvetroMessageBox(this))
+					using(var dialog = new CitaviMessageBox(this))
 					{
 						dialog.Icon = MessageBoxIcon.Warning;
 
@@ -919,13 +919,13 @@ namespace ZenlaNia.Garvetro.Shell
 
 		private void mainGrid_DragOver(object sender, DragEventArgs e)
 		{
-			if(e.Data.GetDataPresent(typeof(GarvetroEntityDragDropHelper)) == false)
+			if(e.Data.GetDataPresent(typeof(CitaviEntityDragDropHelper)) == false)
 				goto DoNotDrop;
 
 			if(Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Owner)
 				goto DoNotDrop;
 
-			var cedd = e.Data.GetData(typeof(GarvetroEntityDragDropHelper)) as GarvetroEntityDragDropHelper;
+			var cedd = e.Data.GetData(typeof(CitaviEntityDragDropHelper)) as CitaviEntityDragDropHelper;
 			if(cedd.GetProject() != Project)
 				goto DoNotDrop;
 
@@ -1015,7 +1015,7 @@ namespace ZenlaNia.Garvetro.Shell
 			else
 			{
 				var sourceList = mainGrid.Selected.Rows.GetSourceItems<SeriesTitle, SeriesTitleListDisplayItem>();
-				var ddHelper = new GarvetroEntityDragDropHelper(sourceList);
+				var ddHelper = new CitaviEntityDragDropHelper(sourceList);
 
 				if(Environment.OSVersion.Version.Major >= 6)
 				{
@@ -1049,7 +1049,7 @@ namespace ZenlaNia.Garvetro.Shell
 						// The hotspot sits below the image (twice its height), so the cursor
 						// appears above the drag picture rather than on top of it.
 						var cursorHotspot = new Point(canvas.Width - Control2.ScaleX(50), canvas.Height * 2);
-						DragSourceHelper.DoDragDrop(mainGrid, canvas, cursorHotspot, DragDropEffects.Move, new KeyValuePair<string, object>(typeof(GarvetroEntityDragDropHelper).FullName, ddHelper));
+						DragSourceHelper.DoDragDrop(mainGrid, canvas, cursorHotspot, DragDropEffects.Move, new KeyValuePair<string, object>(typeof(CitaviEntityDragDropHelper).FullName, ddHelper));
 					}
 				}
 				else

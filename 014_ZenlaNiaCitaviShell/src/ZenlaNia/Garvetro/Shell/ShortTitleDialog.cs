@@ -1,5 +1,5 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro;
+using ZenlaNia.Citavi;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
@@ -7,7 +7,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
     public class ShortTitleDialog : ProjectShellForm
     {

@@ -1,12 +1,12 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using ZenlaNia.Garvetro.Citations;
+using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	public class UngroupedReferencesSettingsForm : ProjectShellForm
 	{

@@ -1,10 +1,10 @@
 using Infragistics.Shared;
 using Infragistics.Win.UltraWinTree;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using ZenlaNia.Garvetro.DataExchange;
-using ZenlaNia.Garvetro.Licensing;
-using ZenlaNia.Garvetro.Settings;
-using ZenlaNia.Garvetro.Shell.Enums;
+using ZenlaNia.Citavi.DataExchange;
+using ZenlaNia.Citavi.Licensing;
+using ZenlaNia.Citavi.Settings;
+using ZenlaNia.Citavi.Shell.Enums;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
@@ -14,7 +14,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
 	public partial class WelcomeWizardDialog : FormBase
 	{
@@ -137,7 +137,7 @@ namespace ZenlaNia.Garvetro.Shell
 		{
 			// Double-clicking a legacy project moves it to the local list only when no account is
 			// logged in.
-			if (!GarvetroAccount.IsLoggedIn && legacyProjectsTree.SelectedNodes.Count == 1)
+			if (!CitaviAccount.IsLoggedIn && legacyProjectsTree.SelectedNodes.Count == 1)
 			{
 				sqliteProjectsAddButton_Click(sender, e);
 			}
@@ -211,7 +211,7 @@ namespace ZenlaNia.Garvetro.Shell
 			}
 		}
 
-		private void showGarvetroAccountHelpLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+		private void showCitaviAccountHelpLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			try
 			{
@@ -225,7 +225,7 @@ namespace ZenlaNia.Garvetro.Shell
 
 		private void sqliteProjectsFolderLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			var preferLocalAppData = Program.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.ProgramData);
+			var preferLocalAppData = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProgramData);
 			using (var dialog = new CommonOpenFileDialog())
 			{
 				dialog.IsFolderPicker = true;

@@ -1,10 +1,10 @@
-using ZenlaNia.Garvetro.ApplicationColor.Extensions;
+using ZenlaNia.Citavi.ApplicationColor.Extensions;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Drawing;
 using ZenlaNia.PropertyCollections;
 using System;
 
-namespace ZenlaNia.Garvetro.Shell
+namespace ZenlaNia.Citavi.Shell
 {
     public static class WordProcessorUtility
     {

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
 
-namespace ZenlaNia.Garvetro.DbServer.Management.Shell
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
     /// <summary>
     /// Interaktionslogik für ConvertGarvetro5DatabasesView.xaml
@@ -146,7 +146,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
             // The window cannot be closed while any conversion is still running.
             if (Servers?.Any(i => i.IsConverting) == true)
             {
-                MessageBox.Show(this, ZenlaNia.Resources.DbServerManager.DbServerManager_CancelDialogAfterProcess, ZenlaNia.Garvetro.DbServer.Management.Shell.App.Title, MessageBoxButton.OK, MessageBoxImage.Information);
+                MessageBox.Show(this, ZenlaNia.Resources.DbServerManager.DbServerManager_CancelDialogAfterProcess, ZenlaNia.Citavi.DbServer.Management.Shell.App.Title, MessageBoxButton.OK, MessageBoxImage.Information);
                 e.Cancel = true;
             }
         }

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows;
 using System.Windows.Documents;
 
-namespace ZenlaNia.Garvetro.DbServer.Management.Shell
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
     /// <summary>
     /// Interaktionslogik für ConvertionBackupWarningView.xaml

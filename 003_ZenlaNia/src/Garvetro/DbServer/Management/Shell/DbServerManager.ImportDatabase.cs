@@ -1,16 +1,16 @@
 using System;
 
 using System.Security;
-using ZenlaNia.Garvetro;
+using ZenlaNia.Citavi;
 using System.Data.Common;
 
 using SF = ZenlaNia.Resources.DbServerManager;
 using System.Windows;
-using ZenlaNia.Garvetro.DbServer.Management.Shell;
-using ZenlaNia.Garvetro.DbServer.Management;
-using ZenlaNia.Garvetro.Persistence.SqlScripts.SQL_Server;
+using ZenlaNia.Citavi.DbServer.Management.Shell;
+using ZenlaNia.Citavi.DbServer.Management;
+using ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Server;
 
-namespace ZenlaNia.Garvetro.DbServer.Management.Shell
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
     public class ImportDatabase : EntityBase
     {

@@ -3,10 +3,10 @@ using System.Windows.Controls;
 using System.Diagnostics;
 using System.Windows.Documents;
 using System.Windows.Input;
-using ZenlaNia.Garvetro.DbServer.Management.Shell;
+using ZenlaNia.Citavi.DbServer.Management.Shell;
 using System.Drawing;
 
-namespace ZenlaNia.Garvetro.DbServer.Management.Shell
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
     /// <summary>
     /// Interaktionslogik für InvalidLicenseCombinationView.xaml
@@ -24,7 +24,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
         public InvalidLicenseCombinationView()
         {
             InitializeComponent();
-            this.Title = ZenlaNia.Garvetro.DbServer.Management.Shell.App.Title;
+            this.Title = ZenlaNia.Citavi.DbServer.Management.Shell.App.Title;
             this.DataContext = this;
         }
         #endregion

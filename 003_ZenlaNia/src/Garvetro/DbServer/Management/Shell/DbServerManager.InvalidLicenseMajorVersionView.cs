@@ -3,10 +3,10 @@ using System.Windows.Controls;
 using System.Diagnostics;
 using System.Windows.Documents;
 using System.Windows.Input;
-using ZenlaNia.Garvetro.DbServer.Management.Shell;
+using ZenlaNia.Citavi.DbServer.Management.Shell;
 using System.Drawing;
 
-namespace ZenlaNia.Garvetro.DbServer.Management.Shell
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
     /// <summary>
     /// Interaktionslogik für InvalidLicenseMajorVersionView.xaml
@@ -26,7 +26,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
         public InvalidLicenseMajorVersionView(int licenseMajorVersion)
         {
             InitializeComponent();
-            this.Title = ZenlaNia.Garvetro.DbServer.Management.Shell.App.Title;
+            this.Title = ZenlaNia.Citavi.DbServer.Management.Shell.App.Title;
             _licenseMajorVersion = licenseMajorVersion;
             // Bindings in the XAML resolve against this window, so the properties below must stay
             // public.

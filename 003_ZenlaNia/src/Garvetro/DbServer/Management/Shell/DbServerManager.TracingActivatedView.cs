@@ -2,9 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Drawing;
 
-using ZenlaNia.Garvetro.DbServer.Management.Shell;
+using ZenlaNia.Citavi.DbServer.Management.Shell;
 
-namespace ZenlaNia.Garvetro.DbServer.Management.Shell
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
     #region TracingActivatedView
     /// <summary>

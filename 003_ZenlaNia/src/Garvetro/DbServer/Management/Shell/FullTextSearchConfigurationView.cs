@@ -9,11 +9,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
-using ZenlaNia.Garvetro.DbServer.Management.Shell.Properties;
-using ZenlaNia.Garvetro.Persistence.SqlScripts.SQL_Server;
+using ZenlaNia.Citavi.DbServer.Management.Shell.Properties;
+using ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Server;
 using ZenlaNia.Resources;
 
-namespace ZenlaNia.Garvetro.DbServer.Management.Shell
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
     /// <summary>
     /// Interaktionslogik für FullTextSearchConfigurationView.xaml
@@ -133,7 +133,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
 
         private void BrowseTo_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            Process.Start(ZenlaNia.Garvetro.DbServer.Management.Shell.Properties.Settings.Default.ManualURLFullText);
+            Process.Start(ZenlaNia.Citavi.DbServer.Management.Shell.Properties.Settings.Default.ManualURLFullText);
         }
 
         private void Confirm_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)

@@ -12,13 +12,13 @@ using System.Windows;
 using System.Windows.Input;
 using Microsoft.Win32;
 using Microsoft.Data.SqlClient;
-using ZenlaNia.Garvetro.Persistence;
-using ZenlaNia.Garvetro.Settings;
+using ZenlaNia.Citavi.Persistence;
+using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Resources;
 using IO = System.IO;
 using System.Data.Common;
 
-namespace ZenlaNia.Garvetro.DbServer.Management.Shell
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
     public class MainViewModel : ViewModelBase
     {
@@ -46,7 +46,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
 
             // Refresh reads IsStarting and skips auto-selecting a connection while it is set.
             this.IsStarting = true;
-            GarvetroEngine.RegisterAssemblies();
+            CitaviEngine.RegisterAssemblies();
 
             // Tracing starts enabled when telemetry is already in DevOnly scope.
             if (ZenlaNia.ApplicationInsights.Telemetry.GlobalScope == ApplicationInsights.TelemetryScope.DevOnly)
@@ -191,7 +191,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
                 argToFile = args.FirstOrDefault(arg => SqlConnectionParser.IsValidConnectionString(arg));
                 if (argToFile != null)
                 {
-                    var builder = new GarvetroSqlConnectionStringBuilder(argToFile);
+                    var builder = new CitaviSqlConnectionStringBuilder(argToFile);
                     // A server is built here only when the connection string names a schema.
                     // Without one, only the raw string is returned, and InitializeAsync passes it
                     // to the connection wizard.
@@ -326,7 +326,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
                     var onlineServers = new List<KeyValuePair<ServerEntry, Server>>();
                     // Legacy settings are cleaned before loading, so only entries that survive the
                     // cleanup are offered for conversion.
-                    await SettingsProvider.CleanGarvetro5SettingsAsync(cancellationToken);
+                    await SettingsProvider.CleanCitavi5SettingsAsync(cancellationToken);
                     Settings garvetro5Settings = SettingsProvider.LoadGarvetro5Settings();
                     if (garvetro5Settings.Servers != null && garvetro5Settings.Servers.Any())
                     {
@@ -703,7 +703,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
 
                 foreach (var managedUser in await CurrentServer.GetNotGarvetroUsersAsync(managedUsers, cancellationToken))
                 {
-                    await CurrentServer.AllowUserGarvetroUsingAsync(managedUser.User, cancellationToken);
+                    await CurrentServer.AllowUserCitaviUsingAsync(managedUser.User, cancellationToken);
                 }
 
                 // The busy state is cleared before the modal dialog, so it does not stay on while
@@ -1113,9 +1113,9 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
             &&  CurrentServer.CurrentUser != null
             &&  RightsManager.CanUpdateSchemaVersion
             && (CurrentSchema.Properties.GarvetroVersion != null
-                && (CurrentSchema.Properties.GarvetroVersion < GarvetroEngine.DBVersion
-                    || CurrentSchema.Properties.GarvetroVersion == GarvetroEngine.DBVersion
-                    && CurrentSchema.Properties.GarvetroServiceRelease < GarvetroEngine.SqlServerServiceRelease));
+                && (CurrentSchema.Properties.GarvetroVersion < CitaviEngine.DBVersion
+                    || CurrentSchema.Properties.GarvetroVersion == CitaviEngine.DBVersion
+                    && CurrentSchema.Properties.GarvetroServiceRelease < CitaviEngine.SqlServerServiceRelease));
 
         private async void UpdateSchemaVersion_Execute(Object sender)
         {
@@ -1357,7 +1357,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
                 if (saveDialog.ShowDialog().Value)
                 {
                     // The project file carries the schema name, so opening it selects the project.
-                    var createConnection = new GarvetroSqlConnectionStringBuilder(builder.ConnectionString)
+                    var createConnection = new CitaviSqlConnectionStringBuilder(builder.ConnectionString)
                     {
                         Schema = CurrentSchema.Name
                     };
@@ -1445,7 +1445,7 @@ namespace ZenlaNia.Garvetro.DbServer.Management.Shell
 
                 if (saveDialog.ShowDialog().Value)
                 {
-                    var createConnection = new GarvetroSqlConnectionStringBuilder(builder.ConnectionString);
+                    var createConnection = new CitaviSqlConnectionStringBuilder(builder.ConnectionString);
 
                     if (!createConnection.IntegratedSecurity)
                     {

@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 
-namespace ZenlaNia.Garvetro.DataExchange.RightFind
+namespace ZenlaNia.Citavi.DataExchange.RightFind
 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "14.1.0.0 (NJsonSchema v11.0.2.0 (Newtonsoft.Json v13.0.0.0))")]
     public class JsonWebToken

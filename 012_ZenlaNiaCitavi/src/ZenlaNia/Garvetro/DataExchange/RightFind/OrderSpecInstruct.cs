@@ -1,6 +1,6 @@
 using System.CodeDom.Compiler;
 
-namespace ZenlaNia.Garvetro.DataExchange.RightFind
+namespace ZenlaNia.Citavi.DataExchange.RightFind
 {
 	[GeneratedCode("NJsonSchema", "14.1.0.0 (NJsonSchema v11.0.2.0 (Newtonsoft.Json v13.0.0.0))")]
 	public enum OrderSpecInstruct : long

@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.DataExchange.RightFind
+namespace ZenlaNia.Citavi.DataExchange.RightFind
 {
 	/// <summary>
 	///     <para>

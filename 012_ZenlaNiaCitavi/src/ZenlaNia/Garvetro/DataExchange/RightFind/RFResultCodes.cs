@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.DataExchange.RightFind
+namespace ZenlaNia.Citavi.DataExchange.RightFind
 {
 	/// <summary>
 	/// These numbers are the ordering service's own codes and must not be renumbered. Three values

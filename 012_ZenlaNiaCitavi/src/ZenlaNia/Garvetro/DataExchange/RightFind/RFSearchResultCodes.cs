@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.DataExchange.RightFind
+namespace ZenlaNia.Citavi.DataExchange.RightFind
 {
 	/// <summary>
 	/// GeneralError and ClientNotAuthorized swap numbers compared with RFGetSourcesResultCodes (2

@@ -2,7 +2,7 @@ using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
-namespace ZenlaNia.Garvetro.DataExchange.WorldCatModel
+namespace ZenlaNia.Citavi.DataExchange.WorldCatModel
 {
 	/// <summary>
 	/// Values travel in JSON as the EnumMember text, not the number. No member is 0, so an unset

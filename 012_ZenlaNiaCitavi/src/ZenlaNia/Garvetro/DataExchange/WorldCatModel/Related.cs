@@ -9,7 +9,7 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json;
 using System.Text;
 
-namespace ZenlaNia.Garvetro.DataExchange.WorldCatModel
+namespace ZenlaNia.Citavi.DataExchange.WorldCatModel
 { 
     /// <summary>
     /// Contains relationships with other containers or items in the WorldCat Works third level data.

@@ -8,7 +8,7 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json;
 using System.Text;
 
-namespace ZenlaNia.Garvetro.DataExchange.WorldCatModel
+namespace ZenlaNia.Citavi.DataExchange.WorldCatModel
 { 
     /// <summary>
     /// Contains a reference to a work that has been reproduced.

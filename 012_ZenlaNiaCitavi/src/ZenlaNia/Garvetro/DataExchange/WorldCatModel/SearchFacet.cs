@@ -8,7 +8,7 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json;
 using System.Text;
 
-namespace ZenlaNia.Garvetro.DataExchange.WorldCatModel
+namespace ZenlaNia.Citavi.DataExchange.WorldCatModel
 { 
     /// <summary>
     /// Contains the advanced search codes, the types of search indexes, and the filters, refinements, and narrow-down descriptors associated with advanced search codes and search indexes.

@@ -8,7 +8,7 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json;
 using System.Text;
 
-namespace ZenlaNia.Garvetro.DataExchange.WorldCatModel
+namespace ZenlaNia.Citavi.DataExchange.WorldCatModel
 { 
     /// <summary>
     /// Contains all the source content associated with a creatively-packaged work.&lt;p&gt;A &lt;code&gt;source&lt;/code&gt; is a periodical or other sequentially published title, or a collection, which is part of a creatively-packaged work.

@@ -1,5 +1,5 @@
 using Infragistics.Win.UltraWinEditors;
-using ZenlaNia.Garvetro.BackOffice;
+using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Controls;
 using System;
 using System.Collections.Generic;
@@ -7,7 +7,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell.StyleEditor
+namespace ZenlaNia.Citavi.Shell.StyleEditor
 {
     public partial class CitationStyleSettingsDialog : FormBase
     {

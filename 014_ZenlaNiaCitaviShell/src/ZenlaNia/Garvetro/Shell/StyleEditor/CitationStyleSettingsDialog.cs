@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell.StyleEditor
+namespace ZenlaNia.Citavi.Shell.StyleEditor
 {
 	public partial class CitationStyleSettingsDialog : FormBase
 	{

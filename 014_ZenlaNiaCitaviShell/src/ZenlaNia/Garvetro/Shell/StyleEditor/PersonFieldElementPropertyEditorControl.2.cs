@@ -1,6 +1,6 @@
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinEditors;
-using ZenlaNia.Garvetro.Citations;
+using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.Helpers;
 using ZenlaNia.Drawing;
@@ -10,7 +10,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using FontStyle = ZenlaNia.Drawing.FontStyle;
 
-namespace ZenlaNia.Garvetro.Shell.StyleEditor
+namespace ZenlaNia.Citavi.Shell.StyleEditor
 {
   internal partial class PersonFieldElementPropertyEditorControl : UserControl, IPropertyEditorControl
   {

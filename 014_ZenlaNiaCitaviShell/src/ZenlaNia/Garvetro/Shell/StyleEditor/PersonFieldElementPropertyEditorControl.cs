@@ -1,11 +1,11 @@
-using ZenlaNia.Garvetro.Citations;
+using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using System.Globalization;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell.StyleEditor
+namespace ZenlaNia.Citavi.Shell.StyleEditor
 {
 	using StyleEditor = ZenlaNia.Resources.StyleEditor;
 

@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.Persistence.SqlScripts.SQL_Azure
+namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Azure
 {
 	using System;
 	using System.Collections.Generic;
@@ -7,8 +7,8 @@ namespace ZenlaNia.Garvetro.Persistence.SqlScripts.SQL_Azure
 	
 	#line 1 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
 using System;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Persistence.SqlScripts;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Persistence.SqlScripts;
 
 #line default
 #line hidden
@@ -16,7 +16,7 @@ using ZenlaNia.Garvetro.Persistence.SqlScripts;
 	#line 1 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
 using System.Linq;
 using System.Collections.Generic;
-using ZenlaNia.Garvetro.Shared;
+using ZenlaNia.Citavi.Shared;
 
 #line default
 #line hidden
@@ -28,43 +28,43 @@ using Environment = System.Environment;
 #line hidden
 	
 	#line 10 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Garvetro.Shared.Services.CloudService;
+using ZenlaNia.Citavi.Shared.Services.CloudService;
 
 #line default
 #line hidden
 	
 	#line 9 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Garvetro.Shared.Utils;
+using ZenlaNia.Citavi.Shared.Utils;
 
 #line default
 #line hidden
 	
 	#line 7 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Garvetro.Shared;
+using ZenlaNia.Citavi.Shared;
 
 #line default
 #line hidden
 	
 	#line 14 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Garvetro.Shared.Services.Storage;
+using ZenlaNia.Citavi.Shared.Services.Storage;
 
 #line default
 #line hidden
 	
 	#line 13 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Garvetro.Shared.Services;
+using ZenlaNia.Citavi.Shared.Services;
 
 #line default
 #line hidden
 	
 	#line 1 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Garvetro.Persistence.SqlScripts;
+using ZenlaNia.Citavi.Persistence.SqlScripts;
 
 #line default
 #line hidden
 	
 	#line 11 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Garvetro.Shared.Storage.ExtensionMethods;
+using ZenlaNia.Citavi.Shared.Storage.ExtensionMethods;
 
 #line default
 #line hidden

@@ -1,7 +1,7 @@
 using System.CodeDom.Compiler;
 using Microsoft.Data.SqlClient;
 
-namespace ZenlaNia.Garvetro.Persistence.SqlScripts.SQL_Server
+namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Server
 {
 
 	#region CreateSqlServerDatabase

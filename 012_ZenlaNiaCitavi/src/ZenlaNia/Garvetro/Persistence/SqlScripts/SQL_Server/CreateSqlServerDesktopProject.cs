@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.Persistence.SqlScripts.SQL_Server
+namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Server
 {
   using System;
   using System.Linq;

@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.Persistence.SqlScripts.SQL_Server
+namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Server
 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.TextTemplating", "16.0.0.0")]
     public class DropSqlServerProjectFullTextSearch : DropSqlServerProjectFullTextSearchBase

@@ -2,9 +2,9 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Garvetro.BackOffice;
-using ZenlaNia.Garvetro.DataExchange;
-using ZenlaNia.Garvetro.Settings;
+using ZenlaNia.Citavi.BackOffice;
+using ZenlaNia.Citavi.DataExchange;
+using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using System;
@@ -16,9 +16,9 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
+namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 {
-    public class TransformerListControl : GarvetroUserControl, IUIElementDrawFilter
+    public class TransformerListControl : CitaviUserControl, IUIElementDrawFilter
     {
         #region Variables
 
@@ -36,7 +36,7 @@ namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
         private TransformerFavoriteType _transformerFavoriteType;
         private System.ComponentModel.IContainer components = null;
 
-        private List<Garvetro.DataExchange.Transformer> _licensedDatabaseTransformer;
+        private List<Citavi.DataExchange.Transformer> _licensedDatabaseTransformer;
         bool _showVersionInfo;
 
         #endregion
@@ -237,7 +237,7 @@ namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
                     if (i.Id.ToString() == "eeefd3a0-be77-4683-8bc2-ed302660d75f")
                         continue;
 
-                    var folder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(GarvetroFolder.Transformers);
+                    var folder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Transformers);
                     var transformer = Program.Engine.TransformerManager.GetById(i.Id);
 
                     // Prüfen, ob Dateiname befüllt ist
@@ -507,11 +507,11 @@ namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
                             _transformerFavoriteType == TransformerFavoriteType.ImportPdf ||
                             _transformerFavoriteType == TransformerFavoriteType.ImportWeb)
                         {
-                            if (!Program.CanConnectToGarvetroServer(this, Resources.Strings.ConnectionToGarvetroServerFailed_OnlineTransformer, true)) return;
+                            if (!Program.CanConnectToCitaviServer(this, Resources.Strings.ConnectionToGarvetroServerFailed_OnlineTransformer, true)) return;
                         }
                         else
                         {
-                            if (!Program.CanConnectToGarvetroServer(this, Resources.Strings.ConnectionToGarvetroServerFailed_ImportExportTransformer, true)) return;
+                            if (!Program.CanConnectToCitaviServer(this, Resources.Strings.ConnectionToCitaviServerFailed_ImportExportTransformer, true)) return;
                         }
 
                         using (TransformerFavoriteDialogEx dialog = new TransformerFavoriteDialogEx(_transformerFavoriteType))
@@ -637,7 +637,7 @@ namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
                     case "TransformerFindAuto":
 
                         bool hasProblems = false;
-                        var informationProvider = new Garvetro.DataExchange.InformationProvider(Program.Engine.TransformerManager);
+                        var informationProvider = new Citavi.DataExchange.InformationProvider(Program.Engine.TransformerManager);
 
                         try
                         {
@@ -773,11 +773,11 @@ namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
 
         public void SelectTransformers(List<Guid> transformerIdList)
         {
-            List<Garvetro.DataExchange.Transformer> transformerList = new List<Garvetro.DataExchange.Transformer>();
+            List<Citavi.DataExchange.Transformer> transformerList = new List<Citavi.DataExchange.Transformer>();
 
             foreach (Guid id in transformerIdList)
             {
-                Garvetro.DataExchange.Transformer transformer = Project.Engine.TransformerManager.GetById(id);
+                Citavi.DataExchange.Transformer transformer = Project.Engine.TransformerManager.GetById(id);
                 if (transformer == null)
                     continue;
 
@@ -821,7 +821,7 @@ namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
                 }
             }
 
-            using (GarvetroTextMessageBox dialog = new GarvetroTextMessageBox(parent, transformersInformation.ToString().Trim()))
+            using (CitaviTextMessageBox dialog = new CitaviTextMessageBox(parent, transformersInformation.ToString().Trim()))
             {
                 if (dialog.Height > Control2.ScaleY(500))
                 {
@@ -1175,22 +1175,22 @@ namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
             this.mainToolbarsManager.Toolbars.AddRange(new Infragistics.Win.UltraWinToolbars.UltraToolbar[] {
             _TransformerList_Toolbar_0});
             appearance27.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(102)))), ((int)(((byte)(204)))));
-            appearance27.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.Add;
+            appearance27.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.Add;
             buttonTool9.SharedPropsInternal.AppearancesSmall.Appearance = appearance27;
             buttonTool9.SharedPropsInternal.Caption = "TransformerAddTransformer";
             buttonTool9.SharedPropsInternal.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.ImageAndText;
             buttonTool9.SharedPropsInternal.Shortcut = System.Windows.Forms.Shortcut.CtrlA;
-            appearance28.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.ArrowBlueUp;
+            appearance28.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.ArrowBlueUp;
             _TransformerList_Toolbar_0_Tool_1_2.SharedPropsInternal.AppearancesSmall.Appearance = appearance28;
             _TransformerList_Toolbar_0_Tool_1_2.SharedPropsInternal.Caption = "MoveUp";
-            appearance29.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.ArrowBlueDown;
+            appearance29.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.ArrowBlueDown;
             _TransformerList_Toolbar_0_Tool_2_3.SharedPropsInternal.AppearancesSmall.Appearance = appearance29;
             _TransformerList_Toolbar_0_Tool_2_3.SharedPropsInternal.Caption = "MoveDown";
-            appearance30.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.Delete;
+            appearance30.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.Delete;
             _TransformerList_Toolbar_0_Tool_3_3.SharedPropsInternal.AppearancesSmall.Appearance = appearance30;
             _TransformerList_Toolbar_0_Tool_3_3.SharedPropsInternal.Caption = "Remove";
             appearance31.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(102)))), ((int)(((byte)(204)))));
-            appearance31.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.Add;
+            appearance31.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.Add;
             _TransformerList_Toolbar_0_Tool_5_2.SharedPropsInternal.AppearancesSmall.Appearance = appearance31;
             _TransformerList_Toolbar_0_Tool_5_2.SharedPropsInternal.Caption = "TransformerFindAuto";
             _TransformerList_Toolbar_0_Tool_5_2.SharedPropsInternal.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.TextOnlyAlways;
@@ -1207,19 +1207,19 @@ namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
             _TransformerList_Toolbar_0_Tool_4_1,
             _TransformerList_Toolbar_0_Tool_5_1,
             _TransformerList_Toolbar_0_Tool_6});
-            appearance106.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.SortAscending;
+            appearance106.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.SortAscending;
             buttonTool1.SharedPropsInternal.AppearancesSmall.Appearance = appearance106;
             buttonTool1.SharedPropsInternal.Caption = "SortAsc";
-            appearance107.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.SortDescending;
+            appearance107.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.SortDescending;
             buttonTool4.SharedPropsInternal.AppearancesSmall.Appearance = appearance107;
             buttonTool4.SharedPropsInternal.Caption = "SortDesc";
             buttonTool5.SharedPropsInternal.Caption = "DeselectAll";
             buttonTool6.SharedPropsInternal.Caption = "SelectAll";
-            appearance108.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.Gear;
+            appearance108.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.Gear;
             buttonTool7.SharedPropsInternal.AppearancesSmall.Appearance = appearance108;
             buttonTool7.SharedPropsInternal.Caption = "NewTransformer";
             buttonTool7.SharedPropsInternal.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.ImageAndText;
-            appearance109.Image = global::ZenlaNia.Garvetro.Shell.Properties.Resources.Edit;
+            appearance109.Image = global::ZenlaNia.Citavi.Shell.Properties.Resources.Edit;
             buttonTool8.SharedPropsInternal.AppearancesSmall.Appearance = appearance109;
             buttonTool8.SharedPropsInternal.Caption = "TransformerEdit";
             this.mainToolbarsManager.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
@@ -1256,10 +1256,10 @@ namespace ZenlaNia.Garvetro.Shell.Controls.DataExchange
             | System.Windows.Forms.AnchorStyles.Right)));
             this.transformerTree.BorderStyle = Infragistics.Win.UIElementBorderStyle.None;
             this.transformerTree.DrawsFocusRect = Infragistics.Win.DefaultableBoolean.False;
-            this.transformerTree.ExpansionIndicatorImageCollapsed = global::ZenlaNia.Garvetro.Shell.Properties.Resources.TriangleClosed;
-            this.transformerTree.ExpansionIndicatorImageCollapsedHotTracked = global::ZenlaNia.Garvetro.Shell.Properties.Resources.TriangleClosedHover;
-            this.transformerTree.ExpansionIndicatorImageExpanded = global::ZenlaNia.Garvetro.Shell.Properties.Resources.TriangleOpen;
-            this.transformerTree.ExpansionIndicatorImageExpandedHotTracked = global::ZenlaNia.Garvetro.Shell.Properties.Resources.TriangleOpenHover;
+            this.transformerTree.ExpansionIndicatorImageCollapsed = global::ZenlaNia.Citavi.Shell.Properties.Resources.TriangleClosed;
+            this.transformerTree.ExpansionIndicatorImageCollapsedHotTracked = global::ZenlaNia.Citavi.Shell.Properties.Resources.TriangleClosedHover;
+            this.transformerTree.ExpansionIndicatorImageExpanded = global::ZenlaNia.Citavi.Shell.Properties.Resources.TriangleOpen;
+            this.transformerTree.ExpansionIndicatorImageExpandedHotTracked = global::ZenlaNia.Citavi.Shell.Properties.Resources.TriangleOpenHover;
             this.transformerTree.ExpansionIndicatorSize = new System.Drawing.Size(16, 16);
             this.transformerTree.FullRowSelect = true;
             this.transformerTree.HideSelection = false;

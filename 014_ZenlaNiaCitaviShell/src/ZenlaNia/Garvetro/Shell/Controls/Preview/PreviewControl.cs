@@ -20,10 +20,10 @@ using GdPicture;
 using IdentityModel.Client;
 using Infragistics.Win.UltraWinStatusBar;
 using Microsoft.Office.Interop.Word;
-using ZenlaNia.Garvetro.Metadata;
-using ZenlaNia.Garvetro.Services;
-using ZenlaNia.Garvetro.Shell.Dialogs;
-using ZenlaNia.Garvetro.Shell.ViewModels;
+using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Services;
+using ZenlaNia.Citavi.Shell.Dialogs;
+using ZenlaNia.Citavi.Shell.ViewModels;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Epub;
@@ -32,16 +32,16 @@ using ZenlaNia.Resources;
 using ZenlaNia.WordProcessing;
 using Control = System.Windows.Forms.Control;
 using DataTable = System.Data.DataTable;
-using Location = ZenlaNia.Garvetro.Location;
+using Location = ZenlaNia.Citavi.Location;
 using Process = System.Diagnostics.Process;
 using Shortcut = System.Windows.Forms.Shortcut;
 
-namespace ZenlaNia.Garvetro.Shell.Controls.Preview
+namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {
 	/// <summary>
 	/// Provides a preview of different preview types and their content.
 	/// </summary>
-	public partial class PreviewControl : GarvetroUserControl, IObserveChildControls
+	public partial class PreviewControl : CitaviUserControl, IObserveChildControls
 	{
 		#region Fields
 
@@ -181,10 +181,10 @@ namespace ZenlaNia.Garvetro.Shell.Controls.Preview
 					if (_pdfViewControl == null) return;
 					// Gets the selected text with the page index -1 and both flags false. If
 					// nothing is selected the content is null and the text stays empty.
-					var content = _pdfViewControl.GetSelectedContentFromType(Garvetro.Controls.Wpf.ContentType.Text, -1, false, false);
+					var content = _pdfViewControl.GetSelectedContentFromType(Citavi.Controls.Wpf.ContentType.Text, -1, false, false);
 					if (content != null)
 					{
-						text = ((Garvetro.Controls.Wpf.TextContent)content).Rtf;
+						text = ((Citavi.Controls.Wpf.TextContent)content).Rtf;
 					}
 					// The selection is cleared even when no text came back.
 					_pdfViewControl.ClearSelection();
@@ -419,7 +419,7 @@ namespace ZenlaNia.Garvetro.Shell.Controls.Preview
 			GC.Collect();
 		}
 
-		public void CreateKnowledgeItemPdfLink(KnowledgeItem knowledgeItem, ZenlaNia.Garvetro.Controls.Wpf.ContentType contentType)
+		public void CreateKnowledgeItemPdfLink(KnowledgeItem knowledgeItem, ZenlaNia.Citavi.Controls.Wpf.ContentType contentType)
 		{
 			if (_pdfViewControl == null) return;
 
@@ -443,7 +443,7 @@ namespace ZenlaNia.Garvetro.Shell.Controls.Preview
 			if (content == null) return;
 			if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.DirectQuotation && string.IsNullOrEmpty(knowledgeItem.Text))
 			{
-				if (content is Garvetro.Controls.Wpf.TextContent textContent)
+				if (content is Citavi.Controls.Wpf.TextContent textContent)
 				{
 					knowledgeItem.TextRtf = textContent.Rtf;
 				}

@@ -1,5 +1,5 @@
-using ZenlaNia.Garvetro.DataExchange.Export.Nvivo.Models;
-using ZenlaNia.Garvetro.DataExchange.Export.Nvivo.Repositories;
+using ZenlaNia.Citavi.DataExchange.Export.Nvivo.Models;
+using ZenlaNia.Citavi.DataExchange.Export.Nvivo.Repositories;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +8,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
 
-namespace ZenlaNia.Garvetro.DataExchange.Export.Nvivo.Services
+namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Services
 {
     /// <summary>
     /// Builds category folder records and their links, and serialises category layouts, for the

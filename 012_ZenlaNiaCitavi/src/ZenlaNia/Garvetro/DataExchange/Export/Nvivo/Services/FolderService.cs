@@ -1,12 +1,12 @@
-using ZenlaNia.Garvetro.DataExchange.Export.Nvivo.Models;
-using ZenlaNia.Garvetro.DataExchange.Export.Nvivo.Repositories;
+using ZenlaNia.Citavi.DataExchange.Export.Nvivo.Models;
+using ZenlaNia.Citavi.DataExchange.Export.Nvivo.Repositories;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 using System.Threading.Tasks;
 
-namespace ZenlaNia.Garvetro.DataExchange.Export.Nvivo.Services
+namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Services
 {
     /// <summary>
     /// Creates folder items together with the type 0 link that places each one under its parent.

@@ -1,6 +1,6 @@
 using System;
 
-namespace ZenlaNia.Garvetro.DataExchange.Export.Nvivo.Utils
+namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Utils
 {
     /// <summary>
     /// Predicates shared by the export code, returned as delegates so callers can pass them

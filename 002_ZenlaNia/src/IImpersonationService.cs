@@ -1,0 +1,8 @@
+using ZenlaNia.Security;
+
+namespace ZenlaNia;
+
+public interface IImpersonationService
+{
+    IImpersonation Create();
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ZenlaNia.Security;
+
+public interface IImpersonation : IDisposable
+{
+    void LogonUser(string domain, string username, string password);
+    void LogonUser(string domain, string username, string password, LogonType logonType);
+}

@@ -1,0 +1,15 @@
+namespace ZenlaNia.Security;
+
+/// <summary>
+/// The logon types of the Windows LogonUser function, with their native values.
+/// </summary>
+public enum LogonType
+{
+    Interactive = 2,
+    Network = 3,
+    Batch = 4,
+    Service = 5,
+    Unlock = 7,
+    NetworkCleartext = 8,
+    NewCredentials = 9
+}

@@ -1,0 +1,7 @@
+namespace ZenlaNia.ApplicationInsights
+{
+	public class GarretraEventTelemetry : GarretraTelemetry
+	{
+		public string Name { get; set; }
+	}
+}

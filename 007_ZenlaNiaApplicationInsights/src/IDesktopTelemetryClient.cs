@@ -1,0 +1,9 @@
+namespace ZenlaNia.ApplicationInsights
+{
+	public interface IDesktopTelemetryClient : ITelemetryClient
+	{
+		string GlobalSessionId { get; }
+
+		void SetGlobalScope(TelemetryScope value);
+	}
+}

@@ -1,0 +1,21 @@
+namespace System.Data
+{
+	/// <summary>
+	/// The kinds of database a project or a schema lives in. Several names stand for the same kind.
+	/// </summary>
+	public enum DatabaseType
+	{
+		SQLite,
+		Sqlite = SQLite,
+		SDB4,
+		SqlServer,
+		MSSQL = SqlServer,
+		SqlServerLegacy,
+		SqlServerCE,
+		AzureSqlDb,
+		SqlAzure = AzureSqlDb,
+		Web,
+		CommonSchema,
+		HSQLDB
+	}
+}

@@ -1,0 +1,13 @@
+namespace System
+{
+	/// <summary>
+	/// Date and time helpers.
+	/// </summary>
+	public static class DateTimeUtility
+	{
+		/// <summary>
+		/// The time without its fraction of a second (what the databases store).
+		/// </summary>
+		public static DateTime TrimToSecond(this DateTime value) => new DateTime(value.Ticks - value.Ticks % TimeSpan.TicksPerSecond, value.Kind);
+	}
+}

@@ -1,0 +1,17 @@
+namespace System
+{
+	/// <summary>
+	/// Helpers for any object.
+	/// </summary>
+	public static class ObjectUtility
+	{
+		/// <summary>
+		/// <see cref="object.ToString"/> that gives an empty string for null and <see cref="DBNull"/>.
+		/// </summary>
+		public static string ToStringSafe(this object value)
+		{
+			if (value == null || value is DBNull) return string.Empty;
+			return value.ToString() ?? string.Empty;
+		}
+	}
+}

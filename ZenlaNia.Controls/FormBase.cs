@@ -1,0 +1,249 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace ZenlaNia.Controls
+{
+	/// <summary>
+	/// Base of the program's forms and dialogs. On load it localizes the form, scales it, sets its start
+	/// location and size, applies the colour scheme, updates the GUI and then runs <see cref="LoadAsync"/>.
+	/// While the application is idle it keeps the GUI up to date. A dialog opened with an owner is centred
+	/// on that owner.
+	/// </summary>
+	public partial class FormBase : Form
+	{
+		#region Constructors
+
+		public FormBase() : this(null)
+		{
+		}
+
+		public FormBase(Form dialogOwner)
+		{
+			_dialogOwner = dialogOwner;
+			KeyPreview = true;
+			AutoScaleMode = AutoScaleMode.Font;
+			Font = Control.DefaultFont;
+			if (dialogOwner != null)
+			{
+				ShowInTaskbar = false;
+				StartPosition = FormStartPosition.CenterParent;
+			}
+		}
+
+		#endregion
+
+		#region Properties
+
+		readonly Form _dialogOwner;
+
+		/// <summary>The form that opened this one as a dialog, or null.</summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public Form DialogOwner
+		{
+			get { return _dialogOwner; }
+		}
+
+		/// <summary>The active control, followed down through nested containers to the one that has the focus.</summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public Control ActiveControlResolved
+		{
+			get
+			{
+				Control control = ActiveControl;
+				while (control is ContainerControl container && container.ActiveControl != null) control = container.ActiveControl;
+				return control;
+			}
+		}
+
+		/// <summary>True once OnLoad has localized and laid out the form.</summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public bool IsLoaded { get; private set; }
+
+		/// <summary>True while the mouse is over the form or one of its controls.</summary>
+		[Browsable(false)]
+		public virtual bool ContainsCursor
+		{
+			get { return !IsDisposed && IsHandleCreated && Visible && RectangleToScreen(ClientRectangle).Contains(Cursor.Position); }
+		}
+
+		#endregion
+
+		partial void OnColorSchemeLoad();
+
+		#region Load and layout
+
+		protected override void OnLoad(EventArgs e)
+		{
+			if (!DesignMode)
+			{
+				Localize();
+				ApplyScaling();
+				SetStartLocationAndSize();
+				OnColorSchemeLoad();
+				IsLoaded = true;
+				UpdateGui();
+				Application.Idle += Application_Idle;
+			}
+
+			base.OnLoad(e);
+
+			if (!DesignMode) RunLoadAsync();
+		}
+
+		async void RunLoadAsync()
+		{
+			try
+			{
+				await LoadAsync();
+			}
+			catch (ObjectDisposedException)
+			{
+				// The form was closed while it was still loading.
+			}
+			if (!IsDisposed) UpdateGui();
+		}
+
+		/// <summary>Loads data after the form is shown. Subclasses override it and await the base.</summary>
+		protected virtual Task LoadAsync()
+		{
+			return Task.FromResult(true);
+		}
+
+		/// <summary>Lets scaled forms adjust their layout; it ends with <see cref="PolishScaling"/>.</summary>
+		protected virtual void ApplyScaling()
+		{
+			PolishScaling();
+		}
+
+		/// <summary>Fine adjustments a form makes after scaling. The base does nothing.</summary>
+		protected virtual void PolishScaling()
+		{
+		}
+
+		/// <summary>
+		/// Places the form. A dialog is centred on its owner; a form larger than the working area of its
+		/// screen is shrunk to fit.
+		/// </summary>
+		protected virtual void SetStartLocationAndSize(bool ignoreOriginalStartPosition = false)
+		{
+			var screen = Screen.FromPoint(_dialogOwner != null ? _dialogOwner.Location : Location).WorkingArea;
+			if (Width > screen.Width) Width = screen.Width;
+			if (Height > screen.Height) Height = screen.Height;
+
+			if (_dialogOwner != null && (ignoreOriginalStartPosition || StartPosition == FormStartPosition.CenterParent))
+			{
+				StartPosition = FormStartPosition.Manual;
+				var owner = _dialogOwner.Bounds;
+				var location = new Point(owner.Left + (owner.Width - Width) / 2, owner.Top + (owner.Height - Height) / 2);
+				location.X = Math.Max(screen.Left, Math.Min(location.X, screen.Right - Width));
+				location.Y = Math.Max(screen.Top, Math.Min(location.Y, screen.Bottom - Height));
+				Location = location;
+			}
+		}
+
+		FormWindowState _lastWindowState = FormWindowState.Normal;
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			if (WindowState == FormWindowState.Maximized && _lastWindowState != FormWindowState.Maximized) OnMaximized();
+			_lastWindowState = WindowState;
+		}
+
+		/// <summary>Called when the window becomes maximized.</summary>
+		protected virtual void OnMaximized()
+		{
+		}
+
+		#endregion
+
+		#region Localization
+
+		/// <summary>Sets the texts of the form and its controls for the current culture.</summary>
+		public virtual void Localize()
+		{
+			LocalizeFormText();
+			LocalizeToolbars();
+		}
+
+		/// <summary>Sets the caption of the form.</summary>
+		public virtual void LocalizeFormText()
+		{
+		}
+
+		/// <summary>Sets the texts of the form's toolbars.</summary>
+		protected virtual void LocalizeToolbars()
+		{
+		}
+
+		#endregion
+
+		#region GUI updates
+
+		/// <summary>Brings enabled states and texts up to date. Called after load and while idle.</summary>
+		protected virtual void UpdateGui()
+		{
+			UpdateToolbars();
+			UpdateStatusBar();
+		}
+
+		/// <summary>Brings the tools of the form's toolbars up to date.</summary>
+		protected virtual void UpdateToolbars()
+		{
+		}
+
+		/// <summary>Brings the status bar up to date.</summary>
+		protected virtual void UpdateStatusBar()
+		{
+		}
+
+		Control _lastActiveControl;
+
+		void Application_Idle(object sender, EventArgs e)
+		{
+			if (IsDisposed || !IsHandleCreated || !Visible) return;
+			var active = ActiveControlResolved;
+			if (active != _lastActiveControl)
+			{
+				_lastActiveControl = active;
+				OnActiveControlChanged();
+			}
+			OnApplicationIdle();
+		}
+
+		/// <summary>Called when the focused control of the form changes.</summary>
+		protected virtual void OnActiveControlChanged()
+		{
+		}
+
+		/// <summary>Called whenever the application goes idle while the form is shown.</summary>
+		protected virtual void OnApplicationIdle()
+		{
+			if (Form.ActiveForm == this) UpdateGui();
+		}
+
+		#endregion
+
+		#region Closing
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			Application.Idle -= Application_Idle;
+			base.OnFormClosed(e);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			Application.Idle -= Application_Idle;
+			base.Dispose(disposing);
+		}
+
+		#endregion
+	}
+}

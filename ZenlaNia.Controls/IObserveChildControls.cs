@@ -1,0 +1,6 @@
+namespace ZenlaNia.Controls
+{
+	public interface IObserveChildControls
+	{
+	}
+}

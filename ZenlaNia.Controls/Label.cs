@@ -1,0 +1,192 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ZenlaNia.Controls
+{
+	/// <summary>
+	/// Label of the program's dialogs. It is a LinkLabel underneath: with a link <see cref="Style"/> the whole
+	/// text is one link and LinkClicked is raised, otherwise it paints as a plain label.
+	/// </summary>
+	public class Label : LinkLabel
+	{
+		#region Constructors
+
+		public Label()
+		{
+			LinkBehavior = LinkBehavior.HoverUnderline;
+			ApplyStyle();
+		}
+
+		#endregion
+
+		#region Properties
+
+		LabelStyle _style = LabelStyle.Default;
+
+		[DefaultValue(LabelStyle.Default)]
+		public LabelStyle Style
+		{
+			get { return _style; }
+			set
+			{
+				if (_style == value) return;
+				_style = value;
+				ApplyStyle();
+			}
+		}
+
+		bool _showFocusRectangle = true;
+
+		[DefaultValue(true)]
+		public bool ShowFocusRectangle
+		{
+			get { return _showFocusRectangle; }
+			set { _showFocusRectangle = value; Invalidate(); }
+		}
+
+		public bool IsLink
+		{
+			get { return IsLinkStyle(_style); }
+		}
+
+		protected override bool ShowFocusCues
+		{
+			get { return _showFocusRectangle && base.ShowFocusCues; }
+		}
+
+		#endregion
+
+		#region Methods
+
+		static bool IsLinkStyle(LabelStyle style)
+		{
+			switch (style)
+			{
+				case LabelStyle.Link:
+				case LabelStyle.LinkButton:
+				case LabelStyle.LinkLabel:
+				case LabelStyle.LinkLabelStyle:
+				case LabelStyle.SmallLink:
+				case LabelStyle.HyperLink:
+				case LabelStyle.Hyperlink:
+				case LabelStyle.TitleHyperlink:
+				case LabelStyle.Url:
+				case LabelStyle.UrlBold:
+					return true;
+			}
+			return false;
+		}
+
+		static float FontScale(LabelStyle style)
+		{
+			switch (style)
+			{
+				case LabelStyle.Title:
+				case LabelStyle.TitleLabel:
+				case LabelStyle.TitleHyperlink:
+				case LabelStyle.TitleInvalid:
+				case LabelStyle.LabelTitle1:
+				case LabelStyle.PageTitle:
+				case LabelStyle.FormTitle:
+				case LabelStyle.DialogHeader:
+				case LabelStyle.Wizard:
+				case LabelStyle.Header1:
+				case LabelStyle.Heading1:
+				case LabelStyle.Heading01:
+				case LabelStyle.InformationHeading1:
+					return 1.35f;
+				case LabelStyle.TitleLarge:
+				case LabelStyle.Big:
+				case LabelStyle.BoldHuge:
+				case LabelStyle.LabelBig:
+				case LabelStyle.Large:
+				case LabelStyle.LargeFont:
+				case LabelStyle.LargeSingleLine7:
+					return 1.6f;
+				case LabelStyle.Header:
+				case LabelStyle.Header2:
+				case LabelStyle.HeadLine:
+				case LabelStyle.Headline2:
+				case LabelStyle.Heading:
+				case LabelStyle.Heading2:
+				case LabelStyle.HeadingH2:
+				case LabelStyle.H2:
+					return 1.15f;
+				case LabelStyle.Small:
+				case LabelStyle.SmallLink:
+				case LabelStyle.Hint:
+					return 0.9f;
+			}
+			return 1f;
+		}
+
+		static bool IsBold(LabelStyle style)
+		{
+			switch (style)
+			{
+				case LabelStyle.Bold:
+				case LabelStyle.Bold2:
+				case LabelStyle.BoldHuge:
+				case LabelStyle.Strong:
+				case LabelStyle.CaptionBold:
+				case LabelStyle.ContentTL_Bold:
+				case LabelStyle.GroupTitle:
+				case LabelStyle.ControlTitle:
+				case LabelStyle.SectionHeader:
+				case LabelStyle.StatementHeadline:
+				case LabelStyle.Subhead:
+				case LabelStyle.Subheading:
+				case LabelStyle.Subheadline:
+				case LabelStyle.Subtitle:
+				case LabelStyle.ToolWindowSubTitle:
+				case LabelStyle.Heading3:
+				case LabelStyle.Heading6:
+				case LabelStyle.H3:
+				case LabelStyle.UrlBold:
+					return true;
+			}
+			return FontScale(style) > 1.1f;
+		}
+
+		void ApplyStyle()
+		{
+			var baseFont = Parent != null ? Parent.Font : Control.DefaultFont;
+			var scale = FontScale(_style);
+			var fontStyle = IsBold(_style) ? FontStyle.Bold : FontStyle.Regular;
+			if (scale != 1f || fontStyle != FontStyle.Regular) Font = new Font(baseFont.FontFamily, baseFont.Size * scale, fontStyle);
+			else ResetFont();
+
+			if (_style == LabelStyle.Gray || _style == LabelStyle.Hint || _style == LabelStyle.InstructionText) ForeColor = SystemColors.GrayText;
+			else if (_style == LabelStyle.TitleInvalid) ForeColor = Color.Firebrick;
+
+			UpdateLinkArea();
+			TabStop = IsLink;
+		}
+
+		void UpdateLinkArea()
+		{
+			LinkArea = IsLink ? new LinkArea(0, Text == null ? 0 : Text.Length) : new LinkArea(0, 0);
+			Cursor = IsLink ? Cursors.Hand : Cursors.Default;
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			UpdateLinkArea();
+		}
+
+		protected override void OnParentFontChanged(EventArgs e)
+		{
+			base.OnParentFontChanged(e);
+			ApplyStyle();
+		}
+
+		public virtual void Localize()
+		{
+		}
+
+		#endregion
+	}
+}

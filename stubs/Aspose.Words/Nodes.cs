@@ -1,0 +1,344 @@
+// Stands in for the document tree of Aspose.Words (Node, CompositeNode, Document, Section, Body,
+// Paragraph, Run, Footnote, fields, License): an in-memory tree that the DocumentBuilder fills and the
+// writers in Saving/ save. The stand-in has no licensing: License accepts a licence and unlocks nothing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Aspose.Words.Drawing;
+using Aspose.Words.Lists;
+using Aspose.Words.Saving;
+using Aspose.Words.Tables;
+
+namespace Aspose.Words
+{
+	public enum NodeType { Any = 0, Document = 1, Section = 2, Body = 3, Table = 5, Row = 6, Cell = 7, Paragraph = 8, Run = 21, FieldStart = 22, Footnote = 26, Shape = 18 }
+	public enum FootnoteType { Footnote = 0, Endnote = 1 }
+	public enum BreakType { ParagraphBreak = 0, PageBreak = 1, ColumnBreak = 2, SectionBreakContinuous = 3, LineBreak = 8 }
+
+	public static class ControlChar
+	{
+		public const string LineBreak = "\v";
+		public const string ParagraphBreak = "\r";
+		public const string PageBreak = "\f";
+		public const string Tab = "\t";
+	}
+
+	/// <summary>This stand-in has no licensing; a licence set here is neither read nor needed.</summary>
+	public class License
+	{
+		public void SetLicense(Stream stream) { }
+		public void SetLicense(string licenseName) { }
+	}
+
+	public abstract class Node
+	{
+		protected Node(DocumentBase doc) { Document = doc; }
+
+		public abstract NodeType NodeType { get; }
+		public DocumentBase Document { get; internal set; }
+		public CompositeNode ParentNode { get; internal set; }
+		public Node NextSibling => ParentNode == null ? null : ParentNode.Children.ElementAtOrDefault(ParentNode.Children.IndexOf(this) + 1);
+		public Node PreviousSibling => ParentNode == null ? null : ParentNode.Children.ElementAtOrDefault(ParentNode.Children.IndexOf(this) - 1);
+		public virtual string GetText() => string.Empty;
+		public void Remove() => ParentNode?.RemoveChild(this);
+
+		public CompositeNode GetAncestor(NodeType ancestorType)
+		{
+			for (var node = ParentNode; node != null; node = node.ParentNode)
+				if (node.NodeType == ancestorType)
+					return node;
+			return null;
+		}
+
+		public override string ToString() => GetText();
+	}
+
+	public abstract class CompositeNode : Node, IEnumerable<Node>
+	{
+		internal readonly List<Node> Children = new List<Node>();
+
+		protected CompositeNode(DocumentBase doc) : base(doc) { }
+
+		public NodeCollection ChildNodes => new NodeCollection(this, NodeType.Any, false);
+		public Node FirstChild => Children.FirstOrDefault();
+		public Node LastChild => Children.LastOrDefault();
+		public bool HasChildNodes => Children.Count > 0;
+
+		public Node AppendChild(Node newChild) => InsertAt(Children.Count, newChild);
+		public Node PrependChild(Node newChild) => InsertAt(0, newChild);
+		public Node InsertAfter(Node newChild, Node refChild) => InsertAt(refChild == null ? 0 : Children.IndexOf(refChild) + 1, newChild);
+		public Node InsertBefore(Node newChild, Node refChild) => InsertAt(refChild == null ? Children.Count : Children.IndexOf(refChild), newChild);
+
+		internal Node InsertAt(int index, Node child)
+		{
+			child.ParentNode?.RemoveChild(child);
+			child.ParentNode = this;
+			Children.Insert(index, child);
+			return child;
+		}
+
+		public Node RemoveChild(Node oldChild)
+		{
+			if (Children.Remove(oldChild))
+				oldChild.ParentNode = null;
+			return oldChild;
+		}
+
+		public void RemoveAllChildren()
+		{
+			foreach (var child in Children)
+				child.ParentNode = null;
+			Children.Clear();
+		}
+
+		public NodeCollection GetChildNodes(NodeType nodeType, bool isDeep) => new NodeCollection(this, nodeType, isDeep);
+
+		internal IEnumerable<Node> Descendants(bool deep)
+		{
+			foreach (var child in Children)
+			{
+				yield return child;
+				if (deep && child is CompositeNode composite)
+					foreach (var inner in composite.Descendants(true))
+						yield return inner;
+			}
+		}
+
+		public override string GetText() => string.Concat(Children.Select(c => c.GetText()));
+		public IEnumerator<Node> GetEnumerator() => Children.ToList().GetEnumerator();
+		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+	}
+
+	/// <summary>The nodes of one type below a node; it is read anew on every access, as in the library.</summary>
+	public class NodeCollection : IEnumerable<Node>
+	{
+		readonly CompositeNode _parent;
+		readonly NodeType _type;
+		readonly bool _deep;
+
+		internal NodeCollection(CompositeNode parent, NodeType type, bool deep) { _parent = parent; _type = type; _deep = deep; }
+
+		IEnumerable<Node> Items => _parent.Descendants(_deep).Where(n => _type == NodeType.Any || n.NodeType == _type);
+		public int Count => Items.Count();
+		public Node this[int index] => index < 0 ? Items.Reverse().ElementAtOrDefault(-index - 1) : Items.ElementAtOrDefault(index);
+		public void Add(Node node) => _parent.AppendChild(node);
+		public void Insert(int index, Node node) => _parent.InsertBefore(node, this[index]);
+		public void Remove(Node node) => node.Remove();
+		public void Clear() { foreach (var node in Items.ToList()) node.Remove(); }
+		public int IndexOf(Node node) => Items.ToList().IndexOf(node);
+		public Node[] ToArray() => Items.ToArray();
+		public IEnumerator<Node> GetEnumerator() => Items.ToList().GetEnumerator();
+		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+	}
+
+	public class RunCollection : NodeCollection
+	{
+		internal RunCollection(CompositeNode parent) : base(parent, NodeType.Run, false) { }
+		public new Run this[int index] => (Run)base[index];
+	}
+
+	public class ParagraphCollection : NodeCollection
+	{
+		internal ParagraphCollection(CompositeNode parent) : base(parent, NodeType.Paragraph, false) { }
+		public new Paragraph this[int index] => (Paragraph)base[index];
+	}
+
+	public class SectionCollection : NodeCollection
+	{
+		internal SectionCollection(CompositeNode parent) : base(parent, NodeType.Section, false) { }
+		public new Section this[int index] => (Section)base[index];
+	}
+
+	public abstract class DocumentBase : CompositeNode
+	{
+		protected DocumentBase() : base(null)
+		{
+			Document = this;
+			Styles = new StyleCollection(this);
+			Lists = new ListCollection(this);
+		}
+
+		public StyleCollection Styles { get; }
+		public ListCollection Lists { get; }
+	}
+
+	public class Document : DocumentBase
+	{
+		/// <summary>A blank document: one section with an empty body paragraph.</summary>
+		public Document()
+		{
+			EnsureMinimum();
+		}
+
+		public Document(string fileName) : this(File.ReadAllBytes(fileName), Path.GetExtension(fileName)) { }
+
+		public Document(Stream stream)
+		{
+			using (var memory = new MemoryStream())
+			{
+				stream.CopyTo(memory);
+				DocumentReader.Read(this, memory.ToArray(), null);
+			}
+			EnsureMinimum();
+		}
+
+		Document(byte[] bytes, string extension)
+		{
+			DocumentReader.Read(this, bytes, extension);
+			EnsureMinimum();
+		}
+
+		public override NodeType NodeType => NodeType.Document;
+		public SectionCollection Sections => new SectionCollection(this);
+		public Section FirstSection => (Section)Children.FirstOrDefault(c => c is Section);
+		public Section LastSection => (Section)Children.LastOrDefault(c => c is Section);
+
+		internal void EnsureMinimum()
+		{
+			if (FirstSection == null)
+				AppendChild(new Section(this));
+			if (LastSection.Body.LastParagraph == null)
+				LastSection.Body.AppendChild(new Paragraph(this));
+		}
+
+		public void Save(string fileName) => Save(fileName, DocumentWriter.FormatFromExtension(Path.GetExtension(fileName)));
+
+		public void Save(string fileName, SaveFormat saveFormat)
+		{
+			using (var stream = File.Create(fileName))
+				Save(stream, saveFormat);
+		}
+
+		public void Save(string fileName, SaveOptions saveOptions) => Save(fileName, saveOptions.SaveFormat);
+		public void Save(Stream stream, SaveOptions saveOptions) => Save(stream, saveOptions.SaveFormat);
+		public void Save(Stream stream, SaveFormat saveFormat) => DocumentWriter.Write(this, stream, saveFormat);
+
+		public string ToString(SaveFormat saveFormat)
+		{
+			using (var stream = new MemoryStream())
+			{
+				Save(stream, saveFormat);
+				return new UTF8Encoding(false).GetString(stream.ToArray());
+			}
+		}
+
+		public override string GetText() => string.Concat(Children.Select(c => c.GetText()));
+	}
+
+	public class Section : CompositeNode
+	{
+		public Section(DocumentBase doc) : base(doc)
+		{
+			AppendChild(new Body(doc));
+		}
+
+		public override NodeType NodeType => NodeType.Section;
+		public Body Body => (Body)Children.FirstOrDefault(c => c is Body);
+		public PageSetup PageSetup { get; } = new PageSetup();
+	}
+
+	/// <summary>Page size and margins in points (Letter, as a new document of the library).</summary>
+	public class PageSetup
+	{
+		public double PageWidth { get; set; } = 612;
+		public double PageHeight { get; set; } = 792;
+		public double LeftMargin { get; set; } = 90;
+		public double RightMargin { get; set; } = 90;
+		public double TopMargin { get; set; } = 72;
+		public double BottomMargin { get; set; } = 72;
+	}
+
+	public class Body : CompositeNode
+	{
+		public Body(DocumentBase doc) : base(doc) { }
+		public override NodeType NodeType => NodeType.Body;
+		public ParagraphCollection Paragraphs => new ParagraphCollection(this);
+		public Paragraph FirstParagraph => (Paragraph)Children.FirstOrDefault(c => c is Paragraph);
+		public Paragraph LastParagraph => (Paragraph)Children.LastOrDefault(c => c is Paragraph);
+		public Table[] Tables => Children.OfType<Table>().ToArray();
+	}
+
+	public class Paragraph : CompositeNode
+	{
+		public Paragraph(DocumentBase doc) : base(doc)
+		{
+			ParagraphFormat = new ParagraphFormat(doc);
+			ParagraphBreakFont = new Font(doc);
+			ListFormat = new ListFormat();
+		}
+
+		public override NodeType NodeType => NodeType.Paragraph;
+		public ParagraphFormat ParagraphFormat { get; }
+		public Font ParagraphBreakFont { get; }
+		public ListFormat ListFormat { get; }
+		public RunCollection Runs => new RunCollection(this);
+		public bool IsListItem => ListFormat.List != null;
+		public override string GetText() => base.GetText() + ControlChar.ParagraphBreak;
+	}
+
+	public class Run : Node
+	{
+		public Run(DocumentBase doc) : this(doc, string.Empty) { }
+
+		public Run(DocumentBase doc, string text) : base(doc)
+		{
+			Text = text;
+			Font = new Font(doc);
+		}
+
+		public override NodeType NodeType => NodeType.Run;
+		public string Text { get; set; }
+		public Font Font { get; }
+		public override string GetText() => Text ?? string.Empty;
+	}
+
+	public class Footnote : CompositeNode
+	{
+		public Footnote(DocumentBase doc, FootnoteType footnoteType) : base(doc)
+		{
+			FootnoteType = footnoteType;
+			Font = new Font(doc);
+		}
+
+		public override NodeType NodeType => NodeType.Footnote;
+		public FootnoteType FootnoteType { get; set; }
+		public Font Font { get; }
+		public ParagraphCollection Paragraphs => new ParagraphCollection(this);
+		public Paragraph FirstParagraph => (Paragraph)Children.FirstOrDefault(c => c is Paragraph);
+	}
+
+	public enum FieldType { FieldNone = 0, FieldHyperlink = 88, FieldTOC = 13, FieldIncludePicture = 67, FieldUnknown = 1000 }
+
+	/// <summary>A field in the text: its code and the result shown until the field is updated.</summary>
+	public class FieldStart : Node
+	{
+		public FieldStart(DocumentBase doc) : base(doc) { Font = new Font(doc); }
+		public override NodeType NodeType => NodeType.FieldStart;
+		public string FieldCode { get; set; }
+		public string Result { get; set; }
+		public Font Font { get; }
+		public override string GetText() => Result ?? string.Empty;
+	}
+
+	public class Field
+	{
+		internal Field(FieldStart start) { Start = start; }
+		public FieldStart Start { get; }
+
+		public FieldType Type
+		{
+			get
+			{
+				var word = (Start.FieldCode ?? string.Empty).Trim().Split(' ')[0].ToUpperInvariant();
+				return word == "HYPERLINK" ? FieldType.FieldHyperlink : word == "TOC" ? FieldType.FieldTOC : word == "INCLUDEPICTURE" ? FieldType.FieldIncludePicture : FieldType.FieldUnknown;
+			}
+		}
+
+		public string Result { get => Start.Result; set => Start.Result = value; }
+		public string GetFieldCode() => Start.FieldCode;
+		public void Remove() => Start.Remove();
+	}
+}

@@ -1,0 +1,394 @@
+// Stand-in for the Infragistics WinForms suite (Infragistics.Win): element tree, draw and creation filters, embeddable editors.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Shared;
+
+namespace Infragistics.Win
+{
+	[Flags]
+	public enum DrawPhase
+	{
+		None = 0,
+		BeforeDrawElement = 1, BeforeDrawBackColor = 2, AfterDrawBackColor = 4, BeforeDrawImageBackground = 8, AfterDrawImageBackground = 16,
+		BeforeDrawTheme = 32, AfterDrawTheme = 64, BeforeDrawImage = 128, AfterDrawImage = 256, BeforeDrawBorders = 512, AfterDrawBorders = 1024,
+		BeforeDrawForeground = 2048, AfterDrawForeground = 4096, BeforeDrawChildElements = 8192, AfterDrawChildElements = 16384,
+		BeforeDrawFocus = 32768, AfterDrawFocus = 65536, AfterDrawElement = 131072, AfterDrawElements = 262144
+	}
+
+	/// <summary>What a draw filter gets while an element paints.</summary>
+	public struct UIElementDrawParams
+	{
+		private readonly UIElement element;
+		private readonly Graphics graphics;
+		private AppearanceData appearanceData;
+
+		public UIElementDrawParams(UIElement element, Graphics graphics)
+		{
+			this.element = element;
+			this.graphics = graphics;
+			appearanceData = new AppearanceData();
+			element?.ResolveAppearance(ref appearanceData);
+		}
+
+		public UIElement Element => element;
+		public Graphics Graphics => graphics;
+		public AppearanceData AppearanceData => appearanceData;
+		public Rectangle InvalidRect => element == null ? Rectangle.Empty : element.Rect;
+
+		public Font Font => appearanceData.FontData != null ? appearanceData.FontData.CreateFont(element?.Control?.Font) : (element?.Control?.Font ?? Control.DefaultFont);
+
+		public Brush BackBrush => new SolidBrush(appearanceData.BackColor.IsEmpty ? (element?.Control?.BackColor ?? SystemColors.Window) : appearanceData.BackColor);
+
+		public Brush TextBrush => new SolidBrush(appearanceData.ForeColor.IsEmpty ? (element?.Control?.ForeColor ?? SystemColors.ControlText) : appearanceData.ForeColor);
+
+		public void DrawBackColor(Rectangle rect)
+		{
+			using (var brush = BackBrush)
+				graphics.FillRectangle(brush, rect);
+		}
+
+		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides, Rectangle rect)
+		{
+			if (borderStyle == UIElementBorderStyle.None)
+				return;
+			using (var pen = new Pen(appearanceData.BorderColor.IsEmpty ? SystemColors.ControlDark : appearanceData.BorderColor))
+			{
+				if ((sides & Border3DSide.Top) != 0) graphics.DrawLine(pen, rect.Left, rect.Top, rect.Right - 1, rect.Top);
+				if ((sides & Border3DSide.Bottom) != 0) graphics.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+				if ((sides & Border3DSide.Left) != 0) graphics.DrawLine(pen, rect.Left, rect.Top, rect.Left, rect.Bottom - 1);
+				if ((sides & Border3DSide.Right) != 0) graphics.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
+			}
+		}
+
+		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides) => DrawBorders(borderStyle, sides, element.Rect);
+
+		public void DrawImage(Image image, Rectangle rect, bool disabled, ImageAttributesHolder imageAttributes)
+		{
+			if (image == null)
+				return;
+			if (disabled)
+				ControlPaint.DrawImageDisabled(graphics, image, rect.X, rect.Y, Color.Transparent);
+			else
+				graphics.DrawImage(image, rect);
+		}
+
+		public void DrawImage(Image image, Rectangle rect, bool disabled) => DrawImage(image, rect, disabled, null);
+
+		public void DrawString(Rectangle rect, string text, bool vertical, bool wrap)
+		{
+			using (var brush = TextBrush)
+			using (var format = new StringFormat { Trimming = StringTrimming.EllipsisCharacter })
+			{
+				if (!wrap)
+					format.FormatFlags |= StringFormatFlags.NoWrap;
+				if (vertical)
+					format.FormatFlags |= StringFormatFlags.DirectionVertical;
+				graphics.DrawString(text ?? string.Empty, Font, brush, rect, format);
+			}
+		}
+
+		/// <summary>Glyph of a standard radio button: its size in the current look.</summary>
+		public struct StandardRadioButtonGlyphInfo
+		{
+			public Size GlyphSize;
+		}
+	}
+
+	/// <summary>Wraps image attributes passed on to image drawing.</summary>
+	public class ImageAttributesHolder
+	{
+		public System.Drawing.Imaging.ImageAttributes Attributes { get; set; }
+	}
+
+	/// <summary>Lets an application draw elements itself at chosen phases.</summary>
+	public interface IUIElementDrawFilter
+	{
+		DrawPhase GetPhasesToFilter(ref UIElementDrawParams drawParams);
+		bool DrawElement(DrawPhase drawPhase, ref UIElementDrawParams drawParams);
+	}
+
+	/// <summary>Lets an application change the child elements an element creates.</summary>
+	public interface IUIElementCreationFilter
+	{
+		void AfterCreateChildElements(UIElement parent);
+		bool BeforeCreateChildElements(UIElement parent);
+	}
+
+	public class UIElementEventArgs : EventArgs
+	{
+		public UIElementEventArgs(UIElement element)
+		{
+			Element = element;
+		}
+
+		public UIElement Element { get; }
+	}
+
+	public delegate void UIElementEventHandler(object sender, UIElementEventArgs e);
+
+	public class UIElementsCollection : SubObjectsCollectionBase<UIElement>
+	{
+	}
+
+	/// <summary>A rectangle of a control with a meaning (a cell, a header, a button...) and a context object.</summary>
+	public class UIElement : IDisposable
+	{
+		private UIElementsCollection childElements;
+		private Control control;
+
+		public UIElement(UIElement parent)
+		{
+			Parent = parent;
+		}
+
+		public UIElement(UIElement parent, Control control, object context) : this(parent)
+		{
+			this.control = control;
+			Context = context;
+		}
+
+		public UIElement Parent { get; protected internal set; }
+
+		public Rectangle Rect { get; set; }
+
+		public virtual Rectangle RectInsideBorders => Rect;
+
+		public Rectangle ClipRect => Rect;
+
+		public virtual object Context { get; protected set; }
+
+		public virtual Control Control => control ?? Parent?.Control;
+
+		public UIElementsCollection ChildElements => childElements ?? (childElements = new UIElementsCollection());
+
+		public bool HasChildElements => childElements != null && childElements.Count > 0;
+
+		public virtual Cursor Cursor => null;
+
+		public bool IsMouseOver
+		{
+			get
+			{
+				var c = Control;
+				return c != null && !c.IsDisposed && Rect.Contains(c.PointToClient(Control.MousePosition));
+			}
+		}
+
+		public virtual bool Enabled => Control == null || Control.Enabled;
+
+		public virtual void Invalidate()
+		{
+			var c = Control;
+			if (c != null && !c.IsDisposed)
+				c.Invalidate(Rect);
+		}
+
+		public void DirtyChildElements()
+		{
+			Invalidate();
+		}
+
+		public void VerifyChildElements() { }
+
+		/// <summary>The nearest context of the given type, looking at this element and then up through its parents.</summary>
+		public object GetContext(Type type, bool checkParentElementContexts)
+		{
+			for (var e = this; e != null; e = checkParentElementContexts ? e.Parent : null)
+			{
+				var context = e.Context;
+				if (context != null && (type == null || type.IsInstanceOfType(context)))
+					return context;
+			}
+			return null;
+		}
+
+		public object GetContext(Type type) => GetContext(type, false);
+
+		public object GetContext() => Context;
+
+		public UIElement GetAncestor(Type type)
+		{
+			for (var e = Parent; e != null; e = e.Parent)
+			{
+				if (type.IsInstanceOfType(e))
+					return e;
+			}
+			return null;
+		}
+
+		public UIElement GetDescendant(Type type) => GetDescendant(type, null);
+
+		public UIElement GetDescendant(Type type, object context)
+		{
+			if (childElements == null)
+				return null;
+			foreach (var child in childElements)
+			{
+				if (type.IsInstanceOfType(child) && (context == null || Equals(child.Context, context)))
+					return child;
+				var found = child.GetDescendant(type, context);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		public UIElement ElementFromPoint(Point point)
+		{
+			if (!Rect.Contains(point))
+				return null;
+			if (childElements != null)
+			{
+				foreach (var child in childElements)
+				{
+					var hit = child.ElementFromPoint(point);
+					if (hit != null)
+						return hit;
+				}
+			}
+			return this;
+		}
+
+		public virtual void ResolveAppearance(ref AppearanceData appData) { }
+
+		/// <summary>Paints the element: background, borders, then foreground, then the children; draw filters of the owning control may take over a phase.</summary>
+		public void Draw(Graphics graphics)
+		{
+			var drawParams = new UIElementDrawParams(this, graphics);
+			var filter = (Control as IProvideDrawFilter)?.DrawFilter;
+			DrawPhase phases = filter != null ? filter.GetPhasesToFilter(ref drawParams) : DrawPhase.None;
+			if (Phase(filter, phases, DrawPhase.BeforeDrawElement, ref drawParams))
+				return;
+			if (!Phase(filter, phases, DrawPhase.BeforeDrawBackColor, ref drawParams))
+				DrawBackColor(ref drawParams);
+			Phase(filter, phases, DrawPhase.AfterDrawBackColor, ref drawParams);
+			if (!Phase(filter, phases, DrawPhase.BeforeDrawImageBackground, ref drawParams))
+				DrawImageBackground(ref drawParams);
+			Phase(filter, phases, DrawPhase.AfterDrawImageBackground, ref drawParams);
+			if (!Phase(filter, phases, DrawPhase.BeforeDrawBorders, ref drawParams))
+				DrawBorders(ref drawParams);
+			if (!Phase(filter, phases, DrawPhase.BeforeDrawForeground, ref drawParams))
+				DrawForeground(ref drawParams);
+			if (!Phase(filter, phases, DrawPhase.BeforeDrawChildElements, ref drawParams) && childElements != null)
+			{
+				foreach (var child in childElements)
+					child.Draw(graphics);
+			}
+			Phase(filter, phases, DrawPhase.AfterDrawElement, ref drawParams);
+		}
+
+		private static bool Phase(IUIElementDrawFilter filter, DrawPhase phases, DrawPhase phase, ref UIElementDrawParams drawParams)
+		{
+			return filter != null && (phases & phase) != 0 && filter.DrawElement(phase, ref drawParams);
+		}
+
+		protected virtual void DrawBackColor(ref UIElementDrawParams drawParams)
+		{
+			if (!drawParams.AppearanceData.BackColor.IsEmpty)
+				drawParams.DrawBackColor(Rect);
+		}
+
+		protected virtual void DrawImageBackground(ref UIElementDrawParams drawParams) { }
+
+		protected virtual void DrawBorders(ref UIElementDrawParams drawParams)
+		{
+			drawParams.DrawBorders(BorderStyle, Border3DSide.All, Rect);
+		}
+
+		protected virtual void DrawForeground(ref UIElementDrawParams drawParams) { }
+
+		public virtual UIElementBorderStyle BorderStyle => UIElementBorderStyle.None;
+
+		protected virtual void PositionChildElements() { }
+
+		public event UIElementEventHandler MouseDown;
+
+		protected void RaiseMouseDownEvent(MouseEventArgs e)
+		{
+			MouseDown?.Invoke(this, new UIElementEventArgs(this));
+		}
+
+		protected virtual bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement) => false;
+
+		protected virtual bool OnMouseUp(MouseEventArgs e) => false;
+
+		protected virtual void OnMouseMove(MouseEventArgs e) { }
+
+		protected virtual void OnMouseEnter() { }
+
+		protected virtual void OnMouseLeave() { }
+
+		protected virtual bool OnDoubleClick(bool adjustableArea) => false;
+
+		/// <summary>Passes a mouse press from the owning control to this element.</summary>
+		public bool HandleMouseDown(MouseEventArgs e)
+		{
+			UIElement capture = null;
+			return OnMouseDown(e, false, ref capture);
+		}
+
+		public void HandleMouseMove(MouseEventArgs e) => OnMouseMove(e);
+
+		public virtual void Dispose()
+		{
+			if (childElements != null)
+			{
+				foreach (var child in childElements.All)
+					child.Dispose();
+				childElements.Clear();
+			}
+		}
+	}
+
+	/// <summary>Implemented by controls that accept a draw filter.</summary>
+	public interface IProvideDrawFilter
+	{
+		IUIElementDrawFilter DrawFilter { get; }
+	}
+
+	/// <summary>An element that shows text.</summary>
+	public class TextUIElement : UIElement
+	{
+		public TextUIElement(UIElement parent, string text) : base(parent)
+		{
+			Text = text;
+		}
+
+		public virtual string Text { get; set; }
+
+		public bool WrapText { get; set; }
+
+		protected override void DrawForeground(ref UIElementDrawParams drawParams)
+		{
+			drawParams.DrawString(Rect, Text, false, WrapText);
+		}
+	}
+
+	/// <summary>An element that shows an image.</summary>
+	public class ImageUIElement : UIElement
+	{
+		public ImageUIElement(UIElement parent, Image image) : base(parent)
+		{
+			Image = image;
+		}
+
+		public Image Image { get; set; }
+
+		protected override void DrawForeground(ref UIElementDrawParams drawParams)
+		{
+			drawParams.DrawImage(Image, Rect, !Enabled);
+		}
+	}
+
+	/// <summary>The element of a control itself, root of its element tree.</summary>
+	public class ControlUIElementBase : UIElement
+	{
+		public ControlUIElementBase(Control control, object context) : base(null, control, context)
+		{
+			if (control != null)
+				Rect = control.ClientRectangle;
+		}
+	}
+}

@@ -1,0 +1,230 @@
+// Stand-in for the Infragistics WinForms suite (Infragistics.Win): tool tips, scroll bar look, layout and printing pieces.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+namespace Infragistics.Win
+{
+	/// <summary>A tool tip shown for a control at a chosen place, hidden after AutoPopDelay.</summary>
+	public class ToolTip : IDisposable
+	{
+		private readonly Control owner;
+		private readonly System.Windows.Forms.ToolTip tip = new System.Windows.Forms.ToolTip();
+
+		public ToolTip(Control owner)
+		{
+			this.owner = owner;
+		}
+
+		public string ToolTipText { get; set; }
+		public string ToolTipTitle { get; set; }
+		public ToolTipDisplayStyle DisplayStyle { get; set; }
+		public int AutoPopDelay { get; set; } = 5000;
+		public int InitialDelay { get; set; }
+		public Image ToolTipImage { get; set; }
+		public Appearance Appearance { get; } = new Appearance();
+
+		/// <summary>Shows the text at a screen point.</summary>
+		public void Show(Point screenPoint)
+		{
+			if (owner == null || owner.IsDisposed)
+				return;
+			tip.ToolTipTitle = ToolTipTitle ?? string.Empty;
+			tip.IsBalloon = DisplayStyle == ToolTipDisplayStyle.BalloonTip;
+			tip.Show(ToolTipText ?? string.Empty, owner, owner.PointToClient(screenPoint), AutoPopDelay > 0 ? AutoPopDelay : 5000);
+		}
+
+		public void Show() => Show(Control.MousePosition);
+
+		public void Hide()
+		{
+			if (owner != null && !owner.IsDisposed)
+				tip.Hide(owner);
+		}
+
+		public void Dispose() => tip.Dispose();
+	}
+}
+
+namespace Infragistics.Win.UltraWinToolTip
+{
+	/// <summary>Tool tip settings of one control.</summary>
+	public class UltraToolTipInfo
+	{
+		public UltraToolTipInfo() { }
+
+		public UltraToolTipInfo(string toolTipText, ToolTipImage toolTipImage, string toolTipTitle, DefaultableBoolean enabled)
+		{
+			ToolTipText = toolTipText;
+			ToolTipTitle = toolTipTitle;
+			Enabled = enabled;
+		}
+
+		public string ToolTipText { get; set; }
+		public string ToolTipTitle { get; set; }
+		public ToolTipImage ToolTipImage { get; set; }
+		public Image ToolTipImageCustom { get; set; }
+		public DefaultableBoolean Enabled { get; set; }
+		public Appearance Appearance { get; } = new Appearance();
+		public Appearance ToolTipTitleAppearance { get; } = new Appearance();
+	}
+
+	public enum ToolTipImage { Default = 0, None, Error, Info, Warning }
+
+	/// <summary>Gives controls tool tips with a title.</summary>
+	[ProvideProperty("UltraToolTip", typeof(Control))]
+	public class UltraToolTipManager : Component, IExtenderProvider
+	{
+		private readonly Dictionary<Control, UltraToolTipInfo> infos = new Dictionary<Control, UltraToolTipInfo>();
+		private readonly System.Windows.Forms.ToolTip tip = new System.Windows.Forms.ToolTip();
+
+		public UltraToolTipManager() { }
+
+		public UltraToolTipManager(IContainer container)
+		{
+			container?.Add(this);
+		}
+
+		public Control ContainingControl { get; set; }
+		public int InitialDelay { get { return tip.InitialDelay; } set { tip.InitialDelay = value; } }
+		public int AutoPopDelay { get { return tip.AutoPopDelay; } set { tip.AutoPopDelay = value; } }
+		public ToolTipDisplayStyle DisplayStyle { get; set; }
+		public bool Enabled { get { return tip.Active; } set { tip.Active = value; } }
+
+		public bool CanExtend(object extendee) => extendee is Control;
+
+		public UltraToolTipInfo GetUltraToolTip(Control control)
+		{
+			UltraToolTipInfo info;
+			if (!infos.TryGetValue(control, out info))
+			{
+				info = new UltraToolTipInfo();
+				infos[control] = info;
+			}
+			return info;
+		}
+
+		public void SetUltraToolTip(Control control, UltraToolTipInfo info)
+		{
+			infos[control] = info;
+			tip.SetToolTip(control, info == null || info.Enabled == DefaultableBoolean.False ? null : info.ToolTipText);
+			if (info != null && !string.IsNullOrEmpty(info.ToolTipTitle))
+				tip.ToolTipTitle = info.ToolTipTitle;
+		}
+
+		public void ShowToolTip(Control control)
+		{
+			UltraToolTipInfo info;
+			if (infos.TryGetValue(control, out info) && info.Enabled != DefaultableBoolean.False)
+				tip.Show(info.ToolTipText ?? string.Empty, control, tip.AutoPopDelay);
+		}
+
+		public void HideToolTip()
+		{
+			foreach (var control in infos.Keys)
+				tip.Hide(control);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				tip.Dispose();
+			base.Dispose(disposing);
+		}
+	}
+}
+
+namespace Infragistics.Win.UltraWinScrollBar
+{
+	public enum ScrollBarDisplayStyle { Default = 0, Always, RequiredOnly, Never }
+
+	/// <summary>How the scroll bars of a control look.</summary>
+	[TypeConverter(typeof(ExpandableObjectConverter))]
+	public class ScrollBarLook
+	{
+		public DefaultableBoolean ShowMinMaxButtons { get; set; }
+		public ScrollBarArrowStyle ScrollBarArrowStyle { get; set; }
+		public ScrollBarDisplayStyle ScrollBarDisplayStyle { get; set; }
+		public Appearance Appearance { get; } = new Appearance();
+	}
+}
+
+namespace Infragistics.Win.Layout
+{
+	public enum GridBagLayoutAllowMoving { Default = 0, None, AllowAll, AllowRearrange }
+	public enum GridBagLayoutAllowSpanSizing { Default = 0, None, AllowAll, Both }
+}
+
+namespace Infragistics.Win.Printing
+{
+	public class PrintingEventArgs : CancelEventArgs
+	{
+	}
+
+	public delegate void PrintingEventHandler(object sender, PrintingEventArgs e);
+
+	/// <summary>A print preview of a document; Printing is raised before the document is printed and may cancel it.</summary>
+	public class UltraPrintPreviewDialog : PrintPreviewDialog
+	{
+		public UltraPrintPreviewDialog() { }
+
+		public UltraPrintPreviewDialog(IContainer container) : this()
+		{
+			container?.Add(this);
+		}
+
+		public event PrintingEventHandler Printing;
+
+		/// <summary>Prints the document unless a Printing handler cancels.</summary>
+		public bool Print()
+		{
+			var e = new PrintingEventArgs();
+			Printing?.Invoke(this, e);
+			if (e.Cancel || Document == null)
+				return false;
+			Document.Print();
+			return true;
+		}
+	}
+}
+
+namespace Infragistics.Win.AppStyling
+{
+	/// <summary>Loads application style libraries; holds the name of the library in use.</summary>
+	public static class StyleManager
+	{
+		public static string LibraryPath { get; private set; }
+
+		public static event EventHandler StyleChanged;
+
+		public static bool Load(string fileName)
+		{
+			if (!System.IO.File.Exists(fileName))
+				return false;
+			LibraryPath = fileName;
+			StyleChanged?.Invoke(null, EventArgs.Empty);
+			return true;
+		}
+
+		public static void Reset()
+		{
+			LibraryPath = null;
+			StyleChanged?.Invoke(null, EventArgs.Empty);
+		}
+	}
+}
+
+namespace Infragistics.Design.Shared.Palette
+{
+	/// <summary>Holds the namespace that the program imports (design-time palettes are not part of the run time).</summary>
+	internal static class NamespaceHolder { internal const string Name = nameof(Palette); }
+}
+
+namespace Infragistics.Design.Shared.Styles
+{
+	/// <summary>Holds the namespace that the program imports (design-time styles are not part of the run time).</summary>
+	internal static class NamespaceHolder { internal const string Name = nameof(Styles); }
+}
