@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -43,7 +44,7 @@ namespace ZenlaNia.Citavi.DbServer.Management
 
 		public DatabaseProperties Properties { get; } = new DatabaseProperties();
 
-		public List<Schema> Schemas { get; } = new List<Schema>();
+		public SchemaCollection Schemas { get; } = new SchemaCollection();
 
 		public Server Server { get; }
 
@@ -76,6 +77,29 @@ namespace ZenlaNia.Citavi.DbServer.Management
 				throw;
 			}
 			return connection;
+		}
+
+		/// <summary>
+		/// True when the database holds the program's tables of version 5 (its schema of that version);
+		/// the database's type then becomes Citavi5.
+		/// </summary>
+		public async Task<bool> GetIsCitavi5DatabaseAsync(CancellationToken cancellationToken)
+		{
+			var isCitavi5 = await HasSchemaAsync(DbServerManagerConstants.SchemaNameC5, cancellationToken);
+			if (isCitavi5)
+				Properties.Type = DatabaseType.Citavi5;
+			return isCitavi5;
+		}
+
+		internal async Task<bool> HasSchemaAsync(string schemaName, CancellationToken cancellationToken)
+		{
+			using (var connection = await ConnectAsync(cancellationToken))
+			using (var command = connection.CreateCommand())
+			{
+				command.CommandText = "select count(*) from sys.schemas where name = @Name";
+				command.Parameters.AddWithValue("@Name", schemaName);
+				return Convert.ToInt32(await command.ExecuteScalarAsync(cancellationToken)) != 0;
+			}
 		}
 
 		public override string ToString()

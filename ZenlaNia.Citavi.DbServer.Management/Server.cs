@@ -43,6 +43,21 @@ namespace ZenlaNia.Citavi.DbServer.Management
 
 		#region Properties
 
+		/// <summary>
+		/// How the connection signs in, as the connection lists show it.
+		/// </summary>
+		public string AuthenticationType
+		{
+			get
+			{
+				var builder = new SqlConnectionStringBuilder(ConnectionString);
+				if (builder.IntegratedSecurity)
+					return "NTLM";
+
+				return builder.Authentication == SqlAuthenticationMethod.NotSpecified || builder.Authentication == SqlAuthenticationMethod.SqlPassword ? "Password | SQL User" : "Password | Custom";
+			}
+		}
+
 		public string ConnectionString { get; }
 
 		public User CurrentUser
@@ -106,6 +121,29 @@ namespace ZenlaNia.Citavi.DbServer.Management
 				IsOnline = false;
 				Database.IsOnline = false;
 			}
+		}
+
+		/// <summary>
+		/// Sets the server's sign-in mode (LoginMode in the instance's registry key, through the server); it takes
+		/// effect when the service starts next.
+		/// </summary>
+		public virtual async Task ChangeLoginModeAsync(LoginMode loginMode, CancellationToken cancellationToken)
+		{
+			using (var connection = await OpenMasterConnectionAsync(cancellationToken))
+			using (var command = connection.CreateCommand())
+			{
+				command.CommandText = @"exec xp_instance_regwrite N'HKEY_LOCAL_MACHINE', N'Software\Microsoft\MSSQLServer\MSSQLServer', N'LoginMode', REG_DWORD, @Mode";
+				command.Parameters.AddWithValue("@Mode", loginMode == LoginMode.Integrated ? 1 : 2);
+				await command.ExecuteNonQueryAsync(cancellationToken);
+			}
+		}
+
+		/// <summary>
+		/// The server of <paramref name="connectionString"/>, read as the manager reads a new connection.
+		/// </summary>
+		public static Task<Server> CreateAsync(string connectionString, CancellationToken cancellationToken)
+		{
+			return SqlConnectionParser.ConvertToServerConnectionAsync(connectionString, cancellationToken);
 		}
 
 		/// <summary>

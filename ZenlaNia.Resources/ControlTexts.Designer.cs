@@ -231,7 +231,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title bibliography grouping set.
+        ///   Looks up a localized string similar to Bibliography grouping set.
         /// </summary>
         public static string BackOfficeCitationStyleElementsDialog_Title_BibliographyGroupingSet {
             get {
@@ -924,7 +924,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Single series title.
+        ///   Looks up a localized string similar to Single series.
         /// </summary>
         public static string BibliographyGroupingForm_SingleSeriesTitle {
             get {
@@ -942,7 +942,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Auto caption.
+        ///   Looks up a localized string similar to Auto.
         /// </summary>
         public static string BibliographyGroupingForm_autoCaption {
             get {
@@ -960,7 +960,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Manual caption.
+        ///   Looks up a localized string similar to Manual.
         /// </summary>
         public static string BibliographyGroupingForm_manualCaption {
             get {
@@ -969,7 +969,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No caption.
+        ///   Looks up a localized string similar to No.
         /// </summary>
         public static string BibliographyGroupingForm_noCaption {
             get {
@@ -2184,7 +2184,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sqlite project description.
+        ///   Looks up a localized string similar to SQLite project description.
         /// </summary>
         public static string CopyProjectDialog_sqliteProjectDescriptionLabel {
             get {
@@ -2193,7 +2193,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sqlite project description label disabled.
+        ///   Looks up a localized string similar to SQLite project description label disabled.
         /// </summary>
         public static string CopyProjectDialog_sqliteProjectDescriptionLabel_Disabled {
             get {
@@ -2202,7 +2202,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sqlite project folder.
+        ///   Looks up a localized string similar to SQLite project folder.
         /// </summary>
         public static string CopyProjectDialog_sqliteProjectFolderLabel {
             get {
@@ -2427,7 +2427,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Create project dialog ex sqlite project description.
+        ///   Looks up a localized string similar to Create project dialog ex SQLite project description.
         /// </summary>
         public static string CreateProjectDialogEx_sqliteProjectDescriptionLabel {
             get {
@@ -2436,7 +2436,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Create project dialog ex sqlite project description label disabled.
+        ///   Looks up a localized string similar to Create project dialog ex SQLite project description label disabled.
         /// </summary>
         public static string CreateProjectDialogEx_sqliteProjectDescriptionLabel_Disabled {
             get {
@@ -2445,7 +2445,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Create project dialog ex sqlite project title.
+        ///   Looks up a localized string similar to Create project dialog ex SQLite project title.
         /// </summary>
         public static string CreateProjectDialogEx_sqliteProjectTitleLabel {
             get {
@@ -2634,7 +2634,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Project column header text.
+        ///   Looks up a localized string similar to Project column.
         /// </summary>
         public static string DbServerCurrentUsersDialog_ProjectColumnHeaderText {
             get {
@@ -2643,7 +2643,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to User ID column header text.
+        ///   Looks up a localized string similar to User ID column.
         /// </summary>
         public static string DbServerCurrentUsersDialog_UserIdColumnHeaderText {
             get {
@@ -2652,7 +2652,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server project on server: {0}.
+        ///   Looks up a localized string similar to DBServer project on server: {0}.
         /// </summary>
         public static string DbServerProjectOnServer {
             get {
@@ -2670,7 +2670,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Desktop alert caption error.
+        ///   Looks up a localized string similar to Error.
         /// </summary>
         public static string DesktopAlert_Caption_Error {
             get {
@@ -2688,7 +2688,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Desktop alert footer create e mail.
+        ///   Looks up a localized string similar to Create e mail.
         /// </summary>
         public static string DesktopAlert_Footer_CreateEMail {
             get {
@@ -3327,7 +3327,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to License dialog ex header campus license.
+        ///   Looks up a localized string similar to Campus license.
         /// </summary>
         public static string LicenseDialogEx_Header_CampusLicense {
             get {
@@ -3336,7 +3336,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to License dialog ex header delete license.
+        ///   Looks up a localized string similar to Delete license.
         /// </summary>
         public static string LicenseDialogEx_Header_DeleteLicense {
             get {
@@ -3345,7 +3345,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to License dialog ex header enter license key.
+        ///   Looks up a localized string similar to Enter license key.
         /// </summary>
         public static string LicenseDialogEx_Header_EnterLicenseKey {
             get {
@@ -3354,7 +3354,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to License dialog ex header free.
+        ///   Looks up a localized string similar to Free.
         /// </summary>
         public static string LicenseDialogEx_Header_Free {
             get {
@@ -3363,7 +3363,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to License dialog ex header license agreement.
+        ///   Looks up a localized string similar to License agreement.
         /// </summary>
         public static string LicenseDialogEx_Header_LicenseAgreement {
             get {
@@ -3372,7 +3372,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to License dialog ex header problem.
+        ///   Looks up a localized string similar to Problem.
         /// </summary>
         public static string LicenseDialogEx_Header_Problem {
             get {
@@ -3543,7 +3543,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Go to DB server.
+        ///   Looks up a localized string similar to Go to DBServer.
         /// </summary>
         public static string LicenseDialog_goToDbServerLabel {
             get {
@@ -3624,7 +3624,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No DB server login not allowed.
+        ///   Looks up a localized string similar to No DBServer login not allowed.
         /// </summary>
         public static string LicenseDialog_noDbServerLoginNotAllowedLabel {
             get {
@@ -4461,7 +4461,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sqlite tab.
+        ///   Looks up a localized string similar to SQLite tab.
         /// </summary>
         public static string OpenProjectDialog_sqliteTab {
             get {
@@ -5055,7 +5055,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Default attachments folder path DB server: {0}.
+        ///   Looks up a localized string similar to Default attachments folder path DBServer: {0}.
         /// </summary>
         public static string ProjectPropertiesDialog_DefaultAttachmentsFolderPath_DbServer {
             get {
@@ -5172,7 +5172,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Statistics ur ls.
+        ///   Looks up a localized string similar to Statistics URLs.
         /// </summary>
         public static string ProjectPropertiesDialog_Statistics_URLs {
             get {
@@ -5631,7 +5631,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Save task planner filter input box title.
+        ///   Looks up a localized string similar to Save task planner filter input box.
         /// </summary>
         public static string SaveTaskPlannerFilterInputBoxTitle {
             get {
@@ -6270,7 +6270,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Convert projects selection sqlite description.
+        ///   Looks up a localized string similar to Convert projects selection SQLite description.
         /// </summary>
         public static string WelcomeWizardDialog_convertProjectsSelectionSqliteDescriptionLabel {
             get {

@@ -384,6 +384,105 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to List connections.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Body {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Body", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Button_Add {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Button_Add", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Button_Cancel {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Button_Cancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Close.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Button_Close {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Button_Close", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Button_Confirm {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Button_Confirm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Button_Remove {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Button_Remove", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Authentication.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Column_Authentication {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Column_Authentication", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Database.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Column_Database {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Column_Database", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Server.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Column_Server {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Column_Server", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Update server list.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Footer_Text_UpdateServerList {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Footer_Text_UpdateServerList", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to List connections.
+        /// </summary>
+        public static string DbServerManager_ListConnections_Header {
+            get {
+                return ResourceManager.GetString("DbServerManager_ListConnections_Header", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Load dialog.
         /// </summary>
         public static string DbServerManager_LoadDialog {
@@ -416,6 +515,15 @@ namespace ZenlaNia.Resources {
         public static string DbServerManager_LoginMode_UserDescriptionForExport {
             get {
                 return ResourceManager.GetString("DbServerManager_LoginMode_UserDescriptionForExport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Manage run info.
+        /// </summary>
+        public static string DbServerManager_ManageRunInfo_DialogHeader {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageRunInfo_DialogHeader", resourceCulture);
             }
         }
         
@@ -722,6 +830,15 @@ namespace ZenlaNia.Resources {
         public static string DbServerManager_RunFunction {
             get {
                 return ResourceManager.GetString("DbServerManager_RunFunction", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select database.
+        /// </summary>
+        public static string DbServerManager_SelectDatabase_HeaderText {
+            get {
+                return ResourceManager.GetString("DbServerManager_SelectDatabase_HeaderText", resourceCulture);
             }
         }
         

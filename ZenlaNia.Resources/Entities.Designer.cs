@@ -456,7 +456,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Static ids.
+        ///   Looks up a localized string similar to Static IDs.
         /// </summary>
         public static string Category_StaticIds {
             get {
@@ -1401,7 +1401,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Static ids.
+        ///   Looks up a localized string similar to Static IDs.
         /// </summary>
         public static string KnowledgeItem_StaticIds {
             get {
@@ -2553,7 +2553,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Pub med ID.
+        ///   Looks up a localized string similar to PubMed ID.
         /// </summary>
         public static string Reference_PubMedId {
             get {
@@ -2571,7 +2571,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Series title.
+        ///   Looks up a localized string similar to Series.
         /// </summary>
         public static string Reference_SeriesTitle {
             get {
@@ -2580,7 +2580,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Short title.
+        ///   Looks up a localized string similar to Short.
         /// </summary>
         public static string Reference_ShortTitle {
             get {
@@ -2634,7 +2634,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Series title.
+        ///   Looks up a localized string similar to Series.
         /// </summary>
         public static string SeriesTitle {
             get {

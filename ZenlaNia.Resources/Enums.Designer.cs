@@ -303,7 +303,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bibliography book punctuation before title.
+        ///   Looks up a localized string similar to Bibliography book punctuation before.
         /// </summary>
         public static string CitationStyleAnalysisPropertyId_BibliographyBookPunctuationBeforeTitle {
             get {
@@ -357,7 +357,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bibliography book uses series title.
+        ///   Looks up a localized string similar to Bibliography book uses series.
         /// </summary>
         public static string CitationStyleAnalysisPropertyId_BibliographyBookUsesSeriesTitle {
             get {
@@ -519,7 +519,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bibliography uses pub med ID.
+        ///   Looks up a localized string similar to Bibliography uses PubMed ID.
         /// </summary>
         public static string CitationStyleAnalysisPropertyId_BibliographyUsesPubMedId {
             get {
@@ -1545,7 +1545,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Series title.
+        ///   Looks up a localized string similar to Series.
         /// </summary>
         public static string KnowledgeItemFilterTypeInternal_SeriesTitle {
             get {
@@ -1779,7 +1779,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Te xworks.
+        ///   Looks up a localized string similar to TeXworks.
         /// </summary>
         public static string LaTeXEditor_TeXworks {
             get {
@@ -1788,7 +1788,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Win edt.
+        ///   Looks up a localized string similar to WinEdt.
         /// </summary>
         public static string LaTeXEditor_WinEdt {
             get {
@@ -2148,7 +2148,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Active reference pdfs: {0}.
+        ///   Looks up a localized string similar to Active reference PDFs: {0}.
         /// </summary>
         public static string PdfExportSelection_ActiveReferencePdfs {
             get {
@@ -2157,7 +2157,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to All references pdfs: {0}.
+        ///   Looks up a localized string similar to All references PDFs: {0}.
         /// </summary>
         public static string PdfExportSelection_AllReferencesPdfs {
             get {
@@ -2166,7 +2166,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Filtered references pdfs: {0}.
+        ///   Looks up a localized string similar to Filtered references PDFs: {0}.
         /// </summary>
         public static string PdfExportSelection_FilteredReferencesPdfs {
             get {
@@ -2184,7 +2184,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Selected references pdfs: {0}.
+        ///   Looks up a localized string similar to Selected references PDFs: {0}.
         /// </summary>
         public static string PdfExportSelection_SelectedReferencesPdfs {
             get {
@@ -2310,7 +2310,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Desktop sq lite.
+        ///   Looks up a localized string similar to Desktop SQLite.
         /// </summary>
         public static string ProjectType_DesktopSQLite {
             get {
@@ -2688,7 +2688,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Series title.
+        ///   Looks up a localized string similar to Series.
         /// </summary>
         public static string ReferenceFilterTypeInternal_SeriesTitle {
             get {
@@ -2787,7 +2787,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Author title.
+        ///   Looks up a localized string similar to Author.
         /// </summary>
         public static string SearchAttributeType_AuthorTitle {
             get {
@@ -3390,7 +3390,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name and title.
+        ///   Looks up a localized string similar to Name and.
         /// </summary>
         public static string SearchAttributeType_NameAndTitle {
             get {
@@ -3525,7 +3525,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Pub med ID.
+        ///   Looks up a localized string similar to PubMed ID.
         /// </summary>
         public static string SearchAttributeType_PubMedId {
             get {
@@ -3705,7 +3705,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title caption.
+        ///   Looks up a localized string similar to Title.
         /// </summary>
         public static string SearchAttributeType_TitleCaption {
             get {

@@ -213,7 +213,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Key configuration bib te x key: {0}.
+        ///   Looks up a localized string similar to Key configuration BibTeX key: {0}.
         /// </summary>
         public static string KeyConfiguration_BibTeXKey {
             get {
@@ -321,7 +321,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Pub med ID.
+        ///   Looks up a localized string similar to PubMed ID.
         /// </summary>
         public static string ReferenceIdentifierDownloadOptionsDialog_PubMedId {
             get {

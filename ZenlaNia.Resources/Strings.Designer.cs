@@ -672,7 +672,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Automatik PDF export error caption.
+        ///   Looks up a localized string similar to Automatik PDF export error.
         /// </summary>
         public static string AutomatikPdfExportErrorCaption {
             get {
@@ -726,7 +726,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Background task error sq lite error.
+        ///   Looks up a localized string similar to Background task error SQLite error.
         /// </summary>
         public static string BackgroundTaskError_SQLiteError {
             get {
@@ -735,7 +735,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Background task error sq lite file missing.
+        ///   Looks up a localized string similar to Background task error SQLite file missing.
         /// </summary>
         public static string BackgroundTaskError_SQLiteFileMissing {
             get {
@@ -969,7 +969,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bib te x key duplicate: {0}.
+        ///   Looks up a localized string similar to BibTeX key duplicate: {0}.
         /// </summary>
         public static string BibTeXKeyDuplicate {
             get {
@@ -1851,7 +1851,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cloud alert header text.
+        ///   Looks up a localized string similar to Cloud alert.
         /// </summary>
         public static string CloudAlertHeaderText {
             get {
@@ -1905,7 +1905,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cloud space exceeded title.
+        ///   Looks up a localized string similar to Cloud space exceeded.
         /// </summary>
         public static string CloudSpaceExceededTitle {
             get {
@@ -2488,7 +2488,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server license invalid XML: {0}.
+        ///   Looks up a localized string similar to DBServer license invalid XML: {0}.
         /// </summary>
         public static string DBServerLicense_InvalidXml {
             get {
@@ -2497,7 +2497,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server license license with ID used multiple times.
+        ///   Looks up a localized string similar to DBServer license license with ID used multiple times.
         /// </summary>
         public static string DBServerLicense_LicenseWithIdUsedMultipleTimes {
             get {
@@ -2506,7 +2506,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server license per seat exceeded.
+        ///   Looks up a localized string similar to DBServer license per seat exceeded.
         /// </summary>
         public static string DBServerLicense_PerSeatExceeded {
             get {
@@ -2515,7 +2515,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server license validation failed: {0}.
+        ///   Looks up a localized string similar to DBServer license validation failed: {0}.
         /// </summary>
         public static string DBServerLicense_ValidationFailed {
             get {
@@ -2533,7 +2533,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Data error message title.
+        ///   Looks up a localized string similar to Data error message.
         /// </summary>
         public static string DataErrorMessageTitle {
             get {
@@ -2596,7 +2596,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server license: {0}, {1}, {2}, {3}.
+        ///   Looks up a localized string similar to DBServer license: {0}, {1}, {2}, {3}.
         /// </summary>
         public static string DbServerLicense {
             get {
@@ -2605,7 +2605,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server users concurrent: {0}.
+        ///   Looks up a localized string similar to DBServer users concurrent: {0}.
         /// </summary>
         public static string DbServerUsersConcurrent {
             get {
@@ -2614,7 +2614,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server users per seat: {0}.
+        ///   Looks up a localized string similar to DBServer users per seat: {0}.
         /// </summary>
         public static string DbServerUsersPerSeat {
             get {
@@ -3253,7 +3253,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Desktop alert attachment caching started caption.
+        ///   Looks up a localized string similar to Desktop alert attachment caching started.
         /// </summary>
         public static string DesktopAlertAttachmentCachingStartedCaption {
             get {
@@ -3298,7 +3298,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Desktop alert change attachmend path finished title.
+        ///   Looks up a localized string similar to Desktop alert change attachmend path finished.
         /// </summary>
         public static string DesktopAlertChangeAttachmendPathFinishedTitle {
             get {
@@ -3316,7 +3316,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Desktop alert element cut caption.
+        ///   Looks up a localized string similar to Desktop alert element cut.
         /// </summary>
         public static string DesktopAlertElementCutCaption {
             get {
@@ -3343,7 +3343,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Desktop alert save faulted caption.
+        ///   Looks up a localized string similar to Desktop alert save faulted.
         /// </summary>
         public static string DesktopAlertSaveFaultedCaption {
             get {
@@ -3397,7 +3397,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Desktop alert PDF export finished footer.
+        ///   Looks up a localized string similar to Desktop alert PDF export finished.
         /// </summary>
         public static string DesktopAlert_PdfExportFinished_Footer {
             get {
@@ -3631,7 +3631,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Duplicate short title.
+        ///   Looks up a localized string similar to Duplicate short.
         /// </summary>
         public static string DuplicateShortTitle {
             get {
@@ -4054,7 +4054,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to End note import parent category name: {0}, {1}.
+        ///   Looks up a localized string similar to EndNote import parent category name: {0}, {1}.
         /// </summary>
         public static string EndNoteImportParentCategoryName {
             get {
@@ -4081,7 +4081,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Column finds also.
+        ///   Looks up a localized string similar to Finds also.
         /// </summary>
         public static string EquivalentCharactersList_Column_FindsAlso {
             get {
@@ -4090,7 +4090,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Column search for.
+        ///   Looks up a localized string similar to Search for.
         /// </summary>
         public static string EquivalentCharactersList_Column_SearchFor {
             get {
@@ -4621,7 +4621,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Full text search not indexed warning sqlite.
+        ///   Looks up a localized string similar to Full text search not indexed warning SQLite.
         /// </summary>
         public static string FullTextSearchNotIndexedWarning_Sqlite {
             get {
@@ -4666,7 +4666,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Go to title.
+        ///   Looks up a localized string similar to Go to.
         /// </summary>
         public static string GoToTitle {
             get {
@@ -4738,7 +4738,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Help file create button caption.
+        ///   Looks up a localized string similar to Help file create.
         /// </summary>
         public static string HelpFileCreateButtonCaption {
             get {
@@ -4765,7 +4765,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Help file edit button caption.
+        ///   Looks up a localized string similar to Help file edit.
         /// </summary>
         public static string HelpFileEditButtonCaption {
             get {
@@ -4909,7 +4909,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to HTML to PDF conversion header text: {0}, {1}, {2}, {3}, {4}.
+        ///   Looks up a localized string similar to HTML to PDF conversion: {0}, {1}, {2}, {3}, {4}.
         /// </summary>
         public static string HtmlToPdfConversionHeaderText {
             get {
@@ -5152,7 +5152,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Option import end note.
+        ///   Looks up a localized string similar to Option import EndNote.
         /// </summary>
         public static string ImportExportWizard_Option_ImportEndNote {
             get {
@@ -5269,7 +5269,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Import preview caption: {0}, {1}, {2}.
+        ///   Looks up a localized string similar to Import preview: {0}, {1}, {2}.
         /// </summary>
         public static string ImportPreviewCaption {
             get {
@@ -5512,7 +5512,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title 12 excel.
+        ///   Looks up a localized string similar to 12 excel.
         /// </summary>
         public static string ImportWizard_Title_12_Excel {
             get {
@@ -5521,7 +5521,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title 23 application.
+        ///   Looks up a localized string similar to 23 application.
         /// </summary>
         public static string ImportWizard_Title_23_Application {
             get {
@@ -5530,7 +5530,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title 23 bibmilgraphy.
+        ///   Looks up a localized string similar to 23 bibmilgraphy.
         /// </summary>
         public static string ImportWizard_Title_23_Bibmilgraphy {
             get {
@@ -5539,7 +5539,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title 23.
+        ///   Looks up a localized string similar to 23.
         /// </summary>
         public static string ImportWizard_Title_23_Text {
             get {
@@ -5548,7 +5548,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title 25.
+        ///   Looks up a localized string similar to 25.
         /// </summary>
         public static string ImportWizard_Title_25 {
             get {
@@ -5557,7 +5557,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Title 25 progress.
+        ///   Looks up a localized string similar to 25 progress.
         /// </summary>
         public static string ImportWizard_Title_25_Progress {
             get {
@@ -5809,7 +5809,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Key generation result message: {0}, {1}, {2}.
+        ///   Looks up a localized string similar to Key generation result: {0}, {1}, {2}.
         /// </summary>
         public static string KeyGenerationResult_Message {
             get {
@@ -5944,7 +5944,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to La te x project folder no write permission: {0}.
+        ///   Looks up a localized string similar to LaTeX project folder no write permission: {0}.
         /// </summary>
         public static string LaTeXProjectFolder_NoWritePermission {
             get {
@@ -5953,7 +5953,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to La te x project folder path is empty.
+        ///   Looks up a localized string similar to LaTeX project folder path is empty.
         /// </summary>
         public static string LaTeXProjectFolder_PathIsEmpty {
             get {
@@ -6133,7 +6133,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to License limitation exceeded free DB server project.
+        ///   Looks up a localized string similar to License limitation exceeded free DBServer project.
         /// </summary>
         public static string LicenseLimitationExceededFreeDBServerProject {
             get {
@@ -6466,7 +6466,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Creating new ids.
+        ///   Looks up a localized string similar to Creating new IDs.
         /// </summary>
         public static string LocalToDbServerCopyHelper_CreatingNewIds {
             get {
@@ -7078,7 +7078,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Authorization required title.
+        ///   Looks up a localized string similar to Authorization required.
         /// </summary>
         public static string MendeleyImportDialog_AuthorizationRequiredTitle {
             get {
@@ -7096,7 +7096,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Authorization success title.
+        ///   Looks up a localized string similar to Authorization success.
         /// </summary>
         public static string MendeleyImportDialog_AuthorizationSuccessTitle {
             get {
@@ -7132,7 +7132,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Browser error title.
+        ///   Looks up a localized string similar to Browser error.
         /// </summary>
         public static string MendeleyImportDialog_BrowserErrorTitle {
             get {
@@ -7159,7 +7159,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Client ID required title.
+        ///   Looks up a localized string similar to Client ID required.
         /// </summary>
         public static string MendeleyImportDialog_ClientIdRequiredTitle {
             get {
@@ -7186,7 +7186,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Client secret required title.
+        ///   Looks up a localized string similar to Client secret required.
         /// </summary>
         public static string MendeleyImportDialog_ClientSecretRequiredTitle {
             get {
@@ -7204,7 +7204,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error title.
+        ///   Looks up a localized string similar to Error.
         /// </summary>
         public static string MendeleyImportDialog_ErrorTitle {
             get {
@@ -7285,7 +7285,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to O auth error format: {0}.
+        ///   Looks up a localized string similar to OAuth error format: {0}.
         /// </summary>
         public static string MendeleyImportDialog_OAuthErrorFormat {
             get {
@@ -7969,7 +7969,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No bib te x key or citation key preview available.
+        ///   Looks up a localized string similar to No BibTeX key or citation key preview available.
         /// </summary>
         public static string NoBibTeXKeyOrCitationKeyPreviewAvailable {
             get {
@@ -8167,7 +8167,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Not a valid pub med ID.
+        ///   Looks up a localized string similar to Not a valid PubMed ID.
         /// </summary>
         public static string NotAValidPubMedId {
             get {
@@ -8185,7 +8185,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Numbering type smart repeater row caption column.
+        ///   Looks up a localized string similar to Numbering type smart repeater row.
         /// </summary>
         public static string NumberingTypeSmartRepeaterRowCaption_Column {
             get {
@@ -8392,7 +8392,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Open DB server project unknown error.
+        ///   Looks up a localized string similar to Open DBServer project unknown error.
         /// </summary>
         public static string OpenDbServerProject_UnknownError {
             get {
@@ -8401,7 +8401,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Open DB server project unknown error with exception: {0}.
+        ///   Looks up a localized string similar to Open DBServer project unknown error with exception: {0}.
         /// </summary>
         public static string OpenDbServerProject_UnknownError_WithException {
             get {
@@ -8482,7 +8482,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bib te x key.
+        ///   Looks up a localized string similar to BibTeX key.
         /// </summary>
         public static string OptionsDialog_BibTeXKey {
             get {
@@ -8491,7 +8491,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bib te x key complete.
+        ///   Looks up a localized string similar to BibTeX key complete.
         /// </summary>
         public static string OptionsDialog_BibTeXKey_Complete {
             get {
@@ -8500,7 +8500,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bib te x key none.
+        ///   Looks up a localized string similar to BibTeX key none.
         /// </summary>
         public static string OptionsDialog_BibTeXKey_None {
             get {
@@ -8509,7 +8509,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bib te x key overwrite.
+        ///   Looks up a localized string similar to BibTeX key overwrite.
         /// </summary>
         public static string OptionsDialog_BibTeXKey_Overwrite {
             get {
@@ -8860,7 +8860,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Override imported bib te x keys.
+        ///   Looks up a localized string similar to Override imported BibTeX keys.
         /// </summary>
         public static string OverrideImportedBibTeXKeys {
             get {
@@ -9067,7 +9067,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to PDF import no valid pdfs found.
+        ///   Looks up a localized string similar to PDF import no valid PDFs found.
         /// </summary>
         public static string PdfImport_NoValidPdfsFound {
             get {
@@ -9202,7 +9202,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Progress dialog default caption.
+        ///   Looks up a localized string similar to Progress dialog default.
         /// </summary>
         public static string ProgressDialogDefaultCaption {
             get {
@@ -9634,7 +9634,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Recycle bin contains unsaved entities caption.
+        ///   Looks up a localized string similar to Recycle bin contains unsaved entities.
         /// </summary>
         public static string RecycleBinContainsUnsavedEntitiesCaption {
             get {
@@ -9715,7 +9715,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Reference data completion invalid pub med ID.
+        ///   Looks up a localized string similar to Reference data completion invalid PubMed ID.
         /// </summary>
         public static string ReferenceDataCompletion_InvalidPubMedID {
             get {
@@ -10849,7 +10849,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Reset bib te x key templates.
+        ///   Looks up a localized string similar to Reset BibTeX key templates.
         /// </summary>
         public static string ResetBibTeXKeyTemplates {
             get {
@@ -10939,7 +10939,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sq lite error code unspecific: {0}.
+        ///   Looks up a localized string similar to SQLite error code unspecific: {0}.
         /// </summary>
         public static string SQLiteErrorCodeUnspecific {
             get {
@@ -10948,7 +10948,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sq lite error busy friendly text.
+        ///   Looks up a localized string similar to SQLite error busy friendly text.
         /// </summary>
         public static string SQLiteError_Busy_FriendlyText {
             get {
@@ -10957,7 +10957,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sq lite error cant open friendly text.
+        ///   Looks up a localized string similar to SQLite error cant open friendly text.
         /// </summary>
         public static string SQLiteError_CantOpen_FriendlyText {
             get {
@@ -10966,7 +10966,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sq lite error corrupt friendly text.
+        ///   Looks up a localized string similar to SQLite error corrupt friendly text.
         /// </summary>
         public static string SQLiteError_Corrupt_FriendlyText {
             get {
@@ -10975,7 +10975,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sq lite error error friendly text.
+        ///   Looks up a localized string similar to SQLite error error friendly text.
         /// </summary>
         public static string SQLiteError_Error_FriendlyText {
             get {
@@ -10984,7 +10984,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sq lite error full friendly text.
+        ///   Looks up a localized string similar to SQLite error full friendly text.
         /// </summary>
         public static string SQLiteError_Full_FriendlyText {
             get {
@@ -10993,7 +10993,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sq lite error io err friendly text.
+        ///   Looks up a localized string similar to SQLite error io err friendly text.
         /// </summary>
         public static string SQLiteError_IOErr_FriendlyText {
             get {
@@ -11002,7 +11002,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sq lite error read only friendly text.
+        ///   Looks up a localized string similar to SQLite error read only friendly text.
         /// </summary>
         public static string SQLiteError_ReadOnly_FriendlyText {
             get {
@@ -11830,7 +11830,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SQL server info already connected to another DB server cannot open project.
+        ///   Looks up a localized string similar to SQL server info already connected to another DBServer cannot open project.
         /// </summary>
         public static string SqlServerInfo_AlreadyConnectedToAnotherDbServer_CannotOpenProject {
             get {
@@ -11911,7 +11911,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SQL server info licensed from another DB server cannot open project.
+        ///   Looks up a localized string similar to SQL server info licensed from another DBServer cannot open project.
         /// </summary>
         public static string SqlServerInfo_LicensedFromAnotherDbServer_CannotOpenProject {
             get {
@@ -12415,7 +12415,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Create new transformer bib te x export.
+        ///   Looks up a localized string similar to Create new transformer BibTeX export.
         /// </summary>
         public static string TransformerList_CreateNewTransformer_BibTeXExport {
             get {
@@ -12712,7 +12712,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to What image caption.
+        ///   Looks up a localized string similar to What image.
         /// </summary>
         public static string WhatImageCaption {
             get {
@@ -12874,7 +12874,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Browser error title.
+        ///   Looks up a localized string similar to Browser error.
         /// </summary>
         public static string ZoteroImportDialog_BrowserErrorTitle {
             get {
@@ -13045,7 +13045,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Validation title.
+        ///   Looks up a localized string similar to Validation.
         /// </summary>
         public static string ZoteroImportDialog_ValidationTitle {
             get {

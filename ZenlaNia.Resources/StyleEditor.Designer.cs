@@ -159,7 +159,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Current reference is not part of caption.
+        ///   Looks up a localized string similar to Current reference is not part of.
         /// </summary>
         public static string BuiltInTemplateConditionId_CurrentReferenceIsNotPartOfCaption {
             get {
@@ -177,7 +177,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Current reference is part of caption.
+        ///   Looks up a localized string similar to Current reference is part of.
         /// </summary>
         public static string BuiltInTemplateConditionId_CurrentReferenceIsPartOfCaption {
             get {
@@ -2778,7 +2778,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Component part toolbox caption: {0}.
+        ///   Looks up a localized string similar to Component part toolbox: {0}.
         /// </summary>
         public static string ComponentPartToolboxCaption {
             get {
@@ -4596,7 +4596,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Column replace by.
+        ///   Looks up a localized string similar to Replace by.
         /// </summary>
         public static string ReplacementListDialog_Column_ReplaceBy {
             get {
@@ -4605,7 +4605,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Column search for.
+        ///   Looks up a localized string similar to Search for.
         /// </summary>
         public static string ReplacementListDialog_Column_SearchFor {
             get {

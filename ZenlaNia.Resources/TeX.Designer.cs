@@ -1482,7 +1482,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to La te x numbering type column.
+        ///   Looks up a localized string similar to LaTeX numbering type column.
         /// </summary>
         public static string LaTeXNumberingTypeColumn {
             get {
@@ -1491,7 +1491,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to La te x numbering type margin.
+        ///   Looks up a localized string similar to LaTeX numbering type margin.
         /// </summary>
         public static string LaTeXNumberingTypeMargin {
             get {
@@ -1500,7 +1500,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to La te x numbering type pages.
+        ///   Looks up a localized string similar to LaTeX numbering type pages.
         /// </summary>
         public static string LaTeXNumberingTypePages {
             get {
@@ -1509,7 +1509,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to La te x numbering type paragraph.
+        ///   Looks up a localized string similar to LaTeX numbering type paragraph.
         /// </summary>
         public static string LaTeXNumberingTypeParagraph {
             get {
@@ -3174,7 +3174,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Te xworks insert knowledge item: {0}.
+        ///   Looks up a localized string similar to TeXworks insert knowledge item: {0}.
         /// </summary>
         public static string TeXworks_InsertKnowledgeItem {
             get {
@@ -3183,7 +3183,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Te xworks insert knowledge item as footnote: {0}.
+        ///   Looks up a localized string similar to TeXworks insert knowledge item as footnote: {0}.
         /// </summary>
         public static string TeXworks_InsertKnowledgeItemAsFootnote {
             get {
@@ -3192,7 +3192,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Te xworks insert placeholder: {0}.
+        ///   Looks up a localized string similar to TeXworks insert placeholder: {0}.
         /// </summary>
         public static string TeXworks_InsertPlaceholder {
             get {
@@ -3201,7 +3201,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Te xworks insert placeholder as footnote: {0}.
+        ///   Looks up a localized string similar to TeXworks insert placeholder as footnote: {0}.
         /// </summary>
         public static string TeXworks_InsertPlaceholderAsFootnote {
             get {
@@ -3345,7 +3345,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Win edt insert knowledge item: {0}.
+        ///   Looks up a localized string similar to WinEdt insert knowledge item: {0}.
         /// </summary>
         public static string WinEdt_InsertKnowledgeItem {
             get {
@@ -3354,7 +3354,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Win edt insert knowledge item as footnote: {0}.
+        ///   Looks up a localized string similar to WinEdt insert knowledge item as footnote: {0}.
         /// </summary>
         public static string WinEdt_InsertKnowledgeItemAsFootnote {
             get {
@@ -3363,7 +3363,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Win edt insert placeholder: {0}.
+        ///   Looks up a localized string similar to WinEdt insert placeholder: {0}.
         /// </summary>
         public static string WinEdt_InsertPlaceholder {
             get {
@@ -3372,7 +3372,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Win edt insert placeholder as footnote: {0}.
+        ///   Looks up a localized string similar to WinEdt insert placeholder as footnote: {0}.
         /// </summary>
         public static string WinEdt_InsertPlaceholderAsFootnote {
             get {

@@ -348,7 +348,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Edit series title: {0}.
+        ///   Looks up a localized string similar to Edit series: {0}.
         /// </summary>
         public static string EditSeriesTitle {
             get {
@@ -600,7 +600,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Filter by series title: {0}.
+        ///   Looks up a localized string similar to Filter by series: {0}.
         /// </summary>
         public static string GoToSeriesTitleReferencesMenu_FilterBySeriesTitle {
             get {
@@ -771,7 +771,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server connection.
+        ///   Looks up a localized string similar to DBServer connection.
         /// </summary>
         public static string MainForm_DbServerConnection {
             get {
@@ -1041,7 +1041,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Filter by series title.
+        ///   Looks up a localized string similar to Filter by series.
         /// </summary>
         public static string MainForm_FilterBySeriesTitle {
             get {
@@ -2679,7 +2679,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Edit short title.
+        ///   Looks up a localized string similar to Edit short.
         /// </summary>
         public static string QuickEditForm_EditShortTitle_ToolTipTextFormatted {
             get {
@@ -2688,7 +2688,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Edit short title.
+        ///   Looks up a localized string similar to Edit short.
         /// </summary>
         public static string QuickEditForm_EditShortTitle_ToolTipTitle {
             get {
@@ -3390,7 +3390,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Template use case inherit from go to tool caption: {0}.
+        ///   Looks up a localized string similar to Template use case inherit from go to: {0}.
         /// </summary>
         public static string TemplateUseCaseInheritFromGoToToolCaption {
             get {

@@ -8,19 +8,21 @@ namespace ZenlaNia.ApplicationInsights
 	/// </summary>
 	public static class TelemetryTrackingExtensions
 	{
-		public static void TrackException(this Exception exception, SeverityLevel severityLevel = SeverityLevel.Error, ExceptionFlow exceptionFlow = ExceptionFlow.Unspecified, (string key, object value) property1 = default, (string key, object value) property2 = default, (string key, object value) property3 = default, [CallerFilePath] string callerFilePath = null, [CallerMemberName] string callerMemberName = null)
+		public static void TrackException(this Exception exception, SeverityLevel severityLevel = SeverityLevel.Error, ExceptionFlow exceptionFlow = ExceptionFlow.Unspecified, TelemetryProperty property1 = default, TelemetryProperty property2 = default, TelemetryProperty property3 = default, [CallerFilePath] string callerFilePath = null, [CallerMemberName] string callerMemberName = null)
 			=> Telemetry.TrackException(exception, severityLevel, exceptionFlow, property1, property2, property3, callerFilePath, callerMemberName);
 
 		public static void TrackException(this Exception exception, ExceptionFlow exceptionFlow) => Telemetry.TrackException(exception, exceptionFlow);
+
+		public static void TrackException(this Exception exception, SeverityLevel severityLevel, TelemetryProperty property1) => Telemetry.TrackException(exception, severityLevel, property1);
 
 		/// <summary>
 		/// The sub-description and the user property are sent as the "Subdescription" and
 		/// "UserProperty" properties.
 		/// </summary>
-		public static void Track(this Exception exception, SeverityLevel severity = SeverityLevel.Error, ExceptionFlow flow = ExceptionFlow.Unspecified, (string key, object value) addData = default, (string key, object value) addData2 = default, string subdescription = null, object userProperty = null, [CallerFilePath] string callerFilePath = null, [CallerMemberName] string callerMemberName = null)
+		public static void Track(this Exception exception, SeverityLevel severity = SeverityLevel.Error, ExceptionFlow flow = ExceptionFlow.Unspecified, TelemetryProperty addData = default, TelemetryProperty addData2 = default, string subdescription = null, object userProperty = null, [CallerFilePath] string callerFilePath = null, [CallerMemberName] string callerMemberName = null)
 		{
 			var telemetry = new GarretraExceptionTelemetry { Exception = exception, SeverityLevel = severity };
-			TelemetryClientBase.AddProperties(telemetry.Properties, new[]
+			TelemetryClientBase.AddProperties(telemetry.Properties, new (string key, object value)[]
 			{
 				addData,
 				addData2,
@@ -33,7 +35,7 @@ namespace ZenlaNia.ApplicationInsights
 		public static void Track(this Exception exception, HandledAt handledAt, [CallerFilePath] string callerFilePath = null, [CallerMemberName] string callerMemberName = null)
 			=> Telemetry.TrackException(exception, SeverityLevel.Error, ExceptionFlow.Unspecified, ("HandledAt", handledAt), default, default, callerFilePath, callerMemberName);
 
-		public static void TrackTrace(this string message, SeverityLevel severityLevel = SeverityLevel.Information, (string key, object value) property1 = default, (string key, object value) property2 = default, (string key, object value) property3 = default, [CallerFilePath] string callerFilePath = null, [CallerMemberName] string callerMemberName = null)
+		public static void TrackTrace(this string message, SeverityLevel severityLevel = SeverityLevel.Information, TelemetryProperty property1 = default, TelemetryProperty property2 = default, TelemetryProperty property3 = default, [CallerFilePath] string callerFilePath = null, [CallerMemberName] string callerMemberName = null)
 			=> Telemetry.TrackTrace(message, severityLevel, property1, property2, property3, callerFilePath, callerMemberName);
 	}
 }

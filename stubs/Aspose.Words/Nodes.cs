@@ -54,6 +54,9 @@ namespace Aspose.Words
 		}
 
 		public override string ToString() => GetText();
+
+		/// <summary>The font of the style of the paragraph this node stands in.</summary>
+		internal InheritedAttributes ParagraphStyleFont() => (GetAncestor(NodeType.Paragraph) as Paragraph)?.ParagraphFormat.Style?.Font;
 	}
 
 	public abstract class CompositeNode : Node, IEnumerable<Node>
@@ -134,23 +137,18 @@ namespace Aspose.Words
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 	}
 
-	public class RunCollection : NodeCollection
+	/// <summary>A node collection of one node class.</summary>
+	public class NodeCollection<T> : NodeCollection, IEnumerable<T> where T : Node
 	{
-		internal RunCollection(CompositeNode parent) : base(parent, NodeType.Run, false) { }
-		public new Run this[int index] => (Run)base[index];
+		internal NodeCollection(CompositeNode parent, NodeType type) : base(parent, type, false) { }
+		public new T this[int index] => (T)base[index];
+		public new T[] ToArray() => base.ToArray().Cast<T>().ToArray();
+		public new IEnumerator<T> GetEnumerator() => base.ToArray().Cast<T>().ToList().GetEnumerator();
 	}
 
-	public class ParagraphCollection : NodeCollection
-	{
-		internal ParagraphCollection(CompositeNode parent) : base(parent, NodeType.Paragraph, false) { }
-		public new Paragraph this[int index] => (Paragraph)base[index];
-	}
-
-	public class SectionCollection : NodeCollection
-	{
-		internal SectionCollection(CompositeNode parent) : base(parent, NodeType.Section, false) { }
-		public new Section this[int index] => (Section)base[index];
-	}
+	public class RunCollection : NodeCollection<Run> { internal RunCollection(CompositeNode parent) : base(parent, NodeType.Run) { } }
+	public class ParagraphCollection : NodeCollection<Paragraph> { internal ParagraphCollection(CompositeNode parent) : base(parent, NodeType.Paragraph) { } }
+	public class SectionCollection : NodeCollection<Section> { internal SectionCollection(CompositeNode parent) : base(parent, NodeType.Section) { } }
 
 	public abstract class DocumentBase : CompositeNode
 	{
@@ -218,6 +216,8 @@ namespace Aspose.Words
 
 		public string ToString(SaveFormat saveFormat)
 		{
+			if (saveFormat == SaveFormat.Text)
+				return DocumentWriter.TextOf(this);
 			using (var stream = new MemoryStream())
 			{
 				Save(stream, saveFormat);
@@ -286,7 +286,7 @@ namespace Aspose.Words
 		public Run(DocumentBase doc, string text) : base(doc)
 		{
 			Text = text;
-			Font = new Font(doc);
+			Font = new Font(doc) { ParagraphStyleFont = ParagraphStyleFont };
 		}
 
 		public override NodeType NodeType => NodeType.Run;
@@ -300,7 +300,7 @@ namespace Aspose.Words
 		public Footnote(DocumentBase doc, FootnoteType footnoteType) : base(doc)
 		{
 			FootnoteType = footnoteType;
-			Font = new Font(doc);
+			Font = new Font(doc) { ParagraphStyleFont = ParagraphStyleFont };
 		}
 
 		public override NodeType NodeType => NodeType.Footnote;
@@ -315,7 +315,7 @@ namespace Aspose.Words
 	/// <summary>A field in the text: its code and the result shown until the field is updated.</summary>
 	public class FieldStart : Node
 	{
-		public FieldStart(DocumentBase doc) : base(doc) { Font = new Font(doc); }
+		public FieldStart(DocumentBase doc) : base(doc) { Font = new Font(doc) { ParagraphStyleFont = ParagraphStyleFont }; }
 		public override NodeType NodeType => NodeType.FieldStart;
 		public string FieldCode { get; set; }
 		public string Result { get; set; }

@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.Properties {
+namespace ZenlaNia.Citavi.Properties {
     using System;
     
     
@@ -28,7 +28,7 @@ namespace ZenlaNia.Garvetro.Properties {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ZenlaNia.Garvetro.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ZenlaNia.Citavi.Properties.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -58,9 +58,9 @@ namespace ZenlaNia.Garvetro.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Byte[].
         /// </summary>
-        internal static byte[] GarvetroLicense {
+        internal static byte[] CitaviLicense {
             get {
-                object obj = ResourceManager.GetObject("GarvetroLicense", resourceCulture);
+                object obj = ResourceManager.GetObject("CitaviLicense", resourceCulture);
                 return ((byte[])(obj));
             }
         }

@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.DbServer.Setup.Properties {
+namespace ZenlaNia.Citavi.DbServer.Setup.Properties {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -26,7 +26,7 @@ namespace ZenlaNia.Garvetro.DbServer.Setup.Properties {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ZenlaNia.Garvetro.DbServer.Setup.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ZenlaNia.Citavi.DbServer.Setup.Properties.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

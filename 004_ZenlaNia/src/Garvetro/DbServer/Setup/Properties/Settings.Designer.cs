@@ -1,4 +1,4 @@
-namespace ZenlaNia.Garvetro.DbServer.Setup.Properties {
+namespace ZenlaNia.Citavi.DbServer.Setup.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

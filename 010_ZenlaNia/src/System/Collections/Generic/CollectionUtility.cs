@@ -1,0 +1,145 @@
+using System.Linq;
+using System.Text;
+
+namespace System.Collections.Generic
+{
+	/// <summary>
+	/// Helpers for collections, callable as static methods or as extension methods.
+	/// </summary>
+	public static class CollectionUtility
+	{
+		#region Iterate and search
+
+		public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+		{
+			if (items == null) return;
+			foreach (var item in items.ToList()) action(item);
+		}
+
+		public static int IndexOf<T>(this IEnumerable<T> items, T item)
+		{
+			var comparer = EqualityComparer<T>.Default;
+			var index = 0;
+			foreach (var candidate in items)
+			{
+				if (comparer.Equals(candidate, item)) return index;
+				index++;
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// The position of <paramref name="key"/> in the dictionary's order; -1 when missing.
+		/// </summary>
+		public static int IndexOf<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key) => dictionary.Keys.IndexOf(key);
+
+		public static List<T> FindAll<T>(this IEnumerable<T> items, Predicate<T> match) => items.Where(item => match(item)).ToList();
+
+		public static List<TOutput> ConvertAll<TInput, TOutput>(IEnumerable<TInput> items, Converter<TInput, TOutput> converter) => items.Select(item => converter(item)).ToList();
+
+		public static IEnumerable<T> Except<T>(IEnumerable<T> items, IEnumerable<T> excluded) => Enumerable.Except(items, excluded);
+
+		public static TValue GetValueOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue)) => dictionary.TryGetValue(key, out var value) ? value : defaultValue;
+
+		#endregion
+
+		#region Change
+
+		public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+		{
+			if (items == null) return;
+			foreach (var item in items.ToList()) collection.Add(item);
+		}
+
+		/// <summary>
+		/// Removes the items that match and gives their number.
+		/// </summary>
+		public static int RemoveAll<T>(this ICollection<T> collection, Predicate<T> match)
+		{
+			var removed = collection.Where(item => match(item)).ToList();
+			foreach (var item in removed) collection.Remove(item);
+			return removed.Count;
+		}
+
+		#endregion
+
+		#region Compare
+
+		/// <summary>
+		/// Whether both collections hold the same items; in the same order when <paramref name="orderMatters"/>.
+		/// </summary>
+		public static bool ContentEquals<T>(IEnumerable<T> x, IEnumerable<T> y, bool orderMatters = true, IEqualityComparer<T> comparer = null)
+		{
+			if (ReferenceEquals(x, y)) return true;
+			if (x == null || y == null) return false;
+			comparer = comparer ?? EqualityComparer<T>.Default;
+			var xList = x.ToList();
+			var yList = y.ToList();
+			if (xList.Count != yList.Count) return false;
+			if (orderMatters) return xList.SequenceEqual(yList, comparer);
+
+			foreach (var item in xList)
+			{
+				var index = yList.FindIndex(candidate => comparer.Equals(candidate, item));
+				if (index < 0) return false;
+				yList.RemoveAt(index);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Compares two collections item by item with <paramref name="comparer"/>; at equal items the shorter one comes first.
+		/// </summary>
+		public static int CompareTo<T>(IEnumerable<T> x, IEnumerable<T> y, IComparer<T> comparer)
+		{
+			if (ReferenceEquals(x, y)) return 0;
+			if (x == null) return -1;
+			if (y == null) return 1;
+			comparer = comparer ?? Comparer<T>.Default;
+			using (var xEnumerator = x.GetEnumerator())
+			using (var yEnumerator = y.GetEnumerator())
+			{
+				while (true)
+				{
+					var xHas = xEnumerator.MoveNext();
+					var yHas = yEnumerator.MoveNext();
+					if (!xHas || !yHas) return xHas.CompareTo(yHas);
+					var result = comparer.Compare(xEnumerator.Current, yEnumerator.Current);
+					if (result != 0) return result;
+				}
+			}
+		}
+
+		#endregion
+
+		#region Convert
+
+		/// <summary>
+		/// The items' texts joined with <paramref name="separator"/>.
+		/// </summary>
+		public static string ToString<T>(IEnumerable<T> items, string separator)
+		{
+			if (items == null) return string.Empty;
+			var sb = new StringBuilder();
+			foreach (var item in items)
+			{
+				if (sb.Length > 0) sb.Append(separator);
+				sb.Append(item);
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>
+		/// A dictionary from alternating keys and values: key1, value1, key2, value2 …
+		/// </summary>
+		public static Dictionary<string, object> ToDictionary(params object[] keysAndValues)
+		{
+			if (keysAndValues.Length % 2 != 0) throw new ArgumentException("Keys and values must come in pairs.", nameof(keysAndValues));
+			var dictionary = new Dictionary<string, object>();
+			for (var i = 0; i < keysAndValues.Length; i += 2) dictionary[(string)keysAndValues[i]] = keysAndValues[i + 1];
+			return dictionary;
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,55 @@
+// Stand-in for the Infragistics WinForms suite (Infragistics.Win): base of the suite's controls.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Infragistics.Win
+{
+	/// <summary>Base of the suite's controls: appearance, filters and theme switches.</summary>
+	public class UltraControlBase : Control, IProvideDrawFilter, ISupportInitialize
+	{
+		private Appearance appearance;
+
+		public UltraControlBase()
+		{
+			SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
+		}
+
+		public Appearance Appearance
+		{
+			get { return appearance ?? (appearance = new Appearance()); }
+			set { appearance = value; ApplyAppearance(); }
+		}
+
+		public bool HasAppearance => appearance != null;
+
+		public IUIElementDrawFilter DrawFilter { get; set; }
+		public IUIElementCreationFilter CreationFilter { get; set; }
+		public bool UseAppStyling { get; set; } = true;
+		public bool UseOsThemes { get; set; } = true;
+		public DefaultableBoolean UseFlatMode { get; set; }
+		public bool SupportThemes { get; set; } = true;
+		public string StyleSetName { get; set; }
+		public UIElementBorderStyle BorderStyle { get; set; }
+
+		/// <summary>Copies the appearance's colours and font onto the control.</summary>
+		protected void ApplyAppearance() => appearance?.ApplyTo(this);
+
+		protected bool Initializing { get; private set; }
+
+		public virtual void BeginInit() => Initializing = true;
+
+		public virtual void EndInit()
+		{
+			Initializing = false;
+			ApplyAppearance();
+		}
+
+		protected override void OnCreateControl()
+		{
+			base.OnCreateControl();
+			ApplyAppearance();
+		}
+	}
+}
