@@ -38,18 +38,18 @@ namespace ZenlaNia.Controls
 			get { return AutoScaleSize.Width != 1f || AutoScaleSize.Height != 1f; }
 		}
 
-		public static int ScaleX(int value)
+		public static int ScaleX(this int value)
 		{
 			return (int)Math.Round(value * AutoScaleSize.Width);
 		}
 
-		public static int ScaleY(int value)
+		public static int ScaleY(this int value)
 		{
 			return (int)Math.Round(value * AutoScaleSize.Height);
 		}
 
 		/// <summary>Scales by the smaller of both ratios, so that a square stays square.</summary>
-		public static int ScaleProportional(int value)
+		public static int ScaleProportional(this int value)
 		{
 			return (int)Math.Round(value * Math.Min(AutoScaleSize.Width, AutoScaleSize.Height));
 		}

@@ -82,9 +82,11 @@ namespace ZenlaNia.Controls
 		{
 			if (!DesignMode)
 			{
+				RegisterToolbarsManagers();
 				Localize();
 				ApplyScaling();
 				SetStartLocationAndSize();
+				RestoreFormSettings();
 				OnColorSchemeLoad();
 				IsLoaded = true;
 				UpdateGui();
@@ -98,6 +100,8 @@ namespace ZenlaNia.Controls
 
 		async void RunLoadAsync()
 		{
+			var waiting = IsLoadedAsynchronously;
+			if (waiting) UseWaitCursor = true;
 			try
 			{
 				await LoadAsync();
@@ -106,7 +110,18 @@ namespace ZenlaNia.Controls
 			{
 				// The form was closed while it was still loading.
 			}
-			if (!IsDisposed) UpdateGui();
+			if (IsDisposed) return;
+			if (waiting) UseWaitCursor = false;
+			UpdateGui();
+		}
+
+		/// <summary>Finds the toolbars managers the form's designer code created, so that their tools are its commands.</summary>
+		void RegisterToolbarsManagers()
+		{
+			for (var type = GetType(); type != null && type != typeof(FormBase); type = type.BaseType)
+				foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly))
+					if (typeof(Infragistics.Win.UltraWinToolbars.UltraToolbarsManager).IsAssignableFrom(field.FieldType) && field.GetValue(this) is Infragistics.Win.UltraWinToolbars.UltraToolbarsManager manager)
+						RegisterToolbarsManager(manager);
 		}
 
 		/// <summary>Loads data after the form is shown. Subclasses override it and await the base.</summary>
@@ -153,6 +168,7 @@ namespace ZenlaNia.Controls
 		{
 			base.OnResize(e);
 			if (WindowState == FormWindowState.Maximized && _lastWindowState != FormWindowState.Maximized) OnMaximized();
+			else if (WindowState == FormWindowState.Normal && _lastWindowState != FormWindowState.Normal) OnRestored();
 			_lastWindowState = WindowState;
 		}
 
@@ -189,6 +205,7 @@ namespace ZenlaNia.Controls
 		/// <summary>Brings enabled states and texts up to date. Called after load and while idle.</summary>
 		protected virtual void UpdateGui()
 		{
+			UpdateUICore();
 			UpdateToolbars();
 			UpdateStatusBar();
 		}

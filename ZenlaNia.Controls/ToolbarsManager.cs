@@ -1,6 +1,8 @@
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
+using ZenlaNia.Drawing;
 
 namespace ZenlaNia.Controls
 {
@@ -24,6 +26,71 @@ namespace ZenlaNia.Controls
 		/// <summary>A line is drawn below the docked toolbars.</summary>
 		[DefaultValue(true)] public bool DrawLineBelow { get; set; } = true;
 
+		/// <summary>Word-processor commands that the formatting tools of the text forms stand for.</summary>
+		public enum StandardCommands
+		{
+			BOLD = 1, ITALIC, UNDERLINE, DOUBLEUNDERLINE, ALLCAPS, SMALLCAPS, HIDDEN,
+			PARALEFT, PARACENTER, PARARIGHT, PARAJUSTIFY, INCREASEINDENT, DECREASEINDENT, LISTBULLET, LISTNUM,
+			SHOWGRIDLINES, SHOWHIDDENTEXT, SHOWPARAGRAPHS, SHOWRULER
+		}
+
+		/// <summary>Name under which the user's changes to the toolbars are remembered.</summary>
+		public string SettingsKey { get; set; }
+
+		/// <summary>Text box tools draw a border.</summary>
+		[DefaultValue(true)] public bool DrawTextBoxBorder { get; set; } = true;
+
+		/// <summary>The tool last clicked, or null.</summary>
+		[Browsable(false)]
+		public ToolBase ActiveTool { get; private set; }
+
+		/// <summary>Shows or hides all toolbars of the manager.</summary>
+		[Browsable(false)]
+		public bool Visible
+		{
+			get
+			{
+				foreach (UltraToolbar toolbar in Toolbars) if (toolbar.Visible) return true;
+				return false;
+			}
+			set
+			{
+				foreach (UltraToolbar toolbar in Toolbars) toolbar.Visible = value;
+			}
+		}
+
+		ColorScheme _colorScheme = ColorSchemes.Default;
+
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public ColorScheme ColorScheme
+		{
+			get { return _colorScheme; }
+			set
+			{
+				if (value == null) return;
+				_colorScheme = value;
+				ChangeColorScheme(value);
+			}
+		}
+
+		/// <summary>Colours the docked toolbars and their tools with the scheme.</summary>
+		public void ChangeColorScheme(ColorScheme colorScheme)
+		{
+			ToolbarSettings.DockedAppearance.BackColor = colorScheme.Light;
+			ToolbarSettings.HotTrackAppearance.BackColor = colorScheme.Middle;
+			ToolbarSettings.PressedAppearance.BackColor = colorScheme.Dark;
+		}
+
+		/// <summary>Drops the colour scheme: the toolbars take the system colours.</summary>
+		public void ApplyNeutralAppearance()
+		{
+			InheritColorScheme = false;
+			ToolbarSettings.DockedAppearance.BackColor = SystemColors.Control;
+			ToolbarSettings.HotTrackAppearance.BackColor = SystemColors.ControlLight;
+			ToolbarSettings.PressedAppearance.BackColor = SystemColors.ControlDark;
+		}
+
 		/// <summary>Hides all toolbars of the manager.</summary>
 		public void HideToolbars()
 		{
@@ -42,6 +109,7 @@ namespace ZenlaNia.Controls
 
 		protected override void OnToolClick(ToolClickEventArgs e)
 		{
+			ActiveTool = e.Tool;
 			base.OnToolClick(e);
 			HostForm?.OnToolClick(e);
 		}

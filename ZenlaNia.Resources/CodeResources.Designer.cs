@@ -51,7 +51,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to // Citation style help context template.
+        ///   Looks up a localized string similar to {\rtf1\ansi\deff0{\fonttbl{\f0 Segoe UI;}}\f0\fs20 Describe here when this citation style is to be used.\par}.
         /// </summary>
         public static string CitationStyleHelpContextTemplate {
             get {
@@ -60,7 +60,24 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to // Code template component part filter.
+        ///   Looks up a localized string similar to using System;
+        ///using System.Collections.Generic;
+        ///using System.Linq;
+        ///using ZenlaNia.Citavi;
+        ///using ZenlaNia.Citavi.Citations;
+        ///
+        ///namespace ZenlaNia.Citavi.Citations
+        ///{
+        ///	public class ComponentPartFilter : IComponentPartFilter
+        ///	{
+        ///		// Set handled to true and return the text units to replace the output of the component part.
+        ///		public IEnumerable&lt;ITextUnit&gt; GetTextUnits(ComponentPart componentPart, Template template, Citation citation, out bool handled)
+        ///		{
+        ///			handled = false;
+        ///			return null;
+        ///		}
+        ///	}
+        ///}.
         /// </summary>
         public static string MacroEditor_CodeTemplate_ComponentPartFilter {
             get {
@@ -69,7 +86,23 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to // Code template custom citation comparer.
+        ///   Looks up a localized string similar to using System;
+        ///using System.Linq;
+        ///using ZenlaNia.Citavi;
+        ///using ZenlaNia.Citavi.Citations;
+        ///
+        ///namespace ZenlaNia.Citavi.Comparers
+        ///{
+        ///	public class CustomCitationComparer : ICustomCitationComparerMacro
+        ///	{
+        ///		// Returns a negative number if x comes before y, a positive number if x comes after y, and 0 if they are equal.
+        ///		public int Compare(Citation x, Citation y)
+        ///		{
+        ///			if (x == null || x.Reference == null || y == null || y.Reference == null) return 0;
+        ///			return string.Compare(x.Reference.ShortTitle, y.Reference.ShortTitle, StringComparison.CurrentCulture);
+        ///		}
+        ///	}
+        ///}.
         /// </summary>
         public static string MacroEditor_CodeTemplate_CustomCitationComparer {
             get {
@@ -78,7 +111,23 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to // Code template custom template condition.
+        ///   Looks up a localized string similar to using System;
+        ///using System.Linq;
+        ///using ZenlaNia.Citavi;
+        ///using ZenlaNia.Citavi.Citations;
+        ///
+        ///namespace ZenlaNia.Citavi.Citations
+        ///{
+        ///	public class CustomTemplateCondition : ITemplateConditionMacro
+        ///	{
+        ///		// Returns true if the template is to be used for the citation.
+        ///		public bool IsTemplateForReference(ConditionalTemplate template, Citation citation)
+        ///		{
+        ///			if (citation == null || citation.Reference == null) return false;
+        ///			return true;
+        ///		}
+        ///	}
+        ///}.
         /// </summary>
         public static string MacroEditor_CodeTemplate_CustomTemplateCondition {
             get {

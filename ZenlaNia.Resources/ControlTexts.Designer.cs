@@ -4668,6 +4668,51 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Column.
+        /// </summary>
+        public static string PageRangeNumberingTypeFormCaption_Column {
+            get {
+                return ResourceManager.GetString("PageRangeNumberingTypeFormCaption_Column", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Margin.
+        /// </summary>
+        public static string PageRangeNumberingTypeFormCaption_Margin {
+            get {
+                return ResourceManager.GetString("PageRangeNumberingTypeFormCaption_Margin", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Other.
+        /// </summary>
+        public static string PageRangeNumberingTypeFormCaption_Other {
+            get {
+                return ResourceManager.GetString("PageRangeNumberingTypeFormCaption_Other", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Page.
+        /// </summary>
+        public static string PageRangeNumberingTypeFormCaption_Page {
+            get {
+                return ResourceManager.GetString("PageRangeNumberingTypeFormCaption_Page", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paragraph.
+        /// </summary>
+        public static string PageRangeNumberingTypeFormCaption_Paragraph {
+            get {
+                return ResourceManager.GetString("PageRangeNumberingTypeFormCaption_Paragraph", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Export to existing file: {0}.
         /// </summary>
         public static string PdfExportDialog_exportToExistingFileRadioButton {

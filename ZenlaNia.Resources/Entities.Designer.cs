@@ -1041,6 +1041,15 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to All knowledge items.
+        /// </summary>
+        public static string Keyword_AllKnowledgeItems {
+            get {
+                return ResourceManager.GetString("Keyword_AllKnowledgeItems", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Created by.
         /// </summary>
         public static string Keyword_CreatedBy {
@@ -1176,6 +1185,24 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Show unique knowledge item count.
+        /// </summary>
+        public static string Keyword_ShowUniqueKnowledgeItemCount {
+            get {
+                return ResourceManager.GetString("Keyword_ShowUniqueKnowledgeItemCount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unique knowledge item count.
+        /// </summary>
+        public static string Keyword_UniqueKnowledgeItemCount {
+            get {
+                return ResourceManager.GetString("Keyword_UniqueKnowledgeItemCount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Keywords.
         /// </summary>
         public static string Keywords {
@@ -1208,6 +1235,15 @@ namespace ZenlaNia.Resources {
         public static string KnowledgeItem_Categories {
             get {
                 return ResourceManager.GetString("KnowledgeItem_Categories", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Category.
+        /// </summary>
+        public static string KnowledgeItem_Category {
+            get {
+                return ResourceManager.GetString("KnowledgeItem_Category", resourceCulture);
             }
         }
         
@@ -1302,6 +1338,15 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Is quotation.
+        /// </summary>
+        public static string KnowledgeItem_IsQuotation {
+            get {
+                return ResourceManager.GetString("KnowledgeItem_IsQuotation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Keywords.
         /// </summary>
         public static string KnowledgeItem_Keywords {
@@ -1392,6 +1437,15 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Related reference.
+        /// </summary>
+        public static string KnowledgeItem_RelatedReference {
+            get {
+                return ResourceManager.GetString("KnowledgeItem_RelatedReference", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Relevance.
         /// </summary>
         public static string KnowledgeItem_Relevance {
@@ -1446,11 +1500,29 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Text source.
+        /// </summary>
+        public static string KnowledgeItem_TextSource {
+            get {
+                return ResourceManager.GetString("KnowledgeItem_TextSource", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Text source text format.
         /// </summary>
         public static string KnowledgeItem_TextSourceTextFormat {
             get {
                 return ResourceManager.GetString("KnowledgeItem_TextSourceTextFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Undefined.
+        /// </summary>
+        public static string KnowledgeItem_Undefined {
+            get {
+                return ResourceManager.GetString("KnowledgeItem_Undefined", resourceCulture);
             }
         }
         
@@ -1752,6 +1824,15 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Locations.
+        /// </summary>
+        public static string Location_Locations {
+            get {
+                return ResourceManager.GetString("Location_Locations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Mirrors reference online address.
         /// </summary>
         public static string Location_MirrorsReferenceOnlineAddress {
@@ -1811,6 +1892,15 @@ namespace ZenlaNia.Resources {
         public static string Location_Reference {
             get {
                 return ResourceManager.GetString("Location_Reference", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Values.
+        /// </summary>
+        public static string Location_Values {
+            get {
+                return ResourceManager.GetString("Location_Values", resourceCulture);
             }
         }
         
@@ -2292,11 +2382,119 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Created by.
+        /// </summary>
+        public static string Publisher_CreatedBy {
+            get {
+                return ResourceManager.GetString("Publisher_CreatedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Created on.
+        /// </summary>
+        public static string Publisher_CreatedOn {
+            get {
+                return ResourceManager.GetString("Publisher_CreatedOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Entity links.
+        /// </summary>
+        public static string Publisher_EntityLinks {
+            get {
+                return ResourceManager.GetString("Publisher_EntityLinks", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full name.
+        /// </summary>
+        public static string Publisher_FullName {
+            get {
+                return ResourceManager.GetString("Publisher_FullName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ID.
+        /// </summary>
+        public static string Publisher_Id {
+            get {
+                return ResourceManager.GetString("Publisher_Id", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Is bound.
+        /// </summary>
+        public static string Publisher_IsBound {
+            get {
+                return ResourceManager.GetString("Publisher_IsBound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Key.
+        /// </summary>
+        public static string Publisher_Key {
+            get {
+                return ResourceManager.GetString("Publisher_Key", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modified by.
+        /// </summary>
+        public static string Publisher_ModifiedBy {
+            get {
+                return ResourceManager.GetString("Publisher_ModifiedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modified on.
+        /// </summary>
+        public static string Publisher_ModifiedOn {
+            get {
+                return ResourceManager.GetString("Publisher_ModifiedOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        public static string Publisher_Name {
+            get {
+                return ResourceManager.GetString("Publisher_Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Notes.
         /// </summary>
         public static string Publisher_Notes {
             get {
                 return ResourceManager.GetString("Publisher_Notes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Project.
+        /// </summary>
+        public static string Publisher_Project {
+            get {
+                return ResourceManager.GetString("Publisher_Project", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Protected.
+        /// </summary>
+        public static string Publisher_Protected {
+            get {
+                return ResourceManager.GetString("Publisher_Protected", resourceCulture);
             }
         }
         
@@ -2346,6 +2544,141 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Abbreviative.
+        /// </summary>
+        public static string Reference_AbbreviativeTitle {
+            get {
+                return ResourceManager.GetString("Reference_AbbreviativeTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abstract.
+        /// </summary>
+        public static string Reference_Abstract {
+            get {
+                return ResourceManager.GetString("Reference_Abstract", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abstract complexity.
+        /// </summary>
+        public static string Reference_AbstractComplexity {
+            get {
+                return ResourceManager.GetString("Reference_AbstractComplexity", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abstract HTML.
+        /// </summary>
+        public static string Reference_AbstractHtml {
+            get {
+                return ResourceManager.GetString("Reference_AbstractHtml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abstract notes.
+        /// </summary>
+        public static string Reference_AbstractNotes {
+            get {
+                return ResourceManager.GetString("Reference_AbstractNotes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abstract original.
+        /// </summary>
+        public static string Reference_AbstractOriginal {
+            get {
+                return ResourceManager.GetString("Reference_AbstractOriginal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abstract RTF.
+        /// </summary>
+        public static string Reference_AbstractRtf {
+            get {
+                return ResourceManager.GetString("Reference_AbstractRtf", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abstract source text format.
+        /// </summary>
+        public static string Reference_AbstractSourceTextFormat {
+            get {
+                return ResourceManager.GetString("Reference_AbstractSourceTextFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abstract literature list.
+        /// </summary>
+        public static string Reference_Abstract__LiteratureList {
+            get {
+                return ResourceManager.GetString("Reference_Abstract__LiteratureList", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abstracts array.
+        /// </summary>
+        public static string Reference_AbstractsArray {
+            get {
+                return ResourceManager.GetString("Reference_AbstractsArray", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Access date.
+        /// </summary>
+        public static string Reference_AccessDate {
+            get {
+                return ResourceManager.GetString("Reference_AccessDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Accessed by.
+        /// </summary>
+        public static string Reference_AccessedBy {
+            get {
+                return ResourceManager.GetString("Reference_AccessedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Accessed on.
+        /// </summary>
+        public static string Reference_AccessedOn {
+            get {
+                return ResourceManager.GetString("Reference_AccessedOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Additions.
+        /// </summary>
+        public static string Reference_Additions {
+            get {
+                return ResourceManager.GetString("Reference_Additions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Address.
+        /// </summary>
+        public static string Reference_Address {
+            get {
+                return ResourceManager.GetString("Reference_Address", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Affiliation.
         /// </summary>
         public static string Reference_Affiliation {
@@ -2355,11 +2688,128 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Affiliations info.
+        /// </summary>
+        public static string Reference_AffiliationsInfo {
+            get {
+                return ResourceManager.GetString("Reference_AffiliationsInfo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Apa number.
+        /// </summary>
+        public static string Reference_ApaNumber {
+            get {
+                return ResourceManager.GetString("Reference_ApaNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Arxiv ID.
         /// </summary>
         public static string Reference_ArxivId {
             get {
                 return ResourceManager.GetString("Reference_ArxivId", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Assessment formatted.
+        /// </summary>
+        public static string Reference_AssessmentFormatted {
+            get {
+                return ResourceManager.GetString("Reference_AssessmentFormatted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author.
+        /// </summary>
+        public static string Reference_Author {
+            get {
+                return ResourceManager.GetString("Reference_Author", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author address.
+        /// </summary>
+        public static string Reference_AuthorAddress {
+            get {
+                return ResourceManager.GetString("Reference_AuthorAddress", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author last name first name.
+        /// </summary>
+        public static string Reference_AuthorLastNameFirstName {
+            get {
+                return ResourceManager.GetString("Reference_AuthorLastNameFirstName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author last name first name chicago.
+        /// </summary>
+        public static string Reference_AuthorLastNameFirstNameChicago {
+            get {
+                return ResourceManager.GetString("Reference_AuthorLastNameFirstNameChicago", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author short.
+        /// </summary>
+        public static string Reference_AuthorShort {
+            get {
+                return ResourceManager.GetString("Reference_AuthorShort", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author short harvard.
+        /// </summary>
+        public static string Reference_AuthorShortHarvard {
+            get {
+                return ResourceManager.GetString("Reference_AuthorShortHarvard", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author short mla.
+        /// </summary>
+        public static string Reference_AuthorShortMla {
+            get {
+                return ResourceManager.GetString("Reference_AuthorShortMla", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author short with first name.
+        /// </summary>
+        public static string Reference_AuthorShortWithFirstName {
+            get {
+                return ResourceManager.GetString("Reference_AuthorShortWithFirstName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author showing further bodies.
+        /// </summary>
+        public static string Reference_AuthorShowingFurtherBodies {
+            get {
+                return ResourceManager.GetString("Reference_AuthorShowingFurtherBodies", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Authors.
+        /// </summary>
+        public static string Reference_Authors {
+            get {
+                return ResourceManager.GetString("Reference_Authors", resourceCulture);
             }
         }
         
@@ -2382,11 +2832,317 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Available on keywords.
+        /// </summary>
+        public static string Reference_AvailableOnKeywords {
+            get {
+                return ResourceManager.GetString("Reference_AvailableOnKeywords", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to BibTeX key.
+        /// </summary>
+        public static string Reference_BibTeXKey {
+            get {
+                return ResourceManager.GetString("Reference_BibTeXKey", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Bibliographic record.
+        /// </summary>
+        public static string Reference_BibliographicRecord {
+            get {
+                return ResourceManager.GetString("Reference_BibliographicRecord", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Bibliography notes.
+        /// </summary>
+        public static string Reference_BibliographyNotes {
+            get {
+                return ResourceManager.GetString("Reference_BibliographyNotes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Book.
+        /// </summary>
+        public static string Reference_BookTitle {
+            get {
+                return ResourceManager.GetString("Reference_BookTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Categories.
+        /// </summary>
+        public static string Reference_Categories {
+            get {
+                return ResourceManager.GetString("Reference_Categories", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Categories keywords source.
+        /// </summary>
+        public static string Reference_CategoriesKeywordsSource {
+            get {
+                return ResourceManager.GetString("Reference_CategoriesKeywordsSource", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Categories keywords target.
+        /// </summary>
+        public static string Reference_CategoriesKeywordsTarget {
+            get {
+                return ResourceManager.GetString("Reference_CategoriesKeywordsTarget", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Category names.
+        /// </summary>
+        public static string Reference_CategoryNames {
+            get {
+                return ResourceManager.GetString("Reference_CategoryNames", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Child references.
+        /// </summary>
+        public static string Reference_ChildReferences {
+            get {
+                return ResourceManager.GetString("Reference_ChildReferences", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Citation key.
+        /// </summary>
+        public static string Reference_CitationKey {
+            get {
+                return ResourceManager.GetString("Reference_CitationKey", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Citation key update type.
+        /// </summary>
+        public static string Reference_CitationKeyUpdateType {
+            get {
+                return ResourceManager.GetString("Reference_CitationKeyUpdateType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Collaborator hierarchy.
+        /// </summary>
+        public static string Reference_CollaboratorHierarchy {
+            get {
+                return ResourceManager.GetString("Reference_CollaboratorHierarchy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Collaborator level.
+        /// </summary>
+        public static string Reference_CollaboratorLevel {
+            get {
+                return ResourceManager.GetString("Reference_CollaboratorLevel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Collaborator responsibility.
+        /// </summary>
+        public static string Reference_CollaboratorResponsibility {
+            get {
+                return ResourceManager.GetString("Reference_CollaboratorResponsibility", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Collaborator type.
+        /// </summary>
+        public static string Reference_CollaboratorType {
+            get {
+                return ResourceManager.GetString("Reference_CollaboratorType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Collaborators.
+        /// </summary>
+        public static string Reference_Collaborators {
+            get {
+                return ResourceManager.GetString("Reference_Collaborators", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Company.
+        /// </summary>
+        public static string Reference_Company {
+            get {
+                return ResourceManager.GetString("Reference_Company", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Cover.
         /// </summary>
         public static string Reference_Cover {
             get {
                 return ResourceManager.GetString("Reference_Cover", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cover path.
+        /// </summary>
+        public static string Reference_CoverPath {
+            get {
+                return ResourceManager.GetString("Reference_CoverPath", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cover URI.
+        /// </summary>
+        public static string Reference_CoverUri {
+            get {
+                return ResourceManager.GetString("Reference_CoverUri", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Created.
+        /// </summary>
+        public static string Reference_Created {
+            get {
+                return ResourceManager.GetString("Reference_Created", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Created by.
+        /// </summary>
+        public static string Reference_CreatedBy {
+            get {
+                return ResourceManager.GetString("Reference_CreatedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Created on.
+        /// </summary>
+        public static string Reference_CreatedOn {
+            get {
+                return ResourceManager.GetString("Reference_CreatedOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Creation date.
+        /// </summary>
+        public static string Reference_CreationDate {
+            get {
+                return ResourceManager.GetString("Reference_CreationDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Creators.
+        /// </summary>
+        public static string Reference_Creators {
+            get {
+                return ResourceManager.GetString("Reference_Creators", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom 1.
+        /// </summary>
+        public static string Reference_Custom1 {
+            get {
+                return ResourceManager.GetString("Reference_Custom1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom 2.
+        /// </summary>
+        public static string Reference_Custom2 {
+            get {
+                return ResourceManager.GetString("Reference_Custom2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom 3.
+        /// </summary>
+        public static string Reference_Custom3 {
+            get {
+                return ResourceManager.GetString("Reference_Custom3", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom 4.
+        /// </summary>
+        public static string Reference_Custom4 {
+            get {
+                return ResourceManager.GetString("Reference_Custom4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom 5.
+        /// </summary>
+        public static string Reference_Custom5 {
+            get {
+                return ResourceManager.GetString("Reference_Custom5", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom 6.
+        /// </summary>
+        public static string Reference_Custom6 {
+            get {
+                return ResourceManager.GetString("Reference_Custom6", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom 7.
+        /// </summary>
+        public static string Reference_Custom7 {
+            get {
+                return ResourceManager.GetString("Reference_Custom7", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom 8.
+        /// </summary>
+        public static string Reference_Custom8 {
+            get {
+                return ResourceManager.GetString("Reference_Custom8", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom 9.
+        /// </summary>
+        public static string Reference_Custom9 {
+            get {
+                return ResourceManager.GetString("Reference_Custom9", resourceCulture);
             }
         }
         
@@ -2472,11 +3228,407 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Date.
+        /// </summary>
+        public static string Reference_Date {
+            get {
+                return ResourceManager.GetString("Reference_Date", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Date 2.
+        /// </summary>
+        public static string Reference_Date2 {
+            get {
+                return ResourceManager.GetString("Reference_Date2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Date accessed.
+        /// </summary>
+        public static string Reference_DateAccessed {
+            get {
+                return ResourceManager.GetString("Reference_DateAccessed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Date book publication year.
+        /// </summary>
+        public static string Reference_DateBookPublicationYear {
+            get {
+                return ResourceManager.GetString("Reference_DateBookPublicationYear", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Date for sorting.
+        /// </summary>
+        public static string Reference_DateForSorting {
+            get {
+                return ResourceManager.GetString("Reference_DateForSorting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Date value.
+        /// </summary>
+        public static string Reference_DateValue {
+            get {
+                return ResourceManager.GetString("Reference_DateValue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Department.
+        /// </summary>
+        public static string Reference_Department {
+            get {
+                return ResourceManager.GetString("Reference_Department", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Direct abstract.
+        /// </summary>
+        public static string Reference_DirectAbstract {
+            get {
+                return ResourceManager.GetString("Reference_DirectAbstract", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Direct evaluation.
+        /// </summary>
+        public static string Reference_DirectEvaluation {
+            get {
+                return ResourceManager.GetString("Reference_DirectEvaluation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Direct table of contents.
+        /// </summary>
+        public static string Reference_DirectTableOfContents {
+            get {
+                return ResourceManager.GetString("Reference_DirectTableOfContents", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to DOI.
         /// </summary>
         public static string Reference_Doi {
             get {
                 return ResourceManager.GetString("Reference_Doi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to E book drm protection type.
+        /// </summary>
+        public static string Reference_EBookDRMProtectionType {
+            get {
+                return ResourceManager.GetString("Reference_EBookDRMProtectionType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to E book device type.
+        /// </summary>
+        public static string Reference_EBookDeviceType {
+            get {
+                return ResourceManager.GetString("Reference_EBookDeviceType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edition.
+        /// </summary>
+        public static string Reference_Edition {
+            get {
+                return ResourceManager.GetString("Reference_Edition", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edition number resolved.
+        /// </summary>
+        public static string Reference_EditionNumberResolved {
+            get {
+                return ResourceManager.GetString("Reference_EditionNumberResolved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edition or version year.
+        /// </summary>
+        public static string Reference_EditionOrVersionYear {
+            get {
+                return ResourceManager.GetString("Reference_EditionOrVersionYear", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Editions level.
+        /// </summary>
+        public static string Reference_EditionsLevel {
+            get {
+                return ResourceManager.GetString("Reference_EditionsLevel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Editor.
+        /// </summary>
+        public static string Reference_Editor {
+            get {
+                return ResourceManager.GetString("Reference_Editor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Editors.
+        /// </summary>
+        public static string Reference_Editors {
+            get {
+                return ResourceManager.GetString("Reference_Editors", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Empty.
+        /// </summary>
+        public static string Reference_Empty {
+            get {
+                return ResourceManager.GetString("Reference_Empty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Entity links.
+        /// </summary>
+        public static string Reference_EntityLinks {
+            get {
+                return ResourceManager.GetString("Reference_EntityLinks", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Evaluation.
+        /// </summary>
+        public static string Reference_Evaluation {
+            get {
+                return ResourceManager.GetString("Reference_Evaluation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Evaluation complexity.
+        /// </summary>
+        public static string Reference_EvaluationComplexity {
+            get {
+                return ResourceManager.GetString("Reference_EvaluationComplexity", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Evaluation HTML.
+        /// </summary>
+        public static string Reference_EvaluationHtml {
+            get {
+                return ResourceManager.GetString("Reference_EvaluationHtml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Evaluation notes.
+        /// </summary>
+        public static string Reference_EvaluationNotes {
+            get {
+                return ResourceManager.GetString("Reference_EvaluationNotes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Evaluation RTF.
+        /// </summary>
+        public static string Reference_EvaluationRtf {
+            get {
+                return ResourceManager.GetString("Reference_EvaluationRtf", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Evaluation source text format.
+        /// </summary>
+        public static string Reference_EvaluationSourceTextFormat {
+            get {
+                return ResourceManager.GetString("Reference_EvaluationSourceTextFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Evaluation literature list.
+        /// </summary>
+        public static string Reference_Evaluation__LiteratureList {
+            get {
+                return ResourceManager.GetString("Reference_Evaluation__LiteratureList", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Event place list.
+        /// </summary>
+        public static string Reference_EventPlaceList {
+            get {
+                return ResourceManager.GetString("Reference_EventPlaceList", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to External ID.
+        /// </summary>
+        public static string Reference_ExternalId {
+            get {
+                return ResourceManager.GetString("Reference_ExternalId", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Field.
+        /// </summary>
+        public static string Reference_Field {
+            get {
+                return ResourceManager.GetString("Reference_Field", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to First footnote citation number.
+        /// </summary>
+        public static string Reference_FirstFootnoteCitationNumber {
+            get {
+                return ResourceManager.GetString("Reference_FirstFootnoteCitationNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to First name last name.
+        /// </summary>
+        public static string Reference_FirstNameLastName {
+            get {
+                return ResourceManager.GetString("Reference_FirstNameLastName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Folders.
+        /// </summary>
+        public static string Reference_Folders {
+            get {
+                return ResourceManager.GetString("Reference_Folders", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Footnotes internal.
+        /// </summary>
+        public static string Reference_FootnotesInternal {
+            get {
+                return ResourceManager.GetString("Reference_FootnotesInternal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Formatted reference.
+        /// </summary>
+        public static string Reference_FormattedReference {
+            get {
+                return ResourceManager.GetString("Reference_FormattedReference", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full name.
+        /// </summary>
+        public static string Reference_FullName {
+            get {
+                return ResourceManager.GetString("Reference_FullName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full text.
+        /// </summary>
+        public static string Reference_FullText {
+            get {
+                return ResourceManager.GetString("Reference_FullText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full text index.
+        /// </summary>
+        public static string Reference_FullTextIndex {
+            get {
+                return ResourceManager.GetString("Reference_FullTextIndex", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full text index 2.
+        /// </summary>
+        public static string Reference_FullTextIndex2 {
+            get {
+                return ResourceManager.GetString("Reference_FullTextIndex2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full.
+        /// </summary>
+        public static string Reference_FullTitle {
+            get {
+                return ResourceManager.GetString("Reference_FullTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Genre.
+        /// </summary>
+        public static string Reference_Genre {
+            get {
+                return ResourceManager.GetString("Reference_Genre", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Group.
+        /// </summary>
+        public static string Reference_Group {
+            get {
+                return ResourceManager.GetString("Reference_Group", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Groups.
+        /// </summary>
+        public static string Reference_Groups {
+            get {
+                return ResourceManager.GetString("Reference_Groups", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Has.
+        /// </summary>
+        public static string Reference_HasLabel {
+            get {
+                return ResourceManager.GetString("Reference_HasLabel", resourceCulture);
             }
         }
         
@@ -2499,6 +3651,150 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to ISBN.
+        /// </summary>
+        public static string Reference_ISBN {
+            get {
+                return ResourceManager.GetString("Reference_ISBN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Issn.
+        /// </summary>
+        public static string Reference_ISSN {
+            get {
+                return ResourceManager.GetString("Reference_ISSN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ID.
+        /// </summary>
+        public static string Reference_Id {
+            get {
+                return ResourceManager.GetString("Reference_Id", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Identifiers.
+        /// </summary>
+        public static string Reference_Identifiers {
+            get {
+                return ResourceManager.GetString("Reference_Identifiers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Identifiers array.
+        /// </summary>
+        public static string Reference_IdentifiersArray {
+            get {
+                return ResourceManager.GetString("Reference_IdentifiersArray", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Identifying letter.
+        /// </summary>
+        public static string Reference_IdentifyingLetter {
+            get {
+                return ResourceManager.GetString("Reference_IdentifyingLetter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import date.
+        /// </summary>
+        public static string Reference_ImportDate {
+            get {
+                return ResourceManager.GetString("Reference_ImportDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Imported from.
+        /// </summary>
+        public static string Reference_ImportedFrom {
+            get {
+                return ResourceManager.GetString("Reference_ImportedFrom", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to In cache.
+        /// </summary>
+        public static string Reference_InCache {
+            get {
+                return ResourceManager.GetString("Reference_InCache", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Index in bibliography.
+        /// </summary>
+        public static string Reference_IndexInBibliography {
+            get {
+                return ResourceManager.GetString("Reference_IndexInBibliography", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Is bound.
+        /// </summary>
+        public static string Reference_IsBound {
+            get {
+                return ResourceManager.GetString("Reference_IsBound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Is located in.
+        /// </summary>
+        public static string Reference_IsLocatedIn {
+            get {
+                return ResourceManager.GetString("Reference_IsLocatedIn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Isn.
+        /// </summary>
+        public static string Reference_Isn {
+            get {
+                return ResourceManager.GetString("Reference_Isn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Keywords.
+        /// </summary>
+        public static string Reference_Keywords {
+            get {
+                return ResourceManager.GetString("Reference_Keywords", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Keywords internal.
+        /// </summary>
+        public static string Reference_KeywordsInternal {
+            get {
+                return ResourceManager.GetString("Reference_KeywordsInternal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Knowledge items.
+        /// </summary>
+        public static string Reference_KnowledgeItems {
+            get {
+                return ResourceManager.GetString("Reference_KnowledgeItems", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Label 1.
         /// </summary>
         public static string Reference_Label1 {
@@ -2517,11 +3813,182 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Labels.
+        /// </summary>
+        public static string Reference_Labels {
+            get {
+                return ResourceManager.GetString("Reference_Labels", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Labels internal.
+        /// </summary>
+        public static string Reference_LabelsInternal {
+            get {
+                return ResourceManager.GetString("Reference_LabelsInternal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Labels reference.
+        /// </summary>
+        public static string Reference_LabelsReference {
+            get {
+                return ResourceManager.GetString("Reference_LabelsReference", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Language.
+        /// </summary>
+        public static string Reference_Language {
+            get {
+                return ResourceManager.GetString("Reference_Language", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Language code.
+        /// </summary>
+        public static string Reference_LanguageCode {
+            get {
+                return ResourceManager.GetString("Reference_LanguageCode", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Last modification date.
+        /// </summary>
+        public static string Reference_LastModificationDate {
+            get {
+                return ResourceManager.GetString("Reference_LastModificationDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Last name first name.
+        /// </summary>
+        public static string Reference_LastNameFirstName {
+            get {
+                return ResourceManager.GetString("Reference_LastNameFirstName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Location.
+        /// </summary>
+        public static string Reference_Location {
+            get {
+                return ResourceManager.GetString("Reference_Location", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Location in archive.
+        /// </summary>
+        public static string Reference_LocationInArchive {
+            get {
+                return ResourceManager.GetString("Reference_LocationInArchive", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Locations.
         /// </summary>
         public static string Reference_Locations {
             get {
                 return ResourceManager.GetString("Reference_Locations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Locations in library.
+        /// </summary>
+        public static string Reference_LocationsInLibrary {
+            get {
+                return ResourceManager.GetString("Reference_LocationsInLibrary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Master periodical.
+        /// </summary>
+        public static string Reference_MasterPeriodical {
+            get {
+                return ResourceManager.GetString("Reference_MasterPeriodical", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mirror.
+        /// </summary>
+        public static string Reference_Mirror {
+            get {
+                return ResourceManager.GetString("Reference_Mirror", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modified.
+        /// </summary>
+        public static string Reference_Modified {
+            get {
+                return ResourceManager.GetString("Reference_Modified", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modified by.
+        /// </summary>
+        public static string Reference_ModifiedBy {
+            get {
+                return ResourceManager.GetString("Reference_ModifiedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modified on.
+        /// </summary>
+        public static string Reference_ModifiedOn {
+            get {
+                return ResourceManager.GetString("Reference_ModifiedOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No category display.
+        /// </summary>
+        public static string Reference_NoCategoryDisplay {
+            get {
+                return ResourceManager.GetString("Reference_NoCategoryDisplay", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No group display.
+        /// </summary>
+        public static string Reference_NoGroupDisplay {
+            get {
+                return ResourceManager.GetString("Reference_NoGroupDisplay", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No keyword display.
+        /// </summary>
+        public static string Reference_NoKeywordDisplay {
+            get {
+                return ResourceManager.GetString("Reference_NoKeywordDisplay", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None.
+        /// </summary>
+        public static string Reference_None {
+            get {
+                return ResourceManager.GetString("Reference_None", resourceCulture);
             }
         }
         
@@ -2535,11 +4002,362 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Number.
+        /// </summary>
+        public static string Reference_Number {
+            get {
+                return ResourceManager.GetString("Reference_Number", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Number of volumes.
+        /// </summary>
+        public static string Reference_NumberOfVolumes {
+            get {
+                return ResourceManager.GetString("Reference_NumberOfVolumes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object abstract.
+        /// </summary>
+        public static string Reference_ObjectAbstract {
+            get {
+                return ResourceManager.GetString("Reference_ObjectAbstract", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object abstract formatted.
+        /// </summary>
+        public static string Reference_ObjectAbstractFormatted {
+            get {
+                return ResourceManager.GetString("Reference_ObjectAbstractFormatted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object abstract HTML.
+        /// </summary>
+        public static string Reference_ObjectAbstractHtml {
+            get {
+                return ResourceManager.GetString("Reference_ObjectAbstractHtml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object abstract RTF.
+        /// </summary>
+        public static string Reference_ObjectAbstractRtf {
+            get {
+                return ResourceManager.GetString("Reference_ObjectAbstractRtf", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object evaluation.
+        /// </summary>
+        public static string Reference_ObjectEvaluation {
+            get {
+                return ResourceManager.GetString("Reference_ObjectEvaluation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object evaluation formatted.
+        /// </summary>
+        public static string Reference_ObjectEvaluationFormatted {
+            get {
+                return ResourceManager.GetString("Reference_ObjectEvaluationFormatted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object evaluation HTML.
+        /// </summary>
+        public static string Reference_ObjectEvaluationHtml {
+            get {
+                return ResourceManager.GetString("Reference_ObjectEvaluationHtml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object evaluation RTF.
+        /// </summary>
+        public static string Reference_ObjectEvaluationRtf {
+            get {
+                return ResourceManager.GetString("Reference_ObjectEvaluationRtf", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object table of contents.
+        /// </summary>
+        public static string Reference_ObjectTableOfContents {
+            get {
+                return ResourceManager.GetString("Reference_ObjectTableOfContents", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object table of contents formatted.
+        /// </summary>
+        public static string Reference_ObjectTableOfContentsFormatted {
+            get {
+                return ResourceManager.GetString("Reference_ObjectTableOfContentsFormatted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object table of contents HTML.
+        /// </summary>
+        public static string Reference_ObjectTableOfContentsHtml {
+            get {
+                return ResourceManager.GetString("Reference_ObjectTableOfContentsHtml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object table of contents RTF.
+        /// </summary>
+        public static string Reference_ObjectTableOfContentsRtf {
+            get {
+                return ResourceManager.GetString("Reference_ObjectTableOfContentsRtf", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Offline page count.
+        /// </summary>
+        public static string Reference_OfflinePageCount {
+            get {
+                return ResourceManager.GetString("Reference_OfflinePageCount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Offline page range.
+        /// </summary>
+        public static string Reference_OfflinePageRange {
+            get {
+                return ResourceManager.GetString("Reference_OfflinePageRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Online address.
+        /// </summary>
+        public static string Reference_OnlineAddress {
+            get {
+                return ResourceManager.GetString("Reference_OnlineAddress", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Organizations.
+        /// </summary>
+        public static string Reference_Organizations {
+            get {
+                return ResourceManager.GetString("Reference_Organizations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Organizers.
+        /// </summary>
+        public static string Reference_Organizers {
+            get {
+                return ResourceManager.GetString("Reference_Organizers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Original checked by.
+        /// </summary>
+        public static string Reference_OriginalCheckedBy {
+            get {
+                return ResourceManager.GetString("Reference_OriginalCheckedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Original publication.
+        /// </summary>
+        public static string Reference_OriginalPublication {
+            get {
+                return ResourceManager.GetString("Reference_OriginalPublication", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Original publication date.
+        /// </summary>
+        public static string Reference_OriginalPublicationDate {
+            get {
+                return ResourceManager.GetString("Reference_OriginalPublicationDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Original.
+        /// </summary>
+        public static string Reference_OriginalTitle {
+            get {
+                return ResourceManager.GetString("Reference_OriginalTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Original work.
+        /// </summary>
+        public static string Reference_OriginalWork {
+            get {
+                return ResourceManager.GetString("Reference_OriginalWork", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Others.
+        /// </summary>
+        public static string Reference_Others {
+            get {
+                return ResourceManager.GetString("Reference_Others", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Others involved.
+        /// </summary>
+        public static string Reference_OthersInvolved {
+            get {
+                return ResourceManager.GetString("Reference_OthersInvolved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PMID.
+        /// </summary>
+        public static string Reference_PMID {
+            get {
+                return ResourceManager.GetString("Reference_PMID", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Page count.
+        /// </summary>
+        public static string Reference_PageCount {
+            get {
+                return ResourceManager.GetString("Reference_PageCount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Page range.
+        /// </summary>
+        public static string Reference_PageRange {
+            get {
+                return ResourceManager.GetString("Reference_PageRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Page range number.
+        /// </summary>
+        public static string Reference_PageRangeNumber {
+            get {
+                return ResourceManager.GetString("Reference_PageRangeNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Pages used.
+        /// </summary>
+        public static string Reference_PagesUsed {
+            get {
+                return ResourceManager.GetString("Reference_PagesUsed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Parallel.
+        /// </summary>
+        public static string Reference_ParallelTitle {
+            get {
+                return ResourceManager.GetString("Reference_ParallelTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Parent reference.
+        /// </summary>
+        public static string Reference_ParentReference {
+            get {
+                return ResourceManager.GetString("Reference_ParentReference", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Part of periodical.
+        /// </summary>
+        public static string Reference_PartOfPeriodical {
+            get {
+                return ResourceManager.GetString("Reference_PartOfPeriodical", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Part of reference.
+        /// </summary>
+        public static string Reference_PartOfReference {
+            get {
+                return ResourceManager.GetString("Reference_PartOfReference", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PDF abstract.
+        /// </summary>
+        public static string Reference_PdfAbstract {
+            get {
+                return ResourceManager.GetString("Reference_PdfAbstract", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PDF table of contents.
+        /// </summary>
+        public static string Reference_PdfTableOfContents {
+            get {
+                return ResourceManager.GetString("Reference_PdfTableOfContents", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Periodical.
         /// </summary>
         public static string Reference_Periodical {
             get {
                 return ResourceManager.GetString("Reference_Periodical", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Place of publication.
+        /// </summary>
+        public static string Reference_PlaceOfPublication {
+            get {
+                return ResourceManager.GetString("Reference_PlaceOfPublication", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Plain text.
+        /// </summary>
+        public static string Reference_PlainText {
+            get {
+                return ResourceManager.GetString("Reference_PlainText", resourceCulture);
             }
         }
         
@@ -2553,11 +4371,128 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Price.
+        /// </summary>
+        public static string Reference_Price {
+            get {
+                return ResourceManager.GetString("Reference_Price", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Producers.
+        /// </summary>
+        public static string Reference_Producers {
+            get {
+                return ResourceManager.GetString("Reference_Producers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Project.
+        /// </summary>
+        public static string Reference_Project {
+            get {
+                return ResourceManager.GetString("Reference_Project", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to PubMed ID.
         /// </summary>
         public static string Reference_PubMedId {
             get {
                 return ResourceManager.GetString("Reference_PubMedId", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Public law name.
+        /// </summary>
+        public static string Reference_PublicLawName {
+            get {
+                return ResourceManager.GetString("Reference_PublicLawName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Publication date.
+        /// </summary>
+        public static string Reference_PublicationDate {
+            get {
+                return ResourceManager.GetString("Reference_PublicationDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Publication date of volume.
+        /// </summary>
+        public static string Reference_PublicationDateOfVolume {
+            get {
+                return ResourceManager.GetString("Reference_PublicationDateOfVolume", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Publication type display indicator.
+        /// </summary>
+        public static string Reference_PublicationTypeDisplayIndicator {
+            get {
+                return ResourceManager.GetString("Reference_PublicationTypeDisplayIndicator", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Publishers.
+        /// </summary>
+        public static string Reference_Publishers {
+            get {
+                return ResourceManager.GetString("Reference_Publishers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Publishing year.
+        /// </summary>
+        public static string Reference_PublishingYear {
+            get {
+                return ResourceManager.GetString("Reference_PublishingYear", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quotation count.
+        /// </summary>
+        public static string Reference_QuotationCount {
+            get {
+                return ResourceManager.GetString("Reference_QuotationCount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quotation page range.
+        /// </summary>
+        public static string Reference_QuotationPageRange {
+            get {
+                return ResourceManager.GetString("Reference_QuotationPageRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quotations.
+        /// </summary>
+        public static string Reference_Quotations {
+            get {
+                return ResourceManager.GetString("Reference_Quotations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quotations filtered.
+        /// </summary>
+        public static string Reference_QuotationsFiltered {
+            get {
+                return ResourceManager.GetString("Reference_QuotationsFiltered", resourceCulture);
             }
         }
         
@@ -2571,11 +4506,92 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Reference matches.
+        /// </summary>
+        public static string Reference_ReferenceMatches {
+            get {
+                return ResourceManager.GetString("Reference_ReferenceMatches", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reference type.
+        /// </summary>
+        public static string Reference_ReferenceType {
+            get {
+                return ResourceManager.GetString("Reference_ReferenceType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to References comments array.
+        /// </summary>
+        public static string Reference_ReferencesCommentsArray {
+            get {
+                return ResourceManager.GetString("Reference_ReferencesCommentsArray", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reporters.
+        /// </summary>
+        public static string Reference_Reporters {
+            get {
+                return ResourceManager.GetString("Reference_Reporters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Revision date.
+        /// </summary>
+        public static string Reference_RevisionDate {
+            get {
+                return ResourceManager.GetString("Reference_RevisionDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Secondary authors.
+        /// </summary>
+        public static string Reference_SecondaryAuthors {
+            get {
+                return ResourceManager.GetString("Reference_SecondaryAuthors", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Series.
+        /// </summary>
+        public static string Reference_Series {
+            get {
+                return ResourceManager.GetString("Reference_Series", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Series editors.
+        /// </summary>
+        public static string Reference_SeriesEditors {
+            get {
+                return ResourceManager.GetString("Reference_SeriesEditors", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Series.
         /// </summary>
         public static string Reference_SeriesTitle {
             get {
                 return ResourceManager.GetString("Reference_SeriesTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Series title editors.
+        /// </summary>
+        public static string Reference_SeriesTitleEditors {
+            get {
+                return ResourceManager.GetString("Reference_SeriesTitleEditors", resourceCulture);
             }
         }
         
@@ -2589,6 +4605,231 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Short title update type.
+        /// </summary>
+        public static string Reference_ShortTitleUpdateType {
+            get {
+                return ResourceManager.GetString("Reference_ShortTitleUpdateType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Short title literature list.
+        /// </summary>
+        public static string Reference_ShortTitle__LiteratureList {
+            get {
+                return ResourceManager.GetString("Reference_ShortTitle__LiteratureList", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Source of bibliographic information.
+        /// </summary>
+        public static string Reference_SourceOfBibliographicInformation {
+            get {
+                return ResourceManager.GetString("Reference_SourceOfBibliographicInformation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sources.
+        /// </summary>
+        public static string Reference_Sources {
+            get {
+                return ResourceManager.GetString("Reference_Sources", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Specific field 1.
+        /// </summary>
+        public static string Reference_SpecificField1 {
+            get {
+                return ResourceManager.GetString("Reference_SpecificField1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Specific field 2.
+        /// </summary>
+        public static string Reference_SpecificField2 {
+            get {
+                return ResourceManager.GetString("Reference_SpecificField2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Specific field 3.
+        /// </summary>
+        public static string Reference_SpecificField3 {
+            get {
+                return ResourceManager.GetString("Reference_SpecificField3", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Specific field 4.
+        /// </summary>
+        public static string Reference_SpecificField4 {
+            get {
+                return ResourceManager.GetString("Reference_SpecificField4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Specific field 5.
+        /// </summary>
+        public static string Reference_SpecificField5 {
+            get {
+                return ResourceManager.GetString("Reference_SpecificField5", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Specific field 6.
+        /// </summary>
+        public static string Reference_SpecificField6 {
+            get {
+                return ResourceManager.GetString("Reference_SpecificField6", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Specific field 7.
+        /// </summary>
+        public static string Reference_SpecificField7 {
+            get {
+                return ResourceManager.GetString("Reference_SpecificField7", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Standard number.
+        /// </summary>
+        public static string Reference_StandardNumber {
+            get {
+                return ResourceManager.GetString("Reference_StandardNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Static IDs.
+        /// </summary>
+        public static string Reference_StaticIds {
+            get {
+                return ResourceManager.GetString("Reference_StaticIds", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Storage medium.
+        /// </summary>
+        public static string Reference_StorageMedium {
+            get {
+                return ResourceManager.GetString("Reference_StorageMedium", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Subtitle.
+        /// </summary>
+        public static string Reference_Subtitle {
+            get {
+                return ResourceManager.GetString("Reference_Subtitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Subtitle tagged.
+        /// </summary>
+        public static string Reference_SubtitleTagged {
+            get {
+                return ResourceManager.GetString("Reference_SubtitleTagged", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table of contents.
+        /// </summary>
+        public static string Reference_TableOfContents {
+            get {
+                return ResourceManager.GetString("Reference_TableOfContents", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table of contents array.
+        /// </summary>
+        public static string Reference_TableOfContentsArray {
+            get {
+                return ResourceManager.GetString("Reference_TableOfContentsArray", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table of contents complexity.
+        /// </summary>
+        public static string Reference_TableOfContentsComplexity {
+            get {
+                return ResourceManager.GetString("Reference_TableOfContentsComplexity", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table of contents HTML.
+        /// </summary>
+        public static string Reference_TableOfContentsHtml {
+            get {
+                return ResourceManager.GetString("Reference_TableOfContentsHtml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table of contents RTF.
+        /// </summary>
+        public static string Reference_TableOfContentsRtf {
+            get {
+                return ResourceManager.GetString("Reference_TableOfContentsRtf", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table of contents source text format.
+        /// </summary>
+        public static string Reference_TableOfContentsSourceTextFormat {
+            get {
+                return ResourceManager.GetString("Reference_TableOfContentsSourceTextFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table of contents literature list.
+        /// </summary>
+        public static string Reference_TableOfContents__LiteratureList {
+            get {
+                return ResourceManager.GetString("Reference_TableOfContents__LiteratureList", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Task array.
+        /// </summary>
+        public static string Reference_TaskArray {
+            get {
+                return ResourceManager.GetString("Reference_TaskArray", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Task items.
+        /// </summary>
+        public static string Reference_TaskItems {
+            get {
+                return ResourceManager.GetString("Reference_TaskItems", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Tasks.
         /// </summary>
         public static string Reference_Tasks {
@@ -2598,11 +4839,173 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Tertiary authors.
+        /// </summary>
+        public static string Reference_TertiaryAuthors {
+            get {
+                return ResourceManager.GetString("Reference_TertiaryAuthors", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Text links.
+        /// </summary>
+        public static string Reference_TextLinks {
+            get {
+                return ResourceManager.GetString("Reference_TextLinks", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Title.
         /// </summary>
         public static string Reference_Title {
             get {
                 return ResourceManager.GetString("Reference_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Title in other languages.
+        /// </summary>
+        public static string Reference_TitleInOtherLanguages {
+            get {
+                return ResourceManager.GetString("Reference_TitleInOtherLanguages", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Title supplement.
+        /// </summary>
+        public static string Reference_TitleSupplement {
+            get {
+                return ResourceManager.GetString("Reference_TitleSupplement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Title supplement tagged.
+        /// </summary>
+        public static string Reference_TitleSupplementTagged {
+            get {
+                return ResourceManager.GetString("Reference_TitleSupplementTagged", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Title tagged.
+        /// </summary>
+        public static string Reference_TitleTagged {
+            get {
+                return ResourceManager.GetString("Reference_TitleTagged", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Translated.
+        /// </summary>
+        public static string Reference_TranslatedTitle {
+            get {
+                return ResourceManager.GetString("Reference_TranslatedTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Translator.
+        /// </summary>
+        public static string Reference_Translator {
+            get {
+                return ResourceManager.GetString("Reference_Translator", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Translators.
+        /// </summary>
+        public static string Reference_Translators {
+            get {
+                return ResourceManager.GetString("Reference_Translators", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Uniform.
+        /// </summary>
+        public static string Reference_UniformTitle {
+            get {
+                return ResourceManager.GetString("Reference_UniformTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unknown.
+        /// </summary>
+        public static string Reference_Unknown {
+            get {
+                return ResourceManager.GetString("Reference_Unknown", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unknown property reference property ID.
+        /// </summary>
+        public static string Reference_UnknownPropertyReferencePropertyId {
+            get {
+                return ResourceManager.GetString("Reference_UnknownPropertyReferencePropertyId", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Version.
+        /// </summary>
+        public static string Reference_Version {
+            get {
+                return ResourceManager.GetString("Reference_Version", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Versions.
+        /// </summary>
+        public static string Reference_Versions {
+            get {
+                return ResourceManager.GetString("Reference_Versions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Volume.
+        /// </summary>
+        public static string Reference_Volume {
+            get {
+                return ResourceManager.GetString("Reference_Volume", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Works abstract.
+        /// </summary>
+        public static string Reference_WorksAbstract {
+            get {
+                return ResourceManager.GetString("Reference_WorksAbstract", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Works evaluation.
+        /// </summary>
+        public static string Reference_WorksEvaluation {
+            get {
+                return ResourceManager.GetString("Reference_WorksEvaluation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Works table of contents.
+        /// </summary>
+        public static string Reference_WorksTableOfContents {
+            get {
+                return ResourceManager.GetString("Reference_WorksTableOfContents", resourceCulture);
             }
         }
         
@@ -2643,11 +5046,101 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Created by.
+        /// </summary>
+        public static string SeriesTitle_CreatedBy {
+            get {
+                return ResourceManager.GetString("SeriesTitle_CreatedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Created on.
+        /// </summary>
+        public static string SeriesTitle_CreatedOn {
+            get {
+                return ResourceManager.GetString("SeriesTitle_CreatedOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Editors.
         /// </summary>
         public static string SeriesTitle_Editors {
             get {
                 return ResourceManager.GetString("SeriesTitle_Editors", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Entity links.
+        /// </summary>
+        public static string SeriesTitle_EntityLinks {
+            get {
+                return ResourceManager.GetString("SeriesTitle_EntityLinks", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full name.
+        /// </summary>
+        public static string SeriesTitle_FullName {
+            get {
+                return ResourceManager.GetString("SeriesTitle_FullName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ID.
+        /// </summary>
+        public static string SeriesTitle_Id {
+            get {
+                return ResourceManager.GetString("SeriesTitle_Id", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Is bound.
+        /// </summary>
+        public static string SeriesTitle_IsBound {
+            get {
+                return ResourceManager.GetString("SeriesTitle_IsBound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Key.
+        /// </summary>
+        public static string SeriesTitle_Key {
+            get {
+                return ResourceManager.GetString("SeriesTitle_Key", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modified by.
+        /// </summary>
+        public static string SeriesTitle_ModifiedBy {
+            get {
+                return ResourceManager.GetString("SeriesTitle_ModifiedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modified on.
+        /// </summary>
+        public static string SeriesTitle_ModifiedOn {
+            get {
+                return ResourceManager.GetString("SeriesTitle_ModifiedOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        public static string SeriesTitle_Name {
+            get {
+                return ResourceManager.GetString("SeriesTitle_Name", resourceCulture);
             }
         }
         
@@ -2661,11 +5154,47 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Project.
+        /// </summary>
+        public static string SeriesTitle_Project {
+            get {
+                return ResourceManager.GetString("SeriesTitle_Project", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Protected.
+        /// </summary>
+        public static string SeriesTitle_Protected {
+            get {
+                return ResourceManager.GetString("SeriesTitle_Protected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to References.
         /// </summary>
         public static string SeriesTitle_References {
             get {
                 return ResourceManager.GetString("SeriesTitle_References", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Standard abbreviation.
+        /// </summary>
+        public static string SeriesTitle_StandardAbbreviation {
+            get {
+                return ResourceManager.GetString("SeriesTitle_StandardAbbreviation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Standard abbreviation auto.
+        /// </summary>
+        public static string SeriesTitle_StandardAbbreviationAuto {
+            get {
+                return ResourceManager.GetString("SeriesTitle_StandardAbbreviationAuto", resourceCulture);
             }
         }
         
@@ -2679,11 +5208,29 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to User abbreviation 1 auto.
+        /// </summary>
+        public static string SeriesTitle_UserAbbreviation1Auto {
+            get {
+                return ResourceManager.GetString("SeriesTitle_UserAbbreviation1Auto", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to User abbreviation 2.
         /// </summary>
         public static string SeriesTitle_UserAbbreviation2 {
             get {
                 return ResourceManager.GetString("SeriesTitle_UserAbbreviation2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to User abbreviation 2 auto.
+        /// </summary>
+        public static string SeriesTitle_UserAbbreviation2Auto {
+            get {
+                return ResourceManager.GetString("SeriesTitle_UserAbbreviation2Auto", resourceCulture);
             }
         }
         
@@ -2724,11 +5271,47 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Created by.
+        /// </summary>
+        public static string TaskItem_CreatedBy {
+            get {
+                return ResourceManager.GetString("TaskItem_CreatedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Created on.
+        /// </summary>
+        public static string TaskItem_CreatedOn {
+            get {
+                return ResourceManager.GetString("TaskItem_CreatedOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Due date.
         /// </summary>
         public static string TaskItem_DueDate {
             get {
                 return ResourceManager.GetString("TaskItem_DueDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Entity links.
+        /// </summary>
+        public static string TaskItem_EntityLinks {
+            get {
+                return ResourceManager.GetString("TaskItem_EntityLinks", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full name.
+        /// </summary>
+        public static string TaskItem_FullName {
+            get {
+                return ResourceManager.GetString("TaskItem_FullName", resourceCulture);
             }
         }
         
@@ -2742,11 +5325,47 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to ID.
+        /// </summary>
+        public static string TaskItem_Id {
+            get {
+                return ResourceManager.GetString("TaskItem_Id", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Importance.
         /// </summary>
         public static string TaskItem_Importance {
             get {
                 return ResourceManager.GetString("TaskItem_Importance", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Is bound.
+        /// </summary>
+        public static string TaskItem_IsBound {
+            get {
+                return ResourceManager.GetString("TaskItem_IsBound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modified by.
+        /// </summary>
+        public static string TaskItem_ModifiedBy {
+            get {
+                return ResourceManager.GetString("TaskItem_ModifiedBy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modified on.
+        /// </summary>
+        public static string TaskItem_ModifiedOn {
+            get {
+                return ResourceManager.GetString("TaskItem_ModifiedOn", resourceCulture);
             }
         }
         
@@ -2769,11 +5388,29 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Project.
+        /// </summary>
+        public static string TaskItem_Project {
+            get {
+                return ResourceManager.GetString("TaskItem_Project", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Reference.
         /// </summary>
         public static string TaskItem_Reference {
             get {
                 return ResourceManager.GetString("TaskItem_Reference", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to State.
+        /// </summary>
+        public static string TaskItem_State {
+            get {
+                return ResourceManager.GetString("TaskItem_State", resourceCulture);
             }
         }
         

@@ -51,11 +51,65 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to (colon).
+        /// </summary>
+        public static string ColonReplacement {
+            get {
+                return ResourceManager.GetString("ColonReplacement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (comma).
+        /// </summary>
+        public static string CommaReplacement {
+            get {
+                return ResourceManager.GetString("CommaReplacement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (dot).
+        /// </summary>
+        public static string DotReplacement {
+            get {
+                return ResourceManager.GetString("DotReplacement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (non-breaking space).
+        /// </summary>
+        public static string NonBreakingSpace {
+            get {
+                return ResourceManager.GetString("NonBreakingSpace", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to ¶.
         /// </summary>
         public static string ReturnReplacement {
             get {
                 return ResourceManager.GetString("ReturnReplacement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (semicolon).
+        /// </summary>
+        public static string SemicolonReplacement {
+            get {
+                return ResourceManager.GetString("SemicolonReplacement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (space).
+        /// </summary>
+        public static string SpaceReplacement {
+            get {
+                return ResourceManager.GetString("SpaceReplacement", resourceCulture);
             }
         }
         

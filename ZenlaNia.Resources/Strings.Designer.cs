@@ -573,6 +573,15 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to and.
+        /// </summary>
+        public static string And {
+            get {
+                return ResourceManager.GetString("And", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Annotation on remote PDF warning.
         /// </summary>
         public static string AnnotationOnRemotePdfWarning {

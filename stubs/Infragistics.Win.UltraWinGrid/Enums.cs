@@ -53,6 +53,7 @@ namespace Infragistics.Win.UltraWinGrid
 	public enum SummaryDisplayAreas { None = 0, Top = 1, Bottom = 2, InGroupByRows = 4, GroupByRowsFooter = 8, Default = 16 }
 	public enum ButtonDisplayStyle { Always = 0, OnMouseEnter, OnRowActivate, OnCellActivate }
 	public enum ColumnPosChangedType { Moved = 0, Swapped, Sized, Fixed, Unfixed }
+	public enum FixedRowStyle { Default = 0, Top, Bottom }
 	public enum MultiCellOperation { Copy = 0, Cut, Delete, Paste, Undo, Redo, SetCellValue }
 
 	/// <summary>Actions PerformAction carries out on the grid.</summary>

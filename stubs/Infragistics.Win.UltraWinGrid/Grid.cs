@@ -10,7 +10,7 @@ using System.Windows.Forms;
 namespace Infragistics.Win.UltraWinGrid
 {
 	/// <summary>Grid bound to a list: band 0 shows the list's items, list-valued properties become child bands; rows can be sorted, grouped, selected and edited.</summary>
-	public class UltraGrid : UltraControlBase
+	public class UltraGrid : UltraGridBase
 	{
 		private readonly DataGridView view;
 		private UltraGridLayout displayLayout;
@@ -1127,7 +1127,8 @@ namespace Infragistics.Win.UltraWinGrid
 			Raise(GridEventIds.BeforeRowsDeleted, () => BeforeRowsDeleted?.Invoke(this, args));
 			if (args.Cancel)
 				return false;
-			if (args.DisplayPromptMsg && MessageBox.Show(this, string.Format("Delete {0} row(s)?", rowsToDelete.Length), Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+			var prompt = Resources.Customizer.GetCustomizedString(rowsToDelete.Length == 1 ? "DeleteSingleRowPrompt" : "DeleteMultipleRowsPrompt") ?? "Delete {0} row(s)?";
+			if (args.DisplayPromptMsg && MessageBox.Show(this, string.Format(prompt, rowsToDelete.Length), Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 				return false;
 			foreach (var row in rowsToDelete)
 			{
@@ -1242,7 +1243,7 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>Row or cell under a point: the element there, with the row or cell as context.</summary>
-		public UIElement ElementFromPoint(Point clientPoint)
+		public override UIElement ElementFromPoint(Point clientPoint)
 		{
 			var hit = view.HitTest(clientPoint.X - view.Left, clientPoint.Y - view.Top);
 			var row = RowAt(hit.RowIndex);

@@ -72,6 +72,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public HeaderClickAction HeaderClickAction { get; set; }
 		public HeaderPlacement HeaderPlacement { get; set; }
 		public HeaderStyle HeaderStyle { get; set; }
+		public FixedRowStyle FixedRowStyle { get; set; }
 		public int MaxSelectedCells { get; set; }
 		public int MaxSelectedRows { get; set; }
 		public int MinRowHeight { get; set; } = -1;
@@ -259,6 +260,8 @@ namespace Infragistics.Win.UltraWinGrid
 		public RowLayoutStyle RowLayoutStyle { get; set; }
 		public LabelPosition RowLayoutLabelPosition { get; set; }
 		public bool UseRowLayout { get; set; }
+		public string ScrollTipField { get; set; }
+		public DefaultableBoolean ExcludeFromColumnChooser { get; set; }
 		public bool CardView { get; set; }
 
 		/// <summary>Visible columns in their header order.</summary>
@@ -394,7 +397,10 @@ namespace Infragistics.Win.UltraWinGrid
 		public DefaultableBoolean AllowGroupBy { get; set; }
 		public DefaultableBoolean HiddenWhenGroupBy { get; set; }
 		public Appearance GroupByRowAppearance { get; set; } = new Appearance();
-		public RowLayoutColumnInfo RowLayoutColumnInfo { get; } = new RowLayoutColumnInfo();
+		public RowLayoutColumnInfo RowLayoutColumnInfo { get; private set; } = new RowLayoutColumnInfo();
+		public Appearance CellButtonAppearance { get; set; } = new Appearance();
+
+		public void ResetRowLayoutColumnInfo() => RowLayoutColumnInfo = new RowLayoutColumnInfo();
 		public DefaultableBoolean TipStyleCell { get; set; }
 		public string Format { get; set; }
 		public IFormatProvider FormatInfo { get; set; }
@@ -482,6 +488,18 @@ namespace Infragistics.Win.UltraWinGrid
 			var column = new UltraGridColumn(key) { };
 			column.Header.VisiblePosition = Count;
 			Add(column);
+			Band.Layout?.Grid?.Dirty();
+			return column;
+		}
+
+		/// <summary>Inserts an unbound column at a header position.</summary>
+		public UltraGridColumn Insert(int index, string key)
+		{
+			var column = new UltraGridColumn(key);
+			column.Header.VisiblePosition = index;
+			foreach (var other in this.Where(c => c.Header.VisiblePosition >= index))
+				other.Header.VisiblePosition++;
+			Insert(Math.Min(index, Count), column);
 			Band.Layout?.Grid?.Dirty();
 			return column;
 		}

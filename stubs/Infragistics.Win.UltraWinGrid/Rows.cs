@@ -11,7 +11,7 @@ using Infragistics.Shared;
 namespace Infragistics.Win.UltraWinGrid
 {
 	/// <summary>A row of a band: one item of the bound list (or a group-by row).</summary>
-	public class UltraGridRow : IConditionContextProvider
+	public class UltraGridRow : IConditionContextProvider, ISelectableItem
 	{
 		private CellsCollection cells;
 		private ChildBandsCollection childBands;
@@ -139,6 +139,8 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public object GetCellValue(string columnKey) => GetCellValue(Band.Columns[columnKey]);
 
+		public string GetCellText(string columnKey) => GetCellText(Band.Columns[columnKey]);
+
 		/// <summary>Shown text of a column: the value list's text, else the value formatted.</summary>
 		public string GetCellText(UltraGridColumn column)
 		{
@@ -217,7 +219,7 @@ namespace Infragistics.Win.UltraWinGrid
 				child.CollapseAll();
 		}
 
-		public UIElement GetUIElement() => Grid == null ? null : new UIElement(Grid.DisplayLayoutElement, Grid, this) { Rect = Grid.GetRowRectangle(this) };
+		public UIElement GetUIElement() => Grid == null ? null : new RowUIElement(Grid.DisplayLayoutElement, this) { Rect = Grid.GetRowRectangle(this) };
 
 		public UIElement GetUIElement(bool ensureInView) => GetUIElement();
 
@@ -251,6 +253,26 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public override bool HasChild(bool includeHidden) => Rows.Count > 0;
+
+		/// <summary>The group's value as the column shows it.</summary>
+		public string ValueAsDisplayText
+		{
+			get
+			{
+				var first = Rows.GetAllNonGroupByRows().FirstOrDefault();
+				return first != null && Column.GroupByMode != GroupByMode.FirstCharacter ? first.GetCellText(Column) : Convert.ToString(Value);
+			}
+		}
+
+		/// <summary>Description followed by the summaries shown in group-by rows.</summary>
+		public string DescriptionWithSummaries
+		{
+			get
+			{
+				var summaries = Rows.SummaryValues.Where(v => (v.SummarySettings.SummaryDisplayArea & SummaryDisplayAreas.InGroupByRows) != 0).Select(v => v.SummaryText).ToArray();
+				return summaries.Length == 0 ? Description : Description + " " + string.Join(", ", summaries);
+			}
+		}
 	}
 
 	public class UltraGridChildBand
@@ -340,6 +362,9 @@ namespace Infragistics.Win.UltraWinGrid
 		public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
 		public bool HasAppearance => appearance != null;
 		public Appearance ButtonAppearance { get; set; } = new Appearance();
+		public Appearance SelectedAppearance { get; set; } = new Appearance();
+		public CellDisplayStyle CellDisplayStyle { get; set; }
+		public int Width => Row.Grid == null ? Column.Width : Row.Grid.GetCellRectangle(this).Width is int w && w > 0 ? w : Column.Width;
 		public string ToolTipText { get; set; }
 		public object Tag { get; set; }
 		public IValueList ValueList { get; set; }
@@ -385,7 +410,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public void Refresh() => Row.Grid?.Dirty();
 
-		public UIElement GetUIElement() => Row.Grid == null ? null : new UIElement(Row.Grid.DisplayLayoutElement, Row.Grid, this) { Rect = Row.Grid.GetCellRectangle(this) };
+		public UIElement GetUIElement() => Row.Grid == null ? null : new CellUIElement(Row.GetUIElement(), this) { Rect = Row.Grid.GetCellRectangle(this) };
 
 		public UIElement GetUIElement(bool ensureInView) => GetUIElement();
 
@@ -482,6 +507,19 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public int FilteredInRowCount => Items.Count;
+
+		private SummaryValuesCollection summaryValues;
+
+		/// <summary>The band's summaries computed over these rows.</summary>
+		public SummaryValuesCollection SummaryValues
+		{
+			get
+			{
+				if (summaryValues == null || summaryValues.Count != (Band?.Summaries.Count ?? 0))
+					summaryValues = new SummaryValuesCollection(this);
+				return summaryValues;
+			}
+		}
 
 		public int FilteredInNonGroupByRowCount => GetAllNonGroupByRows().Length;
 
@@ -602,6 +640,39 @@ namespace Infragistics.Win.UltraWinGrid
 		public IEnumerator<UltraGridRow> GetEnumerator() => Items.ToList().GetEnumerator();
 
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+	}
+
+	/// <summary>A summary computed over a rows collection.</summary>
+	public class SummaryValue
+	{
+		internal SummaryValue(SummarySettings settings, RowsCollection rows)
+		{
+			SummarySettings = settings;
+			ParentRows = rows;
+		}
+
+		public SummarySettings SummarySettings { get; }
+		public RowsCollection ParentRows { get; }
+		public object Tag { get; set; }
+		public object Value => SummarySettings.Calculate(ParentRows.GetAllNonGroupByRows());
+		public string SummaryText => string.IsNullOrEmpty(SummarySettings.DisplayFormat) ? Convert.ToString(Value) : string.Format(SummarySettings.DisplayFormat, Value);
+		public Appearance Appearance { get; set; } = new Appearance();
+	}
+
+	public class SummaryValuesCollection : IEnumerable<SummaryValue>
+	{
+		private readonly List<SummaryValue> values;
+
+		internal SummaryValuesCollection(RowsCollection rows)
+		{
+			values = rows.Band == null ? new List<SummaryValue>() : rows.Band.Summaries.Select(s => new SummaryValue(s, rows)).ToList();
+		}
+
+		public int Count => values.Count;
+		public SummaryValue this[int index] => values[index];
+		public SummaryValue this[string key] => values.First(v => string.Equals(v.SummarySettings.Key, key, StringComparison.OrdinalIgnoreCase));
+		public IEnumerator<SummaryValue> GetEnumerator() => values.GetEnumerator();
+		IEnumerator IEnumerable.GetEnumerator() => values.GetEnumerator();
 	}
 
 	/// <summary>The selected rows, cells and columns.</summary>

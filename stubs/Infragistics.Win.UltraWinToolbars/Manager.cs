@@ -9,6 +9,42 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
+	/// <summary>Texts of the toolbars that an application may replace.</summary>
+	public static class Resources
+	{
+		public static ResourceCustomizer Customizer { get; } = new ResourceCustomizer();
+	}
+
+	/// <summary>The element of a dock area.</summary>
+	public class UltraToolbarsDockAreaUIElement : ControlUIElementBase
+	{
+		public UltraToolbarsDockAreaUIElement(UltraToolbarsDockArea dockArea) : base(dockArea, dockArea) { }
+	}
+
+	/// <summary>The element of a toolbar.</summary>
+	public class ToolbarUIElement : UIElement
+	{
+		public ToolbarUIElement(UIElement parent, UltraToolbar toolbar) : base(parent) { Context = toolbar; }
+		public UltraToolbar Toolbar => Context as UltraToolbar;
+	}
+
+	/// <summary>The element of a tool.</summary>
+	public class ToolUIElement : UIElement
+	{
+		public ToolUIElement(UIElement parent, ToolBase tool) : base(parent) { Context = tool; }
+		public ToolBase Tool => Context as ToolBase;
+	}
+
+	public class ButtonToolUIElement : ToolUIElement
+	{
+		public ButtonToolUIElement(UIElement parent, ToolBase tool) : base(parent, tool) { }
+	}
+
+	public class PopupToolUIElement : ToolUIElement
+	{
+		public PopupToolUIElement(UIElement parent, ToolBase tool) : base(parent, tool) { }
+	}
+
 	#region Event args
 	public class ToolEventArgs : EventArgs
 	{
@@ -488,12 +524,23 @@ namespace Infragistics.Win.UltraWinToolbars
 						continue;
 					if (list.InstanceProps.IsFirstInGroup && items.Count > 0)
 						items.Add(new ToolStripSeparator());
-					foreach (var listItem in list.ListToolItems.ToArray())
+					var all = list.ListToolItems.ToArray();
+					int shown = list.MaxItemsToDisplay > 0 ? Math.Min(list.MaxItemsToDisplay, all.Length) : all.Length;
+					foreach (var listItem in all.Take(shown))
 					{
 						var captured = listItem;
-						var menuItem = new ToolStripMenuItem(listItem.Text ?? listItem.Key) { Checked = listItem.Checked, Enabled = listItem.Enabled && list.EnabledResolved };
+						if (listItem.IsFirstInGroup && items.Count > 0)
+							items.Add(new ToolStripSeparator());
+						var menuItem = new ToolStripMenuItem(listItem.Text ?? listItem.Key) { Checked = listItem.Checked || (list.DisplayCheckmarks && list.SelectedItem == listItem), Enabled = listItem.Enabled && list.EnabledResolved };
+						menuItem.Image = listItem.Appearance.Image as Image;
 						menuItem.Click += (s, e) => list.ClickItem(captured);
 						items.Add(menuItem);
+					}
+					if (shown < all.Length)
+					{
+						var more = new ToolStripMenuItem(list.MoreItemsText ?? "More...");
+						more.Click += (s, e) => ShowMoreItems(list);
+						items.Add(more);
 					}
 					continue;
 				}
@@ -503,6 +550,24 @@ namespace Infragistics.Win.UltraWinToolbars
 				if (tool.InstanceProps.IsFirstInGroup && items.Count > 0)
 					items.Add(new ToolStripSeparator { Visible = built.Visible });
 				items.Add(built);
+			}
+		}
+
+		/// <summary>Lists all items of a list tool in a dialog (titled by the customizable MoreItemsDlgTitle string); the chosen one is clicked.</summary>
+		private void ShowMoreItems(ListTool list)
+		{
+			using (var form = new Form { Text = Resources.Customizer.GetCustomizedString("MoreItemsDlgTitle") ?? list.CaptionResolved, StartPosition = FormStartPosition.CenterParent, Size = new Size(360, 420), MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false })
+			using (var box = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false })
+			using (var ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK })
+			{
+				foreach (var listItem in list.ListToolItems)
+					box.Items.Add(listItem.Text ?? listItem.Key);
+				box.DoubleClick += (s, e) => { if (box.SelectedIndex >= 0) form.DialogResult = DialogResult.OK; };
+				form.Controls.Add(box);
+				form.Controls.Add(ok);
+				form.AcceptButton = ok;
+				if (form.ShowDialog(dockWithinContainer) == DialogResult.OK && box.SelectedIndex >= 0)
+					list.ClickItem(list.ListToolItems[box.SelectedIndex]);
 			}
 		}
 
@@ -528,6 +593,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					if (EventManager.IsEnabled(ToolbarEventIds.AfterToolCloseup))
 						OnAfterToolCloseup(new ToolDropdownEventArgs(popup, false));
 				};
+				popup.ShownItem = dropDownItem;
 				item = dropDownItem;
 			}
 			else if (tool is ComboBoxTool)
@@ -542,6 +608,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					box.Text = combo.Text;
 				box.SelectedIndexChanged += (s, e) => { if (box.SelectedIndex != combo.SelectedIndex) combo.SelectedIndex = box.SelectedIndex; };
 				box.TextUpdate += (s, e) => combo.Text = box.Text;
+				combo.EditControl = box.ComboBox;
 				HookEditKeys(box.Control, combo);
 				if (combo.SharedProps.Width > 0)
 					box.Width = combo.SharedProps.Width;
@@ -645,7 +712,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				item.Text = caption;
 			item.Image = image;
 			item.Enabled = shared.Enabled && enabled;
-			item.Visible = shared.Visible && tool.InstanceProps.Visible;
+			item.Visible = shared.Visible && tool.InstanceProps.Visible != DefaultableBoolean.False;
 			item.ToolTipText = shared.ToolTipText ?? (inMenu ? null : caption.Replace("&", string.Empty));
 			if (!inMenu)
 			{

@@ -89,7 +89,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		public ToolDisplayStyle DisplayStyle { get; set; }
 		public int Width { get; set; }
 		public int MinimumWidth { get; set; }
-		public bool Visible { get; set; } = true;
+		public DefaultableBoolean Visible { get; set; }
 		public RibbonToolSize PreferredSizeOnRibbon { get; set; }
 		public RibbonToolSize MinimumSizeOnRibbon { get; set; }
 		public RibbonToolSize MaximumSizeOnRibbon { get; set; }
@@ -163,7 +163,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public bool EnabledResolved => SharedProps.Enabled && (ToolbarsManager == null || ToolbarsManager.Enabled);
 
-		public bool VisibleResolved => SharedProps.Visible && InstanceProps.Visible;
+		public bool VisibleResolved => SharedProps.Visible && InstanceProps.Visible != DefaultableBoolean.False;
 
 		public bool IsActiveTool { get; internal set; }
 
@@ -214,6 +214,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		private bool isChecked;
 
 		public StateButtonTool(string key) : base(key) { }
+
+		public StateButtonTool(string key, string optionSetKey) : base(key)
+		{
+			OptionSetKey = string.IsNullOrEmpty(optionSetKey) ? null : optionSetKey;
+		}
 
 		public StateButtonMenuDisplayStyle MenuDisplayStyle { get; set; }
 
@@ -318,6 +323,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			menu.Show(screenPoint);
 		}
 
+		internal ToolStripDropDownItem ShownItem { get; set; }
+
+		/// <summary>Opens the menu below the tool where it is shown on a toolbar, else at the mouse.</summary>
+		public void DropDown()
+		{
+			if (ShownItem != null && !ShownItem.IsDisposed && ShownItem.Owner != null && ShownItem.Owner.Visible)
+				ShownItem.ShowDropDown();
+			else
+				ShowPopup();
+		}
+
 		public void ClosePopup()
 		{
 			ToolbarsManager?.CloseOpenMenus();
@@ -397,6 +413,27 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		public override bool IsInEditMode => IsActiveTool;
+
+		internal ComboBox EditControl { get; set; }
+
+		/// <summary>Selected part of the edit text while the tool's box is shown.</summary>
+		public string SelectedText
+		{
+			get { return EditControl != null && !EditControl.IsDisposed ? EditControl.SelectedText : string.Empty; }
+			set { if (EditControl != null && !EditControl.IsDisposed) { EditControl.SelectedText = value ?? string.Empty; Text = EditControl.Text; } }
+		}
+
+		public int SelectionStart
+		{
+			get { return EditControl != null && !EditControl.IsDisposed ? EditControl.SelectionStart : 0; }
+			set { if (EditControl != null && !EditControl.IsDisposed) EditControl.SelectionStart = value; }
+		}
+
+		public int SelectionLength
+		{
+			get { return EditControl != null && !EditControl.IsDisposed ? EditControl.SelectionLength : 0; }
+			set { if (EditControl != null && !EditControl.IsDisposed) EditControl.SelectionLength = value; }
+		}
 	}
 
 	/// <summary>A combo of the installed font names.</summary>
@@ -429,6 +466,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		public string NullText { get; set; }
 		public Appearance EditAppearance { get; set; } = new Appearance();
 		public override bool IsInEditMode => IsActiveTool;
+
+		public void ResetText() => Text = null;
 	}
 
 	/// <summary>A tool that shows a WinForms control.</summary>
@@ -486,6 +525,19 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public bool DisplayCheckmarks { get; set; }
 
+		public bool DisplayCheckmark { get { return DisplayCheckmarks; } set { DisplayCheckmarks = value; } }
+
+		private int updateCount;
+
+		public void BeginUpdate() => updateCount++;
+
+		/// <summary>Ends a batch of item changes and lets menus show the new items.</summary>
+		public void EndUpdate()
+		{
+			if (updateCount > 0 && --updateCount == 0)
+				SharedProps.NotifyChanged();
+		}
+
 		public int MaxItemsToDisplay { get; set; }
 
 		public string MoreItemsText { get; set; }
@@ -522,6 +574,10 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool IsFirstInGroup { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
 		public object Value { get; set; }
+		public SharedProps SharedProps { get; } = new SharedProps();
+		public ValueListItemsCollection ValueListItems => valueList.ValueListItems;
+		private readonly ValueList valueList = new ValueList();
+		public ListToolItemsCollection ParentCollection => ListTool?.ListToolItems;
 		public ListTool ListTool { get; internal set; }
 		public int Index => ListTool == null ? -1 : ListTool.ListToolItems.IndexOf(this);
 	}

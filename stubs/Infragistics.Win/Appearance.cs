@@ -23,9 +23,8 @@ namespace Infragistics.Win
 	public enum AutoCompleteMode { Default = 0, None, Append, Suggest, SuggestAppend }
 	public enum SoundEvents { Default = 0, None, Beep, Asterisk, Exclamation, Hand, Question }
 	public enum ToolTipDisplayStyle { Default = 0, Standard, BalloonTip, Office2007, WindowsVista }
-	public enum ButtonDisplayStyle { Always = 0, OnMouseEnter, OnMouseEnterOrFocus, OnFocus, Never }
 	public enum ScrollBarArrowStyle { Default = 0, BothAtLeftTop, BothAtRightBottom, OneAtEachEnd, None }
-	public enum TextOrientation { Default = 0, Horizontal, Vertical }
+	public enum UIElementButtonState { Default = 0, Normal, MouseOver, Pressed, Selected, Disabled }
 	public enum ImageBackgroundStyle { Default = 0, Centered, Stretched, Tiled }
 
 	/// <summary>An integer that may be left at the control's default.</summary>

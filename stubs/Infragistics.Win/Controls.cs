@@ -36,6 +36,9 @@ namespace Infragistics.Win
 		/// <summary>Copies the appearance's colours and font onto the control.</summary>
 		protected void ApplyAppearance() => appearance?.ApplyTo(this);
 
+		/// <summary>Element under a point of the control (the control's own element where no finer one is known).</summary>
+		public virtual UIElement ElementFromPoint(Point clientPoint) => new ControlUIElementBase(this, this);
+
 		protected bool Initializing { get; private set; }
 
 		public virtual void BeginInit() => Initializing = true;

@@ -154,8 +154,14 @@ namespace Infragistics.Win
 	}
 
 	/// <summary>Editor that shows a WinForms control (one for rendering, one for editing) in a host.</summary>
-	public class ControlContainerEditor
+	public class ControlContainerEditor : EmbeddableEditorBase
 	{
+		private object value;
+
+		public ControlContainerEditor() { }
+
+		public ControlContainerEditor(EmbeddableEditorOwnerBase defaultOwner) : base(defaultOwner) { }
+
 		public Control RenderingControl { get; set; }
 		public Control EditingControl { get; set; }
 		public string RenderingControlPropertyName { get; set; }
@@ -179,6 +185,57 @@ namespace Infragistics.Win
 			if (property != null && !property.IsReadOnly)
 				property.SetValue(control, property.PropertyType == typeof(string) ? Convert.ToString(value) : value);
 		}
+
+		public override bool CanFocus => EditingControl != null && EditingControl.CanFocus;
+		public override bool Focused => EditingControl != null && EditingControl.Focused;
+		public override bool Focus() => EditingControl != null && EditingControl.Focus();
+		public override bool CanEditType(Type type) => EditingControl != null;
+		public override bool CanRenderType(Type type) => RenderingControl != null;
+
+		public override EmbeddableUIElementBase GetEmbeddableElement(UIElement parentElement, EmbeddableEditorOwnerBase owner, object ownerContext, bool includeEditElements, bool reserveSpaceForEditElements, bool drawOuterBorders, bool isToolTip, EmbeddableUIElementBase previousElement)
+		{
+			if (previousElement != null && previousElement.GetType() == typeof(EmbeddableUIElementBase) && previousElement.Parent == parentElement)
+			{
+				previousElement.Initialize(owner, this, ownerContext, includeEditElements, reserveSpaceForEditElements, drawOuterBorders, isToolTip);
+				return previousElement;
+			}
+			return new EmbeddableUIElementBase(parentElement, owner, this, ownerContext, includeEditElements, reserveSpaceForEditElements, drawOuterBorders, isToolTip);
+		}
+
+		public override Type GetEmbeddableElementType() => typeof(EmbeddableUIElementBase);
+
+		protected override Size GetSize(ref EditorSizeInfo sizeInfo) => RenderingControl?.PreferredSize ?? Size.Empty;
+
+		public override EmbeddableEditorBase Clone(EmbeddableEditorOwnerBase defaultOwner)
+		{
+			var clone = new ControlContainerEditor(defaultOwner)
+			{
+				RenderingControl = RenderingControl,
+				EditingControl = EditingControl,
+				RenderingControlPropertyName = RenderingControlPropertyName,
+				EditingControlPropertyName = EditingControlPropertyName,
+				EnterEditModeOnClick = EnterEditModeOnClick
+			};
+			clone.InitializeFrom(this);
+			return clone;
+		}
+
+		public override string CurrentEditText => EditingControl?.Text ?? string.Empty;
+
+		public override object Value
+		{
+			get { return value; }
+			set
+			{
+				this.value = value;
+				if (EditingControl != null)
+					SetValue(EditingControl, EditingControlPropertyName, value);
+			}
+		}
+
+		public override bool IsValid => true;
+
+		public override bool IsInputKey(Keys keyData) => EditingControl != null;
 	}
 
 	/// <summary>Something that maps stored values to shown texts.</summary>
@@ -295,6 +352,8 @@ namespace Infragistics.Win
 		public ValueListSortStyle SortStyle { get; set; }
 
 		public int MaxDropDownItems { get; set; } = 8;
+
+		public System.Drawing.Size PreferredDropDownSize { get; set; }
 
 		public Appearance Appearance
 		{

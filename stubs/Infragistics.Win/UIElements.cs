@@ -89,6 +89,13 @@ namespace Infragistics.Win
 			}
 		}
 
+		/// <summary>Draws a small arrow (a scroll button glyph) centred on a point.</summary>
+		public void DrawArrowIndicator(ScrollButton direction, Point center, UIElementButtonState state)
+		{
+			var rect = new Rectangle(center.X - 5, center.Y - 5, 10, 10);
+			ControlPaint.DrawScrollButton(graphics, rect, direction, state == UIElementButtonState.Disabled ? ButtonState.Inactive : state == UIElementButtonState.Pressed ? ButtonState.Pushed : ButtonState.Flat);
+		}
+
 		/// <summary>Glyph of a standard radio button: its size in the current look.</summary>
 		public struct StandardRadioButtonGlyphInfo
 		{
@@ -156,6 +163,19 @@ namespace Infragistics.Win
 		public virtual Rectangle RectInsideBorders => Rect;
 
 		public Rectangle ClipRect => Rect;
+
+		/// <summary>The row, node or item the element belongs to, when it is selectable.</summary>
+		public ISelectableItem SelectableItem => GetContext(typeof(ISelectableItem), true) as ISelectableItem;
+
+		/// <summary>True when the whole element lies inside its control's client area.</summary>
+		public bool IsFullyVisible
+		{
+			get
+			{
+				var c = Control;
+				return c != null && c.ClientRectangle.Contains(Rect);
+			}
+		}
 
 		public virtual object Context { get; protected set; }
 
@@ -339,6 +359,72 @@ namespace Infragistics.Win
 					child.Dispose();
 				childElements.Clear();
 			}
+		}
+	}
+
+	/// <summary>Something that can be selected in a control (a row, a node, an item).</summary>
+	public interface ISelectableItem
+	{
+	}
+
+	/// <summary>Element showing an image and a text, optionally as a button or check box.</summary>
+	public class ImageAndTextUIElement : UIElement
+	{
+		public ImageAndTextUIElement(UIElement parent) : base(parent) { }
+		public Image Image { get; set; }
+		public string Text { get; set; }
+
+		protected override void DrawForeground(ref UIElementDrawParams drawParams)
+		{
+			var rect = Rect;
+			if (Image != null)
+			{
+				drawParams.DrawImage(Image, new Rectangle(rect.X, rect.Y + (rect.Height - Image.Height) / 2, Image.Width, Image.Height), !Enabled);
+				rect = Rectangle.FromLTRB(rect.X + Image.Width + 2, rect.Y, rect.Right, rect.Bottom);
+			}
+			drawParams.DrawString(rect, Text, false, false);
+		}
+	}
+
+	public class ImageAndTextButtonUIElement : ImageAndTextUIElement
+	{
+		public ImageAndTextButtonUIElement(UIElement parent) : base(parent) { }
+	}
+
+	public class ImageAndTextDependentTextUIElement : TextUIElement
+	{
+		public ImageAndTextDependentTextUIElement(UIElement parent, string text) : base(parent, text) { }
+	}
+
+	public class ImageAndTextDependentImageUIElement : ImageUIElement
+	{
+		public ImageAndTextDependentImageUIElement(UIElement parent, Image image) : base(parent, image) { }
+	}
+
+	public class DependentTextUIElement : TextUIElement
+	{
+		public DependentTextUIElement(UIElement parent, string text) : base(parent, text) { }
+	}
+
+	/// <summary>Element of a check box glyph; CheckState is what it shows.</summary>
+	public class CheckBoxUIElement : UIElement
+	{
+		public CheckBoxUIElement(UIElement parent) : base(parent) { }
+		public CheckState CheckState { get; set; }
+
+		protected override void DrawForeground(ref UIElementDrawParams drawParams)
+		{
+			ControlPaint.DrawCheckBox(drawParams.Graphics, Rect, CheckState == CheckState.Checked ? ButtonState.Checked : CheckState == CheckState.Indeterminate ? ButtonState.Checked | ButtonState.Inactive : ButtonState.Normal);
+		}
+	}
+
+	public class ButtonUIElement : UIElement
+	{
+		public ButtonUIElement(UIElement parent) : base(parent) { }
+
+		protected override void DrawBorders(ref UIElementDrawParams drawParams)
+		{
+			ControlPaint.DrawBorder3D(drawParams.Graphics, Rect, Border3DStyle.Raised);
 		}
 	}
 

@@ -137,6 +137,56 @@ namespace Infragistics.Win.UltraWinToolTip
 	}
 }
 
+namespace Infragistics.Win.UltraWinToolTip
+{
+	/// <summary>Shows tool tips for the elements of a control: PrepareToolTip fills the info for the element under the mouse.</summary>
+	public abstract class UltraToolTipContextHelperBase : IDisposable
+	{
+		private UIElement lastElement;
+
+		protected UltraToolTipContextHelperBase(Control control, UltraToolTipManager toolTipManager)
+		{
+			Control = control;
+			ToolTipManager = toolTipManager;
+			control.MouseMove += Control_MouseMove;
+			control.MouseLeave += Control_MouseLeave;
+		}
+
+		public Control Control { get; }
+		public UltraToolTipManager ToolTipManager { get; }
+
+		protected abstract bool PrepareToolTip(UIElement element, UltraToolTipInfo toolTipInfo);
+
+		private void Control_MouseMove(object sender, MouseEventArgs e)
+		{
+			var element = (Control as UltraControlBase)?.ElementFromPoint(e.Location);
+			if (element == null || (lastElement != null && Equals(lastElement.Context, element.Context) && lastElement.GetType() == element.GetType()))
+				return;
+			lastElement = element;
+			var info = new UltraToolTipInfo();
+			if (PrepareToolTip(element, info) && !string.IsNullOrEmpty(info.ToolTipText))
+			{
+				ToolTipManager.SetUltraToolTip(Control, info);
+				ToolTipManager.ShowToolTip(Control);
+			}
+			else
+				ToolTipManager.HideToolTip();
+		}
+
+		private void Control_MouseLeave(object sender, EventArgs e)
+		{
+			lastElement = null;
+			ToolTipManager.HideToolTip();
+		}
+
+		public void Dispose()
+		{
+			Control.MouseMove -= Control_MouseMove;
+			Control.MouseLeave -= Control_MouseLeave;
+		}
+	}
+}
+
 namespace Infragistics.Win.UltraWinScrollBar
 {
 	public enum ScrollBarDisplayStyle { Default = 0, Always, RequiredOnly, Never }

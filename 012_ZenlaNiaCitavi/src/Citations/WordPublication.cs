@@ -543,7 +543,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
 			}
 		}
 
@@ -682,7 +682,7 @@ namespace ZenlaNia.Citavi.Citations
 							}
 							catch (Exception e)
 							{
-								Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
+								Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
 							}
 						}
 					}
@@ -690,7 +690,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
 			}
 		}
 
@@ -722,14 +722,14 @@ namespace ZenlaNia.Citavi.Citations
 						}
 						catch (Exception e)
 						{
-							Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
+							Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
 						}
 					}
 				}
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
 			}
 
 			return change;
@@ -1306,13 +1306,13 @@ namespace ZenlaNia.Citavi.Citations
 					}
 				}
 
-				Telemetry.TrackTrace("WordPublication", Properties: ("WordPlaceholders.Load", placeholders.Count()));
-				Telemetry.TrackTrace("WordPublication", Properties: ("DocumentProperty-ProjectName", Project.Name));
-				Telemetry.TrackTrace("WordPublication End Initialize", Properties: ("Document", Document.FullName));
+				Telemetry.TrackTrace("WordPublication", properties: ("WordPlaceholders.Load", placeholders.Count()));
+				Telemetry.TrackTrace("WordPublication", properties: ("DocumentProperty-ProjectName", Project.Name));
+				Telemetry.TrackTrace("WordPublication End Initialize", properties: ("Document", Document.FullName));
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, Flow: ExceptionFlow.ReturnAfter);
+				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.ReturnAfter);
 			}
 			finally
 			{
@@ -1561,7 +1561,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
 			}
 
 			// Always returns false, including after a successful repair.
@@ -1762,7 +1762,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
 				// After any failure, hyperlinks are switched off in the document so the next
 				// format does not fail the same way. The exception is still rethrown.
 				DocumentUtility.SetDocumentProperty(Document, DocumentPropertyType.WordHyperlinks, false);
@@ -1942,7 +1942,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
 			}
 			finally
 			{
@@ -1954,7 +1954,7 @@ namespace ZenlaNia.Citavi.Citations
 			// Timing is reported only for runs longer than one second.
 			if (sw.Elapsed > TimeSpan.FromSeconds(1))
 			{
-				Telemetry.TrackTrace("ValidateKnowledgeItems", Properties: ("stopwatch.Elapsed", new TimeSpan(sw.Elapsed.Ticks).ToReadableString()));
+				Telemetry.TrackTrace("ValidateKnowledgeItems", properties: ("stopwatch.Elapsed", new TimeSpan(sw.Elapsed.Ticks).ToReadableString()));
 			}
 		}
 
@@ -1967,7 +1967,7 @@ namespace ZenlaNia.Citavi.Citations
 		{
 			ValidatePlaceholderResult result = ValidatePlaceholderResult.None;
 
-			Telemetry.TrackTrace("Publication.ValidatePlaceholders Start", Properties: ("FullCheck", collectAllFieldsAndValidate));
+			Telemetry.TrackTrace("Publication.ValidatePlaceholders Start", properties: ("FullCheck", collectAllFieldsAndValidate));
 			try
 			{
 				WordPlaceholders.SuspendEvents();
@@ -2156,7 +2156,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception exception)
 			{
-				Telemetry.TrackException(exception, Flow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(exception, exceptionFlow: ExceptionFlow.Ignore);
 			}
 		}
 
@@ -2206,7 +2206,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception exception)
 			{
-				Telemetry.TrackException(exception, Flow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(exception, exceptionFlow: ExceptionFlow.Ignore);
 			}
 		}
 

@@ -443,8 +443,8 @@ public class BibliographyComposition
                                     // of the layout still loads.
                                     Telemetry.TrackException(
                                         ex,
-                                        caller: nameof(LoadXml),
-                                        flow: ApplicationInsights.ExceptionFlow.UserOperational);
+                                        callerMemberName: nameof(LoadXml),
+                                        exceptionFlow: ApplicationInsights.ExceptionFlow.UserOperational);
 
                                     hasError = true;
                                 }

@@ -1336,11 +1336,9 @@ namespace ZenlaNia.Citavi.DataExchange
             }
             catch (Exception ex)
             {
-                Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error, exceptionFlow: ExceptionFlow.Continue, properties: new (string, object)[]
-                {
+                Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error, exceptionFlow: ExceptionFlow.Continue,
                     ("Description", "Error when calling AddFields with the following exception."),
-                    ("ReferenceTitle", _reference.Title)
-                });
+                    ("ReferenceTitle", _reference.Title));
             }
         }
 
@@ -3284,11 +3282,9 @@ namespace ZenlaNia.Citavi.DataExchange
             }
             catch (Exception ex)
             {
-                Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error, exceptionFlow: ExceptionFlow.Continue, properties: new (string, object)[]
-                {
+                Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error, exceptionFlow: ExceptionFlow.Continue,
                     ("refPos", refPos),
-                    ("lenght", recordLenght)
-                });
+                    ("lenght", recordLenght));
             }
         }
 

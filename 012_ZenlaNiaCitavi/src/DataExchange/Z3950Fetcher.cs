@@ -233,7 +233,7 @@ namespace ZenlaNia.Citavi.DataExchange
 				}
 				catch (ArgumentException exception)
 				{
-					Telemetry.TrackException(exception, SeverityLevel.Warning, flow : ExceptionFlow.Expected, ("Description", Query));
+					Telemetry.TrackException(exception, SeverityLevel.Warning, exceptionFlow : ExceptionFlow.Expected, ("Description", Query));
 				}
 
 				IntPtr resultSet;

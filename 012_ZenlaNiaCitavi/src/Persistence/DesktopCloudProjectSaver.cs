@@ -397,7 +397,7 @@ namespace ZenlaNia.Citavi.Persistence
                     {
                         // One failing attachment is logged and marked failed without stopping the
                         // others.
-                        ApplicationInsights.TrackException(ex);
+                        Telemetry.TrackException(ex);
                         linkedResource.Address.SetAttachingFailed(Strings.SaveFileUnknownError, null);
                     }
                 }
@@ -415,7 +415,7 @@ namespace ZenlaNia.Citavi.Persistence
                 }
                 catch (Exception ex)
                 {
-                    ApplicationInsights.TrackException(ex);
+                    Telemetry.TrackException(ex);
                 }
             }
         }

@@ -49,7 +49,7 @@ namespace ZenlaNia.Citavi.Settings
                 }
                 catch (Exception ex)
                 {
-                    ex.TrackException(flow: ExceptionFlow.Show, severity: SeverityLevel.Warning);
+                    ex.TrackException(exceptionFlow: ExceptionFlow.Show, severityLevel: SeverityLevel.Warning);
                     return DateTime.MinValue;
                 }
             }
@@ -267,7 +267,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             catch (Exception ex)
             {
-                ex.TrackException(flow: ExceptionFlow.Show, severity: SeverityLevel.Error);
+                ex.TrackException(exceptionFlow: ExceptionFlow.Show, severityLevel: SeverityLevel.Error);
             }
 
             return false;

@@ -343,6 +343,26 @@ namespace ZenlaNia.Citavi.Shell.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        public static System.Drawing.Bitmap CategoryFilter {
+            get {
+                object obj = ResourceManager.GetObject("CategoryFilter", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap CategoryFilterExpand {
+            get {
+                object obj = ResourceManager.GetObject("CategoryFilterExpand", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         public static System.Drawing.Bitmap CategoryFilterExpand_White {
             get {
                 object obj = ResourceManager.GetObject("CategoryFilterExpand_White", resourceCulture);
@@ -763,6 +783,16 @@ namespace ZenlaNia.Citavi.Shell.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        public static System.Drawing.Bitmap CloudUp {
+            get {
+                object obj = ResourceManager.GetObject("CloudUp", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         public static System.Drawing.Bitmap CloudWarning_32x {
             get {
                 object obj = ResourceManager.GetObject("CloudWarning_32x", resourceCulture);
@@ -1082,6 +1112,16 @@ namespace ZenlaNia.Citavi.Shell.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        public static System.Drawing.Bitmap EntityLinkActive {
+            get {
+                object obj = ResourceManager.GetObject("EntityLinkActive", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         public static System.Drawing.Bitmap EntityLinkRelationTypeNegative {
             get {
                 object obj = ResourceManager.GetObject("EntityLinkRelationTypeNegative", resourceCulture);
@@ -1245,6 +1285,26 @@ namespace ZenlaNia.Citavi.Shell.Properties {
         public static System.Drawing.Bitmap FAQ {
             get {
                 object obj = ResourceManager.GetObject("FAQ", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap FairUseTooMuch {
+            get {
+                object obj = ResourceManager.GetObject("FairUseTooMuch", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap FieldElement {
+            get {
+                object obj = ResourceManager.GetObject("FieldElement", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -1512,6 +1572,16 @@ namespace ZenlaNia.Citavi.Shell.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        public static System.Drawing.Bitmap GroupFilter {
+            get {
+                object obj = ResourceManager.GetObject("GroupFilter", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         public static System.Drawing.Bitmap GroupFilter_White {
             get {
                 object obj = ResourceManager.GetObject("GroupFilter_White", resourceCulture);
@@ -1594,6 +1664,16 @@ namespace ZenlaNia.Citavi.Shell.Properties {
         public static System.Drawing.Bitmap Import2 {
             get {
                 object obj = ResourceManager.GetObject("Import2", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap ImportFilter {
+            get {
+                object obj = ResourceManager.GetObject("ImportFilter", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -1724,6 +1804,26 @@ namespace ZenlaNia.Citavi.Shell.Properties {
         public static System.Drawing.Bitmap KeywordDelete {
             get {
                 object obj = ResourceManager.GetObject("KeywordDelete", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap KeywordFilter {
+            get {
+                object obj = ResourceManager.GetObject("KeywordFilter", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap KeywordFilterExpand {
+            get {
+                object obj = ResourceManager.GetObject("KeywordFilterExpand", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -1884,6 +1984,15 @@ namespace ZenlaNia.Citavi.Shell.Properties {
             get {
                 object obj = ResourceManager.GetObject("LibraryAdd", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 120.
+        /// </summary>
+        public static string LibraryFormTextEditorDefaultLeft {
+            get {
+                return ResourceManager.GetString("LibraryFormTextEditorDefaultLeft", resourceCulture);
             }
         }
         
@@ -2091,6 +2200,26 @@ namespace ZenlaNia.Citavi.Shell.Properties {
         public static System.Drawing.Bitmap Numbering {
             get {
                 object obj = ResourceManager.GetObject("Numbering", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap NvivoAppIcon {
+            get {
+                object obj = ResourceManager.GetObject("NvivoAppIcon", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap NvivoAppIconWhite {
+            get {
+                object obj = ResourceManager.GetObject("NvivoAppIconWhite", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -3274,6 +3403,26 @@ namespace ZenlaNia.Citavi.Shell.Properties {
         public static System.Drawing.Bitmap Subheading {
             get {
                 object obj = ResourceManager.GetObject("Subheading", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Subscript {
+            get {
+                object obj = ResourceManager.GetObject("Subscript", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Superscript {
+            get {
+                object obj = ResourceManager.GetObject("Superscript", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -1,0 +1,8 @@
+namespace ZenlaNia.Citavi.Metadata
+{
+    internal enum ReferenceGroupTableFieldId
+    {
+        ReferenceID,
+        GroupID
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenlaNia.Citavi.Metadata
+{
+    internal enum ReferenceKeywordTableFieldId
+    {
+        ReferenceID,
+        KeywordID
+    }
+}

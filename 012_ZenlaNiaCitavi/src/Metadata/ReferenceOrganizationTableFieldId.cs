@@ -1,0 +1,9 @@
+namespace ZenlaNia.Citavi.Metadata
+{
+    internal enum ReferenceOrganizationTableFieldId
+    {
+        ReferenceID,
+        PersonID,
+        Index
+    }
+}

@@ -1,0 +1,40 @@
+namespace ZenlaNia.Citavi.Metadata
+{
+    public enum TableDescriptorId
+    {
+        Annotation,
+        Category,
+        CategoryCategory,
+        EntityLink,
+        Group,
+        ImportGroup,
+        ImportGroupReference,
+        Keyword,
+        KnowledgeItem,
+        KnowledgeItemCategory,
+        KnowledgeItemGroup,
+        KnowledgeItemKeyword,
+        Library,
+        Location,
+        Periodical,
+        Person,
+        Project,
+        Publisher,
+        Reference,
+        ReferenceAuthor,
+        ReferenceCategory,
+        ReferenceCollaborator,
+        ReferenceEditor,
+        ReferenceGroup,
+        ReferenceKeyword,
+        ReferenceOrganization,
+        ReferenceOthersInvolved,
+        ReferencePublisher,
+        ReferenceReference,
+        ReferenceTranslator,
+        SeriesTitle,
+        SeriesTitleEditor,
+        TaskItem,
+        UserProject
+    }
+}

@@ -1,0 +1,237 @@
+// Stands in for the PDFNet SDK classes the program calls (PDFNetLoader, PDFDoc, Page, PageIterator,
+// TextExtractor, TextSearch, Annot, PDFDraw, Rect, Matrix2D, PDFDocInfo, SDFDoc.SaveOptions, PDFNetException,
+// Filter, PDFViewWPF.PageViewMode), on top of the small reader in PdfFile.cs. The SDK's renderer is not
+// here: PDFDraw gives a blank page-sized bitmap. The stand-in has no licensing.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using pdftron.PDF;
+
+/// <summary>Loads the SDK's native libraries; the stand-in has none to load.</summary>
+public sealed class PDFNetLoader
+{
+	static readonly PDFNetLoader _instance = new PDFNetLoader();
+	PDFNetLoader() { }
+	public static PDFNetLoader Instance() => _instance;
+}
+
+namespace pdftron
+{
+	public static class PDFNet
+	{
+		public static void Initialize(string licenseKey = null) { }
+		public static double GetVersion() => 0;
+	}
+}
+
+namespace pdftron.Common
+{
+	public class PDFNetException : Exception
+	{
+		public PDFNetException() { }
+		public PDFNetException(string message) : base(message) { }
+	}
+}
+
+namespace pdftron.Filters
+{
+	/// <summary>A stream of bytes the SDK reads from or writes to.</summary>
+	public class Filter : IDisposable
+	{
+		public Filter(Stream stream) { Stream = stream; }
+		public Stream Stream { get; }
+		public void Dispose() => Stream?.Dispose();
+	}
+}
+
+namespace pdftron.SDF
+{
+	public class SDFDoc
+	{
+		[Flags]
+		public enum SaveOptions { e_incremental = 1, e_remove_unused = 2, e_hex_strings = 4, e_omit_xref = 8, e_linearized = 16, e_compatibility = 32 }
+	}
+}
+
+namespace pdftron.PDF.PDFViewWPF
+{
+	public enum PageViewMode { e_fit_page = 1, e_fit_width = 2, e_fit_height = 3, e_zoom = 4 }
+}
+
+namespace pdftron.PDF
+{
+	public class Rect
+	{
+		public double x1, y1, x2, y2;
+		public Rect() { }
+		public Rect(double x1, double y1, double x2, double y2) { this.x1 = x1; this.y1 = y1; this.x2 = x2; this.y2 = y2; }
+		public double Width() => Math.Abs(x2 - x1);
+		public double Height() => Math.Abs(y2 - y1);
+		public bool Contains(double x, double y) => x >= Math.Min(x1, x2) && x <= Math.Max(x1, x2) && y >= Math.Min(y1, y2) && y <= Math.Max(y1, y2);
+	}
+
+	public class Matrix2D
+	{
+		public double m_a = 1, m_b, m_c, m_d = 1, m_h, m_v;
+		public Matrix2D() { }
+		public Matrix2D(double a, double b, double c, double d, double h, double v) { m_a = a; m_b = b; m_c = c; m_d = d; m_h = h; m_v = v; }
+
+		public void Mult(ref double x, ref double y)
+		{
+			double nx = m_a * x + m_c * y + m_h;
+			y = m_b * x + m_d * y + m_v;
+			x = nx;
+		}
+	}
+
+	public class PDFDocInfo
+	{
+		readonly PdfFile _file;
+		internal PDFDocInfo(PdfFile file) { _file = file; }
+		public string GetTitle() => _file.InfoString("Title");
+		public string GetSubject() => _file.InfoString("Subject");
+		public string GetAuthor() => _file.InfoString("Author");
+		public string GetKeywords() => _file.InfoString("Keywords");
+		public string GetCreator() => _file.InfoString("Creator");
+		public string GetProducer() => _file.InfoString("Producer");
+	}
+
+	public class PDFDoc : IDisposable
+	{
+		internal readonly PdfFile File;
+		readonly ReaderWriterLockSlim _lock = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
+
+		public PDFDoc(string filePath) : this(System.IO.File.ReadAllBytes(filePath)) { }
+		public PDFDoc(byte[] buffer, int bufferSize) : this(buffer.Take(bufferSize).ToArray()) { }
+		public PDFDoc(Stream stream) : this(ReadAll(stream)) { }
+		PDFDoc(byte[] bytes) { File = new PdfFile(bytes); }
+
+		static byte[] ReadAll(Stream stream)
+		{
+			using (var memory = new MemoryStream()) { stream.CopyTo(memory); return memory.ToArray(); }
+		}
+
+		public bool IsEncrypted() => Regex.IsMatch(File.Trailer, @"/Encrypt\b");
+
+		/// <summary>True when the document is readable; the stand-in cannot decrypt encrypted documents.</summary>
+		public bool InitSecurityHandler() => !IsEncrypted();
+
+		public int GetPageCount() => File.Pages.Count;
+		public Page GetPage(int pageNumber) => pageNumber >= 1 && pageNumber <= File.Pages.Count ? new Page(this, pageNumber) : null;
+		public PageIterator GetPageIterator() => new PageIterator(this, 1);
+		public PageIterator GetPageIterator(int pageNumber) => new PageIterator(this, pageNumber);
+		public PDFDocInfo GetDocInfo() => new PDFDocInfo(File);
+
+		/// <summary>Saves the document as it was read; the stand-in changes no content, so no option alters the bytes.</summary>
+		public void Save(string path, SDF.SDFDoc.SaveOptions flags) => System.IO.File.WriteAllBytes(path, File.Bytes);
+		public void Save(Stream stream, SDF.SDFDoc.SaveOptions flags) => stream.Write(File.Bytes, 0, File.Bytes.Length);
+		public byte[] Save(SDF.SDFDoc.SaveOptions flags) => (byte[])File.Bytes.Clone();
+
+		public void Lock() => _lock.EnterWriteLock();
+		public void Unlock() => _lock.ExitWriteLock();
+		public void LockRead() => _lock.EnterReadLock();
+		public void UnlockRead() => _lock.ExitReadLock();
+		public void Close() { }
+		public virtual void Dispose() => _lock.Dispose();
+	}
+
+	public class Page
+	{
+		public enum Box { e_media = 0, e_crop = 1, e_bleed = 2, e_trim = 3, e_art = 4 }
+
+		readonly PDFDoc _doc;
+		internal Page(PDFDoc doc, int index) { _doc = doc; Index = index; }
+		internal int Index { get; }
+		internal int ObjectNumber => _doc.File.Pages[Index - 1];
+
+		public int GetIndex() => Index;
+		public bool IsValid() => Index >= 1 && Index <= _doc.GetPageCount();
+
+		public Rect GetBox(Box type)
+		{
+			string box = type == Box.e_media ? null : _doc.File.Inherited(ObjectNumber, "/" + (type == Box.e_crop ? "CropBox" : type == Box.e_bleed ? "BleedBox" : type == Box.e_trim ? "TrimBox" : "ArtBox") + @"\s*\[([^\]]*)\]");
+			box = box ?? _doc.File.Inherited(ObjectNumber, @"/MediaBox\s*\[([^\]]*)\]");
+			var n = box?.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s => double.Parse(s, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+			return n != null && n.Length == 4 ? new Rect(n[0], n[1], n[2], n[3]) : new Rect(0, 0, 612, 792);
+		}
+
+		public Rect GetCropBox() => GetBox(Box.e_crop);
+		public Rect GetMediaBox() => GetBox(Box.e_media);
+		public int GetRotation() => int.TryParse(_doc.File.Inherited(ObjectNumber, @"/Rotate\s+(-?\d+)"), out int r) ? ((r % 360) + 360) % 360 / 90 : 0;
+		public double GetPageWidth(Box box = Box.e_crop) => GetRotation() % 2 == 0 ? GetBox(box).Width() : GetBox(box).Height();
+		public double GetPageHeight(Box box = Box.e_crop) => GetRotation() % 2 == 0 ? GetBox(box).Height() : GetBox(box).Width();
+
+		/// <summary>Maps page space to a top-left origin, unrotated view of the crop box.</summary>
+		public Matrix2D GetDefaultMatrix()
+		{
+			var box = GetCropBox();
+			return new Matrix2D(1, 0, 0, -1, -Math.Min(box.x1, box.x2), Math.Max(box.y1, box.y2));
+		}
+
+		List<int> Annots() => Regex.Matches(_doc.File.Inherited(ObjectNumber, @"/Annots\s*\[([^\]]*)\]") ?? string.Empty, @"(\d+)\s+\d+\s+R").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).ToList();
+		public int GetNumAnnots() => Annots().Count;
+		public Annot GetAnnot(int index) => new Annot(_doc.File.Dict(Annots()[index]));
+		internal PDFDoc Doc => _doc;
+	}
+
+	public class PageIterator
+	{
+		readonly PDFDoc _doc;
+		int _index;
+		internal PageIterator(PDFDoc doc, int index) { _doc = doc; _index = index; }
+		public bool HasNext() => _index <= _doc.GetPageCount();
+		public void Next() => _index++;
+		public Page Current() => _doc.GetPage(_index);
+	}
+
+	public class Annot
+	{
+		public new enum Type { e_Text = 0, e_Link = 1, e_FreeText = 2, e_Line = 3, e_Square = 4, e_Circle = 5, e_Polygon = 6, e_Polyline = 7, e_Highlight = 8, e_Underline = 9, e_Squiggly = 10, e_StrikeOut = 11, e_Stamp = 12, e_Caret = 13, e_Ink = 14, e_Popup = 15, e_FileAttachment = 16, e_Unknown = 28 }
+		[Flags]
+		public enum Flag { e_invisible = 1, e_hidden = 2, e_print = 4, e_no_zoom = 8, e_no_rotate = 16, e_no_view = 32, e_read_only = 64, e_locked = 128 }
+
+		readonly string _dict;
+		internal Annot(string dict) { _dict = dict ?? string.Empty; }
+
+		public new Type GetType()
+		{
+			var m = Regex.Match(_dict, @"/Subtype\s*/(\w+)");
+			return m.Success && Enum.TryParse("e_" + m.Groups[1].Value, out Type type) ? type : Type.e_Unknown;
+		}
+
+		public bool IsValid() => _dict.Length > 0;
+		public bool IsMarkup() { var t = GetType(); return t != Type.e_Link && t != Type.e_Popup && t != Type.e_Unknown; }
+		public bool GetFlag(Flag flag) => ((Flag)(PdfFile.Int(_dict, "F") ?? 0)).HasFlag(flag);
+		public string GetContents() { var m = Regex.Match(_dict, @"/Contents\s*\(((?:\\.|[^\\)])*)\)"); return m.Success ? PdfFile.Unescape(m.Groups[1].Value) : string.Empty; }
+
+		public Rect GetRect()
+		{
+			var m = Regex.Match(_dict, @"/Rect\s*\[([^\]]*)\]");
+			var n = m.Success ? m.Groups[1].Value.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s => double.Parse(s, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
+			return n != null && n.Length == 4 ? new Rect(n[0], n[1], n[2], n[3]) : new Rect();
+		}
+	}
+
+	/// <summary>Draws pages. The SDK's renderer is not here, so a page comes out as a blank bitmap of its size.</summary>
+	public class PDFDraw : IDisposable
+	{
+		double _dpi;
+		public PDFDraw() : this(92) { }
+		public PDFDraw(double dpi) { _dpi = dpi; }
+		public void SetDPI(double dpi) => _dpi = dpi;
+
+		public Bitmap GetBitmap(Page page)
+		{
+			var bitmap = new Bitmap(Math.Max(1, (int)(page.GetPageWidth() * _dpi / 72)), Math.Max(1, (int)(page.GetPageHeight() * _dpi / 72)));
+			using (var graphics = Graphics.FromImage(bitmap))
+				graphics.Clear(Color.White);
+			return bitmap;
+		}
+
+		public void Dispose() { }
+	}
+}
