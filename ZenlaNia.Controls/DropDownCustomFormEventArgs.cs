@@ -36,6 +36,9 @@ namespace ZenlaNia.Controls
 
 		public object Item { get; }
 
+		/// <summary>Set by a handler that drew the item itself.</summary>
+		public bool Handled { get; set; }
+
 		public bool Selected
 		{
 			get { return (State & System.Windows.Forms.DrawItemState.Selected) != 0; }

@@ -46,7 +46,7 @@ namespace ZenlaNia.Controls
 			set { _showFocusRectangle = value; Invalidate(); }
 		}
 
-		public bool IsLink
+		bool IsLink
 		{
 			get { return IsLinkStyle(_style); }
 		}
@@ -181,10 +181,6 @@ namespace ZenlaNia.Controls
 		{
 			base.OnParentFontChanged(e);
 			ApplyStyle();
-		}
-
-		public virtual void Localize()
-		{
 		}
 
 		#endregion

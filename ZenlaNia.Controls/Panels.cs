@@ -35,6 +35,30 @@ namespace ZenlaNia.Controls
 	/// <summary>Split container whose splitter does not keep the focus after it was dragged.</summary>
 	public class SplitContainerEx : SplitContainer
 	{
+		/// <summary>Moves the splitter, kept within the panels' minimum sizes.</summary>
+		public void SetSplitterDistance(int splitterDistance)
+		{
+			var length = Orientation == Orientation.Vertical ? Width : Height;
+			var maximum = length - Panel2MinSize - SplitterWidth;
+			if (maximum < Panel1MinSize) return;
+			SplitterDistance = System.Math.Max(Panel1MinSize, System.Math.Min(maximum, splitterDistance));
+		}
+
+		ZenlaNia.Drawing.ColorScheme _colorScheme = ZenlaNia.Drawing.ColorSchemes.Default;
+
+		/// <summary>The splitter is painted in the light colour of the scheme.</summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public ZenlaNia.Drawing.ColorScheme ColorScheme
+		{
+			get { return _colorScheme; }
+			set
+			{
+				_colorScheme = value ?? ZenlaNia.Drawing.ColorSchemes.Default;
+				BackColor = _colorScheme.Light;
+			}
+		}
+
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);

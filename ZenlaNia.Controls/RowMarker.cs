@@ -25,8 +25,23 @@ namespace ZenlaNia.Controls
 			set { _colorScheme = value ?? ColorSchemes.Default; Invalidate(); }
 		}
 
+		bool _checked;
+
+		/// <summary>A checked marker is painted; an unchecked one shows the back colour.</summary>
+		[DefaultValue(false)]
+		public bool Checked
+		{
+			get { return _checked; }
+			set { _checked = value; Invalidate(); }
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			if (!_checked)
+			{
+				using (var back = new SolidBrush(BackColor)) e.Graphics.FillRectangle(back, ClientRectangle);
+				return;
+			}
 			using (var brush = new SolidBrush(_colorScheme.Dark)) e.Graphics.FillRectangle(brush, ClientRectangle);
 		}
 	}

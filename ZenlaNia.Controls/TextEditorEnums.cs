@@ -15,13 +15,13 @@ namespace ZenlaNia.Controls
 		One, Single, None, Text, WholeText, Word, WordExtended, Line, MultipleLines, OneLetter, IBeam, HighlightText, SelectAll, NonEmptySelection, OnlyTextParts, SelectedHrefOnly,
 		List, Item, FullSelectedItem, DropDownList, CustomDropDownForm, File, MultiSelect, MultiExtended, Extended, OneOrMore, OneOrMoreSelected, SingleSelect, SingleSelection,
 		Disabled, DisabledAndNoFocus, ReadOnly, ReadingOnly, Static, Neutral, Suppress, Setting,
-		On, OnFocus, OnMouse, OneClick, OnButtonClick, OnlyWhenClickingOnTextButton
+		On, OnFocus, OnMouse, AutoSuggest, OneClick, OnButtonClick, OnlyWhenClickingOnTextButton
 	}
 
 	/// <summary>Kind of drop-down a <see cref="TextEditor"/> offers. None is a plain text box.</summary>
 	public enum DropDownStyle
 	{
-		None, Normal, Standard, Simple, Static, Label, Editable, DropDown, DropDownHistory, AutoCompleteDown, AutoCompleteDropDown, AllowFilter, MatchCase, Search, ReturnList, FontStyle, StyleEditor, OwnerDraw, Button, FlatButton,
+		None, Normal, Standard, Simple, Static, Label, Left, ComboList, Editable, DropDown, DropDownHistory, AutoCompleteDown, AutoCompleteDropDown, AllowFilter, MatchCase, Search, ReturnList, FontStyle, StyleEditor, OwnerDraw, Button, FlatButton,
 		DropDownList, DrodDownList, DropDownListAutoComplete, DropDownListWithBlank, SimpleDropDownList, TextBoxAndDropDownList, List, ListBox, ListOnly, FilterEditorFixedDropDown,
 		Custom, CustomDropDown, CustomForm, DropDownCustomForm, DropDownForm, UseCustomPopupForm, UseWidthOfParentControl, UserControl, UserControlWithNoDropDownButton, UserDefined, UserDefinedDropDownListController
 	}

@@ -483,7 +483,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Load dialog.
+        ///   Looks up a localized string similar to Load.
         /// </summary>
         public static string DbServerManager_LoadDialog {
             get {
@@ -753,7 +753,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Remove login.
+        ///   Looks up a localized string similar to Remove the login of {0}?.
         /// </summary>
         public static string DbServerManager_RemoveLogin {
             get {

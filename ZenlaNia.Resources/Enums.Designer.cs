@@ -3921,6 +3921,33 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to High.
+        /// </summary>
+        public static string TaskImportance_High {
+            get {
+                return ResourceManager.GetString("TaskImportance_High", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Low.
+        /// </summary>
+        public static string TaskImportance_Low {
+            get {
+                return ResourceManager.GetString("TaskImportance_Low", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Middle.
+        /// </summary>
+        public static string TaskImportance_Middle {
+            get {
+                return ResourceManager.GetString("TaskImportance_Middle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to All task items.
         /// </summary>
         public static string TaskPlannerQuickFilter_AllTaskItems {
@@ -3975,11 +4002,38 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Advanced.
+        /// </summary>
+        public static string TaskState_Advanced {
+            get {
+                return ResourceManager.GetString("TaskState_Advanced", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Done.
         /// </summary>
         public static string TaskState_Done {
             get {
                 return ResourceManager.GetString("TaskState_Done", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not started.
+        /// </summary>
+        public static string TaskState_NotStarted {
+            get {
+                return ResourceManager.GetString("TaskState_NotStarted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Started.
+        /// </summary>
+        public static string TaskState_Started {
+            get {
+                return ResourceManager.GetString("TaskState_Started", resourceCulture);
             }
         }
         
@@ -3998,6 +4052,24 @@ namespace ZenlaNia.Resources {
         public static string UngroupedReferencesPosition_Top {
             get {
                 return ResourceManager.GetString("UngroupedReferencesPosition_Top", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Automatic.
+        /// </summary>
+        public static string UpdateType_Automatic {
+            get {
+                return ResourceManager.GetString("UpdateType_Automatic", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Manual.
+        /// </summary>
+        public static string UpdateType_Manual {
+            get {
+                return ResourceManager.GetString("UpdateType_Manual", resourceCulture);
             }
         }
         

@@ -51,7 +51,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to About dialog.
+        ///   Looks up a localized string similar to About.
         /// </summary>
         public static string AboutDialog {
             get {
@@ -123,7 +123,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bibliography composition editor form.
+        ///   Looks up a localized string similar to Bibliography composition.
         /// </summary>
         public static string BibliographyCompositionEditorForm {
             get {
@@ -132,7 +132,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Convert project dialog.
+        ///   Looks up a localized string similar to Convert project.
         /// </summary>
         public static string ConvertProjectDialog {
             get {
@@ -141,7 +141,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Create bibliography dialog.
+        ///   Looks up a localized string similar to Create bibliography.
         /// </summary>
         public static string CreateBibliographyDialog {
             get {
@@ -150,7 +150,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Create grouped bibliography dialog.
+        ///   Looks up a localized string similar to Create grouped bibliography.
         /// </summary>
         public static string CreateGroupedBibliographyDialog {
             get {
@@ -159,7 +159,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Create project dialog.
+        ///   Looks up a localized string similar to Create project.
         /// </summary>
         public static string CreateProjectDialog {
             get {
@@ -204,7 +204,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Help information form.
+        ///   Looks up a localized string similar to Help information.
         /// </summary>
         public static string HelpInformationForm {
             get {
@@ -249,7 +249,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to License dialog ex.
+        ///   Looks up a localized string similar to License.
         /// </summary>
         public static string LicenseDialogEx {
             get {
@@ -285,7 +285,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Online search credential dialog: {0}.
+        ///   Looks up a localized string similar to Online search credential: {0}.
         /// </summary>
         public static string OnlineSearchCredentialDialog {
             get {
@@ -294,7 +294,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Proofing tools dialog.
+        ///   Looks up a localized string similar to Proofing tools.
         /// </summary>
         public static string ProofingToolsDialog {
             get {
@@ -330,7 +330,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Save as solo project dialog.
+        ///   Looks up a localized string similar to Save as solo project.
         /// </summary>
         public static string SaveAsSoloProjectDialog {
             get {
@@ -339,7 +339,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Save as team project dialog.
+        ///   Looks up a localized string similar to Save as team project.
         /// </summary>
         public static string SaveAsTeamProjectDialog {
             get {
@@ -348,7 +348,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Start form.
+        ///   Looks up a localized string similar to Start.
         /// </summary>
         public static string StartForm {
             get {

@@ -9,12 +9,12 @@ namespace ZenlaNia.Resources
 	{
 		#region Enums
 
-		public static string GetEnumName(Enum e)
+		public static string GetEnumName(this Enum e)
 		{
 			return GetEnumName(e, (CultureInfo)null);
 		}
 
-		public static string GetEnumName(Enum e, CultureInfo culture)
+		public static string GetEnumName(this Enum e, CultureInfo culture)
 		{
 			var enumType = e.GetType();
 
@@ -164,7 +164,7 @@ namespace ZenlaNia.Resources
 
 		#region Text
 
-		public static string AppendColon(string text)
+		public static string AppendColon(this string text)
 		{
 			return AppendColon(text, null);
 		}
@@ -172,7 +172,7 @@ namespace ZenlaNia.Resources
 		/// <summary>
 		/// Adds the colon a label ends with; French puts a non-breaking space before it. Text that already ends with one is kept.
 		/// </summary>
-		public static string AppendColon(string text, CultureInfo culture)
+		public static string AppendColon(this string text, CultureInfo culture)
 		{
 			if (string.IsNullOrEmpty(text)) return text;
 			text = text.TrimEnd();
@@ -185,7 +185,7 @@ namespace ZenlaNia.Resources
 		/// <summary>
 		/// Cuts text for menu captions to 40 characters, ending cut text with an ellipsis.
 		/// </summary>
-		public static string Shorten(string text)
+		public static string Shorten(this string text)
 		{
 			if (text == null || text.Length <= ShortenMaxLength) return text;
 			return text.Substring(0, ShortenMaxLength - 1).TrimEnd() + "\u2026";

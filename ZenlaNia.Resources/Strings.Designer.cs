@@ -2902,7 +2902,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Delete knowledge item from form.
+        ///   Looks up a localized string similar to Delete knowledge item from.
         /// </summary>
         public static string DeleteKnowledgeItemFromForm {
             get {
@@ -2947,7 +2947,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Delete library from form.
+        ///   Looks up a localized string similar to Delete library from.
         /// </summary>
         public static string DeleteLibraryFromForm {
             get {
@@ -2965,7 +2965,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Delete location from form.
+        ///   Looks up a localized string similar to Delete location from.
         /// </summary>
         public static string DeleteLocationFromForm {
             get {
@@ -3046,7 +3046,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Delete publisher from form.
+        ///   Looks up a localized string similar to Delete publisher from.
         /// </summary>
         public static string DeletePublisherFromForm {
             get {
@@ -3127,7 +3127,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Delete series title from form.
+        ///   Looks up a localized string similar to Delete series title from.
         /// </summary>
         public static string DeleteSeriesTitleFromForm {
             get {
@@ -10021,7 +10021,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Repair corrupted database repair in project folder successful inconsistencies found.
+        ///   Looks up a localized string similar to The project was repaired. Inconsistencies were found and logged in {0}. A backup of the damaged project was saved as {1}..
         /// </summary>
         public static string RepairCorruptedDatabase_RepairInProjectFolderSuccessful_InconsistenciesFound {
             get {
@@ -10030,7 +10030,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Repair corrupted database repair in project folder successful no inconsistencies found.
+        ///   Looks up a localized string similar to The project was repaired. A backup of the damaged project was saved as {0}..
         /// </summary>
         public static string RepairCorruptedDatabase_RepairInProjectFolderSuccessful_NoInconsistenciesFound {
             get {
@@ -10804,7 +10804,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Repair integrity user message success.
+        ///   Looks up a localized string similar to The integrity of the project was repaired. The changes are logged in {0}..
         /// </summary>
         public static string RepairIntegrity_UserMessage_Success {
             get {

@@ -2544,7 +2544,8 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Compilation test errors found template.
+        ///   Looks up a localized string similar to This citation style has compilation errors:
+        ///{0}.
         /// </summary>
         public static string CompilationTestErrorsFoundTemplate {
             get {
@@ -4704,7 +4705,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Style editor form.
+        ///   Looks up a localized string similar to Style.
         /// </summary>
         public static string StyleEditorForm {
             get {

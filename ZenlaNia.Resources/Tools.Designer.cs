@@ -222,7 +222,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Create library.
+        ///   Looks up a localized string similar to Create library "{0}".
         /// </summary>
         public static string CreateLibrary {
             get {
@@ -303,7 +303,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Edit library.
+        ///   Looks up a localized string similar to Edit library "{0}".
         /// </summary>
         public static string EditLibrary {
             get {
@@ -1428,7 +1428,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide categories hide.
+        ///   Looks up a localized string similar to Preview hide categories.
         /// </summary>
         public static string MainForm_PreviewShowHideCategories_Hide {
             get {
@@ -1437,7 +1437,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide categories show.
+        ///   Looks up a localized string similar to Preview show categories.
         /// </summary>
         public static string MainForm_PreviewShowHideCategories_Show {
             get {
@@ -1446,7 +1446,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide creation text hide.
+        ///   Looks up a localized string similar to Preview hide creation text.
         /// </summary>
         public static string MainForm_PreviewShowHideCreationText_Hide {
             get {
@@ -1455,7 +1455,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide creation text show.
+        ///   Looks up a localized string similar to Preview show creation text.
         /// </summary>
         public static string MainForm_PreviewShowHideCreationText_Show {
             get {
@@ -1464,7 +1464,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide groups hide.
+        ///   Looks up a localized string similar to Preview hide groups.
         /// </summary>
         public static string MainForm_PreviewShowHideGroups_Hide {
             get {
@@ -1473,7 +1473,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide groups show.
+        ///   Looks up a localized string similar to Preview show groups.
         /// </summary>
         public static string MainForm_PreviewShowHideGroups_Show {
             get {
@@ -1482,7 +1482,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide image description hide.
+        ///   Looks up a localized string similar to Preview hide image description.
         /// </summary>
         public static string MainForm_PreviewShowHideImageDescription_Hide {
             get {
@@ -1491,7 +1491,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide image description show.
+        ///   Looks up a localized string similar to Preview show image description.
         /// </summary>
         public static string MainForm_PreviewShowHideImageDescription_Show {
             get {
@@ -1500,7 +1500,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide keywords hide.
+        ///   Looks up a localized string similar to Preview hide keywords.
         /// </summary>
         public static string MainForm_PreviewShowHideKeywords_Hide {
             get {
@@ -1509,7 +1509,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide keywords show.
+        ///   Looks up a localized string similar to Preview show keywords.
         /// </summary>
         public static string MainForm_PreviewShowHideKeywords_Show {
             get {
@@ -1518,7 +1518,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide modification text hide.
+        ///   Looks up a localized string similar to Preview hide modification text.
         /// </summary>
         public static string MainForm_PreviewShowHideModificationText_Hide {
             get {
@@ -1527,7 +1527,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Preview show hide modification text show.
+        ///   Looks up a localized string similar to Preview show modification text.
         /// </summary>
         public static string MainForm_PreviewShowHideModificationText_Show {
             get {
@@ -1905,7 +1905,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Show organization settings admin dialog.
+        ///   Looks up a localized string similar to Show organization settings admin.
         /// </summary>
         public static string MainForm_ShowOrganizationSettingsAdminDialog {
             get {
@@ -1914,7 +1914,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Show organization settings export dialog.
+        ///   Looks up a localized string similar to Show organization settings export.
         /// </summary>
         public static string MainForm_ShowOrganizationSettingsExportDialog {
             get {
@@ -1923,7 +1923,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Show organization settings import dialog.
+        ///   Looks up a localized string similar to Show organization settings import.
         /// </summary>
         public static string MainForm_ShowOrganizationSettingsImportDialog {
             get {
@@ -3165,7 +3165,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Show field editor dialog.
+        ///   Looks up a localized string similar to Show field.
         /// </summary>
         public static string ShowFieldEditorDialog {
             get {
@@ -3183,7 +3183,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Show hide reference editor categories show.
+        ///   Looks up a localized string similar to Show reference editor categories.
         /// </summary>
         public static string ShowHideReferenceEditorCategories_Show {
             get {
@@ -3192,7 +3192,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Show hide reference editor filter tabs show.
+        ///   Looks up a localized string similar to Show reference editor filter tabs.
         /// </summary>
         public static string ShowHideReferenceEditorFilterTabs_Show {
             get {
@@ -3201,7 +3201,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Show hide reference editor groups show.
+        ///   Looks up a localized string similar to Show reference editor groups.
         /// </summary>
         public static string ShowHideReferenceEditorGroups_Show {
             get {
@@ -3210,7 +3210,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Show hide reference editor import groups show.
+        ///   Looks up a localized string similar to Show reference editor import groups.
         /// </summary>
         public static string ShowHideReferenceEditorImportGroups_Show {
             get {
@@ -3219,7 +3219,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Show hide reference editor keywords show.
+        ///   Looks up a localized string similar to Show reference editor keywords.
         /// </summary>
         public static string ShowHideReferenceEditorKeywords_Show {
             get {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Azure.Storage.Blobs;
 using Azure.Storage.Blobs.Specialized;

@@ -7,9 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
-using ZenlaNia.Citavi.Shared.Services;
 
-using ZenlaNia.Citavi.Shared.Utils;
 
 namespace ZenlaNia.Citavi
 {

@@ -12,11 +12,9 @@ using ZenlaNia.Citavi.Persistence;
 
 
 using Newtonsoft.Json;
-using ZenlaNia.Citavi.Helpers;
 using ZenlaNia.Resources;
 using ZenlaNia.Serialization;
 using ZenlaNia.Citavi.Extensions;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.ApplicationInsights;
 
 

@@ -2,7 +2,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Drawing;
 using System;
 using System.Collections.Generic;

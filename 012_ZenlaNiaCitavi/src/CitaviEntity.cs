@@ -8,13 +8,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using Breeze.ContextProvider;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Collections;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Citavi.Persistence.Dependencies;
 using ZenlaNia.Citavi.RecycleBin;
 using ZenlaNia.Citavi.Serialization;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Collections;
 using ZenlaNia.Contracts;
 

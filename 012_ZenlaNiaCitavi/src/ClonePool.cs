@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;
 using ZenlaNia.Citavi.DataContract;
-using ZenlaNia.Citavi.Shared;
 
 namespace ZenlaNia.Citavi
 {

@@ -7,7 +7,6 @@ using System.Threading;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;
-using ZenlaNia.Citavi.Collections;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Serialization;
 using System.Runtime.Serialization;

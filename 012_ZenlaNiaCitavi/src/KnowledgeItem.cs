@@ -5,7 +5,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Models;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Xml;
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Helpers;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence.Cache;
 using ZenlaNia.Citavi.Serialization;

@@ -61,7 +61,7 @@ public sealed partial class ProjectCollection
 		Telemetry.TrackTrace(message, severityLevel, property1, property2, default, callerFilePath, callerMemberName);
 	}
 
-	private async Task AddCloudProjectAsync(ProjectCreationOptions options, IProgress<Tasks.PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
+	private async Task AddCloudProjectAsync(ProjectCreationOptions options, IProgress<PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
 	{
 		var cloudJob = new CitaviWebJob(CitaviAccount.WebApiClient, "createProject");
 		// The name is made unique before the job runs, because reconcile polling later identifies
@@ -263,7 +263,7 @@ public sealed partial class ProjectCollection
 		return roles.FirstOrDefault(role => string.Equals(role.ProjectEntry?.Name, projectName, StringComparison.InvariantCultureIgnoreCase))?.ProjectEntry?.Key;
 	}
 
-	public async Task DeleteCloudProjectAsync(string projectKey, IProgress<Tasks.PercentageAndTextProgressInfo> progress)
+	public async Task DeleteCloudProjectAsync(string projectKey, IProgress<PercentageAndTextProgressInfo> progress)
 	{
 		using (var client = CitaviWebApiClient.CreateProjectClient(projectKey, CitaviAccount.DataCenterShortName))
 		{
@@ -299,7 +299,7 @@ public sealed partial class ProjectCollection
 		}
 	}
 
-	public async Task LeaveCloudProjectAsync(string projectKey, IProgress<Tasks.PercentageAndTextProgressInfo> progress)
+	public async Task LeaveCloudProjectAsync(string projectKey, IProgress<PercentageAndTextProgressInfo> progress)
 	{
 		using (var client = CitaviWebApiClient.CreateProjectClient(projectKey, CitaviAccount.DataCenterShortName))
 		{
@@ -312,7 +312,7 @@ public sealed partial class ProjectCollection
 		LocalProjectCache.Remove(projectKey);
 	}
 
-	private Task LoadProjectAsync(Project project, CancellationToken cancellationToken, IProgress<Tasks.PercentageAndTextProgressInfo> progress)
+	private Task LoadProjectAsync(Project project, CancellationToken cancellationToken, IProgress<PercentageAndTextProgressInfo> progress)
 	{
 		return Task.Run(
 			async () =>
@@ -506,7 +506,7 @@ public sealed partial class ProjectCollection
 		{ }
 	}
 
-	private async Task<Project> OpenCloudProjectAsync(DesktopProjectConfiguration desktopConfiguration, OpenProjectOptions options, IProgress<Tasks.PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
+	private async Task<Project> OpenCloudProjectAsync(DesktopProjectConfiguration desktopConfiguration, OpenProjectOptions options, IProgress<PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
 	{
 		AblyDiag($"OpenCloudProjectAsync START - NetworkAvailable={Net.NetworkInformation.IsNetworkAvailable}, AblyState={AblyConnectivity.CurrentConnectivityState}");
 		// Waits for a realtime connection only when the network is up; when offline, the open goes

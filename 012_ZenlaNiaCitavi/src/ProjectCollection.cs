@@ -97,7 +97,7 @@ namespace ZenlaNia.Citavi
 			return AddAsync(connectionString, null, CancellationToken.None);
 		}
 
-		public Task<Project> AddAsync(string connectionString, IProgress<Tasks.PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
+		public Task<Project> AddAsync(string connectionString, IProgress<PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
 		{
 			var options = new ProjectCreationOptions { ConnectionString = connectionString };
 			return AddAsync(options, progress, cancellationToken);
@@ -108,7 +108,7 @@ namespace ZenlaNia.Citavi
 			return AddAsync(options, null, CancellationToken.None);
 		}
 
-		public async Task<Project> AddAsync(ProjectCreationOptions options, IProgress<Tasks.PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
+		public async Task<Project> AddAsync(ProjectCreationOptions options, IProgress<PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
 		{
 			Telemetry.TrackTrace("ProjectCollection.AddAsync:");
 			if (options is null) throw new ArgumentNullException(nameof(options));
@@ -412,7 +412,7 @@ namespace ZenlaNia.Citavi
 		/// 	    </list>
 		/// </para>
 		/// </summary>
-		public Task<Project> OpenAsync(DesktopProjectConfiguration configuration, IProgress<Tasks.PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
+		public Task<Project> OpenAsync(DesktopProjectConfiguration configuration, IProgress<PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
 		{
 			return OpenAsync(configuration, null, progress, cancellationToken);
 		}
@@ -431,7 +431,7 @@ namespace ZenlaNia.Citavi
 		/// 	    </list>
 		/// </para>
 		/// </summary>
-		public async Task<Project> OpenAsync(DesktopProjectConfiguration configuration, OpenProjectOptions options, IProgress<Tasks.PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
+		public async Task<Project> OpenAsync(DesktopProjectConfiguration configuration, OpenProjectOptions options, IProgress<PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
 		{
 			if (configuration is null) throw new ArgumentNullException(nameof(configuration));
 			// Instance 0 returns the already open project. Other multi-user instances always open

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Collections;
 
 namespace ZenlaNia.Citavi

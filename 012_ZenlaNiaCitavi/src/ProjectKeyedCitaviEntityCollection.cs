@@ -4,7 +4,6 @@ using System.Linq;
 using ZenlaNia.Collections;
 using System.Collections.ObjectModel;
 using System.Collections;
-using ZenlaNia.Citavi.Shared;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization.Json;
 

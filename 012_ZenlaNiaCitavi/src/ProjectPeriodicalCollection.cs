@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Collections;
 using System;
 using System.Collections.Generic;

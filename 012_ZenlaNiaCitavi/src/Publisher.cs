@@ -7,7 +7,6 @@ using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Citavi.Serialization;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Collections.Generic;
 using ZenlaNia.Controls;
 using ZenlaNia.ApplicationInsights;

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shared;
 
 using ZenlaNia.Collections;
 using ZenlaNia.Collections.Generic;

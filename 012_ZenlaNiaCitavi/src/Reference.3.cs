@@ -2,10 +2,8 @@ using Aspose.Words;
 using Aspose.Words.Tables;
 using Breeze.ContextProvider;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Collections;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Collections;
 using ZenlaNia.Data.Rdf;
 using ZenlaNia.Logging;
@@ -19,9 +17,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml;
 using BibTeXLib;
-using ZenlaNia.Citavi.Data.BibTex;
-using ZenlaNia.Citavi.Data.JsonData.V1;
-using ZenlaNia.Citavi.Shared.Content;
 using ZenlaNia.Resources;
 
 namespace ZenlaNia.Citavi

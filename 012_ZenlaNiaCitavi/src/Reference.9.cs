@@ -1,7 +1,6 @@
 using Breeze.ContextProvider;
 
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Collections;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Citavi.Serialization;

@@ -69,3 +69,9 @@ namespace Infragistics.Win.UltraWinGrid
 		public RowColRegionIntersectionUIElement(UIElement parent) : base(parent) { }
 	}
 }
+
+namespace Infragistics.Win.UltraWinGrid.DocumentExport
+{
+	/// <summary>Holds the namespace that the program imports (no type of it is used).</summary>
+	internal static class NamespaceHolder { internal const string Name = nameof(DocumentExport); }
+}

@@ -297,6 +297,8 @@ namespace Infragistics.Win
 			this.owner = owner;
 		}
 
+		public ValueList ValueList => owner;
+
 		protected override void OnAdding(ValueListItem item)
 		{
 			item.ValueList = owner;

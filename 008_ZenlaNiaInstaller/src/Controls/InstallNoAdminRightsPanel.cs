@@ -28,7 +28,7 @@ namespace ZenlaNia.Installer.Controls
       infoLabel.Text =
         string.Format(
           Resources.InstallWithoutAdminRights,
-          Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)
+          System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles)
           );
 
       base.Localize();

@@ -9,5 +9,10 @@ namespace System
 		/// The time without its fraction of a second (what the databases store).
 		/// </summary>
 		public static DateTime TrimToSecond(this DateTime value) => new DateTime(value.Ticks - value.Ticks % TimeSpan.TicksPerSecond, value.Kind);
+
+		/// <summary>
+		/// The date without its time.
+		/// </summary>
+		public static DateTime TrimToDay(this DateTime value) => new DateTime(value.Year, value.Month, value.Day, 0, 0, 0, value.Kind);
 	}
 }

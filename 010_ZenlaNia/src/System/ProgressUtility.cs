@@ -30,6 +30,8 @@ namespace System
 
 		public static void ReportSafe(this IProgress<PercentageAndTextProgressInfo> progress, long done, long total) => progress.ReportSafe(total <= 0 ? 0 : (int)(done * 100 / total));
 
+		public static void ReportSafe(this IProgress<int> progress, long done, long total) => progress.ReportSafe(total <= 0 ? 0 : Clamp((int)(done * 100 / total)));
+
 		static int Clamp(int percentage) => Math.Max(0, Math.Min(100, percentage));
 	}
 }

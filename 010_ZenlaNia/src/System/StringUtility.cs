@@ -353,6 +353,13 @@ namespace System
 
 		public static char FirstChar(this string value) => string.IsNullOrEmpty(value) ? '\0' : value[0];
 
+		public static char LastChar(this string value) => string.IsNullOrEmpty(value) ? '\0' : value[value.Length - 1];
+
+		/// <summary>
+		/// The text with its first letter in upper case.
+		/// </summary>
+		public static string ToInitialUpper(this string value) => string.IsNullOrEmpty(value) ? value : char.ToUpper(value[0], CultureInfo.CurrentCulture) + value.Substring(1);
+
 		#endregion
 
 		#region Split and join

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using static ZenlaNia.Citavi.BackOffice.BackOfficeAPIConstants;
 
 namespace ZenlaNia.Citavi.BackOffice
 {

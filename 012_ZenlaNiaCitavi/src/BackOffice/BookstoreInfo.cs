@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
-using static ZenlaNia.Citavi.BackOffice.BackOfficeAPIConstants;
 
 namespace ZenlaNia.Citavi.BackOffice
 {

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using static ZenlaNia.Citavi.BackOffice.BackOfficeAPIConstants;
 
 namespace ZenlaNia.Citavi.BackOffice
 {

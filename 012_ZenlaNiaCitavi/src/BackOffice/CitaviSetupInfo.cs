@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Text;
-using static ZenlaNia.Citavi.BackOffice.BackOfficeAPIConstants;
 
 namespace ZenlaNia.Citavi.BackOffice
 {

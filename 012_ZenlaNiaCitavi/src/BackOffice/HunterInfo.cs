@@ -1,6 +1,4 @@
-using ZenlaNia.Citavi.WebSocket;
 using System.Runtime.Serialization;
-using static ZenlaNia.Citavi.BackOffice.BackOfficeAPIConstants;
 
 namespace ZenlaNia.Citavi.BackOffice
 {

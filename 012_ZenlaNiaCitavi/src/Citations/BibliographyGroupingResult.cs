@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Models;
 using ZenlaNia.Citavi.Search;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;

@@ -1,7 +1,6 @@
 using Microsoft.Office.Interop.Word;
 using System;
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Controls;
 using ZenlaNia.ApplicationInsights;
 

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Xml.Serialization;
-using ZenlaNia.Citavi.Data.Transactions;
 using ZenlaNia.Citavi.Shell;
 using Debug = System.Diagnostics.Debug;
 using ZenlaNia.Linguistic.Localization;

@@ -5,7 +5,6 @@ using System.Linq;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.Citations.WordAddIn;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Citavi.WordAddIn.Helper;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;

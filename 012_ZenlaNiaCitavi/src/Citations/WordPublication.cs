@@ -2,7 +2,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Diagnostics;
 using System;

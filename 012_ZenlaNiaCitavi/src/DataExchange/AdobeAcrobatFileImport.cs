@@ -14,7 +14,6 @@ using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Resources;
 using ZenlaNia.Citavi.Transformations;
-using ZenlaNia.Citavi.Shared.Transformations;
 using ZenlaNia.Pdf.Analysis;
 using ZenlaNia.ApplicationInsights;
 

@@ -1,5 +1,4 @@
 using System;
-using ZenlaNia.Citavi.IO;
 
 namespace ZenlaNia.Citavi.DataExchange
 {

@@ -2,7 +2,6 @@ using Aspose.Words.Tables;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shared.Poco;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using System;

@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.IO;
 using System;
 using System.Collections.Generic;
 using System.Xml;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using Newtonsoft.Json;
-using ZenlaNia.Citavi.IO;
 using System.Linq;
 using System.Xml;
 using ZenlaNia.Citavi.Metadata;

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
-using ZenlaNia.Citavi.Collections;
 
 namespace ZenlaNia.Citavi.DataExchange
 {

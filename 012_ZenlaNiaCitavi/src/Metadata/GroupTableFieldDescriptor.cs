@@ -1,7 +1,6 @@
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Comparers;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shared.Metadata;
 using System;
 using System.Collections.Generic;
 using System.Data;

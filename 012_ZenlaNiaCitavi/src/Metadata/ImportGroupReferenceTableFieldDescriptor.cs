@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Persistence;
-using ZenlaNia.Citavi.Metadata.Persistence;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Comparers;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Security;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Persistence;
-using ZenlaNia.Citavi.Shared;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,4 @@
 using ZenlaNia.Citavi.Serialization;
-using ZenlaNia.Citavi.Shared;
-using ZenlaNia.Citavi.Shared.TableFieldDescriptors;
 using ZenlaNia.Logging;
 using System;
 using System.Collections;

@@ -1,6 +1,5 @@
 using System.Data;
 using ZenlaNia.Security;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Citavi.Security;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Shared;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -6,7 +6,6 @@ using System.Data.Common;
 using System.Threading;
 using System.Threading.Tasks;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Projects;
 using ZenlaNia.Logging;
 using ZenlaNia.Resources;
 

@@ -11,7 +11,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using ZenlaNia.Citavi.Projects;
 using ZenlaNia.Collaboration.Cloud;
 using ZenlaNia.Collaboration.Cloud.Client;
 using ZenlaNia.Collaboration.Cloud.Shared;

@@ -5,8 +5,6 @@ using Breeze.ContextProvider;
 using ZenlaNia.Azure;
 using ZenlaNia.Azure.Shared;
 using ZenlaNia.Azure.Shared.Models;
-using ZenlaNia.Citavi.Models;
-using ZenlaNia.Citavi.Shared.Remoting.Models.Liveblocks;
 
 namespace ZenlaNia.Citavi.Persistence
 {

@@ -6,7 +6,6 @@ using ZenlaNia.Cloud;
 using ZenlaNia.Cloud.Security;
 using ZenlaNia.Cloud.Transaction;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shared.Cache;
 using ZenlaNia.Logging;
 using System;
 using System.Collections.Generic;

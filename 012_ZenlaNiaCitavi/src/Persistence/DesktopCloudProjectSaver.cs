@@ -15,7 +15,6 @@ using Newtonsoft.Json.Linq;
 using ZenlaNia.Azure;
 using ZenlaNia.Azure.Storage;
 using ZenlaNia.Citavi.Licensing;
-using ZenlaNia.Citavi.Projects;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence.Api;
 using ZenlaNia.Citavi.Serialization;

@@ -8,9 +8,6 @@ using Breeze.ContextProvider;
 using ZenlaNia.Resources;
 using Strings = ZenlaNia.Resources.Strings;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shared.Converters;
-using ZenlaNia.Citavi.Shared.ProjectSettings;
-using ZenlaNia.Citavi.Shared.ProjectSettings.Settings;
 
 namespace ZenlaNia.Citavi.Persistence
 {

@@ -1,5 +1,4 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Shared.Persistence;
 
 using System;
 using System.Collections.Generic;

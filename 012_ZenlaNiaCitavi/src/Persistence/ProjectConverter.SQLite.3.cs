@@ -9,8 +9,6 @@ using System.Transactions;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Persistence.SqlScripts.SQLite.ConversionScripts.Citavi6;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Shared;
-using ZenlaNia.Citavi.Shared.Enums;
 
 namespace ZenlaNia.Citavi.Persistence
 {

@@ -1,5 +1,3 @@
-using ZenlaNia.Citavi.Data;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Collections;
 using ZenlaNia.Data;
 using System;

@@ -14,7 +14,6 @@ using System.Web;
 using ZenlaNia.Azure.AccountStorage.Tables;
 using ZenlaNia.Azure.Blobs;
 using ZenlaNia.ComponentModel;
-using ZenlaNia.Citavi.Shared.Settings;
 using ZenlaNia.Metadata.Serialization;
 using ZenlaNia.Metadata.Serialization.Formatters;
 using ZenlaNia.Metadata.Serialization.Serializers;

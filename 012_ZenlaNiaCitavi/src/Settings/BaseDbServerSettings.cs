@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Library;
 
 namespace ZenlaNia.Citavi.Settings

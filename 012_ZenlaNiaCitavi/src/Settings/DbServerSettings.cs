@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Transactions;
 using Microsoft.Data.SqlClient;
 using Newtonsoft.Json;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Diagnostics;
 
 namespace ZenlaNia.Citavi.Settings

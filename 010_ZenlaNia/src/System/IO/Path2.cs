@@ -65,6 +65,8 @@ namespace System.IO
 			return path;
 		}
 
+		public static string GetUniqueFilePath(this DirectoryInfo folder, string fileName) => GetUniqueFilePath(folder.FullName, fileName);
+
 		/// <summary>
 		/// Creates an empty file with a name like <paramref name="fileName"/> that is free in <paramref name="directory"/>, and gives its path.
 		/// </summary>
@@ -131,7 +133,7 @@ namespace System.IO
 
 		#region Folders
 
-		public static DriveType GetDriveType(string path)
+		public static DriveType GetDriveType(this string path)
 		{
 			try
 			{
@@ -289,7 +291,7 @@ namespace System.IO
 		/// <summary>
 		/// Reads the whole text of a file that another program may hold open; false when it cannot be read.
 		/// </summary>
-		public static bool TryRead(FileInfo file, out string content)
+		public static bool TryRead(this FileInfo file, out string content)
 		{
 			content = null;
 			try

@@ -1,5 +1,4 @@
 using AngleSharp.Html.Parser;
-using Citavi.Helper;
 using ZenlaNia.Citavi.Properties;
 using ZenlaNia.Drawing;
 using System;

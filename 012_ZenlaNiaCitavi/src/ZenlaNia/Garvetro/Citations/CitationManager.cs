@@ -2,7 +2,6 @@ using Aspose.Words;
 using Aspose.Words.Saving;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations.Html;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
 using System;

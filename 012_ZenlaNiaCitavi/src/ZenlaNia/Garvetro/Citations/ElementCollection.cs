@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Drawing;
-using ZenlaNia.Citavi.Shared;
 
 namespace ZenlaNia.Citavi.Citations
 {

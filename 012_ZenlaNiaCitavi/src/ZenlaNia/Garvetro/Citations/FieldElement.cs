@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shared;
 using ZenlaNia.Drawing;
 using System;
 using System.Xml;

@@ -1,6 +1,5 @@
 using System;
 using ZenlaNia.Drawing;
-using ZenlaNia.Citavi.Shared;
 using System.ComponentModel;
 using System.Xml;
 

@@ -7,7 +7,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.DataExchange.Fetchers;
-using ZenlaNia.Citavi.Shared.Json;
 using ZenlaNia.Controls.DialogForms;
 using ZenlaNia.Logging;
 using ZenlaNia.Pdf;
@@ -21,8 +20,6 @@ using System.Net;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using ZenlaNia.Citavi.Shared.Services;
-using ZenlaNia.Citavi.Shared.ProgressInfos;
 
 namespace ZenlaNia.Citavi.DataExchange
 {

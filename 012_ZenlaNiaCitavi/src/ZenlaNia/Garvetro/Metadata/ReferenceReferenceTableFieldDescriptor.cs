@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using ZenlaNia.Citavi.Comparers;
 using System.Security.Cryptography;
 using ZenlaNia.Citavi.Persistence;
-using ZenlaNia.Citavi.Core;
 using ZenlaNia.Security;
 
 namespace ZenlaNia.Citavi.Metadata

@@ -6,7 +6,6 @@ using System.Linq;
 using ZenlaNia.Citavi.Comparers;
 using System.Security.Cryptography;
 using ZenlaNia.Citavi.Persistence;
-using ZenlaNia.Citavi.Core;
 using ZenlaNia.Security;
 
 namespace ZenlaNia.Citavi.Metadata

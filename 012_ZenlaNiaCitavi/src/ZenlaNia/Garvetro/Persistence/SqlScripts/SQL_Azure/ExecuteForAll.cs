@@ -16,7 +16,6 @@ using ZenlaNia.Citavi.Persistence.SqlScripts;
 	#line 1 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
 using System.Linq;
 using System.Collections.Generic;
-using ZenlaNia.Citavi.Shared;
 
 #line default
 #line hidden
@@ -28,31 +27,26 @@ using Environment = System.Environment;
 #line hidden
 	
 	#line 10 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Citavi.Shared.Services.CloudService;
 
 #line default
 #line hidden
 	
 	#line 9 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Citavi.Shared.Utils;
 
 #line default
 #line hidden
 	
 	#line 7 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Citavi.Shared;
 
 #line default
 #line hidden
 	
 	#line 14 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Citavi.Shared.Services.Storage;
 
 #line default
 #line hidden
 	
 	#line 13 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Citavi.Shared.Services;
 
 #line default
 #line hidden
@@ -64,7 +58,6 @@ using ZenlaNia.Citavi.Persistence.SqlScripts;
 #line hidden
 	
 	#line 11 "D:\Src\garvetro\Source\Persistence\SqlScripts\SQL-Azure\ExecuteForAll.tt"
-using ZenlaNia.Citavi.Shared.Storage.ExtensionMethods;
 
 #line default
 #line hidden

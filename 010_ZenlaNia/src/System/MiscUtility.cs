@@ -1,0 +1,41 @@
+using System.Globalization;
+using System.IO;
+
+namespace System
+{
+	/// <summary>
+	/// Small conversions of numbers, times and bytes.
+	/// </summary>
+	public static class LongUtility
+	{
+		/// <summary>
+		/// A byte count in megabytes (1024 × 1024 bytes).
+		/// </summary>
+		public static double BytesToMegabytes(this long bytes) => bytes / 1024d / 1024d;
+	}
+
+	public static class TimeSpanUtility
+	{
+		/// <summary>
+		/// The duration as "1 d 2 h 3 min 4 s", leaving out leading zero parts.
+		/// </summary>
+		public static string ToReadableString(this TimeSpan timeSpan)
+		{
+			if (timeSpan < TimeSpan.Zero) return "-" + ToReadableString(timeSpan.Negate());
+			if (timeSpan.TotalSeconds < 1) return timeSpan.TotalMilliseconds.ToString("0", CultureInfo.CurrentCulture) + " ms";
+			var text = string.Empty;
+			if (timeSpan.Days > 0) text += timeSpan.Days + " d ";
+			if (timeSpan.TotalHours >= 1) text += timeSpan.Hours + " h ";
+			if (timeSpan.TotalMinutes >= 1) text += timeSpan.Minutes + " min ";
+			return text + timeSpan.Seconds + " s";
+		}
+	}
+
+	public static class StreamUtility
+	{
+		/// <summary>
+		/// A readable stream over the bytes.
+		/// </summary>
+		public static MemoryStream ToStream(this byte[] bytes) => new MemoryStream(bytes ?? new byte[0], false);
+	}
+}

@@ -1,2 +1,0 @@
-// Stand-in for the Infragistics WinForms suite (namespace markers, temporary).
-namespace Infragistics.Win.UltraWinSchedule { public class ZzProbeMarker {} }

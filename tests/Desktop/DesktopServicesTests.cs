@@ -1,0 +1,30 @@
+using System.Globalization;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ZenlaNia.Tests.Desktop
+{
+	public class DesktopServicesTests
+	{
+		[Fact]
+		public void DataIsProtectedForTheCurrentUserAndUnprotectedAgain()
+		{
+			var service = new DataProtectionService();
+
+			var forUser = service.ProtectForCurrentUser("access-token");
+			Assert.NotEqual("access-token", System.Text.Encoding.UTF8.GetString(forUser));
+			Assert.Equal("access-token", service.UnprotectForCurrentUser(forUser));
+		}
+
+		[Fact]
+		public void GlobalizationServiceChoosesTheInputLanguageUntilACultureIsSet()
+		{
+			var service = new GlobalizationService();
+
+			Assert.Equal(InputLanguage.DefaultInputLanguage.Culture, service.GetDefaultCulture());
+
+			service.SetDefaultCulture(CultureInfo.GetCultureInfo("de-DE"));
+			Assert.Equal("de-DE", service.GetDefaultCulture().Name);
+		}
+	}
+}
