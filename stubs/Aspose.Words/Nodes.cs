@@ -226,6 +226,23 @@ namespace Aspose.Words
 		}
 
 		public override string GetText() => string.Concat(Children.Select(c => c.GetText()));
+
+		/// <summary>
+		/// Updates the fields whose result comes from the document itself: a TOC lists the headings of
+		/// the levels its \o switch names (1-3 when none), one per line. Other fields keep their result.
+		/// </summary>
+		public void UpdateFields()
+		{
+			foreach (var field in GetChildNodes(NodeType.FieldStart, true).Cast<FieldStart>().Where(f => new Field(f).Type == FieldType.FieldTOC))
+			{
+				var levels = System.Text.RegularExpressions.Regex.Match(field.FieldCode ?? string.Empty, @"\\o\s+""(\d)-(\d)""");
+				int from = levels.Success ? int.Parse(levels.Groups[1].Value) : 1, to = levels.Success ? int.Parse(levels.Groups[2].Value) : 3;
+				var headings = GetChildNodes(NodeType.Paragraph, true).Cast<Paragraph>()
+					.Where(p => p.ParagraphFormat.OutlineLevel != OutlineLevel.BodyText && (int)p.ParagraphFormat.OutlineLevel + 1 >= from && (int)p.ParagraphFormat.OutlineLevel + 1 <= to)
+					.Select(p => p.GetText().TrimEnd('\r'));
+				field.Result = string.Join(ControlChar.LineBreak, headings);
+			}
+		}
 	}
 
 	public class Section : CompositeNode

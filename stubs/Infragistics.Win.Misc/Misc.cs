@@ -46,6 +46,30 @@ namespace Infragistics.Win.Misc
 		public DefaultableBoolean UseHotTracking { get; set; }
 		public Size ImageSize { get; set; }
 		public IUIElementDrawFilter DrawFilter { get; set; }
+		public bool AutoRepeat { get; set; }
+		public int AutoRepeatDelay { get; set; } = 500;
+		public int AutoRepeatInterval { get; set; } = 100;
+
+		private Timer repeatTimer;
+
+		/// <summary>With AutoRepeat, holding the button down clicks it again after AutoRepeatDelay, then every AutoRepeatInterval.</summary>
+		protected override void OnMouseDown(MouseEventArgs mevent)
+		{
+			base.OnMouseDown(mevent);
+			if (!AutoRepeat || mevent.Button != MouseButtons.Left)
+				return;
+			repeatTimer?.Dispose();
+			repeatTimer = new Timer { Interval = Math.Max(1, AutoRepeatDelay) };
+			repeatTimer.Tick += (s, e) => { repeatTimer.Interval = Math.Max(1, AutoRepeatInterval); PerformClick(); };
+			repeatTimer.Start();
+		}
+
+		protected override void OnMouseUp(MouseEventArgs mevent)
+		{
+			repeatTimer?.Dispose();
+			repeatTimer = null;
+			base.OnMouseUp(mevent);
+		}
 
 		private void Apply()
 		{
@@ -243,11 +267,13 @@ namespace Infragistics.Win.Misc
 		public string Key { get; set; }
 		public object Data { get; set; }
 		public bool RemoveFromList { get; set; }
-		public string Sound { get; set; }
+		public SoundEvents Sound { get; set; }
+		public string SoundFile { get; set; }
 		public DefaultableBoolean TreatCaptionAsLink { get; set; }
 		public DefaultableBoolean TreatTextAsLink { get; set; }
 		public DefaultableBoolean TreatFooterTextAsLink { get; set; }
 		public Point ScreenPosition { get; set; }
+		public Point ScreenLocation { get => ScreenPosition; set => ScreenPosition = value; }
 	}
 
 	public class DesktopAlertLinkClickedEventArgs : EventArgs
@@ -315,6 +341,16 @@ namespace Infragistics.Win.Misc
 			AddPart(layout, windowInfo, info.FooterText, info.TreatFooterTextAsLink, DesktopAlertLinkType.Footer, false);
 			form.Controls.Add(layout);
 			windowInfo.Window = form;
+			if (info.Sound == SoundEvents.Beep)
+				System.Media.SystemSounds.Beep.Play();
+			else if (info.Sound == SoundEvents.Asterisk)
+				System.Media.SystemSounds.Asterisk.Play();
+			else if (info.Sound == SoundEvents.Exclamation)
+				System.Media.SystemSounds.Exclamation.Play();
+			else if (info.Sound == SoundEvents.Hand)
+				System.Media.SystemSounds.Hand.Play();
+			else if (info.Sound == SoundEvents.Question)
+				System.Media.SystemSounds.Question.Play();
 			if (AutoClose && AutoCloseDelay > 0)
 			{
 				var timer = new Timer { Interval = AutoCloseDelay };

@@ -429,7 +429,7 @@ namespace Infragistics.Win.UltraWinEditors
 
 	public class TrackBarTickmarkSettings
 	{
-		public bool Visible { get; set; } = true;
+		public DefaultableBoolean Visible { get; set; }
 		public int TrackOffset { get; set; }
 		public int Extent { get; set; }
 		public int Frequency { get; set; } = 1;

@@ -401,7 +401,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public Appearance CellButtonAppearance { get; set; } = new Appearance();
 
 		public void ResetRowLayoutColumnInfo() => RowLayoutColumnInfo = new RowLayoutColumnInfo();
-		public DefaultableBoolean TipStyleCell { get; set; }
+		public TipStyle TipStyleCell { get; set; }
 		public string Format { get; set; }
 		public IFormatProvider FormatInfo { get; set; }
 		public object DefaultCellValue { get; set; }

@@ -53,6 +53,11 @@ namespace Infragistics.Win.UltraWinStatusBar
 		public string ToolTipText { get; set; }
 		public bool Enabled { get; set; } = true;
 		public int Padding { get; set; }
+
+		private bool isChecked;
+
+		/// <summary>Pressed state of a state-button panel.</summary>
+		public bool Checked { get { return isChecked; } set { isChecked = value; StatusBar?.UpdatePanel(this); } }
 		public int Index => StatusBar == null ? -1 : StatusBar.Panels.IndexOf(this);
 
 		/// <summary>Width the panel takes now.</summary>
@@ -121,8 +126,9 @@ namespace Infragistics.Win.UltraWinStatusBar
 		}
 
 		public StatusPanelsCollection Panels { get; }
-		public bool SizeGripVisible { get; set; }
-		public DefaultableBoolean WrapText { get; set; }
+		public DefaultableBoolean SizeGripVisible { get; set; }
+		public bool WrapText { get; set; }
+		public new DefaultableBoolean UseOsThemes { get; set; }
 		public int InterPanelSpacing { get; set; } = 2;
 		public Size ScaledImageSize { get; set; }
 		public DefaultableBoolean ScaleImages { get; set; }
@@ -213,8 +219,8 @@ namespace Infragistics.Win.UltraWinStatusBar
 						e.Graphics.FillRectangle(fill, new Rectangle(inner.X + 1, inner.Y + 1, Math.Max(0, width - 2), inner.Height - 2));
 					continue;
 				}
-				if (panel.Style == PanelStyle.Button)
-					ControlPaint.DrawButton(e.Graphics, rect, ButtonState.Normal);
+				if (panel.Style == PanelStyle.Button || panel.Style == PanelStyle.StateButton)
+					ControlPaint.DrawButton(e.Graphics, rect, panel.Checked ? ButtonState.Pushed : ButtonState.Normal);
 				var image = panel.Appearance.Image as Image;
 				var textRect = rect;
 				if (image != null)
@@ -236,6 +242,8 @@ namespace Infragistics.Win.UltraWinStatusBar
 			if (panel == null || !panel.Enabled)
 				return;
 			PanelClick?.Invoke(this, new PanelClickEventArgs(panel, e.Button));
+			if (panel.Style == PanelStyle.StateButton)
+				panel.Checked = !panel.Checked;
 			if (panel.Style == PanelStyle.Button || panel.Style == PanelStyle.StateButton)
 				ButtonClick?.Invoke(this, new PanelEventArgs(panel));
 		}

@@ -51,6 +51,11 @@ namespace Infragistics.Win.UltraWinTabControl
 
 		public UltraTab() { }
 
+		/// <summary>A tab that shows the shared controls page's controls (or not).</summary>
+		public UltraTab(bool useSharedControls) { UseSharedControls = useSharedControls; }
+
+		public bool UseSharedControls { get; set; } = true;
+
 		public UltraTab(string key, string text)
 		{
 			Key = key;
@@ -76,7 +81,12 @@ namespace Infragistics.Win.UltraWinTabControl
 		public int FixedWidth { get; set; }
 		public DefaultableBoolean AllowClosing { get; set; }
 		public int Index => TabControl == null ? -1 : TabControl.Tabs.IndexOf(this);
-		public int VisibleIndex => TabControl == null || !visible ? -1 : TabControl.Tabs.Where(t => t.Visible).ToList().IndexOf(this);
+		/// <summary>Place among the visible tabs; setting it moves the tab there.</summary>
+		public int VisibleIndex
+		{
+			get { return TabControl == null || !visible ? -1 : TabControl.Tabs.Where(t => t.Visible).ToList().IndexOf(this); }
+			set { TabControl?.MoveTab(this, value); }
+		}
 		public bool Selected => TabControl != null && TabControl.SelectedTab == this;
 		public bool Active => TabControl != null && TabControl.ActiveTab == this;
 
@@ -93,8 +103,12 @@ namespace Infragistics.Win.UltraWinTabControl
 
 		protected override void OnAdding(UltraTab item) => item.TabControl = owner;
 
+		internal bool Silent { get; set; }
+
 		protected override void OnRemoved(UltraTab item)
 		{
+			if (Silent)
+				return;
 			item.TabControl = null;
 			owner.OnTabRemoved(item);
 		}
@@ -315,6 +329,20 @@ namespace Infragistics.Win.UltraWinTabControl
 			LayoutTabs();
 		}
 
+		internal void MoveTab(UltraTab tab, int visibleIndex)
+		{
+			var visible = Tabs.Where(t => t.Visible && t != tab).ToList();
+			var before = visibleIndex >= 0 && visibleIndex < visible.Count ? visible[visibleIndex] : null;
+			var selected = selectedTab;
+			BeginUpdate();
+			Tabs.Silent = true;
+			Tabs.Remove(tab);
+			Tabs.Insert(before == null ? Tabs.Count : Tabs.IndexOf(before), tab);
+			Tabs.Silent = false;
+			selectedTab = selected;
+			EndUpdate();
+		}
+
 		internal void CloseTab(UltraTab tab)
 		{
 			var args = new TabClosingEventArgs(tab);
@@ -370,7 +398,7 @@ namespace Infragistics.Win.UltraWinTabControl
 			}
 			if (page != null)
 			{
-				if (sharedControlsPage != null)
+				if (sharedControlsPage != null && selectedTab.UseSharedControls)
 				{
 					foreach (Control control in sharedControlsPage.Controls)
 						sharedControls.Add(control);

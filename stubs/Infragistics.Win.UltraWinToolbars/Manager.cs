@@ -619,6 +619,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				var textTool = (TextBoxTool)tool;
 				var box = new ToolStripTextBox { Text = textTool.Text };
 				box.TextChanged += (s, e) => { if (box.Text != textTool.Text) textTool.Text = box.Text; };
+				textTool.EditControl = box.TextBox;
 				HookEditKeys(box.Control, textTool);
 				if (textTool.SharedProps.Width > 0)
 					box.Width = textTool.SharedProps.Width;

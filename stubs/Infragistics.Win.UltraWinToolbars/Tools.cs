@@ -85,7 +85,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	{
 		public string Caption { get; set; }
 		public bool IsFirstInGroup { get; set; }
-		public DefaultableBoolean RecentlyUsed { get; set; }
+		public bool RecentlyUsed { get; set; }
 		public ToolDisplayStyle DisplayStyle { get; set; }
 		public int Width { get; set; }
 		public int MinimumWidth { get; set; }
@@ -348,8 +348,59 @@ namespace Infragistics.Win.UltraWinToolbars
 		public Appearance ToolAppearance { get; set; } = new Appearance();
 	}
 
+	/// <summary>A text box on a toolbar.</summary>
+	public class TextBoxTool : ToolBase
+	{
+		private string text;
+
+		public TextBoxTool(string key) : base(key) { }
+
+		public virtual string Text
+		{
+			get { return text; }
+			set { text = value; SharedProps.NotifyChanged(); ToolbarsManager?.RaiseToolValueChanged(this); }
+		}
+
+		public string NullText { get; set; }
+		public Appearance EditAppearance { get; set; } = new Appearance();
+		public override bool IsInEditMode => IsActiveTool;
+
+		public void ResetText() => Text = null;
+
+		/// <summary>The box showing the tool on a toolbar, while there is one.</summary>
+		internal Control EditControl { get; set; }
+
+		private bool HasEditControl => EditControl != null && !EditControl.IsDisposed;
+
+		/// <summary>Selected part of the edit text while the tool's box is shown.</summary>
+		public string SelectedText
+		{
+			get { return !HasEditControl ? string.Empty : (EditControl as TextBoxBase)?.SelectedText ?? (EditControl as ComboBox)?.SelectedText ?? string.Empty; }
+			set
+			{
+				if (!HasEditControl)
+					return;
+				if (EditControl is TextBoxBase) ((TextBoxBase)EditControl).SelectedText = value ?? string.Empty;
+				else if (EditControl is ComboBox) ((ComboBox)EditControl).SelectedText = value ?? string.Empty;
+				Text = EditControl.Text;
+			}
+		}
+
+		public int SelectionStart
+		{
+			get { return !HasEditControl ? 0 : (EditControl as TextBoxBase)?.SelectionStart ?? (EditControl as ComboBox)?.SelectionStart ?? 0; }
+			set { if (EditControl is TextBoxBase) ((TextBoxBase)EditControl).SelectionStart = value; else if (EditControl is ComboBox) ((ComboBox)EditControl).SelectionStart = value; }
+		}
+
+		public int SelectionLength
+		{
+			get { return !HasEditControl ? 0 : (EditControl as TextBoxBase)?.SelectionLength ?? (EditControl as ComboBox)?.SelectionLength ?? 0; }
+			set { if (EditControl is TextBoxBase) ((TextBoxBase)EditControl).SelectionLength = value; else if (EditControl is ComboBox) ((ComboBox)EditControl).SelectionLength = value; }
+		}
+	}
+
 	/// <summary>A drop-down of values (a ValueList) on a toolbar.</summary>
-	public class ComboBoxTool : ToolBase
+	public class ComboBoxTool : TextBoxTool
 	{
 		private int selectedIndex = -1;
 		private string text;
@@ -361,8 +412,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public DropDownStyle DropDownStyle { get; set; }
 
 		public AutoCompleteMode AutoCompleteMode { get; set; }
-
-		public Appearance EditAppearance { get; set; } = new Appearance();
 
 		public int SelectedIndex
 		{
@@ -399,7 +448,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		public string Text
+		public override string Text
 		{
 			get { return text; }
 			set
@@ -410,29 +459,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				SharedProps.NotifyChanged();
 				ToolbarsManager?.RaiseToolValueChanged(this);
 			}
-		}
-
-		public override bool IsInEditMode => IsActiveTool;
-
-		internal ComboBox EditControl { get; set; }
-
-		/// <summary>Selected part of the edit text while the tool's box is shown.</summary>
-		public string SelectedText
-		{
-			get { return EditControl != null && !EditControl.IsDisposed ? EditControl.SelectedText : string.Empty; }
-			set { if (EditControl != null && !EditControl.IsDisposed) { EditControl.SelectedText = value ?? string.Empty; Text = EditControl.Text; } }
-		}
-
-		public int SelectionStart
-		{
-			get { return EditControl != null && !EditControl.IsDisposed ? EditControl.SelectionStart : 0; }
-			set { if (EditControl != null && !EditControl.IsDisposed) EditControl.SelectionStart = value; }
-		}
-
-		public int SelectionLength
-		{
-			get { return EditControl != null && !EditControl.IsDisposed ? EditControl.SelectionLength : 0; }
-			set { if (EditControl != null && !EditControl.IsDisposed) EditControl.SelectionLength = value; }
 		}
 	}
 
@@ -446,28 +472,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		public bool DisplayFontNamesInFont { get; set; }
-	}
-
-	/// <summary>A text box on a toolbar.</summary>
-	public class TextBoxTool : ToolBase
-	{
-		private string text;
-
-		public TextBoxTool(string key) : base(key) { }
-
-		public string Text
-		{
-			get { return text; }
-			set { text = value; SharedProps.NotifyChanged(); ToolbarsManager?.RaiseToolValueChanged(this); }
-		}
-
-		public int SelectionStart { get; set; }
-		public int SelectionLength { get; set; }
-		public string NullText { get; set; }
-		public Appearance EditAppearance { get; set; } = new Appearance();
-		public override bool IsInEditMode => IsActiveTool;
-
-		public void ResetText() => Text = null;
 	}
 
 	/// <summary>A tool that shows a WinForms control.</summary>

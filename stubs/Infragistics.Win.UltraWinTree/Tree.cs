@@ -60,7 +60,10 @@ namespace Infragistics.Win.UltraWinTree
 		public CellClickAction CellClickAction { get; set; }
 		public NodeDoubleClickAction NodeDoubleClickAction { get; set; }
 		public UIElementBorderStyle BorderStyleNode { get; set; }
-		public EmbeddableEditorBase EditorComponent { get; set; }
+		public object EditorComponent { get; set; }
+		public Size ImageSize { get; set; }
+		public DefaultableBoolean ReserveCheckBoxSpace { get; set; }
+		public int ItemHeight { get; set; } = -1;
 		public object Tag { get; set; }
 	}
 

@@ -101,6 +101,18 @@ namespace Infragistics.Win
 			return true;
 		}
 
+		/// <summary>Editors that show editable text override these; others have no text selection.</summary>
+		public virtual bool SupportsSelectableText => false;
+
+		public virtual string SelectedText { get { return string.Empty; } set { } }
+
+		/// <summary>Editors with a drop-down override these.</summary>
+		public virtual bool SupportsDropDown => false;
+
+		public virtual bool IsDroppedDown => false;
+
+		public virtual void CloseUp() { }
+
 		public virtual bool ExitEditMode(bool forceExit, bool applyChanges)
 		{
 			ElementBeingEdited = null;
@@ -236,6 +248,25 @@ namespace Infragistics.Win
 		public override bool IsValid => true;
 
 		public override bool IsInputKey(Keys keyData) => EditingControl != null;
+
+		public override bool SupportsSelectableText => EditingControl is TextBoxBase;
+
+		public override string SelectedText
+		{
+			get { return (EditingControl as TextBoxBase)?.SelectedText ?? string.Empty; }
+			set { var box = EditingControl as TextBoxBase; if (box != null) box.SelectedText = value ?? string.Empty; }
+		}
+
+		public override bool SupportsDropDown => EditingControl is ComboBox;
+
+		public override bool IsDroppedDown => (EditingControl as ComboBox)?.DroppedDown ?? false;
+
+		public override void CloseUp()
+		{
+			var combo = EditingControl as ComboBox;
+			if (combo != null)
+				combo.DroppedDown = false;
+		}
 	}
 
 	/// <summary>Something that maps stored values to shown texts.</summary>

@@ -196,7 +196,20 @@ namespace Infragistics.Win
 			}
 		}
 
-		public virtual bool Enabled => Control == null || Control.Enabled;
+		private bool? enabled;
+
+		/// <summary>False draws and treats the element as disabled; unset, the control's state applies.</summary>
+		public virtual bool Enabled
+		{
+			get { return enabled ?? (Control == null || Control.Enabled); }
+			set { enabled = value; Invalidate(); }
+		}
+
+		/// <summary>Gives the tool tip shown over this element.</summary>
+		public IToolTipItem ToolTipItem { get; set; }
+
+		/// <summary>Paints the element with the graphics of the given draw parameters.</summary>
+		public void DrawElement(ref UIElementDrawParams drawParams) => Draw(drawParams.Graphics);
 
 		public virtual void Invalidate()
 		{
@@ -362,6 +375,23 @@ namespace Infragistics.Win
 		}
 	}
 
+	/// <summary>Text and place of a tool tip.</summary>
+	public class ToolTipInfo
+	{
+		public ToolTipInfo(Point location) { Location = location; }
+		public Point Location { get; set; }
+		public string ToolTipText { get; set; }
+		public string Title { get; set; }
+		public Image ToolTipImage { get; set; }
+		public ToolTipDisplayStyle DisplayStyle { get; set; }
+	}
+
+	/// <summary>Gives the tool tip of an element.</summary>
+	public interface IToolTipItem
+	{
+		ToolTipInfo GetToolTipInfo(Point mousePosition, UIElement element, UIElement previousToolTipElement, ToolTipInfo toolTipInfoDefault);
+	}
+
 	/// <summary>Something that can be selected in a control (a row, a node, an item).</summary>
 	public interface ISelectableItem
 	{
@@ -373,6 +403,9 @@ namespace Infragistics.Win
 		public ImageAndTextUIElement(UIElement parent) : base(parent) { }
 		public Image Image { get; set; }
 		public string Text { get; set; }
+		public Appearance Appearance { get; set; } = new Appearance();
+
+		public override void ResolveAppearance(ref AppearanceData appData) => Appearance.MergeData(ref appData);
 
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
@@ -386,9 +419,22 @@ namespace Infragistics.Win
 		}
 	}
 
+	/// <summary>A button showing an image and a text; pressing it raises ElementClick.</summary>
 	public class ImageAndTextButtonUIElement : ImageAndTextUIElement
 	{
 		public ImageAndTextButtonUIElement(UIElement parent) : base(parent) { }
+
+		public UIElementButtonStyle Style { get; set; }
+
+		public event UIElementEventHandler ElementClick;
+
+		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
+		{
+			if (!Enabled || e.Button != MouseButtons.Left)
+				return false;
+			ElementClick?.Invoke(this, new UIElementEventArgs(this));
+			return true;
+		}
 	}
 
 	public class ImageAndTextDependentTextUIElement : TextUIElement

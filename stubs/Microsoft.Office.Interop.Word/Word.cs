@@ -198,6 +198,7 @@ namespace Microsoft.Office.Interop.Word
 	{
 		Style this[object index] { get; }
 		int Count { get; }
+		Style Add(string name, object type);
 	}
 
 	public interface Style

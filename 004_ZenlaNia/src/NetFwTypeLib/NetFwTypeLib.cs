@@ -282,4 +282,21 @@ namespace NetFwTypeLib
     NET_FW_RULE_DIR_OUT,
     NET_FW_RULE_DIR_MAX
   }
+
+  [TypeIdentifier("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_PROFILE_TYPE2_")]
+  public enum NET_FW_PROFILE2_
+  {
+    NET_FW_PROFILE2_DOMAIN = 1,
+    NET_FW_PROFILE2_PRIVATE = 2,
+    NET_FW_PROFILE2_PUBLIC = 4,
+    NET_FW_PROFILE2_ALL = int.MaxValue
+  }
+
+  [TypeIdentifier("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_IP_PROTOCOL_")]
+  public enum NET_FW_IP_PROTOCOL_
+  {
+    NET_FW_IP_PROTOCOL_TCP = 6,
+    NET_FW_IP_PROTOCOL_UDP = 17,
+    NET_FW_IP_PROTOCOL_ANY = 256
+  }
 }

@@ -21,6 +21,7 @@ namespace ZenlaNia
 		RomanNumberCapital = RomanUpper,
 		RomanNumberUpper = RomanUpper,
 		RomanUpperCase = RomanUpper,
+		UpperCaseRoman = RomanUpper,
 
 		/// <summary>i, ii, iii …</summary>
 		RomanLower = 3,
@@ -28,6 +29,7 @@ namespace ZenlaNia
 		RomanNumber = RomanLower,
 		RomanNumberLowercase = RomanLower,
 		RomanLowerCase = RomanLower,
+		LowerCaseRoman = RomanLower,
 		SmallRomanNumerals = RomanLower,
 		LetterLowerCaseRoman = RomanLower,
 

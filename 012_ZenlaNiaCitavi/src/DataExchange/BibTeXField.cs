@@ -76,11 +76,11 @@ namespace ZenlaNia.Citavi.DataExchange
             }
             // Any delimiter value other than the two named ones falls through to plain quotation
             // marks.
-            if (transformer.BibTeXExportSettings.FieldDelimiter == BibTeXFieldDelimiter.Brackets)
+            if (transformer.BibTeXExportSettings.FieldDelimiter == BibTeXFieldDelimiter.Braces)
             {
                 return "\r\n " + Name + " = {" + content + "},";
             }
-            else if (transformer.BibTeXExportSettings.FieldDelimiter == BibTeXFieldDelimiter.BracketQuotationCombi)
+            else if (transformer.BibTeXExportSettings.FieldDelimiter == BibTeXFieldDelimiter.QuotesAndBraces)
             {
                 return "\r\n " + Name + " = \"{" + content + "}\",";
             }

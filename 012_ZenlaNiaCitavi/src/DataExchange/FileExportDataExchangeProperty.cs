@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using ZenlaNia.Citavi.DataExchange.TextSources.TeX;
 using Newtonsoft.Json;
 
 namespace ZenlaNia.Citavi.DataExchange

@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.DataExchange.TextSources.TeX;
 using System;
 using System.Collections.Generic;
 using System.Xml;

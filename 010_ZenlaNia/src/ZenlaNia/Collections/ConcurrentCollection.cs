@@ -6,7 +6,8 @@ namespace ZenlaNia.Collections
 {
 	/// <summary>
 	/// A list that several threads may change and read at once. Readers enumerate a snapshot; every change raises
-	/// <see cref="CollectionChanged"/> after the lock is released.
+	/// <see cref="CollectionChanged"/> after the lock is released. Derived collections decide who may change them
+	/// (through the protected Add/Remove methods).
 	/// </summary>
 	public class ConcurrentCollection<T> : IEnumerable<T>
 	{
@@ -22,11 +23,40 @@ namespace ZenlaNia.Collections
 
 		public event CollectionChangedEventHandler<T> CollectionChanged;
 
-		protected virtual void OnCollectionChanged(CollectionChangedEventArgs<T> e) => CollectionChanged?.Invoke(this, e);
+		protected virtual void OnCollectionChanged(CollectionChangedEventArgs<T> e)
+		{
+			if (_suspendNotification)
+			{
+				_changedWhileSuspended = true;
+				return;
+			}
+			CollectionChanged?.Invoke(this, e);
+		}
 
 		#endregion
 
 		#region Properties
+
+		bool _suspendNotification;
+		bool _changedWhileSuspended;
+
+		/// <summary>
+		/// While true, changes raise no event; setting it back to false raises one <see cref="CollectionChangeType.Reset"/> if anything changed.
+		/// </summary>
+		public bool SuspendNotification
+		{
+			get => _suspendNotification;
+			set
+			{
+				if (_suspendNotification == value) return;
+				_suspendNotification = value;
+				if (!value && _changedWhileSuspended)
+				{
+					_changedWhileSuspended = false;
+					OnCollectionChanged(new CollectionChangedEventArgs<T>(CollectionChangeType.Reset));
+				}
+			}
+		}
 
 		public int Count
 		{
@@ -58,13 +88,7 @@ namespace ZenlaNia.Collections
 			lock (SyncRoot) return _items.ToList();
 		}
 
-		public void Add(T item) => AddInternal(item);
-
-		public bool Remove(T item) => RemoveInternal(item);
-
-		public void Clear() => ClearInternal();
-
-		protected internal virtual void AddInternal(T item)
+		protected void AddProtected(T item)
 		{
 			int index;
 			lock (SyncRoot)
@@ -75,7 +99,7 @@ namespace ZenlaNia.Collections
 			OnCollectionChanged(new CollectionChangedEventArgs<T>(CollectionChangeType.Add, item, index));
 		}
 
-		protected internal virtual void AddRangeInternal(IEnumerable<T> items)
+		protected void AddRangeProtected(IEnumerable<T> items)
 		{
 			var added = items?.ToList() ?? new List<T>();
 			if (added.Count == 0) return;
@@ -83,7 +107,7 @@ namespace ZenlaNia.Collections
 			OnCollectionChanged(new CollectionChangedEventArgs<T>(CollectionChangeType.Add, added));
 		}
 
-		protected internal virtual bool RemoveInternal(T item)
+		protected bool RemoveProtected(T item)
 		{
 			int index;
 			lock (SyncRoot)
@@ -96,7 +120,7 @@ namespace ZenlaNia.Collections
 			return true;
 		}
 
-		protected internal virtual void ClearInternal()
+		protected void ClearProtected()
 		{
 			List<T> removed;
 			lock (SyncRoot)
