@@ -353,7 +353,7 @@ namespace ZenlaNia.Citavi
             {
                 case ProjectType.DesktopSQLite:
                     {
-                        using var connection = await SasSQLiteConnection.CreateAndOpenAsync(_project.DesktopProjectConfiguration.ConnectionString, cancellationToken);
+                        using var connection = await GarretraSQLiteConnection.CreateAndOpenAsync(_project.DesktopProjectConfiguration.ConnectionString, cancellationToken);
                         return await _storage.LoadInfoAsync(connection, entityType, cancellationToken);
                     }
 
@@ -363,7 +363,7 @@ namespace ZenlaNia.Citavi
                         // rendered with PasswordHandling.VerificationToken. The SQLite branch uses
                         // the configuration's connection string directly.
                         var sqlServerConnectionSB = new CitaviSqlConnectionStringBuilder(_project.DesktopProjectConfiguration.SqlServerProjectInfo.ConnectionString);
-                        using var connection = await SasSqlConnection.CreateAndOpenAsync(sqlServerConnectionSB.ToString(false, PasswordHandling.VerificationToken), cancellationToken);
+                        using var connection = await GarretraSqlConnection.CreateAndOpenAsync(sqlServerConnectionSB.ToString(false, PasswordHandling.VerificationToken), cancellationToken);
                         return await _storage.LoadInfoAsync(connection, entityType, cancellationToken);
                     }
 
@@ -436,10 +436,10 @@ namespace ZenlaNia.Citavi
                     {
                         try
                         {
-                            using (var ts = System.Transactions.SasTransaction.CreateTransactionScope(DatabaseType.Sqlite, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Serializable))
+                            using (var ts = GarretraTransaction.CreateTransactionScope(DatabaseType.Sqlite, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Serializable))
                             {
 
-                                using (var connection = await SasSQLiteConnection.CreateAndOpenAsync(_project.DesktopProjectConfiguration.ConnectionString, cancellationToken))
+                                using (var connection = await GarretraSQLiteConnection.CreateAndOpenAsync(_project.DesktopProjectConfiguration.ConnectionString, cancellationToken))
                                 {
                                     // The version constraint is written first inside the
                                     // serializable scope. A stale version makes this step throw
@@ -472,10 +472,10 @@ namespace ZenlaNia.Citavi
                     {
                         try
                         {
-                            using (var ts = System.Transactions.SasTransaction.CreateTransactionScope(DatabaseType.SQLServer, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Snapshot))
+                            using (var ts = GarretraTransaction.CreateTransactionScope(DatabaseType.SQLServer, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Snapshot))
                             {
                                 var sqlServerConnectionSB = new CitaviSqlConnectionStringBuilder(_project.DesktopProjectConfiguration.ConnectionString);
-                                using (var connection = await SasSqlConnection.CreateAndOpenAsync(sqlServerConnectionSB.ToString(false, PasswordHandling.VerificationToken), cancellationToken))
+                                using (var connection = await GarretraSqlConnection.CreateAndOpenAsync(sqlServerConnectionSB.ToString(false, PasswordHandling.VerificationToken), cancellationToken))
                                 {
                                     // This step also runs first under snapshot isolation. A
                                     // constraint violation surfaces as a primary key error on

@@ -122,7 +122,7 @@ namespace ZenlaNia.Citavi.Shell
             var notificationCollection = new NotificationCollection<Category>(false, false, true, false, allCategorizableCategories);
             notificationCollection.Sort();
             
-            allCategoriesGrid.DisplayLayout.Appearance.Image = Resources.Category;
+            allCategoriesGrid.DisplayLayout.Appearance.Image = Properties.Resources.Category;
             allCategoriesGrid.DataSource = new BindingCollection<Category>(notificationCollection);
             // The go-to toolbar is hidden in remove mode, though the Ctrl+E shortcut and the
             // editor's handlers still search and select in this shorter list.

@@ -16,19 +16,19 @@ namespace ZenlaNia.Citavi.Shell
 			switch (colorSchemeIdentifier)
 			{
 				case ColorSchemeIdentifier.Brown:
-					return Resources.CitaviProjectBrown;
+					return Properties.Resources.CitaviProjectBrown;
 				case ColorSchemeIdentifier.Blue:
-					return Resources.CitaviProjectBlue;
+					return Properties.Resources.CitaviProjectBlue;
 				case ColorSchemeIdentifier.Gray:
-					return Resources.CitaviProjectGray;
+					return Properties.Resources.CitaviProjectGray;
 				case ColorSchemeIdentifier.Green:
-					return Resources.CitaviProjectGreen;
+					return Properties.Resources.CitaviProjectGreen;
 				case ColorSchemeIdentifier.Red:
-					return Resources.CitaviProjectRed;
+					return Properties.Resources.CitaviProjectRed;
 				case ColorSchemeIdentifier.Yellow:
-					return Resources.CitaviProjectYellow;
+					return Properties.Resources.CitaviProjectYellow;
 				default:
-					return Resources.CitaviProjectBrown;
+					return Properties.Resources.CitaviProjectBrown;
 			}
 		}
 
@@ -40,19 +40,19 @@ namespace ZenlaNia.Citavi.Shell
 			switch (colorSchemeIdentifier)
 			{
 				case ColorSchemeIdentifier.Brown:
-					return Resources.CitaviProjectBrown16;
+					return Properties.Resources.CitaviProjectBrown16;
 				case ColorSchemeIdentifier.Blue:
-					return Resources.CitaviProjectBlue16;
+					return Properties.Resources.CitaviProjectBlue16;
 				case ColorSchemeIdentifier.Gray:
-					return Resources.CitaviProjectGray16;
+					return Properties.Resources.CitaviProjectGray16;
 				case ColorSchemeIdentifier.Green:
-					return Resources.CitaviProjectGreen16;
+					return Properties.Resources.CitaviProjectGreen16;
 				case ColorSchemeIdentifier.Red:
-					return Resources.CitaviProjectRed16;
+					return Properties.Resources.CitaviProjectRed16;
 				case ColorSchemeIdentifier.Yellow:
-					return Resources.CitaviProjectYellow16;
+					return Properties.Resources.CitaviProjectYellow16;
 				default:
-					return Resources.CitaviProjectBrown16;
+					return Properties.Resources.CitaviProjectBrown16;
 			}
 		}
 
@@ -64,11 +64,11 @@ namespace ZenlaNia.Citavi.Shell
 			switch (projectType)
 			{
 				case ProjectType.Cloud:
-					return Resources.ProjectType_Cloud_16x;
+					return Properties.Resources.ProjectType_Cloud_16x;
 				case ProjectType.Local:
-					return Resources.ProjectType_SQLite_16x;
+					return Properties.Resources.ProjectType_SQLite_16x;
 				case ProjectType.SqlServer:
-					return Resources.ProjectType_SqlServer_16x;
+					return Properties.Resources.ProjectType_SqlServer_16x;
 				default:
 					return null;
 			}

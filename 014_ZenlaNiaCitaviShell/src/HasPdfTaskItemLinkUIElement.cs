@@ -22,7 +22,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		static HasPdfTaskItemLinkUIElement()
 		{
-			_chain = Resources.Chain;
+			_chain = Properties.Resources.Chain;
 			_imageWidth = Control2.ScaleProportional(_chain.Width);
 			_imageHeight = Control2.ScaleProportional(_chain.Height);
 		}

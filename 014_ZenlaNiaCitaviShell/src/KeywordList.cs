@@ -85,42 +85,42 @@ namespace ZenlaNia.Citavi.Shell
 
             //Quotation (Text)
             var appearanceQuotationDirectIcon = new Appearance();
-            appearanceQuotationDirectIcon.Image = Control2.ScaleBitmap(Resources.QuotationText);
+            appearanceQuotationDirectIcon.Image = Control2.ScaleBitmap(Properties.Resources.QuotationText);
             valueAppearanceCoreStatement.Add(new KeywordListQuotationDirectIconCondition(), appearanceQuotationDirectIcon);
 
             //Quotation (Indirect)
             var appearanceQuotationIndirectIcon = new Appearance();
-            appearanceQuotationIndirectIcon.Image = Control2.ScaleBitmap(Resources.QuotationIndirect);
+            appearanceQuotationIndirectIcon.Image = Control2.ScaleBitmap(Properties.Resources.QuotationIndirect);
             valueAppearanceCoreStatement.Add(new KeywordListQuotationIndirectIconCondition(), appearanceQuotationIndirectIcon);
 
             //Quotation Summary
             var appearanceQuotationSummaryIcon = new Appearance();
-            appearanceQuotationSummaryIcon.Image = Control2.ScaleBitmap(Resources.QuotationSummary);
+            appearanceQuotationSummaryIcon.Image = Control2.ScaleBitmap(Properties.Resources.QuotationSummary);
             valueAppearanceCoreStatement.Add(new KeywordListQuotationSummaryIconCondition(), appearanceQuotationSummaryIcon);
 
             //Quotation Comment
             var appearanceQuotationCommentIcon = new Appearance();
-            appearanceQuotationCommentIcon.Image = Control2.ScaleBitmap(Resources.QuotationComment);
+            appearanceQuotationCommentIcon.Image = Control2.ScaleBitmap(Properties.Resources.QuotationComment);
             valueAppearanceCoreStatement.Add(new KeywordListQuotationCommentIconCondition(), appearanceQuotationCommentIcon);
 
             //Quotation (File)
             var appearanceQuotationFileIcon = new Appearance();
-            appearanceQuotationFileIcon.Image = Control2.ScaleBitmap(Resources.QuotationFile);
+            appearanceQuotationFileIcon.Image = Control2.ScaleBitmap(Properties.Resources.QuotationFile);
             valueAppearanceCoreStatement.Add(new KeywordListQuotationFileIconCondition(), appearanceQuotationFileIcon);
 
             //ThoughtText
             var appearanceThoughtTextIcon = new Appearance();
-            appearanceThoughtTextIcon.Image = Control2.ScaleBitmap(Resources.ThoughtTextOn);
+            appearanceThoughtTextIcon.Image = Control2.ScaleBitmap(Properties.Resources.ThoughtTextOn);
             valueAppearanceCoreStatement.Add(new KeywordListThoughtTextIconCondition(), appearanceThoughtTextIcon);
 
             //ThoughtFile
             var appearanceThoughtFileIcon = new Appearance();
-            appearanceThoughtFileIcon.Image = Control2.ScaleBitmap(Resources.ThoughtFile);
+            appearanceThoughtFileIcon.Image = Control2.ScaleBitmap(Properties.Resources.ThoughtFile);
             valueAppearanceCoreStatement.Add(new KeywordListThoughtFileIconCondition(), appearanceThoughtFileIcon);
 
             //Subheading
             var appearanceSubheadingIcon = new Appearance();
-            appearanceSubheadingIcon.Image = Control2.ScaleBitmap(Resources.Subheading);
+            appearanceSubheadingIcon.Image = Control2.ScaleBitmap(Properties.Resources.Subheading);
             valueAppearanceCoreStatement.Add(new KeywordListSubheadingIconCondition(), appearanceSubheadingIcon);
 
             mainGrid.DisplayLayout.Bands["KnowledgeItems"].Columns["CoreStatement"].ValueBasedAppearance = valueAppearanceCoreStatement;
@@ -866,7 +866,7 @@ namespace ZenlaNia.Citavi.Shell
                 if (Environment.OSVersion.Version.Major >= 6)
                 {
                     int spacer = Control2.ScaleX(3);
-                    Bitmap icon = Resources.Keyword;
+                    Bitmap icon = Properties.Resources.Keyword;
                     Size textSize = TextRenderer.MeasureText(keywords.First().FullName, this.Font);
                     Size imageSize = new Size(Math.Min(300, icon.Width + spacer * 2 + textSize.Width), Math.Max(icon.Height, textSize.Height) + spacer * 2);
 

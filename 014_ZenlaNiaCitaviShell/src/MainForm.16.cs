@@ -496,8 +496,8 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         // The label images read _activeReference, so this case expects an active
                         // reference whenever the setting is turned on.
-                        label2PictureBox.Image = _activeReference.HasLabel2 ? Control2.ScaleBitmap(Resources.Label2) : Control2.ScaleBitmap(Resources.Label2White);
-                        label1PictureBox.Image = _activeReference.HasLabel1 ? Control2.ScaleBitmap(Resources.Label1) : Control2.ScaleBitmap(Resources.Label1White);
+                        label2PictureBox.Image = _activeReference.HasLabel2 ? Control2.ScaleBitmap(Properties.Resources.Label2) : Control2.ScaleBitmap(Properties.Resources.Label2White);
+                        label1PictureBox.Image = _activeReference.HasLabel1 ? Control2.ScaleBitmap(Properties.Resources.Label1) : Control2.ScaleBitmap(Properties.Resources.Label1White);
                     }                    
                     RefreshActiveReferenceEditor();
                     activeReferencePanel.Visible = Program.Settings.MainForm.ShowActiveReferenceInCitationStyle;

@@ -247,7 +247,7 @@ namespace ZenlaNia.Citavi.Shell
         /// Parsed from the resource string on every access. A non-numeric value throws
         /// FormatException.
         /// </summary>
-        int EditorLeft { get { return int.Parse(Resources.ReferenceEditorReferencesTextEditorDefaultLeft); } }
+        int EditorLeft { get { return int.Parse(Properties.Resources.ReferenceEditorReferencesTextEditorDefaultLeft); } }
 
         private void AddLabelAndEditorPair(IList<ReferencePropertyLabelEditorPair> addToCollection)
         {

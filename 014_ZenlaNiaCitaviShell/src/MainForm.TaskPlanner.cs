@@ -23,7 +23,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// The resource string must parse as an integer, otherwise a FormatException is thrown
 		/// wherever this is read.
 		/// </summary>
-		private int TaskPlannerAdvancedSelectionEditorLeft => int.Parse(Resources.MainFormTaskPlannerAdvancedSelectionTextEditorDefaultLeft);
+		private int TaskPlannerAdvancedSelectionEditorLeft => int.Parse(Properties.Resources.MainFormTaskPlannerAdvancedSelectionTextEditorDefaultLeft);
 		#endregion
 
 		#region Methods

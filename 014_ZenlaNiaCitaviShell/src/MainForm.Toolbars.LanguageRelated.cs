@@ -50,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell
                     try
                     {
                         // If we find the key in our flag resource, we display the flag.
-                        listToolItem.SharedProps.AppearancesSmall.Appearance.Image = ((System.Drawing.Bitmap)(Resources.ResourceManager.GetObject($"Flag_{cultureName}"))).ClearBorders();
+                        listToolItem.SharedProps.AppearancesSmall.Appearance.Image = ((System.Drawing.Bitmap)(Properties.Resources.ResourceManager.GetObject($"Flag_{cultureName}"))).ClearBorders();
                     }
                     catch (Exception exc)
                     {

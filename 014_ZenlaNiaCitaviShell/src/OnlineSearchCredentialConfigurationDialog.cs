@@ -33,7 +33,7 @@ namespace ZenlaNia.Citavi.Shell
 				mainGrid.Rows[0].Selected = true;
 			
 			base.OnLoad(e);
-			this.Icon = Resources.CitaviProgramIcon;
+			this.Icon = Properties.Resources.CitaviProgramIcon;
 		}
 
 		System.ComponentModel.IContainer components = null;

@@ -47,7 +47,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// References
 			node = statisticsTree.Nodes.Add("References", ZenlaNia.Resources.Entities.References + ": " + Project.References.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Workspace_ReferenceEditorDual);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Workspace_ReferenceEditorDual);
 			node.Override.NodeSpacingBefore = 3;
 
 			UltraTreeNode subNode;
@@ -68,39 +68,39 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Persons
 			node = statisticsTree.Nodes.Add("Persons", ZenlaNia.Resources.Entities.Persons + ": " + Project.Persons.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Person);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Person);
 
 			// Publishers
 			node = statisticsTree.Nodes.Add("Publishers", ZenlaNia.Resources.Entities.Publishers + ": " + Project.Publishers.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Publisher);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Publisher);
 
 			// Keywords
 			node = statisticsTree.Nodes.Add("Keywords", ZenlaNia.Resources.Entities.Keywords + ": " + Project.Keywords.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Keyword);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Keyword);
 
 			// Categories
 			node = statisticsTree.Nodes.Add("Categories", ZenlaNia.Resources.Entities.Categories + ": " + Project.AllCategories.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Category);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Category);
 
 			// Groups
 			node = statisticsTree.Nodes.Add("Groups", ZenlaNia.Resources.Entities.Groups + ": " + Project.Groups.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Group);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Group);
 
 			// Libraries
 			node = statisticsTree.Nodes.Add("Libraries", ZenlaNia.Resources.Entities.Libraries + ": " + Project.Libraries.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Library);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Library);
 
 			// Periodicals
 			node = statisticsTree.Nodes.Add("Periodicals", ZenlaNia.Resources.Entities.Periodicals + ": " + Project.Periodicals.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Periodical);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Periodical);
 
 			// SeriesTitles
 			node = statisticsTree.Nodes.Add("SeriesTitle", ZenlaNia.Resources.Entities.SeriesTitles + ": " + Project.SeriesTitles.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.SeriesTitle);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.SeriesTitle);
 
 			// Knowledgeitems / Quotations
 			node = statisticsTree.Nodes.Add("KnowledgeItems", ZenlaNia.Resources.Entities.KnowledgeItems + ": " + Project.AllKnowledgeItemsFiltered.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Workspace_Knowledge);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Workspace_Knowledge);
 
 			// A knowledge item linked to a reference counts as a quotation, and one without a
 			// reference counts as a thought; together they make up the parent total.
@@ -121,7 +121,7 @@ namespace ZenlaNia.Citavi.Shell
 			
 			// Locations
 			node = statisticsTree.Nodes.Add("Locations", ZenlaNia.Resources.Entities.Locations + ": " + Project.AllLocations.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Location);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Location);
 
 			// Locations / Library locations
 			subNode = node.Nodes.Add("LibraryLocations", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_LibraryLocations, Project.AllLocations.Where(l => l.LocationType == LocationType.Library).Count()));
@@ -161,7 +161,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			// Tasks
 			node = statisticsTree.Nodes.Add("AllTasks", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_AllTasks+ ": " + Project.AllTaskItems.Count);
-			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Resources.Workspace_Tasks);
+			node.Override.NodeAppearance.Image = Control2.ScaleBitmap(Properties.Resources.Workspace_Tasks);
 			node.Nodes.Add("ProjectTasks", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_ProjectTasks + ": " + Project.Tasks.Count);
 
 			// Counts done items among all task items, not only the project tasks shown on the line

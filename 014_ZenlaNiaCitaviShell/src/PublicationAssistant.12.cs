@@ -217,10 +217,10 @@ namespace ZenlaNia.Citavi.Shell
 			//
 			this.referenceTree.AllowDrop = true;
 			this.referenceTree.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.referenceTree.ExpansionIndicatorImageCollapsed = Resources.TriangleClosed;
-			this.referenceTree.ExpansionIndicatorImageCollapsedHotTracked = Resources.TriangleClosedHover;
-			this.referenceTree.ExpansionIndicatorImageExpanded = Resources.TriangleOpen;
-			this.referenceTree.ExpansionIndicatorImageExpandedHotTracked = Resources.TriangleOpenHover;
+			this.referenceTree.ExpansionIndicatorImageCollapsed = Properties.Resources.TriangleClosed;
+			this.referenceTree.ExpansionIndicatorImageCollapsedHotTracked = Properties.Resources.TriangleClosedHover;
+			this.referenceTree.ExpansionIndicatorImageExpanded = Properties.Resources.TriangleOpen;
+			this.referenceTree.ExpansionIndicatorImageExpandedHotTracked = Properties.Resources.TriangleOpenHover;
 			this.referenceTree.ExpansionIndicatorSize = new System.Drawing.Size(16, 16);
 			this.referenceTree.HideSelection = false;
 			this.referenceTree.Location = new System.Drawing.Point(0, 0);
@@ -281,10 +281,10 @@ namespace ZenlaNia.Citavi.Shell
 			//knowledgeTree
 			//
 			this.knowledgeTree.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.knowledgeTree.ExpansionIndicatorImageCollapsed = Resources.TriangleClosed;
-			this.knowledgeTree.ExpansionIndicatorImageCollapsedHotTracked = Resources.TriangleClosedHover;
-			this.knowledgeTree.ExpansionIndicatorImageExpanded = Resources.TriangleOpen;
-			this.knowledgeTree.ExpansionIndicatorImageExpandedHotTracked = Resources.TriangleOpenHover;
+			this.knowledgeTree.ExpansionIndicatorImageCollapsed = Properties.Resources.TriangleClosed;
+			this.knowledgeTree.ExpansionIndicatorImageCollapsedHotTracked = Properties.Resources.TriangleClosedHover;
+			this.knowledgeTree.ExpansionIndicatorImageExpanded = Properties.Resources.TriangleOpen;
+			this.knowledgeTree.ExpansionIndicatorImageExpandedHotTracked = Properties.Resources.TriangleOpenHover;
 			this.knowledgeTree.ExpansionIndicatorSize = new System.Drawing.Size(16, 16);
 			this.knowledgeTree.HideSelection = false;
 			this.knowledgeTree.Location = new System.Drawing.Point(0, 0);
@@ -442,7 +442,7 @@ namespace ZenlaNia.Citavi.Shell
 			PlaceholderInsert.SharedPropsInternal.Caption = "PlaceholderInsert";
 			PlaceholderInsert.SharedPropsInternal.Shortcut = System.Windows.Forms.Shortcut.CtrlW;
 			Close1.SharedPropsInternal.Caption = "Close";
-			Appearance3.Image = Resources.WindowInForegroundTrue;
+			Appearance3.Image = Properties.Resources.WindowInForegroundTrue;
 			ViewKeepWindowInForeground1.SharedPropsInternal.AppearancesSmall.Appearance = Appearance3;
 			ViewKeepWindowInForeground1.SharedPropsInternal.Caption = "ViewKeepWindowInForeground";
 			ViewKeepWindowInForeground1.SharedPropsInternal.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.ImageOnlyOnToolbars;
@@ -457,7 +457,7 @@ namespace ZenlaNia.Citavi.Shell
 			ViewPreviewPanel1.Checked = true;
 			ViewPreviewPanel1.MenuDisplayStyle = Infragistics.Win.UltraWinToolbars.StateButtonMenuDisplayStyle.DisplayCheckmark;
 			ViewPreviewPanel1.SharedPropsInternal.Caption = "ViewPreviewPanel";
-			Appearance.Image = Resources.InsertFootnote;
+			Appearance.Image = Properties.Resources.InsertFootnote;
 			PlaceholderInsertAsFootnote.SharedPropsInternal.AppearancesSmall.Appearance = Appearance;
 			PlaceholderInsertAsFootnote.SharedPropsInternal.Caption = "PlaceholderInsertAsFootnote";
 			PlaceholderInsertAsFootnote.SharedPropsInternal.Shortcut = System.Windows.Forms.Shortcut.CtrlShiftW;
@@ -465,7 +465,7 @@ namespace ZenlaNia.Citavi.Shell
 			PlaceholderFilterText1.SharedPropsInternal.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.TextOnlyAlways;
 			PlaceholderFilterText1.SharedPropsInternal.Shortcut = System.Windows.Forms.Shortcut.CtrlE;
 			PlaceholderFilterText1.SharedPropsInternal.Spring = true;
-			Appearance4.Image = Resources.ClearFilter;
+			Appearance4.Image = Properties.Resources.ClearFilter;
 			PlaceholderClearFilter1.SharedPropsInternal.AppearancesSmall.Appearance = Appearance4;
 			PlaceholderClearFilter1.SharedPropsInternal.Caption = "PlaceholderClearFilter";
 			PlaceholderClearFilter1.SharedPropsInternal.Visible = false;
@@ -497,7 +497,7 @@ namespace ZenlaNia.Citavi.Shell
 			WindowList.SharedPropsInternal.Caption = "WindowList";
 			WindowMenu1.SharedPropsInternal.Caption = "WindowMenu";
 			WindowMenu1.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {WindowList1});
-			Appearance5.Image = Resources.ViewMinimize;
+			Appearance5.Image = Properties.Resources.ViewMinimize;
 			Miniaturiseren.SharedPropsInternal.AppearancesSmall.Appearance = Appearance5;
 			Miniaturiseren.SharedPropsInternal.Caption = "ViewMiniaturize";
 			Miniaturiseren.SharedPropsInternal.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.ImageOnlyOnToolbars;
@@ -525,7 +525,7 @@ namespace ZenlaNia.Citavi.Shell
 			KnowledgeItemInsert.SharedPropsInternal.Shortcut = System.Windows.Forms.Shortcut.CtrlW;
 			KnowledgeItemCopy.SharedPropsInternal.Caption = "KnowledgeItemCopy";
 			KnowledgeItemCopy.SharedPropsInternal.Shortcut = System.Windows.Forms.Shortcut.CtrlC;
-			Appearance6.Image = Resources.InsertFootnote;
+			Appearance6.Image = Properties.Resources.InsertFootnote;
 			KnowledgeItemInsertAsFootnote.SharedPropsInternal.AppearancesSmall.Appearance = Appearance6;
 			KnowledgeItemInsertAsFootnote.SharedPropsInternal.Caption = "KnowledgeItemInsertAsFootnote";
 			KnowledgeItemInsertAsFootnote.SharedPropsInternal.Shortcut = System.Windows.Forms.Shortcut.CtrlShiftW;
@@ -535,7 +535,7 @@ namespace ZenlaNia.Citavi.Shell
 			KnowledgeItemIncludeCoreStatement1.InstanceProps.IsFirstInGroup = true;
 			ShowOptions2.InstanceProps.IsFirstInGroup = true;
 			KnowledgeItemInsertMenu1.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {KnowledgeItemInsert1, KnowledgeItemInsertAsFootnote1, KnowledgeItemIncludeCoreStatement1, ShowOptions2});
-			Appearance7.Image = Resources.ClearFilter;
+			Appearance7.Image = Properties.Resources.ClearFilter;
 			KnowledgeItemClearFilter1.SharedPropsInternal.AppearancesSmall.Appearance = Appearance7;
 			KnowledgeItemClearFilter1.SharedPropsInternal.Caption = "KnowledgeItemClearFilter";
 			KnowledgeItemClearFilter1.SharedPropsInternal.Visible = false;

@@ -319,7 +319,7 @@ namespace ZenlaNia.Citavi.Shell
       buttonsPanel.Name = "buttonsPanel";
       buttonsPanel.Size = new System.Drawing.Size(120, 405);
       buttonsPanel.TabIndex = 2;
-      ((Infragistics.Win.AppearanceBase)appearance5).Image = Resources.ArrowBlueRight;
+      ((Infragistics.Win.AppearanceBase)appearance5).Image = Properties.Resources.ArrowBlueRight;
       ((Infragistics.Win.AppearanceBase)appearance5).ImageHAlign = Infragistics.Win.HAlign.Right;
       ((Infragistics.Win.Misc.ControlBase)showButton).Appearance = appearance5;
       ((System.Windows.Forms.Control)showButton).Location = new System.Drawing.Point(10, 90);
@@ -329,7 +329,7 @@ namespace ZenlaNia.Citavi.Shell
       ((System.Windows.Forms.Control)showButton).TabIndex = 0;
       ((System.Windows.Forms.Control)showButton).Text = "Anzeigen";
       ((System.Windows.Forms.Control)showButton).Click += addButton_Click;
-      ((Infragistics.Win.AppearanceBase)appearance6).Image = Resources.ArrowBlueLeft;
+      ((Infragistics.Win.AppearanceBase)appearance6).Image = Properties.Resources.ArrowBlueLeft;
       ((Infragistics.Win.Misc.ControlBase)hideButton).Appearance = appearance6;
       ((System.Windows.Forms.Control)hideButton).Location = new System.Drawing.Point(10, 123);
       ((System.Windows.Forms.Control)hideButton).Margin = new System.Windows.Forms.Padding(10, 0, 10, 10);
@@ -417,10 +417,10 @@ namespace ZenlaNia.Citavi.Shell
       {
         ultraToolbar2
       });
-      ((Infragistics.Win.AppearanceBase)appearance10).Image = Resources.ArrowBlueUp;
+      ((Infragistics.Win.AppearanceBase)appearance10).Image = Properties.Resources.ArrowBlueUp;
       ((ToolPropsBase)((ToolBase)buttonTool9).SharedPropsInternal).AppearancesSmall.Appearance = appearance10;
       ((ToolPropsBase)((ToolBase)buttonTool9).SharedPropsInternal).Caption = "MoveColumnUp";
-      ((Infragistics.Win.AppearanceBase)appearance9).Image = Resources.ArrowBlueDown;
+      ((Infragistics.Win.AppearanceBase)appearance9).Image = Properties.Resources.ArrowBlueDown;
       ((ToolPropsBase)((ToolBase)buttonTool10).SharedPropsInternal).AppearancesSmall.Appearance = appearance9;
       ((ToolPropsBase)((ToolBase)buttonTool10).SharedPropsInternal).Caption = "MoveColumnDown";
       ((ToolPropsBase)((ToolBase)buttonTool11).SharedPropsInternal).Caption = "SelectAll";

@@ -219,7 +219,7 @@ namespace ZenlaNia.Citavi.Shell
                         break;
                         
                     case WelcomeTabPages.SkipAccountLogin:
-                        skipAccountLoginPictureBox.BackgroundImage = Resources.WelcomeDialog_SkipAccountLogin;
+                        skipAccountLoginPictureBox.BackgroundImage = Properties.Resources.WelcomeDialog_SkipAccountLogin;
                         skipLoginNextButton.Select();
                         break;
 

@@ -372,21 +372,21 @@ namespace ZenlaNia.Citavi.Shell
             // is missed.
             _convertProgress.ProgressChanged += ConvertProjects_ProgressChanged;
 
-            accountButton1PictureBox.BackgroundImage = Resources.WelcomeDialog_AccountOk.ScaleBitmap() as Image;
-            accountButton2PictureBox.BackgroundImage = Resources.WelcomeDialog_CreateAccount.ScaleBitmap() as Image;
-            accountButton3PictureBox.BackgroundImage = Resources.WelcomeDialog_SkipAccount.ScaleBitmap() as Image;
+            accountButton1PictureBox.BackgroundImage = Properties.Resources.WelcomeDialog_AccountOk.ScaleBitmap() as Image;
+            accountButton2PictureBox.BackgroundImage = Properties.Resources.WelcomeDialog_CreateAccount.ScaleBitmap() as Image;
+            accountButton3PictureBox.BackgroundImage = Properties.Resources.WelcomeDialog_SkipAccount.ScaleBitmap() as Image;
 
-            createAccountOkPictureBox.BackgroundImage = Resources.WelcomeDialog_AccountOk.ScaleBitmap() as Image;
-            createAccountNotOkPictureBox.BackgroundImage = Resources.WelcomeDialog_SkipAccount.ScaleBitmap() as Image;
+            createAccountOkPictureBox.BackgroundImage = Properties.Resources.WelcomeDialog_AccountOk.ScaleBitmap() as Image;
+            createAccountNotOkPictureBox.BackgroundImage = Properties.Resources.WelcomeDialog_SkipAccount.ScaleBitmap() as Image;
 
-            noInternetConnectifityCheckAgainPictureBox.BackgroundImage = Resources.WelcomeDialog_AccountOk.ScaleBitmap() as Image;
-            noInternetConnectifityIgnorePictureBox.BackgroundImage = Resources.WelcomeDialog_SkipAccount.ScaleBitmap() as Image;
+            noInternetConnectifityCheckAgainPictureBox.BackgroundImage = Properties.Resources.WelcomeDialog_AccountOk.ScaleBitmap() as Image;
+            noInternetConnectifityIgnorePictureBox.BackgroundImage = Properties.Resources.WelcomeDialog_SkipAccount.ScaleBitmap() as Image;
 
-            cloudProjectsAddButton.BackgroundImage = Resources.ArrowBlueRight.ScaleBitmap() as Image;
-            cloudProjectsRemoveButton.BackgroundImage = Resources.ArrowBlueLeft.ScaleBitmap() as Image;
+            cloudProjectsAddButton.BackgroundImage = Properties.Resources.ArrowBlueRight.ScaleBitmap() as Image;
+            cloudProjectsRemoveButton.BackgroundImage = Properties.Resources.ArrowBlueLeft.ScaleBitmap() as Image;
 
-            sqliteProjectsAddButton.BackgroundImage = Resources.ArrowBlueRight.ScaleBitmap() as Image;
-            sqliteProjectsRemoveButton.BackgroundImage = Resources.ArrowBlueLeft.ScaleBitmap() as Image;
+            sqliteProjectsAddButton.BackgroundImage = Properties.Resources.ArrowBlueRight.ScaleBitmap() as Image;
+            sqliteProjectsRemoveButton.BackgroundImage = Properties.Resources.ArrowBlueLeft.ScaleBitmap() as Image;
             // Initialize fills the button maps that the key handling and Navigate depend on. Both
             // of those must run after it.
             Initialize();
@@ -398,7 +398,7 @@ namespace ZenlaNia.Citavi.Shell
 
         private void Initialize()
         {
-            mainImageList.Images.Add(Resources.CitaviProjectRed16);
+            mainImageList.Images.Add(Properties.Resources.CitaviProjectRed16);
             legacyProjectsTree.ExpansionIndicatorPadding = 0;
             // A zero size and padding for the expansion indicator keep flat project lists aligned
             // to the left edge.

@@ -10,5 +10,5 @@ namespace ActiproSoftware.Win32.Input
 {
 	/// <summary>Modifier keys held with a key.</summary>
 	[System.Flags]
-	public enum ModifierKeys { None = 0, Alt = 1, Control = 2, Shift = 4, Windows = 8 }
+	public enum KeyboardModifiers { None = 0, Alt = 1, Control = 2, Shift = 4, Windows = 8 }
 }

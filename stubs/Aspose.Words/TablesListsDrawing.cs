@@ -1,6 +1,6 @@
 // Stands in for Aspose.Words.Tables (Table, Row, Cell, CellFormat, RowFormat, CellMerge),
 // Aspose.Words.Lists (List, ListLevel, ListTemplate, ListFormat), Aspose.Words.Drawing (Shape, ImageData)
-// and the types the program imports from Aspose.Words.Saving, .Replacing, .Layout and .Themes.
+// and one type each of the namespaces the program only imports (.Replacing, .Layout, .Themes).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -223,53 +223,18 @@ namespace Aspose.Words.Drawing
 
 namespace Aspose.Words.Replacing
 {
+	/// <summary>The direction of a find-and-replace pass (the program imports this namespace only).</summary>
 	public enum FindReplaceDirection { Forward = 0, Backward = 1 }
-
-	public class FindReplaceOptions
-	{
-		public bool MatchCase { get; set; }
-		public bool FindWholeWordsOnly { get; set; }
-		public FindReplaceDirection Direction { get; set; }
-	}
 }
 
 namespace Aspose.Words.Layout
 {
-	/// <summary>Page numbers of nodes: without a layout engine everything lies on page 1 until a page break.</summary>
-	public class LayoutCollector
-	{
-		public LayoutCollector(Document doc) { Document = doc; }
-		public Document Document { get; set; }
-
-		public int GetStartPageIndex(Node node)
-		{
-			int page = 1;
-			foreach (var run in Document.GetChildNodes(NodeType.Any, true))
-			{
-				if (run == node)
-					return page;
-				if (run is Run r)
-					page += r.Text.Count(c => c == '\f');
-				else if (run is Paragraph p && p.ParagraphFormat.PageBreakBefore)
-					page++;
-			}
-			return 0;
-		}
-	}
+	/// <summary>How revisions are shown in the page layout (the program imports this namespace only).</summary>
+	public enum RevisionColor { Auto = 0, Black = 1 }
 }
 
 namespace Aspose.Words.Themes
 {
-	public class ThemeFonts
-	{
-		public string Latin { get; set; } = "Times New Roman";
-		public string ComplexScript { get; set; } = "Times New Roman";
-		public string EastAsian { get; set; } = string.Empty;
-	}
-
-	public class Theme
-	{
-		public ThemeFonts MajorFonts { get; } = new ThemeFonts();
-		public ThemeFonts MinorFonts { get; } = new ThemeFonts();
-	}
+	/// <summary>The theme colours (the program imports this namespace only).</summary>
+	public enum ThemeColor { None = -1, Dark1 = 0, Light1 = 1, Dark2 = 2, Light2 = 3 }
 }

@@ -296,7 +296,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public Appearance Appearance { get; set; } = new Appearance();
 		public bool Enabled { get; set; } = true;
 		public bool Fixed { get; set; }
-		public bool FixOnRight { get; set; }
+		public DefaultableBoolean FixOnRight { get; set; }
 		public FixedHeaderIndicator FixedHeaderIndicator { get; set; }
 		public HeaderCheckBoxVisibility CheckBoxVisibility { get; set; }
 		public string ToolTipText { get; set; }

@@ -87,7 +87,11 @@ namespace Infragistics.Win.UltraWinTabControl
 			get { return TabControl == null || !visible ? -1 : TabControl.Tabs.Where(t => t.Visible).ToList().IndexOf(this); }
 			set { TabControl?.MoveTab(this, value); }
 		}
-		public bool Selected => TabControl != null && TabControl.SelectedTab == this;
+		public bool Selected
+		{
+			get { return TabControl != null && TabControl.SelectedTab == this; }
+			set { if (value && TabControl != null) TabControl.SelectedTab = this; }
+		}
 		public bool Active => TabControl != null && TabControl.ActiveTab == this;
 
 		public void EnsureTabInView() => TabControl?.Invalidate();

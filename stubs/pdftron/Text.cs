@@ -154,5 +154,5 @@ namespace pdftron.PDF
 namespace PdfNet.Windows.Forms
 {
 	/// <summary>The SDK's WinForms namespace, which the program imports; the stand-in's viewer is the WPF one of the program.</summary>
-	public enum PageViewMode { FitPage = 1, FitWidth = 2, FitHeight = 3, Zoom = 4 }
+	public enum PagePresentationMode { SinglePage = 1, SingleContinuous = 2, Facing = 3, FacingContinuous = 4 }
 }

@@ -336,9 +336,9 @@ internal class ChangesetManager
         // int.MaxValue keeps progress notifications from ever being raised.
         const int notifyAfter = int.MaxValue;
 
-        // SqlBulkCopy needs the underlying SqlConnection, so a wrapping SasSqlConnection is
+        // SqlBulkCopy needs the underlying SqlConnection, so a wrapping GarretraSqlConnection is
         // unwrapped first.
-        var copy = new SqlBulkCopy(projectSaver.Connection is Microsoft.Data.SqlClient.SasSqlConnection sasSqlConnection
+        var copy = new SqlBulkCopy(projectSaver.Connection is GarretraSqlConnection sasSqlConnection
     ? sasSqlConnection.Connection
     : (SqlConnection)projectSaver.Connection, options, null)
         {

@@ -26,8 +26,8 @@ namespace ZenlaNia.Citavi.Persistence
 
         protected override async Task SaveChangesAsync(CancellationToken cancellationToken)
         {
-            using (var transactionScope = System.Transactions.SasTransaction.CreateTransactionScope(DatabaseType.SqlServer, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Unspecified))
-            using (Connection = await SasSqlConnection.CreateAndOpenAsync(this.Project.Engine.SqlServerInfo.ConnectionString, cancellationToken))
+            using (var transactionScope = GarretraTransaction.CreateTransactionScope(DatabaseType.SqlServer, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Unspecified))
+            using (Connection = await GarretraSqlConnection.CreateAndOpenAsync(this.Project.Engine.SqlServerInfo.ConnectionString, cancellationToken))
             {
                 if (this.Project.PersistenceManager.IsSaveRetry)
                 {
@@ -90,8 +90,8 @@ namespace ZenlaNia.Citavi.Persistence
 
         protected override async Task UpdateMultiUserChangesAsync(CancellationToken cancellationToken)
         {
-            using (var transactionScope = System.Transactions.SasTransaction.CreateTransactionScope(DatabaseType.SqlServer, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Unspecified))
-            using (Connection = await SasSqlConnection.CreateAndOpenAsync(this.Project.Engine.SqlServerInfo.ConnectionString, cancellationToken))
+            using (var transactionScope = GarretraTransaction.CreateTransactionScope(DatabaseType.SqlServer, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Unspecified))
+            using (Connection = await GarretraSqlConnection.CreateAndOpenAsync(this.Project.Engine.SqlServerInfo.ConnectionString, cancellationToken))
             {
                 ((DesktopDbMultiUserManager) this.MultiUserManager).ExistingConnection = this.Connection;
                 await this.MultiUserManager.ExecuteAsync(cancellationToken);
@@ -103,8 +103,8 @@ namespace ZenlaNia.Citavi.Persistence
         protected override async Task SaveSettingsAsync(CancellationToken cancellationToken)
         {
             // Settings are saved regardless of permission, unlike the SQLite saver.
-            using (var transactionScope = System.Transactions.SasTransaction.CreateTransactionScope(DatabaseType.SqlServer, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Unspecified))
-            using (Connection = await SasSqlConnection.CreateAndOpenAsync(this.Project.Engine.SqlServerInfo.ConnectionString, cancellationToken))
+            using (var transactionScope = GarretraTransaction.CreateTransactionScope(DatabaseType.SqlServer, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Unspecified))
+            using (Connection = await GarretraSqlConnection.CreateAndOpenAsync(this.Project.Engine.SqlServerInfo.ConnectionString, cancellationToken))
             {
                 await base.SaveSettingsAsync(cancellationToken);
                 transactionScope.Complete();

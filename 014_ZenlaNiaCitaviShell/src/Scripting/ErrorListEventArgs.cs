@@ -51,8 +51,8 @@ namespace ZenlaNia.Citavi.Shell.Scripting
 				// Warnings get the exclamation bitmap and everything else the error bitmap, so an
 				// entry that is not flagged as a warning always shows as an error.
 				if (_innerError.IsWarning)
-					return Resources.WindowsExclamation;
-				return Resources.Error32;
+					return Properties.Resources.WindowsExclamation;
+				return Properties.Resources.Error32;
 			}
 		}
 

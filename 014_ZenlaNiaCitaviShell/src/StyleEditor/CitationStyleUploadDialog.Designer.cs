@@ -313,7 +313,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             // 
             // pictureBox2
             // 
-            this.pictureBox2.Image = Resources.Cloud;
+            this.pictureBox2.Image = Properties.Resources.Cloud;
             this.pictureBox2.Location = new System.Drawing.Point(0, 2);
             this.pictureBox2.Name = "pictureBox2";
             this.pictureBox2.Size = new System.Drawing.Size(16, 16);
@@ -322,7 +322,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             // 
             // waitPictureBox
             // 
-            this.waitPictureBox.Image = Resources.waitPictureBox;
+            this.waitPictureBox.Image = Properties.Resources.waitPictureBox;
             this.waitPictureBox.Location = new System.Drawing.Point(176, 129);
             this.waitPictureBox.Name = "waitPictureBox";
             this.waitPictureBox.Size = new System.Drawing.Size(16, 16);

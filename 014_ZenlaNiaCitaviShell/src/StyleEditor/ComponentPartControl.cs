@@ -250,22 +250,22 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				// The parent arrow sits in the bottom-left corner.
 				if (ComponentPart != null && ComponentPart.Scope == ComponentPartScope.Parent)
 				{
-					pevent.Graphics.DrawImage(Resources.ParentReferenceArrow, Control2.ScaleX(2), Height - Control2.ScaleY(10));
+					pevent.Graphics.DrawImage(Properties.Resources.ParentReferenceArrow, Control2.ScaleX(2), Height - Control2.ScaleY(10));
 				}
 
 				// All three icons share the top-right corner. A version takes precedence, and the
 				// gear shows only when filter code exists, dimmed when the filter is off.
 				if (ComponentPart != null && ComponentPart.Version != null)
 				{
-					pevent.Graphics.DrawImage(Resources.Cloud9, r.Width - Control2.ScaleX(10), Control2.ScaleY(2));
+					pevent.Graphics.DrawImage(Properties.Resources.Cloud9, r.Width - Control2.ScaleX(10), Control2.ScaleY(2));
 				}
 				else if (ComponentPart != null && ComponentPart.IsFilterActivated && !string.IsNullOrWhiteSpace(ComponentPart.FilterCode))
 				{
-					pevent.Graphics.DrawImage(Resources.Gear9, r.Width - Control2.ScaleX(10), Control2.ScaleY(2));
+					pevent.Graphics.DrawImage(Properties.Resources.Gear9, r.Width - Control2.ScaleX(10), Control2.ScaleY(2));
 				}
 				else if (ComponentPart != null && ComponentPart.IsFilterActivated == false && !string.IsNullOrWhiteSpace(ComponentPart.FilterCode))
 				{
-					pevent.Graphics.DrawImage(Resources.Gear9Deactivated, r.Width - Control2.ScaleX(10), Control2.ScaleY(2));
+					pevent.Graphics.DrawImage(Properties.Resources.Gear9Deactivated, r.Width - Control2.ScaleX(10), Control2.ScaleY(2));
 				}
 
 				// Failure text is red in both states. Otherwise the text is white on the selected

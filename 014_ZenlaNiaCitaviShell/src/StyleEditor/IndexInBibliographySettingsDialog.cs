@@ -19,7 +19,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
       // In the designer no style is loaded and _citationStyle stays null.
       if (Environment.DesignTime) return;
 
-      Icon = Resources.App3;
+      Icon = Properties.Resources.App3;
       _citationStyle = citationStyle;
 
       Initialize();

@@ -144,7 +144,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             // _citationStyle stays null there.
             if (!Environment.DesignTime)
             {
-                this.Icon = Resources.CitaviProgramIcon;
+                this.Icon = Properties.Resources.CitaviProgramIcon;
                 _citationStyle = citationStyle;
                 Initialize();
             }

@@ -42,7 +42,8 @@ namespace ZenlaNia.Citavi.DataExchange.RightFind
         public RightFindClient()
         {
             _httpClient = new HttpClient();
-            _httpClient.BaseAddress = new Uri(ApiUrl);
+            // The service address can be pointed elsewhere with the RightFindApiUrl application setting.
+            _httpClient.BaseAddress = new Uri(System.Configuration.ConfigurationManager.AppSettings["RightFindApiUrl"] ?? ApiUrl);
             _httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
         }
 

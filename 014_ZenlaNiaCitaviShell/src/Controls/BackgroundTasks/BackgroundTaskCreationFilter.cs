@@ -110,28 +110,28 @@ namespace ZenlaNia.Citavi.Shell.Controls.BackgroundTasks
         if (row == null)
           return;
 
-        image.Image = Control2.ScaleBitmap(Resources.Cancel_16x);
+        image.Image = Control2.ScaleBitmap(Properties.Resources.Cancel_16x);
         // Distance of the button's left edge from the header's right edge.
         var paddingRightX = Control2.ScaleX(8);
 
         switch (row.CurrentStatus)
         {
           case BackgroundTaskDisplayItem.Status.Faulted:
-            image.Image = Control2.ScaleBitmap(Resources.Close_White_16x);
+            image.Image = Control2.ScaleBitmap(Properties.Resources.Close_White_16x);
             image.ToolTipItem = new BackgroundTaskTooltipItem(BackgroundTaskTooltipItem.ToolTipContext.Close);
             var imageRetry = new ImageAndTextButtonUIElement(parent);
             imageRetry.ElementClick += RetryAllClick;
             imageRetry.Style = UIElementButtonStyle.Borderless;
             imageRetry.Appearance = _buttonAppearance;
             imageRetry.ToolTipItem = new BackgroundTaskTooltipItem(BackgroundTaskTooltipItem.ToolTipContext.Retry);
-            imageRetry.Image = Control2.ScaleBitmap(Resources.Retry_White_16x);
+            imageRetry.Image = Control2.ScaleBitmap(Properties.Resources.Retry_White_16x);
             parent.ChildElements.Add(imageRetry);
             // The retry button sits 22 px further left, beside the close button.
             imageRetry.Rect = new Rectangle(Control2.ScaleX(parent.Rect.Width) - paddingRightX - Control2.ScaleX(22), Control2.ScaleY(parent.Rect.Y), Control2.ScaleX(20), Control2.ScaleY(20));
             break;
 
           case BackgroundTaskDisplayItem.Status.Suceeded:
-            image.Image = Control2.ScaleBitmap(Resources.Close_White_16x);
+            image.Image = Control2.ScaleBitmap(Properties.Resources.Close_White_16x);
             image.ToolTipItem = new BackgroundTaskTooltipItem(BackgroundTaskTooltipItem.ToolTipContext.Close);
             break;
 
@@ -140,7 +140,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.BackgroundTasks
             // element is never added.
             if (!row.SourceItem.IsCancelable)
               return;
-            image.Image = Control2.ScaleBitmap(Resources.Cancel_16x);
+            image.Image = Control2.ScaleBitmap(Properties.Resources.Cancel_16x);
             // The cancel button sits 3 px further left than the close button.
             paddingRightX += Control2.ScaleX(3);
             image.ToolTipItem = new BackgroundTaskTooltipItem(BackgroundTaskTooltipItem.ToolTipContext.Cancel);

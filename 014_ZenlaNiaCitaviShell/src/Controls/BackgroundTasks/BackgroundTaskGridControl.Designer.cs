@@ -59,10 +59,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.BackgroundTasks
       switch (context)
       {
         case BackgroundTaskGridControlContext.Succeeded:
-          imagePictureBox.Image = Control2.ScaleBitmap(Resources.StatusOK_16x);
+          imagePictureBox.Image = Control2.ScaleBitmap(Properties.Resources.StatusOK_16x);
           break;
         case BackgroundTaskGridControlContext.Faulted:
-          imagePictureBox.Image = Control2.ScaleBitmap(Resources.StatusFaulted_16x);
+          imagePictureBox.Image = Control2.ScaleBitmap(Properties.Resources.StatusFaulted_16x);
           break;
       }
     }

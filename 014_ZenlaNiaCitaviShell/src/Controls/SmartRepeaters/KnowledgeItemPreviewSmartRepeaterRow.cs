@@ -306,7 +306,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 					{
 						Visible = false,
 						Size = Control2.GetSize(24, false),
-						Image = Resources.OpenInWindow
+						Image = Properties.Resources.OpenInWindow
 					};
 
 					// The button can be built before OnCreateControl has run, so the tooltip is
@@ -830,14 +830,14 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 					if (hasLink)
 					{
 						ChainMenuButton.Visible = true;
-						ChainMenuButton.Image = Control2.ScaleBitmap(Resources.Chain);
+						ChainMenuButton.Image = Control2.ScaleBitmap(Properties.Resources.Chain);
 						CreateToolTip();
 						_toolTip.SetToolTip(ChainMenuButton, ControlTexts.KnowledgeItemSmartRepeaterRow_ChainButton_ToolTipText);
 					}
 					else if (canCreateLink)
 					{
 						ChainMenuButton.Visible = true;
-						ChainMenuButton.Image = Control2.ScaleBitmap(Resources.ChainBroken);
+						ChainMenuButton.Image = Control2.ScaleBitmap(Properties.Resources.ChainBroken);
 						CreateToolTip();
 						_toolTip.SetToolTip(ChainMenuButton, ControlTexts.KnowledgeItemSmartRepeaterRow_ChainButtonBroken_ToolTipText);
 					}

@@ -69,7 +69,7 @@ namespace ZenlaNia.Citavi.Shell
 					switch (EditorType)
 					{
 						case AddressableTextEditorType.Word:
-							_footnoteIcon = Resources.InsertFootnote;
+							_footnoteIcon = Properties.Resources.InsertFootnote;
 							break;
 
 						default:
@@ -145,40 +145,40 @@ namespace ZenlaNia.Citavi.Shell
 					switch (EditorType)
 					{
 						case AddressableTextEditorType.LEd:
-							_inTextIcon = Resources.LEd;
+							_inTextIcon = Properties.Resources.LEd;
 							break;
 
 						case AddressableTextEditorType.LyX:
-							_inTextIcon = Resources.LyX;
+							_inTextIcon = Properties.Resources.LyX;
 							break;
 
 						case AddressableTextEditorType.TeXnicCenter:
-							_inTextIcon = Resources.TeXCntr;
+							_inTextIcon = Properties.Resources.TeXCntr;
 							break;
 
 						case AddressableTextEditorType.TeXMaker:
 						case AddressableTextEditorType.TeXMaker2:
-							_inTextIcon = Resources.TeXMaker;
+							_inTextIcon = Properties.Resources.TeXMaker;
 							break;
 
 						case AddressableTextEditorType.TeXworks:
-							_inTextIcon = Resources.TeXworks;
+							_inTextIcon = Properties.Resources.TeXworks;
 							break;
 
 						case AddressableTextEditorType.WinEdt:
-							_inTextIcon = Resources.WinEdt;
+							_inTextIcon = Properties.Resources.WinEdt;
 							break;
 
 						case AddressableTextEditorType.WinShell:
-							_inTextIcon = Resources.WinShell;
+							_inTextIcon = Properties.Resources.WinShell;
 							break;
 
 						case AddressableTextEditorType.Word:
-							_inTextIcon = Resources.Word;
+							_inTextIcon = Properties.Resources.Word;
 							break;
 
 						default:
-							_inTextIcon = Resources.InsertPlaceholder;
+							_inTextIcon = Properties.Resources.InsertPlaceholder;
 							break;
 					}
 				}

@@ -57,8 +57,8 @@ namespace ZenlaNia.Citavi.Shell
     /// </summary>
     static Label1UIElement()
     {
-      _label = Resources.Label1;
-      _labelWhite = Resources.Label1White;
+      _label = Properties.Resources.Label1;
+      _labelWhite = Properties.Resources.Label1White;
 
       _imageWidth = Control2.ScaleProportional(_label.Width);
       _imageHeight = Control2.ScaleProportional(_label.Height);

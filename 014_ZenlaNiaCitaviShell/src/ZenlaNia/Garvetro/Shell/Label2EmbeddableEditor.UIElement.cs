@@ -61,8 +61,8 @@ namespace ZenlaNia.Citavi.Shell
     /// </summary>
     static Label2UIElement()
     {
-      _label = Resources.Label2;
-      _labelWhite = Resources.Label2White;
+      _label = Properties.Resources.Label2;
+      _labelWhite = Properties.Resources.Label2White;
 
       _imageWidth = Control2.ScaleProportional(_label.Width);
       _imageHeight = Control2.ScaleProportional(_label.Height);

@@ -72,8 +72,8 @@ namespace ZenlaNia.Citavi.Shell
         : base(parentElement, owner, editor, ownerContext, includeEditElements, reserveSpaceForEditElements, drawOuterBorders, isToolTip)
     {
       // Bitmaps are set per instance here, unlike the label elements, which share theirs.
-      _noStar = Resources.RatingNoStar12px;
-      _star = Resources.RatingOneStar12px;
+      _noStar = Properties.Resources.RatingNoStar12px;
+      _star = Properties.Resources.RatingOneStar12px;
 
       _imageWidth = Control2.ScaleProportional(_star.Width);
       _imageHeight = Control2.ScaleProportional(_star.Height);

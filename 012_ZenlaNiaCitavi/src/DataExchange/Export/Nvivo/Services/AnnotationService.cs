@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 
 namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Services
 {
+    using Annotation = Models.Annotation;
+
     public class AnnotationService : IAnnotationService
     {
         #region Fields
