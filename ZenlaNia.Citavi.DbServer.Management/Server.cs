@@ -79,6 +79,11 @@ namespace ZenlaNia.Citavi.DbServer.Management
 		/// </summary>
 		public string Name { get; }
 
+		/// <summary>
+		/// The major version of the server's product (11 for SQL Server 2012); 0 until the server was reached.
+		/// </summary>
+		internal int ProductMajorVersion { get; private set; }
+
 		public ServerProperties Properties { get; }
 
 		#endregion
@@ -101,6 +106,9 @@ namespace ZenlaNia.Citavi.DbServer.Management
 					command.CommandText = "select state_desc from sys.databases where name = @Name";
 					command.Parameters.AddWithValue("@Name", Database.Name);
 					Database.IsOnline = string.Equals(await command.ExecuteScalarAsync(cancellationToken) as string, "ONLINE", StringComparison.OrdinalIgnoreCase);
+
+					command.CommandText = "select cast(parsename(cast(serverproperty('ProductVersion') as nvarchar(128)), 4) as int)";
+					ProductMajorVersion = Convert.ToInt32(await command.ExecuteScalarAsync(cancellationToken));
 
 					command.CommandText = "select cast(serverproperty('EngineEdition') as int)";
 					switch (Convert.ToInt32(await command.ExecuteScalarAsync(cancellationToken)))

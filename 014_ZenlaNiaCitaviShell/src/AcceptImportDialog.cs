@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Shell.ViewSpecific;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using System;

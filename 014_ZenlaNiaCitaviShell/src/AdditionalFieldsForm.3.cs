@@ -1,10 +1,8 @@
 using ZenlaNia.AI.Desktop;
-using ZenlaNia.AI.Models;
 using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Icons;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Properties;
-using ZenlaNia.Citavi.Shell.ViewModels;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

@@ -1,6 +1,5 @@
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Metadata.Sources;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

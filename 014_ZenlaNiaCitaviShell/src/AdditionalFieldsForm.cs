@@ -1,7 +1,6 @@
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls.Help;
-using ZenlaNia.Citavi.Shell.Extension;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Logging;

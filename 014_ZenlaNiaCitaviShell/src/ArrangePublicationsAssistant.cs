@@ -4,7 +4,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.Controls;
-using ZenlaNia.Citavi.Shell.ViewExtensions;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

@@ -9,7 +9,6 @@ using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
-using ZenlaNia.Win32;
 
 namespace ZenlaNia.Citavi.Shell
 {

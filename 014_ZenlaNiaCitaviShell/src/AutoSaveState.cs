@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Localization;
 using ZenlaNia.Controls;
 using Infragistics.Win.UltraWinToolbars;
 using System.Security;

@@ -1,14 +1,11 @@
-using ZenlaNia.AddOns;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Licensing;
-using ZenlaNia.Citavi.RuleEngine;
 using ZenlaNia.Drawing;
 using ZenlaNia.Net;
 using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.ProgrammingInterface;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Threading;

@@ -18,7 +18,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZenlaNia.ComponentModel;
 using ZenlaNia.Citavi.Shell;
-using ZenlaNia.Citavi.Settings.Options;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Localization;
 using System.Windows.Forms;
 
 namespace ZenlaNia.Citavi.Shell

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using ZenlaNia.Citavi.DataProviders;
-using ZenlaNia.Citavi.Localization;
 using Infragistics.Win.UltraWinSchedule;
 
 

@@ -2,7 +2,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
-using ZenlaNia.Defaults;
 using ZenlaNia.Resources;
 using System;
 using System.Collections.Generic;

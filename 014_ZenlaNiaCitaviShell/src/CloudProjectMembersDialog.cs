@@ -4,7 +4,6 @@ using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Theme;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using System;

@@ -1,5 +1,3 @@
-using ZenlaNia.Citavi.Citations.Commands;
-using ZenlaNia.Citavi.Localization;
 using System;
 using System.Windows.Forms;
 

@@ -1,6 +1,5 @@
 using ZenlaNia.Drawing;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.Localization;
 using ZenlaNia.Citavi.Shell.Controls;
 
 

@@ -4,7 +4,6 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi;
 using ZenlaNia.WordProcessing;
 using ZenlaNia.Citavi.Composition;
-using ZenlaNia.WordProcessing.WinWord;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -9,8 +9,6 @@ using System.Windows.Forms;
 using ZenlaNia.Citavi.Metadata;
 using System.Linq;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Controls.Shell;
-using ZenlaNia.Controls.Themes;
 using ZenlaNia.Citavi.Composition;
 
 

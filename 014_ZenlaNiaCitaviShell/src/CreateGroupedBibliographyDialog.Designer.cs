@@ -2,7 +2,6 @@ using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Controls.ColorScheme;
 using Infragistics.Win;
 
 namespace ZenlaNia.Citavi.Shell

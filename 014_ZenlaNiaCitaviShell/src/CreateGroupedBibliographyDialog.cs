@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Controls.ColorScheme;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.Controls.Wpf;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using static ZenlaNia.Controls.LocalizationSupport;

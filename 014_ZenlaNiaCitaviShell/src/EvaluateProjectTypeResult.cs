@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Remoting;
 
 namespace ZenlaNia.Citavi.Shell
 {

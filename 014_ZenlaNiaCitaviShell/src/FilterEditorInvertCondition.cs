@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using ZenlaNia.Citavi.GroupProviders;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 

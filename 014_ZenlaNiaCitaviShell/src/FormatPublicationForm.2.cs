@@ -14,7 +14,6 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Controls;
 using ZenlaNia.IO;
 using ZenlaNia.Resources;
-using ZenlaNia.WordProcessing.WinWord;
 using Application = System.Windows.Forms.Application;
 using Control = System.Windows.Forms.Control;
 using Word = Microsoft.Office.Interop.Word;

@@ -9,7 +9,6 @@ using ZenlaNia.Citavi.Properties;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Commands;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using System;
@@ -17,15 +16,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ZenlaNia.WordProcessing.Plugins;
 using ZenlaNia.Controls.Dialogs;
 using ZenlaNia.WordProcessing;
-using ZenlaNia.Citavi.Shell.ViewControls;
-using ZenlaNia.Citavi.Citations.Word;
-using ZenlaNia.Citavi.Shell.Dialogs.CitationEditorDialogs;
-using ZenlaNia.Citavi.Shell.Dialogs.Settings;
 using ZenlaNia.Collections;
-using ZenlaNia.Citavi.Shell.Commands.CommandParameterValues;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Collections;
 using ZenlaNia.Collections;
 using ZenlaNia.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZenlaNia.Citavi.Collections;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -9,7 +9,6 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Shell.Tools;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

@@ -1,12 +1,9 @@
-using ZenlaNia.AddIn;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Models;
 using ZenlaNia.Collections;
 using ZenlaNia.Collections.Generic;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.IO;
-using ZenlaNia.Text;
 using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using System.Management;
@@ -24,15 +21,12 @@ using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.WordAddIn;
 using ZenlaNia.Pdf;
-using ZenlaNia.Text.CitationProvider;
 using File = ZenlaNia.IO.File;
 using Folder = ZenlaNia.IO.Folder;
 using Label = ZenlaNia.Controls.Label;
 using MessageBox = System.Windows.Forms.MessageBox;
 using UltraTreeNode = Infragistics.Win.UltraWinTree.UltraTreeNode;
 using Directory = ZenlaNia.IO.Directory;
-using BRA.Models;
-using BRA;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

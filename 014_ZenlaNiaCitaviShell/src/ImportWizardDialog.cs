@@ -6,7 +6,6 @@ using System.Text;
 using System.Text.Json;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTabControl;
-using ZenlaNia.Citavi.Data;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls.DataExchange;

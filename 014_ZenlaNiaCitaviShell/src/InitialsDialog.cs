@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Exceptions;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Collections;
 using ZenlaNia.Collections.Specialized;

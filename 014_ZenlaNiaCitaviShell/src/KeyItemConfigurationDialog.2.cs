@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.BibTeXCitationKey;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.RecordManipulation;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 

@@ -1,6 +1,5 @@
 #region Using Directives
 
-using ZenlaNia.Citavi.Dialogs;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

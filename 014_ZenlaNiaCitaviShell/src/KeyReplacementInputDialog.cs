@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System;
-using ZenlaNia.Citavi.Dialogs;
 using System.Windows.Forms;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

@@ -8,20 +8,12 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Data.WordIntegration;
-using ZenlaNia.Citavi.Shell.Controls.BottomArea.SourceImport;
-using ZenlaNia.Citavi.Shell.Dialogs.CustomTemplates;
-using ZenlaNia.Citavi.Shell.Dialogs.SourceImport;
-using ZenlaNia.Citavi.Shell.Forms.Dialogs;
-using ZenlaNia.Citavi.Shell.Forms.Settings;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.Commands;
 using ZenlaNia.Drawing;
 using ZenlaNia.Logging;
 using ZenlaNia.Resources;
-using ZenlaNia.Citavi.Shell.Presenters.InformationCenter;
 using ZenlaNia.Collections;
-using ZenlaNia.Helpers;
 
 namespace ZenlaNia.Citavi.Shell
 {

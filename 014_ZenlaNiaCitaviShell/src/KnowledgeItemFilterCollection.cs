@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using ZenlaNia.Citavi.Daemons;
 using ZenlaNia.Citavi.Search;
-using ZenlaNia.Citavi.ViewModel;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;

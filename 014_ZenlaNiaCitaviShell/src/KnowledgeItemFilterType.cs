@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Collections;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -1,16 +1,11 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Metadata.Sync;
 using ZenlaNia.Citavi.Properties;
-using ZenlaNia.Citavi.Shell.Analytics;
-using ZenlaNia.Citavi.Shell.Avalon;
 using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Citavi.Styles;
-using ZenlaNia.Citavi.Utilities;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.EventArguments;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.WordProcessing;
 using System;

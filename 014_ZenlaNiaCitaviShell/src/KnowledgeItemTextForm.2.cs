@@ -1,21 +1,10 @@
-using ZenlaNia.Citavi.Models;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
-using ZenlaNia.Citavi.Shell.Controls.EntitiesListView;
-using ZenlaNia.Citavi.Shell.Forms.Editors;
-using ZenlaNia.Citavi.Shell.ProjectShellFormExtensions;
 using ZenlaNia.Citavi.Shell.Providers;
-using ZenlaNia.Citavi.ViewModels.Wpf;
-using ZenlaNia.Citavi.ViewModels.Wpf.QuickMapperViewModels;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Shell.WindowsHook.MouseAndKeyboard;
-using ZenlaNia.Citavi.Shell.WindowsHook.MouseAndKeyboard.Events;
-using ZenlaNia.Citavi.Shell.WindowsHook.MouseAndKeyboard.Implementation;
-using ZenlaNia.Citavi.WordAddin;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.Commands;
-using ZenlaNia.Controls.EditorKeyListener;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Drawing;
 using ZenlaNia.WordProcessing;
@@ -26,12 +15,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.AddIn;
-using ZenlaNia.Citavi.Models.Localization;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using Citavi.InAppMessages.Models;
-using ZenlaNia.Citavi.Shell.ProjectShellFormExtensions.AICore;
-using ZenlaNia.Citavi.Shell.ProjectShellFormExtensions.AICore.ProjectAddIns.AICoreProject;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -6,9 +6,7 @@ using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Collaboration;
 using ZenlaNia.WordProcessing;
-using ZenlaNia.Win32;
 using SharpWordAddInHost = ZenlaNia.Citavi.WordAddIn.Interop.WordAddInHost;
 
 #region Aliased Namespaces
@@ -16,7 +14,6 @@ using SharpWordAddInHost = ZenlaNia.Citavi.WordAddIn.Interop.WordAddInHost;
 using UI = ZenlaNia.Resources;
 using S = ZenlaNia.Citavi.Shell.Properties.Resources;
 using I = ZenlaNia.Resources.Icons;
-using ZenlaNia.Win32.Controls;
 
 #endregion
 

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.ViewModels;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;
 

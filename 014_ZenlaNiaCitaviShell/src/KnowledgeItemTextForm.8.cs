@@ -2,10 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Shell.Ribbons;
-using ZenlaNia.Citavi.Shell.ViewServices;
 using ZenlaNia.Controls;
-using ZenlaNia.Win32;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -1,6 +1,5 @@
 using System;
 using ZenlaNia.Controls;
-using ZenlaNia.Citavi.Localization;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Annotations;
 using ZenlaNia.Citavi.Citations;
@@ -11,12 +10,9 @@ using ZenlaNia.Controls.Collections;
 using System.Drawing.Drawing2D;
 using System.ComponentModel.Design;
 using ZenlaNia.Citavi.Shell.Commands;
-using ZenlaNia.Commands;
-using ZenlaNia.Citavi.Citations.Commands;
 using ZenlaNia.Citavi.Shell.Controls;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win;
-using ZenlaNia.Citavi.Controls.Collections;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -3,9 +3,7 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.Reflection;
 using ZenlaNia.Resources;
-using ZenlaNia.Services;
 
 using System;
 using System.ComponentModel;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Citavi.Shell.Localizable;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -1,7 +1,6 @@
 using System.Linq;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Citavi.Shell.Localizable;
 using ZenlaNia.Citavi.Metadata;
 
 namespace ZenlaNia.Citavi.Shell

@@ -6,7 +6,6 @@ using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Drawing;
-using ZenlaNia.RegularExpressions;
 using ZenlaNia.Resources;
 using System;
 using System.Collections.Generic;

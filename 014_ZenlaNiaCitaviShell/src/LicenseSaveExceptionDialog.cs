@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.Shell.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Resources;
 using ZenlaNia.Controls;

@@ -9,9 +9,7 @@ using ZenlaNia.Citavi.Metadata;
 using Application = ZenlaNia.Citavi.CitaviApplicationContext;
 using OutlookStyleBand = Infragistics.Win.UltraWinExplorerBar.OutlookStyleBand;
 using OutlookStyleBandTabItem = Infragistics.Win.UltraWinExplorerBar.OutlookStyleBandTabItem;
-using ZenlaNia.Citavi.Shell.Diagnostics;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
-using ZenlaNia.Citavi.Shell.ViewModels;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Providers;
 

@@ -5,13 +5,11 @@ namespace ZenlaNia.Citavi.Shell
 	using System.Linq;
 	using System.Windows.Forms;
 
-	using ZenlaNia.Citavi.Shell.Preview.Overview;
     using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
     using ZenlaNia.Citavi.Shell.Controls.Preview;
 
     using System.Threading.Tasks;
     using System.Threading;
-    using Citavi.Generators;
     using ZenlaNia.ApplicationInsights;
     using ZenlaNia.Controls;
     using ShellResources = Properties.Resources;

@@ -16,36 +16,18 @@ using Infragistics.Win.UltraWinStatusBar;
 using Infragistics.Win.UltraWinToolbars;
 using Microsoft.WindowsAPICodePack.Taskbar;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Azure.Cloud;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Metadata.Reports;
-using ZenlaNia.Citavi.Models;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Shell.Controls.ExplorerBars;
-using ZenlaNia.Citavi.Shell.Controls.Menu;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
-using ZenlaNia.Citavi.Shell.Controls.ReferenceEditor;
-using ZenlaNia.Citavi.Shell.Controls.ReferenceEditor.Editors;
-using ZenlaNia.Citavi.Shell.Controls.ReferenceEditor.Navigation;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
-using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters.ItemInfoProviders;
-using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters.Overview;
-using ZenlaNia.Citavi.Shell.Controls.TableOfContentsEditor;
-using ZenlaNia.Citavi.Shell.Controls.Wpf.WebBrowserControl.AI;
-using ZenlaNia.Citavi.Shell.Forms;
 using ZenlaNia.Citavi.Shell.Presenters;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Shell.ProtoForms.ReferenceEditor;
-using ZenlaNia.Citavi.Shell.Repeaters;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Skinning;
-using ZenlaNia.Controls.WordProcessor.ThinkTank;
 using ZenlaNia.Desktop;
 using ZenlaNia.Logging;
 using ZenlaNia.Resources;
-using ZenlaNia.WordAutomation;
 
 namespace ZenlaNia.Citavi.Shell
 {

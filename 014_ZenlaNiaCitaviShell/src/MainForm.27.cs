@@ -11,23 +11,15 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinTabbedMdi;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.DataProvider;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Common.Dock;
-using ZenlaNia.Controls.Common.TabWell;
 using ZenlaNia.Collections.Generic;
 using ZenlaNia.Search;
-using ZenlaNia.Citavi.Shell.Controllers;
-using ZenlaNia.Controls.Renderers;
-using ZenlaNia.AddIn;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;
-using ZenlaNia.Resources.Desktop;
 using ZenlaNia.WordProcessing;
 using WebSearchEngine = ZenlaNia.Search.WebSearchEngine;
 using WebSearchEngineCollection = ZenlaNia.Search.WebSearchEngineCollection;
-using ZenlaNia.OpenSourceProjects;
 using ZenlaNia.IO;
 using ZenlaNia.Citavi.Shell.Widgets;
 using Application = System.Windows.Forms.Application;
@@ -40,14 +32,10 @@ using WebBrowser = ZenlaNia.Controls.WebBrowser;
 #if !NoWord
 using ZenlaNia.Citavi.WordAddIn;
 #endif
-using ZenlaNia.Citavi.Shell.Controllers.Extenions;
-using ZenlaNia.Citavi.Forms.Extensions;
 using System.Windows.Interop;
-using ZenlaNia.Citavi.Controls.Wpf.Converters;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Citavi.Shell.Helpers;
-using ZenlaNia.Citavi.ViewModels.Widgets.AI;
 using ZenlaNia.AI.Desktop;
 using Microsoft.CodeAnalysis;
 

@@ -1,13 +1,8 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.ApplicationInsights.Verbose;
-using ZenlaNia.Citavi.Commands;
-using ZenlaNia.Citavi.Projects;
 using ZenlaNia.Citavi.Shell.Commands;
-using ZenlaNia.Citavi.Shell.Commands.Navigation;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using ZenlaNia.Citavi.Shell.ExplorerBarGroups;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections.Specialized;
 using ZenlaNia.Controls;

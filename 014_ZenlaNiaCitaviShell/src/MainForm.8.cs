@@ -3,7 +3,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
-using ZenlaNia.Citavi.Shell.Controls.Grids;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Collections;

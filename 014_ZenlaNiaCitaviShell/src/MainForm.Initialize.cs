@@ -12,7 +12,6 @@ using Infragistics.Win.UltraWinTree;
 using System.Collections.Generic;
 using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Shell.Services;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using Infragistics.Win.UltraWinExplorerBar;

@@ -10,7 +10,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Collections;
-using ZenlaNia.Conversion;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Logging;

@@ -5,7 +5,6 @@ using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Shell.Stores;
 using ZenlaNia.Resources;
 
 namespace ZenlaNia.Citavi.Shell

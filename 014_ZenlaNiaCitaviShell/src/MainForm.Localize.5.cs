@@ -1,10 +1,6 @@
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Shell.Controls.AiAssistant;
-using ZenlaNia.Citavi.Shell.ViewModels;
 using ZenlaNia.Citavi.Controls.Wpf;
-using ZenlaNia.Citavi.Tasks;
-using ZenlaNia.Citavi.ViewModels;
 using ZenlaNia.Resources;
 using ZenlaNia.Security;
 using System;

@@ -15,11 +15,9 @@ namespace ZenlaNia.Citavi.Shell
     using ZenlaNia.Citavi.Shell.Controls;
     using ZenlaNia.Citavi.Shell.Controls.Preview;
     using ZenlaNia.Citavi.Shell.Dialogs;
-    using ZenlaNia.Citavi.Shell.ProjectsHub;
     using ZenlaNia.Citavi.Shell.Properties;
     using ZenlaNia.Collections;
     using ZenlaNia.Collections.Specialized;
-    using ZenlaNia.Concurrency;
     using ZenlaNia.Controls;
     using ZenlaNia.Data;
     using ZenlaNia.Diagnostics;
@@ -30,8 +28,6 @@ namespace ZenlaNia.Citavi.Shell
     using System.Linq;
     using System.Windows.Forms;
     using System.Windows.Input;
-    using ZenlaNia.Azure.Licensing;
-    using ZenlaNia.Citavi.Compression;
     using ZenlaNia.Controls.Dialogs;
     using Infragistics.Win;
     using ZenlaNia.Controls.WordProcessor;

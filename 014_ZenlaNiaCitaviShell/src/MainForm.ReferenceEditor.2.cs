@@ -4,29 +4,23 @@ using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.Controls.RichText;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
-using ZenlaNia.Citavi.Shell.ViewModels;
 using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.Citavi.ViewModels;
 
 using ZenlaNia.Logging;
 using ZenlaNia.Resources;
-using ZenlaNia.Win32;
 
 using System.Text.RegularExpressions;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using ZenlaNia.Citavi.Shell.Filters;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using CitaviBrowserExtensionHelper;
 namespace ZenlaNia.Citavi.Shell
 {
     public partial class MainForm : ISupportReferenceSelection

@@ -8,27 +8,20 @@ using ZenlaNia.Citavi;
 using ZenlaNia.Collections;
 using ZenlaNia.Collections.Specialized;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Wpf;
 using ZenlaNia.Net.Http;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Microsoft.WindowsAPICodePack.Dialogs.Controls;
-using ZenlaNia.Citavi.Collaboration;
 using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.Shell.Controls;
-using ZenlaNia.Citavi.Shell.Controls.ReferenceEditor;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using ZenlaNia.Citavi.Shell.ValueInputControls;
-using ZenlaNia.Net.Http.Headers;
 using ZenlaNia.WordProcessing;
 using ZenlaNia.Collections.Generic;
 using ZenlaNia.Drawing;
 using Symbol = ZenlaNia.Citavi.Symbol;
 using ZenlaNia.Citavi.Shell.HelperClasses;
-using ZenlaNia.Citavi.Shell.HelperClasses.Job;
-using ZenlaNia.Citavi.Shell.Dialogs.CloudProjects;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -9,15 +9,12 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using ZenlaNia.Citavi.Shell.Managers;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Shell.Controls.Hosts;
 using ZenlaNia.Collections.Generic;
-using ZenlaNia.Helpers;
 using Microsoft.WindowsAPICodePack.Shell;
 
 namespace ZenlaNia.Citavi.Shell

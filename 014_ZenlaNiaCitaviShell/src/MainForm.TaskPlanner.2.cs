@@ -10,7 +10,6 @@ using Infragistics.Win.UltraWinToolTip;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Shell.Services;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;

@@ -1,6 +1,4 @@
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Shell.Ribbons;
-using ZenlaNia.Citavi.Shell.Ribbons.Filtering;
 using ZenlaNia.Shell;
 using System;
 using System.Collections.Generic;

@@ -1,14 +1,7 @@
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Connect;
-using ZenlaNia.Citavi.Metadata.ConnectionSettings;
 using ZenlaNia.Citavi.Properties;
-using ZenlaNia.Citavi.Remoting.Proxies;
-using ZenlaNia.Citavi.Remoting.Proxies.Security;
-using ZenlaNia.Net.Security;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Licensing;
-using ZenlaNia.Citavi.Shell.Ribbons;
-using ZenlaNia.Citavi.Shell.Services;
 using ZenlaNia.Licensing;
 using ZenlaNia.Shell;
 using System;

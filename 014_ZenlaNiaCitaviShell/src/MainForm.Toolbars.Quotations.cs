@@ -1,7 +1,4 @@
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Shell.Ribbons;
-using ZenlaNia.Citavi.Shell.Ribbons.Filtering;
-using ZenlaNia.Citavi.Shell.Services;
 using ZenlaNia.Controls;
 using ZenlaNia.Shell;
 using System;

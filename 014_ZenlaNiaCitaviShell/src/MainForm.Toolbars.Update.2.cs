@@ -7,7 +7,6 @@ using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Metadata.Enums;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Collections;

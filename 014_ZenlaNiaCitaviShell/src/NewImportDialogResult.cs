@@ -1,17 +1,13 @@
 using Microsoft.Office.Interop.Word;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Localization;
 using ZenlaNia.Net.Http;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Collections;
 using ZenlaNia.Citavi.Properties;
 using Infragistics.Win.UltraWinTree;
-using ZenlaNia.Citavi.Shell.Dialogs.Import;
-using ZenlaNia.AddOn;
 using System.Windows.Forms;
 using ZenlaNia.Controls;
 using Infragistics.Win.UltraWinGrid;
-using ZenlaNia.Controls.UltraWinGrid;
 using ZenlaNia.Drawing;
 using ZenlaNia.Windows.Forms;
 

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Settings;

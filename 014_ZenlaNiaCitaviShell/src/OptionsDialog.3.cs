@@ -1,13 +1,9 @@
-using ZenlaNia.AddinExpress.MR;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Collections;
-using ZenlaNia.Citavi.Connectors;
 using ZenlaNia.Citavi.Extensions;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.WordAddIn.Interop;
-using ZenlaNia.Citavi.WordAddIns;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.WordProcessing;

@@ -2,7 +2,6 @@ using Infragistics.Win.UltraWinTree;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Settings.DataAccess;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

@@ -15,7 +15,6 @@ using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Controls.Help;
-using ZenlaNia.Citavi.Shell.Forms.Options.ExportImportTransformer;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;

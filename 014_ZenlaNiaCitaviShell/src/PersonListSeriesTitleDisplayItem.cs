@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Shell.Localizable;
 using ZenlaNia.Controls;
 
 namespace ZenlaNia.Citavi.Shell

@@ -5,7 +5,6 @@ using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell;
-using ZenlaNia.Citavi.Shell.ProgressDialogs;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;

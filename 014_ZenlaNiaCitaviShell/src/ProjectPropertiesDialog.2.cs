@@ -1,4 +1,3 @@
-using Citavi.Forms.Statistics;
 using Infragistics.Win.UltraWinToolbars;
 using Microsoft.Data.ConnectionUI;
 using Microsoft.Data.SqlClient;
@@ -7,10 +6,7 @@ using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Resources;
-using ZenlaNia.Citavi.Shell.ProjectSettingsControls;
-using ZenlaNia.Connections;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.WpfInterop;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using System;

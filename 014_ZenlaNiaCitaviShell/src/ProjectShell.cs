@@ -11,8 +11,6 @@ using ZenlaNia.Citavi.DataExchange;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Controls;
-using ZenlaNia.Commands;
-using ZenlaNia.Citavi.Dialogs;
 using Control = System.Windows.Forms.Control;
 using ZenlaNia.Collections;
 using ZenlaNia.Desktop;

@@ -22,14 +22,12 @@ using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Pdf;
-using ZenlaNia.PowerPoint;
 using ZenlaNia.WordProcessing;
 using Enumerable = System.Linq.Enumerable;
 using ReferenceContext = ZenlaNia.Citavi.ReferenceContext;
 using FontStyle = ZenlaNia.Drawing.FontStyle;
 using ZenlaNia.Shell;
 using Infragistics.Win.UltraWinGrid.DocumentExport;
-using ZenlaNia.Citavi.Tasks;
 using Infragistics.Win.UltraWinTree;
 
 namespace ZenlaNia.Citavi.Shell

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Commands;
-using ZenlaNia.Commands;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;

@@ -1,7 +1,6 @@
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Commands;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using System;

@@ -14,14 +14,10 @@ namespace ZenlaNia.Citavi.Shell
     using ZenlaNia.ApplicationInsights;
     using ZenlaNia.Citavi.Citations;
     using ZenlaNia.Citavi.Metadata;
-    using ZenlaNia.Citavi.Services.AI;
     using ZenlaNia.Citavi.Settings;
     using ZenlaNia.Citavi.Shell.Properties;
-    using ZenlaNia.Citavi.Shell.UI.Providers.Theme;
-    using ZenlaNia.Citavi.Tasks;
     using ZenlaNia.Citavi.Versioning;
     using ZenlaNia.Controls;
-    using ZenlaNia.Controls.Validation;
     using ZenlaNia.Resources;
     using System;
     using System.ComponentModel;

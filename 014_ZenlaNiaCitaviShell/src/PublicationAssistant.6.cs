@@ -12,7 +12,6 @@ using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Controls.Citation;
 using ZenlaNia.Controls;
 using ZenlaNia.WordProcessing;
-using ZenlaNia.WordProcessing.Office;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -9,23 +9,16 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.Metadata.DataTypes;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Citavi.Shell.Controls;
-using ZenlaNia.Citavi.Shell.Presentation;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.ViewModels;
 using ZenlaNia.Citavi.Citations;
 
 using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Citavi.Properties;
-using ZenlaNia.PlatformServices;
-using ZenlaNia.Citavi.Shell.Controls.ApplicationPanel.ReferenceEditor.Controls;
-using ZenlaNia.Citavi.Shell.Controls.Windows;
-using ZenlaNia.Citavi.Shell.Controls.ApplicationPanel.ReferenceEditor.Controls.WordProcessing;
 using System.Linq.Expressions;
 using ZenlaNia.Logging;
 

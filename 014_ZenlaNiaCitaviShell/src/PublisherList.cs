@@ -7,13 +7,11 @@ using System.Windows.Forms;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Controls;
-using ZenlaNia.Citavi.Shell.Extensions;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using Infragistics.Win.UltraWinGrid;
 using ZenlaNia.Resources;
-using ZenlaNia.Resources.Extensions;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 

@@ -1,6 +1,5 @@
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Citavi.Shell.Localizable;
 
 namespace ZenlaNia.Citavi.Shell
 {

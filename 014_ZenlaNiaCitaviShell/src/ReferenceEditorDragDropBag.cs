@@ -4,7 +4,6 @@ using Infragistics.Win.UltraWinGrid;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.ReferenceSources;
 using ZenlaNia.Controls;
 
 namespace ZenlaNia.Citavi.Shell

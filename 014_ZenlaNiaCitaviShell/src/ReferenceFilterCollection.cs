@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ZenlaNia.Citavi.Daemons;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 

@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.ViewModel;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;
 using System;

@@ -5,8 +5,6 @@ using System.Text;
 using System.Text.Json;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Search;
-using ZenlaNia.Citavi.Shell.Services;
-using ZenlaNia.Citavi.Shell.ViewModels;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 

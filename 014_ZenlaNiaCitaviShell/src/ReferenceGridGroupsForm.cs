@@ -6,7 +6,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.ViewModels;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
@@ -16,7 +15,6 @@ using System.Linq;
 using System.Windows.Forms;
 using UltraGridColumn = Infragistics.Win.UltraWinGrid.UltraGridColumn;
 using UltraGridBand = Infragistics.Win.UltraWinGrid.UltraGridBand;
-using ZenlaNia.Citavi.Linq;
 
 namespace ZenlaNia.Citavi.Shell
 {

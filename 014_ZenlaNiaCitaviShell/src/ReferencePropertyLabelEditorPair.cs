@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Citavi.DataProtection;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi;
 using System.Text;

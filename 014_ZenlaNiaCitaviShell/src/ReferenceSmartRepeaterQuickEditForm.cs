@@ -9,8 +9,6 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
-using ZenlaNia.Citavi.Shell.Forms;
-using ZenlaNia.Citavi.Shell.Providers.ProjectClipboardManagement;
 using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Collections;
 using ZenlaNia.Collections.Generic;

@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.Dto;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using System;

@@ -7,8 +7,6 @@ using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell;
-using ZenlaNia.Citavi.Shell.Forms.ContentRetrieval;
-using ZenlaNia.Citavi.ViewModels;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.Forms;
 using ZenlaNia.Drawing;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ZenlaNia.Controls;
-using ZenlaNia.Win32;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -6,12 +6,7 @@ using System.Globalization;
 using ZenlaNia.Citavi;
 using ZenlaNia.Collections;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Citations.Word;
-using ZenlaNia.Citavi.Citations.Word.Exceptions;
-using ZenlaNia.Citavi.Exceptions;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.Forms;
-using ZenlaNia.Citavi.Shell.Forms.Dialogs;
 using ZenlaNia.Citavi.Shell.Properties;
 
 using ActiproSoftware.SyntaxEditor;
@@ -20,7 +15,6 @@ using Infragistics.Win.UltraWinToolbars;
 
 using ZenlaNia.Drawing;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.ValueObjects.Snapshots;
 
 using ITextEditor = ZenlaNia.Controls.ITextEditor;
 

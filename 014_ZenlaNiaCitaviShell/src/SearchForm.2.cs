@@ -1,8 +1,6 @@
 using Infragistics.Win.UltraWinToolbars;
 using Newtonsoft.Json;
-using ZenlaNia.Citavi.Analysis;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Import;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.Search;

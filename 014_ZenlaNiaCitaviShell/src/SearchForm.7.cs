@@ -1,4 +1,3 @@
-using JetBrains.Annotations;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Search;
@@ -6,7 +5,6 @@ using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Observers;
-using ZenlaNia.Palettes;
 using ZenlaNia.WordProcessing;
 using System.Collections.Concurrent;
 using System.Linq;

@@ -12,8 +12,6 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Search;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Controls.Help;
-using ZenlaNia.Citavi.Tasks;
-using ZenlaNia.Citavi.ViewModels.Search;
 using ZenlaNia.Controls;
 using ZenlaNia.Logging;
 using Button = ZenlaNia.Controls.Button;

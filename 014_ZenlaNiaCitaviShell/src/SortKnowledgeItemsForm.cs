@@ -1,5 +1,4 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.ViewHelpers;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;

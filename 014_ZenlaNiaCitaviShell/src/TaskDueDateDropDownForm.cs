@@ -1,5 +1,4 @@
 using Infragistics.Win.UltraWinSchedule;
-using ZenlaNia.Drawing.Extensions;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,8 +1,6 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Commands;
 using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Shell.ProjectActivities;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;

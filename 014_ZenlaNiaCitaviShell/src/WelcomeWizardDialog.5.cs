@@ -1,5 +1,3 @@
-using ZenlaNia.Citavi.Shared;
-using ZenlaNia.Citavi.Shared.Tags;
 using ZenlaNia.Resources.Icons;
 using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Controls;

@@ -300,9 +300,16 @@ namespace Aspose.Words
 					red = green = blue = 0;
 				}
 				else if (c != '\r' && c != '\n')
+				{
+					if (bytes.Count > 0) { text.Append(_encoding.GetString(bytes.ToArray())); bytes.Clear(); }
 					text.Append(c);
+				}
 			}
 			Flush();
+			// The last \par ends the last paragraph; it does not open another one.
+			var body = _doc.LastSection.Body;
+			if (body.Paragraphs.Count > 1 && !body.LastParagraph.HasChildNodes)
+				body.LastParagraph.Remove();
 		}
 	}
 }

@@ -13,7 +13,6 @@ using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.Styles;
-using ZenlaNia.Citavi.Templates;
 using ZenlaNia.Citavi.WordAddIn;
 using ZenlaNia.Controls;
 using ZenlaNia.Logging;

@@ -2,11 +2,8 @@ using System;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.ViewModels;
-using ZenlaNia.Citavi.ViewModels.Widgets;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.Plugins;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor
 {

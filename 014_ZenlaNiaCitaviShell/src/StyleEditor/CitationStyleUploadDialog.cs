@@ -2,7 +2,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.IO.Compression;
 using ZenlaNia.Resources;
 using System;
 using System.Configuration;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
-using ZenlaNia.AppFramework;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Controls;
@@ -13,8 +12,6 @@ using Infragistics.Win.Misc;
 using System.Globalization;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.ViewModels;
-using ZenlaNia.Observation;
 using ZenlaNia.Resources;
 using FontStyle = ZenlaNia.Drawing.FontStyle;
 

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Shell.Resources;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.Helpers;
 using ZenlaNia.Drawing;

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Controls.Interfaces;
-using ZenlaNia.Drawing.Extensions;
 using Infragistics.Win.Misc;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor

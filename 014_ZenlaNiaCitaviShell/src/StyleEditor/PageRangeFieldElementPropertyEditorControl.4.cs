@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ZenlaNia.Resources;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Shell.Controls.Style;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor
 {

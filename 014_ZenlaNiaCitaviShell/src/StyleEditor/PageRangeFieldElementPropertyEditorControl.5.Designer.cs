@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinTabControl;
-using ZenlaNia.Citavi.ReferenceDataSources;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor
 {

@@ -1,7 +1,6 @@
 using ZenlaNia.Citavi.Citations;
 using ZenlaNiaDialog = ZenlaNia.Citavi.Resources.Dialog;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Interop;
 using ZenlaNia.Resources;
 using System;
 using System.Drawing;

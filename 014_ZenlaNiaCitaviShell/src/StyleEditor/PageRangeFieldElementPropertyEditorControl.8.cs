@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.Misc;
-using ZenlaNia.Citavi.StyleElements;
 using Infragistics.Win;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor

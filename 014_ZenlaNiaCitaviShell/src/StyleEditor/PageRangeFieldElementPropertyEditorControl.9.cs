@@ -1,7 +1,6 @@
 using ZenlaNia.Citavi.Citations;
 using System.Windows.Forms;
 using ZenlaNia.Drawing;
-using ZenlaNia.Citavi.Shell.Resources;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 

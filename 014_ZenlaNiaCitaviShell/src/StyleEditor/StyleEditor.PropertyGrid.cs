@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Styles;
-using ZenlaNia.Citavi.Styles.ComponentParts;
 using System.ComponentModel;
 using System.Security;
 using System.Windows.Forms;

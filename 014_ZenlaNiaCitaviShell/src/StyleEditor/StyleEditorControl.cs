@@ -9,7 +9,6 @@ using Label = ZenlaNia.Controls.Label;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Controls;
-using ZenlaNia.Citavi.Enums;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Collections;

@@ -3,7 +3,6 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.ViewModels;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.Helpers;
 using ZenlaNia.Drawing;

@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Tasks;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using System;

@@ -17,7 +17,6 @@ using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
-using ZenlaNia.Citavi.Shell.Forms;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;

@@ -15,15 +15,11 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinToolTip;
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.AzureAD;
 using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Logging;
 using ZenlaNia.Resources;
-using ZenlaNia.Citavi.Shell.Controls.Collector.ResearchNotesPreviewControl;
-using ZenlaNia.Controls.EventArguments;
-using ZenlaNia.Extensions.NET;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Editors
 {

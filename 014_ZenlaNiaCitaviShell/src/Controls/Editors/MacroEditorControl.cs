@@ -12,7 +12,6 @@ using ZenlaNia.Citavi.Shell.Scripting;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
-using ZenlaNia.Office;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;

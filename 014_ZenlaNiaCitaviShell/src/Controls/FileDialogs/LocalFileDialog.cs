@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Diagnostics;
 using System.Windows.Forms;
-using System.Windows.Forms.CustomFileDialog;
 
 namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 {

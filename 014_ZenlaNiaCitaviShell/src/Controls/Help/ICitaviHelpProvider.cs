@@ -1,4 +1,3 @@
-using ZenlaNia.ReferenceTypes;
 using System.Windows.Forms;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Help

@@ -6,15 +6,10 @@ using System.Web;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using ZenlaNia.Citavi.Shell.ViewModels;
 using ZenlaNia.Citavi.Shell.Presenters;
-using ZenlaNia.CitaviPreview;
-using ZenlaNia.CitaviPreview.ViewModels;
 using System.Diagnostics.CodeAnalysis;
 using ZenlaNia.Drawing;
-using ZenlaNia.Citavi.Connectors;
 using ZenlaNia.Pdf;
-using ZenlaNia.Citavi.Shell.Forms;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

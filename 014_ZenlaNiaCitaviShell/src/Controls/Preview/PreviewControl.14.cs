@@ -4,20 +4,14 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure.Shared;
-using ZenlaNia.Azure.Shared.Serialization;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Metadata.Converters;
 using ZenlaNia.Citavi.Services;
 using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
-using ZenlaNia.Citavi.Shell.Html;
-using ZenlaNia.Citavi.Shell.Html.Commands;
-using ZenlaNia.Citavi.Shell.Html.Dom;
-using ZenlaNia.Citavi.Shell.Html.Shortcuts;
 using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
@@ -29,11 +23,9 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
-using Microsoft.Web.WebView2.Core;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabControl;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Drawing.Shortcuts;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

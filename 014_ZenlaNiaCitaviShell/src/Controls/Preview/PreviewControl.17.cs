@@ -12,11 +12,8 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinTabControl;
 using Word = Microsoft.Office.Interop.Word;
 using ZenlaNia.Citavi.Shell.Helpers;
-using ZenlaNia.Pdf.Html;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Resources;
-using ZenlaNia.Tagging;
-using Microsoft.Web.WebView2.Core;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

@@ -3,16 +3,12 @@
 using ZenlaNia.AI.Desktop;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure.Shared;
-using ZenlaNia.Citavi.Commands;
 using ZenlaNia.Citavi.Factories;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
-using ZenlaNia.Citavi.Tasking;
-using ZenlaNia.Citavi.ViewModels;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Desktop.Controls;
 using ZenlaNia.Logging;
 using ZenlaNia.Resources;
 using System;
@@ -38,14 +34,9 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinStatusBar;
 using PageViewMode = pdftron.PDF.PDFViewWPF.PageViewMode;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZenlaNia.Citavi.Data;
 using ZenlaNia.Citavi.DataProviders;
-using ZenlaNia.Citavi.Shell.ViewModels;
-using ZenlaNia.Observation;
 #endregion
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview

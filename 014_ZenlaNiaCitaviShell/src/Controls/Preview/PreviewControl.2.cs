@@ -1,12 +1,9 @@
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Controls.Wpf;
-using ZenlaNia.Citavi.Shell.Controls.Preview.Handlers;
 using ZenlaNia.Controls;
 using ZenlaNia.Diagnostics;
 using ZenlaNia.Epub;

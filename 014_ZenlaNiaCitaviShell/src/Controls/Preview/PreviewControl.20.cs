@@ -1,4 +1,3 @@
-using Microsoft.Web.WebView2.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZenlaNia.Citavi;

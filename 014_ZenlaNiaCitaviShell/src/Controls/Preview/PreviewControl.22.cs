@@ -3,7 +3,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Citavi.Shell;
-using ZenlaNia.Citavi.Shell.Forms;
 using ZenlaNia.Controls;
 using ZenlaNia.Pdf;
 using ZenlaNia.Resources;

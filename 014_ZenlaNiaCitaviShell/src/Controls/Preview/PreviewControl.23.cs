@@ -1,12 +1,7 @@
 using PdfNet.Windows.Forms;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using ZenlaNia.Citavi.Shell.Forms;
 using ZenlaNia.Citavi.Shell.Helpers;
-using ZenlaNia.Citavi.Shell.Native;
-using ZenlaNia.Citavi.Shell.Translations;
-using ZenlaNia.Citavi.Shell.ViewModels;
-using ZenlaNia.Citavi.Tasks;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;

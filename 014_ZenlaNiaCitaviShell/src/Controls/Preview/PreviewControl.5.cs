@@ -11,7 +11,6 @@ using Microsoft.WindowsAPICodePack.Shell;
 
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Controls.Wpf;
-using ZenlaNia.Citavi.Shell.ViewModels;
 
 using ZenlaNia.Collections;
 

@@ -1,17 +1,11 @@
 using ZenlaNia.Citavi.Shell.HelperClasses;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Citations.Widgets;
-using ZenlaNia.Citavi.Shell.ViewModels;
-using ZenlaNia.Citavi.Shell.ViewModels.RibbonTabs;
-using ZenlaNia.Citavi.Shell.ViewModels.Tabs;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Controls.Infragistics.ToolbarsManager;
 using ComponentVisibilty = ZenlaNia.Citavi.Shell.Controls.Preview.PreviewControlComponentVisibility;
 using ZenlaNia.Citavi.Shell.Controls.Tabs;
 using Infragistics.Win;
-using ZenlaNia.Citavi.Shell.ViewModels.Tabs.Preview;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

@@ -1,8 +1,6 @@
 using DS = ZenlaNia.Drawing.DrawingSettings;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Controls;
-using ZenlaNia.Citavi.Formatting;
-using ZenlaNia.Citavi.Plugins;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Controls;

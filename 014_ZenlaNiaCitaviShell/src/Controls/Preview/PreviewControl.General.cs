@@ -7,7 +7,6 @@ using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ActiproSoftware.Win32.Input;
 using ActiproSoftware.SyntaxEditor;
 using Infragistics.Win.Misc;
-using ZenlaNia.Citavi.ViewData;
 using MsgBox = ZenlaNia.Controls.MsgBox;
 using PreviewType = ZenlaNia.Citavi.Shell.ViewData.PreviewType;
 using System.Collections.Generic;

@@ -17,7 +17,6 @@ using System.Windows.Forms;
 using ZenlaNia;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
-using ZenlaNia.Citavi.ViewData;
 using ZenlaNia.Pdf;
 using ZenlaNia.Resources;
 

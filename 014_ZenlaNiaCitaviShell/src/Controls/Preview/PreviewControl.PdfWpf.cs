@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.AI.Desktop;
 using ZenlaNia.Citavi.Controls.Wpf;
-using ZenlaNia.Citavi.Shell.Controls.Dialogs;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.WordAddIn.Interop;

@@ -10,22 +10,16 @@ using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Resources;
 using System.Threading.Tasks;
-using ZenlaNia.Connectors;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Controls.Wpf;
-using ZenlaNia.Citavi.FileStorageAPIs;
 using Infragistics.Shared;
-using ZenlaNia.Citavi.Controls.MetadataProviderWizard;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using ZenlaNia.Names;
 using System.IO;
 using System.Linq.Expressions;
 using NRtfTree.Core;
 using IdentityModel.Client;
-using ZenlaNia.Citavi.Shell.Ribbons;
 using Infragistics.Win.SpellChecker;
-using ZenlaNia.Citavi.DataPairs;
 using FalsePositive = ZenlaNia.Spelling.FalsePositive;
 using ContentType = ZenlaNia.Citavi.Controls.Wpf.ContentType;
 using ZenlaNia.Spelling;
@@ -33,9 +27,7 @@ using Infragistics.Win.Misc;
 using NRtf.Core;
 using NRtf.Core.Layout;
 using System.Text.Json;
-using ZenlaNia.AI.Abstractions.Contexts;
 using ZenlaNia.AI;
-using ZenlaNia.AI.Desktop.Settings;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

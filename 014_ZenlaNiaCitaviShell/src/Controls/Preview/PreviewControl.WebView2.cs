@@ -1,7 +1,5 @@
 using System;
 using System.Web;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.ViewData;
 using ZenlaNia.Controls;

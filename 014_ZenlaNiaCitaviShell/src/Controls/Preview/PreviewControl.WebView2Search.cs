@@ -12,7 +12,6 @@ using MsgBox = ZenlaNia.Controls.MsgBox;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Citavi.Shell.ViewData;
-using ZenlaNia.Citavi.ViewData;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
 using ZenlaNia.IO;

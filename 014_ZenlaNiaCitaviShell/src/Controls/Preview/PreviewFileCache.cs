@@ -1,5 +1,4 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Tasks;
 using ZenlaNia.Drawing;
 using System;
 using System.Collections.Generic;

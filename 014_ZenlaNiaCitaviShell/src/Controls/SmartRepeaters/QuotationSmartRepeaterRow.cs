@@ -1,6 +1,4 @@
-using ZenlaNia.AI.Control.TextInput;
 
-using ZenlaNia.Citavi.Shell.Controls.InplaceEditors;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
@@ -12,12 +10,10 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Controls.WordProcessor;
-using ZenlaNia.Citavi.Shell.InputCommands.Router;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using ZenlaNia.Collections;
 using ZenlaNia.Citavi.Composition;
-using ZenlaNia.WordAPI;
 
 namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 {

@@ -9,8 +9,6 @@ using ZenlaNia.Drawing;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
-using ZenlaNia.Citavi.Shell.Controls.Rtf;
-using ZenlaNia.Citavi.Shell.Controls.Wpf;
 using ZenlaNia.Citavi.Settings;
 using static ZenlaNia.Controls.Control2;
 using Label = ZenlaNia.Controls.Label;

@@ -87,6 +87,8 @@ namespace System.Collections.Generic
 			return true;
 		}
 
+		public static int CompareTo<T>(IEnumerable<T> x, IEnumerable<T> y) => CompareTo(x, y, null);
+
 		/// <summary>
 		/// Compares two collections item by item with <paramref name="comparer"/>; at equal items the shorter one comes first.
 		/// </summary>

@@ -1,8 +1,5 @@
 using Newtonsoft.Json;
-using ZenlaNia.Citavi.Collections;
 using ZenlaNia.Citavi.Composition;
-using ZenlaNia.Citavi.DatabaseServices;
-using ZenlaNia.Citavi.Projects.SettingsModel;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Drawing;
 using System;
@@ -11,8 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Runtime.Versioning;
-using ZenlaNia.Citavi.Helpers;
-using ZenlaNia.Citavi.Data;
 using ZenlaNia.Citavi.Citations;
 using Microsoft.Win32;
 using ZenlaNia.Citavi;

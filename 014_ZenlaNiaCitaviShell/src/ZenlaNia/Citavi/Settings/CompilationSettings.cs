@@ -2,11 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Xml;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Commands;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Drawing;
 using Newtonsoft.Json;
-using ZenlaNia.Citavi.Helpers;
 using ZenlaNia.Citavi.Composition;
 
 namespace ZenlaNia.Citavi.Settings

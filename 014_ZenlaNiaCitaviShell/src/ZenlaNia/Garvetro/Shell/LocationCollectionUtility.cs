@@ -1,7 +1,6 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Presenters;
-using ZenlaNia.Citavi.Shell.ViewModels;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.Citavi.Settings;
 using System;

@@ -2,7 +2,6 @@ using Infragistics.Win.UltraWinToolbars;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Base;
 using ZenlaNia.Logging;
 using ZenlaNia.WordProcessing;
 using System;

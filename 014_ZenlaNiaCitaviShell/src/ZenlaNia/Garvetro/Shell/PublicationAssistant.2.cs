@@ -1,17 +1,6 @@
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.ViewModels;
-using ZenlaNia.Citavi.ViewModels;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.DocumentWorkbenchPdfViewer;
-using ZenlaNia.Controls.DocumentWorkbenchPdfViewer.OcrView;
-using ZenlaNia.Controls.ViewModels;
-using ZenlaNia.Idlg;
-using ZenlaNia.Pdf.Redaction;
-using ZenlaNia.Validation.Garvetro;
-using ZenlaNia.Validation.Models;
-using ZenlaNia.Validation.UI;
-using ZenlaNia.Validation.UI.Windows;
 using ZenlaNia.WordProcessing;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Shell.Enums;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;

@@ -1,7 +1,5 @@
-using ZenlaNia.Citavi.ApplicationColor.Extensions;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Drawing;
-using ZenlaNia.PropertyCollections;
 using System;
 
 namespace ZenlaNia.Citavi.Shell

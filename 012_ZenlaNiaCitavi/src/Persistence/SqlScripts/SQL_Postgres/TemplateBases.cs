@@ -1,0 +1,8 @@
+namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Postgres
+{
+	// The bases of the templates in this namespace; the writing is done by TextTemplateBase.
+
+	public abstract class CreateProjectSchemaBase : TextTemplateBase
+	{
+	}
+}
