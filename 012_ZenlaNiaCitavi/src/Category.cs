@@ -13,14 +13,11 @@ using ZenlaNia.Citavi.Persistence;
 
 using Newtonsoft.Json;
 using ZenlaNia.Resources;
-using ZenlaNia.Serialization;
-using ZenlaNia.Citavi.Extensions;
 using ZenlaNia.ApplicationInsights;
 
 
 
 
-using ZenlaNia.Grpc.Extensions;
 
 namespace ZenlaNia.Citavi
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZenlaNia.Collections.Generic;
-using ZenlaNia.ComponentModel;
 
 namespace ZenlaNia.Citavi
 {

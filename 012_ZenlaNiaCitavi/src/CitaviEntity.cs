@@ -10,11 +10,9 @@ using Breeze.ContextProvider;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
-using ZenlaNia.Citavi.Persistence.Dependencies;
 using ZenlaNia.Citavi.RecycleBin;
 using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;
-using ZenlaNia.Contracts;
 
 namespace ZenlaNia.Citavi
 {

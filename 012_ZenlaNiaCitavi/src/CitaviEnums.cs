@@ -602,7 +602,10 @@ namespace ZenlaNia.Citavi
 		UnknownInstallation,
 		UserDataFolderForInstallationNotFound,
 		IllegalUncPath,
-		OK
+		OK,
+		AllOK = OK,
+		InstallationSpecificUserDataFolderDoesNotExist = UserDataFolderForInstallationNotFound,
+		InvalidUncDrive = IllegalUncPath
 	}
 
 	public enum UserSettingsSaveHandling

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;
-using ZenlaNia.Citavi.DataContract;
 
 namespace ZenlaNia.Citavi
 {

@@ -1,5 +1,4 @@
 using ZenlaNia.Azure;
-using ZenlaNia.Citavi.ComponentModel;
 using ZenlaNia.Citavi.Licensing;
 using System;
 using System.Drawing;

@@ -1,6 +1,4 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Azure.Collaboration;
-using ZenlaNia.Data;
 using ZenlaNia.Net;
 using System;
 using System.ComponentModel;

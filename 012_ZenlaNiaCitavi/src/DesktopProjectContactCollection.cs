@@ -19,7 +19,6 @@ using System.Data.Common;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
 using Microsoft.Extensions.DependencyInjection;
-using ZenlaNia.Extensions;
 
 namespace ZenlaNia.Citavi
 {

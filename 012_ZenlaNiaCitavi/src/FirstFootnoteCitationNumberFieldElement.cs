@@ -1,7 +1,6 @@
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Drawing;
-using ZenlaNia.Serialization;
 using System;
 using System.Xml;
 

@@ -10,9 +10,7 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;
-using ZenlaNia.Data;
 using ZenlaNia.Resources;
-using ZenlaNia.Xml;
 using System.ComponentModel;
 using System.Data;
 

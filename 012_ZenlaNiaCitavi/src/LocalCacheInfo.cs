@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.DataProviders;
 using ZenlaNia.Drawing;
 using System;
 using System.Collections.Generic;

@@ -1,15 +1,11 @@
 using Azure.Storage.Blobs.Specialized;
 using ICSharpCode.SharpZipLib.Core;
 using Newtonsoft.Json;
-using ZenlaNia.AppPreferences;
-using ZenlaNia.AppPreferences.Properties;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure.Storage;
-using ZenlaNia.Citavi.Annotations;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
-using ZenlaNia.Citavi.Pipeline;
 using ZenlaNia.Citavi.Properties;
 using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;

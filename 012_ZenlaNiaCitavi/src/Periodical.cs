@@ -7,7 +7,6 @@ using System.Xml;
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Persistence.Cache;
 using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;

@@ -1,5 +1,4 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Data;
 using ZenlaNia.Drawing;
 using System;
 using System.IO;

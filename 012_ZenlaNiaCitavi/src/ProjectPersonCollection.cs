@@ -1,3 +1,4 @@
+using ZenlaNia.Collections;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

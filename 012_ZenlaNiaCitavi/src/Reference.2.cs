@@ -7,21 +7,15 @@ using System.Threading;
 using ZenlaNia.Citavi.Metadata;
 
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Generic;
 
-using ZenlaNia.Data;
 
 using ZenlaNia.Globalization;
 
-using ZenlaNia.PdfComparer;
 
 using ZenlaNia.Pdf;
-using ZenlaNia.Pdf.Annotations;
 
-using ZenlaNia.Pdf.Rendering;
 
 using ZenlaNia.Resources;
-using ZenlaNia.Tools;
 
 namespace ZenlaNia.Citavi
 {

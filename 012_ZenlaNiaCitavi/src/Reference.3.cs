@@ -5,10 +5,7 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Collections;
-using ZenlaNia.Data.Rdf;
 using ZenlaNia.Logging;
-using ZenlaNia.Serialization;
-using ZenlaNia.WordAddIn.Interop;
 using ZenlaNia.WordProcessing;
 using System;
 using System.Collections;
@@ -16,7 +13,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Xml;
-using BibTeXLib;
 using ZenlaNia.Resources;
 
 namespace ZenlaNia.Citavi

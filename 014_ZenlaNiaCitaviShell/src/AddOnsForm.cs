@@ -10,7 +10,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Control = ZenlaNia.Controls.Control;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -9,6 +9,9 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Controls;
 using ZenlaNia.Desktop.Services;
 using ZenlaNia.Resources;
+using Button = ZenlaNia.Controls.Button;
+using CheckBox = ZenlaNia.Controls.CheckBox;
+using Label = ZenlaNia.Controls.Label;
 
 #endregion
 

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Label = ZenlaNia.Controls.Label;
 using ProgresssBar = ZenlaNia.Controls.ProgressBar;
+using BorderStyle = System.Windows.Forms.BorderStyle;
 
 namespace ZenlaNia.Citavi.Shell
 {

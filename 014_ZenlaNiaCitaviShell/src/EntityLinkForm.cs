@@ -16,6 +16,7 @@ using ZenlaNia.Citavi.Shell.Controls.Help;
 using Infragistics.Win.UltraWinGrid;
 using ZenlaNia.Logging;
 using ZenlaNia.Resources;
+using SelectionMode = ZenlaNia.Controls.SelectionMode;
 
 #endregion
 

@@ -10,6 +10,7 @@ using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Controls;
 
 using Infragistics.Win.UltraWinSchedule;
+using RadioButton = ZenlaNia.Controls.RadioButton;
 
 #endregion
 

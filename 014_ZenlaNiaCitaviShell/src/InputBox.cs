@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Controls;
+using RadioButton = ZenlaNia.Controls.RadioButton;
 
 
 namespace ZenlaNia.Citavi.Shell

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Convert = System.Convert;
+using Button = ZenlaNia.Controls.Button;
 
 #endregion Using Directives
 

@@ -4,6 +4,7 @@ using System;
 using System.Windows.Forms;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
+using Button = ZenlaNia.Controls.Button;
 
 #endregion Using Directives
 

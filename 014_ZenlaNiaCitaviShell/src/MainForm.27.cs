@@ -27,8 +27,6 @@ using Button = System.Windows.Forms.Button;
 using Control = System.Windows.Forms.Control;
 using Cursor = System.Windows.Forms.Cursor;
 using Cursors = System.Windows.Forms.Cursors;
-using SplitContainer = ZenlaNia.Controls.SplitContainer;
-using WebBrowser = ZenlaNia.Controls.WebBrowser;
 #if !NoWord
 using ZenlaNia.Citavi.WordAddIn;
 #endif

@@ -22,7 +22,6 @@ using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
-using Control = ZenlaNia.Controls.Control;
 using ZenlaNia.ApplicationInsights;
 
 namespace ZenlaNia.Citavi.Shell

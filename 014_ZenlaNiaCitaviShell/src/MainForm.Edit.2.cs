@@ -39,6 +39,7 @@ using System.Web;
 using System.Windows.Forms;
 using TreeNode = Infragistics.Win.UltraWinTree.UltraTreeNode;
 using ZenlaNia.ApplicationInsights;
+using RadioButton = ZenlaNia.Controls.RadioButton;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -122,7 +122,7 @@ namespace ZenlaNia.Citavi.Shell
             }
             catch (Exception e)
             {
-                e.TrackException(flow: ExceptionFlow.Continue);
+                e.TrackException(exceptionFlow: ExceptionFlow.Continue);
                 return false;
             }
         }

@@ -51,6 +51,7 @@ namespace Microsoft.Office.Interop.Word
 		Styles Styles { get; }
 		Fields Fields { get; }
 		Subdocuments Subdocuments { get; }
+		Footnotes Footnotes { get; }
 		Range Range(ref object start, ref object end);
 		Range GoTo(ref object what, ref object which, ref object count, ref object name);
 		int ComputeStatistics(WdStatistic statistic, ref object includeFootnotesAndEndnotes);
@@ -73,6 +74,11 @@ namespace Microsoft.Office.Interop.Word
 	public interface Selection
 	{
 		Range Range { get; }
+		string Text { get; set; }
+		int Start { get; set; }
+		int End { get; set; }
+		WdStoryType StoryType { get; }
+		void Paste();
 	}
 
 	public interface Range
@@ -96,6 +102,8 @@ namespace Microsoft.Office.Interop.Word
 		void Collapse(ref object direction);
 		void InsertAfter(string text);
 		void InsertBefore(string text);
+		Range Previous(object unit, object count);
+		Footnotes Footnotes { get; }
 		int Move(ref object unit, ref object count);
 		void Select();
 		void Delete();
@@ -178,6 +186,8 @@ namespace Microsoft.Office.Interop.Word
 		string ID { get; }
 		string Tag { get; set; }
 		string Title { get; set; }
+		bool LockContents { get; set; }
+		bool LockContentControl { get; set; }
 		Range Range { get; }
 		void Delete(bool deleteContents = false);
 	}
@@ -192,6 +202,23 @@ namespace Microsoft.Office.Interop.Word
 	{
 		Range Result { get; }
 		Range Code { get; }
+		Field Previous { get; }
+		Field Next { get; }
+		bool Update();
+		void Delete();
+	}
+
+	public interface Footnotes : IEnumerable
+	{
+		int Count { get; }
+		Footnote this[int index] { get; }
+	}
+
+	public interface Footnote
+	{
+		Range Range { get; }
+		Range Reference { get; }
+		int Index { get; }
 	}
 
 	public interface Styles : IEnumerable

@@ -57,7 +57,7 @@ namespace System
 			}
 		}
 
-		static readonly Regex SmartPlaceholderRegex = new Regex(@"\{(?<index>\d+):(?<forms>[^{}]*\|[^{}]*)\}", RegexOptions.Compiled);
+		static readonly Regex SmartPlaceholderRegex = new Regex(@"\{(?<index>\d+):(?<forms>(?:[^{}]|\{\})*\|(?:[^{}]|\{\})*)\}", RegexOptions.Compiled);
 
 		/// <summary>
 		/// Formats a text that may hold number-dependent forms: <c>{0:one|many}</c> or <c>{0:none|one|many}</c>.

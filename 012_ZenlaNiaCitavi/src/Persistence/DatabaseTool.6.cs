@@ -11,14 +11,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using ZenlaNia.Collaboration.Cloud;
-using ZenlaNia.Collaboration.Cloud.Client;
-using ZenlaNia.Collaboration.Cloud.Shared;
-using ZenlaNia.Collaboration.Cloud.Shared.Enums;
-using ZenlaNia.Collaboration.Cloud.Shared.Responses;
-using ZenlaNia.Data.Queries;
 using ZenlaNia.Resources;
-using static ZenlaNia.Data.Queries.CloudProjectQueryCreator;
 
 // ReSharper disable RedundantStringFormatCall
 namespace ZenlaNia.Citavi.Persistence;

@@ -4,7 +4,6 @@ using System.Linq;
 using Breeze.ContextProvider;
 using ZenlaNia.Azure;
 using ZenlaNia.Azure.Shared;
-using ZenlaNia.Azure.Shared.Models;
 
 namespace ZenlaNia.Citavi.Persistence
 {

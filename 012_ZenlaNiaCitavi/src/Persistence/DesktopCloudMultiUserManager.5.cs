@@ -2,7 +2,6 @@ using Breeze.ContextProvider;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Comparers;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Persistence.Sync;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Data.Common;
 using System.Threading;
 using System.Threading.Tasks;
-using Citavi.Shared.Messages;
 using ZenlaNia.Citavi.Settings;
 using System.Linq;
 using Breeze.ContextProvider;

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.KnowledgeItems;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Controllers;
 using System.Runtime.CompilerServices;
 
 

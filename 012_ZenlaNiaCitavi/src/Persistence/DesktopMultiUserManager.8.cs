@@ -8,8 +8,6 @@ using Breeze.ContextProvider;
 using Microsoft.Data.SqlClient;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
-using ZenlaNia.Data;
-using ZenlaNia.Diagnostics;
 
 namespace ZenlaNia.Citavi.Persistence
 {

@@ -9,7 +9,6 @@ using Breeze.ContextProvider;
 using ZenlaNia.Collections;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Logging;
-using ZenlaNia.Citavi.Events;
 
 namespace ZenlaNia.Citavi.Persistence
 {

@@ -3,7 +3,6 @@ using System.Data.SQLite;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ZenlaNia.Citavi.Model;
 
 namespace ZenlaNia.Citavi.Persistence
 {

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Data;
 using ZenlaNia.Logging;
 using System;
 using System.Collections;
@@ -14,7 +13,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using Data = ZenlaNia.Data;
 
 namespace ZenlaNia.Citavi.Persistence
 {

@@ -1,5 +1,6 @@
+using System.Threading.Tasks;
+using System.Xml;
 using ZenlaNia.Collections;
-using ZenlaNia.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using ZenlaNia.Citavi.Metadata;
 using System;
 using System.Collections.Generic;

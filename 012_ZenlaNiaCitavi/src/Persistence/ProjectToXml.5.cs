@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using System.Xml;
 using Newtonsoft.Json.Linq;
 using ZenlaNia.Pdf.Analysis;
 using System;

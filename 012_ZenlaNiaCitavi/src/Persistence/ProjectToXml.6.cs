@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using HeyRed.Mime;
 using ZenlaNia;
 using ZenlaNia.Citavi;

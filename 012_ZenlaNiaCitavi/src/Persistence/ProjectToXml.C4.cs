@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using System.Xml;
 using ZenlaNia.Citavi.Metadata;
 using System;
 using System.Collections.Generic;

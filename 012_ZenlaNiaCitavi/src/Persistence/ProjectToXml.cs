@@ -4,26 +4,15 @@ using System.Collections;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using ZenlaNia.IO;
-using ZenlaNia.Metadata;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Azure;
 using System.Threading;
 using System.Collections.Concurrent;
 using System.Web;
-using ZenlaNia.Azure.AccountStorage.Tables;
-using ZenlaNia.Azure.Blobs;
-using ZenlaNia.ComponentModel;
-using ZenlaNia.Metadata.Serialization;
-using ZenlaNia.Metadata.Serialization.Formatters;
-using ZenlaNia.Metadata.Serialization.Serializers;
-using ZenlaNia.Settings;
 using ZenlaNia.WordProcessing;
 using System.Data;
 using System.Data.SqlTypes;
 using System.Linq.Expressions;
-using ZenlaNia.Citavi.CollectionToTree;
-using ZenlaNia.Citavi.TagCloud;
 using ZenlaNia.Pdf;
 
 namespace ZenlaNia.Citavi.Persistence {

@@ -1,5 +1,4 @@
 using ZenlaNia.Collections;
-using ZenlaNia.Citavi.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Text.RegularExpressions;
-using TRIM = ZenlaNia.Constants.Text.RegularExpressions;
 using I18N = ZenlaNia.Resources.InterfaceText;
 using IMG = ZenlaNia.Resources.Images;
 

@@ -11,7 +11,6 @@ using System.Threading;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Persistence;
-using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Net;
 using Formatting = Newtonsoft.Json.Formatting;
 using JsonConverter = Newtonsoft.Json.JsonConverter;

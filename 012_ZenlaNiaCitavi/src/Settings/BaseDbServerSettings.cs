@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using ZenlaNia.Library;
 
 namespace ZenlaNia.Citavi.Settings
 {

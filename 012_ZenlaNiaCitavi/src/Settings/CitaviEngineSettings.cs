@@ -4,7 +4,6 @@ using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Citavi.Search;
 using ZenlaNia.Net;
-using ZenlaNia.Security.Cryptography;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using System;
 namespace ZenlaNia.Citavi.Settings
 {
     /// <summary>

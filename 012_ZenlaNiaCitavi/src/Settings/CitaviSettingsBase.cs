@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using System.Configuration;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using ZenlaNia.Citavi.Settings.Json.Converters;
 using Newtonsoft.Json;
 
 namespace ZenlaNia.Citavi.Settings

@@ -11,7 +11,6 @@ using Newtonsoft.Json.Linq;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Licensing;
-using ZenlaNia.Configuration;
 using ZenlaNia.Logging;
 using ZenlaNia.Net;
 using static ZenlaNia.ApplicationInsights.Telemetry;

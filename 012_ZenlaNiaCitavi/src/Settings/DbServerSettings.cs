@@ -1,9 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using ZenlaNia.ApplicationInsights;
 using System.ComponentModel;
 using System.Transactions;
 using Microsoft.Data.SqlClient;
 using Newtonsoft.Json;
-using ZenlaNia.Diagnostics;
 
 namespace ZenlaNia.Citavi.Settings
 {

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using ZenlaNia.Properties;
 
 namespace ZenlaNia.Citavi.Settings
 {

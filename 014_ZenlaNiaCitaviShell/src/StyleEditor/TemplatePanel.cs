@@ -10,6 +10,7 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Label = ZenlaNia.Controls.Label;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor
 {

@@ -3,7 +3,6 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;
-using ZenlaNia.Extensions.IEnumerableT;
 using ZenlaNia.Pdf.Analysis;
 using Newtonsoft.Json;
 using System;

@@ -26,6 +26,7 @@ using Point = System.Drawing.Point;
 using Project = ZenlaNia.Citavi.Project;
 using Rectangle = System.Drawing.Rectangle;
 using Strings = ZenlaNia.Resources.Strings;
+using BorderStyle = ZenlaNia.Controls.BorderStyle;
 namespace ZenlaNia.Citavi.Shell.Controls.Editors
 {
 	public class CategoryEditor : CitaviUserControl

@@ -17,7 +17,7 @@ using Strings = ZenlaNia.Resources.Strings;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Editors
 {
-    internal class FilterEditor : ZenlaNia.Controls.CitaviUserControl
+    internal class FilterEditor : CitaviUserControl
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="FilterEditor"/> class.

@@ -5,7 +5,6 @@ using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using Control = ZenlaNia.Controls.Control2;
-using Keys = ZenlaNia.Controls.Keys;
 
 
 namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters

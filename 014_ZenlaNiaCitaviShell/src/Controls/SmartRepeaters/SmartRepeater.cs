@@ -12,8 +12,8 @@ using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using Infragistics.Win.UltraWinScrollBar;
 using Localization = ZenlaNia.Resources.Localization;
-using ScrollBar = ZenlaNia.Controls.ScrollBar;
 using BorderStyle = ZenlaNia.Controls.BorderStyle;
+using Label = ZenlaNia.Controls.Label;
 
 namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 {

@@ -13,6 +13,7 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Button = ZenlaNia.Controls.Button;
 
 namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 {
@@ -414,14 +415,14 @@ namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 			}
 			catch (NotConnectedToCloudException x)
 			{
-				ZenlaNia.ApplicationInsights.Telemetry.TrackException(x, ZenlaNia.ApplicationInsights.SeverityLevel.Warning, flow: ZenlaNia.ApplicationInsights.ExceptionFlow.HandledWithLogging);
+				ZenlaNia.ApplicationInsights.Telemetry.TrackException(x, ZenlaNia.ApplicationInsights.SeverityLevel.Warning, exceptionFlow: ZenlaNia.ApplicationInsights.ExceptionFlow.HandledWithLogging);
 				MessageBox.Show(this, Resources.Strings.NoInternetConnection, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				IsProjectDetailsControlOpen = false;
 				return;
 			}
 			catch (CloudProjectNotFoundException x)
 			{
-				ZenlaNia.ApplicationInsights.Telemetry.TrackException(x, ZenlaNia.ApplicationInsights.SeverityLevel.Warning, flow: ZenlaNia.ApplicationInsights.ExceptionFlow.HandledWithLogging);
+				ZenlaNia.ApplicationInsights.Telemetry.TrackException(x, ZenlaNia.ApplicationInsights.SeverityLevel.Warning, exceptionFlow: ZenlaNia.ApplicationInsights.ExceptionFlow.HandledWithLogging);
 				if (MessageBox.Show(this, Resources.Strings.CloudProjectCouldNotBeFound_RemoveFromKnownProjects, ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
 				{
 					// This only removes the entry from the in-memory list. The list is not saved

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Generic.Extensions;
 using System.Globalization;
 using System.Linq;
 using Aspose.Words;

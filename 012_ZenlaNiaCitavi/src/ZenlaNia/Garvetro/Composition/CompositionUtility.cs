@@ -12,7 +12,6 @@ using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell;
-using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 
@@ -27,7 +26,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using MWord = Microsoft.Office.Interop.Word;
-using SWord = ZenlaNia.WordProcessing.Composition;
 
 namespace ZenlaNia.Citavi.Composition;
 

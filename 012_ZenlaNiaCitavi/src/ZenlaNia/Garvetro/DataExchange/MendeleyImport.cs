@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
-using ZenlaNia.Citavi.Text;
 
 namespace ZenlaNia.Citavi.DataExchange
 {

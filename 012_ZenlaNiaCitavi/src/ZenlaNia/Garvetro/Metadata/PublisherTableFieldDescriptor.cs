@@ -5,8 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using ZenlaNia.Citavi.Comparers;
 using ZenlaNia.Security;
-using ZenlaNia.Citavi.Metadata.SearchFields.Comparison;
-using ZenlaNia.Citavi.Metadata.SearchFields;
 
 namespace ZenlaNia.Citavi.Metadata
 {

@@ -33,6 +33,7 @@ using DataTable = System.Data.DataTable;
 using Location = ZenlaNia.Citavi.Location;
 using Process = System.Diagnostics.Process;
 using Shortcut = System.Windows.Forms.Shortcut;
+using Button = System.Windows.Forms.Button;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

@@ -1,0 +1,11 @@
+namespace ZenlaNia.Citavi.Search
+{
+	/// <summary>
+	/// The group a search field is listed under.
+	/// </summary>
+	public enum VirtualSearchFieldGroup
+	{
+		Common,
+		Other
+	}
+}
