@@ -15,13 +15,21 @@ namespace ZenlaNia.Controls
 
 		public Label()
 		{
-			LinkBehavior = LinkBehavior.HoverUnderline;
+			base.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
 			ApplyStyle();
 		}
 
 		#endregion
 
 		#region Properties
+
+		/// <summary>When the link text is underlined.</summary>
+		[DefaultValue(CitaviLinkBehavior.HoverUnderline)]
+		public new CitaviLinkBehavior LinkBehavior
+		{
+			get { return (CitaviLinkBehavior)base.LinkBehavior; }
+			set { base.LinkBehavior = (System.Windows.Forms.LinkBehavior)value; }
+		}
 
 		LabelStyle _style = LabelStyle.Default;
 

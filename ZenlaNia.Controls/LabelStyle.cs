@@ -14,3 +14,12 @@ namespace ZenlaNia.Controls
 		Link, LinkButton, LinkLabel, LinkLabelStyle, SmallLink, HyperLink, Hyperlink, TitleHyperlink, Url, UrlBold
 	}
 }
+
+namespace ZenlaNia.Controls
+{
+	/// <summary>When the text of a <see cref="Label"/> link is underlined (the values of the WinForms link behaviour).</summary>
+	public enum CitaviLinkBehavior
+	{
+		SystemDefault, AlwaysUnderline, HoverUnderline, NeverUnderline
+	}
+}

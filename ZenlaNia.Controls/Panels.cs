@@ -44,6 +44,15 @@ namespace ZenlaNia.Controls
 			SplitterDistance = System.Math.Max(Panel1MinSize, System.Math.Min(maximum, splitterDistance));
 		}
 
+		/// <summary>Colour of the splitter bar (the container's own background, which the panels cover).</summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public System.Drawing.Color SplitterColor
+		{
+			get { return BackColor; }
+			set { BackColor = value; }
+		}
+
 		ZenlaNia.Drawing.ColorScheme _colorScheme = ZenlaNia.Drawing.ColorSchemes.Default;
 
 		/// <summary>The splitter is painted in the light colour of the scheme.</summary>

@@ -1,5 +1,8 @@
 using System.ComponentModel;
 using System.Drawing;
+using Infragistics.Win;
+using Infragistics.Win.UltraActivityIndicator;
+using Appearance = Infragistics.Win.Appearance;
 using System.Windows.Forms;
 using ZenlaNia.Drawing;
 
@@ -66,6 +69,31 @@ namespace ZenlaNia.Controls
 			set { _timer.Enabled = value; Invalidate(); }
 		}
 
+		/// <summary>The same as <see cref="Running"/>, as the program's designers name it.</summary>
+		[DefaultValue(false)]
+		public bool AnimationEnabled
+		{
+			get { return Running; }
+			set { Running = value; }
+		}
+
+		public Appearance Appearance { get; set; } = new Appearance();
+
+		public UIElementBorderStyle BorderStyle { get; set; }
+
+		public MarqueeAnimationStyle MarqueeAnimationStyle { get; set; }
+
+		/// <summary>Colour of the moving marks (its BackColor); empty means the fore colour.</summary>
+		public Appearance MarqueeFillAppearance { get; set; } = new Appearance();
+
+		public DefaultableBoolean UseFlatMode { get; set; }
+
+		public void ChangeColorScheme(ColorScheme colorScheme)
+		{
+			MarqueeFillAppearance.BackColor = colorScheme.Dark;
+			Invalidate();
+		}
+
 		public void Start()
 		{
 			Running = true;
@@ -79,6 +107,10 @@ namespace ZenlaNia.Controls
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
+			if (!Appearance.BackColor.IsEmpty)
+				using (var brush = new SolidBrush(Appearance.BackColor)) e.Graphics.FillRectangle(brush, ClientRectangle);
+			if (BorderStyle != UIElementBorderStyle.None && BorderStyle != UIElementBorderStyle.Default)
+				ControlPaint.DrawBorder(e.Graphics, ClientRectangle, SystemColors.ControlDark, ButtonBorderStyle.Solid);
 			if (!Running) return;
 			e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			var center = new PointF(Width / 2f, Height / 2f);
@@ -87,7 +119,7 @@ namespace ZenlaNia.Controls
 			{
 				var angle = (i * 30 - 90) * System.Math.PI / 180;
 				var alpha = 40 + 215 * ((i - _step + 12) % 12) / 11;
-				using (var pen = new Pen(Color.FromArgb(alpha, ForeColor), 2f))
+				using (var pen = new Pen(Color.FromArgb(alpha, MarqueeFillAppearance.BackColor.IsEmpty ? ForeColor : MarqueeFillAppearance.BackColor), 2f))
 					e.Graphics.DrawLine(pen, center.X + (float)System.Math.Cos(angle) * radius / 2, center.Y + (float)System.Math.Sin(angle) * radius / 2, center.X + (float)System.Math.Cos(angle) * radius, center.Y + (float)System.Math.Sin(angle) * radius);
 			}
 		}

@@ -23,6 +23,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Telemetry = ZenlaNia.ApplicationInsights.Telemetry;
 using IO = System.IO;
+using LicenseManager = ZenlaNia.Citavi.Licensing.LicenseManager;
 
 namespace ZenlaNia.Citavi
 

@@ -10,7 +10,6 @@ using Breeze.ContextProvider;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Persistence;
-using ZenlaNia.Citavi.RecycleBin;
 using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.Collections;
 

@@ -25,7 +25,7 @@ namespace ZenlaNia.Citavi
 		/// Looks up each item by its id and optional parent id. Results are keyed by Guid and pair
 		/// the compressed entity data with its entity type.
 		/// </summary>
-		Task<Dictionary<Guid, (string data, RecycleBinEntityType type)>> GetCompressedEntityDataAsync(DbConnection connection, IEnumerable<(Guid itemId, Guid? itemParentId)> itemIds, CancellationToken cancellationToken = default);
+		Task<Dictionary<Guid, (string Data, RecycleBinEntityType EntityType)>> GetCompressedEntityDataAsync(DbConnection connection, IEnumerable<(Guid Id, Guid? ParentId)> itemIds, CancellationToken cancellationToken = default);
 		Task<RecycleBinItem> GetItemByIdAsync(Guid id, DbConnection connection, CancellationToken cancellationToken = default);
 		/// <summary>
 		/// Removes all recycle bin entries through the given connection.

@@ -588,7 +588,7 @@ namespace ZenlaNia.Citavi
         }
 
         #region Events
-        event EventHandler<EntityPropertyChangedEventArgs> ICitaviEntity.PropertyChanged
+        event EventHandler ICitaviEntity.PropertyChanged
         {
             add => _entityPropertyChanged += value;
 

@@ -20,7 +20,7 @@ using ZenlaNia.Resources;
 namespace ZenlaNia.Citavi
 {
     [DataContract]
-    public sealed class Person : CitaviKeyedEntity, ICitaviEntity<Person>, IResortAfterItemChange<Person>
+    public sealed class Person : CitaviKeyedEntity, ICitaviKeyedEntity<Person>, IProjectEntity<Person>, IResortAfterItemChange<Person>
     {
         #region Fields
 

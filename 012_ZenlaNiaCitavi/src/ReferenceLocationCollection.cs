@@ -66,9 +66,9 @@ namespace ZenlaNia.Citavi
 		/// After a bound match, the matched location's annotations are registered with persistence,
 		/// and an unbound library is replaced by the project's matching instance.
 		/// </summary>
-		internal override (Location matchedObject, bool isDiscarded) MatchToParent(Location item)
+		internal override (Location Match, bool ExistsAlready) MatchToParent(Location item)
 		{
-			var baseResult = base.MatchToParent(item);
+			(Location matchedObject, bool isDiscarded) baseResult = base.MatchToParent(item);
 			if (!baseResult.isDiscarded && Parent.IsBound)
 			{
 				// prevent unnecessary initialization when discarding all changes on project load & save:

@@ -1,4 +1,5 @@
 using Infragistics.Win.UltraWinTree;
+using Microsoft.Web.WebView2.Core;
 using ZenlaNia;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;

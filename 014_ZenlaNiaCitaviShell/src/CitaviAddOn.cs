@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using JetBrains.Annotations;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

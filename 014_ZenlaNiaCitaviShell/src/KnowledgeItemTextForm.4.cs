@@ -7,7 +7,6 @@ using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.WordProcessing;
-using SharpWordAddInHost = ZenlaNia.Citavi.WordAddIn.Interop.WordAddInHost;
 
 #region Aliased Namespaces
 

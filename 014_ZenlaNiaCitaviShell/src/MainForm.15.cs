@@ -3,6 +3,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinStatusBar;
 using Microsoft.Data.SqlClient;
+using Microsoft.Web.WebView2.Core;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Collections;

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Windows.Forms;
 using CitationStyle = ZenlaNia.Citavi.Citations.CitationStyle;
 using AiSelectionTools = ZenlaNia.Citavi.Shell.Controls.Ai.AiSelectionTools;
-using CTIUTIL = ZenlaNia.Controls.NativeMethods;
 using RadioButton = ZenlaNia.Controls.RadioButton;
 
 namespace ZenlaNia.Citavi.Shell

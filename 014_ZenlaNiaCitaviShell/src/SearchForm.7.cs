@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Search;

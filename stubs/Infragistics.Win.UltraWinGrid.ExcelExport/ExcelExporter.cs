@@ -9,12 +9,6 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
 {
 	public enum OutliningStyle { None = 0, OutlineVisible = 1, OutlineHidden = 2 }
 
-	/// <summary>Texts of the exporter that an application may replace (the first commit's shared customizer).</summary>
-	public static class Resources
-	{
-		public static ResourceCustomizer Customizer => ResourceCustomizerLocator.Customizer;
-	}
-
 	public class ExcelExportEventArgs : EventArgs
 	{
 		public ExcelExportEventArgs(Workbook workbook, UltraGridRow row) { Workbook = workbook; Row = row; }
@@ -52,7 +46,7 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
 
 		public Workbook Export(UltraGrid grid, Workbook workbook)
 		{
-			var name = Resources.Customizer.GetCustomizedString("DefaultWorksheetName") ?? (string.IsNullOrEmpty(grid.Text) ? "Sheet1" : grid.Text);
+			var name = ResourceCustomizerLocator.Customizer.GetCustomizedString("DefaultWorksheetName") ?? (string.IsNullOrEmpty(grid.Text) ? "Sheet1" : grid.Text);
 			var sheet = workbook.Worksheets.Count > 0 ? workbook.Worksheets[0] : workbook.Worksheets.Add(name.Length > 31 ? name.Substring(0, 31) : name);
 			int rowIndex = 0;
 			var root = grid.DisplayLayout.Bands.Count > 0 ? grid.DisplayLayout.Bands[0] : null;

@@ -43,8 +43,8 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private bool IsChecked => CheckedListSettings.EditorValueSource == EditorWithComboValueSource.CheckedItems && !string.IsNullOrEmpty(CheckedListSettings.CheckStateMember);
 
-		public UltraGridLayout DisplayLayout => grid.DisplayLayout;
-		public RowsCollection Rows => grid.Rows;
+		public override UltraGridLayout DisplayLayout => grid.DisplayLayout;
+		public override RowsCollection Rows => grid.Rows;
 		public CheckedListSettings CheckedListSettings { get; } = new CheckedListSettings();
 		public string DisplayMember { get; set; }
 		public string ValueMember { get; set; }

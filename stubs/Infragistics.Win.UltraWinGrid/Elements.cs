@@ -14,6 +14,9 @@ namespace Infragistics.Win.UltraWinGrid
 	/// <summary>Base of the grid and the grid-like drop-downs.</summary>
 	public abstract class UltraGridBase : UltraControlBase
 	{
+		public abstract UltraGridLayout DisplayLayout { get; }
+
+		public abstract RowsCollection Rows { get; }
 	}
 
 	public class RowUIElement : UIElement

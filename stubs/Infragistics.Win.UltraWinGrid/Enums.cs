@@ -54,6 +54,8 @@ namespace Infragistics.Win.UltraWinGrid
 	public enum ButtonDisplayStyle { Always = 0, OnMouseEnter, OnRowActivate, OnCellActivate }
 	public enum ColumnPosChangedType { Moved = 0, Swapped, Sized, Fixed, Unfixed }
 	public enum FixedRowStyle { Default = 0, Top, Bottom }
+	public enum RowSelectorNumberStyle { Default = 0, None, RowIndex, VisibleIndex, ListIndex }
+	public enum InvalidValueBehavior { Default = 0, RevertValue, RevertValueAndRetainFocus, RetainValueAndFocus }
 	public enum MultiCellOperation { Copy = 0, Cut, Delete, Paste, Undo, Redo, SetCellValue }
 
 	/// <summary>Actions PerformAction carries out on the grid.</summary>

@@ -61,16 +61,18 @@ namespace Infragistics.Win.UltraWinGrid
 			view.CurrentCellDirtyStateChanged += (s, e) => Raise(GridEventIds.CellChange, () => CellChange?.Invoke(this, new CellEventArgs(ActiveCell)));
 			view.ColumnDisplayIndexChanged += View_ColumnDisplayIndexChanged;
 			view.ColumnWidthChanged += (s, e) => { if (!syncing && e.Column.Tag is UltraGridColumn) ((UltraGridColumn)e.Column.Tag).Width = e.Column.Width; };
-			view.KeyDown += (s, e) => { OnKeyDown(e); if (!e.Handled && e.KeyCode == Keys.Delete && !view.IsCurrentCellInEditMode) DeleteSelectedRows(true); };
+			view.KeyDown += (s, e) => { OnKeyDown(e); if (!e.Handled && !view.IsCurrentCellInEditMode) e.Handled = HandleMultiCellKey(e) || (e.KeyCode == Keys.Delete && DeleteSelectedRows(true)); };
+			view.DataError += (s, e) => e.ThrowException = false;
+			view.EditingControlShowing += View_EditingControlShowing;
 			view.KeyUp += (s, e) => OnKeyUp(e);
 			view.KeyPress += (s, e) => OnKeyPress(e);
 			view.MouseDown += (s, e) => OnMouseDown(e);
 			view.MouseUp += (s, e) => OnMouseUp(e);
-			view.MouseMove += (s, e) => OnMouseMove(e);
+			view.MouseMove += (s, e) => { TrackMouseElement(new Point(e.X + view.Left, e.Y + view.Top)); OnMouseMove(e); };
 			view.MouseClick += (s, e) => OnMouseClick(e);
 			view.MouseDoubleClick += (s, e) => OnMouseDoubleClick(e);
 			view.MouseEnter += (s, e) => OnMouseEnter(e);
-			view.MouseLeave += (s, e) => OnMouseLeave(e);
+			view.MouseLeave += (s, e) => { ClearMouseElement(); OnMouseLeave(e); };
 			view.DragEnter += (s, e) => OnDragEnter(e);
 			view.DragOver += (s, e) => OnDragOver(e);
 			view.DragDrop += (s, e) => OnDragDrop(e);
@@ -80,23 +82,21 @@ namespace Infragistics.Win.UltraWinGrid
 			view.Leave += (s, e) => OnLeave(e);
 			view.Paint += View_Paint;
 			Controls.Add(view);
-			DisplayLayout = new UltraGridLayout();
+			SetDisplayLayout(new UltraGridLayout());
 		}
 
 		#region Properties
 		/// <summary>The DataGridView the rows are shown in.</summary>
 		protected DataGridView View => view;
 
-		public UltraGridLayout DisplayLayout
+		public override UltraGridLayout DisplayLayout => displayLayout;
+
+		private void SetDisplayLayout(UltraGridLayout value)
 		{
-			get { return displayLayout; }
-			set
-			{
-				displayLayout = value ?? new UltraGridLayout();
-				displayLayout.Grid = this;
-				if (rows == null || rows.Band == null)
-					rows = new RowsCollection(null, null);
-			}
+			displayLayout = value ?? new UltraGridLayout();
+			displayLayout.Grid = this;
+			if (rows == null || rows.Band == null)
+				rows = new RowsCollection(null, null);
 		}
 
 		public Selected Selected { get; }
@@ -112,7 +112,7 @@ namespace Infragistics.Win.UltraWinGrid
 		internal UIElement DisplayLayoutElement => new ControlUIElementBase(this, this);
 
 		/// <summary>Top level rows (group-by rows when the band is grouped).</summary>
-		public RowsCollection Rows => rows;
+		public override RowsCollection Rows => rows;
 
 		public RowScrollRegion ActiveRowScrollRegion => new RowScrollRegion(this);
 
@@ -215,8 +215,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public event RowEventHandler AfterRowCollapsed;
 		public event CancelableCellEventHandler BeforeCellListDropDown;
 		public event CellEventHandler AfterCellListCloseUp;
-		public event UIElementEventHandler MouseEnterElement;
-		public event UIElementEventHandler MouseLeaveElement;
 
 		private void Raise(GridEventIds id, Action raise)
 		{
@@ -321,10 +319,10 @@ namespace Infragistics.Win.UltraWinGrid
 				bands.Remove(root);
 				bands.Insert(0, root);
 			}
-			BindColumns(root, ListBindingHelper.GetListItemProperties(list), 0);
+			BindColumns(root, ListBindingHelper.GetListItemProperties(list));
 		}
 
-		private void BindColumns(UltraGridBand band, PropertyDescriptorCollection properties, int depth)
+		private void BindColumns(UltraGridBand band, PropertyDescriptorCollection properties)
 		{
 			int position = band.Columns.Count == 0 ? 0 : band.Columns.Max(c => c.Header.VisiblePosition) + 1;
 			foreach (PropertyDescriptor property in properties)
@@ -340,18 +338,6 @@ namespace Infragistics.Win.UltraWinGrid
 				}
 				column.PropertyDescriptor = property;
 				column.IsChaptered = IsChildList(property);
-				if (column.IsChaptered && depth + 1 < DisplayLayout.MaxBandDepth && DisplayLayout.ViewStyle != ViewStyle.SingleBand)
-				{
-					int parentIndex = band.Index;
-					var child = DisplayLayout.Bands.FirstOrDefault(b => b.ParentIndex == parentIndex && string.Equals(b.Key, property.Name, StringComparison.OrdinalIgnoreCase));
-					if (child == null)
-					{
-						child = new UltraGridBand(property.Name, parentIndex);
-						DisplayLayout.Bands.Add(child);
-					}
-					child.ParentProperty = property;
-					BindColumns(child, ListBindingHelper.GetListItemProperties(property.PropertyType), depth + 1);
-				}
 			}
 			foreach (var column in band.Columns)
 			{
@@ -391,19 +377,59 @@ namespace Infragistics.Win.UltraWinGrid
 			RebuildView();
 		}
 
+		/// <summary>Type of the items of a list type (IEnumerable&lt;T&gt;, else the type of its indexer).</summary>
+		private static Type ItemTypeOf(Type listType)
+		{
+			var enumerable = listType.IsGenericType && listType.GetGenericTypeDefinition() == typeof(IEnumerable<>) ? listType : listType.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+			if (enumerable != null)
+				return enumerable.GetGenericArguments()[0];
+			var indexer = listType.GetProperties().FirstOrDefault(p => p.GetIndexParameters().Length == 1 && p.GetIndexParameters()[0].ParameterType == typeof(int));
+			return indexer?.PropertyType ?? typeof(object);
+		}
+
+		private static int Depth(UltraGridBand band)
+		{
+			int depth = 0;
+			for (var b = band.ParentBand; b != null; b = b.ParentBand)
+				depth++;
+			return depth;
+		}
+
+		/// <summary>The band under a list-valued column, made (and bound) when rows first have items there; none past MaxBandDepth or in single-band view.</summary>
+		private UltraGridBand EnsureChildBand(UltraGridBand parent, UltraGridColumn column)
+		{
+			if (DisplayLayout.ViewStyle == ViewStyle.SingleBand || Depth(parent) + 1 >= DisplayLayout.MaxBandDepth)
+				return null;
+			int parentIndex = parent.Index;
+			var child = DisplayLayout.Bands.FirstOrDefault(b => b.ParentIndex == parentIndex && string.Equals(b.Key, column.Key, StringComparison.OrdinalIgnoreCase));
+			if (child == null)
+			{
+				child = new UltraGridBand(column.Key, parentIndex);
+				DisplayLayout.Bands.Add(child);
+			}
+			if (child.ParentProperty == null)
+			{
+				child.ParentProperty = column.PropertyDescriptor;
+				BindColumns(child, TypeDescriptor.GetProperties(ItemTypeOf(column.PropertyDescriptor.PropertyType)));
+			}
+			return child;
+		}
+
 		private UltraGridRow CreateRow(UltraGridBand band, object item, int listIndex, UltraGridRow parent)
 		{
 			var row = new UltraGridRow(band, item, listIndex, parent);
-			foreach (var childBand in DisplayLayout.Bands.Where(b => b.ParentIndex == band.Index && b.ParentProperty != null))
+			foreach (var column in band.Columns.Where(c => c.IsChaptered).ToArray())
 			{
-				var childList = item == null ? null : childBand.ParentProperty.GetValue(item) as IEnumerable;
+				var childItems = item == null ? null : (column.PropertyDescriptor.GetValue(item) as IEnumerable)?.Cast<object>().ToList();
+				if (childItems == null || childItems.Count == 0)
+					continue;
+				var childBand = EnsureChildBand(band, column);
+				if (childBand == null)
+					continue;
 				var children = new UltraGridChildBand(childBand, row);
-				if (childList != null)
-				{
-					int index = 0;
-					var childRows = childList.Cast<object>().Select(o => CreateRow(childBand, o, index++, row)).ToList();
-					Arrange(children.Rows, childBand, childRows, row);
-				}
+				int index = 0;
+				var childRows = childItems.Select(o => CreateRow(childBand, o, index++, row)).ToList();
+				Arrange(children.Rows, childBand, childRows, row);
 				row.ChildBands.Items.Add(children);
 			}
 			if (item != null && expandedObjects.Contains(item))
@@ -513,6 +539,28 @@ namespace Infragistics.Win.UltraWinGrid
 			ReloadRows();
 		}
 
+		internal UltraGridRow AddNewRow(UltraGridBand band)
+		{
+			if (band != DisplayLayout.Bands.FirstOrDefault() || list == null || list.IsReadOnly || list.IsFixedSize)
+				return null;
+			object item = bindingList != null && bindingList.AllowNew ? bindingList.AddNew() : null;
+			if (item == null)
+			{
+				var type = ItemTypeOf(list.GetType());
+				item = Activator.CreateInstance(type);
+				list.Add(item);
+			}
+			if (bindingList == null)
+				ReloadRows();
+			var row = rows.GetRowWithListObject(item);
+			if (row != null)
+			{
+				row.IsAddRow = true;
+				ActiveRow = row;
+			}
+			return row;
+		}
+
 		public void UpdateData()
 		{
 			if (view.IsCurrentCellInEditMode)
@@ -553,10 +601,17 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>Fills the DataGridView: the visible columns of band 0, then one line per shown row.</summary>
+		private bool inViewEdit;
+
 		private void RebuildView()
 		{
 			if (updateCount > 0 || IsDisposed)
 				return;
+			if (inViewEdit)
+			{
+				Dirty();
+				return;
+			}
 			syncing = true;
 			try
 			{
@@ -583,7 +638,7 @@ namespace Infragistics.Win.UltraWinGrid
 					var viewColumn = view.Columns[i];
 					if (column == null)
 						continue;
-					viewColumn.HeaderText = column.Header.Caption;
+					viewColumn.HeaderText = column.Header.CheckBoxVisibility == HeaderCheckBoxVisibility.Always ? (HeaderChecked(column) ? "\u2611 " : "\u2610 ") + column.Header.Caption : column.Header.Caption;
 					if (column.Width > 0 && DisplayLayout.AutoFitStyle != AutoFitStyle.ResizeAllColumns)
 						viewColumn.Width = column.Width;
 					if (column.MinWidth > 0)
@@ -611,6 +666,15 @@ namespace Infragistics.Win.UltraWinGrid
 					view.BackgroundColor = DisplayLayout.Appearance.BackColor;
 
 				displayRows = rows.VisibleRows().ToList();
+				var template = TemplateRow(root);
+				if (template != null)
+				{
+					var addNew = root.Resolve(o => o.AllowAddNew, AllowAddNew.Default);
+					if (addNew == AllowAddNew.TemplateOnTop || addNew == AllowAddNew.FixedAddRowOnTop)
+						displayRows.Insert(0, template);
+					else
+						displayRows.Add(template);
+				}
 				view.RowCount = 0;
 				view.RowCount = displayRows.Count;
 				for (int i = 0; i < displayRows.Count; i++)
@@ -638,11 +702,18 @@ namespace Infragistics.Win.UltraWinGrid
 		private DataGridViewColumn CreateViewColumn(UltraGridColumn column)
 		{
 			DataGridViewColumn viewColumn;
-			var type = column == null ? typeof(string) : Nullable.GetUnderlyingType(column.DataType) ?? column.DataType;
+			var type = column == null ? typeof(string) : System.Nullable.GetUnderlyingType(column.DataType) ?? column.DataType;
 			if (column != null && (type == typeof(bool) || column.Style == ColumnStyle.CheckBox || column.Style == ColumnStyle.TriStateCheckBox))
 				viewColumn = new DataGridViewCheckBoxColumn { ThreeState = column.Style == ColumnStyle.TriStateCheckBox };
 			else if (column != null && (typeof(Image).IsAssignableFrom(type) || column.Style == ColumnStyle.Image))
 				viewColumn = new DataGridViewImageColumn { ImageLayout = DataGridViewImageCellLayout.Zoom };
+			else if (column != null && column.ValueList is ValueList && ((ValueList)column.ValueList).ValueListItems.Count > 0)
+			{
+				var combo = new DataGridViewComboBoxColumn { DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing, FlatStyle = FlatStyle.Flat };
+				foreach (var item in ((ValueList)column.ValueList).ValueListItems)
+					if (!combo.Items.Contains(item.DisplayText ?? string.Empty)) combo.Items.Add(item.DisplayText ?? string.Empty);
+				viewColumn = combo;
+			}
 			else if (column != null && (column.Style == ColumnStyle.Button || column.Style == ColumnStyle.EditButton))
 				viewColumn = new DataGridViewButtonColumn();
 			else if (column != null && column.Style == ColumnStyle.URL)
@@ -716,7 +787,21 @@ namespace Infragistics.Win.UltraWinGrid
 				e.Value = value;
 			}
 			else
-				e.Value = (e.ColumnIndex == 0 ? Indent(row) : string.Empty) + row.GetCellText(column);
+				e.Value = (e.ColumnIndex == 0 && viewColumn is DataGridViewTextBoxColumn ? Indent(row) : string.Empty) + row.GetCellText(column);
+		}
+
+		private UltraGridRow templateRow;
+
+		/// <summary>The add row of band 0 while the band allows adding with a template row and the list can grow.</summary>
+		private UltraGridRow TemplateRow(UltraGridBand root)
+		{
+			var addNew = root == null ? AllowAddNew.No : root.Resolve(o => o.AllowAddNew, AllowAddNew.Default);
+			bool template = addNew == AllowAddNew.TemplateOnTop || addNew == AllowAddNew.TemplateOnBottom || addNew == AllowAddNew.FixedAddRowOnTop || addNew == AllowAddNew.FixedAddRowOnBottom;
+			if (!template || list == null || list.IsReadOnly || list.IsFixedSize)
+				return null;
+			if (templateRow == null || templateRow.Band != root)
+				templateRow = new UltraGridRow(root, null, -1, null) { IsTemplateAddRow = true };
+			return templateRow;
 		}
 
 		private void View_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
@@ -725,7 +810,29 @@ namespace Infragistics.Win.UltraWinGrid
 			var column = ColumnFor(row, e.ColumnIndex);
 			if (row == null || row.IsGroupByRow || column == null)
 				return;
-			object value = e.Value;
+			inViewEdit = true;
+			try
+			{
+				var value = e.Value;
+				var indent = e.ColumnIndex == 0 && view.Columns[0] is DataGridViewTextBoxColumn ? Indent(row) : string.Empty;
+				if (indent.Length > 0 && value is string && ((string)value).StartsWith(indent, StringComparison.Ordinal))
+					value = ((string)value).Substring(indent.Length);
+				PushValue(row, column, value);
+			}
+			finally
+			{
+				inViewEdit = false;
+			}
+		}
+
+		private void PushValue(UltraGridRow row, UltraGridColumn column, object value)
+		{
+			if (row.IsTemplateAddRow)
+			{
+				row = AddNewRow(row.Band);
+				if (row == null)
+					return;
+			}
 			if (column.ValueList != null && value is string)
 			{
 				int index = -1;
@@ -1004,6 +1111,16 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private void ToggleExpansion(UltraGridRow row) => row.Expanded = !row.Expanded;
 
+		internal bool RaiseBeforeExpansion(UltraGridRow row, bool expand)
+		{
+			var args = new CancelableRowEventArgs(row);
+			if (expand)
+				Raise(GridEventIds.BeforeRowExpanded, () => BeforeRowExpanded?.Invoke(this, args));
+			else
+				Raise(GridEventIds.BeforeRowCollapsed, () => BeforeRowCollapsed?.Invoke(this, args));
+			return !args.Cancel;
+		}
+
 		internal void OnRowExpansionChanged(UltraGridRow row)
 		{
 			if (row.Expanded)
@@ -1027,6 +1144,8 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			var column = e.ColumnIndex >= 0 && e.ColumnIndex < displayColumns.Count ? displayColumns[e.ColumnIndex] : null;
 			if (column == null || e.Button != MouseButtons.Left)
+				return;
+			if (ToggleHeaderCheckBox(column))
 				return;
 			var band = column.Band;
 			var action = band.Resolve(o => o.HeaderClickAction, HeaderClickAction.Default);
@@ -1088,6 +1207,15 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private void View_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
 		{
+			if (syncing)
+				return;
+			var deactivate = new CancelEventArgs();
+			Raise(GridEventIds.BeforeCellDeactivate, () => BeforeCellDeactivate?.Invoke(this, deactivate));
+			if (deactivate.Cancel)
+			{
+				e.Cancel = true;
+				return;
+			}
 			if (!view.IsCurrentCellInEditMode)
 				return;
 			var args = new BeforeExitEditModeEventArgs(false, false);
@@ -1098,6 +1226,105 @@ namespace Infragistics.Win.UltraWinGrid
 		private void View_CellEndEdit(object sender, DataGridViewCellEventArgs e)
 		{
 			Raise(GridEventIds.AfterExitEditMode, () => AfterExitEditMode?.Invoke(this, EventArgs.Empty));
+		}
+
+		/// <summary>Value-list cells: BeforeCellListDropDown may keep the list closed, AfterCellListCloseUp follows its closing.</summary>
+		private void View_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+		{
+			var combo = e.Control as ComboBox;
+			if (combo == null || activeCell == null)
+				return;
+			combo.DropDown -= Combo_DropDown;
+			combo.DropDownClosed -= Combo_DropDownClosed;
+			combo.DropDown += Combo_DropDown;
+			combo.DropDownClosed += Combo_DropDownClosed;
+		}
+
+		private void Combo_DropDown(object sender, EventArgs e)
+		{
+			if (activeCell == null)
+				return;
+			var args = new CancelableCellEventArgs(activeCell);
+			Raise(GridEventIds.BeforeCellListDropDown, () => BeforeCellListDropDown?.Invoke(this, args));
+			if (args.Cancel)
+				BeginInvoke((Action)(() => ((ComboBox)sender).DroppedDown = false));
+		}
+
+		private void Combo_DropDownClosed(object sender, EventArgs e)
+		{
+			if (activeCell != null)
+				Raise(GridEventIds.AfterCellListCloseUp, () => AfterCellListCloseUp?.Invoke(this, new CellEventArgs(activeCell)));
+		}
+
+		private bool HeaderChecked(UltraGridColumn column)
+		{
+			var data = rows.GetAllNonGroupByRows().Where(r => r.Band == column.Band).ToList();
+			return data.Count > 0 && data.All(r => r.GetCellValue(column) is bool && (bool)r.GetCellValue(column));
+		}
+
+		/// <summary>A header check box (CheckBoxVisibility Always) checks or unchecks the column in every row, then AfterHeaderCheckStateChanged is raised.</summary>
+		private bool ToggleHeaderCheckBox(UltraGridColumn column)
+		{
+			if (column.Header.CheckBoxVisibility != HeaderCheckBoxVisibility.Always)
+				return false;
+			bool value = !HeaderChecked(column);
+			BeginUpdate();
+			foreach (var row in rows.GetAllNonGroupByRows().Where(r => r.Band == column.Band))
+				row.Cells[column].SetValue(value, false);
+			EndUpdate();
+			Raise(GridEventIds.AfterHeaderCheckStateChanged, () => AfterHeaderCheckStateChanged?.Invoke(this, new AfterHeaderCheckStateChangedEventArgs(column, rows)));
+			return true;
+		}
+
+		/// <summary>Ctrl+C, Ctrl+X, Ctrl+V and Delete on selected cells when the band allows these multi-cell operations (BeforeMultiCellOperation may cancel). Copy writes tab-separated texts to the clipboard; paste fills the cells from the active one.</summary>
+		private bool HandleMultiCellKey(KeyEventArgs e)
+		{
+			var band = activeRow?.Band;
+			if (band == null)
+				return false;
+			var allowed = band.Resolve(o => o.AllowMultiCellOperations, AllowMultiCellOperation.Default);
+			MultiCellOperation operation;
+			AllowMultiCellOperation flag;
+			if (e.Control && e.KeyCode == Keys.C) { operation = MultiCellOperation.Copy; flag = AllowMultiCellOperation.Copy; }
+			else if (e.Control && e.KeyCode == Keys.X) { operation = MultiCellOperation.Cut; flag = AllowMultiCellOperation.Cut; }
+			else if (e.Control && e.KeyCode == Keys.V) { operation = MultiCellOperation.Paste; flag = AllowMultiCellOperation.Paste; }
+			else if (e.Control && e.KeyCode == Keys.Z) { operation = MultiCellOperation.Undo; flag = AllowMultiCellOperation.Undo; }
+			else if (e.Control && e.KeyCode == Keys.Y) { operation = MultiCellOperation.Redo; flag = AllowMultiCellOperation.Redo; }
+			else return false;
+			if ((allowed & flag) == 0)
+				return false;
+			var cells = view.SelectedCells.Cast<DataGridViewCell>().Select(c => new { Row = RowAt(c.RowIndex), c.ColumnIndex }).Where(c => c.Row != null && !c.Row.IsGroupByRow && ColumnFor(c.Row, c.ColumnIndex) != null).Select(c => c.Row.Cells[ColumnFor(c.Row, c.ColumnIndex)]).ToList();
+			var args = new BeforeMultiCellOperationEventArgs(operation, cells);
+			Raise(GridEventIds.BeforeMultiCellOperation, () => BeforeMultiCellOperation?.Invoke(this, args));
+			if (args.Cancel)
+				return true;
+			if (operation == MultiCellOperation.Copy || operation == MultiCellOperation.Cut)
+			{
+				var text = string.Join(Environment.NewLine, cells.GroupBy(c => c.Row).Select(g => string.Join("\t", g.OrderBy(c => c.Column.Header.VisiblePosition).Select(c => c.Text))));
+				if (text.Length > 0)
+					Clipboard.SetText(text);
+				if (operation == MultiCellOperation.Cut)
+					foreach (var cell in cells.Where(c => c.Column.CellActivation == Activation.AllowEdit))
+						cell.SetValue(null, false);
+			}
+			else if (operation == MultiCellOperation.Paste && activeCell != null && Clipboard.ContainsText())
+			{
+				var lines = Clipboard.GetText().Replace("\r\n", "\n").Split('\n');
+				int rowIndex = displayRows.IndexOf(activeCell.Row);
+				int columnIndex = displayColumns.IndexOf(activeCell.Column);
+				for (int i = 0; i < lines.Length && rowIndex + i < displayRows.Count; i++)
+				{
+					var target = displayRows[rowIndex + i];
+					var values = lines[i].Split('\t');
+					for (int j = 0; j < values.Length && columnIndex + j < displayColumns.Count; j++)
+					{
+						var column = ColumnFor(target, columnIndex + j);
+						if (column != null && !target.IsGroupByRow && column.CellActivation == Activation.AllowEdit)
+							PushValue(target, column, values[j]);
+					}
+				}
+			}
+			return true;
 		}
 
 		internal void CancelEdit()

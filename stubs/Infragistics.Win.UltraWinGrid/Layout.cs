@@ -73,6 +73,9 @@ namespace Infragistics.Win.UltraWinGrid
 		public HeaderPlacement HeaderPlacement { get; set; }
 		public HeaderStyle HeaderStyle { get; set; }
 		public FixedRowStyle FixedRowStyle { get; set; }
+		public DefaultableBoolean SelectedAppearancesEnabled { get; set; }
+		public RowSelectorNumberStyle RowSelectorNumberStyle { get; set; }
+		public InvalidValueBehavior InvalidValueBehavior { get; set; }
 		public int MaxSelectedCells { get; set; }
 		public int MaxSelectedRows { get; set; }
 		public int MinRowHeight { get; set; } = -1;
@@ -268,6 +271,18 @@ namespace Infragistics.Win.UltraWinGrid
 		public IEnumerable<UltraGridColumn> VisibleColumns => Columns.Where(c => !c.Hidden && !c.IsChaptered && !(c.IsGroupByColumn && c.HiddenWhenGroupBy != DefaultableBoolean.False && Layout?.ViewStyleBand == ViewStyleBand.OutlookGroupBy)).OrderBy(c => c.Header.VisiblePosition).ThenBy(c => c.Index);
 
 		public UltraGridColumn GetFirstVisibleCol(ColScrollRegion region, bool includeGroupBy) => VisibleColumns.FirstOrDefault();
+
+		public bool HasSortedColumns => SortedColumns.Count > 0;
+
+		/// <summary>Rows of this band of a type, in all levels of the grid.</summary>
+		public System.Collections.IEnumerable GetRowEnumerator(GridRowType rowType)
+		{
+			var grid = Layout?.Grid;
+			return grid == null ? Enumerable.Empty<UltraGridRow>() : grid.Rows.GetRowEnumerator(rowType, this, null);
+		}
+
+		/// <summary>Adds a new item to the band's list (band 0 only) and makes its row active.</summary>
+		public UltraGridRow AddNew() => Layout?.Grid?.AddNewRow(this);
 
 		/// <summary>Setting of the band, else of the layout's override.</summary>
 		internal T Resolve<T>(Func<UltraGridOverride, T> get, T unset)

@@ -37,8 +37,11 @@ namespace Infragistics.Win.UltraWinGrid
 		public virtual bool IsGroupByRow => false;
 		public bool IsDataRow => !IsGroupByRow;
 		public bool IsAddRow { get; internal set; }
-		public bool IsTemplateAddRow => false;
-		public bool IsUnmodifiedTemplateAddRow => false;
+		/// <summary>The empty row shown for adding when the band allows it; typing into it adds an item.</summary>
+		public bool IsTemplateAddRow { get; internal set; }
+		/// <summary>A template row stays unmodified: the first value typed into it makes a new row of the list.</summary>
+		public bool IsUnmodifiedTemplateAddRow => IsTemplateAddRow;
+		/// <summary>This grid shows no row filter, so no row is filtered out.</summary>
 		public bool IsFilteredOut => false;
 		public bool Fixed { get; set; }
 		public object Tag { get; set; }
@@ -76,6 +79,8 @@ namespace Infragistics.Win.UltraWinGrid
 			set
 			{
 				if (expanded == value)
+					return;
+				if (Grid != null && !Grid.RaiseBeforeExpansion(this, value))
 					return;
 				expanded = value;
 				Grid?.OnRowExpansionChanged(this);
@@ -165,7 +170,7 @@ namespace Infragistics.Win.UltraWinGrid
 			if (column.PropertyDescriptor != null && ListObject != null && !column.PropertyDescriptor.IsReadOnly)
 			{
 				var type = column.PropertyDescriptor.PropertyType;
-				var target = Nullable.GetUnderlyingType(type) ?? type;
+				var target = System.Nullable.GetUnderlyingType(type) ?? type;
 				if (value != null && value != DBNull.Value && !target.IsInstanceOfType(value))
 				{
 					var converter = TypeDescriptor.GetConverter(target);
@@ -187,7 +192,12 @@ namespace Infragistics.Win.UltraWinGrid
 			return Grid.ActiveRow == this;
 		}
 
-		public bool Update() => true;
+		/// <summary>Commits the edit in progress into the row's item.</summary>
+		public bool Update()
+		{
+			Grid?.UpdateData();
+			return true;
+		}
 
 		public void CancelUpdate() => Grid?.Refresh();
 
@@ -197,6 +207,9 @@ namespace Infragistics.Win.UltraWinGrid
 		public bool Delete(bool displayPrompt) => Grid != null && Grid.DeleteRows(new[] { this }, displayPrompt);
 
 		public void Refresh() => Refresh(RefreshRow.RefreshDisplay);
+
+		/// <summary>Moves the row to where the band's sort puts it now.</summary>
+		public void RefreshSortPosition() => Band?.SortedColumns.RefreshSort(false);
 
 		public void Refresh(RefreshRow action)
 		{

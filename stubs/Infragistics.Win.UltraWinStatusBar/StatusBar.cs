@@ -131,7 +131,7 @@ namespace Infragistics.Win.UltraWinStatusBar
 		public new DefaultableBoolean UseOsThemes { get; set; }
 		public int InterPanelSpacing { get; set; } = 2;
 		public Size ScaledImageSize { get; set; }
-		public DefaultableBoolean ScaleImages { get; set; }
+		public ScaleImage ScaleImages { get; set; }
 		public UIElementBorderStyle BorderStylePanel { get; set; }
 		public Appearance PanelAppearance { get; set; } = new Appearance();
 

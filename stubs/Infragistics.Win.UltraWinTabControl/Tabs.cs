@@ -225,12 +225,12 @@ namespace Infragistics.Win.UltraWinTabControl
 		public TextOrientation TextOrientation { get; set; }
 		public TabCloseButtonLocation CloseButtonLocation { get; set; }
 		public UIElementButtonStyle TabButtonStyle { get; set; }
-		public DefaultableBoolean AllowTabClosing { get; set; }
+		public bool AllowTabClosing { get; set; }
 		public DefaultableBoolean ShowTabListButton { get; set; }
-		public int SpaceBeforeTabs { get; set; }
-		public int SpaceAfterTabs { get; set; }
-		public int InterTabSpacing { get; set; }
-		public int InterRowSpacing { get; set; }
+		public DefaultableInteger SpaceBeforeTabs { get; set; }
+		public DefaultableInteger SpaceAfterTabs { get; set; }
+		public DefaultableInteger InterTabSpacing { get; set; }
+		public DefaultableInteger InterRowSpacing { get; set; }
 		public Size TabSize { get; set; }
 		public Size TabPadding { get; set; }
 		public int MinTabWidth { get; set; }
@@ -426,7 +426,7 @@ namespace Infragistics.Win.UltraWinTabControl
 			headers.Clear();
 			if (ShowsHeaders)
 			{
-				int x = SpaceBeforeTabs;
+				int x = SpaceBeforeTabs.Value;
 				bool bottom = TabOrientation == TabOrientation.BottomLeft || TabOrientation == TabOrientation.BottomRight;
 				int y = bottom ? ClientSize.Height - HeaderHeight : 0;
 				foreach (var tab in Tabs.Where(t => t.Visible))
@@ -434,7 +434,7 @@ namespace Infragistics.Win.UltraWinTabControl
 					int width = tab.FixedWidth > 0 ? tab.FixedWidth : TabLayoutStyle == TabLayoutStyle.SingleRowFixed && TabSize.Width > 0 ? TabSize.Width : TextRenderer.MeasureText(tab.Text ?? string.Empty, Font).Width + 16;
 					width = Math.Max(width, MinTabWidth);
 					headers.Add(new KeyValuePair<UltraTab, Rectangle>(tab, new Rectangle(x, y, width, HeaderHeight)));
-					x += width + Math.Max(InterTabSpacing, 0);
+					x += width + Math.Max(InterTabSpacing.IsDefault ? 2 : InterTabSpacing.Value, 0);
 				}
 			}
 			if (selectedTab?.TabPage != null)
@@ -491,7 +491,7 @@ namespace Infragistics.Win.UltraWinTabControl
 				if (header.Value.Contains(e.Location) && header.Key.Enabled)
 				{
 					SelectedTab = header.Key;
-					if (e.Clicks == 2 && AllowTabClosing == DefaultableBoolean.True && header.Key.AllowClosing != DefaultableBoolean.False)
+					if (e.Clicks == 2 && AllowTabClosing && header.Key.AllowClosing != DefaultableBoolean.False)
 						CloseTab(header.Key);
 					return;
 				}

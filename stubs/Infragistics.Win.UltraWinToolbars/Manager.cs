@@ -204,6 +204,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		public Size FloatingSize { get; set; }
 		public bool IsMainMenuBar { get; set; }
 		public bool ShowInToolbarList { get; set; } = true;
+
+		internal ToolStrip Strip { get; set; }
+
+		/// <summary>Height the toolbar takes where it is docked.</summary>
+		public int Height => Strip != null && !Strip.IsDisposed ? Strip.Height : 0;
 		public ToolbarSettings Settings { get; } = new ToolbarSettings();
 
 		public bool Visible
@@ -249,7 +254,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private readonly Dictionary<Control, string> contextMenus = new Dictionary<Control, string>();
 		private readonly List<KeyValuePair<SharedProps, EventHandler>> itemBindings = new List<KeyValuePair<SharedProps, EventHandler>>();
 		private readonly List<ToolStripDropDown> openMenus = new List<ToolStripDropDown>();
-		private ContainerControl dockWithinContainer;
+		private Control dockWithinContainer;
 		private int updateCount;
 		private bool initializing;
 		private bool enabled = true;
@@ -287,7 +292,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool ShowFontNamesInFont { get; set; }
 		public bool ShowToolTips { get; set; } = true;
 		public bool ShowShortcutsInToolTips { get; set; }
-		public bool ShowMenuShadows { get; set; }
+		public DefaultableBoolean ShowMenuShadows { get; set; }
 		public bool AlwaysShowMenusExpanded { get; set; } = true;
 		public MenuAnimationStyle MenuAnimationStyle { get; set; }
 		public IUIElementDrawFilter DrawFilter { get; set; }
@@ -304,7 +309,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		/// <summary>The form or control whose dock areas show the toolbars; on a form its keys go through the tools' shortcuts.</summary>
-		public ContainerControl DockWithinContainer
+		public Control DockWithinContainer
 		{
 			get { return dockWithinContainer; }
 			set
@@ -553,6 +558,40 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
+		/// <summary>A drop-down that hosts the tool's control while it is open (BeforeToolDropdown may keep it closed).</summary>
+		private ToolStripDropDown CreateControlDropDown(PopupControlContainerTool popup)
+		{
+			var dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
+			dropDown.Opening += (s, e) =>
+			{
+				var control = popup.Control;
+				if (control == null || control.IsDisposed || !RaiseBeforeDropdown(popup))
+				{
+					e.Cancel = true;
+					return;
+				}
+				dropDown.Items.Clear();
+				dropDown.Items.Add(new ToolStripControlHost(control) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false, Size = control.Size });
+				popup.ShownDropDown = dropDown;
+			};
+			dropDown.Closed += (s, e) =>
+			{
+				foreach (var host in dropDown.Items.OfType<ToolStripControlHost>().ToArray())
+				{
+					dropDown.Items.Remove(host);
+					host.Control.Parent = null;
+				}
+				if (EventManager.IsEnabled(ToolbarEventIds.AfterToolCloseup))
+					OnAfterToolCloseup(new ToolDropdownEventArgs(popup, false));
+			};
+			return dropDown;
+		}
+
+		internal void ShowControlPopup(PopupControlContainerTool popup, Point screenPoint)
+		{
+			CreateControlDropDown(popup).Show(screenPoint);
+		}
+
 		/// <summary>Lists all items of a list tool in a dialog (titled by the customizable MoreItemsDlgTitle string); the chosen one is clicked.</summary>
 		private void ShowMoreItems(ListTool list)
 		{
@@ -594,6 +633,13 @@ namespace Infragistics.Win.UltraWinToolbars
 						OnAfterToolCloseup(new ToolDropdownEventArgs(popup, false));
 				};
 				popup.ShownItem = dropDownItem;
+				item = dropDownItem;
+			}
+			else if (tool is PopupControlContainerTool)
+			{
+				var popup = (PopupControlContainerTool)tool;
+				ToolStripDropDownItem dropDownItem = inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
+				dropDownItem.DropDown = CreateControlDropDown(popup);
 				item = dropDownItem;
 			}
 			else if (tool is ComboBoxTool)
@@ -655,6 +701,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				item.Click += (s, e) => tool.PerformClick();
 			}
 			item.Tag = tool;
+			tool.ShownItem = item;
 			Apply(tool, item, inMenu);
 			var shared = tool.SharedProps;
 			EventHandler handler = (s, e) => Apply(tool, item, inMenu);
@@ -667,6 +714,16 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			box.GotFocus += (s, e) =>
 			{
+				if (EventManager.IsEnabled(ToolbarEventIds.BeforeToolEnterEditMode))
+				{
+					var before = new BeforeToolEnterEditModeEventArgs(tool);
+					BeforeToolEnterEditMode?.Invoke(this, before);
+					if (before.Cancel)
+					{
+						box.Parent?.SelectNextControl(box, true, true, true, true);
+						return;
+					}
+				}
 				tool.IsActiveTool = true;
 				if (EventManager.IsEnabled(ToolbarEventIds.AfterToolEnterEditMode))
 					OnAfterToolEnterEditMode(new AfterToolEnterEditModeEventArgs(tool));
@@ -838,6 +895,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
 				strip.Text = toolbar.Text;
 				strip.Tag = toolbar;
+				toolbar.Strip = strip;
 				manager.FillItems(strip.Items, toolbar.Tools, toolbar.IsMainMenuBar);
 				Controls.Add(strip);
 				extent += vertical ? strip.PreferredSize.Width : strip.PreferredSize.Height;

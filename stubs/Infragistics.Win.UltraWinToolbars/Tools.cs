@@ -41,22 +41,30 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal Image Image => appearance?.Image as Image;
 	}
 
-	/// <summary>Properties every instance of one tool shares (caption, image, shortcut, enabled...).</summary>
-	public class SharedProps
+	/// <summary>Caption, images and display style, common to shared and instance properties.</summary>
+	public abstract class ToolPropsBase
 	{
 		private string caption;
-		private bool enabled = true;
-		private bool visible = true;
 
 		internal event EventHandler Changed;
 
 		internal void NotifyChanged() => Changed?.Invoke(this, EventArgs.Empty);
 
+		public string Caption { get { return caption; } set { caption = value; NotifyChanged(); } }
+		public ToolDisplayStyle DisplayStyle { get; set; }
+		public ToolAppearances AppearancesSmall { get; } = new ToolAppearances();
+		public ToolAppearances AppearancesLarge { get; } = new ToolAppearances();
+	}
+
+	/// <summary>Properties every instance of one tool shares (caption, image, shortcut, enabled...).</summary>
+	public class SharedProps : ToolPropsBase
+	{
+		private bool enabled = true;
+		private bool visible = true;
+
 		public ToolBase RootTool { get; internal set; }
 
 		public string Key => RootTool?.Key;
-
-		public string Caption { get { return caption; } set { caption = value; NotifyChanged(); } }
 		public string CustomizerCaption { get; set; }
 		public string CustomizerDescription { get; set; }
 		public string Category { get; set; }
@@ -65,7 +73,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public string ToolTipTextFormatted { get; set; }
 		public string DescriptionOnMenu { get; set; }
 		public Shortcut Shortcut { get; set; }
-		public ToolDisplayStyle DisplayStyle { get; set; }
 		public bool ShowInCustomizer { get; set; } = true;
 		public bool Spring { get; set; }
 		public int Width { get; set; }
@@ -73,8 +80,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public int MaxWidth { get; set; }
 		public bool AllowMultipleInstances { get; set; } = true;
 		public object Tag { get; set; }
-		public ToolAppearances AppearancesSmall { get; } = new ToolAppearances();
-		public ToolAppearances AppearancesLarge { get; } = new ToolAppearances();
 		public bool Enabled { get { return enabled; } set { if (enabled != value) { enabled = value; NotifyChanged(); } } }
 		public bool Visible { get { return visible; } set { if (visible != value) { visible = value; NotifyChanged(); } } }
 		public Cursor Cursor { get; set; }
@@ -166,6 +171,13 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool VisibleResolved => SharedProps.Visible && InstanceProps.Visible != DefaultableBoolean.False;
 
 		public bool IsActiveTool { get; internal set; }
+
+		internal ToolStripItem ShownItem { get; set; }
+
+		/// <summary>Width the tool takes where it is shown (its set width while it is not shown).</summary>
+		public int WidthResolved => ShownItem != null && !ShownItem.IsDisposed && ShownItem.Owner != null ? ShownItem.Width : (InstanceProps.Width > 0 ? InstanceProps.Width : SharedProps.Width);
+
+		public int Height => ShownItem != null && !ShownItem.IsDisposed && ShownItem.Owner != null ? ShownItem.Height : 0;
 
 		public virtual bool IsInEditMode => false;
 
@@ -487,11 +499,65 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { control = value; }
 		}
 
-		internal Control ContainedControl => RootTool is ControlContainerTool && RootTool != this ? ((ControlContainerTool)RootTool).control ?? control : control;
+		/// <summary>The control shown: set on this tool or its root tool, else found by ControlName among the controls of the manager's container.</summary>
+		internal Control ContainedControl
+		{
+			get
+			{
+				var found = (RootTool as ControlContainerTool)?.control ?? control;
+				if (found != null || string.IsNullOrEmpty(ControlName))
+					return found;
+				var container = ToolbarsManager?.DockWithinContainer;
+				return container?.Controls.Find(ControlName, true).FirstOrDefault();
+			}
+		}
 
 		public string ControlName { get; set; }
 
 		public bool CanSetWidth { get; set; }
+	}
+
+	/// <summary>A tool that drops down a control (a filter editor, a picker) instead of a menu.</summary>
+	public class PopupControlContainerTool : ToolBase
+	{
+		private Control control;
+
+		public PopupControlContainerTool(string key) : base(key) { }
+
+		/// <summary>The control shown in the drop-down; instances show their root tool's control.</summary>
+		public Control Control
+		{
+			get { return (RootTool as PopupControlContainerTool)?.control ?? control; }
+			set
+			{
+				var root = RootTool as PopupControlContainerTool ?? this;
+				root.control = value;
+			}
+		}
+
+		public string ControlName { get; set; }
+
+		public DropDownArrowStyle DropDownArrowStyle { get; set; }
+
+		public bool IsOpen => ShownDropDown != null && !ShownDropDown.IsDisposed && ShownDropDown.Visible;
+
+		internal ToolStripDropDown ShownDropDown { get; set; }
+
+		/// <summary>Opens the control below the tool where it is shown, else at the mouse.</summary>
+		public void DropDown()
+		{
+			var item = ShownItem as ToolStripDropDownItem;
+			if (item != null && !item.IsDisposed && item.Owner != null && item.Owner.Visible)
+				item.ShowDropDown();
+			else
+				ToolbarsManager?.ShowControlPopup(this, Control.MousePosition);
+		}
+
+		public void ClosePopup()
+		{
+			if (IsOpen)
+				ShownDropDown.Close();
+		}
 	}
 
 	/// <summary>A progress bar on a toolbar or status area.</summary>

@@ -114,6 +114,8 @@ namespace Infragistics.Win.UltraWinTree
 		public UltraTree Control => ParentNodesCollection?.Tree;
 		public ImagesCollection LeftImages { get; } = new ImagesCollection();
 		public ImagesCollection RightImages { get; } = new ImagesCollection();
+		public VAlign LeftImagesAlignment { get; set; }
+		public bool IsEditing => Control != null && Control.IsEditing(this);
 		public bool HasNodes => Nodes.Count > 0;
 		public bool IsRootLevelNode => Parent == null;
 		public int Index => ParentNodesCollection == null ? -1 : ParentNodesCollection.IndexOf(this);
@@ -397,19 +399,12 @@ namespace Infragistics.Win.UltraWinTree
 		public UltraTreeNode TreeNode { get; }
 	}
 
-	public class BeforeNodeChangedEventArgs : CancelEventArgs
-	{
-		public BeforeNodeChangedEventArgs(UltraTreeNode node) { TreeNode = node; }
-		public UltraTreeNode TreeNode { get; }
-	}
-
 	public delegate void AfterNodeSelectEventHandler(object sender, SelectEventArgs e);
 	public delegate void BeforeNodeSelectEventHandler(object sender, BeforeSelectEventArgs e);
 	public delegate void AfterNodeChangedEventHandler(object sender, NodeEventArgs e);
-	public delegate void BeforeNodeChangedEventHandler(object sender, BeforeNodeChangedEventArgs e);
+	public delegate void BeforeNodeChangedEventHandler(object sender, CancelableNodeEventArgs e);
 	public delegate void BeforeCheckEventHandler(object sender, BeforeCheckEventArgs e);
 	public delegate void BeforeNodeDeletedEventHandler(object sender, BeforeNodesDeletedEventArgs e);
-	public delegate void BeforeNodeChangedCancelEventHandler(object sender, CancelableNodeEventArgs e);
 
 	public enum TreeEventIds { AfterSelect, BeforeSelect, AfterCheck, BeforeCheck, AfterActivate, BeforeActivate, AfterExpand, BeforeExpand, AfterCollapse, BeforeCollapse, AfterLabelEdit, BeforeLabelEdit, BeforeDelete }
 

@@ -32,16 +32,16 @@ namespace Infragistics.Win.UltraWinTree
 			view.NodeMouseClick += View_NodeMouseClick;
 			view.BeforeLabelEdit += (s, e) => { var args = new CancelableNodeEventArgs(NodeOf(e.Node)); BeforeLabelEdit?.Invoke(this, args); e.CancelEdit = args.Cancel; };
 			view.AfterLabelEdit += (s, e) => { if (e.Label != null) { NodeOf(e.Node).Text = e.Label; AfterLabelEdit?.Invoke(this, new NodeEventArgs(NodeOf(e.Node))); } };
-			view.KeyDown += (s, e) => OnKeyDown(e);
+			view.KeyDown += (s, e) => { OnKeyDown(e); if (!e.Handled && e.KeyCode == Keys.Delete && Override.AllowDelete == DefaultableBoolean.True && (view.SelectedNode == null || !view.SelectedNode.IsEditing)) e.Handled = DeleteSelectedNodes(); };
 			view.KeyUp += (s, e) => OnKeyUp(e);
 			view.KeyPress += (s, e) => OnKeyPress(e);
 			view.MouseDown += (s, e) => OnMouseDown(e);
 			view.MouseUp += (s, e) => OnMouseUp(e);
-			view.MouseMove += (s, e) => OnMouseMove(e);
+			view.MouseMove += (s, e) => { TrackMouseElement(new Point(e.X + view.Left, e.Y + view.Top)); OnMouseMove(e); };
 			view.MouseClick += (s, e) => OnMouseClick(e);
 			view.MouseDoubleClick += (s, e) => { OnMouseDoubleClick(e); OnDoubleClick(e); };
 			view.MouseEnter += (s, e) => OnMouseEnter(e);
-			view.MouseLeave += (s, e) => OnMouseLeave(e);
+			view.MouseLeave += (s, e) => { ClearMouseElement(); OnMouseLeave(e); };
 			view.DragEnter += (s, e) => OnDragEnter(e);
 			view.DragOver += (s, e) => OnDragOver(e);
 			view.DragDrop += (s, e) => OnDragDrop(e);
@@ -69,7 +69,7 @@ namespace Infragistics.Win.UltraWinTree
 		public new bool AllowDrop { get { return view.AllowDrop; } set { view.AllowDrop = value; base.AllowDrop = value; } }
 		public override ContextMenuStrip ContextMenuStrip { get { return view.ContextMenuStrip; } set { view.ContextMenuStrip = value; } }
 		public override bool Focused => view.Focused || base.Focused;
-		public bool DrawsFocusRect { get; set; }
+		public DefaultableBoolean DrawsFocusRect { get; set; }
 		public Scrollbar Scrollable { get { return view.Scrollable ? Scrollbar.Default : Scrollbar.Hide; } set { view.Scrollable = value != Scrollbar.Hide; } }
 		public ScrollBounds ScrollBounds { get; set; }
 		public Size ExpansionIndicatorSize { get; set; }
@@ -87,7 +87,17 @@ namespace Infragistics.Win.UltraWinTree
 		public int AutoDragExpandDelay { get; set; }
 		public ViewStyle ViewStyle { get; set; }
 		public UIElement UIElement => new ControlUIElementBase(this, this);
-		public UltraTreeNode TopNode => view.TopNode == null ? null : NodeOf(view.TopNode);
+		/// <summary>The first node shown at the top; setting it scrolls there.</summary>
+		public UltraTreeNode TopNode
+		{
+			get { return view.TopNode == null ? null : NodeOf(view.TopNode); }
+			set
+			{
+				TreeNode viewNode;
+				if (value != null && viewNodes.TryGetValue(value, out viewNode))
+					view.TopNode = viewNode;
+			}
+		}
 
 		public UltraTreeNode ActiveNode
 		{
@@ -120,13 +130,13 @@ namespace Infragistics.Win.UltraWinTree
 		public event AfterNodeChangedEventHandler AfterCheck;
 		public event BeforeCheckEventHandler BeforeCheck;
 		public event AfterNodeChangedEventHandler AfterActivate;
-		public event BeforeNodeChangedCancelEventHandler BeforeActivate;
+		public event BeforeNodeChangedEventHandler BeforeActivate;
 		public event AfterNodeChangedEventHandler AfterExpand;
-		public event BeforeNodeChangedCancelEventHandler BeforeExpand;
+		public event BeforeNodeChangedEventHandler BeforeExpand;
 		public event AfterNodeChangedEventHandler AfterCollapse;
-		public event BeforeNodeChangedCancelEventHandler BeforeCollapse;
+		public event BeforeNodeChangedEventHandler BeforeCollapse;
 		public event AfterNodeChangedEventHandler AfterLabelEdit;
-		public event BeforeNodeChangedCancelEventHandler BeforeLabelEdit;
+		public event BeforeNodeChangedEventHandler BeforeLabelEdit;
 		public event BeforeNodeDeletedEventHandler BeforeDelete;
 		public event EventHandler SelectionDragStart;
 
@@ -456,6 +466,12 @@ namespace Infragistics.Win.UltraWinTree
 			TreeNode viewNode;
 			if (viewNodes.TryGetValue(node, out viewNode))
 				viewNode.EnsureVisible();
+		}
+
+		internal bool IsEditing(UltraTreeNode node)
+		{
+			TreeNode viewNode;
+			return viewNodes.TryGetValue(node, out viewNode) && viewNode.IsEditing;
 		}
 
 		internal Rectangle GetNodeBounds(UltraTreeNode node)

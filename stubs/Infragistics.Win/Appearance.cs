@@ -25,6 +25,7 @@ namespace Infragistics.Win
 	public enum ToolTipDisplayStyle { Default = 0, Standard, BalloonTip, Office2007, WindowsVista }
 	public enum ScrollBarArrowStyle { Default = 0, BothAtLeftTop, BothAtRightBottom, OneAtEachEnd, None }
 	public enum UIElementButtonState { Default = 0, Normal, MouseOver, Pressed, Selected, Disabled }
+	public enum ScaleImage { Default = 0, Never, Always, OnlyWhenNeeded }
 	public enum ImageBackgroundStyle { Default = 0, Centered, Stretched, Tiled }
 
 	/// <summary>An integer that may be left at the control's default.</summary>

@@ -39,6 +39,31 @@ namespace Infragistics.Win
 		/// <summary>Element under a point of the control (the control's own element where no finer one is known).</summary>
 		public virtual UIElement ElementFromPoint(Point clientPoint) => new ControlUIElementBase(this, this);
 
+		private UIElement elementUnderMouse;
+
+		public event UIElementEventHandler MouseEnterElement;
+		public event UIElementEventHandler MouseLeaveElement;
+
+		/// <summary>Raises MouseLeaveElement and MouseEnterElement when the mouse moves onto another element (another row, cell or node).</summary>
+		protected void TrackMouseElement(Point clientPoint)
+		{
+			var element = ElementFromPoint(clientPoint);
+			if (element != null && elementUnderMouse != null && element.GetType() == elementUnderMouse.GetType() && Equals(element.Context, elementUnderMouse.Context))
+				return;
+			if (elementUnderMouse != null)
+				MouseLeaveElement?.Invoke(this, new UIElementEventArgs(elementUnderMouse));
+			elementUnderMouse = element;
+			if (element != null)
+				MouseEnterElement?.Invoke(this, new UIElementEventArgs(element));
+		}
+
+		protected void ClearMouseElement()
+		{
+			if (elementUnderMouse != null)
+				MouseLeaveElement?.Invoke(this, new UIElementEventArgs(elementUnderMouse));
+			elementUnderMouse = null;
+		}
+
 		protected bool Initializing { get; private set; }
 
 		public virtual void BeginInit() => Initializing = true;

@@ -29,6 +29,28 @@ namespace Infragistics.Win
 		public virtual bool ResolveAppearance(object ownerContext, ref AppearanceData appearance) => false;
 	}
 
+	/// <summary>A mouse press on an editor's element; handlers set EatMessage to keep the host from handling it too.</summary>
+	public class EmbeddableMouseDownEventArgs : EventArgs
+	{
+		public EmbeddableMouseDownEventArgs(EmbeddableUIElementBase element, bool isButton, MouseEventArgs mouseArgs, bool eatMessage, bool adjustableArea)
+		{
+			Element = element;
+			IsButton = isButton;
+			MouseArgs = mouseArgs;
+			EatMessage = eatMessage;
+			AdjustableArea = adjustableArea;
+		}
+
+		public EmbeddableUIElementBase Element { get; }
+		public bool IsButton { get; }
+		public MouseEventArgs MouseArgs { get; }
+		public bool EatMessage { get; set; }
+		public bool AdjustableArea { get; }
+		public object OwnerContext => Element?.OwnerContext;
+	}
+
+	public delegate void EmbeddableMouseDownEventHandler(object sender, EmbeddableMouseDownEventArgs e);
+
 	/// <summary>Editor that draws and edits a value inside a host (cell, node, tool).</summary>
 	public abstract class EmbeddableEditorBase : IDisposable
 	{
@@ -119,6 +141,11 @@ namespace Infragistics.Win
 			return true;
 		}
 
+		/// <summary>Raised when an element of this editor is pressed.</summary>
+		public event EmbeddableMouseDownEventHandler MouseDown;
+
+		protected internal virtual void OnMouseDown(EmbeddableMouseDownEventArgs e) => MouseDown?.Invoke(this, e);
+
 		public virtual void Dispose() { }
 	}
 
@@ -160,7 +187,14 @@ namespace Infragistics.Win
 			IsToolTip = isToolTip;
 		}
 
-		public override bool Enabled => Owner == null || Owner.IsEnabled(OwnerContext);
+		public override bool Enabled
+		{
+			get { return (Owner == null || Owner.IsEnabled(OwnerContext)) && base.Enabled; }
+			set { base.Enabled = value; }
+		}
+
+		/// <summary>Passes a mouse press on this element to the editor's MouseDown handlers.</summary>
+		protected void RaiseMouseDownEvent(EmbeddableMouseDownEventArgs e) => Editor?.OnMouseDown(e);
 
 		public override Control Control => Owner?.GetControl(OwnerContext) ?? base.Control;
 	}

@@ -72,6 +72,9 @@ namespace Infragistics.Shared
 	{
 		protected readonly List<T> List = new List<T>();
 
+		/// <summary>Counts changes of the list, so that lookups built over it know when they are stale.</summary>
+		protected int Version { get; private set; }
+
 		public event CollectionChangeEventHandler CollectionChanged;
 
 		public int Count => List.Count;
@@ -79,7 +82,7 @@ namespace Infragistics.Shared
 		public virtual T this[int index]
 		{
 			get { return List[index]; }
-			set { List[index] = value; }
+			set { List[index] = value; Version++; }
 		}
 
 		protected virtual void OnAdding(T item) { }
@@ -88,6 +91,7 @@ namespace Infragistics.Shared
 
 		protected void RaiseChanged(CollectionChangeAction action, object element)
 		{
+			Version++;
 			CollectionChanged?.Invoke(this, new CollectionChangeEventArgs(action, element));
 		}
 
@@ -199,16 +203,26 @@ namespace Infragistics.Shared
 			}
 		}
 
+		private Dictionary<string, int> index;
+		private int indexedVersion = -1;
+
+		/// <summary>Position of the item with this key (keys compare without regard to case); -1 when there is none.</summary>
 		public int IndexOf(string key)
 		{
 			if (key == null)
 				return -1;
-			for (int i = 0; i < List.Count; i++)
+			int found;
+			if (indexedVersion == Version && index.TryGetValue(key, out found) && found < List.Count && string.Equals(KeyOf(List[found]), key, StringComparison.OrdinalIgnoreCase))
+				return found;
+			index = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+			for (int i = List.Count - 1; i >= 0; i--)
 			{
-				if (string.Equals(KeyOf(List[i]), key, StringComparison.OrdinalIgnoreCase))
-					return i;
+				var itemKey = KeyOf(List[i]);
+				if (itemKey != null)
+					index[itemKey] = i;
 			}
-			return -1;
+			indexedVersion = Version;
+			return index.TryGetValue(key, out found) ? found : -1;
 		}
 
 		public bool Exists(string key) => IndexOf(key) >= 0;

@@ -336,13 +336,6 @@ namespace Infragistics.Win
 
 		protected virtual void PositionChildElements() { }
 
-		public event UIElementEventHandler MouseDown;
-
-		protected void RaiseMouseDownEvent(MouseEventArgs e)
-		{
-			MouseDown?.Invoke(this, new UIElementEventArgs(this));
-		}
-
 		protected virtual bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement) => false;
 
 		protected virtual bool OnMouseUp(MouseEventArgs e) => false;

@@ -52,9 +52,13 @@ namespace Microsoft.Office.Interop.Word
 		Fields Fields { get; }
 		Subdocuments Subdocuments { get; }
 		Footnotes Footnotes { get; }
+		/// <summary>Office DocumentProperties collection (late-bound, as in the interop assembly).</summary>
+		object BuiltInDocumentProperties { get; }
+		/// <summary>Office DocumentProperties collection (late-bound, as in the interop assembly).</summary>
+		object CustomDocumentProperties { get; }
 		Range Range(ref object start, ref object end);
-		Range GoTo(ref object what, ref object which, ref object count, ref object name);
-		int ComputeStatistics(WdStatistic statistic, ref object includeFootnotesAndEndnotes);
+		Range GoTo(object What = null, object Which = null, object Count = null, object Name = null);
+		int ComputeStatistics(WdStatistic Statistic, object IncludeFootnotesAndEndnotes = null);
 		ContentControls SelectContentControlsByTag(string tag);
 		void SaveAs2(ref object fileName, ref object fileFormat);
 		void ExportAsFixedFormat(string outputFileName, int exportFormat);
@@ -97,6 +101,9 @@ namespace Microsoft.Office.Interop.Word
 		Paragraphs Paragraphs { get; }
 		Font Font { get; set; }
 		ContentControl ParentContentControl { get; }
+		Range Duplicate { get; }
+		Range FormattedText { get; set; }
+		Hyperlinks Hyperlinks { get; }
 		bool InRange(Range range);
 		void SetRange(int start, int end);
 		void Collapse(ref object direction);
@@ -140,7 +147,7 @@ namespace Microsoft.Office.Interop.Word
 	{
 		int Count { get; }
 		void ClearAll();
-		object Add(float position, ref object alignment, ref object leader);
+		object Add(float Position, object Alignment = null, object Leader = null);
 	}
 
 	public interface Paragraphs : IEnumerable
@@ -165,7 +172,7 @@ namespace Microsoft.Office.Interop.Word
 		int Count { get; }
 		bool ShowHidden { get; set; }
 		bool Exists(string name);
-		Bookmark Add(string name, ref object range);
+		Bookmark Add(string Name, object Range = null);
 	}
 
 	public interface Bookmark
@@ -179,6 +186,7 @@ namespace Microsoft.Office.Interop.Word
 	{
 		ContentControl this[object index] { get; }
 		int Count { get; }
+		ContentControl Add(WdContentControlType type, ref object range);
 	}
 
 	public interface ContentControl
@@ -188,6 +196,7 @@ namespace Microsoft.Office.Interop.Word
 		string Title { get; set; }
 		bool LockContents { get; set; }
 		bool LockContentControl { get; set; }
+		ContentControl ParentContentControl { get; }
 		Range Range { get; }
 		void Delete(bool deleteContents = false);
 	}
@@ -196,16 +205,22 @@ namespace Microsoft.Office.Interop.Word
 	{
 		Field this[int index] { get; }
 		int Count { get; }
+		Field Add(Range range, ref object type, ref object text, ref object preserveFormatting);
 	}
 
 	public interface Field
 	{
-		Range Result { get; }
+		Range Result { get; set; }
 		Range Code { get; }
 		Field Previous { get; }
 		Field Next { get; }
 		bool Update();
 		void Delete();
+	}
+
+	public interface Hyperlinks : IEnumerable
+	{
+		int Count { get; }
 	}
 
 	public interface Footnotes : IEnumerable
@@ -256,6 +271,8 @@ namespace Microsoft.Office.Interop.Word
 	public enum WdBuiltinStyle { wdStyleNormal = -1, wdStyleCaption = -35, wdStyleFootnoteText = -30, wdStyleHyperlink = -86 }
 	public enum WdCollapseDirection { wdCollapseEnd = 0, wdCollapseStart = 1 }
 	public enum WdColor { wdColorAutomatic = -16777216, wdColorBlack = 0, wdColorWhite = 16777215 }
+	public enum WdContentControlType { wdContentControlRichText = 0, wdContentControlText = 1 }
+	public enum WdFieldType { wdFieldEmpty = -1, wdFieldQuote = 35, wdFieldAddin = 81, wdFieldHyperlink = 88 }
 	public enum WdGoToDirection { wdGoToFirst = 1, wdGoToLast = -1, wdGoToNext = 2, wdGoToPrevious = 3, wdGoToAbsolute = 1, wdGoToRelative = 2 }
 	public enum WdGoToItem { wdGoToBookmark = -1, wdGoToSection = 0, wdGoToPage = 1, wdGoToLine = 3, wdGoToFootnote = 4 }
 	public enum WdParagraphAlignment { wdAlignParagraphLeft = 0, wdAlignParagraphCenter = 1, wdAlignParagraphRight = 2, wdAlignParagraphJustify = 3 }

@@ -12,6 +12,7 @@ namespace ZenlaNia.Drawing
 		None = 0,
 		Regular = None,
 		Normal = None,
+		Empty = None,
 
 		#region Character formats
 

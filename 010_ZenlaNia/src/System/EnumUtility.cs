@@ -53,17 +53,17 @@ namespace System
 		/// <summary>
 		/// Passes the converted <paramref name="value"/> to <paramref name="setter"/>.
 		/// </summary>
-		public static void SetEnumValue<T>(this object value, Action<T> setter, T defaultValue) => setter(ConvertValue(value, defaultValue));
+		public static void SetEnumValue<T>(this object value, Action<T> setter, T defaultValue = default(T)) => setter(ConvertValue(value, defaultValue));
 
 		/// <summary>
 		/// Passes the converted <paramref name="value"/> to <paramref name="setter"/>.
 		/// </summary>
-		public static void SetDateValue(this object value, Action<DateTime> setter, DateTime defaultValue) => setter(ConvertValue(value, defaultValue));
+		public static void SetDateValue(this object value, Action<DateTime> setter, DateTime defaultValue = default(DateTime)) => setter(ConvertValue(value, defaultValue));
 
 		/// <summary>
 		/// Whether setting the converted <paramref name="value"/> would change what <paramref name="getter"/> gives now.
 		/// </summary>
-		public static bool WillUpdate<T>(this object value, Func<T> getter, T defaultValue) => !EqualityComparer<T>.Default.Equals(ConvertValue(value, defaultValue), getter());
+		public static bool WillUpdate<T>(this object value, Func<T> getter, T defaultValue = default(T)) => !EqualityComparer<T>.Default.Equals(ConvertValue(value, defaultValue), getter());
 
 		#endregion
 

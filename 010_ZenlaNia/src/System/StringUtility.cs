@@ -26,7 +26,17 @@ namespace System
 		/// </summary>
 		public static IllegalCharacters IllegalCharactersOriginalSource = IllegalCharacters.ControlCharacters | IllegalCharacters.Delete | IllegalCharacters.FormFeed | IllegalCharacters.LeadingOrTrailingWhiteSpace;
 
-		const IllegalCharacters DefaultIllegalCharacters = IllegalCharacters.ControlCharacters | IllegalCharacters.Delete | IllegalCharacters.FormFeed | IllegalCharacters.LeadingOrTrailingWhiteSpace;
+		/// <summary>
+		/// What <see cref="Clean(string)"/> removes: control characters, and line breaks and tabs (which become blanks); the text is trimmed.
+		/// </summary>
+		const IllegalCharacters DefaultIllegalCharacters = IllegalCharacters.ControlCharacters | IllegalCharacters.Delete | IllegalCharacters.FormFeed | IllegalCharacters.InvalidText
+			| IllegalCharacters.LineBreaks | IllegalCharacters.Tabs | IllegalCharacters.LeadingOrTrailingWhiteSpace;
+
+		/// <summary>
+		/// What <see cref="Clean(string, bool)"/> without blanks for line breaks removes: control characters only; line breaks, tabs and
+		/// leading or trailing blanks stay (for multi-line texts and affixes).
+		/// </summary>
+		const IllegalCharacters ControlOnlyIllegalCharacters = IllegalCharacters.ControlCharacters | IllegalCharacters.Delete | IllegalCharacters.FormFeed | IllegalCharacters.InvalidText;
 
 		#endregion
 
@@ -113,13 +123,13 @@ namespace System
 
 		public static string Clean(this string value) => Clean(value, DefaultIllegalCharacters, true, null);
 
-		public static string Clean(this string value, bool replaceLineBreaksWithSpace) => Clean(value, DefaultIllegalCharacters, replaceLineBreaksWithSpace, null);
+		public static string Clean(this string value, bool replaceLineBreaksWithSpace) => replaceLineBreaksWithSpace ? Clean(value) : Clean(value, ControlOnlyIllegalCharacters, false, null);
 
 		public static string Clean(this string value, IllegalCharacters illegalCharacters) => Clean(value, illegalCharacters, true, null);
 
 		/// <summary>
-		/// Removes the characters of the given groups (and <paramref name="additionalCharacters"/>). Line breaks and tabs
-		/// become a space when <paramref name="replaceLineBreaksWithSpace"/> is set; runs of spaces are merged then.
+		/// Removes the characters of the given groups (and <paramref name="additionalCharacters"/>). Line breaks and tabs of the groups
+		/// become a blank when <paramref name="replaceLineBreaksWithSpace"/> is set (a CR LF pair one blank), else they are removed.
 		/// </summary>
 		public static string Clean(this string value, IllegalCharacters illegalCharacters, bool replaceLineBreaksWithSpace, params char[] additionalCharacters)
 		{
@@ -308,6 +318,39 @@ namespace System
 		/// Whether plain text holds something (links, markup characters, line breaks) that must be encoded when shown as HTML.
 		/// </summary>
 		public static bool PlainTextNeedsHtmlConversion(this string value) => !string.IsNullOrEmpty(value) && HtmlNeedRegex.IsMatch(value);
+
+		static readonly Regex HtmlTagRegex = new Regex(@"<[^>]*>", RegexOptions.Compiled);
+
+		/// <summary>
+		/// Whether HTML text shows anything: text left after removing tags, entities and whitespace, or an image.
+		/// </summary>
+		public static bool HasHtmlContent(this string html)
+		{
+			if (string.IsNullOrWhiteSpace(html)) return false;
+			if (Regex.IsMatch(html, @"<img\b", RegexOptions.IgnoreCase)) return true;
+			var text = System.Net.WebUtility.HtmlDecode(HtmlTagRegex.Replace(html, " "));
+			return !string.IsNullOrWhiteSpace(text.Replace('\u00A0', ' '));
+		}
+
+		/// <summary>
+		/// Whether the text is a JSON object or array.
+		/// </summary>
+		public static bool IsValidJson(this string text)
+		{
+			if (string.IsNullOrWhiteSpace(text)) return false;
+			var trimmed = text.Trim();
+			if (!(trimmed.StartsWith("{", StringComparison.Ordinal) && trimmed.EndsWith("}", StringComparison.Ordinal)) &&
+				!(trimmed.StartsWith("[", StringComparison.Ordinal) && trimmed.EndsWith("]", StringComparison.Ordinal))) return false;
+			try
+			{
+				Newtonsoft.Json.Linq.JToken.Parse(trimmed);
+				return true;
+			}
+			catch (Newtonsoft.Json.JsonReaderException)
+			{
+				return false;
+			}
+		}
 
 		#endregion
 

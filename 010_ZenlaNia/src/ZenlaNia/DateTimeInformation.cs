@@ -31,6 +31,11 @@ namespace ZenlaNia
 		public bool HasDay { get; }
 
 		/// <summary>
+		/// True when the text gave no day or no month and the first day (of the first month) was taken for it.
+		/// </summary>
+		public bool MissingInformationWasAutoCompleted => !HasDay || !HasMonth;
+
+		/// <summary>
 		/// Whether the date is precise enough for <paramref name="format"/>: a format that shows the day needs a day, one that shows the month a month.
 		/// </summary>
 		public bool MatchesFormat(string format)

@@ -163,16 +163,25 @@ namespace ZenlaNia
 			set => _defaultFont = value;
 		}
 
-		public static Font DefaultFontBold => new Font(DefaultFont, System.Drawing.FontStyle.Bold);
-		public static Font DefaultFontItalic => new Font(DefaultFont, System.Drawing.FontStyle.Italic);
-		public static Font DefaultFontBoldItalic => new Font(DefaultFont, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic);
-		public static Font DefaultFontUnderlined => new Font(DefaultFont, System.Drawing.FontStyle.Underline);
-		public static Font DefaultFontStrikeOut => new Font(DefaultFont, System.Drawing.FontStyle.Strikeout);
-		public static Font DefaultFontBoldStrikeOut => new Font(DefaultFont, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Strikeout);
-		public static Font DefaultFontItalicStrikeOut => new Font(DefaultFont, System.Drawing.FontStyle.Italic | System.Drawing.FontStyle.Strikeout);
-		public static Font DefaultFontBoldItalicStrikeOut => new Font(DefaultFont, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic | System.Drawing.FontStyle.Strikeout);
-		public static Font DefaultTitleFont => new Font(DefaultFont.FontFamily, DefaultFont.SizeInPoints * 1.5f, System.Drawing.FontStyle.Bold);
-		public static Font DefaultSubtitleFont => new Font(DefaultFont.FontFamily, DefaultFont.SizeInPoints * 1.2f, System.Drawing.FontStyle.Bold);
+		static readonly System.Collections.Concurrent.ConcurrentDictionary<string, Font> DerivedFonts = new System.Collections.Concurrent.ConcurrentDictionary<string, Font>();
+
+		/// <summary>
+		/// A font derived from <see cref="DefaultFont"/>, made once per style and size and shared (callers must not dispose it).
+		/// </summary>
+		static Font Derive(System.Drawing.FontStyle style, float sizeFactor = 1f) =>
+			DerivedFonts.GetOrAdd(DefaultFont.Name + "|" + DefaultFont.SizeInPoints + "|" + style + "|" + sizeFactor,
+				key => new Font(DefaultFont.FontFamily, DefaultFont.SizeInPoints * sizeFactor, style));
+
+		public static Font DefaultFontBold => Derive(System.Drawing.FontStyle.Bold);
+		public static Font DefaultFontItalic => Derive(System.Drawing.FontStyle.Italic);
+		public static Font DefaultFontBoldItalic => Derive(System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic);
+		public static Font DefaultFontUnderlined => Derive(System.Drawing.FontStyle.Underline);
+		public static Font DefaultFontStrikeOut => Derive(System.Drawing.FontStyle.Strikeout);
+		public static Font DefaultFontBoldStrikeOut => Derive(System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Strikeout);
+		public static Font DefaultFontItalicStrikeOut => Derive(System.Drawing.FontStyle.Italic | System.Drawing.FontStyle.Strikeout);
+		public static Font DefaultFontBoldItalicStrikeOut => Derive(System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic | System.Drawing.FontStyle.Strikeout);
+		public static Font DefaultTitleFont => Derive(System.Drawing.FontStyle.Bold, 1.5f);
+		public static Font DefaultSubtitleFont => Derive(System.Drawing.FontStyle.Bold, 1.2f);
 
 		/// <summary>
 		/// The font new rich text starts with.
@@ -208,9 +217,17 @@ namespace ZenlaNia
 		{
 			get
 			{
-				using (var graphics = Graphics.FromHwnd(IntPtr.Zero))
+				try
 				{
-					return (int)Math.Round(1440 / graphics.DpiY);
+					using (var graphics = Graphics.FromHwnd(IntPtr.Zero))
+					{
+						return (int)Math.Round(1440 / graphics.DpiY);
+					}
+				}
+				catch (NotSupportedException)
+				{
+					// No screen to ask: the usual 96 pixels per inch.
+					return 15;
 				}
 			}
 		}

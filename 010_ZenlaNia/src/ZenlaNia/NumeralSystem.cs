@@ -42,11 +42,15 @@ namespace ZenlaNia
 		Letters = LetterLower,
 		Alphabetical = LetterLower,
 
+		/// <summary>The program's own choice for sub-indexes: lower-case letters.</summary>
+		Citavi = LetterLower,
+
 		/// <summary>1, 2, 3 …</summary>
 		Arabic = 6,
 		ArabicNumeral = Arabic,
 		ArabicWestern = Arabic,
 		NumeralArabic = Arabic,
-		Numeric = Arabic
+		Numeric = Arabic,
+		ArabicNumbers = Arabic
 	}
 }

@@ -1,4 +1,3 @@
-using ZenlaNia.Licensing;
 using System;
 using System.Net.Http;
 using System.Runtime.Serialization.Json;

@@ -1,7 +1,4 @@
 using Newtonsoft.Json;
-using ZenlaNia.Licensing;
-using ZenlaNia.Net.Http;
-using ZenlaNia.XML;
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;

@@ -6,10 +6,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web;
 using ZenlaNia.Citavi.DataExchange;
-using ZenlaNia.Citavi.DataExchange.DataTransfer;
-using ZenlaNia.Citavi.Metadata.Collections;
-using ZenlaNia.Citavi.DataExchange.DataTransfer.ADS;
-using ZenlaNia.Grpc.Contract.Updater;
 
 namespace ZenlaNia.Citavi.BackOffice
 {

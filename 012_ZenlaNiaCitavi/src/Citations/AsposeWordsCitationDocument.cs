@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.ShortTitles;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,3 @@
-using ZenlaNia.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,8 +1,6 @@
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.CodeDom;
 using ZenlaNia.Collections;
-using ZenlaNia.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +8,6 @@ using System.IO;
 using System.Xml.Serialization;
 using ZenlaNia.Citavi.Shell;
 using Debug = System.Diagnostics.Debug;
-using ZenlaNia.Linguistic.Localization;
 
 namespace ZenlaNia.Citavi.Citations
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.CLR;
 
 namespace ZenlaNia.Citavi.Citations
     {

@@ -1,6 +1,5 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using System;

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using System.Xml;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.CodeAnalysis;
 using ZenlaNia.Resources;
 
 namespace ZenlaNia.Citavi.Citations;

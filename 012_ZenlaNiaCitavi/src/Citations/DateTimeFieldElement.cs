@@ -1,9 +1,8 @@
-using ZenlaNia.Extensions;
 using IText = ZenlaNia.Citavi.Citations.ITextUnit;
 using SCUtils = ZenlaNia.Citavi.Citations.CitationsUtility;
-using ZenlaNia.Citavi.Formatters;
 using System;
 using System.Xml;
+using ZenlaNia.Drawing;
 
 namespace ZenlaNia.Citavi.Citations
 {

@@ -13,7 +13,7 @@ namespace ZenlaNia.Citavi.Citations
     /// Extension helpers on a Word document, mostly thin wrappers around VBA macros run through the
     /// interop bridge.
     /// </summary>
-    public static class DocumentUtility
+    public static partial class DocumentUtility
     {
         #region Methods
 

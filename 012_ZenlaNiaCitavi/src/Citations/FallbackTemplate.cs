@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using ZenlaNia.Resources;
-using ZenlaNia.Xml;
 
 namespace ZenlaNia.Citavi.Citations
 {

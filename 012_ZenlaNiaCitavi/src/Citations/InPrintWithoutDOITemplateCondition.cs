@@ -6,7 +6,6 @@ using System.Text;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Properties;
 using ZenlaNia.Resources;
-using ZenlaNia.Settings;
 
 namespace ZenlaNia.Citavi.Citations;
 

@@ -1,4 +1,3 @@
-using ZenlaNia.Extensions;
 using System;
 using ZenlaNia.Drawing;
 using IText = ZenlaNia.Citavi.Citations.ITextUnit;

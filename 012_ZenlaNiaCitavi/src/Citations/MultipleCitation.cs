@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
-using ZenlaNia.Citavi.Citations.WordAddIn;
-using ZenlaNia.Citavi.WordAddIn.Helper;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
 

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Text;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Resources;
-using ZenlaNia.Settings;
 
 namespace ZenlaNia.Citavi.Citations;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Resources;
-using ZenlaNia.Settings;
 
 namespace ZenlaNia.Citavi.Citations;
 

@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Citations.Pw;
 using System.Collections.Generic;
 using System.Linq;
 using System;

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;
-using ZenlaNia.Xml;
 using ZenlaNia.ApplicationInsights;
 using System;
+using System.Xml;
 
 namespace ZenlaNia.Citavi.Citations
 {

@@ -38,6 +38,7 @@ namespace ZenlaNia.Citavi.Citations
         #region Methods
 
         public void Delete() => DocumentUtility.RunMacro(Document, WordMacro.DeleteBibliography);
+        public override void Export(string path, WdSaveFormat wdSaveFormat) => ExportRange(DocumentUtility.RunMacro<Field>(Document, WordMacro.GetBibliographyField)?.Result, path, wdSaveFormat);
         internal override void Emit(Citavi.WordAddIn.Interop.WordBibliographyCitation citation) => DocumentUtility.RunMacro(Document, WordMacro.EmitWordBibliography, citation);
         /// <summary>
         /// Tells whether the range lies inside the result of the bibliography field; with no such

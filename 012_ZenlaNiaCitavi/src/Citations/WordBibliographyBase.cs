@@ -85,6 +85,117 @@ namespace ZenlaNia.Citavi.Citations
 		}
 
 		/// <summary>
+		/// Copies the range into a new, hidden document, saves that in the given format (Word or PDF)
+		/// and closes it again.
+		/// </summary>
+		protected void ExportRange(Range range, string path, WdSaveFormat wdSaveFormat)
+		{
+			if (range == null)
+				throw new InvalidOperationException("The bibliography is not in the document.");
+
+			object missing = Type.Missing;
+			object visible = false;
+			var exportDocument = Document.Application.Documents.Add(ref missing, ref missing, ref missing, ref visible);
+
+			try
+			{
+				object start = missing;
+				object end = missing;
+				exportDocument.Range(ref start, ref end).FormattedText = range.FormattedText;
+
+				object fileName = path;
+				object fileFormat = wdSaveFormat;
+				exportDocument.SaveAs2(ref fileName, ref fileFormat);
+			}
+			finally
+			{
+				object saveChanges = false;
+				exportDocument.Close(ref saveChanges, ref missing, ref missing);
+			}
+		}
+
+		/// <summary>
+		/// The local name of a Word style the bibliography uses; null if the document does not have it.
+		/// </summary>
+		private string GetWordStyleName(CitaviUsedWordStyle citaviUsedWordStyle)
+		{
+			return _styles.TryGetValue(citaviUsedWordStyle, out var style) ? style?.NameLocal : null;
+		}
+
+		/// <summary>
+		/// Looks up, once per bibliography, the document's styles for the heading, the entries and the
+		/// eight subheading levels. Styles the document does not give are left out.
+		/// </summary>
+		private void LoadWordStyles()
+		{
+			var citaviUsedWordStyles = new List<CitaviUsedWordStyle> { CitaviUsedWordStyle.BibliographyEntry, CitaviUsedWordStyle.BibliographyHeading };
+			for (var level = 1; level <= 8; level++)
+				citaviUsedWordStyles.Add(GetCitaviUsedWordStyleByLevel(level));
+
+			foreach (var citaviUsedWordStyle in citaviUsedWordStyles)
+			{
+				if (_styles.ContainsKey(citaviUsedWordStyle))
+					continue;
+
+				var style = VBABridge.RunMacro<Style>(Document, WordMacro.GetWordStyleByUsedCitaviWordStyle, (int)citaviUsedWordStyle);
+				if (style != null)
+					_styles[citaviUsedWordStyle] = style;
+			}
+		}
+
+		/// <summary>
+		/// Builds the bibliography to write: for the document's main bibliography the style's heading,
+		/// then all entries of the citation manager in one placeholder citation, under their group
+		/// captions when a grouping is active. Returns null when there is nothing to write: for the
+		/// empty pseudo bibliography, or when the result equals the one last written and no reformat is
+		/// forced.
+		/// </summary>
+		internal WordBibliographyCitation PrepareEmit(bool forceReformat, bool withHyperlinks)
+		{
+			if (BibliographyType == WordBibliographyType.None)
+				return null;
+
+			var citationManager = Publication.CitationManager;
+			var ruleSet = Publication.CitationStyle.BibliographyRuleSet;
+
+			LoadWordStyles();
+
+			var bibliographyCitation = new WordBibliographyCitation { BibliographyHeading = new WordTextUnit[0] };
+			var placeholderCitation = new WordPlaceholderCitation { TextUnits = new WordTextUnit[0] };
+			var followsCaption = false;
+
+			// A section bibliography has its own heading in the document, ahead of its cross-reference.
+			if (BibliographyType == WordBibliographyType.Default && ruleSet.InsertBibliographyHeading && !string.IsNullOrEmpty(ruleSet.BibliographyHeading))
+			{
+				var heading = new WordTextUnit();
+				heading.Text = ruleSet.BibliographyHeading;
+				heading.FontStyle.Name = GetWordStyleName(CitaviUsedWordStyle.BibliographyHeading);
+				heading.InsertParagraphAfter = true;
+				bibliographyCitation.AddHeadingTextUnit(heading);
+
+				// An empty unit switches the following text back to the entry style after the heading.
+				var entryStyleMarker = new WordTextUnit();
+				entryStyleMarker.FontStyle.Name = GetWordStyleName(CitaviUsedWordStyle.BibliographyEntry);
+				placeholderCitation.Add(entryStyleMarker);
+
+				followsCaption = true;
+			}
+
+			if (citationManager.GroupingSet != null && citationManager.GroupingResults != null)
+				PrepareEmitGroupingResults(citationManager.GroupingResults, placeholderCitation, withHyperlinks, ref followsCaption);
+			else
+				PrepareEmitBibliographyCitations(citationManager.BibliographyCitations, placeholderCitation, withHyperlinks);
+
+			bibliographyCitation.AddPlaceholderCitation(placeholderCitation);
+
+			if (!forceReformat && CachedWordBibliographyCitation.ContentEquals(bibliographyCitation))
+				return null;
+
+			CachedWordBibliographyCitation = bibliographyCitation;
+			return bibliographyCitation;
+		}
+
+		/// <summary>
 		/// Builds text units for each bibliography entry: index prefix, entry text, then a
 		/// paragraph break between entries. onCitationFormatted receives the reference id, the
 		/// prefix alone, and the prefix plus full text.

@@ -343,7 +343,7 @@ namespace ZenlaNia.Citavi.Citations
 			{
 				// The story type is worked out once from the field result and then cached.
 				// Endnotes are treated as footnotes here.
-				if (_storyRangeType == StoryRangeType.Undefined)
+				if (_storyRangeType == StoryRangeType.None)
 				{
 					switch (WordField.Result.StoryType)
 					{
@@ -607,7 +607,7 @@ namespace ZenlaNia.Citavi.Citations
 			// Builds the text units from EntriesSorted and sets each entry's character range. This
 			// must run before the comparison below, because it is what fills text_units_array and
 			// can already set changed.
-			List<ZenlaNia.Citavi.ITextUnit> text_units_array = RefreshTextUnits(out changed);
+			List<ITextUnit> text_units_array = RefreshTextUnits(out changed);
 
 			// This variable holds the temporary latest FormattedText version
 			WordPlaceholderCitation placeholderCitation = new WordPlaceholderCitation();
@@ -679,7 +679,7 @@ namespace ZenlaNia.Citavi.Citations
 		{
 			changed = false;
 
-			List<ZenlaNia.Citavi.ITextUnit> text_unit_array = new List<ITextUnit>();
+			List<ITextUnit> text_unit_array = new List<ITextUnit>();
 
 			int range_start = 0;
 			List<Tuple<int, int, int>> ranges = new List<Tuple<int, int, int>>();
@@ -714,7 +714,7 @@ namespace ZenlaNia.Citavi.Citations
 					textUnits.Add(temp);
 				}
 
-				foreach (ZenlaNia.Citavi.ITextUnit unit in textUnits.ToList())
+				foreach (ITextUnit unit in textUnits.ToList())
 				{
 					if (unit is BidiInfoTextUnit && ((BidiInfoTextUnit)unit).BaseTextUnit is BookmarkTextUnit)
 					{

@@ -148,6 +148,27 @@ namespace ZenlaNia.Citavi.Citations
                 YearOnly = YearOnly,
             };
         }
+        /// <summary>
+        /// Tells whether the range lies within this entry's part of the placeholder text. RangeStart
+        /// and RangeLength count from the start of the placeholder's field result; a range in another
+        /// story, or a placeholder gone from the document, gives false.
+        /// </summary>
+        public bool InRange(Microsoft.Office.Interop.Word.Range range)
+        {
+            try
+            {
+                var placeholderRange = WordPlaceholder?.GetRangeSave();
+                if (range == null || placeholderRange == null || placeholderRange.StoryType != range.StoryType)
+                    return false;
+
+                var start = placeholderRange.Start + RangeStart;
+                return range.Start >= start && range.End <= start + RangeLength;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
 		/// <summary>
         /// Sets the RangeStart and RangeLength of the entry and marks it as dirty if either value changes.
 		/// </summary>

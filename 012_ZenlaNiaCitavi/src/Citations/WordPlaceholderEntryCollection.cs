@@ -143,7 +143,7 @@ namespace ZenlaNia.Citavi.Citations
       base.OnCollectionChanged(e);
     }
 
-    public void ResumeEvents(bool raisePendingEvents)
+    public void ResumeEvents(bool raisePendingEvents = true)
     {
       // Cleared before replay, so replayed events are raised rather than queued again.
       IsNotificationSuspended = false;

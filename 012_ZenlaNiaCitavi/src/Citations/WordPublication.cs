@@ -3,7 +3,6 @@ using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.WordAddIn.Interop;
-using ZenlaNia.Diagnostics;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -838,6 +837,32 @@ namespace ZenlaNia.Citavi.Citations
 			}
 
 			return string.Empty;
+		}
+
+		/// <summary>
+		/// The local name of a built-in Word style (it differs with Word's language), read from the
+		/// document once and then kept for all publications; null if Word cannot give it.
+		/// </summary>
+		internal string GetStyleName(Word.WdBuiltinStyle builtinStyle)
+		{
+			lock (_styleNames)
+			{
+				if (_styleNames.TryGetValue(builtinStyle, out var styleName))
+					return styleName;
+
+				try
+				{
+					styleName = Document.Styles[builtinStyle].NameLocal;
+				}
+				catch (Exception ex)
+				{
+					Telemetry.TrackException(ex, SeverityLevel.Warning);
+					return null;
+				}
+
+				_styleNames[builtinStyle] = styleName;
+				return styleName;
+			}
 		}
 
 		public override void Format(BackgroundWorker backgroundWorker = null) => Format(false, null);

@@ -172,6 +172,8 @@ namespace ZenlaNia.Citavi.Citations
 			}
 		}
 
+		public override void Export(string path, Word.WdSaveFormat wdSaveFormat) => ExportRange(BibliographyType == WordBibliographyType.None ? null : ContentControl.Range, path, wdSaveFormat);
+
 		internal override void Emit(WordBibliographyCitation citation)
 		{
 			if(BibliographyType == WordBibliographyType.None)

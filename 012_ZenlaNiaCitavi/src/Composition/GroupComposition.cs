@@ -1,6 +1,5 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Specialized;
 using ZenlaNia.Citavi.Metadata;
 using System;
 using System.Collections.Generic;

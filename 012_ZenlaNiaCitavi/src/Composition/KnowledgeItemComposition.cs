@@ -8,12 +8,10 @@ using Aspose.Words;
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Formatters;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
-using ZenlaNia.Serialization.Json;
 
 namespace ZenlaNia.Citavi.Composition
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml;
 using Newtonsoft.Json;
-using ZenlaNia.ComponentModel;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
 

@@ -298,7 +298,7 @@ namespace ZenlaNia.Citavi.Composition
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public abstract Document ComposeDocument();
 
-		public abstract string ComposeHtml(HtmlCompositionOptions compositionOptions);
+		public virtual string ComposeHtml(HtmlCompositionOptions compositionOptions) => RtfUtility.DocumentToHtml(ComposeDocument());
 
 		#endregion
 	}

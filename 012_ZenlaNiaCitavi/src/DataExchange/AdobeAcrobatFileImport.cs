@@ -13,7 +13,6 @@ using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Resources;
-using ZenlaNia.Citavi.Transformations;
 using ZenlaNia.Pdf.Analysis;
 using ZenlaNia.ApplicationInsights;
 

@@ -12,7 +12,6 @@ using Microsoft.Data.SqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZenlaNia.Azure;
-using ZenlaNia.Citavi.DataExchange.Import;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Citavi.Serialization;
 using ZenlaNia.ApplicationInsights;

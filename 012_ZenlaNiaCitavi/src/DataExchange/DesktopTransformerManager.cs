@@ -9,7 +9,6 @@ using System.Threading;
 using ZenlaNia.Net;
 using ZenlaNia.ApplicationInsights;
 using System.Collections.ObjectModel;
-using ZenlaNia.Citavi.Versioning;
 
 namespace ZenlaNia.Citavi.DataExchange
 {

@@ -18,9 +18,7 @@ using Aspose.Words;
 using Aspose.Words.Saving;
 using ICSharpCode.SharpZipLib.Zip;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Factories;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Translators.Export;
 using ZenlaNia.WordProcessing;
 namespace ZenlaNia.Citavi.DataExchange
 {

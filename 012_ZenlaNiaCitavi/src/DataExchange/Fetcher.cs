@@ -16,7 +16,7 @@ namespace ZenlaNia.Citavi.DataExchange
 
 		public DataExchangeProperty DataExchangeProperty { get; set; }
 
-		public string Query { get; set; }
+		public virtual string Query { get; set; }
 
 		public bool IsDisposed { get; protected set; }
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using ZenlaNia.Citavi.BackOffice;
-using ZenlaNia.Citavi.ContentServices;
 using ZenlaNia.Citavi.Metadata;
 using TransformerType = ZenlaNia.Citavi.BackOffice.TransformerType;
 

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using System.Linq;
 using System.Xml;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Serialization;
 
 namespace ZenlaNia.Citavi.DataExchange
 {

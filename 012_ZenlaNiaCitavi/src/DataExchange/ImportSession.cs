@@ -9,7 +9,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;
-using ZenlaNia.Threading.Tasks;
 
 namespace ZenlaNia.Citavi.DataExchange
 {

@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Serializable;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using ZenlaNia.Citavi.ICS;
 using ZenlaNia.Citavi.Metadata;
 
 namespace ZenlaNia.Citavi.DataExchange

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using ZenlaNia.Citavi.DataTableComponents;
-using ZenlaNia.ExtensionMethods;
-using ZenlaNia.Persistence;
-using static ZenlaNia.Citavi.FormatConverter.TXT.UnicodeToBibTexLatexHelper;
 
 namespace ZenlaNia.Citavi.Metadata
 {
@@ -209,6 +205,16 @@ namespace ZenlaNia.Citavi.Metadata
         public virtual int GuiPosition => 1000;
         #region Public Methods
         public override string ToString() => PropertyEnum.ToString();
+
+        /// <summary>
+        /// The localized name as shown for <paramref name="item"/>; by default the same for every item.
+        /// </summary>
+        public virtual string GetNameLocalized(T item, bool shortVersion = false) => GetNameLocalized(shortVersion);
+
+        /// <summary>
+        /// The value a grouped list shows as the group header of <paramref name="item"/>; by default its value.
+        /// </summary>
+        public virtual object GetValueAsGroupHeader(T item) => GetValue(item);
         #endregion
 
         #region Internal methods

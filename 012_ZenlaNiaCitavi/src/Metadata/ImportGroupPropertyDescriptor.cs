@@ -423,6 +423,8 @@ namespace ZenlaNia.Citavi.Metadata
 			throw new NotImplementedException($"{nameof(PropertyId)}.{PropertyId} is not implemented in {GetType().Name}.{nameof(SetValue)}.");
 		}
 
+		int ICitaviPropertyDescriptor.Compare(object x, object y) => Compare(x as ImportGroup, y as ImportGroup);
+
 		string ICitaviPropertyDescriptor.GetNameLocalized(object item, bool shortVersion)
 		{
 			var importGroup = item as ImportGroup;

@@ -1,9 +1,7 @@
 using System.Data;
 using ZenlaNia.Security;
-using ZenlaNia.Citavi.Security;
 using System;
 using System.Collections.Generic;
-using ZenlaNia.Common;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Comparers;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using ZenlaNia.Citavi.Comparers;
-using ZenlaNia.Citavi.Services;
 using ZenlaNia.Resources;
 
 namespace ZenlaNia.Citavi.Metadata

@@ -1,15 +1,9 @@
-using ZenlaNia.Citavi.Globalization;
-using ZenlaNia.Citavi.Locations;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using ZenlaNia.Citavi.Metadata.ResourceEvaluation.Models;
-using ZenlaNia.Citavi.ReferenceOutput.Tags;
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Concurrent;
 using ZenlaNia.Resources;
-using ZenlaNia.Serialization;
 
 namespace ZenlaNia.Citavi.Metadata
 {

@@ -1,6 +1,3 @@
-using ZenlaNia.Collections.Serialization;
-using ZenlaNia.Diagnostics;
-using ZenlaNia.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;

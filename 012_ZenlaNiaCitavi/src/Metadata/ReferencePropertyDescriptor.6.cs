@@ -1,9 +1,6 @@
 using Breeze.ContextProvider;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Metadata.Bindings;
 using ZenlaNia.Collections;
-using ZenlaNia.DependencyInjection;
-using ZenlaNia.Serialization;
 using System;
 using System.Collections;
 using System.Collections.Generic;

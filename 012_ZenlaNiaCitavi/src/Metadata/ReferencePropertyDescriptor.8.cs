@@ -4,11 +4,6 @@ using System.Globalization;
 using System.Resources;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
-using ZenlaNia.Citavi.DataSourceProvider;
-using ZenlaNia.Citavi.DataSourceProvider.Runtime;
-using ZenlaNia.Citavi.DataSourceProvider.Runtime.SQLite;
-using ZenlaNia.Citavi.Factories;
-using ZenlaNia.Citavi.Utils;
 
 namespace ZenlaNia.Citavi.Metadata;
 

@@ -6,6 +6,6 @@ namespace ZenlaNia.Citavi.Persistence
     class EntityChangePair<T>
     {
         public T Entity { get; set; }
-        public Breeze.ContextProvider.EntityChange EntityChange { get; set; }
+        public EntityChange EntityChange { get; set; }
     }
 }

@@ -713,7 +713,7 @@ namespace ZenlaNia.Citavi.Settings
             var existingStore = Provider.LocalStore;
             try
             {
-                Provider.LocalStore = new XmlSettingsStore(filePath, Licensing.IdentityType.Windows);
+                Provider.LocalStore = new XmlSettingsStore(filePath, IdentityType.Windows);
                 _bibTeXCitationKey = new BibTeXCitationKeySettings(Provider);
                 _dataExchange = new DataExchangeSettings(Engine, Provider);
                 _general = new GeneralSettings(Provider);

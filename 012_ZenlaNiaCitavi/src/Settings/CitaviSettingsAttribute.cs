@@ -19,5 +19,15 @@ namespace ZenlaNia.Citavi.Settings
         public bool CloudSync { get; set; }
 
         public bool DesktopUserSpecific { get; set; }
+
+        /// <summary>
+        /// The class's settings hold keys (ids) of project entities; a property may say otherwise.
+        /// </summary>
+        public bool UsesKeyDanger { get; set; }
+
+        /// <summary>
+        /// The class's settings hold file names relative to the project.
+        /// </summary>
+        public bool UsesRelativeFileNames { get; set; }
     }
 }

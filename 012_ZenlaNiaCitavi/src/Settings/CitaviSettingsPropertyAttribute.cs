@@ -40,6 +40,10 @@ namespace ZenlaNia.Citavi.Settings
         /// </summary>
         public PropertyKeyFormat KeyFormat { get; set; }
         public bool DesktopUserSpecific { get; set; } = false;
+        /// <summary>
+        /// Overrides the class's UsesKeyDanger for this property.
+        /// </summary>
+        public bool UsesKeyDanger { get; set; }
 
         #endregion Properties
     }

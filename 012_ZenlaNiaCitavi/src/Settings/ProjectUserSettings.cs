@@ -19,7 +19,7 @@ namespace ZenlaNia.Citavi.Settings
 	/// Per-user, per-project settings. Key and file-name handling is driven by the CitaviSettings
 	/// attribute; single properties can override UsesKeyDanger through CitaviSettingsProperty.
 	/// </summary>
-	[CitaviSettings(UsesKeyDanger: true, UsesRelativeFileNames: true)]
+	[CitaviSettings(UsesKeyDanger = true, UsesRelativeFileNames = true)]
 	public class ProjectUserSettings : CitaviSettingsBase, IDisposable
 	{
 		#region Fields
@@ -79,7 +79,7 @@ namespace ZenlaNia.Citavi.Settings
 
 		#region Properties
 
-		[EditorBrowsable(EditorBrowsableState.Never)] [DataMember] [CitaviSettingsProperty(UsesKeyDanger: false)] public Guid ActiveCategoryId { get => GetValue<Guid>(); set => SetValue(value); }
+		[EditorBrowsable(EditorBrowsableState.Never)] [DataMember] [CitaviSettingsProperty(UsesKeyDanger = false)] public Guid ActiveCategoryId { get => GetValue<Guid>(); set => SetValue(value); }
 
 		/// <summary>
 		/// Lazily resolved from CitationStyleId and cached in _citationStyle. Setting
@@ -156,25 +156,25 @@ namespace ZenlaNia.Citavi.Settings
 		[DataMember]
 		public Guid CitationStyleId { get => GetValue<Guid>(); set { SetValue(value); if (value != _citationStyle?.Id) _citationStyle = null; } }
 
-		[DataMember] [CitaviSettingsProperty(UsesKeyDanger: true)] public Dictionary<Guid, Guid> DefaultLocations
+		[DataMember] [CitaviSettingsProperty(UsesKeyDanger = true)] public Dictionary<Guid, Guid> DefaultLocations
 		{
 			get => GetValueOrCreateInstance<Dictionary<Guid, Guid>>();
 			set => SetValue(value);
 		}
 
-		[EditorBrowsable(EditorBrowsableState.Never)] [DataMember] [CitaviSettingsProperty(UsesKeyDanger: false)] public List<Guid> ExpandedCategoryNodes
+		[EditorBrowsable(EditorBrowsableState.Never)] [DataMember] [CitaviSettingsProperty(UsesKeyDanger = false)] public List<Guid> ExpandedCategoryNodes
 		{
 			get => GetValueOrCreateInstance<List<Guid>>();
 			set => SetValue(value);
 		}
 
-		[EditorBrowsable(EditorBrowsableState.Never)] [DataMember] [CitaviSettingsProperty(UsesKeyDanger: false)] public List<Guid> LastAssignedCategoryIds
+		[EditorBrowsable(EditorBrowsableState.Never)] [DataMember] [CitaviSettingsProperty(UsesKeyDanger = false)] public List<Guid> LastAssignedCategoryIds
 		{
 			get => GetValueOrCreateInstance<List<Guid>>();
 			set => SetValue(value);
 		}
 
-		[DataMember] [CitaviSettingsProperty(UsesKeyDanger: false)] public Guid LastReferenceId
+		[DataMember] [CitaviSettingsProperty(UsesKeyDanger = false)] public Guid LastReferenceId
 		{
 			get => GetValue<Guid>();
 			set

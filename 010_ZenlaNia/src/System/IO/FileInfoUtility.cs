@@ -52,5 +52,46 @@ namespace System.IO
 		}
 
 		public static Task<FileInfo> MoveToAsync(this FileInfo file, string destinationPath, CancellationToken cancellationToken) => MoveToAsync(file, destinationPath, false, cancellationToken);
+
+		#region Metadata
+
+		const string MetadataFolderName = ".metadata";
+
+		static string GetMetadataPath(FileInfo file) => Path.Combine(file.DirectoryName ?? string.Empty, MetadataFolderName, file.Name + ".json");
+
+		/// <summary>
+		/// Keeps name/value pairs for the file (content type, original name …) in the hidden folder ".metadata" beside it.
+		/// </summary>
+		public static void SetMetadata(this FileInfo file, System.Collections.Generic.IDictionary<string, string> metadata)
+		{
+			var path = GetMetadataPath(file);
+			var folder = new DirectoryInfo(Path.GetDirectoryName(path));
+			if (!folder.Exists)
+			{
+				folder.Create();
+				folder.Attributes |= FileAttributes.Hidden;
+			}
+			File.WriteAllText(path, Newtonsoft.Json.JsonConvert.SerializeObject(metadata ?? new System.Collections.Generic.Dictionary<string, string>()));
+		}
+
+		/// <summary>
+		/// The pairs <see cref="SetMetadata"/> kept for the file; null when there are none.
+		/// </summary>
+		public static System.Collections.Generic.Dictionary<string, string> GetMetadata(this FileInfo file)
+		{
+			if (file == null) return null;
+			var path = GetMetadataPath(file);
+			if (!File.Exists(path)) return null;
+			try
+			{
+				return Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.Dictionary<string, string>>(File.ReadAllText(path));
+			}
+			catch (Newtonsoft.Json.JsonException)
+			{
+				return null;
+			}
+		}
+
+		#endregion
 	}
 }

@@ -16,6 +16,11 @@ namespace System.IO
 		#region File names
 
 		/// <summary>
+		/// Characters no Windows file name may hold; checked on every platform, as projects move between computers.
+		/// </summary>
+		const string WindowsInvalidFileNameChars = "<>:\"/\\|?*";
+
+		/// <summary>
 		/// The name with characters that no file name may hold replaced by '_'.
 		/// </summary>
 		public static string GetValidFileName(this string fileName)
@@ -23,7 +28,7 @@ namespace System.IO
 			if (string.IsNullOrEmpty(fileName)) return fileName;
 			var invalid = Path.GetInvalidFileNameChars();
 			var sb = new StringBuilder(fileName.Length);
-			foreach (var c in fileName) sb.Append(Array.IndexOf(invalid, c) >= 0 || c == '\\' || c == '/' || c == ':' ? '_' : c);
+			foreach (var c in fileName) sb.Append(Array.IndexOf(invalid, c) >= 0 || WindowsInvalidFileNameChars.IndexOf(c) >= 0 || char.IsControl(c) ? '_' : c);
 			return sb.ToString().Trim().TrimEnd('.');
 		}
 
@@ -264,6 +269,12 @@ namespace System.IO
 		}
 
 		public static FileInfo[] GetFilesSafe(string directory, string searchPattern = "*", SearchOption searchOption = SearchOption.TopDirectoryOnly) => GetFilesSafe(new DirectoryInfo(directory), searchPattern, searchOption);
+
+		/// <summary>
+		/// The files of the folder that are neither hidden nor system files.
+		/// </summary>
+		public static System.Collections.Generic.IEnumerable<FileInfo> EnumerateFilesWithoutHiddenAndSystem(this DirectoryInfo directory, string searchPattern = "*", SearchOption searchOption = SearchOption.TopDirectoryOnly) =>
+			directory.EnumerateFiles(searchPattern, searchOption).Where(file => (file.Attributes & (FileAttributes.Hidden | FileAttributes.System)) == 0);
 
 		/// <summary>
 		/// Copies the folder with its files and subfolders into <paramref name="destination"/>; existing files are overwritten.

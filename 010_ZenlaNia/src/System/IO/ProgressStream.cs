@@ -26,6 +26,15 @@ namespace System.IO
 
 		#endregion
 
+		#region Properties
+
+		/// <summary>
+		/// The wrapped stream.
+		/// </summary>
+		public Stream ParentStream => _inner;
+
+		#endregion
+
 		#region Stream
 
 		public override bool CanRead => _inner.CanRead;

@@ -68,6 +68,14 @@ namespace ZenlaNia.Logging
 			}
 		}
 
+		public bool HasAny
+		{
+			get
+			{
+				lock (_lock) return _entries.Count > 0;
+			}
+		}
+
 		public bool HasErrors
 		{
 			get

@@ -32,6 +32,24 @@ namespace ZenlaNia.Collections
 		/// <param name="items">The items.</param>
 		public NotificationCollection(IEnumerable<T> items) : base(items) { }
 
+		/// <summary>
+		/// Starts empty with room for the given number of items.
+		/// </summary>
+		public NotificationCollection(int capacity) : base(new List<T>(capacity)) { }
+
+		/// <summary>
+		/// Starts empty with the given behaviour: a read-only collection changes only through the
+		/// internal methods; notifyItemChanges announces property changes of the items.
+		/// </summary>
+		public NotificationCollection(bool isReadOnly, bool allowDuplicates, bool notifyItemChanges, bool allowMove)
+			: base(isReadOnly, allowDuplicates, notifyItemChanges, allowMove, new List<T>()) { }
+
+		public NotificationCollection(bool isReadOnly, bool allowDuplicates, bool notifyItemChanges, bool allowMove, int capacity)
+			: base(isReadOnly, allowDuplicates, notifyItemChanges, allowMove, new List<T>(capacity)) { }
+
+		public NotificationCollection(bool isReadOnly, bool allowDuplicates, bool notifyItemChanges, bool allowMove, IEnumerable<T> items)
+			: base(isReadOnly, allowDuplicates, notifyItemChanges, allowMove, items) { }
+
 		#endregion
 
 		#region Methods

@@ -48,9 +48,9 @@ namespace ZenlaNia.Collections
 		int IReadOnlyCollection<T>.Count => this.Count;
 
 		/// <summary>
-		/// Always writable; every mutator edits the inner list directly.
+		/// A read-only collection is changed only through the internal AddItem/RemoveItem methods.
 		/// </summary>
-		public bool IsReadOnly => false;
+		public bool IsReadOnly => _isReadOnly;
 
 		#endregion
 
@@ -84,7 +84,11 @@ namespace ZenlaNia.Collections
 
 		#region IList Methods
 
-		public void Add(T item) => this.Items.Add(item);
+		public void Add(T item)
+		{
+			CheckWritable();
+			AddItem(item, true);
+		}
 
 		/// <summary>
 		/// A null argument is ignored, not rejected.
@@ -94,16 +98,29 @@ namespace ZenlaNia.Collections
 			if (items == null)
 				return;
 
-			this.Items.AddRange(items);
+			CheckWritable();
+			AddItemRange(items, true);
 		}
 
-		public void Clear() => this.Items.Clear();
+		public void Clear()
+		{
+			CheckWritable();
+			RemoveItemRange(this.Items.ToList(), false);
+		}
 
-		public bool Contains(T item) => this.Items.Contains(item);
+		public virtual bool Contains(T item) => this.Items.Contains(item);
 
 		public void CopyTo(T[] array, int arrayIndex) => this.Items.CopyTo(array, arrayIndex);
 
-		public bool Remove(T item) => this.Items.Remove(item);
+		public bool Remove(T item)
+		{
+			CheckWritable();
+			if (!this.Items.Contains(item))
+				return false;
+
+			RemoveItem(item);
+			return true;
+		}
 
 		/// <summary>
 		/// Removes items that do not match the predicate
@@ -170,13 +187,21 @@ namespace ZenlaNia.Collections
 		/// </summary>
 		/// <param name="index">The index.</param>
 		/// <param name="item">The item.</param>
-		public void Insert(int index, T item) => this.Items.Insert(index, item);
+		public void Insert(int index, T item)
+		{
+			CheckWritable();
+			InsertItem(index, item, true);
+		}
 
 		/// <summary>
 		/// Removes at.
 		/// </summary>
 		/// <param name="index">The index.</param>
-		public void RemoveAt(int index) => this.Items.RemoveAt(index);
+		public void RemoveAt(int index)
+		{
+			CheckWritable();
+			RemoveItem(this.Items[index]);
+		}
 
 		/// <summary>
 		/// Returns an <see cref="System.String" /> that represents this instance.
@@ -192,7 +217,12 @@ namespace ZenlaNia.Collections
 		public T this[int index]
 		{
 			get => this.Items[index];
-			set => this.Items[index] = value;
+			set
+			{
+				CheckWritable();
+				RemoveItem(this.Items[index]);
+				InsertItem(index, value, true);
+			}
 		}
 
 		#endregion

@@ -8,7 +8,6 @@ using ZenlaNia.Citavi.Export;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.Web;
-using ZenlaNia.Citavi.WordAddIn.ViewModels;
 using ZenlaNia.Citavi.WordAddIn;
 using ZenlaNia.Logging;
 using ZenlaNia.Pdf;

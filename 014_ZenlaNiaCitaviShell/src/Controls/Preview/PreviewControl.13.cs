@@ -16,6 +16,7 @@ using ZenlaNia.WordProcessing;
 using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
+using Microsoft.Web.WebView2.Core;
 using ZenlaNia.ApplicationInsights;
 using WinFormsCursors = System.Windows.Forms.Cursors;
 namespace ZenlaNia.Citavi.Shell.Controls.Preview

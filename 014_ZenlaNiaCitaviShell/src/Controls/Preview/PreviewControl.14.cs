@@ -23,6 +23,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
+using Microsoft.Web.WebView2.Core;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabControl;
 using ZenlaNia.Citavi.Settings;

@@ -1,4 +1,5 @@
 using GdPicture;
+using Microsoft.Web.WebView2.Core;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Citavi.Shell.Controls.Help;

@@ -14,6 +14,7 @@ using Word = Microsoft.Office.Interop.Word;
 using ZenlaNia.Citavi.Shell.Helpers;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Resources;
+using Microsoft.Web.WebView2.Core;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

@@ -34,6 +34,8 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinStatusBar;
 using PageViewMode = pdftron.PDF.PDFViewWPF.PageViewMode;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZenlaNia.Citavi.DataProviders;

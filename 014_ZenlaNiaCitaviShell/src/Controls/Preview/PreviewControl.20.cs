@@ -1,3 +1,4 @@
+using Microsoft.Web.WebView2.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZenlaNia.Citavi;

@@ -1,5 +1,7 @@
 using System;
 using System.Web;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.WinForms;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.ViewData;
 using ZenlaNia.Controls;

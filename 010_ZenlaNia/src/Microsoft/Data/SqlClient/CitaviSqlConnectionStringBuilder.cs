@@ -123,6 +123,12 @@ namespace Microsoft.Data.SqlClient
 			set => Set("Connect Timeout", value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 
+		public bool MultipleActiveResultSets
+		{
+			get => string.Equals(Get("MultipleActiveResultSets"), "true", StringComparison.OrdinalIgnoreCase);
+			set => Set("MultipleActiveResultSets", value ? "True" : null);
+		}
+
 		/// <summary>
 		/// The project's schema in the database.
 		/// </summary>
@@ -206,7 +212,7 @@ namespace Microsoft.Data.SqlClient
 		/// The connection string for SQL Server, without the program's own keywords and, when <paramref name="excludeInitialCatalog"/>,
 		/// without the database; the password as <paramref name="passwordHandling"/> says (never with integrated security).
 		/// </summary>
-		public string ToString(bool excludeInitialCatalog, PasswordHandling passwordHandling)
+		public string ToString(bool excludeInitialCatalog, PasswordHandling passwordHandling = PasswordHandling.Default)
 		{
 			var result = new DbConnectionStringBuilder();
 			foreach (string key in _builder.Keys)
@@ -278,6 +284,9 @@ namespace Microsoft.Data.SqlClient
 					return "Schema";
 				case "impersonate":
 					return "Impersonate";
+				case "multipleactiveresultsets":
+				case "multiple active result sets":
+					return "MultipleActiveResultSets";
 				default:
 					return key.Trim();
 			}

@@ -68,7 +68,7 @@ namespace System.Collections.Generic
 		/// <summary>
 		/// Whether both collections hold the same items; in the same order when <paramref name="orderMatters"/>.
 		/// </summary>
-		public static bool ContentEquals<T>(IEnumerable<T> x, IEnumerable<T> y, bool orderMatters = true, IEqualityComparer<T> comparer = null)
+		public static bool ContentEquals<T>(this IEnumerable<T> x, IEnumerable<T> y, bool orderMatters = true, IEqualityComparer<T> comparer = null)
 		{
 			if (ReferenceEquals(x, y)) return true;
 			if (x == null || y == null) return false;
@@ -119,7 +119,7 @@ namespace System.Collections.Generic
 		/// <summary>
 		/// The items' texts joined with <paramref name="separator"/>.
 		/// </summary>
-		public static string ToString<T>(IEnumerable<T> items, string separator)
+		public static string ToString<T>(this IEnumerable<T> items, string separator)
 		{
 			if (items == null) return string.Empty;
 			var sb = new StringBuilder();

@@ -28,7 +28,7 @@ namespace ZenlaNia.Citavi.Citations
 		private bool _personOnly;
 		private string _prefix;
 		private QuotationType _quotationType = QuotationType.None;
-		private Metadata.Reference _reference;
+		private ZenlaNia.Citavi.Reference _reference;
 		private bool _useNumberingTypeOfParentDocument = true;
 		private bool _useStandardPrefix = true;
 		private bool _useStandardSuffix = true;
@@ -290,7 +290,7 @@ namespace ZenlaNia.Citavi.Citations
 		}
 
 		[WordAddInDataMember]
-		public Metadata.Reference Reference
+		public ZenlaNia.Citavi.Reference Reference
 		{
 			get { return _reference; }
 			set
@@ -302,7 +302,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 		}
 
-		internal void SetReferenceForSerialization(Metadata.Reference reference)
+		internal void SetReferenceForSerialization(ZenlaNia.Citavi.Reference reference)
 		{
 			_reference = reference;
 		}

@@ -74,7 +74,7 @@ public partial class App
         window.SetState(StateStrings.LoadSettings);
         this._mainViewModel = new MainViewModel();
         var initialSettingsAsyncStart = DateTime.Now;
-        await this._mainViewModel.InitializeSettingsAsync();
+        await this._mainViewModel.InitializeSettingsAsync(CancellationToken.None);
         Telemetry.TrackTrace(nameof(MainViewModel.InitializeSettingsAsync) + "()", ApplicationInsights.SeverityLevel.Information, ("Period", (DateTime.Now - initialSettingsAsyncStart).ToReadableString()));
 
         // The culture is set before MainView is created so localized bindings resolve in the
@@ -94,7 +94,7 @@ public partial class App
             var initializeAsyncStart = DateTime.Now;
             // Runs after Show, so the window appears while data is still loading. IsStarting is
             // cleared only afterwards.
-            await this._mainViewModel.InitializeAsync(this._args);
+            await this._mainViewModel.InitializeAsync(this._args, CancellationToken.None);
             Telemetry.TrackTrace(nameof(MainViewModel.InitializeAsync) + "()", ApplicationInsights.SeverityLevel.Information, ("Period", (DateTime.Now - initializeAsyncStart).ToReadableString()));
             this._mainViewModel.IsStarting = false;
             this._mainViewModel.InitializeCommandLineParameters(System.Environment.GetCommandLineArgs());

@@ -21,7 +21,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
       {
          InitializeComponent();
          
-         this.txbShop.Text = Settings.Default.ManualURLShop;
+         this.txbShop.Text = Properties.Settings.Default.ManualURLShop;
          this.Title = App.Title;
          this.root.DataContext = this;
          Server = server;
@@ -94,7 +94,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
       {
          var selectLicenseDialog = new OpenFileDialog
          {
-            Filter = Shell.Resources.FileDialogFilters.CitaviDBServerLicense,
+            Filter = ZenlaNia.Resources.FileDialogFilters.CitaviDBServerLicense,
             InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop)
          };
 
@@ -105,7 +105,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
             try
             {
                IsUpdating = true;
-               UpdateMessage = Shell.Resources.DbServerManager.DbServerManager_RunChanges;
+               UpdateMessage = ZenlaNia.Resources.DbServerManager.DbServerManager_RunChanges;
 
                var licenseData = StorageProvider.LoadFromString(selectLicenseDialog.FileName);
                var license = DbServerLicense.GetLicense(licenseData);
@@ -159,7 +159,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
          }
       }
 
-      private void BrowseToCommand_Executed(object sender, ExecutedRoutedEventArgs e) => Process.Start(Settings.Default.ManualURLShop);
+      private void BrowseToCommand_Executed(object sender, ExecutedRoutedEventArgs e) => Process.Start(Properties.Settings.Default.ManualURLShop);
 
       private void Remove_CanExecute(object sender, CanExecuteRoutedEventArgs e) => e.CanExecute = Server != null && CurrentLicense != null && !IsUpdating;
       private async void Remove_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -167,7 +167,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
          try
          {
             IsUpdating = true;
-            UpdateMessage = Shell.Resources.DbServerManager.DbServerManager_RunChanges;
+            UpdateMessage = ZenlaNia.Resources.DbServerManager.DbServerManager_RunChanges;
 
             // Removal is refused when the users already holding per-seat licences would exceed the
             // per-seat total left after this licence goes. Example: 10 seats in total, this
@@ -177,7 +177,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                // The number shown to the user is the used count plus the remaining per-seat count.
                // With the example above that is 7 + 6 = 13.
                var required = Server.Database.Licence.UsedPerSeatLicenceCount + (Server.Database.Licence.PerSeatLicenceCount - CurrentLicense.PerSeatCount);
-               MessageBox.Show(this, Shell.Resources.DbServerManager.DbServerManager_ReduceLicenceCount.FormatString(required), App.Title);
+               MessageBox.Show(this, ZenlaNia.Resources.DbServerManager.DbServerManager_ReduceLicenceCount.FormatString(required), App.Title);
                return;
             }
 
@@ -216,7 +216,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
          try
          {
             IsUpdating = true;
-            UpdateMessage = Shell.Resources.DbServerManager.DbServerManager_RunChanges;
+            UpdateMessage = ZenlaNia.Resources.DbServerManager.DbServerManager_RunChanges;
 
             await Server.ChangeUserLicenseAsync(CurrentUser, true, CancellationToken.None);
          }
@@ -242,7 +242,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
          try
          {
             IsUpdating = true;
-            UpdateMessage = Shell.Resources.DbServerManager.DbServerManager_RunChanges;
+            UpdateMessage = ZenlaNia.Resources.DbServerManager.DbServerManager_RunChanges;
 
             await Server.ChangeUserLicenseAsync(CurrentUser, false, CancellationToken.None);
          }
@@ -267,7 +267,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
          // leave the async handler running against a window that is already closed.
          if (IsUpdating)
          {
-            MessageBox.Show(this, Shell.Resources.DbServerManager.DbServerManager_CancelDialogAfterProcess,
+            MessageBox.Show(this, ZenlaNia.Resources.DbServerManager.DbServerManager_CancelDialogAfterProcess,
                App.Title, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             e.Cancel = true;
          }

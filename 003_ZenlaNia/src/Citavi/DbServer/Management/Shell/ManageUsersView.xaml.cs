@@ -15,7 +15,6 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
 	using System.Security.Principal;
 	using System.Threading;
 
-	using ZenlaNia.Citavi.DbServer.Management.Controls;
 
 	using Resources = ZenlaNia.Resources.DbServerManager;
 	using ZenlaNia.ApplicationInsights;
@@ -154,12 +153,12 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
 			if (displayNameProperties is not null)
 			{
 				displayName = (string)displayNameProperties.Value;
-				Telemetry.TrackTrace("Successfully fetched DisplayName", args: (nameof(displayName), displayName));
+				Telemetry.TrackTrace("Successfully fetched DisplayName", (nameof(displayName), displayName));
 			}
 
 			// Fetch the SID used to access the database
 			byte[] objectSid = (byte[])adUser.Properties["objectSid"].Value;
-			Telemetry.TrackTrace("Successfully fetched objectSid", args: (nameof(objectSid) + ".Length", objectSid.Length));
+			Telemetry.TrackTrace("Successfully fetched objectSid", (nameof(objectSid) + ".Length", objectSid.Length));
 
 			// Get the NT Name and parse it with the userName and domain
 			var sid = new SecurityIdentifier(objectSid, 0);
@@ -178,7 +177,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
 			}
 
 			string loginName = nTAccount.ToString();
-			Telemetry.TrackTrace("Login Name is", args: (nameof(loginName), loginName));
+			Telemetry.TrackTrace("Login Name is", (nameof(loginName), loginName));
 
 			// Without a directory display name, the login name doubles as the display name, so the
 			// user never shows up blank.

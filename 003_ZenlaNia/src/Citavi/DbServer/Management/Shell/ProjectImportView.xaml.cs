@@ -221,7 +221,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                 }
                 else
                 {
-                    string attachmentsPath =  await new SQLiteSettingsStore(ProjectPath, "ProjectSettings").ReadAsync(new CitaviSettingsProperty("AttachmentsFolderPath", "ProjectSettings", 1));
+                    string attachmentsPath =  await new SQLiteSettingsStore(ProjectPath, "ProjectSettings").ReadAsync(new CitaviSettingsProperty("AttachmentsFolderPath", "ProjectSettings", 1), CancellationToken.None);
                     sourceProjectAttachmentFolder = attachmentsPath;
                     if (string.IsNullOrEmpty(sourceProjectAttachmentFolder))
                     {
@@ -325,7 +325,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
             try
             {
                 var desktopEngineConfiguration = new CitaviDesktopEngineConfiguration(CitaviEngineType.DbServerManager, tempSettingsDirectory.FullName);
-                using (var citaviEngine = await CitaviEngine.CreateDesktopEngineAsync(desktopEngineConfiguration))
+                using (var citaviEngine = await CitaviEngine.CreateDesktopEngineAsync(desktopEngineConfiguration, CancellationToken.None))
                 {
                     var desktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(citaviEngine, ProjectType.Sqlite, ProjectPath);
 
@@ -495,7 +495,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                                      }
 
                                      File.Copy(parameters.ProjectPath, tempProjectPath,true);
-                                     var attachmentFolderPath = await new SQLiteSettingsStore(parameters.ProjectPath, "ProjectSettings").ReadAsync(new CitaviSettingsProperty("AttachmentsFolderPath", "ProjectSettings", 1));
+                                     var attachmentFolderPath = await new SQLiteSettingsStore(parameters.ProjectPath, "ProjectSettings").ReadAsync(new CitaviSettingsProperty("AttachmentsFolderPath", "ProjectSettings", 1), CancellationToken.None);
                                      if (string.IsNullOrEmpty(attachmentFolderPath))
                                      {
                                          attachmentFolderPath = Path.Combine(new FileInfo(parameters.ProjectPath).DirectoryName, "Citavi Attachments");

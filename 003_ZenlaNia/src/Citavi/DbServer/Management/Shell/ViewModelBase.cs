@@ -2,17 +2,10 @@ using System;
 using System.Linq.Expressions;
 using System.Globalization;
 using ZenlaNia.Citavi.Shell;
-using ZenlaNia.Metadata;
-using ZenlaNia.Citavi.DbServer.Management.Properties;
-using ZenlaNia.Citavi.DbServer.Management.DatabaseModifier;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Project;
 using System.Windows;
 using System.Security.Cryptography;
-using ZenlaNia.Citavi.DbServer.Management.Controls;
-using ZenlaNia.Connectivity;
 using ZenlaNia.Security;
-using ZenlaNia.Citavi.Connectivity.CitaviOnline;
 
 namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {

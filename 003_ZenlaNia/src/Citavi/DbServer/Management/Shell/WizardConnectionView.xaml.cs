@@ -1,7 +1,6 @@
 using Microsoft.Data.SqlClient;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.DbServer.Management.Controls;
 using ZenlaNia.Citavi.DbServer.Management.Shell.Properties;
 using ZenlaNia.Citavi.Persistence;
 using System;
@@ -131,7 +130,7 @@ public partial class WizardConnectionView : Window
 				// for manual we use this parameter to be localized
 				if (param != null && param.Equals("ManualURI", StringComparison.OrdinalIgnoreCase))
 				{
-					System.Diagnostics.Process.Start(Settings.Default.ManualURL);
+					System.Diagnostics.Process.Start(Properties.Settings.Default.ManualURL);
 					return;
 				}
 			}
@@ -155,7 +154,7 @@ public partial class WizardConnectionView : Window
 	{
 		if (Process.IsRunning)
 		{
-			var result = MessageBox.Show(this, Shell.Resources.DbServerManager.DbServerManager_CancelProcess, App.Title, MessageBoxButton.YesNo, MessageBoxImage.Question);
+			var result = MessageBox.Show(this, ZenlaNia.Resources.DbServerManager.DbServerManager_CancelProcess, App.Title, MessageBoxButton.YesNo, MessageBoxImage.Question);
 
 			if (result == MessageBoxResult.Yes)
 			{
@@ -400,7 +399,7 @@ public partial class WizardConnectionView : Window
 	{
 		if (Process.IsRunning)
 		{
-			var result = MessageBox.Show(this, Shell.Resources.DbServerManager.DbServerManager_CancelProcess, App.Title, MessageBoxButton.YesNo, MessageBoxImage.Question);
+			var result = MessageBox.Show(this, ZenlaNia.Resources.DbServerManager.DbServerManager_CancelProcess, App.Title, MessageBoxButton.YesNo, MessageBoxImage.Question);
 
 			if (result == MessageBoxResult.Yes)
 			{
@@ -413,7 +412,7 @@ public partial class WizardConnectionView : Window
 		}
 		else if (IsUpdating)
 		{
-			var result = MessageBox.Show(this, Shell.Resources.DbServerManager.DbServerManager_CancelDialogAfterProcess, App.Title, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+			var result = MessageBox.Show(this, ZenlaNia.Resources.DbServerManager.DbServerManager_CancelDialogAfterProcess, App.Title, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 			e.Cancel = true;
 		}
 	}
@@ -493,7 +492,7 @@ public partial class WizardConnectionView : Window
 				Process.Value++;
 			}), Database.ConvertToCitavi6, Database.ServerDatabases.SingleOrDefault(i => i.Name == Database.ToString()));
 			Process.Value = Process.Maximum;
-			Process.Message = Shell.Resources.DbServerManager.DbServerManager_Wizard_Process_Completed;
+			Process.Message = ZenlaNia.Resources.DbServerManager.DbServerManager_Wizard_Process_Completed;
 			// The short delay yields to the dispatcher so the completed message and full bar can
 			// render before the dialog closes.
 			await Task.Delay(2);
@@ -506,7 +505,7 @@ public partial class WizardConnectionView : Window
 		}
 		catch (OperationCanceledException)
 		{
-			Process.Message = Shell.Resources.DbServerManager.DbServerManager_Wizard_Process_Canceled;
+			Process.Message = ZenlaNia.Resources.DbServerManager.DbServerManager_Wizard_Process_Canceled;
 			Process.IsRunning = false;
 			Process.IsSuccesfull = false;
 			DialogResult = false;
@@ -580,7 +579,7 @@ public partial class WizardConnectionView : Window
 
 		if (invalidCharacters.Any())
 		{
-			message = $"{Shell.Resources.DbServerManager.DbServerManager_DatabaseInvalidCharacters}\n{invalidCharacters.ToString(" ")}";
+			message = $"{ZenlaNia.Resources.DbServerManager.DbServerManager_DatabaseInvalidCharacters}\n{invalidCharacters.ToString(" ")}";
 			return (false, message);
 		}
 		// Runs after the character check, so the server query never sees names with invalid
@@ -588,7 +587,7 @@ public partial class WizardConnectionView : Window
 		var isValid = await _server.IsDatabaseValidAsync(Database.Name, cancellationToken);
 		if (!isValid)
 		{
-			message = Shell.Resources.DbServerManager.DbServerManager_Wizard_InvalidDatabase.FormatString(Database.Name);
+			message = ZenlaNia.Resources.DbServerManager.DbServerManager_Wizard_InvalidDatabase.FormatString(Database.Name);
 			return (false, message);
 		}
 
@@ -596,7 +595,7 @@ public partial class WizardConnectionView : Window
 		// existing database is rejected.
 		if (Database.State == WizardDatabaseState.New && ServerDatabases.FirstOrDefault(db => db.Name.Equals(Database.Name, StringComparison.OrdinalIgnoreCase)) != null)
 		{
-			message = Shell.Resources.DbServerManager.DbServerManager_DatabaseIsInUse;
+			message = ZenlaNia.Resources.DbServerManager.DbServerManager_DatabaseIsInUse;
 			return (false, message);
 		}
 		message = null;
@@ -643,7 +642,7 @@ public partial class WizardConnectionView : Window
 
 		cancellationToken.ThrowIfCancellationRequested();
 
-		progress.ReportSafe(Shell.Resources.DbServerManager.DbServerManager_Wizard_Process_ConnectToServer.FormatString(SqlConnectionParser.GetDataSource(connectionStringWithInitialCatalog)));
+		progress.ReportSafe(ZenlaNia.Resources.DbServerManager.DbServerManager_Wizard_Process_ConnectToServer.FormatString(SqlConnectionParser.GetDataSource(connectionStringWithInitialCatalog)));
 
 		var isDatabaseAvailable = await server.IsDatabaseAvailableAsync(databaseName, cancellationToken);
 
@@ -674,7 +673,7 @@ public partial class WizardConnectionView : Window
 			}
 			else if(convertToCitavi6)
 			{
-				progress.ReportSafe(Shell.Resources.DbServerManager.DbServerManager_Wizard_ConvertingDatabase);
+				progress.ReportSafe(ZenlaNia.Resources.DbServerManager.DbServerManager_Wizard_ConvertingDatabase);
 				try
 				{
 					// Conversion uses the original string without an initial catalog.
@@ -689,11 +688,11 @@ public partial class WizardConnectionView : Window
 					throw;
 				}
 			}
-			progress.ReportSafe(Shell.Resources.DbServerManager.DbServerManager_Wizard_Process_ConnectToDatabase.FormatString(databaseName));
+			progress.ReportSafe(ZenlaNia.Resources.DbServerManager.DbServerManager_Wizard_Process_ConnectToDatabase.FormatString(databaseName));
 		}
 		else
 		{
-			progress.ReportSafe(Shell.Resources.DbServerManager.DbServerManager_Wizard_Process_CreateDatabase.FormatString(databaseName));
+			progress.ReportSafe(ZenlaNia.Resources.DbServerManager.DbServerManager_Wizard_Process_CreateDatabase.FormatString(databaseName));
 			connectionStringWithInitialCatalog = SqlConnectionParser.SetPooling(connectionStringWithInitialCatalog, false);
 			var creator = new SqlServerDatabaseCreator(SqlConnectionParser.RemoveInitialCatalog(connectionStringWithInitialCatalog), databaseName)
 			{

@@ -15,11 +15,11 @@ using Microsoft.Data.SqlClient;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Resources;
-using IO = System.IO;
 using System.Data.Common;
 
 namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
+    using IO = System.IO;
     public class MainViewModel : ViewModelBase
     {
         #region fields

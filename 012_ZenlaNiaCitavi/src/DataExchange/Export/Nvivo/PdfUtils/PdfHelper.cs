@@ -1,5 +1,4 @@
 using pdftron.PDF;
-using ZenlaNia.Citavi.DataExchange.Export.Nvivo.Helpers;
 using ZenlaNia.Citavi.DataExchange.Export.Nvivo.Models;
 using ZenlaNia.Pdf;
 using ZenlaNia.Pdf.Analysis;

@@ -15,6 +15,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolbars;
+using Microsoft.Web.WebView2.Core;
 using GdPicture;
 using IdentityModel.Client;
 using Infragistics.Win.UltraWinStatusBar;

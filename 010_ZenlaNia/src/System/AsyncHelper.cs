@@ -1,4 +1,7 @@
-namespace System.Threading.Tasks
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace System
 {
 	/// <summary>
 	/// Runs an asynchronous method to its end from synchronous code, without the caller's synchronization context

@@ -1,4 +1,6 @@
-namespace System.Diagnostics
+using System.Diagnostics;
+
+namespace System
 {
 	/// <summary>
 	/// Starts a file, a folder or an address through the shell; failures are traced and give null.
@@ -16,7 +18,7 @@ namespace System.Diagnostics
 				if (!string.IsNullOrEmpty(arguments)) startInfo.Arguments = arguments;
 				return Process.Start(startInfo);
 			}
-			catch (Exception exception) when (exception is ComponentModel.Win32Exception || exception is InvalidOperationException || exception is IO.FileNotFoundException)
+			catch (Exception exception) when (exception is System.ComponentModel.Win32Exception || exception is InvalidOperationException || exception is System.IO.FileNotFoundException)
 			{
 				Trace.TraceWarning("Process2.Start({0}): {1}", fileName, exception.Message);
 				return null;

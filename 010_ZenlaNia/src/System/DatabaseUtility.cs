@@ -1,4 +1,4 @@
-namespace System.Data
+namespace System
 {
 	/// <summary>
 	/// Values as they go into a database parameter.

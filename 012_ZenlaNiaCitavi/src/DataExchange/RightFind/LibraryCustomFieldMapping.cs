@@ -1,0 +1,11 @@
+namespace ZenlaNia.Citavi.DataExchange.RightFind
+{
+    /// <summary>
+    /// Which library field a custom field is mapped to. The service sends it as a number; the engine keeps it with the field and reads no
+    /// particular value, so no member is named here.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "14.1.0.0 (NJsonSchema v11.0.2.0 (Newtonsoft.Json v13.0.0.0))")]
+    public enum LibraryCustomFieldMapping
+    {
+    }
+}

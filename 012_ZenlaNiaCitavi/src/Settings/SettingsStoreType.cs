@@ -1,0 +1,13 @@
+namespace ZenlaNia.Citavi.Settings
+{
+	/// <summary>
+	/// Where a settings store keeps its values.
+	/// </summary>
+	public enum SettingsStoreType
+	{
+		Temporary,
+		Xml,
+		SQLite,
+		TableStorage
+	}
+}
