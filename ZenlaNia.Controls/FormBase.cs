@@ -35,9 +35,73 @@ namespace ZenlaNia.Controls
 
 		#endregion
 
+		#region Fade and invoke
+
+		/// <summary>
+		/// Changes the opacity of the form in <paramref name="steps"/> steps to <paramref name="targetOpacity"/>
+		/// (0 transparent … 1 opaque); a form faded out to 0 is hidden.
+		/// </summary>
+		public void Fade(int steps = 10, decimal targetOpacity = 1)
+		{
+			_fadeTimer?.Stop();
+			if (steps < 1) steps = 1;
+			var target = (double)Math.Max(0, Math.Min(1, targetOpacity));
+			var step = (target - Opacity) / steps;
+			if (step == 0) return;
+
+			if (_fadeTimer == null)
+			{
+				_fadeTimer = new Timer { Interval = 15 };
+				Disposed += (sender, e) => _fadeTimer.Dispose();
+			}
+			_fadeTimer.Tick -= FadeTimer_Tick;
+			_fadeTimer.Tag = Tuple.Create(target, step);
+			_fadeTimer.Tick += FadeTimer_Tick;
+			_fadeTimer.Start();
+		}
+
+		void FadeTimer_Tick(object sender, EventArgs e)
+		{
+			var fade = (Tuple<double, double>)_fadeTimer.Tag;
+			var next = Opacity + fade.Item2;
+			if (fade.Item2 > 0 ? next >= fade.Item1 : next <= fade.Item1)
+			{
+				_fadeTimer.Stop();
+				next = fade.Item1;
+				if (next <= 0) Hide();
+			}
+			Opacity = next;
+		}
+
+		/// <summary>Runs the action on the form's thread; nothing happens once the form is disposed.</summary>
+		public void InvokeSafe(Action action)
+		{
+			if (IsDisposed || Disposing) return;
+			if (!InvokeRequired)
+			{
+				action();
+				return;
+			}
+			try
+			{
+				Invoke(action);
+			}
+			catch (ObjectDisposedException)
+			{
+			}
+		}
+
+		#endregion
+
 		#region Properties
 
 		readonly Form _dialogOwner;
+		Timer _fadeTimer;
+
+		/// <summary>Identifies the window among the program's windows (menus of open windows keep it as the tag).</summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public Guid Id { get; } = Guid.NewGuid();
 
 		/// <summary>The form that opened this one as a dialog, or null.</summary>
 		[Browsable(false)]

@@ -14,7 +14,7 @@ namespace ZenlaNia.Controls
 	/// </summary>
 	public static class LocalizationSupport
 	{
-		public static void LocalizeControls(Control owner, params Control[] controls)
+		public static void LocalizeControls(this Control owner, params Control[] controls)
 		{
 			var resources = GetResources(owner);
 			if (resources == null) return;
@@ -73,7 +73,7 @@ namespace ZenlaNia.Controls
 		/// The text as a tool caption: null becomes empty and line breaks spaces; with
 		/// <paramref name="escapeMnemonics"/> an '&amp;' is doubled so that it shows instead of marking an access key.
 		/// </summary>
-		public static string ToToolbarString(string text, bool escapeMnemonics = true)
+		public static string ToToolbarString(this string text, bool escapeMnemonics = true)
 		{
 			if (string.IsNullOrEmpty(text)) return string.Empty;
 			text = text.Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ');

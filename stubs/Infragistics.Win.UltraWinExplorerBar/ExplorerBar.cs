@@ -43,6 +43,8 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public DefaultableBoolean AllowDrag { get; set; }
 		public DefaultableBoolean ShowToolTips { get; set; }
 		public DefaultableBoolean Enabled { get; set; }
+		public DefaultableBoolean HeaderVisible { get; set; }
+		public string NavigationPaneCollapsedGroupAreaText { get; set; }
 	}
 
 	public class ItemSettings

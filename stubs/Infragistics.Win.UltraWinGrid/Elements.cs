@@ -35,6 +35,7 @@ namespace Infragistics.Win.UltraWinGrid
 	public class RowCellAreaUIElement : UIElement
 	{
 		public RowCellAreaUIElement(UIElement parent, UltraGridRow row) : base(parent) { Context = row; }
+		public UltraGridRow Row => Context as UltraGridRow;
 	}
 
 	public class CellButtonUIElement : ButtonUIElement
@@ -65,6 +66,9 @@ namespace Infragistics.Win.UltraWinGrid
 	public class GroupByRowExpansionIndicatorUIElement : UIElement
 	{
 		public GroupByRowExpansionIndicatorUIElement(UIElement parent, UltraGridGroupByRow row) : base(parent) { Context = row; }
+
+		/// <summary>True while the group is expanded.</summary>
+		public bool IsOpen => (Context as UltraGridRow)?.Expanded ?? false;
 	}
 
 	public class RowColRegionIntersectionUIElement : UIElement

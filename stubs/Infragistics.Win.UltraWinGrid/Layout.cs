@@ -221,6 +221,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class BandHeader
 	{
+		public bool Fixed { get; set; }
 		public string Caption { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
 		public bool Enabled { get; set; } = true;
@@ -654,6 +655,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public UltraGridColumn SummaryPositionColumn { get; set; }
 		public SummaryDisplayAreas SummaryDisplayArea { get; set; }
 		public string DisplayFormat { get; set; }
+		public IFormatProvider DisplayFormatProvider { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
 
 		/// <summary>Computes the summary over rows.</summary>

@@ -313,6 +313,9 @@ namespace Infragistics.Win.UltraWinGrid
 		public UltraGridChildBand this[string key] => Items.First(b => string.Equals(b.Band.Key, key, StringComparison.OrdinalIgnoreCase));
 		public UltraGridChildBand this[UltraGridBand band] => Items.First(b => b.Band == band);
 		public bool Exists(string key) => Items.Any(b => string.Equals(b.Band.Key, key, StringComparison.OrdinalIgnoreCase));
+
+		/// <summary>First row of the first child band that has rows.</summary>
+		public UltraGridRow FirstRow => Items.SelectMany(b => b.Rows).FirstOrDefault();
 		public IEnumerator<UltraGridChildBand> GetEnumerator() => Items.GetEnumerator();
 		IEnumerator IEnumerable.GetEnumerator() => Items.GetEnumerator();
 	}
@@ -668,7 +671,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public RowsCollection ParentRows { get; }
 		public object Tag { get; set; }
 		public object Value => SummarySettings.Calculate(ParentRows.GetAllNonGroupByRows());
-		public string SummaryText => string.IsNullOrEmpty(SummarySettings.DisplayFormat) ? Convert.ToString(Value) : string.Format(SummarySettings.DisplayFormat, Value);
+		public string SummaryText => string.IsNullOrEmpty(SummarySettings.DisplayFormat) ? Convert.ToString(Value, SummarySettings.DisplayFormatProvider) : string.Format(SummarySettings.DisplayFormatProvider, SummarySettings.DisplayFormat, Value);
 		public Appearance Appearance { get; set; } = new Appearance();
 	}
 

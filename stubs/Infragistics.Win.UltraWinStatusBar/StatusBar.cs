@@ -20,6 +20,8 @@ namespace Infragistics.Win.UltraWinStatusBar
 		public int Maximum { get; set; } = 100;
 		public int Value { get { return value; } set { this.value = Math.Max(Minimum, Math.Min(Maximum, value)); Changed?.Invoke(this, EventArgs.Empty); } }
 		public string Label { get; set; }
+		public bool ShowLabel { get; set; }
+		public Infragistics.Win.UltraWinProgressBar.ProgressBarStyle Style { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
 		public Appearance FillAppearance { get; set; } = new Appearance();
 	}
@@ -217,6 +219,11 @@ namespace Infragistics.Win.UltraWinStatusBar
 					ControlPaint.DrawBorder(e.Graphics, inner, SystemColors.ControlDark, ButtonBorderStyle.Solid);
 					using (var fill = new SolidBrush(info.FillAppearance.BackColor.IsEmpty ? SystemColors.Highlight : info.FillAppearance.BackColor))
 						e.Graphics.FillRectangle(fill, new Rectangle(inner.X + 1, inner.Y + 1, Math.Max(0, width - 2), inner.Height - 2));
+					if (info.ShowLabel)
+					{
+						int percent = info.Maximum == info.Minimum ? 0 : (int)Math.Round(100.0 * (info.Value - info.Minimum) / (info.Maximum - info.Minimum));
+						TextRenderer.DrawText(e.Graphics, info.Label ?? percent + "%", Font, inner, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+					}
 					continue;
 				}
 				if (panel.Style == PanelStyle.Button || panel.Style == PanelStyle.StateButton)

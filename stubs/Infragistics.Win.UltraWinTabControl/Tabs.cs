@@ -20,6 +20,9 @@ namespace Infragistics.Win.UltraWinTabs
 	public class TabItemUIElement : UIElement
 	{
 		public TabItemUIElement(UIElement parent, object tab) : base(parent) { Context = tab; }
+
+		/// <summary>The tab this header belongs to.</summary>
+		public object TabItem => Context;
 	}
 }
 

@@ -9,7 +9,7 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-	public enum ToolDisplayStyle { Default = 0, DefaultForToolType, ImageOnlyOnToolbars, TextOnlyAlways, TextOnlyInMenus, ImageAndText, ImageOnly, ImageOnlyOnLarge }
+	public enum ToolDisplayStyle { Default = 0, Standard, DefaultForToolType, ImageOnlyOnToolbars, TextOnlyAlways, TextOnlyInMenus, ImageAndText, ImageOnly, ImageOnlyOnLarge }
 	public enum StateButtonMenuDisplayStyle { Default = 0, DisplayCheckmark, DisplayToolImage, AlwaysShowText, Text }
 	public enum DropDownArrowStyle { Default = 0, None, Standard, Segmented, SegmentedStateButton }
 	public enum RibbonToolSize { Default = 0, ImageOnly, Normal, Large }
@@ -34,6 +34,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		public Appearance AppearanceOnToolbar { get; set; } = new Appearance();
+		public Appearance HotTrackAppearanceOnToolbar { get; set; } = new Appearance();
+
+		public void ResetAppearanceOnToolbar() => AppearanceOnToolbar = new Appearance();
+
+		public void ResetHotTrackAppearanceOnToolbar() => HotTrackAppearanceOnToolbar = new Appearance();
 		public Appearance AppearanceOnMenu { get; set; } = new Appearance();
 		public Appearance HotTrackAppearance { get; set; } = new Appearance();
 		public Appearance PressedAppearance { get; set; } = new Appearance();
@@ -354,6 +359,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	public class PopupMenuSettings
 	{
+		public ToolDisplayStyle ToolDisplayStyle { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
 		public Appearance IconAreaAppearance { get; set; } = new Appearance();
 		public Appearance HotTrackAppearance { get; set; } = new Appearance();

@@ -388,9 +388,9 @@ namespace Infragistics.Win.UltraWinTree
 
 	public class BeforeNodesDeletedEventArgs : CancelEventArgs
 	{
-		public BeforeNodesDeletedEventArgs(UltraTreeNode[] nodes, bool displayPromptMessage) { Nodes = nodes; DisplayPromptMessage = displayPromptMessage; }
+		public BeforeNodesDeletedEventArgs(UltraTreeNode[] nodes, bool displayPromptMsg) { Nodes = nodes; DisplayPromptMsg = displayPromptMsg; }
 		public UltraTreeNode[] Nodes { get; }
-		public bool DisplayPromptMessage { get; set; }
+		public bool DisplayPromptMsg { get; set; }
 	}
 
 	public class NodeChangedEventArgs : EventArgs

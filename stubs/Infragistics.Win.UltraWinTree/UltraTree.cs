@@ -573,6 +573,8 @@ namespace Infragistics.Win.UltraWinTree
 			BeforeDelete?.Invoke(this, args);
 			if (args.Cancel)
 				return false;
+			if (args.DisplayPromptMsg && MessageBox.Show(this, string.Format("Delete {0} node(s)?", nodes.Length), Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+				return false;
 			foreach (var node in nodes)
 				node.Remove();
 			return true;

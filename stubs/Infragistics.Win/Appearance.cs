@@ -23,7 +23,6 @@ namespace Infragistics.Win
 	public enum AutoCompleteMode { Default = 0, None, Append, Suggest, SuggestAppend }
 	public enum SoundEvents { Default = 0, None, Beep, Asterisk, Exclamation, Hand, Question }
 	public enum ToolTipDisplayStyle { Default = 0, Standard, BalloonTip, Office2007, WindowsVista }
-	public enum ScrollBarArrowStyle { Default = 0, BothAtLeftTop, BothAtRightBottom, OneAtEachEnd, None }
 	public enum UIElementButtonState { Default = 0, Normal, MouseOver, Pressed, Selected, Disabled }
 	public enum ScaleImage { Default = 0, Never, Always, OnlyWhenNeeded }
 	public enum ImageBackgroundStyle { Default = 0, Centered, Stretched, Tiled }

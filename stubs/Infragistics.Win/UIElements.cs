@@ -400,6 +400,18 @@ namespace Infragistics.Win
 
 		public override void ResolveAppearance(ref AppearanceData appData) => Appearance.MergeData(ref appData);
 
+		/// <summary>The text part of an image-and-text element.</summary>
+		public class ImageAndTextDependentTextUIElement : DependentTextUIElement
+		{
+			public ImageAndTextDependentTextUIElement(UIElement parent, string text) : base(parent, text) { }
+		}
+
+		/// <summary>The image part of an image-and-text element.</summary>
+		public class ImageAndTextDependentImageUIElement : ImageUIElement
+		{
+			public ImageAndTextDependentImageUIElement(UIElement parent, Image image) : base(parent, image) { }
+		}
+
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			var rect = Rect;
@@ -428,16 +440,6 @@ namespace Infragistics.Win
 			ElementClick?.Invoke(this, new UIElementEventArgs(this));
 			return true;
 		}
-	}
-
-	public class ImageAndTextDependentTextUIElement : TextUIElement
-	{
-		public ImageAndTextDependentTextUIElement(UIElement parent, string text) : base(parent, text) { }
-	}
-
-	public class ImageAndTextDependentImageUIElement : ImageUIElement
-	{
-		public ImageAndTextDependentImageUIElement(UIElement parent, Image image) : base(parent, image) { }
 	}
 
 	public class DependentTextUIElement : TextUIElement

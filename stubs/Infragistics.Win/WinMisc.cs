@@ -190,6 +190,147 @@ namespace Infragistics.Win.UltraWinToolTip
 namespace Infragistics.Win.UltraWinScrollBar
 {
 	public enum ScrollBarDisplayStyle { Default = 0, Always, RequiredOnly, Never }
+	public enum ScrollBarArrowStyle { Default = 0, BothAtLeftTop, BothAtRightBottom, OneAtEachEnd, None }
+	public enum ScrollBarAction { SmallIncrement = 0, SmallDecrement, LargeIncrement, LargeDecrement, First, Last }
+
+	/// <summary>Range, steps and look of a scroll bar; Scroll is raised when its value changes.</summary>
+	public class ScrollBarInfo
+	{
+		private int value;
+
+		public bool Enabled { get; set; } = true;
+		public int Minimum { get; set; }
+		public int Maximum { get; set; } = 100;
+		public int SmallChange { get; set; } = 1;
+		public int LargeChange { get; set; } = 10;
+		public System.Windows.Forms.Orientation Orientation { get; set; } = System.Windows.Forms.Orientation.Vertical;
+		public ScrollBarLook ScrollBarLook { get; set; } = new ScrollBarLook();
+		public bool SetFocusOnClick { get; set; }
+
+		public int Value
+		{
+			get { return value; }
+			set
+			{
+				int clamped = Math.Max(Minimum, Math.Min(Math.Max(Minimum, Maximum - LargeChange + 1), value));
+				if (clamped == this.value)
+					return;
+				this.value = clamped;
+				Changed?.Invoke(this, EventArgs.Empty);
+			}
+		}
+
+		internal event EventHandler Changed;
+
+		public event ScrollEventHandler Scroll;
+
+		internal void RaiseScroll(ScrollEventArgs e) => Scroll?.Invoke(this, e);
+	}
+
+	public class ScrollBarEventManager
+	{
+		public bool AllEventsEnabled { get; set; } = true;
+	}
+
+	/// <summary>A scroll bar (a WinForms scroll bar inside) whose range and look come from ScrollBarInfo.</summary>
+	public class UltraScrollBar : UltraControlBase
+	{
+		private System.Windows.Forms.ScrollBar bar;
+		private bool syncing;
+
+		public UltraScrollBar()
+		{
+			ScrollBarInfo.Changed += (s, e) => Sync();
+			CreateBar();
+		}
+
+		public ScrollBarInfo ScrollBarInfo { get; } = new ScrollBarInfo();
+		public ScrollBarEventManager EventManager { get; } = new ScrollBarEventManager();
+		public Size NonAutoSize { get; set; }
+		public DefaultableBoolean ShowMinMaxButtons { get { return ScrollBarInfo.ScrollBarLook.ShowMinMaxButtons; } set { ScrollBarInfo.ScrollBarLook.ShowMinMaxButtons = value; } }
+		public ScrollBarArrowStyle ScrollBarArrowStyle { get { return ScrollBarInfo.ScrollBarLook.ScrollBarArrowStyle; } set { ScrollBarInfo.ScrollBarLook.ScrollBarArrowStyle = value; } }
+		public int Value { get { return ScrollBarInfo.Value; } set { ScrollBarInfo.Value = value; } }
+		public int Minimum { get { return ScrollBarInfo.Minimum; } set { ScrollBarInfo.Minimum = value; Sync(); } }
+		public int Maximum { get { return ScrollBarInfo.Maximum; } set { ScrollBarInfo.Maximum = value; Sync(); } }
+		public int SmallChange { get { return ScrollBarInfo.SmallChange; } set { ScrollBarInfo.SmallChange = value; Sync(); } }
+		public int LargeChange { get { return ScrollBarInfo.LargeChange; } set { ScrollBarInfo.LargeChange = value; Sync(); } }
+
+		public event ScrollEventHandler Scroll;
+		public event EventHandler ValueChanged;
+
+		private void CreateBar()
+		{
+			if (bar != null)
+			{
+				Controls.Remove(bar);
+				bar.Dispose();
+			}
+			bar = ScrollBarInfo.Orientation == System.Windows.Forms.Orientation.Vertical ? (System.Windows.Forms.ScrollBar)new VScrollBar() : new HScrollBar();
+			bar.Dock = DockStyle.Fill;
+			bar.Scroll += (s, e) =>
+			{
+				if (syncing)
+					return;
+				ScrollBarInfo.Value = e.NewValue;
+				if (!EventManager.AllEventsEnabled)
+					return;
+				Scroll?.Invoke(this, e);
+				ScrollBarInfo.RaiseScroll(e);
+			};
+			Controls.Add(bar);
+			Sync();
+		}
+
+		/// <summary>Carries the range, steps and value over to the inner bar; raises ValueChanged.</summary>
+		private void Sync()
+		{
+			if (bar == null)
+				return;
+			if ((ScrollBarInfo.Orientation == System.Windows.Forms.Orientation.Vertical) != (bar is VScrollBar))
+			{
+				CreateBar();
+				return;
+			}
+			syncing = true;
+			try
+			{
+				bar.Minimum = ScrollBarInfo.Minimum;
+				bar.Maximum = Math.Max(ScrollBarInfo.Minimum, ScrollBarInfo.Maximum);
+				bar.SmallChange = Math.Max(0, ScrollBarInfo.SmallChange);
+				bar.LargeChange = Math.Max(0, ScrollBarInfo.LargeChange);
+				bar.Enabled = ScrollBarInfo.Enabled;
+				int value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, ScrollBarInfo.Value));
+				if (bar.Value != value)
+				{
+					bar.Value = value;
+					if (EventManager.AllEventsEnabled)
+						ValueChanged?.Invoke(this, EventArgs.Empty);
+				}
+			}
+			finally { syncing = false; }
+		}
+
+		/// <summary>Moves the value by a step or to an end and raises Scroll.</summary>
+		public void PerformAction(ScrollBarAction action)
+		{
+			int old = Value;
+			switch (action)
+			{
+				case ScrollBarAction.SmallIncrement: Value += SmallChange; break;
+				case ScrollBarAction.SmallDecrement: Value -= SmallChange; break;
+				case ScrollBarAction.LargeIncrement: Value += LargeChange; break;
+				case ScrollBarAction.LargeDecrement: Value -= LargeChange; break;
+				case ScrollBarAction.First: Value = Minimum; break;
+				case ScrollBarAction.Last: Value = Maximum; break;
+			}
+			if (Value == old || !EventManager.AllEventsEnabled)
+				return;
+			var type = action == ScrollBarAction.SmallIncrement ? ScrollEventType.SmallIncrement : action == ScrollBarAction.SmallDecrement ? ScrollEventType.SmallDecrement : action == ScrollBarAction.LargeIncrement ? ScrollEventType.LargeIncrement : action == ScrollBarAction.LargeDecrement ? ScrollEventType.LargeDecrement : action == ScrollBarAction.First ? ScrollEventType.First : ScrollEventType.Last;
+			var e = new ScrollEventArgs(type, old, Value, ScrollBarInfo.Orientation == System.Windows.Forms.Orientation.Vertical ? ScrollOrientation.VerticalScroll : ScrollOrientation.HorizontalScroll);
+			Scroll?.Invoke(this, e);
+			ScrollBarInfo.RaiseScroll(e);
+		}
+	}
 
 	/// <summary>How the scroll bars of a control look.</summary>
 	[TypeConverter(typeof(ExpandableObjectConverter))]
@@ -204,7 +345,7 @@ namespace Infragistics.Win.UltraWinScrollBar
 
 namespace Infragistics.Win.Layout
 {
-	public enum GridBagLayoutAllowMoving { Default = 0, None, AllowAll, AllowRearrange }
+	public enum GridBagLayoutAllowMoving { Default = 0, None, AllowAll, AllowRearrange, AllowOriginXChange, AllowOriginYChange }
 	public enum GridBagLayoutAllowSpanSizing { Default = 0, None, AllowAll, Both }
 }
 

@@ -70,6 +70,26 @@ namespace System
 		#region Values
 
 		/// <summary>
+		/// The <see cref="System.ComponentModel.DescriptionAttribute"/> text of the value (of each set flag, joined with ", "), else its name.
+		/// </summary>
+		public static string FindDescription(this Enum value)
+		{
+			if (value == null) return string.Empty;
+			var type = value.GetType();
+			string Describe(string name) => type.GetField(name)?.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false)
+				.OfType<System.ComponentModel.DescriptionAttribute>().FirstOrDefault()?.Description ?? name;
+
+			var name = Enum.GetName(type, value);
+			if (name != null) return Describe(name);
+			if (!type.IsDefined(typeof(FlagsAttribute), false)) return value.ToString();
+			var number = Convert.ToUInt64(value, CultureInfo.InvariantCulture);
+			var parts = Enum.GetValues(type).Cast<Enum>()
+				.Where(flag => { var bits = Convert.ToUInt64(flag, CultureInfo.InvariantCulture); return bits != 0 && (bits & (bits - 1)) == 0 && (number & bits) == bits; })
+				.Select(flag => Describe(Enum.GetName(type, flag)));
+			return string.Join(", ", parts.Distinct());
+		}
+
+		/// <summary>
 		/// The values of an enum type in ascending order.
 		/// </summary>
 		public static IEnumerable<T> EnumGetOrderedValues<T>(Type enumType) => Enum.GetValues(enumType).Cast<T>().OrderBy(v => v);

@@ -184,7 +184,9 @@ namespace ZenlaNia.Citavi.BackOffice
 		Bold = 4,
 		Italics = 5,
 		Other = 500,
-		NotApplicable = 1000
+		NotApplicable = 1000,
+		Undefined = Unknown,
+		NotAnalyzed = Unknown,
 	}
 
 	public enum StyleFinderBibliographySorting
@@ -204,7 +206,8 @@ namespace ZenlaNia.Citavi.BackOffice
 		Unknown = 0,
 		All = 1,
 		Abbreviated = 2,
-		NotApplicable = 1000
+		NotApplicable = 1000,
+		NotAnalyzed = Unknown,
 	}
 
 	public enum StyleFinderEnumerationSeparator
@@ -216,7 +219,8 @@ namespace ZenlaNia.Citavi.BackOffice
 		Ampersand = 4,
 		WordAnd = 100,
 		Other = 500,
-		NotApplicable = 1000
+		NotApplicable = 1000,
+		NotAnalyzed = Unknown,
 	}
 
 	public enum StyleFinderPersonFirstNameFormat
@@ -228,7 +232,8 @@ namespace ZenlaNia.Citavi.BackOffice
 		Compact = 4,
 		Full = 5,
 		Other = 500,
-		NotApplicable = 1000
+		NotApplicable = 1000,
+		NotAnalyzed = Unknown,
 	}
 
 	public enum StyleFinderPersonNameOrder
@@ -239,7 +244,8 @@ namespace ZenlaNia.Citavi.BackOffice
 		LastNameFirstNameCompact = 3,
 		LastNameOnly = 4,
 		Other = 500,
-		NotApplicable = 1000
+		NotApplicable = 1000,
+		NotAnalyzed = Unknown,
 	}
 
 	public enum StyleFinderPropertyPosition
@@ -249,7 +255,8 @@ namespace ZenlaNia.Citavi.BackOffice
 		ComponentPart = 2,
 		Template = 3,
 		StyleSettings = 100,
-		NotApplicable = 1000
+		NotApplicable = 1000,
+		NotDefined = Unknown,
 	}
 
 	public enum StyleFinderPunctuationBefore
@@ -264,7 +271,9 @@ namespace ZenlaNia.Citavi.BackOffice
 		InParenthesis = 101,
 		InDoubleQuotes = 102,
 		Other = 500,
-		NotApplicable = 1000
+		NotApplicable = 1000,
+		Undefined = Unknown,
+		NotDefined = Unknown,
 	}
 
 	public enum StyleFinderStyleUsesProperty
@@ -272,7 +281,9 @@ namespace ZenlaNia.Citavi.BackOffice
 		Unknown = 0,
 		Yes = 1,
 		No = 2,
-		NotApplicable = 1000
+		NotApplicable = 1000,
+		Undefined = Unknown,
+		NotDefined = Unknown,
 	}
 
 	public enum TransformerAccess

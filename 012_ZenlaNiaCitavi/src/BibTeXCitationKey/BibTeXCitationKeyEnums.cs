@@ -11,7 +11,8 @@ namespace ZenlaNia.Citavi.BibTeXCitationKey
 	public enum PersonNameFormatType
 	{
 		FirstNameLastName,
-		LastNameFirstName
+		LastNameFirstName,
+		FirstNamesLastName = FirstNameLastName,
 	}
 
 	public enum TextKeyFormatType

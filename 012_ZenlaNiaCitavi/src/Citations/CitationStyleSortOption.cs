@@ -19,6 +19,7 @@ namespace ZenlaNia.Citavi.Citations
 		/// Custom and CustomSortMacro are separate options with their own numbers.
 		/// </summary>
 		Custom = 9,
-		CustomSortMacro = 10
+		CustomSortMacro = 10,
+		CitationKeyThenYearAscendingThenTitle = 11,
 	}
 } 

@@ -7,6 +7,7 @@ namespace ZenlaNia.Citavi.Citations
 	{
 		Bibliography,
 		Footnote,
-		InText
+		InText,
+		InTextCitation = InText,
 	}
 }

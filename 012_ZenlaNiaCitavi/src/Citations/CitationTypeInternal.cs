@@ -14,5 +14,9 @@ namespace ZenlaNia.Citavi.Citations
 		Preview,
 		StyleEditorPreview,
 		LargeTitlePreview,
+		BibliographyText = 103,
+		Default = 100,
+		VirtualDefault = 101,
+		CollectorDefault = 102,
 	}
 }

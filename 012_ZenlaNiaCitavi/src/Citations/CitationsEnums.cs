@@ -22,7 +22,8 @@ namespace ZenlaNia.Citavi.Citations
 		Auto,
 		CitationKey,
 		Year,
-		Both
+		Both,
+		None,
 	}
 
 	public enum AutoFirstLetterCapitalization

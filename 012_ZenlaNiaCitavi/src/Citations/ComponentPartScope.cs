@@ -7,6 +7,7 @@ namespace ZenlaNia.Citavi.Citations
 		/// reference.
 		/// </summary>
 		Reference,
-		ParentReference
+		ParentReference,
+		Default = Reference,
 	}
 }

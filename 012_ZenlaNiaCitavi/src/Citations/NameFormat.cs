@@ -18,6 +18,7 @@ namespace ZenlaNia.Citavi.Citations
 		AbbreviatedCompact = 3,
 
 		//Doe,J.
-		Compact = 4
+		Compact = 4,
+		Unabbreviated = Full,
 	}
 }

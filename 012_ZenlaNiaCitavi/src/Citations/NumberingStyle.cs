@@ -9,6 +9,8 @@ namespace ZenlaNia.Citavi.Citations
 		StartPageOnly,
 		AbbreviateLastPage,
 		AbbreviateLastPageKeepingTwoDigits,
-		ChicagoManualOfStyle
+		ChicagoManualOfStyle,
+		Empty,
+		Numeric,
 	}
 }

@@ -8,6 +8,7 @@ namespace ZenlaNia.Citavi.Citations
 		NameAbbreviation,
 		AbbreviationName,
 		NameOnly,
-		AbbreviationOnly
+		AbbreviationOnly,
+		Default = NameAbbreviation,
 	}
 }

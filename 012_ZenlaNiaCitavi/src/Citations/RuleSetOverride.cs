@@ -8,6 +8,9 @@ namespace ZenlaNia.Citavi.Citations
 		None,
 		Bibcit,
 		Textcit,
-		Footcit
+		Footcit,
+		Undefined = None,
+		Default = None,
+		UseTemplateTemplateSetting = None,
 	}
 }

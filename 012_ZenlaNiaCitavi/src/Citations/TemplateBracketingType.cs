@@ -78,8 +78,9 @@ namespace ZenlaNia.Citavi.Citations
 		/// <summary>
 		/// Template has a closing other literal.
 		/// </summary>
-		ClosingSingleOtherLiteral = 12
+		ClosingSingleOtherLiteral = 12,
 
 		#endregion
+		NotSet = Unknown,
 	}
 }

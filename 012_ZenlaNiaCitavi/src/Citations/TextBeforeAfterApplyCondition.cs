@@ -18,6 +18,7 @@ namespace ZenlaNia.Citavi.Citations
 		[Obsolete("Not used anymore", true)]
 		NoAttributeHasData,
 		Always,
-		Never
+		Never,
+		Default = Auto,
 	}
 }

@@ -6,6 +6,7 @@ namespace ZenlaNia.Citavi.Citations
 	public enum UngroupedReferencesPosition
 	{
 		Top,
-		Bottom
+		Bottom,
+		Before = Top,
 	}
 }

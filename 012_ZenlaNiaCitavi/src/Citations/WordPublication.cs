@@ -1445,7 +1445,7 @@ namespace ZenlaNia.Citavi.Citations
 				Project.References.RemoveItemInternal(reference);
 			}
 
-			entry.Placeholder.Entries.Remove(entry);
+			entry.WordPlaceholder.Entries.Remove(entry);
 		}
 
 		public void RemoveKnowledgeItem(KnowledgeItem item)

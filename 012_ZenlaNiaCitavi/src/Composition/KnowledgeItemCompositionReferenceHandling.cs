@@ -20,6 +20,13 @@ namespace ZenlaNia.Citavi.Composition
 		InsertShortTitle = 7,
 		[Obsolete]
 		ReferencePlaceholder = 8,
-		OmitReference = 9
+		OmitReference = 9,
+		FullFormat = FullFormatAuto,
+		Footnotes = FullFormatWithFootnotes,
+		InText = FullFormatWithInTextCitations,
+		ShortFormat = InsertShortTitle,
+		Endnotes = 10,
+		FootnotesAndBibliography = 11,
+		FootnotesAndIndexedBibliography = 12,
 	}
 }

@@ -6,6 +6,7 @@ namespace ZenlaNia.Citavi.Composition
 	public enum ReferenceCompositionSortOption
 	{
 		CitationStyle,
-		Custom
+		Custom,
+		OrderOfAppearance,
 	}
 }

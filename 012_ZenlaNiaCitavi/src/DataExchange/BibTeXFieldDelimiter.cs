@@ -8,5 +8,6 @@ namespace ZenlaNia.Citavi.DataExchange
 		Braces = 0,
 		Quotes = 1,
 		QuotesAndBraces = 2,
+		None = 3,
 	}
 }

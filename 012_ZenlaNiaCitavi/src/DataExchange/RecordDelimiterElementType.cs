@@ -8,6 +8,7 @@ namespace ZenlaNia.Citavi.DataExchange
 	{
 		AppendLine,
 		Count,
-		Position
+		Position,
+		NewLine = AppendLine,
 	}
 }

@@ -7,6 +7,7 @@ namespace ZenlaNia.Citavi.DataExchange
     {
         CustomProxy,
         NoProxy,
-        SystemWebProxy
+        SystemWebProxy,
+        WebProxy = CustomProxy,
     }
 }

@@ -56,7 +56,7 @@ internal class ChangesetManager
 
         // Reading the counter runs in its own ReadUncommitted transaction, so it neither joins the
         // caller's transaction nor waits on writers holding locks.
-        using (var scope = SasTransaction.CreateTransactionScope(Project.PersistenceManager.DatabaseType, TransactionScopeOption.RequiresNew, IsolationLevel.ReadUncommitted))
+        using (var scope = GarretraTransaction.CreateTransactionScope(Project.PersistenceManager.DatabaseType, TransactionScopeOption.RequiresNew, IsolationLevel.ReadUncommitted))
         using (var connection = await Project.PersistenceManager.CreateAndOpenConnectionAsync(cancellationToken))
         {
             var schema = Project.PersistenceManager.Schema;

@@ -92,7 +92,7 @@ internal class DesktopProjectLoader
     /// </summary>
     private async Task LoadWithTransactionAsync(DatabaseType databaseType, IsolationLevel isolationLevel, IProgress<PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
     {
-        using (var scope = SasTransaction.CreateTransactionScope(databaseType, TransactionScopeOption.Required, isolationLevel))
+        using (var scope = GarretraTransaction.CreateTransactionScope(databaseType, TransactionScopeOption.Required, isolationLevel))
         {
             try
             {

@@ -31,8 +31,8 @@ namespace ZenlaNia.Citavi.Persistence
                 ? System.Transactions.IsolationLevel.Serializable
                 : System.Transactions.IsolationLevel.ReadCommitted;
 
-            using (var transactionScope = System.Transactions.SasTransaction.CreateTransactionScope(DatabaseType.SQLite, System.Transactions.TransactionScopeOption.Required, lockingLevel))
-            using (Connection = await SasSQLiteConnection.CreateAndOpenAsync(this.Project.DesktopProjectConfiguration.ConnectionIdentifier, cancellationToken))
+            using (var transactionScope = GarretraTransaction.CreateTransactionScope(DatabaseType.SQLite, System.Transactions.TransactionScopeOption.Required, lockingLevel))
+            using (Connection = await GarretraSQLiteConnection.CreateAndOpenAsync(this.Project.DesktopProjectConfiguration.ConnectionIdentifier, cancellationToken))
             {
                 ((DesktopDbMultiUserManager)this.MultiUserManager).ExistingConnection = this.Connection;
 
@@ -74,8 +74,8 @@ namespace ZenlaNia.Citavi.Persistence
 
         protected override async Task UpdateMultiUserChangesAsync(CancellationToken cancellationToken)
         {
-            using (var transactionScope = System.Transactions.SasTransaction.CreateTransactionScope(DatabaseType.SQLite, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.ReadCommitted))
-            using (Connection = await SasSQLiteConnection.CreateAndOpenAsync(this.Project.DesktopProjectConfiguration.ConnectionIdentifier, cancellationToken))
+            using (var transactionScope = GarretraTransaction.CreateTransactionScope(DatabaseType.SQLite, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.ReadCommitted))
+            using (Connection = await GarretraSQLiteConnection.CreateAndOpenAsync(this.Project.DesktopProjectConfiguration.ConnectionIdentifier, cancellationToken))
             {
                 ((DesktopDbMultiUserManager)this.MultiUserManager).ExistingConnection = this.Connection;
                 await this.MultiUserManager.ExecuteAsync(cancellationToken);
@@ -99,8 +99,8 @@ namespace ZenlaNia.Citavi.Persistence
             if (this.Project.DesktopProjectConfiguration.Permissions.DbPermission != ProjectDbPermission.Write)
                 return;
 
-            using (var transactionScope = System.Transactions.SasTransaction.CreateTransactionScope(DatabaseType.SQLite, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Unspecified))
-            using (Connection = await SasSQLiteConnection.CreateAndOpenAsync(this.Project.DesktopProjectConfiguration.ConnectionIdentifier, cancellationToken))
+            using (var transactionScope = GarretraTransaction.CreateTransactionScope(DatabaseType.SQLite, System.Transactions.TransactionScopeOption.Required, System.Transactions.IsolationLevel.Unspecified))
+            using (Connection = await GarretraSQLiteConnection.CreateAndOpenAsync(this.Project.DesktopProjectConfiguration.ConnectionIdentifier, cancellationToken))
             {
                 await base.SaveSettingsAsync(cancellationToken);
                 transactionScope.Complete();

@@ -306,10 +306,10 @@ namespace ZenlaNia.Citavi.Persistence
 			switch (Project.ProjectType)
 			{
 				case ProjectType.DesktopSQLite:
-					return await SasSQLiteConnection.CreateAndOpenAsync(Project.DesktopProjectConfiguration.SQLiteProjectInfo.ConnectionString, cancellationToken);
+					return await GarretraSQLiteConnection.CreateAndOpenAsync(Project.DesktopProjectConfiguration.SQLiteProjectInfo.ConnectionString, cancellationToken);
 
 				case ProjectType.DesktopSqlServer:
-					return await Microsoft.Data.SqlClient.SasSqlConnection.CreateAndOpenAsync(Project.Engine.SqlServerInfo.ConnectionString, cancellationToken);
+					return await GarretraSqlConnection.CreateAndOpenAsync(Project.Engine.SqlServerInfo.ConnectionString, cancellationToken);
 
 				default:
 					throw new ProjectTypeNotImplementedException();

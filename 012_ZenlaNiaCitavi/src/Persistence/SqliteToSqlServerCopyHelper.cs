@@ -692,9 +692,9 @@ namespace ZenlaNia.Citavi.Persistence
 				// The destination work runs in one serializable scope, so schema creation and
 				// every inserted row commit together or not at all. It completes only after the
 				// whole copy, including the attachments step, has returned without throwing.
-				using (var destinationTransactionScope = SasTransaction.CreateTransactionScope(System.Data.DatabaseType.SqlServer, TransactionScopeOption.Required, System.Transactions.IsolationLevel.Serializable))
+				using (var destinationTransactionScope = GarretraTransaction.CreateTransactionScope(System.Data.DatabaseType.SqlServer, TransactionScopeOption.Required, System.Transactions.IsolationLevel.Serializable))
 				{
-					using (DestinationConnection = await Microsoft.Data.SqlClient.SasSqlConnection.CreateAndOpenAsync(builder.ToString(false, PasswordHandling.Default), cancellationToken))
+					using (DestinationConnection = await GarretraSqlConnection.CreateAndOpenAsync(builder.ToString(false, PasswordHandling.Default), cancellationToken))
 					{
 						using (DestinationCommand = DestinationConnection.CreateCommand())
 						{
@@ -704,9 +704,9 @@ namespace ZenlaNia.Citavi.Persistence
 							// RequiresNew gives the SQLite reads their own scope instead of
 							// enlisting them in the SQL Server transaction. This inner scope is
 							// completed and disposed before the outer destination scope completes.
-							using (var sourceTransactionScope = SasTransaction.CreateTransactionScope(System.Data.DatabaseType.SQLite, TransactionScopeOption.RequiresNew, System.Transactions.IsolationLevel.Serializable))
+							using (var sourceTransactionScope = GarretraTransaction.CreateTransactionScope(System.Data.DatabaseType.SQLite, TransactionScopeOption.RequiresNew, System.Transactions.IsolationLevel.Serializable))
 							{
-								using (var sasConnection = await SasSQLiteConnection.CreateAndOpenAsync(SourceConnectionString, cancellationToken))
+								using (var sasConnection = await GarretraSQLiteConnection.CreateAndOpenAsync(SourceConnectionString, cancellationToken))
 								{
 									// Only the inner ADO.NET connection is kept; the wrapper still
 									// owns its lifetime through the using block.
@@ -728,7 +728,7 @@ namespace ZenlaNia.Citavi.Persistence
 				// Full-text search is set up only after the destination scope has completed, on a
 				// fresh connection outside any transaction. SQL Server does not allow full-text
 				// index statements inside a user transaction.
-				using (var connection = await Microsoft.Data.SqlClient.SasSqlConnection.CreateAndOpenAsync(builder.ToString(false, PasswordHandling.Default), cancellationToken))
+				using (var connection = await GarretraSqlConnection.CreateAndOpenAsync(builder.ToString(false, PasswordHandling.Default), cancellationToken))
 				{
 					await SqlServerProjectCreator.SetupFullTextSearchAsync(connection, DestinationSchema, cancellationToken);
 				}

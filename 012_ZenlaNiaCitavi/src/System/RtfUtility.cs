@@ -10,6 +10,8 @@ using Aspose.Words;
 using Aspose.Words.Saving;
 using ZenlaNia.WordProcessing;
 using Document = Aspose.Words.Document;
+using Node = Aspose.Words.Node;
+using NodeType = Aspose.Words.NodeType;
 using FontStyle = ZenlaNia.Drawing.FontStyle;
 
 namespace System

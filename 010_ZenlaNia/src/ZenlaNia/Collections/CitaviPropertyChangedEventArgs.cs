@@ -10,8 +10,8 @@ namespace ZenlaNia.Collections
 	{
 		#region Constructors
 
-		public CitaviPropertyChangedEventArgs(string propertyName, IPropertyDescriptor property = null, object oldValue = null, ICollectionChangedEventArgs collectionChangedTrigger = null, IPropertyChangedEventArgs propertyChangedTrigger = null)
-			: base(propertyName)
+		public CitaviPropertyChangedEventArgs(string propertyId, IPropertyDescriptor property = null, object oldValue = null, ICollectionChangedEventArgs collectionChangedTrigger = null, IPropertyChangedEventArgs propertyChangedTrigger = null)
+			: base(propertyId)
 		{
 			PropertyDescriptor = property;
 			OldValue = oldValue;

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace ZenlaNia.Pdf
 {
@@ -9,9 +10,13 @@ namespace ZenlaNia.Pdf
 	public enum DocumentPermissions
 	{
 		None = 0,
+		[Description("print")]
 		Print = 1,
+		[Description("modify contents")]
 		ModifyContents = 2,
+		[Description("extract content")]
 		ExtractContent = 4,
+		[Description("annotate")]
 		Annotate = 8,
 		All = Print | ModifyContents | ExtractContent | Annotate
 	}
@@ -22,12 +27,12 @@ namespace ZenlaNia.Pdf
 	[Serializable]
 	public class DocumentPermissionViolationException : Exception
 	{
-		public DocumentPermissionViolationException(DocumentPermissions missingPermission, string message) : base(message) => MissingPermission = missingPermission;
+		public DocumentPermissionViolationException(DocumentPermissions violationPermissions, string message) : base(message) => ViolationPermissions = violationPermissions;
 
 		/// <summary>
-		/// The permission the action needs and the document does not give.
+		/// The permissions the action needs and the document does not give.
 		/// </summary>
-		public DocumentPermissions MissingPermission { get; }
+		public DocumentPermissions ViolationPermissions { get; }
 	}
 
 	/// <summary>

@@ -84,7 +84,7 @@ public partial class ManageConnectionsView : Window
                 if (connection is not null)
                 {
                     await connection.Database.CreateIfNotExistsAsync();
-                    await connection.UpdateAsync();
+                    await connection.UpdateAsync(System.Threading.CancellationToken.None);
                     Servers.Add(connection);
                 }
             }
