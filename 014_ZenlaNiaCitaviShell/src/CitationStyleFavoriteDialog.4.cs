@@ -12,7 +12,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTabControl;
-using Organization = ZenlaNia.Citavi.Userprofile.Organization;
 
 namespace ZenlaNia.Citavi.Shell
 {

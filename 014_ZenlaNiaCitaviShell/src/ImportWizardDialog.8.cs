@@ -21,12 +21,9 @@ using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.WordAddIn;
 using ZenlaNia.Pdf;
-using File = ZenlaNia.IO.File;
-using Folder = ZenlaNia.IO.Folder;
 using Label = ZenlaNia.Controls.Label;
 using MessageBox = System.Windows.Forms.MessageBox;
 using UltraTreeNode = Infragistics.Win.UltraWinTree.UltraTreeNode;
-using Directory = ZenlaNia.IO.Directory;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -13,8 +13,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Media;
 using System.Windows.Forms;
-using MenuObject = ZenlaNia.Citavi.Shell.Commands.MenuObject;
-using MenuType = ZenlaNia.Citavi.Shell.Commands.MenuType;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Metadata;
-using Application = ZenlaNia.Citavi.CitaviApplicationContext;
 using OutlookStyleBand = Infragistics.Win.UltraWinExplorerBar.OutlookStyleBand;
 using OutlookStyleBandTabItem = Infragistics.Win.UltraWinExplorerBar.OutlookStyleBandTabItem;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;

@@ -18,8 +18,6 @@ using ZenlaNia.Search;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;
 using ZenlaNia.WordProcessing;
-using WebSearchEngine = ZenlaNia.Search.WebSearchEngine;
-using WebSearchEngineCollection = ZenlaNia.Search.WebSearchEngineCollection;
 using ZenlaNia.IO;
 using ZenlaNia.Citavi.Shell.Widgets;
 using Application = System.Windows.Forms.Application;

@@ -14,7 +14,7 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Widgets;
 using ZenlaNia.Resources;
 using Application = ZenlaNia.Shell.Application;
-using GenericProgressDialog = ZenlaNia.Citavi.Controls.GenericProgressDialog;
+using GenericProgressDialog = ZenlaNia.Citavi.Shell.GenericProgressDialog;
 
 namespace ZenlaNia.Citavi.Shell
 {

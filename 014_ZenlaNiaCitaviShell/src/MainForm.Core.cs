@@ -20,7 +20,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using StartPage = ZenlaNia.Citavi.Shell.Controls.MainForm.StartPage;
 using System.Drawing;
 
 #endregion

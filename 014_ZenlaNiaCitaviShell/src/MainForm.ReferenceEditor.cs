@@ -20,7 +20,6 @@ using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.WordProcessing;
 using ZenlaNia.Collections.Generic;
 using ZenlaNia.Drawing;
-using Symbol = ZenlaNia.Citavi.Symbol;
 using ZenlaNia.Citavi.Shell.HelperClasses;
 
 namespace ZenlaNia.Citavi.Shell

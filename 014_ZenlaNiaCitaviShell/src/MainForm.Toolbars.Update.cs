@@ -9,7 +9,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using CitationStyle = ZenlaNia.Citavi.Citations.CitationStyle;
-using AiSelectionTools = ZenlaNia.Citavi.Shell.Controls.Ai.AiSelectionTools;
 using RadioButton = ZenlaNia.Controls.RadioButton;
 
 namespace ZenlaNia.Citavi.Shell

@@ -19,7 +19,6 @@ using ZenlaNia.Controls.Commands;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Drawing;
 using ZenlaNia.Net.Http;
-using Res = ZenlaNia.Citavi.Shell.Localization.Administration;
 
 namespace ZenlaNia.Citavi.Shell
 {

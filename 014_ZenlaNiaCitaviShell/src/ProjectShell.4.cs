@@ -33,7 +33,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.XPath;
 using Application = System.Windows.Forms.Application;
-using GeneratedColumnsNames = ZenlaNia.Citavi.Constants.GeneratedColumnsNames;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -24,7 +24,6 @@ using ZenlaNia.Drawing;
 using ZenlaNia.Pdf;
 using ZenlaNia.WordProcessing;
 using Enumerable = System.Linq.Enumerable;
-using ReferenceContext = ZenlaNia.Citavi.ReferenceContext;
 using FontStyle = ZenlaNia.Drawing.FontStyle;
 using ZenlaNia.Shell;
 using Infragistics.Win.UltraWinGrid.DocumentExport;

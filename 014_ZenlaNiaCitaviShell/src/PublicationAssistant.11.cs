@@ -9,7 +9,6 @@ using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using ResourcesMainForm = ZenlaNia.Citavi.Shell.Properties.Resources;
-using ResourcesPublicationAssistant = ZenlaNia.Citavi.Shell.Properties.PublicationAssistant;
 using Newtonsoft.Json;
 using Infragistics;
 using Infragistics.Win;

@@ -7,6 +7,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 
+using EmptyReferencesCaptionType = ZenlaNia.Citavi.Citations.BibliographyGroupingCaptionType;
+
 namespace ZenlaNia.Citavi.Citations
 {
 	public class BibliographyGroupingResult

@@ -37,7 +37,8 @@ namespace ZenlaNia.Citavi.Citations
 	public enum BibliographyGroupingCaptionType
 	{
 		Auto,
-		Manual
+		Manual,
+		UseDefault = Auto,
 	}
 
 	public enum BibliographyGroupingMode

@@ -12,7 +12,7 @@ namespace ZenlaNia.Citavi.Citations
 		/// <paramref name="condition"/>. A built-in condition counts by its id, any other by
 		/// identity.
 		/// </summary>
-		public static bool ContainsCondition(Template template, TemplateCondition condition)
+		public static bool ContainsCondition(this Template template, TemplateCondition condition)
 		{
 			if (condition == null || !(template is ConditionalTemplate conditionalTemplate) || conditionalTemplate.Conditions == null)
 				return false;

@@ -13,7 +13,7 @@ namespace ZenlaNia.Citavi.DataExchange
         /// <summary>
         /// Asynchronous, cancellable counterpart of GetById.
         /// </summary>
-        Task<Transformer> GetByIdAsync(Guid id, CancellationToken cancellationToken);
+        Task<Transformer> GetByIdAsync(Guid id, CancellationToken cancellationToken = default);
         Transformer GetById(Guid id);
         DataExchangeSettingsInfo Settings { get; }
     }

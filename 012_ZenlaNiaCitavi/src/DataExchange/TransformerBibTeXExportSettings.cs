@@ -18,7 +18,38 @@ namespace ZenlaNia.Citavi.DataExchange
 
         #region Properties
 
+        /// <summary>
+        /// Title fields and rich text fields are written with their markup (tagged text, RTF).
+        /// </summary>
+        public bool ExportTaggedFields { get; set; }
+
         public BibTeXFieldDelimiter FieldDelimiter { get; set; }
+
+        /// <summary>
+        /// The longest a field value may be, in TeX characters; -1 for no limit.
+        /// </summary>
+        public int MaxFieldLength { get; set; } = -1;
+
+        /// <summary>
+        /// The title of a parent reference gets its subtitle appended (as MergeTitleFieldsShortTitle
+        /// does for other references).
+        /// </summary>
+        public bool MergeTitleFieldsParentReference { get; set; }
+
+        /// <summary>
+        /// The subtitle is appended to the title, after MergeTitleFieldsShortTitleSeperator.
+        /// </summary>
+        public bool MergeTitleFieldsShortTitle { get; set; }
+
+        public string MergeTitleFieldsShortTitleSeperator { get; set; } = ":";
+
+        /// <summary>
+        /// The title supplement is appended to the title, after
+        /// MergeTitleFieldsTitleSupplementSeperator.
+        /// </summary>
+        public bool MergeTitleFieldsTitleSupplement { get; set; }
+
+        public string MergeTitleFieldsTitleSupplementSeperator { get; set; } = ".";
 
         public bool PlaceCapitalLettersInBraces { get; set; }
 
@@ -76,7 +107,14 @@ namespace ZenlaNia.Citavi.DataExchange
 
         private void CopyOptionsFrom(TransformerBibTeXExportSettings settings)
         {
+            ExportTaggedFields = settings.ExportTaggedFields;
             FieldDelimiter = settings.FieldDelimiter;
+            MaxFieldLength = settings.MaxFieldLength;
+            MergeTitleFieldsParentReference = settings.MergeTitleFieldsParentReference;
+            MergeTitleFieldsShortTitle = settings.MergeTitleFieldsShortTitle;
+            MergeTitleFieldsShortTitleSeperator = settings.MergeTitleFieldsShortTitleSeperator;
+            MergeTitleFieldsTitleSupplement = settings.MergeTitleFieldsTitleSupplement;
+            MergeTitleFieldsTitleSupplementSeperator = settings.MergeTitleFieldsTitleSupplementSeperator;
             PlaceCapitalLettersInBraces = settings.PlaceCapitalLettersInBraces;
             UseBibLaTeXPackage = settings.UseBibLaTeXPackage;
             UseCrossRefPackage = settings.UseCrossRefPackage;
@@ -101,6 +139,35 @@ namespace ZenlaNia.Citavi.DataExchange
                     case "FieldDelimiter":
                         if (Enum.TryParse(reader.ReadString(), out BibTeXFieldDelimiter fieldDelimiter))
                             FieldDelimiter = fieldDelimiter;
+                        break;
+
+                    case "ExportTaggedFields":
+                        ExportTaggedFields = ReadBoolean(reader, ExportTaggedFields);
+                        break;
+
+                    case "MaxFieldLength":
+                        if (int.TryParse(reader.ReadString(), out var maxFieldLength))
+                            MaxFieldLength = maxFieldLength;
+                        break;
+
+                    case "MergeTitleFieldsParentReference":
+                        MergeTitleFieldsParentReference = ReadBoolean(reader, MergeTitleFieldsParentReference);
+                        break;
+
+                    case "MergeTitleFieldsShortTitle":
+                        MergeTitleFieldsShortTitle = ReadBoolean(reader, MergeTitleFieldsShortTitle);
+                        break;
+
+                    case "MergeTitleFieldsShortTitleSeperator":
+                        MergeTitleFieldsShortTitleSeperator = reader.ReadString();
+                        break;
+
+                    case "MergeTitleFieldsTitleSupplement":
+                        MergeTitleFieldsTitleSupplement = ReadBoolean(reader, MergeTitleFieldsTitleSupplement);
+                        break;
+
+                    case "MergeTitleFieldsTitleSupplementSeperator":
+                        MergeTitleFieldsTitleSupplementSeperator = reader.ReadString();
                         break;
 
                     case "PlaceCapitalLettersInBraces":
@@ -147,7 +214,14 @@ namespace ZenlaNia.Citavi.DataExchange
         {
             writer.WriteStartElement("BibTeXExportSettings");
 
+            writer.WriteElementString("ExportTaggedFields", ExportTaggedFields.ToString());
             writer.WriteElementString("FieldDelimiter", FieldDelimiter.ToString());
+            writer.WriteElementString("MaxFieldLength", MaxFieldLength.ToString());
+            writer.WriteElementString("MergeTitleFieldsParentReference", MergeTitleFieldsParentReference.ToString());
+            writer.WriteElementString("MergeTitleFieldsShortTitle", MergeTitleFieldsShortTitle.ToString());
+            writer.WriteElementString("MergeTitleFieldsShortTitleSeperator", MergeTitleFieldsShortTitleSeperator ?? string.Empty);
+            writer.WriteElementString("MergeTitleFieldsTitleSupplement", MergeTitleFieldsTitleSupplement.ToString());
+            writer.WriteElementString("MergeTitleFieldsTitleSupplementSeperator", MergeTitleFieldsTitleSupplementSeperator ?? string.Empty);
             writer.WriteElementString("PlaceCapitalLettersInBraces", PlaceCapitalLettersInBraces.ToString());
             writer.WriteElementString("UseBibLaTeXPackage", UseBibLaTeXPackage.ToString());
             writer.WriteElementString("UseCrossRefPackage", UseCrossRefPackage.ToString());

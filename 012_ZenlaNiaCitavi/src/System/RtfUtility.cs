@@ -390,14 +390,14 @@ namespace System
 
 		#region Tests
 
-		public static bool IsRtf(string text) => !string.IsNullOrEmpty(text) && text.TrimStart().StartsWith(@"{\rtf", StringComparison.Ordinal);
+		public static bool IsRtf(this string text) => !string.IsNullOrEmpty(text) && text.TrimStart().StartsWith(@"{\rtf", StringComparison.Ordinal);
 
-		public static bool IsHtml(string text) => !string.IsNullOrEmpty(text) && _htmlTagRegex.IsMatch(text);
+		public static bool IsHtml(this string text) => !string.IsNullOrEmpty(text) && _htmlTagRegex.IsMatch(text);
 
 		/// <summary>
 		/// Whether the RTF shows anything: text other than white space, or a picture or table.
 		/// </summary>
-		public static bool HasRtfContent(string rtf)
+		public static bool HasRtfContent(this string rtf)
 		{
 			if (string.IsNullOrWhiteSpace(rtf))
 				return false;
@@ -408,7 +408,7 @@ namespace System
 			return HasContent(RtfToDocument(rtf));
 		}
 
-		public static bool HasContent(Document document)
+		public static bool HasContent(this Document document)
 		{
 			if (document == null)
 				return false;

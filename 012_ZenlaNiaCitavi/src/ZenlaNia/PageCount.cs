@@ -159,7 +159,9 @@ namespace ZenlaNia
 			return new PageCount(originalString, numeralSystem == NumeralSystem.None ? DetectNumeralSystem(originalString) : numeralSystem);
 		}
 
-		public static explicit operator PageCount(string text) => new PageCount(text);
+		public static implicit operator PageCount(string text) => new PageCount(text);
+
+		public static explicit operator string(PageCount pageCount) => pageCount.OriginalString;
 
 		#endregion
 

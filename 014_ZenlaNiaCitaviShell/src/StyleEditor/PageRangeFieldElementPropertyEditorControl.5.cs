@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Citations;
-using ZenlaNiaDialog = ZenlaNia.Citavi.Resources.Dialog;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using System;

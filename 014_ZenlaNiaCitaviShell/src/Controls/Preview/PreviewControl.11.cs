@@ -1,4 +1,3 @@
-using Prop = ZenlaNia.Citavi.Shell.Properties.Settings;
 using System.Data.SqlClient;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;

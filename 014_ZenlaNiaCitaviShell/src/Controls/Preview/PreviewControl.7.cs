@@ -3,7 +3,6 @@ using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Citations;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
-using ComponentVisibilty = ZenlaNia.Citavi.Shell.Controls.Preview.PreviewControlComponentVisibility;
 using ZenlaNia.Citavi.Shell.Controls.Tabs;
 using Infragistics.Win;
 

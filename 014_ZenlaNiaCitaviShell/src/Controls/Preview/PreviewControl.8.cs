@@ -1,4 +1,3 @@
-using DS = ZenlaNia.Drawing.DrawingSettings;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Settings;

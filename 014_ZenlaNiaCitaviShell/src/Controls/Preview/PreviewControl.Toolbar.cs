@@ -20,7 +20,6 @@ using System.Linq.Expressions;
 using NRtfTree.Core;
 using IdentityModel.Client;
 using Infragistics.Win.SpellChecker;
-using FalsePositive = ZenlaNia.Spelling.FalsePositive;
 using ContentType = ZenlaNia.Citavi.Controls.Wpf.ContentType;
 using ZenlaNia.Spelling;
 using Infragistics.Win.Misc;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using ZenlaNia;
 using AxWMPLib;
 using Infragistics.Win.Misc;
-using MsgBox = ZenlaNia.Controls.MsgBox;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Citavi.Shell.ViewData;

@@ -13,7 +13,6 @@ using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
-using Border3DStyle = ZenlaNia.Controls.Border3DStyle;
 using BorderStyle = ZenlaNia.Controls.BorderStyle;
 using Cursor = System.Windows.Forms.Cursor;
 using KeyEventArgs = System.Windows.Forms.KeyEventArgs;

@@ -10,7 +10,6 @@ using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Pdf;
 using ZenlaNia.WordProcessing;
-using sc = ZenlaNia.Citavi.Shell.Constants.Style;
 using System;
 using System.ComponentModel;
 using System.Drawing;
