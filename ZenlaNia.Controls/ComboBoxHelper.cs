@@ -47,6 +47,14 @@ namespace ZenlaNia.Controls
 	/// <summary>List of <see cref="ComboBoxHelper"/>s. Items are created by Add and Insert.</summary>
 	public class ComboBoxHelperCollection : ReadOnlyCollectionBase, IEnumerable<ComboBoxHelper>
 	{
+		/// <summary>The first helper that matches, or null.</summary>
+		public ComboBoxHelper Find(Predicate<ComboBoxHelper> match)
+		{
+			foreach (ComboBoxHelper helper in InnerList)
+				if (match(helper)) return helper;
+			return null;
+		}
+
 		public ComboBoxHelper Add(object value, string text)
 		{
 			return Insert(Count, value, text);

@@ -18,6 +18,25 @@ namespace ZenlaNia.Controls
 	public class FormattedLinkLabel : UltraFormattedLinkLabel
 	{
 		ScrollBarDisplayStyle _scrollBarDisplayStyle;
+		UIElementBorderStyle _borderStyle;
+
+		/// <summary>The frame: None draws none, any other style a single line.</summary>
+		public new UIElementBorderStyle BorderStyle
+		{
+			get { return _borderStyle; }
+			set
+			{
+				_borderStyle = value;
+				base.BorderStyle = value == UIElementBorderStyle.None || value == UIElementBorderStyle.Default ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+			}
+		}
+
+		/// <summary>Space between the frame and the text: Width on the left and right, Height above and below.</summary>
+		public new Size Padding
+		{
+			get { return new Size(base.Padding.Left, base.Padding.Top); }
+			set { base.Padding = new Padding(value.Width, value.Height, value.Width, value.Height); }
+		}
 
 		/// <summary>With Always or RequiredOnly a text longer than the label can be scrolled.</summary>
 		public ScrollBarDisplayStyle ScrollBarDisplayStyle
@@ -117,6 +136,10 @@ namespace ZenlaNia.Controls
 					item.Checked = item == value;
 			}
 		}
+
+		/// <summary>Number of columns the items of a group are laid out in.</summary>
+		[DefaultValue(1)]
+		public int ColumnCount { get; set; } = 1;
 
 		/// <summary>Whether the contents of the selected group are shown over a collapsed navigation pane.</summary>
 		[Browsable(false)]

@@ -45,6 +45,20 @@ namespace ZenlaNia.Controls
 			}
 		}
 
+		/// <summary>
+		/// Creates the controls of every tab page, also of those not shown yet, so that the controls of all pages
+		/// exist and hold their values before the first tab is switched.
+		/// </summary>
+		public void InitializeConsistency()
+		{
+			foreach (UltraTab tab in Tabs)
+			{
+				if (tab.TabPage == null) continue;
+				tab.TabPage.CreateControl();
+				foreach (System.Windows.Forms.Control control in tab.TabPage.Controls) control.CreateControl();
+			}
+		}
+
 		/// <summary>Colours the selected tab and the tab header area with the scheme.</summary>
 		public void ChangeColorScheme(ColorScheme colorScheme)
 		{

@@ -79,6 +79,14 @@ namespace ZenlaNia.Controls
 
 		public Appearance Appearance { get; set; } = new Appearance();
 
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public bool IsRunning
+		{
+			get { return Running; }
+			set { Running = value; }
+		}
+
 		public UIElementBorderStyle BorderStyle { get; set; }
 
 		public MarqueeAnimationStyle MarqueeAnimationStyle { get; set; }

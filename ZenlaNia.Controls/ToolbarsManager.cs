@@ -91,10 +91,18 @@ namespace ZenlaNia.Controls
 			ToolbarSettings.PressedAppearance.BackColor = SystemColors.ControlDark;
 		}
 
-		/// <summary>Hides all toolbars of the manager.</summary>
-		public void HideToolbars()
+		bool _hideToolbars;
+
+		/// <summary>True hides all toolbars of the manager (its tools stay usable in menus and by shortcut).</summary>
+		[System.ComponentModel.DefaultValue(false)]
+		public bool HideToolbars
 		{
-			foreach (UltraToolbar toolbar in Toolbars) toolbar.Visible = false;
+			get { return _hideToolbars; }
+			set
+			{
+				_hideToolbars = value;
+				foreach (UltraToolbar toolbar in Toolbars) toolbar.Visible = !value;
+			}
 		}
 
 		FormBase HostForm

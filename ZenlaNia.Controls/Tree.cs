@@ -45,11 +45,17 @@ namespace ZenlaNia.Controls
 		/// The tags of the nodes that are <typeparamref name="T"/>, in node order; with <paramref name="distinct"/>
 		/// each only once.
 		/// </summary>
-		public static List<T> ConvertTags<T>(IEnumerable<UltraTreeNode> nodes, bool distinct)
+		public static List<T> ConvertTags<T>(this IEnumerable<UltraTreeNode> nodes, bool distinct)
 		{
 			if (nodes == null) return new List<T>();
 			var tags = nodes.Where(node => node != null && node.Tag is T).Select(node => (T)node.Tag);
 			return (distinct ? tags.Distinct() : tags).ToList();
+		}
+
+		/// <summary>The tag of the node as <typeparamref name="T"/>, or the default when it is none.</summary>
+		public static T ConvertTag<T>(this UltraTreeNode node)
+		{
+			return node != null && node.Tag is T tag ? tag : default(T);
 		}
 	}
 }

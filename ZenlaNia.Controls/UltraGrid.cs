@@ -228,13 +228,13 @@ namespace ZenlaNia.Controls
 			return rows.GetAllNonGroupByRows().FirstOrDefault(row => row.ListObject is TDisplayItem item && Equals(item.SourceItem, sourceItem));
 		}
 
-		public static TSource GetSourceItem<TSource, TDisplayItem>(UltraGridRow row) where TDisplayItem : class, IDisplayItem<TSource>
+		public static TSource GetSourceItem<TSource, TDisplayItem>(this UltraGridRow row) where TDisplayItem : class, IDisplayItem<TSource>
 		{
 			return row != null && row.ListObject is TDisplayItem item ? item.SourceItem : default(TSource);
 		}
 
 		/// <summary>The list object of the row as <typeparamref name="T"/>, or null.</summary>
-		public static T GetSourceItem<T>(UltraGridRow row) where T : class
+		public static T GetSourceItem<T>(this UltraGridRow row) where T : class
 		{
 			return row?.ListObject as T;
 		}
@@ -242,6 +242,18 @@ namespace ZenlaNia.Controls
 		public static List<TSource> GetSourceItems<TSource, TDisplayItem>(Infragistics.Win.UltraWinGrid.UltraGrid grid) where TDisplayItem : class, IDisplayItem<TSource>
 		{
 			return grid == null ? new List<TSource>() : grid.Selected.Rows.Where(row => row.ListObject is TDisplayItem).Select(row => ((TDisplayItem)row.ListObject).SourceItem).ToList();
+		}
+
+		/// <summary>The source items of the rows whose list object is a <typeparamref name="TDisplayItem"/>, in row order.</summary>
+		public static List<TSource> GetSourceItems<TSource, TDisplayItem>(this System.Collections.IEnumerable rows) where TDisplayItem : class, IDisplayItem<TSource>
+		{
+			return rows == null ? new List<TSource>() : rows.OfType<UltraGridRow>().Select(row => row.ListObject).OfType<TDisplayItem>().Select(item => item.SourceItem).ToList();
+		}
+
+		/// <summary>The list objects of the rows that are <typeparamref name="T"/>, in row order.</summary>
+		public static List<T> GetSourceItems<T>(this System.Collections.IEnumerable rows) where T : class
+		{
+			return rows == null ? new List<T>() : rows.OfType<UltraGridRow>().Select(row => row.ListObject).OfType<T>().ToList();
 		}
 
 		/// <summary>All visible data rows below the rows, through groups and child bands.</summary>

@@ -26,11 +26,7 @@ namespace ZenlaNia.Citavi
 		#region Constructors
 
 		internal CategoryReferenceCollection(Category parent)
-			: base(parentCanDeleteItems: true,
-				   uniqueEntities: false,
-				   isIndependent: true,
-				   isInSync: false,
-				   parentProject: parent.Project)
+			: base(isReadOnly: false, allowDuplicates: false, notifyItemChanges: false, allowMove: false, project: parent.Project)
 		{
 			Parent = parent;
 		}

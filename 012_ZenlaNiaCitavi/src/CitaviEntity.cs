@@ -164,7 +164,7 @@ namespace ZenlaNia.Citavi
         }
 
         public IEnumerable<EntityLink> EntityLinks =>
-            Project.EntityLinks.FindLinksForSource(this).Concat(Project.EntityLinks.FindLinksForTarget(this));
+            Project.EntityLinks.FindLinksForSource((ICitaviEntity)this).Concat(Project.EntityLinks.FindLinksForTarget((ICitaviEntity)this));
 
         public Guid Id
         {

@@ -1,3 +1,4 @@
+using System.Xml;
 using ZenlaNia.Collections;
 using System;
 using System.Collections;

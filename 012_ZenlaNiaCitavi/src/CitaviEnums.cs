@@ -16,7 +16,8 @@ namespace ZenlaNia.Citavi
 		LookupFullTextWithUrl = 2,
 		OnlineSearch = 0,
 		Picker = 3,
-		AIAssistant = 6
+		AIAssistant = 6,
+		NotSet = 1001
 	}
 
 	public enum IncludeLinkedFilesType
@@ -43,7 +44,9 @@ namespace ZenlaNia.Citavi
 		Text,
 		File,
 		Subheading,
-		ReferenceProperty
+		ReferenceProperty,
+		DirectQuotation,
+		Quotation
 	}
 
 	public enum KnownTaskName
@@ -64,7 +67,9 @@ namespace ZenlaNia.Citavi
 	{
 		None,
 		Read,
-		Write
+		Write,
+		Default,
+		OnlineRequestCredentialExport
 	}
 
 	/// <summary>
@@ -77,7 +82,10 @@ namespace ZenlaNia.Citavi
 		Clone,
 		CopyFromTemporaryUriString,
 		CopyFromRecycleBin,
-		CopyAndAttachLinkedFiles
+		CopyAndAttachLinkedFiles,
+		Default,
+		KeepOriginal,
+		RemoveOrNullify
 	}
 
 	public enum LinkedResourceComparisonMode
@@ -115,14 +123,37 @@ namespace ZenlaNia.Citavi
 		AbsoluteFileUri,
 		RelativeFileUri,
 		RemoteUri,
-		NotAnUri
+		NotAnUri,
+		Doi,
+		EmbeddedImage,
+		EmbeddedPdf,
+		EmbeddedPdfPackage,
+		File,
+		FileRelativeToConfigurationDirectory,
+		FileRelativeToProjectDirectory,
+		LocalFile,
+		None,
+		PortableDocumentUri,
+		RelativeInternalPortableDocumentUri,
+		Web,
+		WebRelative
 	}
 
 	public enum LocationType
 	{
 		ElectronicAddress,
 		PrivateCollection,
-		Library
+		Library,
+		Attachment,
+		AttachmentAddress,
+		ElectronicLocation,
+		File,
+		LocalComputer,
+		LocalFile,
+		Standard,
+		Text,
+		Uri,
+		Url
 	}
 
 	public enum NumberStringCompareMode
@@ -143,7 +174,8 @@ namespace ZenlaNia.Citavi
 	{
 		Unknown,
 		InFascicles,
-		Annually
+		Annually,
+		TotalRecordCount
 	}
 
 	public enum PdfExportFileAction
@@ -196,7 +228,9 @@ namespace ZenlaNia.Citavi
 	{
 		Auto,
 		ShowEntryPage,
-		SkipEntryPage
+		SkipEntryPage,
+		NotSpecified,
+		Undefined
 	}
 
 	public enum ProgressStatus
@@ -250,7 +284,8 @@ namespace ZenlaNia.Citavi
 		DbServerPerSeat,
 		DbServerConcurrent,
 		DbServerConcurrentRead,
-		OfflineExpiryDate
+		OfflineExpiryDate,
+		User
 	}
 
 	public enum ProjectMemberChangedType
@@ -265,7 +300,7 @@ namespace ZenlaNia.Citavi
 	{
 		None,
 		Read,
-		Write
+		ReadWrite
 	}
 
 	public enum ProjectSettingsType
@@ -300,14 +335,21 @@ namespace ZenlaNia.Citavi
 		DesktopSqlServer,
 		DesktopCloud,
 		WordAddIn,
-		Volatile
+		Volatile,
+		BreezeCloud,
+		File,
+		WebApp,
+		WebCloud,
+		WebProject
 	}
 
 	public enum ProjectXmlExportCompatibility
 	{
 		Citavi4,
 		Citavi5,
-		Citavi6
+		Citavi6,
+		Citavi45,
+		Citavi51
 	}
 
 	public enum QuotationType
@@ -431,7 +473,8 @@ namespace ZenlaNia.Citavi
 	public enum ReproduceCollectionChangeOption
 	{
 		AdditionsEditsDeletionsMoves,
-		SyncBibliographicInformation
+		SyncBibliographicInformation,
+		AdditionsEditsDeletions
 	}
 
 	public enum RoleEnum
@@ -486,7 +529,11 @@ namespace ZenlaNia.Citavi
 	{
 		V2012,
 		V2008,
-		Azure
+		Azure,
+		SqlServer2008,
+		SqlServer2008R2,
+		V2019_AND_OLDER,
+		V2022
 	}
 
 	public enum TargetIdType
@@ -516,14 +563,16 @@ namespace ZenlaNia.Citavi
 	internal enum TeXCommandType
 	{
 		CiteCommand,
-		QuoteCommand
+		QuoteCommand,
+		Cite
 	}
 
 	public enum TextFormat
 	{
 		Text,
 		Rtf,
-		Html
+		Html,
+		PlainText = Text
 	}
 
 	/// <summary>
@@ -591,7 +640,8 @@ namespace ZenlaNia.Citavi
 	public enum UpdateType
 	{
 		Automatic,
-		Manual
+		Manual,
+		Manually = Manual
 	}
 
 	public enum UserDataFolderState

@@ -404,7 +404,7 @@ namespace ZenlaNia.Citavi
 
 			// The candidate links are those whose source is one of the reachable items. The check
 			// on the target comes later.
-			var sourceEntityLinks = resolvedEntities.SelectMany(entity => entity.Project.EntityLinks.FindLinksForSource(entity), (entity, entityLink) => entityLink).ToList();
+			var sourceEntityLinks = resolvedEntities.SelectMany(entity => entity.Project.EntityLinks.FindLinksForSource((ICitaviEntity)entity), (entity, entityLink) => entityLink).ToList();
 
 			// Also resolve DataContractEntityLinks lying around
 			if (entities.First().Project.DataContractEntityLinks?.Any() ?? false)

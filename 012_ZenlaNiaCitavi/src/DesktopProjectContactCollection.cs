@@ -31,7 +31,7 @@ namespace ZenlaNia.Citavi
     {
 
         /// <summary>
-        /// Raised through Citavi.Environment.SendEvent, so handlers do not run on the thread that
+        /// Raised through ZenlaNia.Environment.SendEvent, so handlers do not run on the thread that
         /// made the change.
         /// </summary>
         public event EventHandler<ProjectMemberChangedEvent> ProjectMembersChanged;
@@ -39,7 +39,7 @@ namespace ZenlaNia.Citavi
         {
             // With no subscribers, nothing is queued at all.
             if(ProjectMembersChanged == null) return;
-            Citavi.Environment.SendEvent((d) =>
+            ZenlaNia.Environment.SendEvent((d) =>
             {
                 ProjectMembersChanged.Invoke(this, new ProjectMemberChangedEvent(contact, changedType));
             });

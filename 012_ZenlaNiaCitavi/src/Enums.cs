@@ -16,7 +16,8 @@ namespace ZenlaNia.Citavi
 	{
 		None = 0,
 		Copy = 1,
-		Move = 2
+		Move = 2,
+		MoveIntoProject = 3
 	}
 
 	public enum AttachmentArchiveMode
@@ -53,7 +54,12 @@ namespace ZenlaNia.Citavi
 		CompletedAndHold = 5,
 		Faulted = 6,
 		FaultedAndHold = 7,
-		Invalid = 8
+		Invalid = 8,
+		Canceled = 9,
+		Connected = 10,
+		HasRanToCompletion = 11,
+		TryCanceled = 12,
+		Unstarted = 13
 	}
 
 	public enum BibliographyStyle
@@ -82,7 +88,11 @@ namespace ZenlaNia.Citavi
 	{
 		Volatile = 0,
 		Desktop = 1,
-		WordAddIn = 2
+		WordAddIn = 2,
+		DesktopCloud = 3,
+		DesktopCloudVolatile = 4,
+		Standalone = 5,
+		WebClient = 6
 	}
 
 	public enum CitaviEntityCloneOption
@@ -273,7 +283,10 @@ namespace ZenlaNia.Citavi
 		TaskItemNavigation = 108,
 		TaskItemFullDesktop = 109,
 		UserProject = 110,
-		ReferenceFullExportCommon = 111
+		ReferenceFullExportCommon = 111,
+		CoreWithRecordTypeContent = 112,
+		Details = 113,
+		Reference = 114
 	}
 
 	public enum ColumnSortIndicator
@@ -400,7 +413,8 @@ namespace ZenlaNia.Citavi
 		SomewhatNegative = -1,
 		Neutral = 0,
 		SomewhatPositive = 1,
-		Positive = 2
+		Positive = 2,
+		None = 3
 	}
 
 	/// <summary>

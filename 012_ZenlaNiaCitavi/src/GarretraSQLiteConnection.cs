@@ -23,7 +23,9 @@ namespace ZenlaNia.Citavi
 
 		GarretraSQLiteConnection(string filePathOrConnectionString)
 		{
-			_connection = new SQLiteConnection(ToConnectionString(filePathOrConnectionString));
+			var connectionString = ToConnectionString(filePathOrConnectionString);
+			_connection = new SQLiteConnection(connectionString);
+			IsEncrypted = !string.IsNullOrEmpty(new SQLiteConnectionStringBuilder(connectionString).Password);
 		}
 
 		#endregion
@@ -31,6 +33,11 @@ namespace ZenlaNia.Citavi
 		#region Properties
 
 		public SQLiteConnection Connection => _connection;
+
+		/// <summary>
+		/// Whether the file is opened with a password, i.e. is a protected project.
+		/// </summary>
+		public bool IsEncrypted { get; }
 
 		public override string ConnectionString
 		{

@@ -29,11 +29,7 @@ namespace ZenlaNia.Citavi
 		/// Unlike the other link collections here, this one is created with isInSync true.
 		/// </summary>
 		internal KeywordReferenceCollection(Keyword parent)
-			: base(parentCanDeleteItems: true,
-				   uniqueEntities: false,
-				   isIndependent: true,
-				   isInSync: true,
-				   parentProject: parent.Project)
+			: base(isReadOnly: false, allowDuplicates: false, notifyItemChanges: false, allowMove: false, project: parent.Project)
 		{
 			Parent = parent;
 		}

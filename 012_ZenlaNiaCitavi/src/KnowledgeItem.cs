@@ -1234,8 +1234,8 @@ namespace ZenlaNia.Citavi
                     retCitation = string.Format(@"\protect{0}", retCitation);
 
                     // image file
-                    if (this.Address.LinkedResourceType == LinkedResourceType.LocalFile || this.Address.LinkedResourceType == LinkedResourceType.EmbeddedPdf ||
-                        this.Address.LinkedResourceType == LinkedResourceType.EmbeddedPdfPackage || this.Address.LinkedResourceType == LinkedResourceType.EmbeddedImage)
+                    if (this.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || this.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote ||
+                        this.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || this.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)
                     {
                         // Only attachments that resolve to an existing local image are exported.
                         // Other files add nothing but the citation.

@@ -71,6 +71,14 @@ namespace ZenlaNia.Citavi
             InitializeStatus();
         }
 
+        /// <summary>
+        /// A resource of a known type: the original path and the address it has in the project
+        /// (for an attachment, its file name in the attachment folder).
+        /// </summary>
+        internal LinkedResource(LinkedResourceType linkedResourceType, string originalString, string uriString) : this(linkedResourceType, originalString, uriString, null)
+        {
+        }
+
         public LinkedResource(string sourcePath) : this(sourcePath, AttachmentAction.None, AttachmentNaming.Auto)
         {
         }

@@ -194,7 +194,7 @@ namespace ZenlaNia.Citavi
 		{
 			var source = link.Source as KnowledgeItem;
 			Color color = default(Color);
-			if (source.KnowledgeItemType == KnowledgeItemType.Quotation)
+			if (source.KnowledgeItemType == KnowledgeItemType.Text)
 			{
 				switch (source.QuotationType)
 				{
@@ -1627,7 +1627,7 @@ namespace ZenlaNia.Citavi
 
 			// Moving files into the project is only allowed in standalone projects. Other project
 			// types fall back to copying.
-			if (attachmentAction == AttachmentAction.MoveIntoProject && Project.ProjectType != ProjectType.Standalone)
+			if (attachmentAction == AttachmentAction.MoveIntoProject && Project.ProjectType != ProjectType.DesktopSQLite)
 			{
 				attachmentAction = AttachmentAction.Copy;
 			}

@@ -28,7 +28,7 @@ namespace ZenlaNia.Citavi
 		
 		#region Constructors
 
-		internal ParentedKeyedCitaviEntityCollection(bool allowDuplicates, bool allowMove, TParent parent, CitaviPropertyDescriptor<TParent> propertyDescriptor) : base(initializeBulk: false, allowDuplicates: allowDuplicates, isParented: true, allowMove: allowMove, project: parent.Project)
+		internal ParentedKeyedCitaviEntityCollection(bool allowDuplicates, bool allowMove, TParent parent, CitaviPropertyDescriptor<TParent> propertyDescriptor) : base(isReadOnly: false, allowDuplicates: allowDuplicates, notifyItemChanges: true, allowMove: allowMove, project: parent.Project)
 		{
 			Parent = parent;
 			_propertyDescriptor = propertyDescriptor;

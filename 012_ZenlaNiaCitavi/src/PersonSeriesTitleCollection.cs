@@ -12,11 +12,7 @@ namespace ZenlaNia.Citavi
 		/// non-null.
 		/// </summary>
 		internal PersonSeriesTitleCollection(Person parent)
-			: base(parentCanDeleteItems: true,
-				   uniqueEntities: false,
-				   isIndependent: true,
-				   isInSync: false,
-				   parentProject: parent.Project)
+			: base(isReadOnly: false, allowDuplicates: false, notifyItemChanges: false, allowMove: false, project: parent.Project)
 		{
 			Parent = parent;
 		}

@@ -1,3 +1,4 @@
+using Breeze.ContextProvider;
 using Newtonsoft.Json;
 using ZenlaNia.Collections;
 using ZenlaNia.Citavi.BibTeXCitationKey;
@@ -1330,7 +1331,7 @@ namespace ZenlaNia.Citavi
 			if (project.ProjectSettings.IsUtc)
 				throw new InvalidOperationException("Project is already converted to Utc");
 
-			if (project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Write)
+			if (project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 				throw new InvalidOperationException("Insufficient rights");
 
 			switch(ProjectType)

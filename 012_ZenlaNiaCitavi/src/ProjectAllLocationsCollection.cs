@@ -21,11 +21,7 @@ namespace ZenlaNia.Citavi
 		#region Constructors
 
 		internal ProjectAllLocationsCollection(Project project)
-			: base(parentCanDeleteItems: true,
-				   uniqueEntities: false,
-				   isIndependent: true,
-				   isInSync: false,
-				   parentProject: project)
+			: base(isReadOnly: false, allowDuplicates: false, notifyItemChanges: false, allowMove: false, project: project)
 		{
 		}
 

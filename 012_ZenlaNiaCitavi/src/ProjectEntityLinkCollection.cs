@@ -276,10 +276,10 @@ namespace ZenlaNia.Citavi
 			// Unbound endpoints are replaced by their bound counterparts, so the index keys refer
 			// to project entities.
 			if (item.Source != null && !item.Source.IsBound)
-				item.Source = CitaviEntity.Bind(item.Source as CitaviEntity);
+				item.Source = (ICitaviEntity)CitaviEntity.Bind(item.Source as CitaviEntity);
 
 			if (item.Target != null && !item.Target.IsBound)
-				item.Target = CitaviEntity.Bind(item.Target as CitaviEntity);
+				item.Target = (ICitaviEntity)CitaviEntity.Bind(item.Target as CitaviEntity);
 
 			return (Item: item, IsMatch: false);
 		}

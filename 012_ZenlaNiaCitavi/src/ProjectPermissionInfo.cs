@@ -269,7 +269,7 @@ namespace ZenlaNia.Citavi
 
                         case LicensePermission.Write:
 
-                            PermissionResolved = ProjectPermissionResolved.Write;
+                            PermissionResolved = ProjectPermissionResolved.ReadWrite;
                             // Full write access has no restriction, so the reason is cleared.
                             RestrictionReason = null;
                             break;

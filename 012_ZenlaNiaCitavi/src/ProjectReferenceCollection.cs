@@ -16,7 +16,7 @@ namespace ZenlaNia.Citavi
 		/// <summary>
 		/// References are not added to the engine directly. Only reference binding is enabled.
 		/// </summary>
-		internal ProjectReferenceCollection(Project parent) : base(addEntityToEngine: false, bindOwnProperties: false, bindReferences: true, bindForeignProperties: false, parent: parent) { }
+		internal ProjectReferenceCollection(Project parent) : base(false, false, true, false, parent) { }
 		#endregion
 
 		#region Properties

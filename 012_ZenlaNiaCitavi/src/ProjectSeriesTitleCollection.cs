@@ -16,7 +16,7 @@ namespace ZenlaNia.Citavi
         #region Constructors
 
         internal ProjectSeriesTitleCollection(Project parent)
-            : base(allowDublets: false, allowEmptyStrings: false, allowDefaultValue: true, checkCompletenessForKeyChanges: false, project: parent)
+            : base(false, false, true, false, parent)
         {
         }
 

@@ -807,7 +807,7 @@ namespace ZenlaNia.Citavi
 		[CitaviSettingsProperty(false)]
 		public DateTime LastChangeTime
 		{
-			get => GetValueOrGetDefault(Citavi.Environment.NullDate);
+			get => GetValueOrGetDefault(ZenlaNia.Environment.NullDate);
 			private set => SetValue(value);
 		}
 

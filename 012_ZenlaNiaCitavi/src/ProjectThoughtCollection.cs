@@ -14,7 +14,7 @@ namespace ZenlaNia.Citavi
         #region Constructors
 
         internal ProjectThoughtCollection(Project parent)
-            : base(allowDublets: false, allowEmptyStrings: false, allowDefaultValue: true, allowDefaultValueDublets: false, project: parent)
+            : base(false, false, true, false, parent)
         {
         }
 

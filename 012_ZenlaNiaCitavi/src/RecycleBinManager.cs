@@ -66,7 +66,7 @@ namespace ZenlaNia.Citavi
         #endregion
 
         #region Methods
-        public bool AddEntitiesToRecycleBin(IEnumerable<CitaviEntity> entities, object owner)
+        public bool AddEntitiesToRecycleBin(IEnumerable<CitaviEntity> entities, object owner = null)
         {
             var anyAlreadyTrackedAsModified = false;
             // The limit applies at 250 items: 249 pass and 250 raise the event. When the event is
@@ -171,7 +171,7 @@ namespace ZenlaNia.Citavi
             return true;
         }
 
-        public async Task<bool> AddEntitiesToRecycleBinAsync(IEnumerable<CitaviEntity> entities, object owner)
+        public async Task<bool> AddEntitiesToRecycleBinAsync(IEnumerable<CitaviEntity> entities, object owner = null)
         {
             var anyAlreadyTrackedAsModified = false;
             if (IgnoreCapacity || entities.Count() >= MaximumRangeAllowed)
@@ -310,7 +310,7 @@ namespace ZenlaNia.Citavi
         public async Task DeleteRecycleBinItemsAsync(IEnumerable<Guid> ids, CancellationToken cancellationToken = default)
         {
             // Write permission is checked before any connection is opened or any request is sent.
-            if (_project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Write)
+            if (_project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
             {
                 throw new InvalidOperationException("Not allowed");
             }
@@ -416,7 +416,7 @@ namespace ZenlaNia.Citavi
 
         public async Task<IEnumerable<CitaviEntity>> RestoreAsync(IEnumerable<RecycleBinItem> recycleBinItems, Project project = null, CancellationToken cancellationToken = default)
         {
-            if (_project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Write)
+            if (_project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
             {
                 throw new InvalidOperationException("Not allowed");
             }

@@ -485,7 +485,7 @@ namespace ZenlaNia.Citavi
                        ? ((options.CloneLinkedResourceTypes == null)
                            ? template._locations
                            : (from item in template._locations
-                              where ((item._address != null) && (item._address.LinkedResourceType != LinkedResourceType.None))
+                              where ((item._address != null) && (item._address.LinkedResourceType != LinkedResourceType.Empty))
                               join linkedResourceType in options.CloneLinkedResourceTypes on item.Address.LinkedResourceType equals linkedResourceType
                               select item)
                               .Concat(template._locations.Where(item => item._address == null))

@@ -34,11 +34,7 @@ namespace ZenlaNia.Citavi
 		#region Constructors
 
 		internal ReferenceChildReferenceCollection(Reference parent)
-			: base(parentCanDeleteItems: true,
-				   uniqueEntities: false,
-				   isIndependent: true,
-				   isInSync: false,
-				   parentProject: parent.Project)
+			: base(isReadOnly: false, allowDuplicates: false, notifyItemChanges: false, allowMove: false, project: parent.Project)
 		{
 			Parent = parent;
 		}

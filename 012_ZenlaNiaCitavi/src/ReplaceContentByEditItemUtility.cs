@@ -6,7 +6,7 @@ namespace ZenlaNia.Citavi
 {
 	internal static class ReplaceContentByEditItemUtility
 	{
-		internal static void ReplaceContentByEditItem<T, TParent>(this TParent item, TParent editItem, Func<TParent, CitaviEntityCollection<T>> subEntityCollectionExtractor, Func<Project, CitaviEntityCollection<T>> projectCollectionExtractor, ReplaceContentByEditItemOption replaceContentOption, Func<T, T> cloner, bool suspendNotification = true)
+		internal static void ReplaceContentByEditItem<T, TParent>(this TParent item, TParent editItem, Func<TParent, CitaviEntityCollection<T>> subEntityCollectionExtractor, Func<Project, CitaviEntityCollection<T>> projectCollectionExtractor, ReplaceContentByEditItemOption replaceContentOption, Func<T, T> cloner, bool handleResorting = true)
 			where T : CitaviEntity, ICitaviEntity<T>
 			where TParent : CitaviEntity, ICitaviEntity<TParent>
 		{
@@ -15,7 +15,7 @@ namespace ZenlaNia.Citavi
 			var itemSubEntityCollection = subEntityCollectionExtractor(item);
 			try
 			{
-				if (suspendNotification)
+				if (handleResorting)
 					itemSubEntityCollection.SuspendNotification();
 
 				switch (replaceContentOption)
@@ -54,19 +54,19 @@ namespace ZenlaNia.Citavi
 			}
 			finally
 			{
-				if (suspendNotification)
+				if (handleResorting)
 					itemSubEntityCollection.ResumeNotification(false, false);
 			}
 		}
 
-		internal static void ReplaceContentByEditItem<T, TParent>(this TParent item, TParent editItem, Func<TParent, CitaviEntityCollection<T>> subEntityCollectionExtractor, ReplaceContentByEditItemOption replaceContentOption, Func<T, T> cloner, bool suspendNotification = true)
+		internal static void ReplaceContentByEditItem<T, TParent>(this TParent item, TParent editItem, Func<TParent, CitaviEntityCollection<T>> subEntityCollectionExtractor, ReplaceContentByEditItemOption replaceContentOption, Func<T, T> cloner, bool handleResorting = true)
 			where T : CitaviEntity, ICitaviEntity<T>
 			where TParent : CitaviEntity, ICitaviEntity<TParent>
 		{
 			var itemSubEntityCollection = subEntityCollectionExtractor(item);
 			try
 			{
-				if (suspendNotification)
+				if (handleResorting)
 					itemSubEntityCollection.SuspendNotification();
 
 				switch (replaceContentOption)
@@ -91,18 +91,18 @@ namespace ZenlaNia.Citavi
 			}
 			finally
 			{
-				if (suspendNotification)
+				if (handleResorting)
 					itemSubEntityCollection.ResumeNotification(false, false);
 			}
 		}
 
-		internal static void ReplaceContentByEditItem<T, TParent>(this TParent item, TParent editItem, Func<TParent, T> subItemFieldExtractor, Action<TParent, T> subItemSetter, Func<Project, CitaviEntityCollection<T>> projectCollectionExtractor, ReplaceContentByEditItemOption replaceContentOption, Func<T, T> cloner, bool suspendNotification = true)
+		internal static void ReplaceContentByEditItem<T, TParent>(this TParent item, TParent editItem, Func<TParent, T> subItemFieldExtractor, Action<TParent, T> subItemSetter, Func<Project, CitaviEntityCollection<T>> projectCollectionExtractor, ReplaceContentByEditItemOption replaceContentOption, Func<T, T> cloner, bool handleResorting = true)
 			where T : CitaviEntity, ICitaviEntity<T>
 			where TParent : CitaviEntity, ICitaviEntity<TParent>
 		{
 			try
 			{
-				if (suspendNotification)
+				if (handleResorting)
 					item.SuspendPropertyChangeNotification();
 
 				switch (replaceContentOption)
@@ -136,7 +136,7 @@ namespace ZenlaNia.Citavi
 			}
 			finally
 			{
-				if (suspendNotification)
+				if (handleResorting)
 					item.ResumePropertyChangeNotification();
 			}
 		}

@@ -1,3 +1,4 @@
+using System.Data;
 using System;
 using System.ComponentModel;
 using System.Data.Common;

@@ -794,7 +794,7 @@ namespace ZenlaNia.Citavi
 			if (LegacyPropertyChanged != null)
 			{
 				var legacyArgs = e.ToLegacy<SeriesTitle>();
-				Environment.SendEvent(d => LegacyPropertyChanged(this, legacyArgs));
+				ZenlaNia.Environment.SendEvent(d => LegacyPropertyChanged(this, legacyArgs));
 			}
 		}
 

@@ -53,7 +53,7 @@ namespace ZenlaNia.Citavi
 			return GarretraSqlConnection.CreateAndOpen(ConnectionString);
 		}
 
-		internal async Task<GarretraSqlConnection> CreateAndOpenConnectionAsync(CancellationToken cancellationToken)
+		internal async Task<GarretraSqlConnection> CreateAndOpenConnectionAsync(CancellationToken cancellationToken = default)
 		{
 			if (string.IsNullOrEmpty(ConnectionString))
 			{

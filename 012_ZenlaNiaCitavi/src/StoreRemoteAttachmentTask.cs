@@ -55,7 +55,7 @@ namespace ZenlaNia.Citavi
             switch (LinkedResource.LinkedResourceType)
             {
                 case LinkedResourceType.NotAnUri:
-                case LinkedResourceType.None:
+                case LinkedResourceType.Empty:
                     throw new InvalidOperationException(LinkedResource.LinkedResourceType.ToString());
             }
 

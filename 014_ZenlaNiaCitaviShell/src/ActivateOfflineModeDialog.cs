@@ -46,7 +46,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             var tasks = new List<Task>();
 
-            foreach (var project in Program.Engine.Projects.Where(i => i.ProjectType == ProjectType.Cloud))
+            foreach (var project in Program.Engine.Projects.Where(i => i.ProjectType == ProjectType.DesktopCloud))
             {
                 foreach (var location in project.AllLocations)
                 {
@@ -112,7 +112,7 @@ namespace ZenlaNia.Citavi.Shell
             // The attachment option needs at least one cloud project and a connected state.
             // Without it, the dialog shrinks by 100 scaled pixels to close the gap left by the
             // hidden controls.
-            var containsCloudProjects = Program.Engine.Projects.Any(i => i.ProjectType == ProjectType.Cloud);
+            var containsCloudProjects = Program.Engine.Projects.Any(i => i.ProjectType == ProjectType.DesktopCloud);
             attachmentsEditor.Visible = containsCloudProjects && AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connected;
             attachmentsCheckbox.Visible = containsCloudProjects && AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connected;
 
@@ -124,7 +124,7 @@ namespace ZenlaNia.Citavi.Shell
             // Placeholder text, shown until the background size calculation returns.
             attachmentsCheckbox.Text = ControlTexts.ActivateOfflineModeDialog_AttachmentsCheckbox.FormatString(ControlTexts.ActivateOfflineModeDialog_AttachmentsCheckboxCalculationSize);
 
-            if (Program.Engine.Projects.Any(i => i.ProjectType == ProjectType.Cloud) && AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connected)
+            if (Program.Engine.Projects.Any(i => i.ProjectType == ProjectType.DesktopCloud) && AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connected)
             {
                 // The size is computed off the UI thread. The result goes back through BeginInvoke
                 // because the checkbox may only be changed on the thread that created it.

@@ -199,7 +199,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Without write permission the editor gets no drop-down or validation handlers, so
 			// edits in it are never written back.
-			bool hasWritePermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.UserHasWritePermission;
+			bool hasWritePermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			// All offsets go through Control2.ScaleX or ScaleY so the layout follows the display
 			// scaling.

@@ -44,7 +44,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Unsaved changes are only offered for saving when the project grants full permission.
 			// Otherwise they are dropped without a prompt.
-			if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Full && _dirty)
+			if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite && _dirty)
 			{
 				// During a system shutdown no dialog can be shown, so pending changes are saved
 				// without asking.

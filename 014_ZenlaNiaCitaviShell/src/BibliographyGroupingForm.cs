@@ -76,25 +76,25 @@ namespace ZenlaNia.Citavi.Shell
 
 		private List<BibliographyGroupingType> _additonalCriteria = new List<BibliographyGroupingType>()
 		{
-			BibliographyGroupingType.Reference_YearResolved,
-			BibliographyGroupingType.Reference_AuthorsOrEditorsOrOrganizations,
-			BibliographyGroupingType.Keyword,
-			BibliographyGroupingType.Reference_Category,
-			BibliographyGroupingType.Reference_Periodical,
-			BibliographyGroupingType.Reference_Publisher,
-			BibliographyGroupingType.Reference_SeriesTitle,
-			BibliographyGroupingType.Reference_Tasks,
-			BibliographyGroupingType.Reference_CreatedBy,
-			BibliographyGroupingType.Reference_ModifiedBy,
-			BibliographyGroupingType.Reference_CustomField1,
-			BibliographyGroupingType.Reference_CustomField2,
-			BibliographyGroupingType.Reference_CustomField3,
-			BibliographyGroupingType.Reference_CustomField4,
-			BibliographyGroupingType.Reference_CustomField5,
-			BibliographyGroupingType.Reference_CustomField6,
-			BibliographyGroupingType.Reference_CustomField7,
-			BibliographyGroupingType.Reference_CustomField8,
-			BibliographyGroupingType.Reference_CustomField9,
+			BibliographyGroupingType.YearResolved,
+			BibliographyGroupingType.AuthorsOrEditorsOrInstitutions,
+			BibliographyGroupingType.Keywords,
+			BibliographyGroupingType.Categories,
+			BibliographyGroupingType.Periodical,
+			BibliographyGroupingType.Publishers,
+			BibliographyGroupingType.SeriesTitle,
+			BibliographyGroupingType.Tasks,
+			BibliographyGroupingType.CreatedBy,
+			BibliographyGroupingType.ModifiedBy,
+			BibliographyGroupingType.CustomField1,
+			BibliographyGroupingType.CustomField2,
+			BibliographyGroupingType.CustomField3,
+			BibliographyGroupingType.CustomField4,
+			BibliographyGroupingType.CustomField5,
+			BibliographyGroupingType.CustomField6,
+			BibliographyGroupingType.CustomField7,
+			BibliographyGroupingType.CustomField8,
+			BibliographyGroupingType.CustomField9,
 		};
 
 		public BibliographyGroupingForm()
@@ -108,7 +108,7 @@ namespace ZenlaNia.Citavi.Shell
 			InitializeComponent();
 
 			if (bibliographyGrouping == null)
-				bibliographyGrouping = new BibliographyGrouping(BibliographyGroupingType.Group);
+				bibliographyGrouping = new BibliographyGrouping(BibliographyGroupingType.Groups);
 
 			_dict[bibliographyGrouping.GroupingType] = bibliographyGrouping;
 			_initialGroupingType = bibliographyGrouping.GroupingType;
@@ -186,40 +186,40 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			switch (groupingType)
 			{
-				case BibliographyGroupingType.Reference_AuthorsOrEditorsOrOrganizations:
+				case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
 					return Properties.Resources.Person;
-				case BibliographyGroupingType.Reference_Caption:
+				case BibliographyGroupingType.Caption:
 					return Properties.Resources.RectangularTextSelection;
-				case BibliographyGroupingType.Reference_Category:
+				case BibliographyGroupingType.Categories:
 					return Properties.Resources.Category;
-				case BibliographyGroupingType.Reference_CreatedBy:
-				case BibliographyGroupingType.Reference_CustomField1:
-				case BibliographyGroupingType.Reference_CustomField2:
-				case BibliographyGroupingType.Reference_CustomField3:
-				case BibliographyGroupingType.Reference_CustomField4:
-				case BibliographyGroupingType.Reference_CustomField5:
-				case BibliographyGroupingType.Reference_CustomField6:
-				case BibliographyGroupingType.Reference_CustomField7:
-				case BibliographyGroupingType.Reference_CustomField8:
-				case BibliographyGroupingType.Reference_CustomField9:
-				case BibliographyGroupingType.Reference_ModifiedBy:
-				case BibliographyGroupingType.Reference_YearResolved:
+				case BibliographyGroupingType.CreatedBy:
+				case BibliographyGroupingType.CustomField1:
+				case BibliographyGroupingType.CustomField2:
+				case BibliographyGroupingType.CustomField3:
+				case BibliographyGroupingType.CustomField4:
+				case BibliographyGroupingType.CustomField5:
+				case BibliographyGroupingType.CustomField6:
+				case BibliographyGroupingType.CustomField7:
+				case BibliographyGroupingType.CustomField8:
+				case BibliographyGroupingType.CustomField9:
+				case BibliographyGroupingType.ModifiedBy:
+				case BibliographyGroupingType.YearResolved:
 					return Properties.Resources.Reference;
-				case BibliographyGroupingType.Group:
+				case BibliographyGroupingType.Groups:
 					return Properties.Resources.Group;
-				case BibliographyGroupingType.Keyword:
+				case BibliographyGroupingType.Keywords:
 					return Properties.Resources.Keyword;
-				case BibliographyGroupingType.Reference_Periodical:
+				case BibliographyGroupingType.Periodical:
 					return Properties.Resources.Periodical;
-				case BibliographyGroupingType.Reference_Publisher:
+				case BibliographyGroupingType.Publishers:
 					return Properties.Resources.Publisher;
-				case BibliographyGroupingType.ReferenceType:
+				case BibliographyGroupingType.ReferenceTypes:
 					return Properties.Resources.Reference;
-				case BibliographyGroupingType.SavedSearch:
+				case BibliographyGroupingType.SavedSearches:
 					return Properties.Resources.SavedSearchExpand;
-				case BibliographyGroupingType.Reference_SeriesTitle:
+				case BibliographyGroupingType.SeriesTitle:
 					return Properties.Resources.SeriesTitle;
-				case BibliographyGroupingType.Reference_Tasks:
+				case BibliographyGroupingType.Tasks:
 					return Properties.Resources.Workspace_Tasks;
 				default:
 					throw new NotImplementedException();
@@ -230,51 +230,51 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			switch (groupingType)
 			{
-				case BibliographyGroupingType.Reference_AuthorsOrEditorsOrOrganizations:
+				case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
 					return Entities.Reference_AuthorsOrEditorsOrOrganizations;
-				case BibliographyGroupingType.Reference_Caption:
+				case BibliographyGroupingType.Caption:
 					return ControlTexts.BibliographyGrouping_CaptionSingle;
-				case BibliographyGroupingType.Reference_Category:
+				case BibliographyGroupingType.Categories:
 					return Entities.Categories;
-				case BibliographyGroupingType.Reference_CreatedBy:
+				case BibliographyGroupingType.CreatedBy:
 					return Entities.CommonProperty_CreatedBy;
-				case BibliographyGroupingType.Reference_CustomField1:
+				case BibliographyGroupingType.CustomField1:
 					return Entities.Reference_CustomField1;
-				case BibliographyGroupingType.Reference_CustomField2:
+				case BibliographyGroupingType.CustomField2:
 					return Entities.Reference_CustomField2;
-				case BibliographyGroupingType.Reference_CustomField3:
+				case BibliographyGroupingType.CustomField3:
 					return Entities.Reference_CustomField3;
-				case BibliographyGroupingType.Reference_CustomField4:
+				case BibliographyGroupingType.CustomField4:
 					return Entities.Reference_CustomField4;
-				case BibliographyGroupingType.Reference_CustomField5:
+				case BibliographyGroupingType.CustomField5:
 					return Entities.Reference_CustomField5;
-				case BibliographyGroupingType.Reference_CustomField6:
+				case BibliographyGroupingType.CustomField6:
 					return Entities.Reference_CustomField6;
-				case BibliographyGroupingType.Reference_CustomField7:
+				case BibliographyGroupingType.CustomField7:
 					return Entities.Reference_CustomField7;
-				case BibliographyGroupingType.Reference_CustomField8:
+				case BibliographyGroupingType.CustomField8:
 					return Entities.Reference_CustomField8;
-				case BibliographyGroupingType.Reference_CustomField9:
+				case BibliographyGroupingType.CustomField9:
 					return Entities.Reference_CustomField9;
-				case BibliographyGroupingType.Group:
+				case BibliographyGroupingType.Groups:
 					return Entities.Groups;
-				case BibliographyGroupingType.Keyword:
+				case BibliographyGroupingType.Keywords:
 					return Entities.Keywords;
-				case BibliographyGroupingType.Reference_ModifiedBy:
+				case BibliographyGroupingType.ModifiedBy:
 					return Entities.CommonProperty_ModifiedBy;
-				case BibliographyGroupingType.Reference_Periodical:
+				case BibliographyGroupingType.Periodical:
 					return Entities.Reference_Periodical;
-				case BibliographyGroupingType.Reference_Publisher:
+				case BibliographyGroupingType.Publishers:
 					return Entities.Publishers;
-				case BibliographyGroupingType.ReferenceType:
+				case BibliographyGroupingType.ReferenceTypes:
 					return Entities.ReferenceTypes;
-				case BibliographyGroupingType.SavedSearch:
+				case BibliographyGroupingType.SavedSearches:
 					return ControlTexts.SavedSearches;
-				case BibliographyGroupingType.Reference_SeriesTitle:
+				case BibliographyGroupingType.SeriesTitle:
 					return Entities.Reference_SeriesTitle;
-				case BibliographyGroupingType.Reference_Tasks:
+				case BibliographyGroupingType.Tasks:
 					return Entities.Reference_Tasks;
-				case BibliographyGroupingType.Reference_YearResolved:
+				case BibliographyGroupingType.YearResolved:
 					return Entities.Reference_YearResolved;
 				default:
 					throw new NotImplementedException();
@@ -313,10 +313,10 @@ namespace ZenlaNia.Citavi.Shell
 
 			Int32 y = 0;
 
-			AddCriterionControl(BibliographyGroupingType.Group, ref y);
-			AddCriterionControl(BibliographyGroupingType.ReferenceType, ref y);
-			AddCriterionControl(BibliographyGroupingType.SavedSearch, ref y);
-			AddCriterionControl(BibliographyGroupingType.Reference_Caption, ref y);
+			AddCriterionControl(BibliographyGroupingType.Groups, ref y);
+			AddCriterionControl(BibliographyGroupingType.ReferenceTypes, ref y);
+			AddCriterionControl(BibliographyGroupingType.SavedSearches, ref y);
+			AddCriterionControl(BibliographyGroupingType.Caption, ref y);
 
 			y += Control2.ScaleY(23);
 
@@ -330,7 +330,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			y += showAdditionalControl.Height;
 
-			var selectedGroupingType = _dict.Any() ? _dict.First().Value.GroupingType : BibliographyGroupingType.Group;
+			var selectedGroupingType = _dict.Any() ? _dict.First().Value.GroupingType : BibliographyGroupingType.Groups;
 
 			if (_additonalCriteria.Contains(selectedGroupingType))
 			{
@@ -407,13 +407,13 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch (SelectedCriterionControl.GroupingType)
 			{
-				case BibliographyGroupingType.Reference_Caption:
+				case BibliographyGroupingType.Caption:
 					bibliographyGrouping.GroupingMode = BibliographyGroupingMode.Single;
 					bibliographyGrouping.CaptionType = BibliographyGroupingCaptionType.Manual;
 					bibliographyGrouping.Caption = groupingTypeCaptionCaptionEditor.Text;
 					bibliographyGrouping.Suppress = false;
 					break;
-				case BibliographyGroupingType.SavedSearch:
+				case BibliographyGroupingType.SavedSearches:
 					bibliographyGrouping.GroupingMode = BibliographyGroupingMode.Single;
 					var savedSearch = this.Project.ProjectSettings.SavedSearches.Where(s => s.Name.Equals(groupingTypeSavedSearchesSingleEditor.Text, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
 
@@ -496,13 +496,13 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch (SelectedCriterionControl.GroupingType)
 			{
-				case BibliographyGroupingType.Reference_Caption:
+				case BibliographyGroupingType.Caption:
 					okButton.Enabled = groupingTypeCaptionCaptionEditor.TextLength != 0;
 					break;
-				case BibliographyGroupingType.SavedSearch:
+				case BibliographyGroupingType.SavedSearches:
 					okButton.Enabled = groupingTypeSavedSearchesSingleEditor.TextLength != 0;
 					break;
-				case BibliographyGroupingType.ReferenceType:
+				case BibliographyGroupingType.ReferenceTypes:
 					okButton.Enabled = allRadioButton.Checked || singleEditor.SelectedItem != null;
 					break;
 				default:
@@ -516,22 +516,22 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			switch (_selectedCriterionControl.GroupingType)
 			{
-				case BibliographyGroupingType.Reference_AuthorsOrEditorsOrOrganizations:
+				case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllAuthorsOrEditorsOrOrganizations;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleAuthorOrEditorOrOganization;
 					singleEditor.ListItems = Project.Persons.OrderBy(item => item.FullName);
 					break;
-				case BibliographyGroupingType.Reference_Caption:
+				case BibliographyGroupingType.Caption:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["Caption"];
 					break;
-				case BibliographyGroupingType.Reference_Category:
+				case BibliographyGroupingType.Categories:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllCategories;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleCategory;
 					singleEditor.ListItems = Project.AllCategories.OrderBy(category => category).Select(category => new string(' ', category.Level * 5) + category.ToString());
 					break;
-				case BibliographyGroupingType.Reference_CreatedBy:
+				case BibliographyGroupingType.CreatedBy:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -540,7 +540,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_CustomField1:
+				case BibliographyGroupingType.CustomField1:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -549,7 +549,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_CustomField2:
+				case BibliographyGroupingType.CustomField2:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -558,7 +558,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_CustomField3:
+				case BibliographyGroupingType.CustomField3:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -567,7 +567,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_CustomField4:
+				case BibliographyGroupingType.CustomField4:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -576,7 +576,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_CustomField5:
+				case BibliographyGroupingType.CustomField5:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -585,7 +585,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_CustomField6:
+				case BibliographyGroupingType.CustomField6:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -594,7 +594,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_CustomField7:
+				case BibliographyGroupingType.CustomField7:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -603,7 +603,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_CustomField8:
+				case BibliographyGroupingType.CustomField8:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -612,7 +612,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_CustomField9:
+				case BibliographyGroupingType.CustomField9:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -621,7 +621,7 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Reference_ModifiedBy:
+				case BibliographyGroupingType.ModifiedBy:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -630,53 +630,53 @@ namespace ZenlaNia.Citavi.Shell
 						.Distinct()
 						.OrderBy(item => item);
 					break;
-				case BibliographyGroupingType.Group:
+				case BibliographyGroupingType.Groups:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllGroups;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleGroup;
 					singleEditor.ListItems = Project.Groups.OrderBy(item => item.FullName);
 					break;
-				case BibliographyGroupingType.Keyword:
+				case BibliographyGroupingType.Keywords:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllKeywords;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleKeyword;
 					singleEditor.ListItems = Project.Keywords.OrderBy(item => item.FullName);
 					break;
-				case BibliographyGroupingType.Reference_Periodical:
+				case BibliographyGroupingType.Periodical:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllPeriodicals;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SinglePeriodical;
 					singleEditor.ListItems = Project.Periodicals.OrderBy(item => item.FullName);
 					break;
-				case BibliographyGroupingType.Reference_Publisher:
+				case BibliographyGroupingType.Publishers:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllPublishers;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SinglePublisher;
 					singleEditor.ListItems = Project.Publishers.OrderBy(item => item.FullName);
 					break;
-				case BibliographyGroupingType.ReferenceType:
+				case BibliographyGroupingType.ReferenceTypes:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceTypes;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceType;
 					singleEditor.ListItems = ReferenceType.GetReferenceTypes().OrderBy(item => item.NameLocalized);
 					break;
-				case BibliographyGroupingType.SavedSearch:
+				case BibliographyGroupingType.SavedSearches:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["SavedSearch"];
 					groupingTypeSavedSearchesSingleEditor.ListItems = Project.ProjectSettings.SavedSearches.OrderBy(savedSearch => savedSearch.Name).Select(savedSearch => new ComboBoxHelper(savedSearch, savedSearch.Name));
 					break;
-				case BibliographyGroupingType.Reference_SeriesTitle:
+				case BibliographyGroupingType.SeriesTitle:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllSeriesTitles;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleSeriesTitle;
 					singleEditor.ListItems = Project.SeriesTitles.OrderBy(item => item.FullName);
 					break;
-				case BibliographyGroupingType.Reference_Tasks:
+				case BibliographyGroupingType.Tasks:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllTasks;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleTask;
 					singleEditor.ListItems = Project.AllTaskItems.Where(item => item.Reference != null).OrderBy(item => item.FullName);
 					break;
-				case BibliographyGroupingType.Reference_YearResolved:
+				case BibliographyGroupingType.YearResolved:
 					mainTabControl.SelectedTab = mainTabControl.Tabs["General"];
 					allRadioButton.Text = ControlTexts.BibliographyGroupingForm_AllReferenceProperty;
 					singleRadioButton.Text = ControlTexts.BibliographyGroupingForm_SingleReferenceProperty;
@@ -699,10 +699,10 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch (_selectedCriterionControl.GroupingType)
 			{
-				case BibliographyGroupingType.Reference_Caption:
+				case BibliographyGroupingType.Caption:
 					groupingTypeCaptionCaptionEditor.Text = bibliographyGrouping.Caption;
 					break;
-				case BibliographyGroupingType.SavedSearch:
+				case BibliographyGroupingType.SavedSearches:
 					groupingTypeSavedSearchesSingleEditor.Text = bibliographyGrouping.FilterValue;
 					groupingTypeSavedSearchesCaptionTypeEditor.SelectedItem = bibliographyGrouping.CaptionType == BibliographyGroupingCaptionType.Entity ? 0 : string.IsNullOrEmpty(bibliographyGrouping.Caption) ? 1 : 2;
 					groupingTypeSavedSearchesManualCaptionEditor.Visible = (Int32)groupingTypeSavedSearchesCaptionTypeEditor.SelectedItem == 2;
@@ -725,14 +725,14 @@ namespace ZenlaNia.Citavi.Shell
 
 					switch (_selectedCriterionControl.GroupingType)
 					{
-						case BibliographyGroupingType.Group:
-						case BibliographyGroupingType.Keyword:
-						case BibliographyGroupingType.Reference_Tasks:
-						case BibliographyGroupingType.Reference_AuthorsOrEditorsOrOrganizations:
-						case BibliographyGroupingType.Reference_Periodical:
-						case BibliographyGroupingType.Reference_Publisher:
-						case BibliographyGroupingType.Reference_SeriesTitle:
-						case BibliographyGroupingType.Reference_Category:
+						case BibliographyGroupingType.Groups:
+						case BibliographyGroupingType.Keywords:
+						case BibliographyGroupingType.Tasks:
+						case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
+						case BibliographyGroupingType.Periodical:
+						case BibliographyGroupingType.Publishers:
+						case BibliographyGroupingType.SeriesTitle:
+						case BibliographyGroupingType.Categories:
 							emptyReferencesLabel.Visible = true;
 							emptyReferencesEditLabel.Visible = true;
 
@@ -747,13 +747,13 @@ namespace ZenlaNia.Citavi.Shell
 							{
 								singleEditor.SelectedItem = entity;
 
-								if (_selectedCriterionControl.GroupingType == BibliographyGroupingType.Reference_Category && entity != null)
+								if (_selectedCriterionControl.GroupingType == BibliographyGroupingType.Categories && entity != null)
 								{
 									singleEditor.Text = entity.FullName;
 								}
 							}
 							break;
-						case BibliographyGroupingType.ReferenceType:
+						case BibliographyGroupingType.ReferenceTypes:
 							emptyReferencesLabel.Visible = false;
 							emptyReferencesEditLabel.Visible = false;
 
@@ -837,8 +837,8 @@ namespace ZenlaNia.Citavi.Shell
 			sortDirectionLabel.Visible = allRadioButton.Checked;
 			sortDirectionEditor.Visible = allRadioButton.Checked;
 
-			emptyReferencesLabel.Visible = allRadioButton.Checked && groupingType != BibliographyGroupingType.ReferenceType;
-			emptyReferencesEditLabel.Visible = allRadioButton.Checked && groupingType != BibliographyGroupingType.ReferenceType;
+			emptyReferencesLabel.Visible = allRadioButton.Checked && groupingType != BibliographyGroupingType.ReferenceTypes;
+			emptyReferencesEditLabel.Visible = allRadioButton.Checked && groupingType != BibliographyGroupingType.ReferenceTypes;
 			emptyReferencesEditLabel.Text = _isEmptyReferencesLabelExpanded ? ControlTexts.Hide : Tools.EditItem;
 			emptyReferencesPositionLabel.Visible = emptyReferencesLabel.Visible && _isEmptyReferencesLabelExpanded;
 			emptyReferencesPositionEditor.Visible = emptyReferencesLabel.Visible && _isEmptyReferencesLabelExpanded;
@@ -861,20 +861,20 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			switch (SelectedCriterionControl.GroupingType)
 			{
-				case BibliographyGroupingType.Reference_Caption:
+				case BibliographyGroupingType.Caption:
 					helpBox.ShowHelp(HelpContext.BibliographyGrouping_s3);
 					break;
-				case BibliographyGroupingType.Group:
+				case BibliographyGroupingType.Groups:
 
 					helpBox.ShowHelp(singleRadioButton.Checked ? HelpContext.BibliographyGrouping_s1_e : HelpContext.BibliographyGrouping_s1);
 
 					break;
-				case BibliographyGroupingType.ReferenceType:
+				case BibliographyGroupingType.ReferenceTypes:
 
 					helpBox.ShowHelp(singleRadioButton.Checked ? HelpContext.BibliographyGrouping_s2_e : HelpContext.BibliographyGrouping_s2);
 
 					break;
-				case BibliographyGroupingType.SavedSearch:
+				case BibliographyGroupingType.SavedSearches:
 					helpBox.ShowHelp(HelpContext.BibliographyGrouping_s4);
 					break;
 				default:
@@ -955,7 +955,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			switch (SelectedCriterionControl.GroupingType)
 			{
-				case BibliographyGroupingType.Reference_Category:
+				case BibliographyGroupingType.Categories:
 					e.Text = e.Text.Trim();
 					break;
 				default:
@@ -968,40 +968,40 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch (bibliographyGrouping.GroupingType)
 			{
-				case BibliographyGroupingType.Group:
-				case BibliographyGroupingType.Keyword:
-				case BibliographyGroupingType.Reference_Tasks:
-				case BibliographyGroupingType.Reference_AuthorsOrEditorsOrOrganizations:
-				case BibliographyGroupingType.Reference_Periodical:
-				case BibliographyGroupingType.Reference_Publisher:
-				case BibliographyGroupingType.Reference_SeriesTitle:
+				case BibliographyGroupingType.Groups:
+				case BibliographyGroupingType.Keywords:
+				case BibliographyGroupingType.Tasks:
+				case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
+				case BibliographyGroupingType.Periodical:
+				case BibliographyGroupingType.Publishers:
+				case BibliographyGroupingType.SeriesTitle:
 					bibliographyGrouping.FilterText = singleEditor.Text;
 					bibliographyGrouping.FilterValue = singleEditor.SelectedItem == null ? null : ((CitaviEntity)singleEditor.SelectedItem).Id.ToString();
 					break;
-				case BibliographyGroupingType.Reference_Category:
+				case BibliographyGroupingType.Categories:
 					bibliographyGrouping.FilterText = singleEditor.Text;
 					bibliographyGrouping.FilterValue = singleEditor.SelectedItem == null ? null : Project.Categories.TraverseHierarchy(c => c.HasChildren, c => c.Categories).ElementAtOrDefault(singleEditor.SelectedIndex)?.Id.ToString();
 					break;
-				case BibliographyGroupingType.Reference_CustomField1:
-				case BibliographyGroupingType.Reference_CustomField2:
-				case BibliographyGroupingType.Reference_CustomField3:
-				case BibliographyGroupingType.Reference_CustomField4:
-				case BibliographyGroupingType.Reference_CustomField5:
-				case BibliographyGroupingType.Reference_CustomField6:
-				case BibliographyGroupingType.Reference_CustomField7:
-				case BibliographyGroupingType.Reference_CustomField8:
-				case BibliographyGroupingType.Reference_CustomField9:
-				case BibliographyGroupingType.Reference_CreatedBy:
-				case BibliographyGroupingType.Reference_ModifiedBy:
-				case BibliographyGroupingType.Reference_YearResolved:
+				case BibliographyGroupingType.CustomField1:
+				case BibliographyGroupingType.CustomField2:
+				case BibliographyGroupingType.CustomField3:
+				case BibliographyGroupingType.CustomField4:
+				case BibliographyGroupingType.CustomField5:
+				case BibliographyGroupingType.CustomField6:
+				case BibliographyGroupingType.CustomField7:
+				case BibliographyGroupingType.CustomField8:
+				case BibliographyGroupingType.CustomField9:
+				case BibliographyGroupingType.CreatedBy:
+				case BibliographyGroupingType.ModifiedBy:
+				case BibliographyGroupingType.YearResolved:
 					bibliographyGrouping.FilterText = null;
 					bibliographyGrouping.FilterValue = singleEditor.Text;
 					break;
-				case BibliographyGroupingType.ReferenceType:
+				case BibliographyGroupingType.ReferenceTypes:
 					bibliographyGrouping.FilterText = null;
 					bibliographyGrouping.FilterValue = singleEditor.SelectedItem == null ? ReferenceType.Unknown.ReferenceTypeId.ToString() : ((ReferenceType)singleEditor.SelectedItem).ReferenceTypeId.ToString();
 					break;
-				case BibliographyGroupingType.SavedSearch:
+				case BibliographyGroupingType.SavedSearches:
 					bibliographyGrouping.FilterText = null;
 					bibliographyGrouping.FilterValue = singleEditor.SelectedItem == null ? null : ((SavedSearch)singleEditor.SelectedItem).Name;
 					break;

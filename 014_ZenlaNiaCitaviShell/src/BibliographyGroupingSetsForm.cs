@@ -144,7 +144,7 @@ namespace ZenlaNia.Citavi.Shell
 				.SelectMany(
 					groupingSet => groupingSet.Groupings,
 					(groupingSet, grouping) => new { groupingSet, grouping })
-				.Where(a => a.grouping.GroupingType == BibliographyGroupingType.Subset &&
+				.Where(a => a.grouping.GroupingType == BibliographyGroupingType.SavedSearches &&
 					 a.grouping.SavedSearch != null &&
 					 !Project.ProjectSettings.SavedSearches.Any(savedSearch => savedSearch.Name.Equals(a.grouping.FilterValue, StringComparison.OrdinalIgnoreCase)))
 				.Select(a => a.grouping.SavedSearch.JsonClone()));
@@ -772,7 +772,7 @@ namespace ZenlaNia.Citavi.Shell
 								Project.ProjectSettings.SavedSearches.AddRange(
 									importedGroupingSet.Groupings
 									.Where(
-										grouping => grouping.GroupingType == BibliographyGroupingType.Subset
+										grouping => grouping.GroupingType == BibliographyGroupingType.SavedSearches
 										&& grouping.SavedSearch != null
 										&& !Project.ProjectSettings.SavedSearches.Any(
 											savedSearch => savedSearch.Name.Equals(grouping.FilterValue, StringComparison.OrdinalIgnoreCase)))

@@ -281,7 +281,7 @@ namespace ZenlaNia.Citavi.Shell
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             // Save user settings only for mere editors:
-            var saveUserSettings = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editor;
+            var saveUserSettings = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             if (saveUserSettings)
             {
@@ -298,7 +298,7 @@ namespace ZenlaNia.Citavi.Shell
             // before EndUpdate.
             this.toolbarsManager.EventManager.AllEventsEnabled = false;
             this.toolbarsManager.BeginUpdate();
-			var isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editor;
+			var isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			// Users who are not editors lose every editing tool by hiding it, not only by
 			// disabling it, so UpdateToolbars never touches these tools for them. The import tools
@@ -395,7 +395,7 @@ namespace ZenlaNia.Citavi.Shell
 
         protected override void UpdateToolbars()
         {
-            var isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editor;
+            var isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             try
             {
                 // While the go-to box or a label edit has focus, every category tool is disabled.

@@ -84,7 +84,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				case ChooseReferenceContext.AssignQuotationToReference:
 
-					if (_knowledgeItemType == KnowledgeItemType.FileQuotation)
+					if (_knowledgeItemType == KnowledgeItemType.File)
 					{
 						instructionLabel.Text = ZenlaNia.Resources.ControlTexts.ChooseReferenceDialog_instructionLabel_AssignFileQuotationToReference;
 					}
@@ -95,7 +95,7 @@ namespace ZenlaNia.Citavi.Shell
 							case QuotationType.Comment:
 								instructionLabel.Text = ZenlaNia.Resources.ControlTexts.ChooseReferenceDialog_instructionLabel_AssignCommentToReference;
 								break;
-							case QuotationType.Indirect:
+							case QuotationType.IndirectQuotation:
 								instructionLabel.Text = ZenlaNia.Resources.ControlTexts.ChooseReferenceDialog_instructionLabel_AssignIndirectQuotationToReference;
 								break;
 							case QuotationType.Summary:
@@ -139,7 +139,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		#region Constructors
 
-		internal ChooseReferenceDialog(ProjectShell projectShell, ChooseReferenceContext context, KnowledgeItemType knowledgeItemType = KnowledgeItemType.Quotation, QuotationType quotationType = QuotationType.Direct)
+		internal ChooseReferenceDialog(ProjectShell projectShell, ChooseReferenceContext context, KnowledgeItemType knowledgeItemType = KnowledgeItemType.Text, QuotationType quotationType = QuotationType.DirectQuotation)
 			: base(projectShell)
 		{
 			InitializeComponent();

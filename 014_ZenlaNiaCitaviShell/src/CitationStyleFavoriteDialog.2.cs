@@ -109,10 +109,10 @@ namespace ZenlaNia.Citavi.Shell
 
 			// ShortNumber is passed as an argument to SetListItemsFromEnum, unlike the advanced
 			// editors below.
-			simpleCitationSystemEditor.SetListItemsFromEnum(typeof(CitationSystem), false, CitationSystem.ShortNumber);
+			simpleCitationSystemEditor.SetListItemsFromEnum(typeof(CitationSystem), false, CitationSystem.Other);
 			// Undefined means "any citation system"; the query only adds a system when something
 			// else is selected.
-			simpleCitationSystemEditor.SelectedItem = CitationSystem.Undefined;
+			simpleCitationSystemEditor.SelectedItem = CitationSystem.None;
 
 			// Initial language values with the AllLanguages option.
 			var simpleSearchAnyCultures = new List<CitaviCultureInfo>
@@ -417,7 +417,7 @@ namespace ZenlaNia.Citavi.Shell
 					simpleQuery.ConcentrationArea = SimpleSearchSelectedConcentrationArea;
 				}
 
-				if (SimpleSearchSelectedCitationSystem != BackOffice.CitationSystem.Undefined)
+				if (SimpleSearchSelectedCitationSystem != BackOffice.CitationSystem.None)
 					simpleQuery.CitationSystem.Add(SimpleSearchSelectedCitationSystem);
 
 				if (!string.IsNullOrWhiteSpace(SimpleSearchSelectedCulture))

@@ -41,17 +41,17 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         advancedQuery.GeneralUsesBibliography = StyleFinderStyleUsesProperty.Yes;
                         advancedQuery.GeneralUsesFullReferenceInBibliography = StyleFinderStyleUsesProperty.Yes;
-                        advancedQuery.CitationSystem.Add(CitationSystem.AuthorYear);
-                        advancedQuery.CitationSystem.Add(CitationSystem.CitationKey);
-                        advancedQuery.CitationSystem.Add(CitationSystem.ReferenceNumbers);
+                        advancedQuery.CitationSystem.Add(CitationSystem.InTextCitation);
+                        advancedQuery.CitationSystem.Add(CitationSystem.InTextCitationKey);
+                        advancedQuery.CitationSystem.Add(CitationSystem.InTextReferenceNumber);
                     }
                     else if (AdvancedSearchSelectedPlaceOfReferences == StyleFinderPlaceOfReferences.InFootnotesAndBibliography)
                     {
                         advancedQuery.GeneralUsesBibliography = StyleFinderStyleUsesProperty.Yes;
                         advancedQuery.GeneralUsesFullReferenceInBibliography = StyleFinderStyleUsesProperty.Yes;
-                        advancedQuery.CitationSystem.Add(CitationSystem.RawFootnotes);
-                        advancedQuery.CitationSystem.Add(CitationSystem.ShortFootnotes);
-                        advancedQuery.CitationSystem.Add(CitationSystem.FullFootnotes);
+                        advancedQuery.CitationSystem.Add(CitationSystem.FootnoteCitation);
+                        advancedQuery.CitationSystem.Add(CitationSystem.FootnoteCitationKey);
+                        advancedQuery.CitationSystem.Add(CitationSystem.FootnoteFullCitation);
                     }
                     else if (AdvancedSearchSelectedPlaceOfReferences == StyleFinderPlaceOfReferences.OnlyInFootnotes)
                     {
@@ -60,7 +60,7 @@ namespace ZenlaNia.Citavi.Shell
                         // the bibliography.
                         advancedQuery.GeneralUsesBibliography = StyleFinderStyleUsesProperty.No;
                         advancedQuery.GeneralUsesFullReferenceInFootnote = StyleFinderStyleUsesProperty.Yes;
-                        advancedQuery.CitationSystem.Add(CitationSystem.FullFootnotes);
+                        advancedQuery.CitationSystem.Add(CitationSystem.FootnoteFullCitation);
                     }
                 }
 
@@ -80,24 +80,24 @@ namespace ZenlaNia.Citavi.Shell
                             // AuthorYear leaves only RawFootnotes.
                             if (AdvancedSearchSelectedPlaceOfReferences == StyleFinderPlaceOfReferences.Indifferent)
                             {
-                                advancedQuery.CitationSystem.Add(CitationSystem.AuthorYear);
-                                advancedQuery.CitationSystem.Add(CitationSystem.RawFootnotes);
+                                advancedQuery.CitationSystem.Add(CitationSystem.InTextCitation);
+                                advancedQuery.CitationSystem.Add(CitationSystem.FootnoteCitation);
                             }
                             else
                             {
                                 // RawShortFootnotes is never added in this method. Removing it
                                 // here leaves the set unchanged.
-                                advancedQuery.CitationSystem.Remove(CitationSystem.ShortFootnotes);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.FullFootnotes);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.CitationKey);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.ReferenceNumbers);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.RawShortFootnotes);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.FootnoteCitationKey);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.FootnoteFullCitation);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.InTextCitationKey);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.InTextReferenceNumber);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.Other);
                             }
                             break;
                         case StyleFinderShortReferenceType.ReferenceNumbers:
                             if (AdvancedSearchSelectedPlaceOfReferences == StyleFinderPlaceOfReferences.Indifferent)
                             {
-                                advancedQuery.CitationSystem.Add(CitationSystem.ReferenceNumbers);
+                                advancedQuery.CitationSystem.Add(CitationSystem.InTextReferenceNumber);
                             }
                             else
                             {
@@ -105,31 +105,31 @@ namespace ZenlaNia.Citavi.Shell
                                 // ReferenceNumbers. InFootnotesAndBibliography plus
                                 // ReferenceNumbers removes every candidate, so CitationSystem ends
                                 // up empty.
-                                advancedQuery.CitationSystem.Remove(CitationSystem.AuthorYear);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.CitationKey);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.FullFootnotes);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.RawFootnotes);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.ShortFootnotes);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.RawShortFootnotes);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.InTextCitation);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.InTextCitationKey);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.FootnoteFullCitation);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.FootnoteCitation);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.FootnoteCitationKey);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.Other);
                             }
 
                             break;
                         case StyleFinderShortReferenceType.CitationKey:
                             if (AdvancedSearchSelectedPlaceOfReferences == StyleFinderPlaceOfReferences.Indifferent)
                             {
-                                advancedQuery.CitationSystem.Add(CitationSystem.CitationKey);
-                                advancedQuery.CitationSystem.Add(CitationSystem.ShortFootnotes);
+                                advancedQuery.CitationSystem.Add(CitationSystem.InTextCitationKey);
+                                advancedQuery.CitationSystem.Add(CitationSystem.FootnoteCitationKey);
                             }
                             else
                             {
                                 // Example: InFootnotesAndBibliography plus CitationKey leaves only
                                 // ShortFootnotes. OnlyInFootnotes plus CitationKey removes
                                 // FullFootnotes and leaves CitationSystem empty.
-                                advancedQuery.CitationSystem.Remove(CitationSystem.AuthorYear);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.ReferenceNumbers);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.FullFootnotes);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.RawFootnotes);
-                                advancedQuery.CitationSystem.Remove(CitationSystem.RawShortFootnotes);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.InTextCitation);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.InTextReferenceNumber);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.FootnoteFullCitation);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.FootnoteCitation);
+                                advancedQuery.CitationSystem.Remove(CitationSystem.Other);
                             }
 
                             break;

@@ -63,11 +63,11 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			switch (projectType)
 			{
-				case ProjectType.Cloud:
+				case ProjectType.DesktopCloud:
 					return Properties.Resources.ProjectType_Cloud_16x;
-				case ProjectType.Local:
+				case ProjectType.DesktopSQLite:
 					return Properties.Resources.ProjectType_SQLite_16x;
-				case ProjectType.SqlServer:
+				case ProjectType.DesktopSqlServer:
 					return Properties.Resources.ProjectType_SqlServer_16x;
 				default:
 					return null;

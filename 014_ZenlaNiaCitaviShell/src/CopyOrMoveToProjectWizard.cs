@@ -520,7 +520,7 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						ProjectType = parametersExtended.ProjectType,
 						ProjectName = parametersExtended.ProjectName,
-						ConnectionString = parametersExtended.ProjectType == ProjectType.SQLite ? filePath : null
+						ConnectionString = parametersExtended.ProjectType == ProjectType.DesktopSQLite ? filePath : null
 					};
 
 					TargetProjectShell = await ProjectShell.LoadProjectAndCreateShellAsync(this,
@@ -728,8 +728,8 @@ namespace ZenlaNia.Citavi.Shell
 								await Task.WhenAll(linkedResourceTasks.Select(i => i.AwaitBackgroundTask()));
 
 								// if both projects are online projects, wait until all the attachments are ready
-								if (Project.ProjectType == ProjectType.Cloud &&
-									TargetProjectShell.Project.ProjectType == ProjectType.Cloud)
+								if (Project.ProjectType == ProjectType.DesktopCloud &&
+									TargetProjectShell.Project.ProjectType == ProjectType.DesktopCloud)
 								{
 									while (linkedResources.Any(i => i.LinkedResourceStatus == LinkedResourceStatus.InConflict))
 									{
@@ -809,7 +809,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void Reset()
 		{
-			bool projectIsEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.AllPermissions;
+			bool projectIsEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			// determine the references that belong to the selection and the filter
 			ISupportReferenceSelection referenceSelectionSupporter = DialogOwner as ISupportReferenceSelection;
@@ -1055,7 +1055,7 @@ namespace ZenlaNia.Citavi.Shell
 
 						switch (helper.DesktopProjectConfiguration.ProjectType)
 						{
-							case ProjectType.SQLite:
+							case ProjectType.DesktopSQLite:
 								if (helper.DesktopProjectConfiguration.SQLiteProjectInfo.NeedsConversionFromC3ToC5 == true)
 								{
 									MessageBox.Show(this,
@@ -1074,14 +1074,14 @@ namespace ZenlaNia.Citavi.Shell
 								}
 
 								break;
-							case ProjectType.SqlServer:
+							case ProjectType.DesktopSqlServer:
 								if (!await helper.DesktopProjectConfiguration.IsReadyToOpenAsync())
 								{
 									CitaviMessageBox2.Show(this, helper.DesktopProjectConfiguration.ErrorMessage, ProductName, MessageBoxIcon.Information);
 									return MethodResult.NoSuccess;
 								}
 								break;
-							case ProjectType.Cloud:
+							case ProjectType.DesktopCloud:
 								try
 								{
 									await helper.DesktopProjectConfiguration.CloudProjectInfo.InitializeAsync();
@@ -1148,7 +1148,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			using (var cancellationTokenSource = new CancellationTokenSource())
 			{
-				using (var dialog = new OpenProjectDialog(this, ProjectType.SQLite))
+				using (var dialog = new OpenProjectDialog(this, ProjectType.DesktopSQLite))
 				{
 					if (dialog.ShowDialog() == DialogResult.OK)
 					{
@@ -1220,7 +1220,7 @@ namespace ZenlaNia.Citavi.Shell
 				if (dialog.ShowDialog(this) != DialogResult.OK)
 					return;
 
-				if (dialog.ProjectType.Value == ProjectType.SqlServer)
+				if (dialog.ProjectType.Value == ProjectType.DesktopSqlServer)
 					return;
 
 				var creationParameters = new ProjectCreationParametersExtended();
@@ -1229,7 +1229,7 @@ namespace ZenlaNia.Citavi.Shell
 				creationParameters.ProjectName = dialog.ProjectName;
 
 				//Check if cloud is connected
-				if (creationParameters.ProjectType == ProjectType.Cloud)
+				if (creationParameters.ProjectType == ProjectType.DesktopCloud)
 				{
 					if (!CitaviAccount.IsLoggedIn)
 					{
@@ -1505,13 +1505,13 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch (projectType)
 			{
-				case ProjectType.SQLite:
+				case ProjectType.DesktopSQLite:
 					dbTypeIcon = Properties.Resources.ProjectType_SQLite_16x;
 					break;
-				case ProjectType.SqlServer:
+				case ProjectType.DesktopSqlServer:
 					dbTypeIcon = Properties.Resources.ProjectType_SqlServer_16x;
 					break;
-				case ProjectType.Cloud:
+				case ProjectType.DesktopCloud:
 					dbTypeIcon = Properties.Resources.ProjectType_Cloud_16x;
 					break;
 				default:
@@ -1561,13 +1561,13 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch (dbType)
 			{
-				case ProjectType.SQLite:
+				case ProjectType.DesktopSQLite:
 					targetProjectEditor.LeftIcon = Properties.Resources.ProjectType_SQLite_16x;
 					break;
-				case ProjectType.SqlServer:
+				case ProjectType.DesktopSqlServer:
 					targetProjectEditor.LeftIcon = Properties.Resources.ProjectType_SqlServer_16x;
 					break;
-				case ProjectType.Cloud:
+				case ProjectType.DesktopCloud:
 					targetProjectEditor.LeftIcon = Properties.Resources.ProjectType_Cloud_16x;
 					break;
 			}

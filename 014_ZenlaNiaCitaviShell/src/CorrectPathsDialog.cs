@@ -93,11 +93,11 @@ namespace ZenlaNia.Citavi.Shell
 
                 // Only file paths and web page addresses of locations and knowledge items are
                 // rewritten; other linked resource types are left alone.
-                foreach (var LinkedResource in Project.GetLinkedResources(typeof (Location), typeof (KnowledgeItem)).Where(linkedResource => linkedResource.LinkedResourceType == LinkedResourceType.FilePath || linkedResource.LinkedResourceType == LinkedResourceType.WebPageAddress))
+                foreach (var LinkedResource in Project.GetLinkedResources(typeof (Location), typeof (KnowledgeItem)).Where(linkedResource => linkedResource.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || linkedResource.LinkedResourceType == LinkedResourceType.RelativeFileUri))
                     LinkedResource.ReplaceTextInPaths(Regex, ReplaceString);
             }
             else
-                foreach (var LinkedResource in Project.GetLinkedResources(typeof(Location), typeof(KnowledgeItem)).Where(linkedResource => linkedResource.LinkedResourceType == LinkedResourceType.FilePath || linkedResource.LinkedResourceType == LinkedResourceType.WebPageAddress))
+                foreach (var LinkedResource in Project.GetLinkedResources(typeof(Location), typeof(KnowledgeItem)).Where(linkedResource => linkedResource.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || linkedResource.LinkedResourceType == LinkedResourceType.RelativeFileUri))
                     LinkedResource.ReplaceTextInPaths(FindString, ReplaceString);
 
 

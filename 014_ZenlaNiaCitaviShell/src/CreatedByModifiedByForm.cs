@@ -59,7 +59,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Adjust controls
 			// Show the open chat window label only if  the target contact is a cloud contact, has been modified by someone different then the current user and if the contact info is in the user info list
-			if (Entity.Project.ProjectType == ProjectType.CloudProject)
+			if (Entity.Project.ProjectType == ProjectType.DesktopCloud)
 			{
 				createdByOpenChatWindowLabel.Enabled = Entity.Created.IsCloudContact && Entity.Created.Key != Entity.Project.CurrentUserContactKey && Entity.Project.DesktopProjectConfiguration.CloudProjectInfo.UserInfos.Any(i => ((CloudUserInfo)i).ContactKey == Entity.Created.Key);
 				modifiedByOpenChatWindowLabel.Enabled = Entity.Modified.IsCloudContact && Entity.Modified.Key != Entity.Project.CurrentUserContactKey && Entity.Project.DesktopProjectConfiguration.CloudProjectInfo.UserInfos.Any(i => ((CloudUserInfo)i).ContactKey == Entity.Modified.Key);

@@ -59,7 +59,7 @@ namespace ZenlaNia.Citavi.Shell
 				// Read-only users never count as missing required fields, so OnClosing never
 				// prompts them and UpdateGui keeps the OK button enabled for them, though Reset
 				// hides it.
-				if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.All) return false;
+				if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite) return false;
 				return sourceEditor.SelectedItem == null || targetEditor.SelectedItem == null;
 			}
 		}
@@ -87,7 +87,7 @@ namespace ZenlaNia.Citavi.Shell
 		
 		protected override void OnClosing(CancelEventArgs e)
 		{
-			var canWriteProject = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.All;
+			var canWriteProject = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			// Only a writer with unsaved edits and both works chosen is asked; an incomplete link
 			// is discarded without a prompt.
 			if (canWriteProject && _dirty && !RequiredFieldsEmpty)
@@ -189,7 +189,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			negativeLabel.Left = relationTypeEditor.Right +15.ScaleX();
 
-			var canWriteProject = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.All;
+			var canWriteProject = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			// Read-only users see Close, since they have nothing to cancel.
 			if (!canWriteProject) cancelledButton.Text = ControlTexts.CloseButton;
 
@@ -227,7 +227,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		void Reset()
 		{
-			var writeAccess = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.All;
+			var writeAccess = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!writeAccess)
 			{
 				sourceEditor.DropDownStyle = DropDownStyle.None;
@@ -286,7 +286,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// A clean form counts as saved, so okButton_Click closes it at once.
 			if (!_dirty) return true;
-			var writeAccess = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.All;
+			var writeAccess = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!writeAccess) return true;
 
 			// The chosen works may have been removed from the project while the form was open;

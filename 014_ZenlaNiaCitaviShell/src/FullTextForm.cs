@@ -27,7 +27,7 @@ namespace ZenlaNia.Citavi.Shell
 
         protected async override Task LoadAsync()
         {
-            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             //Read-Only Mode
             if (!write)
@@ -40,7 +40,7 @@ namespace ZenlaNia.Citavi.Shell
             }
             // Independent of the write check above; a web project hides extraction even with write
             // permission.
-            if (Project.ProjectType == ProjectType.Web)
+            if (Project.ProjectType == ProjectType.DesktopCloud)
             {
                 extractButton.Visible = false; //Extraction not possible in Citavi Share.
                 extractButton.Enabled = false;
@@ -74,10 +74,10 @@ namespace ZenlaNia.Citavi.Shell
         {
             switch (Project.ProjectType)
             {
-                case ProjectType.Web:
+                case ProjectType.DesktopCloud:
                     _fullTextExtraction = await GenericProgressDialog.RunTask(this, _location.DownloadFullTextExtractionAsync);
                     break;
-                case ProjectType.Desktop:
+                case ProjectType.DesktopSQLite:
                     _fullTextExtraction = await GenericProgressDialog.RunTask(this, _location.LoadFullTextExtractionAsync);
                     break;
             }
@@ -144,7 +144,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Read-only projects get a Close caption on the cancel button, since nothing can be
             // saved.
-            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             //Read-Only Mode
             if (!write)
@@ -218,7 +218,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 switch (Project.ProjectType)
                 {
-                    case ProjectType.Desktop:
+                    case ProjectType.DesktopSQLite:
                         var fullTextExtraction = new FullTextExtraction();
                         // A manual edit wins over the extraction outcome, even after a re-extract,
                         // and drops the extraction Info so it is not kept with hand-typed text.
@@ -231,7 +231,7 @@ namespace ZenlaNia.Citavi.Shell
                         DialogResult = DialogResult.OK;
 
                         break;
-                    case ProjectType.Web:
+                    case ProjectType.DesktopCloud:
                         // Cloud projects upload only the plain text, so the result is always
                         // recorded as ManualInput here.
                         await GenericProgressDialog.RunTask(this, _location.UploadFullTextAsync, fullTextEditor.Text);

@@ -41,7 +41,7 @@ namespace ZenlaNia.Citavi.Shell
         /// </summary>
         protected override async Task LoadAsync()
         {
-            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             // disable extraction options without write permission or in review mode
             if (!write || Project.ProjectType == ProjectType.Review)
@@ -199,7 +199,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // The controls are switched only with write permission. Without it they keep the
             // hidden state set during loading.
-            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             if (write)
             {
@@ -297,9 +297,9 @@ namespace ZenlaNia.Citavi.Shell
                     // ends in the "no extractable locations" message.
                     extractableLocations = selectedFullTextExtractions
                         .Where(item => item.Result == FullTextExtractionResult.NotExtracted
-                        || item.Location.Address.LinkedResourceType == LinkedResourceType.File
-                        || item.Location.Address.LinkedResourceType == LinkedResourceType.Web
-                        || item.Location.Address.LinkedResourceType == LinkedResourceType.CloudFile).Select(item => item.Location).ToList();
+                        || item.Location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile
+                        || item.Location.Address.LinkedResourceType == LinkedResourceType.RemoteUri
+                        || item.Location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote).Select(item => item.Location).ToList();
                 }
 
                 if (!extractableLocations.Any())

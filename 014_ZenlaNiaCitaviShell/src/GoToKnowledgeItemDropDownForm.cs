@@ -256,7 +256,7 @@ namespace ZenlaNia.Citavi.Shell
                 // Show/Hide controls depending on the knowledge item type.
                 switch (knowledgeItem.KnowledgeItemType)
                 {
-                    case KnowledgeItemType.Direct:
+                    case KnowledgeItemType.File:
                         textEditor.Visible = false;
 
                         if (string.IsNullOrEmpty(knowledgeItem.Address))
@@ -298,7 +298,7 @@ namespace ZenlaNia.Citavi.Shell
                         }
                         break;
 
-                    case KnowledgeItemType.Citation:
+                    case KnowledgeItemType.Subheading:
                         textEditor.Visible = false;
                         addressLabel.Visible = false;
                         addressEditor.Visible = false;
@@ -306,7 +306,7 @@ namespace ZenlaNia.Citavi.Shell
                         imageDescriptionEditor.Visible = false;
                         break;
 
-                    case KnowledgeItemType.Quote:
+                    case KnowledgeItemType.Text:
                         addressLabel.Visible = false;
                         addressEditor.Visible = false;
                         imageDescriptionLabel.Visible = false;

@@ -52,7 +52,7 @@ namespace ZenlaNia.Citavi.Shell
         protected override void OnClosing(CancelEventArgs e)
 		{
             bool isWriteable = this.Project.DesktopProjectConfiguration
-                .Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+                .Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			if (isWriteable &&
 				_dirty &&
@@ -242,7 +242,7 @@ namespace ZenlaNia.Citavi.Shell
 
             //获取编辑权限
             bool isWriteable = this.Project.DesktopProjectConfiguration
-                .Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+                .Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             //只有编辑权限可用时才显示”取消“
             if (!isWriteable)
@@ -377,7 +377,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
             //获取编辑权限
 		    bool isWriteable = this.Project.DesktopProjectConfiguration
-                .Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+                .Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             //画面设置为无法编辑
 		    if (!isWriteable)
@@ -474,7 +474,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		public bool Save()
 		{
-            bool isWritable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+            bool isWritable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             if (!isWritable)
 				return true;
 

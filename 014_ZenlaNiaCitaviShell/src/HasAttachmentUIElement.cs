@@ -78,7 +78,7 @@ namespace ZenlaNia.Citavi.Shell
                     var reference = UltraGridUtility.GetSourceItem<Reference, ReferenceNavigationGridDisplayItem>(gridRow);
                     if (reference == null)
                         return Cursors.Default;
-                    if (reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.AllowedToView)
+                    if (reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
                         return Cursors.Default;
                     return KnownCursors.Hand;
                 }
@@ -161,10 +161,10 @@ namespace ZenlaNia.Citavi.Shell
             var locations = reference.Locations.Where(location => location.Address.LinkedResourceStatus != LinkedResourceStatus.NotAvailable
                                                            && location.LocationType == LocationType.AttachmentOnly
                                                            && (
-                                                            location.Address.LinkedResourceType == LinkedResourceType.AttachmentFilePath
-                                                            || location.Address.LinkedResourceType == LinkedResourceType.LocalPath
-                                                            || location.Address.LinkedResourceType == LinkedResourceType.RelativePath
-                                                            || location.Address.LinkedResourceType == LinkedResourceType.AttachmentEntryName)).ToList();
+                                                            location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile
+                                                            || location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri
+                                                            || location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri
+                                                            || location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)).ToList();
             if (!locations.Any())
                 return cancel;
             Location location = null;

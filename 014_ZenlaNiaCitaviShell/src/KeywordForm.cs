@@ -169,7 +169,7 @@ namespace ZenlaNia.Citavi.Shell
         /// <param name="e">A <see cref="CancelEventArgs"/> that contains the event data.</param>
         protected override void OnClosing(CancelEventArgs e)
         {
-            bool permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+            bool permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             if (permission && _dirty && RequiredFieldsEmpty == false && SystemShutdown == false)
             {
@@ -438,7 +438,7 @@ namespace ZenlaNia.Citavi.Shell
 
             titleLabel.Text = Entities.Keyword;
 
-            bool permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+            bool permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             if (permission == false)
                 cancelledButton.Text = ControlTexts.CloseButton;
@@ -644,7 +644,7 @@ namespace ZenlaNia.Citavi.Shell
         private void Reset()
         {
             // Handles the lock mode
-            bool permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+            bool permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             if (permission == false)
             {
                 toolbarsManager.Visible = false;
@@ -708,7 +708,7 @@ namespace ZenlaNia.Citavi.Shell
         public bool Save()
         {
             // Handles the lock mode
-            bool permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+            bool permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             if (permission == false)
                 return true;
 

@@ -71,7 +71,7 @@ namespace ZenlaNia.Citavi.Shell
 
       var knowledgeItem = UltraGridUtility.GetSourceItem<KnowledgeItem, KeywordListKnowledgeItemDisplayItem>(gridCell.Row);
 
-      return knowledgeItem.Reference != null && knowledgeItem.KnowledgeItemType == KnowledgeItemType.Quotation;
+      return knowledgeItem.Reference != null && knowledgeItem.KnowledgeItemType == KnowledgeItemType.Text;
     }
 
     #region Event Handling
@@ -108,7 +108,7 @@ namespace ZenlaNia.Citavi.Shell
 
       var knowledgeItem = UltraGridUtility.GetSourceItem<KnowledgeItem, KeywordListKnowledgeItemDisplayItem>(gridCell.Row);
 
-      return knowledgeItem.Reference == null && knowledgeItem.KnowledgeItemType == KnowledgeItemType.Quotation;
+      return knowledgeItem.Reference == null && knowledgeItem.KnowledgeItemType == KnowledgeItemType.Text;
     }
 
     #region Event Handling
@@ -251,7 +251,7 @@ namespace ZenlaNia.Citavi.Shell
 
       var knowledgeItem = UltraGridUtility.GetSourceItem<KnowledgeItem, KeywordListKnowledgeItemDisplayItem>(gridCell.Row);
 
-      return knowledgeItem.QuotationType == QuotationType.Indirect;
+      return knowledgeItem.QuotationType == QuotationType.IndirectQuotation;
     }
 
     #region Event Handling
@@ -285,7 +285,7 @@ namespace ZenlaNia.Citavi.Shell
 
       var knowledgeItem = UltraGridUtility.GetSourceItem<KnowledgeItem, KeywordListKnowledgeItemDisplayItem>(gridCell.Row);
 
-      return knowledgeItem.QuotationType == QuotationType.Direct;
+      return knowledgeItem.QuotationType == QuotationType.DirectQuotation;
     }
 
     #region Event Handling

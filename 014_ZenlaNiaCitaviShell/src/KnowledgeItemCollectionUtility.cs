@@ -23,7 +23,7 @@ namespace ZenlaNia.Citavi.Shell
 
          // Direct citations and future-work quotations are dropped before the count is taken, so
          // they never reach either dialog. If only such items were selected, nothing opens.
-         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.DirectCitation || item.QuotationType == QuotationType.FutureWork);
+         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.Subheading || item.QuotationType == QuotationType.Highlight);
          if (!knowledgeItems.Any())
             return;
 
@@ -46,7 +46,7 @@ namespace ZenlaNia.Citavi.Shell
       {
          if (knowledgeItems == null)
             return;
-         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.DirectCitation || item.QuotationType == QuotationType.FutureWork);
+         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.Subheading || item.QuotationType == QuotationType.Highlight);
          if (!knowledgeItems.Any())
             return;
 
@@ -67,7 +67,7 @@ namespace ZenlaNia.Citavi.Shell
       {
          if (knowledgeItems == null)
             return;
-         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.DirectCitation || item.QuotationType == QuotationType.FutureWork);
+         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.Subheading || item.QuotationType == QuotationType.Highlight);
          if (!knowledgeItems.Any())
             return;
 
@@ -89,7 +89,7 @@ namespace ZenlaNia.Citavi.Shell
       {
          if (knowledgeItems == null)
             return;
-         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.DirectCitation || item.QuotationType == QuotationType.FutureWork);
+         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.Subheading || item.QuotationType == QuotationType.Highlight);
          if (!knowledgeItems.Any())
             return;
 
@@ -120,7 +120,7 @@ namespace ZenlaNia.Citavi.Shell
       {
          if (knowledgeItems == null)
             return;
-         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.DirectCitation || item.QuotationType == QuotationType.FutureWork);
+         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.Subheading || item.QuotationType == QuotationType.Highlight);
          if (!knowledgeItems.Any())
             return;
 
@@ -149,7 +149,7 @@ namespace ZenlaNia.Citavi.Shell
       {
          if (knowledgeItems == null)
             return;
-         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.DirectCitation || item.QuotationType == QuotationType.FutureWork);
+         knowledgeItems.RemoveAll(item => item.KnowledgeItemType == KnowledgeItemType.Subheading || item.QuotationType == QuotationType.Highlight);
          if (!knowledgeItems.Any())
             return;
 

@@ -217,7 +217,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch ( this._knowledgeItem.KnowledgeItemType )
 			{
-				case KnowledgeItemType.Image:
+				case KnowledgeItemType.File:
 					this.autoRadioButton.Text = ControlTexts.KnowledgeItemCoreStatementDialog_autoRadioButton_Image;
 					this.manualRadioButton.Text = ControlTexts.KnowledgeItemCoreStatementDialog_manualRadioButton_Image;
 					this.titleLabel.Text = Strings.WhatImageCaption;

@@ -16,7 +16,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (_eventsSuspended) return;
 
-            var permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Edit;
+            var permission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             if (!permission)
             {
                 pageRangeLabel.Style = LabelStyle.Normal;

@@ -211,7 +211,7 @@ namespace ZenlaNia.Citavi.Shell
 				  break;
 
 				case "NewCommentOnQuotation":
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Reflections, _originalKnowledgeItem, null, null, null, KnowledgeItemFormInheritType.CommentOnQuotation);
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Comment, _originalKnowledgeItem, null, null, null, KnowledgeItemFormInheritType.CommentOnQuotation);
 				  break;
 
 				case "NewQuotationComment":
@@ -224,7 +224,7 @@ namespace ZenlaNia.Citavi.Shell
 				  else if (_inheritKeyword != null) inheritType = KnowledgeItemFormInheritType.ActiveKeyword;
 				  else inheritType = KnowledgeItemFormInheritType.None;
 
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Reflections, null, _inheritCategory, _inheritKeyword, _inheritGroup, inheritType);
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Comment, null, _inheritCategory, _inheritKeyword, _inheritGroup, inheritType);
 				  break;
 
 				case "NewQuotationFile":
@@ -235,7 +235,7 @@ namespace ZenlaNia.Citavi.Shell
 				  else if (_inheritKeyword != null) type = KnowledgeItemFormInheritType.ActiveKeyword;
 				  else type = KnowledgeItemFormInheritType.None;
 
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.File, QuotationType.Verbatim, null, _inheritCategory, _inheritKeyword, _inheritGroup, type);
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.File, QuotationType.DirectQuotation, null, _inheritCategory, _inheritKeyword, _inheritGroup, type);
 				  break;
 
 				case "NewQuotationDirect":
@@ -245,7 +245,7 @@ namespace ZenlaNia.Citavi.Shell
 				  else if (_inheritGroup != null) type2 = KnowledgeItemFormInheritType.ActiveGroup;
 				  else if (_inheritKeyword != null) type2 = KnowledgeItemFormInheritType.ActiveKeyword;
 				  else type2 = KnowledgeItemFormInheritType.None;
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Verbatim, null, _inheritCategory, _inheritKeyword, _inheritGroup, type2);
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.DirectQuotation, null, _inheritCategory, _inheritKeyword, _inheritGroup, type2);
 				  break;
 
 				case "NewQuotationIndirect":
@@ -255,7 +255,7 @@ namespace ZenlaNia.Citavi.Shell
 				  else if (_inheritGroup != null) type3 = KnowledgeItemFormInheritType.ActiveGroup;
 				  else if (_inheritKeyword != null) type3 = KnowledgeItemFormInheritType.ActiveKeyword;
 				  else type3 = KnowledgeItemFormInheritType.None;
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Reference, null, _inheritCategory, _inheritKeyword, _inheritGroup, type3);
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.IndirectQuotation, null, _inheritCategory, _inheritKeyword, _inheritGroup, type3);
 				  break;
 
 				case "NewQuotationSummary":
@@ -265,7 +265,7 @@ namespace ZenlaNia.Citavi.Shell
 				  else if (_inheritGroup != null) type4 = KnowledgeItemFormInheritType.ActiveGroup;
 				  else if (_inheritKeyword != null) type4 = KnowledgeItemFormInheritType.ActiveKeyword;
 				  else type4 = KnowledgeItemFormInheritType.None;
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Paraphrase, null, _inheritCategory, _inheritKeyword, _inheritGroup, type4);
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Summary, null, _inheritCategory, _inheritKeyword, _inheritGroup, type4);
 				  break;
 
 				case "NewThoughtFile":

@@ -160,7 +160,7 @@ namespace ZenlaNia.Citavi.Shell
             // The keyword, category and group menu buttons are shown only when the resolved
             // permission is ReadWriteManage.
             var isOwnerOfProject = Project.DesktopProjectConfiguration.Permissions.PermissionResolved ==
-                                   ProjectPermissionResolved.ReadWriteManage;
+                                   ProjectPermissionResolved.ReadWrite;
 
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.Manual;

@@ -283,7 +283,7 @@ public partial class KnowledgeItemTextForm : ProjectShellForm, ICitaviEntityData
 
         // Only users with full permission can save, and only when something changed. If Save
         // fails, the editor stays open and autosave is restarted, so the edits are not lost.
-        if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved is ProjectPermissionResolved.Full && _dirty)
+        if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved is ProjectPermissionResolved.ReadWrite && _dirty)
         {
             if (_workingKnowledgeItem is not null)
                 _workingKnowledgeItem.TextRtf = wordProcessor.Editor.Rtf;
@@ -476,7 +476,7 @@ public partial class KnowledgeItemTextForm : ProjectShellForm, ICitaviEntityData
             okButton
             );
 
-        var isPermissionResolvedFull = Project.DesktopProjectConfiguration.Permissions.PermissionResolved is ProjectPermissionResolved.Full;
+        var isPermissionResolvedFull = Project.DesktopProjectConfiguration.Permissions.PermissionResolved is ProjectPermissionResolved.ReadWrite;
 
         // Without full permission nothing can be saved, so the cancel button is relabelled as
         // Close.
@@ -506,9 +506,9 @@ public partial class KnowledgeItemTextForm : ProjectShellForm, ICitaviEntityData
                 // On a new KI, remove QuotationType Working to avoid displaying "(Fallback)".
                 // Keep OutOfScope and WithinScope as they are not linkable.
                 if (_showQuickReference)
-                    quotationTypeEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.Error, QuotationType.Direct);
+                    quotationTypeEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.None, QuotationType.Highlight);
                 else
-                    quotationTypeEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.Error, QuotationType.Direct, QuotationType.Working);
+                    quotationTypeEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.None, QuotationType.Highlight, QuotationType.QuickReference);
 
                 quotationTypeEditor.SelectedItem = _workingKnowledgeItem.QuotationType;
                 quotationTypeEditor.LeftIcon = _workingKnowledgeItem.GetIcon();

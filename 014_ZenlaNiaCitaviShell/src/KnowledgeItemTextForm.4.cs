@@ -171,7 +171,7 @@ namespace ZenlaNia.Citavi.Shell
 
             _refreshGroupsEditorPending = false;
 
-            bool adminMode = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Administrator;
+            bool adminMode = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             // Non-administrators keep whatever list the editor already holds; the pending flag is
             // still consumed.
@@ -200,7 +200,7 @@ namespace ZenlaNia.Citavi.Shell
 
             _refreshKeywordsEditorPending = false;
 
-            bool adminMode = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Administrator;
+            bool adminMode = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             if (!adminMode)
                 return;

@@ -45,7 +45,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 // Only a resolved Writable permission counts as editable; every other resolved
                 // permission locks the editors further down.
-                var permissionsAreOk = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Writable;
+                var permissionsAreOk = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
                 switch (resetType)
                 {
@@ -323,12 +323,12 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         // The trailing enum values are excluded from the list. QuickReference
                         // stays in the list only when _showQuickReference is true.
-                        quotationTypeEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.Text, QuotationType.PdfAnnotation);
+                        quotationTypeEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.None, QuotationType.Highlight);
                         toolbarsManager.Tools["QuotationTypeQuickReference"].SharedProps.Visible = true;
                     }
                     else
                     {
-                        quotationTypeEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.Text, QuotationType.PdfAnnotation, QuotationType.QuickReference);
+                        quotationTypeEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.None, QuotationType.Highlight, QuotationType.QuickReference);
                         toolbarsManager.Tools["QuotationTypeQuickReference"].SharedProps.Visible = false;
                     }
 

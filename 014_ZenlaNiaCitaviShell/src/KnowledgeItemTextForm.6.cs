@@ -26,7 +26,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (_isNew == false && _dirty == false) return true; // don't save unchanged items that are not new
 
 			// Check Project Permissions
-			var hasEditPermission = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+			var hasEditPermission = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			// Read-only projects report success so the form can still close; the edits stay in the
 			// working copy and are never copied to the original.
 			if (hasEditPermission == false) return true; // don't save if we dont have edit permissions

@@ -23,7 +23,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// Only the resolved Edit permission allows changes; every other value leaves the
 				// window read-only for toolbar purposes.
-				bool editMode = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Edit;
+				bool editMode = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 				toolbarsManager.Tools["FileDelete"].SharedProps.Enabled = editMode && !_isNew;
 				// A new item can be saved before any change is made, so Save does not depend on

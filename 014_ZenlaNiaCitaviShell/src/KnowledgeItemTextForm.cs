@@ -161,7 +161,7 @@ namespace ZenlaNia.Citavi.Shell
             // Set before any menu opens. Some of the menus above clear it again on closeup.
             _containsCursor = true;
 
-            bool isEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+            bool isEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             switch (e.Tool.Key)
             {
@@ -493,7 +493,7 @@ namespace ZenlaNia.Citavi.Shell
                         return;
                     }
 
-                    if (Project != null && Project.DesktopProjectConfiguration != null && Project.DesktopProjectConfiguration.Permissions != null && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable)
+                    if (Project != null && Project.DesktopProjectConfiguration != null && Project.DesktopProjectConfiguration.Permissions != null && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
                     {
                         if (_dirty)
                         {

@@ -129,7 +129,7 @@ namespace ZenlaNia.Citavi.Shell
             if (_workingLocation != null)
             {
                 var url = _workingLocation.Address.Resolve();
-                if (this.Project.ProjectType == ProjectType.DesktopCloud && _workingLocation.Address.LinkedResourceType == LinkedResourceType.AttachedBinaryFile)
+                if (this.Project.ProjectType == ProjectType.DesktopCloud && _workingLocation.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)
                 {
                     openButton.Text = ZenlaNia.Controls.ToolbarsManagerStringUtility.ToToolbarString(string.Format(ZenlaNia.Resources.Strings.OpenCopyInAssociatedExe, System.UriUtility.GetExecutablesFriendlyName(url)), true);
                 }
@@ -372,17 +372,17 @@ namespace ZenlaNia.Citavi.Shell
             var address = _isNew ? new ZenlaNia.Citavi.LinkedResource(mainEditor.Text, _workingLocation) : _workingLocation.Address;
             switch (address.LinkedResourceType)
             {
-                case ZenlaNia.Citavi.LinkedResourceType.AttachedBinaryFile:
-                case ZenlaNia.Citavi.LinkedResourceType.AttachedTextFile:
-                case ZenlaNia.Citavi.LinkedResourceType.GlobalFile:
-                case ZenlaNia.Citavi.LinkedResourceType.LinkedFile:
+                case ZenlaNia.Citavi.LinkedResourceType.AttachmentRemote:
+                case ZenlaNia.Citavi.LinkedResourceType.AttachmentFile:
+                case ZenlaNia.Citavi.LinkedResourceType.AbsoluteFileUri:
+                case ZenlaNia.Citavi.LinkedResourceType.RelativeFileUri:
                     {
                         mainLabel.Text = address.GetLabel();
                         openButton.Enabled = true;
                         break;
                     }
 
-                case ZenlaNia.Citavi.LinkedResourceType.Web:
+                case ZenlaNia.Citavi.LinkedResourceType.RemoteUri:
                     {
                         if (address.IsPubMedId())
                             mainLabel.Text = $"[{ZenlaNia.Resources.Entities.Reference_PubMedId}]";
@@ -467,8 +467,8 @@ namespace ZenlaNia.Citavi.Shell
 
                         switch (_workingLocation.Address.LinkedResourceType)
                         {
-                            case ZenlaNia.Citavi.LinkedResourceType.AttachedBinaryFile:
-                            case ZenlaNia.Citavi.LinkedResourceType.AttachedTextFile:
+                            case ZenlaNia.Citavi.LinkedResourceType.AttachmentRemote:
+                            case ZenlaNia.Citavi.LinkedResourceType.AttachmentFile:
                                 mainEditor.Text = (string)_workingLocation.Address;
                                 break;
 
@@ -1123,7 +1123,7 @@ namespace ZenlaNia.Citavi.Shell
                             if (_workingLocation.Address.LinkedResourceStatus != LinkedResourceStatus.Attached)
                                 return;
 
-                            if (_workingLocation.Address.LinkedResourceType == LinkedResourceType.AttachedBinaryFile)
+                            if (_workingLocation.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)
                             {
                                 var filePath = SaveAsCopy();
                                 if (filePath == null)

@@ -138,7 +138,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					foreach (var newLocation in workingReference.Locations)
 					{
-						if (newLocation.Address.LinkedResourceType == LinkedResourceType.File)
+						if (newLocation.Address.LinkedResourceType == LinkedResourceType.AttachmentFile)
 						{
 							var pdfLocalPath = newLocation.Address.Resolve();
 							if (pdfLocalPath == null)
@@ -169,7 +169,7 @@ namespace ZenlaNia.Citavi.Shell
 					continue;
 				var existingAttachmentsWithSameFileName =
 					newLocations.SelectMany(newLocation => existingReference.Locations, (newLocation, existingLocation) => new { newLocation, existingLocation })
-					.Where(a => a.existingLocation.Address != null && a.newLocation.Address != null && a.existingLocation.Address.LinkedResourceType == LinkedResourceType.File && !string.IsNullOrEmpty(a.existingLocation.Address) && !string.IsNullOrEmpty(a.newLocation.Address.ToString()) && string.Compare(Path2.GetValidFileName(a.existingLocation.Address), Path2.GetValidFileName(a.newLocation.Address.ToString()), StringComparison.InvariantCulture) == 0)
+					.Where(a => a.existingLocation.Address != null && a.newLocation.Address != null && a.existingLocation.Address.LinkedResourceType == LinkedResourceType.AttachmentFile && !string.IsNullOrEmpty(a.existingLocation.Address) && !string.IsNullOrEmpty(a.newLocation.Address.ToString()) && string.Compare(Path2.GetValidFileName(a.existingLocation.Address), Path2.GetValidFileName(a.newLocation.Address.ToString()), StringComparison.InvariantCulture) == 0)
 					.Select(a => a.newLocation).ToList();
 				if (!existingAttachmentsWithSameFileName.Any())
 				{
@@ -185,7 +185,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 
 					//Cover aus PDF extrahieren und ggf. setzen
-					var firstPdf = newLocations.FirstOrDefault(i => i.Address != null && i.Address.LinkedResourceType == LinkedResourceType.File && i.Address.OriginalString.ToLowerInvariant().EndsWith("pdf"));
+					var firstPdf = newLocations.FirstOrDefault(i => i.Address != null && i.Address.LinkedResourceType == LinkedResourceType.AttachmentFile && i.Address.OriginalString.ToLowerInvariant().EndsWith("pdf"));
 					if (firstPdf != null && string.IsNullOrEmpty(existingReference.CoverPath))
 					{
 						try
@@ -210,7 +210,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 				}
 
-				var hasAttachment = newLocations.Any(item => item.Address != null && item.Address.LinkedResourceType == LinkedResourceType.File);
+				var hasAttachment = newLocations.Any(item => item.Address != null && item.Address.LinkedResourceType == LinkedResourceType.AttachmentFile);
 				if (hasAttachment)
 				{
 					referencesWithAttachments.Add(existingReference);

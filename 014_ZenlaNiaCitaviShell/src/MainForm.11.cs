@@ -507,7 +507,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Without write permission this returns silently and no dialog opens.
             if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved !=
-                             ProjectPermissionResolved.Write)
+                             ProjectPermissionResolved.ReadWrite)
                 return;
 
             try
@@ -566,7 +566,7 @@ namespace ZenlaNia.Citavi.Shell
         private void EditBibTeXKey(ReferencePropertyLabelEditorPair pair)
         {
             if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved !=
-                             ProjectPermissionResolved.Write)
+                             ProjectPermissionResolved.ReadWrite)
                 return;
 
             // A focused field is validated so that its pending text is saved before the dialog
@@ -581,7 +581,7 @@ namespace ZenlaNia.Citavi.Shell
         private void EditCitationKey(ReferencePropertyLabelEditorPair pair)
         {
             if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved !=
-                             ProjectPermissionResolved.Write)
+                             ProjectPermissionResolved.ReadWrite)
                 return;
 
             if (pair.TextEditor.Focused)
@@ -594,7 +594,7 @@ namespace ZenlaNia.Citavi.Shell
         private void EditCustomField(ReferencePropertyLabelEditorPair pair)
         {
             if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved !=
-                             ProjectPermissionResolved.Write)
+                             ProjectPermissionResolved.ReadWrite)
                 return;
 
             if (pair.TextEditor.Focused)
@@ -643,7 +643,7 @@ namespace ZenlaNia.Citavi.Shell
         private void EditGroups()
         {
             if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved !=
-                             ProjectPermissionResolved.Write)
+                             ProjectPermissionResolved.ReadWrite)
                 return;
 
             try

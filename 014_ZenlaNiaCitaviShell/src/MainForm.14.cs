@@ -444,7 +444,7 @@ namespace ZenlaNia.Citavi.Shell
 		private void label2PictureBox_Click(object sender, EventArgs e)
 		{
    
-            if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Allowed) return;
+            if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite) return;
 
 			// Switch State if Reference is Selected
 			_activeReference.HasLabel2 = !_activeReference.HasLabel2;
@@ -453,7 +453,7 @@ namespace ZenlaNia.Citavi.Shell
 		private void label1PictureBox_Click(object sender, EventArgs e)
 		{
            
-            if ( Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Allowed ) return;
+            if ( Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite ) return;
 
 			// Switch State if Reference is Selected
 			_activeReference.HasLabel1 = !_activeReference.HasLabel1;
@@ -462,7 +462,7 @@ namespace ZenlaNia.Citavi.Shell
 		private void locationsPanel_DragDrop(object sender, DragEventArgs e)
 		{
 			// Abbruch wenn keine Berechtigung vorhanden ist
-			var hasPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Allowed;
+			var hasPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!hasPermission) return;
 
 			// Only file drops from the shell are accepted; other data formats are ignored.
@@ -505,7 +505,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void locationsPanel_DragEnter(object sender, DragEventArgs e)
 		{
-			var hasPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Allowed;
+			var hasPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!hasPermission) return;
 
 			// DropTargetHelper is used only on Windows Vista or later (major version 6).
@@ -523,7 +523,7 @@ namespace ZenlaNia.Citavi.Shell
 		private void locationsPanel_DragOver(object sender, DragEventArgs e)
 		{
 			// Abbruch wenn keine Berechtigung vorhanden ist
-			var hasPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Allowed;
+			var hasPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!hasPermission) return;
 			if (!e.Data.GetFormats().Any(format => format == System.Windows.Forms.DataFormats.FileDrop)) return;
 
@@ -574,7 +574,7 @@ namespace ZenlaNia.Citavi.Shell
 				// MouseLeave retargets the same timer.
 				if (ActiveWorkspace != MainFormWorkspace.ReferenceEditor || !ContainsFocus) return;
                 // Abbruch wenn keine Berechtigung vorhanden ist
-                var hasPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Allowed;
+                var hasPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
                 if (!hasPermission) return;
                 var info = new ReferenceSmartRepeaterQuickEditInfo { Control = headingLabel, Property = ZenlaNia.Citavi.Metadata.ReferencePropertyDescriptor.ShortTitle, Reference = _activeReference };
 				if (_quickEditTimer == null)

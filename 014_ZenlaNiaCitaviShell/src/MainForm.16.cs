@@ -218,7 +218,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 // Restoring the change map writes to the project, so it is offered only when the
                 // resolved permission is Write.
-                if (Project.RestoreChangeMapExists && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write)
+                if (Project.RestoreChangeMapExists && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
                 {
                     if (MessageBox.Show(this, Strings.UnsavedChangesFoundDescription, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK)
                     {
@@ -250,7 +250,7 @@ namespace ZenlaNia.Citavi.Shell
                 } 
                 #endregion
 
-                if (Project.ProjectType == ProjectType.SqlServer && Project.DesktopProjectConfiguration.SqlServerProjectInfo.ShowSUserSNameWarning)
+                if (Project.ProjectType == ProjectType.DesktopSqlServer && Project.DesktopProjectConfiguration.SqlServerProjectInfo.ShowSUserSNameWarning)
                 {
                     MessageBox.Show(this, Strings.SqlAzure_SUserSName_Warning, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }

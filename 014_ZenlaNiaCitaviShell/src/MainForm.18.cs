@@ -364,7 +364,7 @@ namespace ZenlaNia.Citavi.Shell
                         case KnowledgeOrganizerFilterTab.Groups:
                             var compilationComposerForGroups = new CompilationComposer(Project)
                             {
-                                Collection = Project.AllKnowledgeItems.Where(item => item.KnowledgeItemType != KnowledgeItemType.Glossary),
+                                Collection = Project.AllKnowledgeItems.Where(item => item.KnowledgeItemType != KnowledgeItemType.ReferenceProperty),
                                 KnowledgeItemComposition = Program.Settings.Output.Compilation.KnowledgeItemComposition.Clone(),
                             };
                             compilationComposerForGroups.KnowledgeItemComposition.EmbedImage = true;
@@ -507,7 +507,7 @@ namespace ZenlaNia.Citavi.Shell
                         case KnowledgeOrganizerFilterTab.Groups:
                             var compilationComposerForGroups = new CompilationComposer(Project)
                             {
-                                Collection = Project.AllKnowledgeItems.Where(item => item.KnowledgeItemType != KnowledgeItemType.Glossary),
+                                Collection = Project.AllKnowledgeItems.Where(item => item.KnowledgeItemType != KnowledgeItemType.ReferenceProperty),
                                 KnowledgeItemComposition = Program.Settings.Output.Compilation.KnowledgeItemComposition.Clone(),
                             };
                             compilationComposerForGroups.KnowledgeItemComposition.EmbedImage = true;

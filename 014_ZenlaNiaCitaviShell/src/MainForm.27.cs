@@ -125,7 +125,7 @@ namespace ZenlaNia.Citavi.Shell
 
         private void ObserveCloudUsers(bool start)
         {
-            if (Project == null || Project.ProjectType != ProjectType.OnlineFolder)
+            if (Project == null || Project.ProjectType != ProjectType.DesktopCloud)
                 return;
 
             if (start)

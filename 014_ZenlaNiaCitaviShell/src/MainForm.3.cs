@@ -84,7 +84,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Only cloud projects track connectivity. The check also covers the stop path, so for
 			// other project types neither subscribing nor unsubscribing happens.
-			if (Project.ProjectType != ProjectType.CloudProject) return;
+			if (Project.ProjectType != ProjectType.DesktopCloud) return;
 
 			if (start)
 			{

@@ -598,7 +598,7 @@ namespace ZenlaNia.Citavi.Shell
       childReferencesLabel.TabIndex = tabIndex;
 
       // The add-child link is shown only to users with editor permission.
-      var isEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editor;
+      var isEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
       if (isEditable)
       {
         addChildReferenceLabel.Top = y;

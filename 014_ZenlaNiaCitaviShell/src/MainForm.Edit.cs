@@ -11,7 +11,7 @@ namespace ZenlaNia.Citavi.Shell
 {
 	public partial class MainForm
 	{
-		private void NewQuotation(KnowledgeItemType knowledgeItemType = KnowledgeItemType.Quotation, QuotationType quotationType = QuotationType.DirectCitation, bool createCommentOnQuotation = false)
+		private void NewQuotation(KnowledgeItemType knowledgeItemType = KnowledgeItemType.Text, QuotationType quotationType = QuotationType.DirectQuotation, bool createCommentOnQuotation = false)
 		{
 			// A comment on a quotation is created in the preview only when the preview has focus
 			// and allows it; otherwise it falls through to the workspace-specific path below.
@@ -56,7 +56,7 @@ namespace ZenlaNia.Citavi.Shell
 						// of the requested types is created.
 						if (createCommentOnQuotation && ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations && quotationSmartRepeater.ActiveListItem != null)
 						{
-							ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, ActiveReference, KnowledgeItemType.Quotation, QuotationType.CommentOnQuotation, quotationSmartRepeater.ActiveListItem, null, null, null, KnowledgeItemFormInheritType.CommentOnQuotation);
+							ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, ActiveReference, KnowledgeItemType.Text, QuotationType.Comment, quotationSmartRepeater.ActiveListItem, null, null, null, KnowledgeItemFormInheritType.CommentOnQuotation);
 							return;
 						}
 
@@ -71,7 +71,7 @@ namespace ZenlaNia.Citavi.Shell
 						if (knowledgeItem == null || knowledgeItem.Reference == null) createCommentOnQuotation = false;
 						if (createCommentOnQuotation)
 						{
-							ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, knowledgeItem.Reference, KnowledgeItemType.Quotation, QuotationType.CommentOnQuotation, knowledgeItem, null, null, null, KnowledgeItemFormInheritType.CommentOnQuotation);
+							ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, knowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Comment, knowledgeItem, null, null, null, KnowledgeItemFormInheritType.CommentOnQuotation);
 						}
 						else
 						{
@@ -164,7 +164,7 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 			}
 		}
-		private void NewThought(KnowledgeItemType knowledgeItemType = KnowledgeItemType.Quotation)
+		private void NewThought(KnowledgeItemType knowledgeItemType = KnowledgeItemType.Text)
 		{
 			switch (ActiveWorkspace)
 			{

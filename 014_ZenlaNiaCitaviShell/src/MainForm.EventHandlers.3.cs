@@ -12,7 +12,7 @@ namespace ZenlaNia.Citavi.Shell {
             if (!IsProjectInitialized) return;
 
             LocalizeFormText();
-            bool isReadonly = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadOnly;
+            bool isReadonly = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Read;
 
             switch (ActiveReferenceEditorTabPage) {
                 case MainFormReferencesTabPage.Overview:
@@ -413,7 +413,7 @@ namespace ZenlaNia.Citavi.Shell {
 
         private void buttonTool1289_AfterToolActivate(object sender, Infragistics.Win.UltraWinToolbars.ToolEventArgs e) {
             // The trial banner is shown only for cloud projects that do not allow sharing.
-            nvivoTrialBannerLabel.Visible = Project.ProjectType == ProjectType.Cloud && Project.DesktopProjectConfiguration.CloudProjectInfo.AllowShareWithNVivo is false;
+            nvivoTrialBannerLabel.Visible = Project.ProjectType == ProjectType.DesktopCloud && Project.DesktopProjectConfiguration.CloudProjectInfo.AllowShareWithNVivo is false;
             // Stopping the timer before starting it again restarts the countdown. Each activation
             // keeps the banner visible for a full interval.
             nvivoTrialBannerTimer.Stop();

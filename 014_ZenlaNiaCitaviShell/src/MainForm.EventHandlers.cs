@@ -68,7 +68,7 @@ namespace ZenlaNia.Citavi.Shell
 					if ( onlineAddressRecs?.Any() == true )
 					{
 						var first = onlineAddressRecs.First();
-						if ( first.Address.LinkedResourceType != LinkedResourceType.NotLinked )
+						if ( first.Address.LinkedResourceType != LinkedResourceType.Empty )
 						{
 							// The lookup is run synchronously so the title data is filled in
 							// before the reference is added to the project below.

@@ -710,7 +710,7 @@ namespace ZenlaNia.Citavi.Shell
                         toolNewLocationLocalFileUri.SharedProps.Visible = true;
                         toolNewLocationLocalFileUriCloud.SharedProps.Visible = false;
                         break;
-                    case ProjectType.CitaviCloud:
+                    case ProjectType.DesktopCloud:
                         toolNewLocationLocalFileUri.SharedProps.Visible = false;
                         toolNewLocationLocalFileUriCloud.SharedProps.Visible = true;
                         break;

@@ -20,7 +20,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Any resolved permission other than Editor counts as read-only here and turns off row
 			// deletion in the keyword grid and the knowledge item grid.
-			bool permissionIsEditor = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editor;
+			bool permissionIsEditor = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			// Design
 			knowledgeOrganizerCategoriesPanel.BackColor = ColorScheme.Light;

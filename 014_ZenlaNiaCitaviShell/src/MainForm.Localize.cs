@@ -38,7 +38,7 @@ namespace ZenlaNia.Citavi.Shell
             }
 
             // The cloud user information is shown only for web projects.
-            if (Project.ProjectType == ProjectType.CitaviWebProject)
+            if (Project.ProjectType == ProjectType.DesktopCloud)
             {
                 UpdateCloudUserInfo();
             }

@@ -306,7 +306,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // The offline warning is shown only when either the source or the target project is a
             // cloud project and no connection is available; cancelling it also aborts the cut.
-            if (sourceProject.ProjectType == ProjectType.CitaviCloudProject || Project.ProjectType == ProjectType.CitaviCloudProject)
+            if (sourceProject.ProjectType == ProjectType.DesktopCloud || Project.ProjectType == ProjectType.DesktopCloud)
             {
                 if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.NoConnectionAvailable && MessageBox.Show(this, Strings.CutEntitiesOfflineCloudWarning, ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) != DialogResult.OK) return false;
             }

@@ -298,7 +298,7 @@ namespace ZenlaNia.Citavi.Shell
 				return;
 
 			var panel = this.statusBar.Panels["ChatStateImage"];
-			if (Project.ProjectType != ProjectType.CloudBased)
+			if (Project.ProjectType != ProjectType.DesktopCloud)
 			{
 				panel.Visible = false;
 				return;

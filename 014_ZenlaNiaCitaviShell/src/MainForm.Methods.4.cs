@@ -216,7 +216,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private void ValidateProjectSize()
 		{
-			if (Project.ProjectType != ProjectType.OnlineProject)
+			if (Project.ProjectType != ProjectType.DesktopCloud)
 				return;
 			
 			if (Project.DesktopProjectConfiguration.CloudProjectInfo.NeedDisplayFairUseVialotationWarning == false) 
@@ -286,7 +286,7 @@ namespace ZenlaNia.Citavi.Shell
 						ObserveCloudSpaceExceeded(true);
 
 						// Hide CloudUsersInfo, when project is local.
-						statusBar.Panels["CloudUsersInfo"].Visible = Project.ProjectType == ProjectType.OnlineProject;
+						statusBar.Panels["CloudUsersInfo"].Visible = Project.ProjectType == ProjectType.DesktopCloud;
 
 						statusBar.Panels["BackgroundTaskSuceededImage"].ToolTipText = Resources.Tools.MainForm_WindowShowBackgroundTasks;
 						statusBar.Panels["BackgroundTaskFaultedImage"].ToolTipText = Resources.Tools.MainForm_WindowShowBackgroundTaskErrors;
@@ -763,7 +763,7 @@ namespace ZenlaNia.Citavi.Shell
 						// is tried.
 						bool result = await TryOpenProject(project);
 
-						if (result == false && project.Type == ProjectType.OnlineProject && AccountUser.CurrentUser != null)
+						if (result == false && project.Type == ProjectType.DesktopCloud && AccountUser.CurrentUser != null)
 						{
 							ReconnectAndOpenCloudProject(project.Key);
 						}
@@ -865,7 +865,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				case "LaunchSendingTaskManager":
 					// Online projects are sent by key, local projects by file location.
-					if (Project.ProjectType == ProjectType.OnlineProject)
+					if (Project.ProjectType == ProjectType.DesktopCloud)
 					{
 						await LaunchCitaviSendAsync(new List<string> { Project.Key }, false);
 					}
@@ -1410,7 +1410,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			try
 			{
-                if (Project.ProjectType == ProjectType.OnlineProject)
+                if (Project.ProjectType == ProjectType.DesktopCloud)
 				{
 					CloudProjectInfo cloudInfo = Project.DesktopProjectConfiguration.CloudProjectInfo;
 					// For cloud projects the connection identifier serves as the project key, both

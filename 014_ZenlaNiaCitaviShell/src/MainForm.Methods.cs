@@ -46,7 +46,7 @@ namespace ZenlaNia.Citavi.Shell
                 await Task.WhenAll(linkedResourceTasks.Select(i => i.AwaitBackgroundTask()));
 
                 // We want to wait until the files is moved if both projects are server projects (because this will take a longer time)
-                if (Project.ProjectType == ProjectType.ServerProject && sourceProject.ProjectType == ProjectType.ServerProject)
+                if (Project.ProjectType == ProjectType.DesktopSqlServer && sourceProject.ProjectType == ProjectType.DesktopSqlServer)
                 {
                     // linkedResources is a deferred query, so each pass re-reads the project's
                     // locations, knowledge items and cover paths. The loop ends once none of them

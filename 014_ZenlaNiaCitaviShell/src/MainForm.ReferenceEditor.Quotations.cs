@@ -165,10 +165,10 @@ namespace ZenlaNia.Citavi.Shell
 							switch (knowledgeItem.KnowledgeItemType)
 							{
 								case KnowledgeItemType.Text:
-								case KnowledgeItemType.DirectCitation:
+								case KnowledgeItemType.Subheading:
 									PreviewControl.CreateKnowledgeItemPdfLink(knowledgeItem, selectedContentType);
 									break;
-								case KnowledgeItemType.Ink:
+								case KnowledgeItemType.File:
 									MessageBox.Show(this, Resources.Strings.SelectionUnsupportedForPdfLinking, ProductName);
 									break;
 							}
@@ -178,10 +178,10 @@ namespace ZenlaNia.Citavi.Shell
 							switch (knowledgeItem.KnowledgeItemType)
 							{
 								case KnowledgeItemType.Text:
-								case KnowledgeItemType.Ink:
+								case KnowledgeItemType.File:
 									PreviewControl.CreateKnowledgeItemPdfLink(knowledgeItem, selectedContentType);
 									break;
-								case KnowledgeItemType.DirectCitation:
+								case KnowledgeItemType.Subheading:
 									// An image selection is accepted for a direct citation only
 									// when it is the reference's abstract or table of contents.
 									if (knowledgeItem == knowledgeItem.Reference.Abstract || knowledgeItem == knowledgeItem.Reference.TableOfContents)
@@ -202,7 +202,7 @@ namespace ZenlaNia.Citavi.Shell
 							switch (knowledgeItem.KnowledgeItemType)
 							{
 								case KnowledgeItemType.Text:
-								case KnowledgeItemType.Ink:
+								case KnowledgeItemType.File:
 									MessageBox.Show(this, Resources.Strings.SelectSingleValueForPdfLink, ProductName);
 									break;
 							}
@@ -215,7 +215,7 @@ namespace ZenlaNia.Citavi.Shell
 							switch (knowledgeItem.KnowledgeItemType)
 							{
 								case KnowledgeItemType.Text:
-								case KnowledgeItemType.DirectCitation:
+								case KnowledgeItemType.Subheading:
 									PreviewControl.CreateKnowledgeItemPdfLink(knowledgeItem, selectedContentType);
 									break;
 								default:

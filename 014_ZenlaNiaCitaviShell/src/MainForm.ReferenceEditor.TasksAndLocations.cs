@@ -457,7 +457,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// Cloud projects use a single-file picker for local links and the save-file style
 				// otherwise; multi-select is still requested.
-				if (Project.ProjectType == ProjectType.Cloud)
+				if (Project.ProjectType == ProjectType.DesktopCloud)
 				{
 					openFileDialog.Style = addAsLocalCloudProjectLink ? CommonLocalFileDialogStyle.OpenSingleFile : CommonLocalFileDialogStyle.SaveFile;
 				}

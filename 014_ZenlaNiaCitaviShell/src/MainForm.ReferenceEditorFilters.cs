@@ -530,7 +530,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Only projects with full write permission accept dropped files. Any other permission
             // ignores the drop without a message.
-            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.WriteAll;
+            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             if (!write)
                 return;
 
@@ -610,7 +610,7 @@ namespace ZenlaNia.Citavi.Shell
 
         void referenceEditorNavigationGrid_DragEnter(object sender, DragEventArgs e)
         {
-            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.WriteAll;
+            var write = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             if (!write)
                 return;
 

@@ -212,7 +212,7 @@ namespace ZenlaNia.Citavi.Shell
             PreviewControl.ShowNoPreview();
 
             location.Address.SetUriStringInternal(originalUrl);
-            location.Address.SetLinkedResourceTypeInternal(LinkedResourceType.InternetAddress);
+            location.Address.SetLinkedResourceTypeInternal(LinkedResourceType.RemoteUri);
             return true;
         }
 

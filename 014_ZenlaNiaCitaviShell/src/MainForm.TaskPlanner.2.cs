@@ -30,7 +30,7 @@ partial class MainForm
 		_taskPlannerInitialized = true;
 		// The Task Planner applies the following permissions:
 		// - The grid is read-only if no permission is granted to edit an attached reference or organization item.  
-		var taskPlannerGridCellActivationAllowed = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+		var taskPlannerGridCellActivationAllowed = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 		// Completed tasks are excluded up front. The query is passed to the collection
 		// constructor.

@@ -46,7 +46,7 @@ namespace ZenlaNia.Citavi.Shell
                 && Project?.DesktopProjectConfiguration?.SqlServerProjectInfo?.IsFullTextSearchEnabled == true
                 && await new Persistence.FullTextManager(Project).HasNotExtractedFullTextsAsync(cancellationToken))
             {
-                if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Contribute)
+                if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
                 {
                     var fullTextExtractionResults = await new Persistence.FullTextManager(Project).FetchFullTextExtractionResultsAsync(cancellationToken);
                     // Only Failed results are retried; other outcomes are left alone.

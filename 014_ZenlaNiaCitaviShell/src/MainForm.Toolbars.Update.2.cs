@@ -341,7 +341,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Only admins get the assign caption and the remove entry. Other users still get the
 			// show and filter actions.
-			var adminPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Admin;
+			var adminPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			// Update 'ShowFieldEditorDialog' Tool Label
 			if (adminPermission)
@@ -468,7 +468,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			try
 			{
-				var adminPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Admin;
+				var adminPermission = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 				// Update 'ShowFieldEditorDialog' Tool Label
 				if (adminPermission)

@@ -20,7 +20,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 // Only the Editing permission counts as editable. Any other resolved permission
                 // leaves the field-editor tool and the Remove command as they were.
-                var projectEditingAllowed = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editing;
+                var projectEditingAllowed = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
                 // The Apply/Remove caption depends on whether the field already holds keywords.
                 // With an empty field only Apply makes sense.

@@ -31,7 +31,7 @@ namespace ZenlaNia.Citavi.Shell
             try
             {
                 //Is the current user allowed to modify the project?
-                bool userIsAllowedToModifyProject = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+                bool userIsAllowedToModifyProject = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
                 // Some cases forward to another command. When they call the single-argument
                 // overload, the original toolbar is not passed on, so the delegated check is
@@ -344,8 +344,8 @@ namespace ZenlaNia.Citavi.Shell
                             // and none may be flagged as an obsolete web collection. Cloud
                             // projects never allow this. An empty selection satisfies All and has
                             // no flagged items, so for non-cloud projects it returns true.
-                            if (Project.ProjectType != ProjectType.Cloud
-                                && fileLocations.All(i => i.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || i.Address.LinkedResourceType == LinkedResourceType.LinkedFile)
+                            if (Project.ProjectType != ProjectType.DesktopCloud
+                                && fileLocations.All(i => i.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || i.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri)
                                 && !fileLocations.Any(i => i.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.ObsoleteWebCollection))) return true;
                             break;
                         }
@@ -376,7 +376,7 @@ namespace ZenlaNia.Citavi.Shell
                                         if (Project.DesktopProjectConfiguration.LicensingType == ProjectLicensingType.Free && Project.References.Count > 100) return false;
                                         return true;
                                     }
-                                case ProjectType.Cloud:
+                                case ProjectType.DesktopCloud:
                                     {
                                         // Cloud projects must also be connected before the licence
                                         // limit is checked.
@@ -1057,7 +1057,7 @@ namespace ZenlaNia.Citavi.Shell
                     case MainFormCommand.FilterByKnowledgeItemsInPublication: { return WordAddInBridge.WordAddInRunning && WordAddInBridge.IsProjectAssigned(Project); }
                     case MainFormCommand.FilterByQuotedReferencesInPublication: { return WordAddInBridge.WordAddInRunning && WordAddInBridge.IsProjectAssigned(Project); }
                     // The missing-file check is not offered for cloud projects.
-                    case MainFormCommand.FilterByReferencesWithMissingFiles: { return Project.ProjectType != ProjectType.Cloud && ActiveWorkspace == MainFormWorkspace.ReferenceEditor && Project.References.Any(); }
+                    case MainFormCommand.FilterByReferencesWithMissingFiles: { return Project.ProjectType != ProjectType.DesktopCloud && ActiveWorkspace == MainFormWorkspace.ReferenceEditor && Project.References.Any(); }
 
                     case MainFormCommand.FilterByReferenceType:
                         {
@@ -1359,8 +1359,8 @@ namespace ZenlaNia.Citavi.Shell
                     case MainFormCommand.MoveFileToProject:
                         {
                             var fileLocations = GetSelectedElectronicLocations();
-                            if (Project.ProjectType != ProjectType.Cloud
-                                && fileLocations.All(i => i.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || i.Address.LinkedResourceType == LinkedResourceType.LinkedFile)
+                            if (Project.ProjectType != ProjectType.DesktopCloud
+                                && fileLocations.All(i => i.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || i.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri)
                                 && !fileLocations.Any(i => i.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.ObsoleteWebCollection))) return true;
                             break;
                         }
@@ -1556,7 +1556,7 @@ namespace ZenlaNia.Citavi.Shell
                         {
                             // This is the only new-location command that does not check write
                             // permission. It depends on cloud file links being allowed.
-                            return CitaviEngine.AllowCloudProjectFileLinks && Project.ProjectType == ProjectType.Cloud;
+                            return CitaviEngine.AllowCloudProjectFileLinks && Project.ProjectType == ProjectType.DesktopCloud;
                         }
 
                     case MainFormCommand.NewKeyword:
@@ -1972,8 +1972,8 @@ namespace ZenlaNia.Citavi.Shell
                                         return fileLocations.Count == 1
                                                && !fileLocations[0].Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.ObsoleteWebCollection)
                                                && ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.AttachmentFile)
-                                               || ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.LinkedFile))
-                                               || ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.LinkedFolder))
+                                               || ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri))
+                                               || ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.RelativeFileUri))
                                                || ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)));
                                     }
                             }
@@ -1985,8 +1985,8 @@ namespace ZenlaNia.Citavi.Shell
                             // regardless of the current selection.
                             return Project.AllLocations.Any(i => !i.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.ObsoleteWebCollection)
                                                                  && ((i.Address.LinkedResourceType == LinkedResourceType.AttachmentFile)
-                                                                 || (i.Address.LinkedResourceType == LinkedResourceType.LinkedFile)
-                                                                 || (i.Address.LinkedResourceType == LinkedResourceType.LinkedFolder)
+                                                                 || (i.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri)
+                                                                 || (i.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)
                                                                  || (i.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)));
                         }
                     case MainFormCommand.ResetFormSettings:
@@ -2126,7 +2126,7 @@ namespace ZenlaNia.Citavi.Shell
                             {
                                 // Cloud sharing needs a live connection, and SQL Server sharing
                                 // needs the database-server licence to be online.
-                                case ProjectType.Cloud: return AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connected;
+                                case ProjectType.DesktopCloud: return AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connected;
                                 case ProjectType.DesktopSqlServer: return !ZenlaNia.Citavi.Licensing.DbServerLicense.IsOffline;
                             }
                             return false;
@@ -2149,8 +2149,8 @@ namespace ZenlaNia.Citavi.Shell
                                         return fileLocations.Count == 1
                                                && !fileLocations[0].Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.ObsoleteWebCollection)
                                                && ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.AttachmentFile)
-                                               || ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.LinkedFile))
-                                               || ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.LinkedFolder)));
+                                               || ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri))
+                                               || ((fileLocations[0].Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)));
                                     }
                             }
                             break;
@@ -2170,7 +2170,7 @@ namespace ZenlaNia.Citavi.Shell
                         }
 
                     // Chat is offered only for cloud projects with more than one member.
-                    case MainFormCommand.ShowChatWindow: { return Project.ProjectType == ProjectType.Cloud && Project.DesktopProjectConfiguration.CloudProjectInfo.UserInfos.Count() > 1; }
+                    case MainFormCommand.ShowChatWindow: { return Project.ProjectType == ProjectType.DesktopCloud && Project.DesktopProjectConfiguration.CloudProjectInfo.UserInfos.Count() > 1; }
                     case MainFormCommand.ShowCurrentCitationStyleInFolder:
                         {
                             if (Project == null) return false;
@@ -2194,7 +2194,7 @@ namespace ZenlaNia.Citavi.Shell
 
                     // The full-text list needs cloud storage, or SQL Server with full-text search
                     // switched on.
-                    case MainFormCommand.ShowFullTextListForm: { return Project.ProjectType == ProjectType.Cloud || (Project.ProjectType == ProjectType.DesktopSqlServer && Project.DesktopProjectConfiguration.SqlServerProjectInfo.IsFullTextSearchEnabled); }
+                    case MainFormCommand.ShowFullTextListForm: { return Project.ProjectType == ProjectType.DesktopCloud || (Project.ProjectType == ProjectType.DesktopSqlServer && Project.DesktopProjectConfiguration.SqlServerProjectInfo.IsFullTextSearchEnabled); }
                     case MainFormCommand.ShowHidePreviewSearchBar: { return ActiveWorkspace == MainFormWorkspace.ReferenceEditor && ActiveRightPaneTab == RightPaneTab.Preview; }
                     case MainFormCommand.ShowHideReferenceEditorCategories: { return ActiveWorkspace == MainFormWorkspace.ReferenceEditor; }
                     case MainFormCommand.ShowHideReferenceEditorKeywords: { return ActiveWorkspace == MainFormWorkspace.ReferenceEditor; }

@@ -36,7 +36,7 @@ namespace ZenlaNia.Citavi.Shell
     private async void HandlePasteCommand()
     {
       // A read-only project accepts no paste of any kind.
-      if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadOnly)
+      if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Read)
         return;
 
       // Clears clone state from earlier pastes before any branch clones entities.
@@ -378,7 +378,7 @@ namespace ZenlaNia.Citavi.Shell
                   {
                     // An image gets the filter's category as its only category. Other thoughts
                     // have it added to their existing categories.
-                    if (thought.KnowledgeItemType == KnowledgeItemType.Image)
+                    if (thought.KnowledgeItemType == KnowledgeItemType.File)
                       thought.Categories.ReplaceBy(new List<Category>() { _knowledgeOrganizerFilterSet.Filters[0].Category });
                     else
                       thought.Categories.Add(_knowledgeOrganizerFilterSet.Filters[0].Category);
@@ -387,7 +387,7 @@ namespace ZenlaNia.Citavi.Shell
                 case KnowledgeItemFilterTypeInternal.Keyword:
                   foreach (KnowledgeItem thought in thoughts)
                   {
-                    if (thought.KnowledgeItemType == KnowledgeItemType.Image)
+                    if (thought.KnowledgeItemType == KnowledgeItemType.File)
                       thought.Keywords.ReplaceBy(new List<Keyword>() { _knowledgeOrganizerFilterSet.Filters[0].Keyword });
                     else
                       thought.Keywords.Add(_knowledgeOrganizerFilterSet.Filters[0].Keyword);

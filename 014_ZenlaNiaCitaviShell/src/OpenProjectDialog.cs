@@ -47,18 +47,18 @@ namespace ZenlaNia.Citavi.Shell
 
         #region Constructors
 
-        internal OpenProjectDialog(Form dialogOwner, ProjectType selectedTab = ProjectType.Local) : base(dialogOwner)
+        internal OpenProjectDialog(Form dialogOwner, ProjectType selectedTab = ProjectType.DesktopSQLite) : base(dialogOwner)
         {
             InitializeComponent();
             switch (selectedTab)
             {
-                case ProjectType.Cloud:
+                case ProjectType.DesktopCloud:
                     mainTabControl.SelectedTab = mainTabControl.Tabs[0];
                     break;
-                case ProjectType.Local:
+                case ProjectType.DesktopSQLite:
                     mainTabControl.SelectedTab = mainTabControl.Tabs[2];
                     break;
-                case ProjectType.DbServer:
+                case ProjectType.DesktopSqlServer:
                     mainTabControl.SelectedTab = mainTabControl.Tabs[1];
                     break;
             }
@@ -161,7 +161,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
                 var projectRoles = new List<KnownProject>();
 
-                foreach (var info in LocalCacheInfo.Instance.LocalProjectCacheInfos.Where(i => i.ProjectType == ProjectType.Cloud))
+                foreach (var info in LocalCacheInfo.Instance.LocalProjectCacheInfos.Where(i => i.ProjectType == ProjectType.DesktopCloud))
                 {
                     projectRoles.Add(new KnownProject(CloudProjectEntry.FromCacheInfo(info)));
                 }
@@ -224,7 +224,7 @@ namespace ZenlaNia.Citavi.Shell
                 foreach (DbServerProjectProxy proxy in projectProxies)
                 {
                     var builder = new CitaviSqlConnectionStringBuilder(Program.Engine.SqlServerInfo.ConnectionString, proxy.Schema);
-                    var kp = new KnownProject(ProjectType.DbServer, builder.ConnectionStringWithSchema);
+                    var kp = new KnownProject(ProjectType.DesktopSqlServer, builder.ConnectionStringWithSchema);
                     kp.Name = proxy.Schema;
                     kp.ColorSchemeIdentifier = proxy.ColorSchemeIdentifier;
                     kp.Description = proxy.Description;
@@ -361,7 +361,7 @@ namespace ZenlaNia.Citavi.Shell
         }
         private void KnownProjectItem_Click(object sender, KnownProject e)
         {
-            if (e.ProjectType == ProjectType.DbServer)
+            if (e.ProjectType == ProjectType.DesktopSqlServer)
             {
                 CitaviSqlConnectionStringBuilder builder = new CitaviSqlConnectionStringBuilder(Program.Engine.SqlServerInfo.ConnectionString);
                 builder.Schema = e.Name;
@@ -399,7 +399,7 @@ namespace ZenlaNia.Citavi.Shell
                 ofd.InitialDirectory = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
                 if (ofd.ShowDialog(DialogOwner) != System.Windows.Forms.DialogResult.OK) return;
                 ConnectionString = ofd.FileName;
-                this.Selected = new KnownProject(ProjectType.Local, ConnectionString);
+                this.Selected = new KnownProject(ProjectType.DesktopSQLite, ConnectionString);
                 DialogResult = DialogResult.OK;
             }
         }

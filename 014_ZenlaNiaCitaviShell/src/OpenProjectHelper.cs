@@ -59,12 +59,12 @@ namespace ZenlaNia.Citavi.Shell
             // SqlServer projects are not created through this path.
             using (var createProjectDialog = new CreateProjectDialogEx(DialogOwner, projectType))
                 if (createProjectDialog.ShowDialog(DialogOwner) == DialogResult.OK &&
-                    createProjectDialog.ProjectType != ProjectType.SqlServer &&
+                    createProjectDialog.ProjectType != ProjectType.DesktopSqlServer &&
                     !string.IsNullOrEmpty(createProjectDialog.ProjectName))
                 {
                     options.ProjectName = createProjectDialog.ProjectName;
                     options.ProjectType = createProjectDialog.ProjectType.Value;
-                    if (createProjectDialog.ProjectType == ProjectType.SQLite)
+                    if (createProjectDialog.ProjectType == ProjectType.DesktopSQLite)
                     {
                         // Only a folder that differs from the default, ignoring case, replaces it;
                         // the same path typed with other casing keeps the default object.
@@ -82,7 +82,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Cloud projects need a logged-in account and free space before anything is created,
             // so nothing is left half-made on the server.
-            if (options.ProjectType == ProjectType.Cloud)
+            if (options.ProjectType == ProjectType.DesktopCloud)
             {
                 if (!CitaviAccount.IsLoggedIn)
                 {
@@ -131,8 +131,8 @@ namespace ZenlaNia.Citavi.Shell
             if(options == null) throw new ArgumentNullException(nameof(options));
             switch (options.ProjectType)
             {
-                case ProjectType.SQLite:
-                case ProjectType.SqlServer:
+                case ProjectType.DesktopSQLite:
+                case ProjectType.DesktopSqlServer:
                     // File and server projects cannot be created without a connection string;
                     // cloud projects need none here.
                     if (string.IsNullOrEmpty(options.ConnectionString)) throw new ArgumentNullException(nameof(options.ConnectionString));
@@ -168,7 +168,7 @@ namespace ZenlaNia.Citavi.Shell
         /// </summary>
         internal void CommunicatePermissions()
         {
-            if (DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Full) return;
+            if (DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite) return;
             var restrictionMessage = string.Empty;
             var context = CommunicatePermissionsContext.Unknown;
             restrictionMessage = DesktopProjectConfiguration.Permissions.RestrictionMessage;
@@ -241,7 +241,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 return new EvaluateProjectTypeResult
                 {
-                    ProjectType = ProjectType.SqlServer,
+                    ProjectType = ProjectType.DesktopSqlServer,
                     ConnectionString = connectionString
                 };
             }
@@ -250,7 +250,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 return new EvaluateProjectTypeResult
                 {
-                    ProjectType = ProjectType.Cloud,
+                    ProjectType = ProjectType.DesktopCloud,
                     ConnectionString = connectionString
                 };
             }
@@ -273,14 +273,14 @@ namespace ZenlaNia.Citavi.Shell
                     case ".ctv6bak":
                         return new EvaluateProjectTypeResult
                         {
-                            ProjectType = ProjectType.SQLite,
+                            ProjectType = ProjectType.DesktopSQLite,
                             FilePath = file.FullName
                         };
                     // Archives are flagged so the SQLite path unpacks them before opening.
                     case ".ctv6archive":
                         return new EvaluateProjectTypeResult
                         {
-                            ProjectType = ProjectType.SQLite,
+                            ProjectType = ProjectType.DesktopSQLite,
                             FilePath = file.FullName,
                             IsArchive = true
                         };
@@ -290,13 +290,13 @@ namespace ZenlaNia.Citavi.Shell
                     case ".ctvdbs6":
                         return new EvaluateProjectTypeResult
                         {
-                            ProjectType = ProjectType.SqlServer,
+                            ProjectType = ProjectType.DesktopSqlServer,
                             FilePath = file.FullName
                         };
                     case ".ctvc6":
                         return new EvaluateProjectTypeResult
                         {
-                            ProjectType = ProjectType.Cloud,
+                            ProjectType = ProjectType.DesktopCloud,
                             FilePath = file.FullName
                         };
                     default:
@@ -387,7 +387,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 if (DesktopProjectConfiguration == null)
                 {
-                    var projectType = CitaviAccount.IsLoggedIn ? ProjectType.Cloud : Program.Engine.HasDbServerConfiguration ? ProjectType.SqlServer : ProjectType.SQLite;
+                    var projectType = CitaviAccount.IsLoggedIn ? ProjectType.DesktopCloud : Program.Engine.HasDbServerConfiguration ? ProjectType.DesktopSqlServer : ProjectType.DesktopSQLite;
                     string connectionString;
                     using (var openCloudProjectDialog = new OpenProjectDialog(DialogOwner, projectType))
                     {
@@ -449,13 +449,13 @@ namespace ZenlaNia.Citavi.Shell
             if(DesktopProjectConfiguration != configuration) DesktopProjectConfiguration = configuration;
             switch (configuration.ProjectType)
             {
-                case ProjectType.Cloud:
+                case ProjectType.DesktopCloud:
                     await OpenCloudProjectAsync(cancellationToken);
                     break;
-                case ProjectType.SQLite:
+                case ProjectType.DesktopSQLite:
                     await OpenSqliteProjectAsync(cancellationToken);
                     break;
-                case ProjectType.SqlServer:
+                case ProjectType.DesktopSqlServer:
                     await OpenSqlServerProjectAsync(cancellationToken);
                     break;
                 default:
@@ -534,15 +534,15 @@ namespace ZenlaNia.Citavi.Shell
             string connectionString;
             switch (projectType)
             {
-                case ProjectType.SQLite:
-                    using (var openDbServerProjectDialog = new OpenProjectDialog(DialogOwner, ProjectType.SQLite))
+                case ProjectType.DesktopSQLite:
+                    using (var openDbServerProjectDialog = new OpenProjectDialog(DialogOwner, ProjectType.DesktopSQLite))
                         if (openDbServerProjectDialog.ShowDialog(DialogOwner) == DialogResult.OK)
                             connectionString = openDbServerProjectDialog.ConnectionString;
                         else
                             return;
                     break;
                 
-                case ProjectType.Cloud:
+                case ProjectType.DesktopCloud:
                     // Offline, no login is attempted and the dialog opens as is; online, a cached
                     // token is tried before asking the user.
                     if (!CitaviAccount.IsLoggedIn && NetworkInformation.IsNetworkAvailable)
@@ -567,14 +567,14 @@ namespace ZenlaNia.Citavi.Shell
                         }
                     }
 
-                    using (var openCloudProjectDialog = new OpenProjectDialog(DialogOwner, ProjectType.Cloud))
+                    using (var openCloudProjectDialog = new OpenProjectDialog(DialogOwner, ProjectType.DesktopCloud))
                         if (openCloudProjectDialog.ShowDialog(DialogOwner) == DialogResult.OK)
                             connectionString = openCloudProjectDialog.ConnectionString;
                         else
                             return;
                     break;
                 
-                case ProjectType.SqlServer:
+                case ProjectType.DesktopSqlServer:
                     // Without server settings the user is asked for them first; closing that
                     // dialog without settings ends the open.
                     if (Program.Engine.SqlServerInfo == null)
@@ -584,7 +584,7 @@ namespace ZenlaNia.Citavi.Shell
                             return;
                     }
 
-                    using (var openDbServerProjectDialog = new OpenProjectDialog(DialogOwner, ProjectType.SqlServer))
+                    using (var openDbServerProjectDialog = new OpenProjectDialog(DialogOwner, ProjectType.DesktopSqlServer))
                         if (openDbServerProjectDialog.ShowDialog(DialogOwner) == DialogResult.OK)
                             connectionString = openDbServerProjectDialog.ConnectionString;
                         else
@@ -608,13 +608,13 @@ namespace ZenlaNia.Citavi.Shell
 
             switch (evaluationResult.ProjectType)
             {
-                case ProjectType.Cloud:
+                case ProjectType.DesktopCloud:
                     await OpenCloudProjectConfigurationAsync(evaluationResult, cancellationToken);
                     break;
-                case ProjectType.SQLite:
+                case ProjectType.DesktopSQLite:
                     await OpenSqliteProjectConfigurationAsync(evaluationResult, cancellationToken, openingDemoProject);
                     break;
-                case ProjectType.SqlServer:
+                case ProjectType.DesktopSqlServer:
                     await OpenSqlServerProjectConfigurationAsync(evaluationResult, cancellationToken);
                     break;
                 default:
@@ -783,7 +783,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
             }
 
-            DesktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.Cloud, evaluationResult.ConnectionString, cancellationToken);
+            DesktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.DesktopCloud, evaluationResult.ConnectionString, cancellationToken);
         }
 
         private async Task OpenSqlServerProjectAsync(CancellationToken cancellationToken)
@@ -946,7 +946,7 @@ namespace ZenlaNia.Citavi.Shell
                 evaluationResult.ConnectionString = builder.ToString(true);
             }
 
-            DesktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.SqlServer, evaluationResult.ConnectionString, cancellationToken);
+            DesktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.DesktopSqlServer, evaluationResult.ConnectionString, cancellationToken);
         }
 
         /// <summary>
@@ -966,11 +966,11 @@ namespace ZenlaNia.Citavi.Shell
             DesktopProjectConfiguration desktopProjectConfiguration;
             if (openingDemoProject)
             {
-                desktopProjectConfiguration = await DesktopProjectConfiguration.OpenDemoProjectAsync(Program.Engine, ProjectType.SQLite, evaluationResult.FilePath, cancellationToken);
+                desktopProjectConfiguration = await DesktopProjectConfiguration.OpenDemoProjectAsync(Program.Engine, ProjectType.DesktopSQLite, evaluationResult.FilePath, cancellationToken);
             }
             else
             {
-                desktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.SQLite, evaluationResult.FilePath, cancellationToken);
+                desktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.DesktopSQLite, evaluationResult.FilePath, cancellationToken);
             }
 
             if (desktopProjectConfiguration.SQLiteProjectInfo.HasInvalidMacFilePath)
@@ -1092,7 +1092,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 // Conversion to the current version writes to the file, so anything short of full
                 // permission is refused with the restriction reason.
-                if (desktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Full)
+                if (desktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
                 {
                     using (var messageBox = new CitaviMessageBox(DialogOwner))
                     {

@@ -247,13 +247,13 @@ namespace ZenlaNia.Citavi.Shell
          {
             // Both prompts need a project with read-write access; Refresh repaints the dialog
             // after each message box closes.
-            if (_showBibTeXKeyMessageBox && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWriteAccess)
+            if (_showBibTeXKeyMessageBox && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
             {
                ShowBibTeXMessageBox();
                Refresh();
             }
 
-            if (_showCitationKeyMessageBox && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWriteAccess)
+            if (_showCitationKeyMessageBox && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
             {
                ShowCitationKeyMessageBox();
                Refresh();

@@ -485,7 +485,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// In a read-only project, invisible annotations are removed from the locations
 				// before writing back into the original files.
-				if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadOnly && exportInfo.ExportToSameFile)
+				if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Read && exportInfo.ExportToSameFile)
 					files.ForEach(pair => pair.Key.RemoveInvisibleAnnotations());
 
 				_backgroundTask = new PdfExportBackgroundTask(exportInfo, new(), this.Project);

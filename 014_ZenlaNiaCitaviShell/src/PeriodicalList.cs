@@ -268,7 +268,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Tools that change data are hidden for non-editors. UpdateToolbars also keeps them
             // disabled, since a shortcut could still reach them.
-            var isEditor = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editor;
+            var isEditor = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             this.toolbarsManager.BeginUpdate();
 
@@ -649,7 +649,7 @@ namespace ZenlaNia.Citavi.Shell
 
         protected override void UpdateToolbars()
         {
-            bool isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editor;
+            bool isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             try
             {
@@ -817,7 +817,7 @@ namespace ZenlaNia.Citavi.Shell
                     return;
                 }
 
-                var isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editor;
+                var isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
                 var dragDropHelper = e.Data.GetData(typeof(CitaviEntityDragDropHelper)) as CitaviEntityDragDropHelper;
                 var isThisProject = dragDropHelper.GetProject() == this.Project;
 
@@ -921,7 +921,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Non-editors get no shell drag image; DragOver and DragDrop refuse the drop for them
             // on their own.
-            if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Editor)
+            if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
                 return;
 
             // Show the drag image
@@ -956,7 +956,7 @@ namespace ZenlaNia.Citavi.Shell
                 return;
             }
 
-            var isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editor;
+            var isEditor = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             var dragDropHelper = e.Data.GetData(typeof(CitaviEntityDragDropHelper)) as CitaviEntityDragDropHelper;
             var isThisProject = dragDropHelper.GetProject() == this.Project;
 

@@ -698,7 +698,7 @@ namespace ZenlaNia.Citavi.Shell
 
 											case ImportFieldType.QuotationImage:
 												{
-													var quotation = new KnowledgeItem(reference, KnowledgeItemType.Image);
+													var quotation = new KnowledgeItem(reference, KnowledgeItemType.File);
 													var image = pipeData.GetImage();
 													if (image == null) return;
 													MainThreadContext.Post(s =>
@@ -1500,7 +1500,7 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						return false;
 					}
-					if (Program.ActiveProjectShell != null && Program.ActiveProjectShell.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Write)
+					if (Program.ActiveProjectShell != null && Program.ActiveProjectShell.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 					{
 						MainThreadContext.Send(s =>
 						{

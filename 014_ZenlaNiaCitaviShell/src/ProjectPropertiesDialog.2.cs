@@ -64,7 +64,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Without full control, the description is read-only and unused items cannot be
 			// deleted. ChangeColorScheme applies the same rule to the description's colour.
-			bool CanChangeProject = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.FullControl;
+			bool CanChangeProject = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!CanChangeProject)
 			{
 				descriptionEditor.ReadOnly = true;
@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch (Project.ProjectType)
 			{
-				case ProjectType.Desktop:
+				case ProjectType.DesktopSQLite:
 					RefreshFileSize();
 					Project.Addresses.RefreshAttachmentsFolderPath();
 
@@ -93,7 +93,7 @@ namespace ZenlaNia.Citavi.Shell
 					fileNameEditor.Text = Project.DesktopProjectConfiguration.ConnectionIdentifier;
 					break;
 
-				case ProjectType.SqlServer:
+				case ProjectType.DesktopSqlServer:
 					fileSizeLabel.Visible = false;
 					fileSizeEditor.Visible = false;
 					showInExplorerLabel.Visible = false;
@@ -118,7 +118,7 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 				// Cloud projects have no database file or path settings; only the Attachments tab
 				// is shown.
-				case ProjectType.WebAPI:
+				case ProjectType.DesktopCloud:
 					mainTabControl.Tabs["Database"].Visible = false;
 					mainTabControl.Tabs["Paths"].Visible = false;
 					mainTabControl.Tabs["Attachments"].Visible = true;
@@ -155,7 +155,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Converting and refreshing paths need the same full control as editing the
 			// description.
-			bool CanRefreshPathts = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.FullControl;
+			bool CanRefreshPathts = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!CanRefreshPathts)
 			{
 				convertPathsButton.Enabled = false;
@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Cloud key, database and data-center fields are filled only for cloud projects. This
 			// must follow InitializeComponent, which creates the controls.
-			if (Project.ProjectType == ProjectType.WebAPI)
+			if (Project.ProjectType == ProjectType.DesktopCloud)
 			{
 				projectKeyEditor.Visible = true;
 				projectKeyLabel.Visible = true;
@@ -230,16 +230,16 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private bool CanConvertToUtc()
 		{
-			if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.FullControl)
+			if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 				return false;
 
 			switch (Project.ProjectType)
 			{
-				case ProjectType.WebAPI:
+				case ProjectType.DesktopCloud:
 					if (Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.Administrator)
 						return false;
 					break;
-				case ProjectType.SqlServer:
+				case ProjectType.DesktopSqlServer:
 					if (Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.ProjectOwner)
 						return false;
 					break;
@@ -345,7 +345,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Previews of file-linked library locations are closed before the move so the files
 			// are not held open while the task runs.
-			Program.ClosePreviewTemporarily(Project.AllLocations.Where(location => location.LocationType == LocationType.Library && location.Address.LinkedResourceType == LinkedResourceType.File));
+			Program.ClosePreviewTemporarily(Project.AllLocations.Where(location => location.LocationType == LocationType.Library && location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile));
 			new ChangeAttachmentsFolderPathTask(Project, source).Start();
 
 			// The tab is rebuilt right after the task starts so it shows the new path.
@@ -362,7 +362,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// The description gets the read-only colour under the same permission rule that makes
 			// it read-only in OnLoad.
-			if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.FullControl)
+			if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 			{
 				descriptionEditor.BackColor = colorScheme.ReadOnly;
 			}
@@ -370,12 +370,12 @@ namespace ZenlaNia.Citavi.Shell
 			#region Path and path variable handling
 			switch (Project.ProjectType)
 			{
-				case ProjectType.Desktop:
-				case ProjectType.WebAPI:
+				case ProjectType.DesktopSQLite:
+				case ProjectType.DesktopCloud:
 					break;
 				// Only SQL Server projects show the attachments path as read-only, matching
 				// OnLoad.
-				case ProjectType.SqlServer:
+				case ProjectType.DesktopSqlServer:
 					attachmentsFolderPathEditor.BackColor = colorScheme.ReadOnly;
 					break;
 				default:
@@ -570,7 +570,7 @@ namespace ZenlaNia.Citavi.Shell
 				attachmentsFolderPathSafeShowInExplorerLabel.Visible = true;
 
 				// Resetting to the default folder is offered for desktop projects only.
-				resetAttachmentsFolderPathButton.Visible = Project.ProjectType == ProjectType.Desktop;
+				resetAttachmentsFolderPathButton.Visible = Project.ProjectType == ProjectType.DesktopSQLite;
 
 				refreshPathsButton.Visible = true;
 			}
@@ -582,11 +582,11 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					switch (Project.ProjectType)
 					{
-						case ProjectType.Desktop:
-						case ProjectType.WebAPI:
+						case ProjectType.DesktopSQLite:
+						case ProjectType.DesktopCloud:
 							attachmentsFolderPathShowInExplorerLabel.Text = ControlTexts.ProjectPropertiesDialog_DefaultAttachmentsFolderPath_Local.FormatString(Project.Addresses.AttachmentsFolderPath);
 							break;
-						case ProjectType.SqlServer:
+						case ProjectType.DesktopSqlServer:
 							attachmentsFolderPathShowInExplorerLabel.Text = ControlTexts.ProjectPropertiesDialog_DefaultAttachmentsFolderPath_DbServer.FormatString(Project.Addresses.AttachmentsFolderPath);
 							break;
 						default:
@@ -597,7 +597,7 @@ namespace ZenlaNia.Citavi.Shell
 				else
 				{
 					attachmentsFolderPathShowInExplorerLabel.Text = Project.Addresses.AttachmentsFolderPath;
-					resetAttachmentsFolderPathButton.Visible = Project.ProjectType == ProjectType.Desktop;
+					resetAttachmentsFolderPathButton.Visible = Project.ProjectType == ProjectType.DesktopSQLite;
 				}
 
 				attachmentsFolderPathShowInExplorerLabel.Visible = true;

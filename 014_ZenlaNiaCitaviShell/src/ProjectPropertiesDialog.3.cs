@@ -139,18 +139,18 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				default:
 					// Locations / Electronic locations / Files
-					subNode.Nodes.Add("Attachments", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Attachments, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.Attachment).Count()));
+					subNode.Nodes.Add("Attachments", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Attachments, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.AttachmentFile).Count()));
 					// Locations / Electronic locations / Absolute or relavtive files
-					subNode.Nodes.Add("AbsoluteOrRelativeFiles", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Files, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && (l.Address.LinkedResourceType == LinkedResourceType.AbsoluteFile || l.Address.LinkedResourceType == LinkedResourceType.RelativeFile)).Count()));
+					subNode.Nodes.Add("AbsoluteOrRelativeFiles", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Files, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && (l.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || l.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)).Count()));
 					// Locations / Electronic locations / URLs
 					subNode.Nodes.Add("RemoteUri", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_URLs, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.RemoteUri).Count()));
 					// Locations / Electronic locations / Other
 					subNode.Nodes.Add("NotAnUriOrEmpty", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Other, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.Empty).Count()));
 					break;
 
-				case ProjectType.CloudProject:
+				case ProjectType.DesktopCloud:
 					// Locations / Electronic locations / Attachments
-					subNode.Nodes.Add("AttachmentsRemote", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Attachments, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.CloudAttachment).Count()));
+					subNode.Nodes.Add("AttachmentsRemote", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Attachments, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote).Count()));
 
 					// Locations / Electronic locations / URLs
 					subNode.Nodes.Add("RemoteUri", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_URLs, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.RemoteUri).Count()));
@@ -215,10 +215,10 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				switch (Project.ProjectType)
 				{
-					case ProjectType.SqLite:
+					case ProjectType.DesktopSQLite:
 						attachmentsFolderPathShowInExplorerLabel.Text = ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_DefaultAttachmentsFolderPath_Local.FormatString(Project.Addresses.DefaultAttachmentsFolderPath);
 						break;
-					case ProjectType.DbServer:
+					case ProjectType.DesktopSqlServer:
 						attachmentsFolderPathShowInExplorerLabel.Text = ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_DefaultAttachmentsFolderPath_DbServer.FormatString(Project.Addresses.DefaultAttachmentsFolderPath);
 						break;
 					default:
@@ -337,7 +337,7 @@ namespace ZenlaNia.Citavi.Shell
 				applyButton.Visible = true;
 			}
 
-			if(Project.ProjectType == ProjectType.CloudProject)
+			if(Project.ProjectType == ProjectType.DesktopCloud)
             {
 				// Caching cloud attachments needs a live connection, so the button follows the
 				// current connectivity state on every GUI refresh.

@@ -322,7 +322,7 @@ namespace ZenlaNia.Citavi.Shell
 			// before the user is asked.
 			switch (Project.ProjectType)
 			{
-				case ProjectType.Local:
+				case ProjectType.DesktopSQLite:
 					messageText = Strings.ResetAttachmentsFolderPath_Local;
 					break;
 				default:
@@ -336,7 +336,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch (Project.ProjectType)
 			{
-				case ProjectType.Local:
+				case ProjectType.DesktopSQLite:
 					attachmentsFolderPathShowInExplorerLabel.Text = StringUtility.FormatString(ControlTexts.ProjectPropertiesDialog_DefaultAttachmentsFolderPath_Local, Project.Addresses.DefaultAttachmentsFolderPath);
 					break;
 				default:

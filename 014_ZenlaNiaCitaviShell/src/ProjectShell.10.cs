@@ -51,7 +51,7 @@ namespace ZenlaNia.Citavi.Shell
 					// Project types not listed here leave the flag false, so nothing is saved.
 					switch (projectType)
 					{
-						case ProjectType.Local:
+						case ProjectType.DesktopSQLite:
 						case ProjectType.DesktopCloud:
 							updateLocalRepository = true;
 							break;
@@ -145,7 +145,7 @@ namespace ZenlaNia.Citavi.Shell
 				if (options?.AwaitSaving ?? false)
 				{
 					// A backup is requested only for local projects, and only on the awaited path.
-					CreateBackup = Project.ProjectType == ProjectType.Local;
+					CreateBackup = Project.ProjectType == ProjectType.DesktopSQLite;
 					desktopDatabaseSaveOptions.RetryIfFaulted = true;
 					await Project.SaveAsync(desktopDatabaseSaveOptions, cancellationTokenSource.Token);
 

@@ -30,7 +30,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 switch (_project.ProjectType)
                 {
-                    case ProjectType.SqlServer:
+                    case ProjectType.DesktopSqlServer:
                         var builder = new CitaviSqlConnectionStringBuilder(_project.DesktopProjectConfiguration.ConnectionString);
                         var pwAction = builder.Impersonate || AdminSettings.DisableDbServerKnownProjectsPassword
                             ? PasswordHandling.DoNeverSave
@@ -124,14 +124,14 @@ namespace ZenlaNia.Citavi.Shell
         internal async Task<bool> StartConvertToUtcAsync(Form dialogOwner, bool showManualInstructions, bool ignoreTimespan = false)
         {
             // Only projects not yet in UTC, and only when permission resolved to Allowed.
-            if (!Project.ProjectSettings.IsUtc && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Allowed)
+            if (!Project.ProjectSettings.IsUtc && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
             {
                 switch (Project.ProjectType)
                 {
                     // Cloud projects need the project administrator role and SQL Server projects
                     // need the project manager role. Any other project type goes on to the prompt.
-                    case ProjectType.CloudProject when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.ProjectAdministrator:
-                    case ProjectType.SqlServer when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.ProjectManager:
+                    case ProjectType.DesktopCloud when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.ProjectAdministrator:
+                    case ProjectType.DesktopSqlServer when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.ProjectManager:
                         return false;
                 }
 
@@ -369,7 +369,7 @@ namespace ZenlaNia.Citavi.Shell
                                 // unreachable server. Which of the two succeeds decides which
                                 // message is shown.
                                 DesktopProjectConfiguration configuration =
-                                    await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.SqlServer, Project.DesktopProjectConfiguration.ConnectionString);
+                                    await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.DesktopSqlServer, Project.DesktopProjectConfiguration.ConnectionString);
 
                                 if (configuration.SqlServerProjectInfo.Success)
                                 {
@@ -424,7 +424,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Cloud projects are not saved here. Others are saved immediately without any dialogs,
             // because nobody can answer one during shutdown.
-            if (Project != null && !Project.IsDisposed && Project.ProjectType != ProjectType.CloudProject)
+            if (Project != null && !Project.IsDisposed && Project.ProjectType != ProjectType.DesktopCloud)
             {
                 var options = new ProjectShellSaveOptions()
                 {

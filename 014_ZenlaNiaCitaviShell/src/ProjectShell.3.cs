@@ -81,13 +81,13 @@ namespace ZenlaNia.Citavi.Shell
 						// with details, and a null error gets the plain generic text.
 						var message = Project.ProjectType switch
 						{
-							ProjectType.OnlineProject => result.Error is not SqlException ? result.Error == null ? Strings.SaveFileUnknownError : Strings.SaveFileUnknownError_WithDetails.FormatString(result.Message) : result.Message,
-							ProjectType.LocalProject => !File.Exists(Project.DesktopProjectConfiguration.ConnectionIdentifier)
+							ProjectType.DesktopSqlServer => result.Error is not SqlException ? result.Error == null ? Strings.SaveFileUnknownError : Strings.SaveFileUnknownError_WithDetails.FormatString(result.Message) : result.Message,
+							ProjectType.DesktopSQLite => !File.Exists(Project.DesktopProjectConfiguration.ConnectionIdentifier)
 								? Strings.ProjectFileNotExist.FormatString(Project.DesktopProjectConfiguration.ConnectionIdentifier)
 								: result.Error is not SQLiteException sqliteException ? result.Error == null ? Strings.SaveFileUnknownError : Strings.SaveFileUnknownError_WithDetails.FormatString(result.Message) : SQLiteExceptionUtility.GetExtendedMessage((SQLiteErrorCode)sqliteException.ErrorCode),
 
 							// In CitaviCloud-Projekten existiert kein lokales Zielverzeichnis im DesktopProject.
-							ProjectType.CitaviCloudProject => result.Error == null ? Strings.SaveFileUnknownError : result.Error.Message,
+							ProjectType.DesktopCloud => result.Error == null ? Strings.SaveFileUnknownError : result.Error.Message,
 							_ => throw new ProjectTypeNotImplementedException(),
 						};
 
@@ -253,7 +253,7 @@ namespace ZenlaNia.Citavi.Shell
 										targetControl = form.GetControlForProperty(property as KnowledgeItemPropertyDescriptor);
 									}
 									break;
-								case KnowledgeItemType.Headline:
+								case KnowledgeItemType.Subheading:
 									// Headlines get no control focus, and only this branch passes
 									// dialogOwner through.
 									ShowKnowledgeItemFormForExistingItem(dialogOwner, knowledgeItem);
@@ -359,7 +359,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		public async Task ShowPreviewSearch(Location location, ZenlaNia.Citavi.Search.Query query, bool fullScreen)
 		{
-			if (Project.ProjectType == ProjectType.CitaviCloudProject)
+			if (Project.ProjectType == ProjectType.DesktopCloud)
 			{
 				//If we open a cloud project via ProjectFilebased without local mode, we cannot be sure that the pdf is cached yet.
 				#region locationAwaitCaching
@@ -542,7 +542,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (knowledgeItem == null)
 				throw new ArgumentNullException(nameof(knowledgeItem));
 			// Headlines cannot take categories. The message calls them "Subheading".
-			if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Headline)
+			if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Subheading)
 				throw new ArgumentException("Categories cannot be assigned to knowledge items of type Subheading.");
 
 			// An existing form for this knowledge item is only activated, even if asDialog is
@@ -577,12 +577,12 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (knowledgeItem == null)
 				throw new ArgumentNullException(nameof(knowledgeItem));
-			if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Headline)
+			if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Subheading)
 				throw new ArgumentException("Groups cannot be applied to knowledge items of type Subheading.");
 
 			// Assigning groups needs a writable project. Read-only projects throw
 			// ProjectReadOnlyException before any form opens.
-			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Writeable;
+			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!projectIsWriteable)
 				throw new ProjectReadOnlyException();
 
@@ -614,7 +614,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <returns></returns>
 		public ApplyGroupsForm ShowApplyGroupsForm(Reference reference)
 		{
-			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Writeable;
+			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!projectIsWriteable)
 				throw new ProjectReadOnlyException();
 
@@ -641,11 +641,11 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (knowledgeItem == null)
 				throw new ArgumentNullException(nameof(knowledgeItem));
-			if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Headline)
+			if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Subheading)
 				throw new ArgumentException("Keywords cannot be applied to knowledge items of type Subheading.");
 
 			// Same check as for groups: keyword changes need a writable project.
-			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Writeable;
+			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!projectIsWriteable)
 				throw new ProjectReadOnlyException();
 
@@ -678,7 +678,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <returns></returns>
 		public ApplyKeywordsForm ShowApplyKeywordsForm(Reference reference)
 		{
-			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Writeable;
+			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!projectIsWriteable)
 				throw new ProjectReadOnlyException();
 
@@ -732,7 +732,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <param name="reference"></param>
 		public void ShowBibTeXKeyDialog(ProjectShellForm dialogOwner, Reference reference)
 		{
-			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Writeable;
+			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!projectIsWriteable)
 				throw new ProjectReadOnlyException();
 
@@ -798,7 +798,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <param name="reference"></param>
 		public void ShowCitationKeyDialog(ProjectShellForm dialogOwner, Reference reference)
 		{
-			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Writeable;
+			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!projectIsWriteable)
 				throw new ProjectReadOnlyException();
 
@@ -823,7 +823,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <param name="dialogOwner"></param>
 		public void ShowCitationKeyConfigurationDialog(ProjectShellForm dialogOwner)
 		{
-			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Writeable;
+			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!projectIsWriteable)
 				throw new ProjectReadOnlyException();
 
@@ -929,9 +929,9 @@ namespace ZenlaNia.Citavi.Shell
 		/// <param name="knowledgeItemType"></param>
 		/// <param name="quotationType"></param>
 		/// <returns></returns>
-		public List<Reference> ShowChooseReferenceDialog(ProjectShellForm dialogOwner, ChooseReferenceContext context, KnowledgeItemType knowledgeItemType = KnowledgeItemType.Text, QuotationType quotationType = QuotationType.Default)
+		public List<Reference> ShowChooseReferenceDialog(ProjectShellForm dialogOwner, ChooseReferenceContext context, KnowledgeItemType knowledgeItemType = KnowledgeItemType.Text, QuotationType quotationType = QuotationType.None)
 		{
-			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Writeable;
+			var projectIsWriteable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!projectIsWriteable)
 				throw new ProjectReadOnlyException();
 

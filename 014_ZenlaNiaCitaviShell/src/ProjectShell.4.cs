@@ -74,7 +74,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Editing custom fields needs write access; a read-only project throws, so callers
             // must handle ProjectReadOnlyException.
-            var canEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadAndWrite;
+            var canEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             if (!canEdit) throw new ProjectReadOnlyException();
 
             using (var dialog = new CustomFieldDialog(this, property))
@@ -534,7 +534,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Every ShowImportForm overload passes through here, so all of them throw on a
             // read-only project.
-            var canEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadAndWrite;
+            var canEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             if (!canEdit) throw new ProjectReadOnlyException();
 
             // The import form is reused while alive; a new one is made only when none exists or
@@ -583,7 +583,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // The permission check runs before the open-wizard check, so a read-only project
             // throws even when a wizard is already open.
-            var canEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadAndWrite;
+            var canEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             if (!canEdit) throw new ProjectReadOnlyException();
 
             // Silently does nothing if an import wizard is already open from here or from a direct

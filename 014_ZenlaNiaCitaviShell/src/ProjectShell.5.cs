@@ -28,7 +28,7 @@ namespace ZenlaNia.Citavi.Shell
             // Headings are edited only through a modal input box, never through an editor form.
             // Without an owner there is no window to parent the box to, so nothing is shown and
             // null is returned.
-            if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Heading)
+            if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Subheading)
             {
                 if (dialogOwner == null)
                 {
@@ -64,7 +64,7 @@ namespace ZenlaNia.Citavi.Shell
                 {
                     ProjectShellForm form;
 
-                    if (knowledgeItem.KnowledgeItemType != KnowledgeItemType.Attachment)
+                    if (knowledgeItem.KnowledgeItemType != KnowledgeItemType.File)
                     {
                         form = new KnowledgeItemTextForm(knowledgeItem, this, null, null, null, null, KnowledgeItemFormInheritType.None);
                     }
@@ -113,7 +113,7 @@ namespace ZenlaNia.Citavi.Shell
                 return null;
             }
 
-            if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Heading)
+            if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Subheading)
             {
                 using (var headingDialog = new InputBox(inplaceEditorParent.ProjectShellForm))
                 {
@@ -139,7 +139,7 @@ namespace ZenlaNia.Citavi.Shell
                 var activeForm = (ProjectShellForm)_openForms.OfType<ICitaviEntityDataForm>().Where(form => form != null && form.OriginalEntity == knowledgeItem && form.Property == null).FirstOrDefault();
                 if (activeForm == null)
                 { 
-                    if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Attachment)
+                    if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.File)
                     {
                         activeForm = new KnowledgeItemFileForm(knowledgeItem, this, null, null, null, null, KnowledgeItemFormInheritType.None);
 
@@ -200,7 +200,7 @@ namespace ZenlaNia.Citavi.Shell
 
             ProjectShellForm activeForm;
 
-            if (knowledgeItem.KnowledgeItemType != KnowledgeItemType.Attachment)
+            if (knowledgeItem.KnowledgeItemType != KnowledgeItemType.File)
             {
                 activeForm = new KnowledgeItemTextForm(knowledgeItem, this, annotation, sources);
             }
@@ -223,9 +223,9 @@ namespace ZenlaNia.Citavi.Shell
         /// </summary>
         public ProjectShellForm ShowKnowledgeItemFormForNewThought(KnowledgeItemType knowledgeItemType, KnowledgeItem inheritFromKnowledgeItem = null, Category inheritCategory = null, Keyword inheritKeyword = null, Group inheritGroup = null, KnowledgeItemFormInheritType inheritType = KnowledgeItemFormInheritType.None)
         {
-            if (knowledgeItemType == KnowledgeItemType.Heading)
+            if (knowledgeItemType == KnowledgeItemType.Subheading)
             {
-                knowledgeItemType = KnowledgeItemType.DirectQuote;
+                knowledgeItemType = KnowledgeItemType.Text;
             }
 
             var knowledgeItem = new KnowledgeItem(Project, knowledgeItemType);
@@ -256,7 +256,7 @@ namespace ZenlaNia.Citavi.Shell
 
             ProjectShellForm activeForm;
 
-            if (knowledgeItem.KnowledgeItemType != KnowledgeItemType.Attachment)
+            if (knowledgeItem.KnowledgeItemType != KnowledgeItemType.File)
             {
                 activeForm = new KnowledgeItemTextForm(knowledgeItem, this, inheritFromKnowledgeItem, inheritCategory, inheritKeyword, inheritGroup, inheritType);
             }
@@ -277,21 +277,21 @@ namespace ZenlaNia.Citavi.Shell
         /// quotation editor can hold: a heading becomes DirectQuote and Thoughts becomes
         /// DirectCitation.
         /// </summary>
-        public ProjectShellForm ShowKnowledgeItemFormForNewQuotation(ProjectShellForm dialogOwner, Reference parentReference, KnowledgeItemType knowledgeItemType = KnowledgeItemType.DirectQuote, QuotationType quotationType = QuotationType.DirectCitation, KnowledgeItem inheritFromKnowledgeItem = null, Category inheritCategory = null, Keyword inheritKeyword = null, Group inheritGroup = null, KnowledgeItemFormInheritType inheritType = KnowledgeItemFormInheritType.None)
+        public ProjectShellForm ShowKnowledgeItemFormForNewQuotation(ProjectShellForm dialogOwner, Reference parentReference, KnowledgeItemType knowledgeItemType = KnowledgeItemType.Text, QuotationType quotationType = QuotationType.DirectQuotation, KnowledgeItem inheritFromKnowledgeItem = null, Category inheritCategory = null, Keyword inheritKeyword = null, Group inheritGroup = null, KnowledgeItemFormInheritType inheritType = KnowledgeItemFormInheritType.None)
         {
             if (quotationType == QuotationType.Highlight)
             {
                 throw new ArgumentException("KnowledgeItems with QuotationType.Highlight cannot be edited.");
             }
 
-            if (knowledgeItemType == KnowledgeItemType.Heading)
+            if (knowledgeItemType == KnowledgeItemType.Subheading)
             {
-                knowledgeItemType = KnowledgeItemType.DirectQuote;
+                knowledgeItemType = KnowledgeItemType.Text;
             }
 
-            if (quotationType == QuotationType.Thoughts)
+            if (quotationType == QuotationType.Comment)
             {
-                quotationType = QuotationType.DirectCitation;
+                quotationType = QuotationType.DirectQuotation;
             }
 
             // Without a parent reference the user must pick one. Cancel or an empty selection
@@ -309,7 +309,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Attachments are built from their item type. Every other kind is built from the
             // quotation type, so knowledgeItemType only matters here when it is Attachment.
-            var knowledgeItem = knowledgeItemType == KnowledgeItemType.Attachment ? new KnowledgeItem(parentReference, knowledgeItemType) : new KnowledgeItem(parentReference, quotationType);
+            var knowledgeItem = knowledgeItemType == KnowledgeItemType.File ? new KnowledgeItem(parentReference, knowledgeItemType) : new KnowledgeItem(parentReference, quotationType);
             switch (inheritType)
             {
                 case KnowledgeItemFormInheritType.ActiveCategory: if (inheritCategory != null) { knowledgeItem.Categories.Add(inheritCategory); } break;
@@ -333,7 +333,7 @@ namespace ZenlaNia.Citavi.Shell
 
             ProjectShellForm activeForm;
 
-            if (knowledgeItem.KnowledgeItemType != KnowledgeItemType.Attachment)
+            if (knowledgeItem.KnowledgeItemType != KnowledgeItemType.File)
             {
                 activeForm = new KnowledgeItemTextForm(knowledgeItem, this, inheritFromKnowledgeItem, inheritCategory, inheritKeyword, inheritGroup, inheritType);
             }
@@ -436,7 +436,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 // Choosing a reference for a location passes the DirectQuote and Thoughts types
                 // only as context for the chooser dialog. No knowledge item is created.
-                var selectedReferences = ShowChooseReferenceDialog(dialogOwner, ChooseReferenceContext.AssignLocationToReference, KnowledgeItemType.DirectQuote, QuotationType.Thoughts);
+                var selectedReferences = ShowChooseReferenceDialog(dialogOwner, ChooseReferenceContext.AssignLocationToReference, KnowledgeItemType.Text, QuotationType.Comment);
                 if (selectedReferences == null || !selectedReferences.Any())
                 {
                     return null;
@@ -461,7 +461,7 @@ namespace ZenlaNia.Citavi.Shell
 
             if (parentReference == null)
             {
-                var selectedReferences = ShowChooseReferenceDialog(dialogOwner, ChooseReferenceContext.AssignLocationToReference, KnowledgeItemType.DirectQuote, QuotationType.Thoughts);
+                var selectedReferences = ShowChooseReferenceDialog(dialogOwner, ChooseReferenceContext.AssignLocationToReference, KnowledgeItemType.Text, QuotationType.Comment);
                 if (selectedReferences == null || !selectedReferences.Any())
                 {
                     return null;

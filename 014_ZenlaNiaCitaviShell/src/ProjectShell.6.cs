@@ -45,7 +45,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Only write permission is allowed. The exception is thrown before the try, so callers
 			// must handle it, not the message box below.
-			bool toWrite = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+			bool toWrite = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			if (!toWrite)
 				throw new ProjectReadOnlyException();
@@ -437,7 +437,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			#region Authorisierung
 
-			bool toWrite = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+			bool toWrite = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			if (!toWrite)
 				throw new ProjectReadOnlyException();
@@ -474,7 +474,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			#region Authorisierung
 
-			bool toWrite = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+			bool toWrite = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!toWrite) throw new ProjectReadOnlyException();
 
 			#endregion

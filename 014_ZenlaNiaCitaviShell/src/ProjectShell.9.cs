@@ -342,7 +342,7 @@ namespace ZenlaNia.Citavi.Shell
 
                         // User settings, including the last active reference, are written only by
                         // the owner, or on SQL Server with read-write project-file permission.
-                        if (Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved is ProjectPermissionResolved.Owner
+                        if (Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved is ProjectPermissionResolved.ReadWrite
                             || Project?.ProjectType is ProjectType.DesktopSqlServer && Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved is ProjectPermissionResolved.ProjectFileReadWrite)
                         {
                             MapLastReferenceId();

@@ -213,7 +213,7 @@ namespace ZenlaNia.Citavi.Shell
 
       switch (helper.DesktopProjectConfiguration.ProjectType)
       {
-        case ProjectType.Server:
+        case ProjectType.DesktopSqlServer:
           // A server project that cannot open yet is rejected here, with its own error message, so
           // the import step never starts against it.
           if (!await helper.DesktopProjectConfiguration.IsReadyToOpenAsync())
@@ -223,7 +223,7 @@ namespace ZenlaNia.Citavi.Shell
           }
           break;
 
-        case ProjectType.Cloud:
+        case ProjectType.DesktopCloud:
           // A cloud source needs its web client created before the import code can read from it.
           await helper.DesktopProjectConfiguration.CloudProjectInfo.CreateWebClientAsync(helper.DesktopProjectConfiguration.ConnectionIdentifier);
           break;
@@ -241,7 +241,7 @@ namespace ZenlaNia.Citavi.Shell
     {
       // Cloud is only the type the picker starts from. The branch taken later follows the type of
       // the configuration actually chosen.
-      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.Cloud);
+      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.DesktopCloud);
       
       if(desktopConfiguration == null) return;
 
@@ -298,7 +298,7 @@ namespace ZenlaNia.Citavi.Shell
 
     public async Task ImportGroups(Form dialogOwner)
     {
-      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.Cloud);
+      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.DesktopCloud);
 
       if(desktopConfiguration == null) return;
 
@@ -343,7 +343,7 @@ namespace ZenlaNia.Citavi.Shell
 
     public async Task ImportKeywords(Form dialogOwner)
     {
-      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.Cloud);
+      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.DesktopCloud);
 
       if(desktopConfiguration == null) return;
 
@@ -388,7 +388,7 @@ namespace ZenlaNia.Citavi.Shell
 
     public async Task ImportLibraries(Form dialogOwner)
     {
-      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.Cloud);
+      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.DesktopCloud);
 
       if(desktopConfiguration == null) return;
 
@@ -435,7 +435,7 @@ namespace ZenlaNia.Citavi.Shell
 
     public async Task ImportPersons(Form dialogOwner)
     {
-      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.Cloud);
+      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.DesktopCloud);
       if(desktopConfiguration == null) return;
 
       try
@@ -479,7 +479,7 @@ namespace ZenlaNia.Citavi.Shell
 
     public async Task ImportPublishers(Form dialogOwner)
     {
-      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.Cloud);
+      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.DesktopCloud);
 
       if(desktopConfiguration == null) return;
 
@@ -524,7 +524,7 @@ namespace ZenlaNia.Citavi.Shell
 
     public async Task ImportSeriesTitles(Form dialogOwner)
     {
-      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.Cloud);
+      var desktopConfiguration = await GetDesktopConfigurationForListImport(dialogOwner, ProjectType.DesktopCloud);
 
       if(desktopConfiguration == null) return;
 

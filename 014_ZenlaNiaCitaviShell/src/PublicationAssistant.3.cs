@@ -140,10 +140,10 @@ namespace ZenlaNia.Citavi.Shell
 						case QuotationType.Comment:
 							node.LeftImages.Add(_scaledQuotationCommentIcon.Value);
 							break;
-						case QuotationType.Direct:
+						case QuotationType.DirectQuotation:
 							node.LeftImages.Add(_scaledQuotationTextIcon.Value);
 							break;
-						case QuotationType.Indirect:
+						case QuotationType.IndirectQuotation:
 							node.LeftImages.Add(_scaledQuotationIndirectIcon.Value);
 							break;
 						case QuotationType.QuickReference:

@@ -78,10 +78,10 @@ namespace ZenlaNia.Citavi.Shell
 
                     switch (knowledgeItem.KnowledgeItemType)
                     {
-                        case KnowledgeItemType.Image:
+                        case KnowledgeItemType.File:
                             switch (knowledgeItem.Address.LinkedResourceType)
                             {
-                                case LinkedResourceType.None:
+                                case LinkedResourceType.Empty:
                                     knowledgePreviewEditor.Select(knowledgePreviewEditor.TextLength, 0);
                                     var cachedStartIndex = knowledgePreviewEditor.SelectionStart;
                                     knowledgePreviewEditor.AppendText(string.Format(ControlTexts.PublicationAssistantPreview_knowledgeItemHasNoFile, knowledgeItem.ToString()));
@@ -110,9 +110,9 @@ namespace ZenlaNia.Citavi.Shell
                                     knowledgePreviewEditor.Select(knowledgePreviewEditor.TextLength, 0);
                                     knowledgePreviewEditor.SelectionBackColor = System.Drawing.Color.White;
                                     break;
-                                case LinkedResourceType.File:
-                                case LinkedResourceType.ProjectResources:
-                                case LinkedResourceType.DataFiles:
+                                case LinkedResourceType.AttachmentFile:
+                                case LinkedResourceType.AbsoluteFileUri:
+                                case LinkedResourceType.RelativeFileUri:
 
                                     // File, ProjectResources and DataFiles all resolve to
                                     // something read from a local path, so they share the
@@ -179,7 +179,7 @@ namespace ZenlaNia.Citavi.Shell
                                 index++;
                             }
                             break;
-                        case KnowledgeItemType.Quote:
+                        case KnowledgeItemType.Text:
                             knowledgePreviewEditor.Select(knowledgePreviewEditor.TextLength, 0);
                             // Quotes insert CoreStatement as plain text and never advance index or
                             // add a citation.

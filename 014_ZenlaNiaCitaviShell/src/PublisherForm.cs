@@ -47,7 +47,7 @@ namespace ZenlaNia.Citavi.Shell
 		///<inheritdoc/>
 		protected override void OnClosing(CancelEventArgs e)
 		{
-			bool allowEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+			bool allowEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (allowEdit && _dirty && !RequiredFieldsEmpty && !FormBase.SystemShutdown)
 			{
 				switch (MessageBox.Show(this, Strings.SaveChanges, ProductName, MessageBoxButtons.YesNoCancel))
@@ -153,7 +153,7 @@ namespace ZenlaNia.Citavi.Shell
 			LocalizationSupport.LocalizeControls(this, cancelledButton, nameLabel, notesLabel, okButton);
 			titleLabel.Text = Entities.Publisher;
 
-			bool allowEditing = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+			bool allowEditing = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!allowEditing)
 				cancelledButton.Text = ControlTexts.CloseButton;
 
@@ -258,7 +258,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		void Reset()
 		{
-			bool allowEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+			bool allowEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!allowEdit)
 			{
 				toolbarsManager.Visible = false;
@@ -282,7 +282,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (!_dirty) return true;
 
-			bool allowEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+			bool allowEdit = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!allowEdit) return true;
 
 			if (RequiredFieldsEmpty)

@@ -68,7 +68,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Editing needs both the user setting and Allow permission; in every other case the
             // grid only selects rows and hides row selectors.
-            if (allow && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Allow)
+            if (allow && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
             {
                 mainGrid.AllowCellActivation = true;
                 mainGrid.DisplayLayout.Override.CellClickAction = CellClickAction.Edit;
@@ -206,7 +206,7 @@ namespace ZenlaNia.Citavi.Shell
         protected override void OnLoad(EventArgs e)
         {
             #region Localization
-            bool isAllowed = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Allow;
+            bool isAllowed = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             toolbarsManager.BeginUpdate();
             // Tool events are switched off while properties change, so hiding tools and assigning

@@ -35,7 +35,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			try
 			{
-				var hasPermissions = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Full;
+				var hasPermissions = this.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 				var hasSelectedItems = GetSelectedReferences().Any();
 				var hasItems = mainGrid.Rows.Any();
 

@@ -292,7 +292,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Only full access enables editing. Every other permission level makes the editors
             // read-only.
-            bool hasEditPersmission = reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.FullAccess;
+            bool hasEditPersmission = reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             _property = property;
 

@@ -90,7 +90,7 @@ namespace ZenlaNia.Citavi.Shell
 				case "ToolsMenu":
 					// Each time the Tools menu opens, its items are set up again from the current
 					// cover status.
-					var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+					var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 					switch (_info.Row.CoverBox.Status)
 					{
 						// The entry has its own cover. It can be copied and opened, and it can be
@@ -185,7 +185,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			_drawFilter.DrawSignpost = false;
 
-			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			// Delete appears in the Tools menu only for editable projects. OnBeforeToolDropDown
 			// refines this further for each status.
@@ -305,7 +305,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private void AdjustLocationTools()
 		{
-			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (projectEditable)
 			{
 				toolbar.Tools["AddLocationMenu"].SharedProps.Visible = true;
@@ -352,9 +352,9 @@ namespace ZenlaNia.Citavi.Shell
 					// files, folders and PDF store items share the local title.
 					switch (item.Address.LinkedResourceType)
 					{
-						case LinkedResourceType.LocalFile:
-						case LinkedResourceType.LocalFolder:
-						case LinkedResourceType.PdfStoreItem:
+						case LinkedResourceType.AbsoluteFileUri:
+						case LinkedResourceType.RelativeFileUri:
+						case LinkedResourceType.AttachmentFile:
 							toolbar.Tools["Edit"].SharedProps.ToolTipTitle = Tools.QuickEditForm_EditLocationLocalFileUri_ToolTipTitle;
 							break;
 
@@ -372,9 +372,9 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				switch (item.Address.LinkedResourceType)
 				{
-					case LinkedResourceType.LocalFile:
-					case LinkedResourceType.LocalFolder:
-					case LinkedResourceType.PdfStoreItem:
+					case LinkedResourceType.AbsoluteFileUri:
+					case LinkedResourceType.RelativeFileUri:
+					case LinkedResourceType.AttachmentFile:
 						var localFileLocationUri = item.Address.Resolve();
 
 						toolbar.Tools["Open"].SharedProps.Visible = true;
@@ -400,9 +400,9 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				switch (item.Address.LinkedResourceType)
 				{
-					case LinkedResourceType.LocalFile:
-					case LinkedResourceType.LocalFolder:
-					case LinkedResourceType.PdfStoreItem:
+					case LinkedResourceType.AbsoluteFileUri:
+					case LinkedResourceType.RelativeFileUri:
+					case LinkedResourceType.AttachmentFile:
 						toolbar.Tools["Preview"].SharedProps.Visible = true;
 						toolbar.Tools["Preview"].SharedProps.ToolTipTitle = Tools.QuickEditForm_PreviewLocationLocalFileUri_ToolTipTitle;
 						break;
@@ -423,7 +423,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private void AdjustQuotationTools()
 		{
-			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (projectEditable)
 			{
 				toolbar.Tools["AddQuotationMenu"].SharedProps.Visible = true;
@@ -552,7 +552,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private void AdjustShortTitleTools()
 		{
-			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			// On read-only projects the Edit tooltip is not changed here. Edit itself stays
 			// visible, as AdjustTools set it.
 			if (projectEditable)
@@ -567,7 +567,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private void AdjustTaskItemTools()
 		{
-			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+			var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (projectEditable)
 			{
 				toolbar.Tools["Add"].SharedProps.Visible = true;
@@ -612,7 +612,7 @@ namespace ZenlaNia.Citavi.Shell
 			try
 			{
 				_drawFilter.DrawSignpost = true;
-				var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable;
+				var projectEditable = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 				toolbar.Tools["Add"].SharedProps.Visible = false;
 
@@ -826,7 +826,7 @@ namespace ZenlaNia.Citavi.Shell
 						switch (info.Property.PropertyId)
 						{
 							case ReferencePropertyId.Quotations:
-								PS.ShowKnowledgeItemFormForNewQuotation(owner, info.Row.ListItem, KnowledgeItemType.Direct, quotationType: QuotationType.Direct);
+								PS.ShowKnowledgeItemFormForNewQuotation(owner, info.Row.ListItem, KnowledgeItemType.Text, quotationType: QuotationType.DirectQuotation);
 								break;
 
 							case ReferencePropertyId.Tasks:
@@ -1058,25 +1058,25 @@ namespace ZenlaNia.Citavi.Shell
 					// The new-quotation forms are owned by the primary main form, not by this
 					// form's owner.
 					case "NewQuotationComment":
-						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.Direct, quotationType: QuotationType.Comment);
+						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.Text, quotationType: QuotationType.Comment);
 						break;
 
 					case "NewQuotationDirect":
-						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.Direct, quotationType: QuotationType.Direct);
+						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.Text, quotationType: QuotationType.DirectQuotation);
 						break;
 
 					case "NewQuotationFile":
 						// A file quotation is a Picture knowledge item, but its quotation type is
 						// still Direct.
-						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.Picture, quotationType: QuotationType.Direct);
+						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.File, quotationType: QuotationType.DirectQuotation);
 						break;
 
 					case "NewQuotationIndirect":
-						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.Direct, quotationType: QuotationType.Indirect);
+						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.Text, quotationType: QuotationType.IndirectQuotation);
 						break;
 
 					case "NewQuotationSummary":
-						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.Direct, quotationType: QuotationType.Summary);
+						PS.ShowKnowledgeItemFormForNewQuotation(PS.PrimaryMainForm, info.Row.ListItem, KnowledgeItemType.Text, quotationType: QuotationType.Summary);
 						break;
 
 					case "Open":

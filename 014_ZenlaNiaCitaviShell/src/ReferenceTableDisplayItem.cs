@@ -768,7 +768,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			return Reference.Locations.Where((Location location) => location.LocationType == LocationType.Electronic && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentIndex || location.Address.LinkedResourceType == LinkedResourceType.AttachmentAbsolute || location.Address.LinkedResourceType == LinkedResourceType.AttachmentRelative || location.Address.LinkedResourceType == LinkedResourceType.AttachmentLocalized)).Any();
+			return Reference.Locations.Where((Location location) => location.LocationType == LocationType.Electronic && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri || location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)).Any();
 		}
 	}
 
@@ -2021,12 +2021,12 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 				return location.Address.LinkedResourceType switch
 				{
 					LinkedResourceType.Empty => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
-					LinkedResourceType.AttachmentIndex => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
-					LinkedResourceType.AttachmentAbsolute => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
-					LinkedResourceType.AttachmentRelative => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
-					LinkedResourceType.Online => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
-					LinkedResourceType.Remote => showDomain ? string.Format(Strings.ElectronicAddressInfo_Remote_LocationLabel_withDomain_short, location.Address.Resolve().Host) : location.Address.GetGroupByRowLabel(true), 
-					LinkedResourceType.AttachmentLocalized => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
+					LinkedResourceType.AttachmentFile => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
+					LinkedResourceType.AbsoluteFileUri => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
+					LinkedResourceType.RelativeFileUri => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
+					LinkedResourceType.NotAnUri => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
+					LinkedResourceType.RemoteUri => showDomain ? string.Format(Strings.ElectronicAddressInfo_Remote_LocationLabel_withDomain_short, location.Address.Resolve().Host) : location.Address.GetGroupByRowLabel(true), 
+					LinkedResourceType.AttachmentRemote => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
 					_ => location.Address.GetGroupByRowLabel(true) + ": " + ((object)location).ToString(), 
 				};
 			case LocationType.PrivateCollection:
@@ -2070,12 +2070,12 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 				return location.Address.LinkedResourceType switch
 				{
 					LinkedResourceType.Empty => location.Address.GetGroupByRowLabel(false), 
-					LinkedResourceType.AttachmentIndex => location.Address.GetGroupByRowLabel(false), 
-					LinkedResourceType.AttachmentAbsolute => location.Address.GetGroupByRowLabel(false), 
-					LinkedResourceType.AttachmentRelative => location.Address.GetGroupByRowLabel(false), 
-					LinkedResourceType.Online => location.Address.GetGroupByRowLabel(false), 
-					LinkedResourceType.Remote => string.Format(Strings.ElectronicAddressInfo_Remote_LocationLabel_withDomain_short, location.Address.Resolve().Host), 
-					LinkedResourceType.AttachmentLocalized => location.Address.GetGroupByRowLabel(false), 
+					LinkedResourceType.AttachmentFile => location.Address.GetGroupByRowLabel(false), 
+					LinkedResourceType.AbsoluteFileUri => location.Address.GetGroupByRowLabel(false), 
+					LinkedResourceType.RelativeFileUri => location.Address.GetGroupByRowLabel(false), 
+					LinkedResourceType.NotAnUri => location.Address.GetGroupByRowLabel(false), 
+					LinkedResourceType.RemoteUri => string.Format(Strings.ElectronicAddressInfo_Remote_LocationLabel_withDomain_short, location.Address.Resolve().Host), 
+					LinkedResourceType.AttachmentRemote => location.Address.GetGroupByRowLabel(false), 
 					_ => location.Address.GetGroupByRowLabel(true) + ": " + ((object)location).ToString(), 
 				};
 			}

@@ -244,10 +244,10 @@ namespace ZenlaNia.Citavi.Shell
         /// </summary>
         public static bool HasAttachment(this Reference reference)
         {
-            return reference.Locations.Where(location => location.LocationType == LocationType.LibraryServer && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentDirectory ||
+            return reference.Locations.Where(location => location.LocationType == LocationType.LibraryServer && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote ||
                                                                                                                  location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile ||
-                                                                                                                 location.Address.LinkedResourceType == LinkedResourceType.LibraryServerComposite ||
-                                                                                                                 location.Address.LinkedResourceType == LinkedResourceType.OnlineComposite)).Any();
+                                                                                                                 location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri ||
+                                                                                                                 location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)).Any();
         }
 
         #endregion HasAttachment

@@ -79,7 +79,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Only the resolved Edition permission allows editing. Every other permission value
             // makes the form read-only.
-            var isEditable = _reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Edition;
+            var isEditable = _reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
             // In read-only mode every tool that can change the text, its formatting or the stored
             // entry is disabled and hidden, and so is the auto-save timer. Whatever stays visible

@@ -379,13 +379,13 @@ namespace ZenlaNia.Citavi.Shell
 
 				case VirtualSearchFieldType.KnowledgeItemQuotationType:
 					// TaskItem is passed as an excluded value, so it does not appear in this list.
-					criteriaEditor.SetListItemsFromEnum(typeof(KnowledgeItemType), false, KnowledgeItemType.TaskItem);
+					criteriaEditor.SetListItemsFromEnum(typeof(KnowledgeItemType), false, KnowledgeItemType.ReferenceProperty);
 					break;
 
 				case VirtualSearchFieldType.QuotationType:
 					// The two link kinds are passed as excluded values, so they do not appear in
 					// this list.
-					criteriaEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.QuotationAsLink, QuotationType.GeneratedLink);
+					criteriaEditor.SetListItemsFromEnum(typeof(QuotationType), false, QuotationType.None, QuotationType.Highlight);
 					break;
 			}
 			// The Tag is set after every call, including for field types that match no case and

@@ -32,13 +32,13 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// MS SQL Server: Check if it is enabled.
 				// SQLite: Check if files are present.
-				if (Project.ProjectType != ProjectType.ProjectSqliteFile
-					&& (Project.ProjectType != ProjectType.ProjectSqlServer || !Project.DesktopProjectConfiguration.SqlServerProjectInfo.IsFullTextSearchEnabled))
+				if (Project.ProjectType != ProjectType.DesktopSQLite
+					&& (Project.ProjectType != ProjectType.DesktopSqlServer || !Project.DesktopProjectConfiguration.SqlServerProjectInfo.IsFullTextSearchEnabled))
 				{
 					// SQLite projects never reach this point, and SQL Server projects only do when
 					// full-text search is disabled. The warning shows only above 50 linked files,
 					// extracted-text items or file references.
-					var numberOfFilesThatNeedFullTextExtraction = Project.AllLocations.Where(location => location.LocationType == LocationType.LinkedResource && (location.Address.LinkedResourceType == LinkedResourceType.File || location.Address.LinkedResourceType == LinkedResourceType.ExtractedTextOnly || location.Address.LinkedResourceType == LinkedResourceType.FileReference)).Count();
+					var numberOfFilesThatNeedFullTextExtraction = Project.AllLocations.Where(location => location.LocationType == LocationType.LinkedResource && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.ExtractedTextOnly || location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri)).Count();
 					if (numberOfFilesThatNeedFullTextExtraction > 50)
 					{
 						var projectType = Project.ProjectType;
@@ -47,7 +47,7 @@ namespace ZenlaNia.Citavi.Shell
 						// Every project type other than SQL Server gets the SQLite wording.
 						switch (projectType)
 						{
-							case ProjectType.ProjectSqlServer:
+							case ProjectType.DesktopSqlServer:
 								description = Resources.Strings.FullTextSearchNotIndexedWarning_SqlServer;
 								break;
 							default:

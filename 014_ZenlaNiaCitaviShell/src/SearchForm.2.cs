@@ -311,7 +311,7 @@ namespace ZenlaNia.Citavi.Shell
 					if (knowledgeItems != null)
 					{
 						contextHasReference = knowledgeItems.Where(knowledgeItem => knowledgeItem.Reference != null).Any();
-						contextIsQuotesOnly = !knowledgeItems.Where(knowledgeItem => knowledgeItem.KnowledgeItemType != KnowledgeItemType.DirectQuote).Any();
+						contextIsQuotesOnly = !knowledgeItems.Where(knowledgeItem => knowledgeItem.KnowledgeItemType != KnowledgeItemType.Text).Any();
 					}
 
 					knowledgeItemsContextMenu.Tools["SetKnowledgeItemsAsProjectShell"].SharedProps.Enabled = !contextIsQuotesOnly;
@@ -385,7 +385,7 @@ namespace ZenlaNia.Citavi.Shell
 			Project.ProjectSettings.SavedSearches.AddRange(Project.ProjectSettings.BibliographyGroupingSets
 				.Where(groupingSet => groupingSet.HasGroupings)
 				.SelectMany(groupingSet => groupingSet.Groupings, (groupingSet, grouping) => new { groupingSet, grouping })
-				.Where(a => a.grouping.GroupingType == BibliographyGroupingType.Filter && a.grouping.SavedSearch != null && !Project.ProjectSettings.SavedSearches.Any(s => s.Id == a.grouping.SavedSearch.Id))
+				.Where(a => a.grouping.GroupingType == BibliographyGroupingType.SavedSearches && a.grouping.SavedSearch != null && !Project.ProjectSettings.SavedSearches.Any(s => s.Id == a.grouping.SavedSearch.Id))
 				.Select(a => a.grouping.SavedSearch.JsonClone()));
 
 			// Shortcuts are assigned in code so OnBeforeShortcutKeyProcessed can compare against

@@ -37,7 +37,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// This is false when the project, configuration or permissions are null. Delete
 				// and rename then stay disabled, while execute and edit only need a selection.
-				bool active = this.Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved == ProjectPermissionResolved.Active;
+				bool active = this.Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 				switch (this.ActiveWorkspace)
 				{

@@ -38,7 +38,7 @@ namespace ZenlaNia.Citavi.Shell
 			var groupingSetGrouping = this.Project.ProjectSettings.BibliographyGroupingSets
 				.Where(groupingSet => groupingSet.HasGroupings)
 				.SelectMany(groupingSet => groupingSet.Groupings, (groupingSet, grouping) => new { groupingSet, grouping })
-				.Where(a => a.grouping.GroupingType == BibliographyGroupingType.SavedSearch && a.grouping.FilterValue.Equals(savedSearch.Name, StringComparison.OrdinalIgnoreCase))
+				.Where(a => a.grouping.GroupingType == BibliographyGroupingType.SavedSearches && a.grouping.FilterValue.Equals(savedSearch.Name, StringComparison.OrdinalIgnoreCase))
 				.Select(a => new { a.groupingSet, a.grouping })
 				.FirstOrDefault();
 
@@ -139,7 +139,7 @@ namespace ZenlaNia.Citavi.Shell
 				// This lookup must run before the rename below, because it matches groupings by
 				// the old name. The match ignores case, and only the first matching grouping is
 				// updated.
-				var bibliographyGrouping = this.Project.ProjectSettings.BibliographyGroupingSets.Where(groupingSet => groupingSet.HasGroupings).SelectMany(groupingSet => groupingSet.Groupings, (groupingSet, grouping) => new { groupingSet, grouping }).Where(a => a.grouping.GroupingType == BibliographyGroupingType.SavedSearch && a.grouping.FilterValue.Equals(savedSearch.Name, StringComparison.OrdinalIgnoreCase)).Select(a => a.grouping).FirstOrDefault();
+				var bibliographyGrouping = this.Project.ProjectSettings.BibliographyGroupingSets.Where(groupingSet => groupingSet.HasGroupings).SelectMany(groupingSet => groupingSet.Groupings, (groupingSet, grouping) => new { groupingSet, grouping }).Where(a => a.grouping.GroupingType == BibliographyGroupingType.SavedSearches && a.grouping.FilterValue.Equals(savedSearch.Name, StringComparison.OrdinalIgnoreCase)).Select(a => a.grouping).FirstOrDefault();
 
 
 				// From here on the old name is gone, so any grouping lookup by name has to happen

@@ -620,7 +620,7 @@ namespace ZenlaNia.Citavi.Shell
             if (contextProvider.Context is not UltraGridCell cell)
                 return false;
 
-            return cell.Row.GetSourceItem<KnowledgeItem, GroupListKnowledgeItemDisplayItem>().QuotationType == QuotationType.Direct;
+            return cell.Row.GetSourceItem<KnowledgeItem, GroupListKnowledgeItemDisplayItem>().QuotationType == QuotationType.DirectQuotation;
         }
 
         event EventHandler ICondition.PropertyChanged
@@ -661,7 +661,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Matches quotations linked to a reference; the thought-file condition covers the same
             // type when there is no reference.
-            return item.Reference != null && item.KnowledgeItemType == KnowledgeItemType.Quotation;
+            return item.Reference != null && item.KnowledgeItemType == KnowledgeItemType.Text;
         }
 
         event EventHandler ICondition.PropertyChanged
@@ -696,7 +696,7 @@ namespace ZenlaNia.Citavi.Shell
             if (contextProvider.Context is not UltraGridCell cell)
                 return false;
 
-            return cell.Row.GetSourceItem<KnowledgeItem, GroupListKnowledgeItemDisplayItem>().QuotationType == QuotationType.Indirect;
+            return cell.Row.GetSourceItem<KnowledgeItem, GroupListKnowledgeItemDisplayItem>().QuotationType == QuotationType.IndirectQuotation;
         }
 
         event EventHandler ICondition.PropertyChanged
@@ -807,7 +807,7 @@ namespace ZenlaNia.Citavi.Shell
             var item = (KnowledgeItem)cell.Row.GetSourceItem<KnowledgeItem, GroupListKnowledgeItemDisplayItem>();
 
             // Matches quotations with no reference.
-            return item.Reference is null && item.KnowledgeItemType == KnowledgeItemType.Quotation;
+            return item.Reference is null && item.KnowledgeItemType == KnowledgeItemType.Text;
         }
 
         event EventHandler ICondition.PropertyChanged

@@ -232,7 +232,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 // On success the repaired file is reopened as a new configuration; on any failure
                 // RepairedConfiguration stays null.
-                RepairedConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.Sqlite, repairResult.RepairedFilePath, cancellationToken);
+                RepairedConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.DesktopSQLite, repairResult.RepairedFilePath, cancellationToken);
                 BackupFilePath = repairResult.BackupFilePath;
             }
             catch (Exception exception)

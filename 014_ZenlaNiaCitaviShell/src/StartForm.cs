@@ -44,7 +44,7 @@ public class StartForm : FormBase {
 	/// KnownProjectItem_Click recognises the sample entry by the connection string "SampleProject",
 	/// so this entry and that check must match.
 	/// </summary>
-	Settings.KnownProject _sampleProject = new Settings.KnownProject(ProjectType.Desktop, "SampleProject");
+	Settings.KnownProject _sampleProject = new Settings.KnownProject(ProjectType.DesktopSQLite, "SampleProject");
 	internal bool SuspendEvents = false;
 
 	/// <summary>
@@ -387,14 +387,14 @@ public class StartForm : FormBase {
 				// Both collections are created once and reused; only the user's list is reloaded
 				// on each refresh.
 				if(_projectControls == null) {
-					_projectControls = new KnownProjectControlCollection(projectListPanel, autoLoadLogos: false, connectAccountLicenseChanged: true);
+					_projectControls = new KnownProjectControlCollection(projectListPanel, false, true);
 					_projectControls.Click += KnownProjectItem_Click;
 				}
 
 				if(_sampleProjectControls == null) {
 					// The sample collection always holds only the one sample project. Localize
 					// relies on this when it checks Count == 1.
-					_sampleProjectControls = new KnownProjectControlCollection(noProjectsSampleProjectPanel, false, connectAccountLicenseChanged: false);
+					_sampleProjectControls = new KnownProjectControlCollection(noProjectsSampleProjectPanel, false, false);
 					_sampleProjectControls.Load(new[] {
 						_sampleProject
 					});

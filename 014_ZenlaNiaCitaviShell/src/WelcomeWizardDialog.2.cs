@@ -219,8 +219,8 @@ namespace ZenlaNia.Citavi.Shell
 					// not a KnownProject adds a null project.
 					_convertJobs = new List<Tuple<ProjectType, KnownProject>>();
 
-					sqliteProjectsTree.Nodes.All.Select(node => ((UltraTreeNode)node).Tag as KnownProject).ForEach(kp => _convertJobs.Add(Tuple.Create(ProjectType.SQLite, kp)));
-					cloudProjectsTree.Nodes.All.Select(node => ((UltraTreeNode)node).Tag as KnownProject).ForEach(kp => _convertJobs.Add(Tuple.Create(ProjectType.Cloud, kp)));
+					sqliteProjectsTree.Nodes.All.Select(node => ((UltraTreeNode)node).Tag as KnownProject).ForEach(kp => _convertJobs.Add(Tuple.Create(ProjectType.DesktopSQLite, kp)));
+					cloudProjectsTree.Nodes.All.Select(node => ((UltraTreeNode)node).Tag as KnownProject).ForEach(kp => _convertJobs.Add(Tuple.Create(ProjectType.DesktopCloud, kp)));
 
 					CurrentPage = WelcomeTabPages.CEIP;
 					break;
@@ -231,12 +231,12 @@ namespace ZenlaNia.Citavi.Shell
 					_convertJobs = new List<Tuple<ProjectType, KnownProject>>();
 					if (SelectedConvertProjectsButtonTag == convertProjectsSelectionCloudButtonPanel.Tag.ToString())
 					{
-						LegacyProjects.ForEach((lp) => _convertJobs.Add(new Tuple<ProjectType, KnownProject>(ProjectType.Cloud, lp)));
+						LegacyProjects.ForEach((lp) => _convertJobs.Add(new Tuple<ProjectType, KnownProject>(ProjectType.DesktopCloud, lp)));
 						CurrentPage = WelcomeTabPages.CEIP;
 					}
 					else if (SelectedConvertProjectsButtonTag == convertProjectsSelectionSqliteButtonPanel.Tag.ToString())
 					{
-						LegacyProjects.ForEach((lp) => _convertJobs.Add(new Tuple<ProjectType, KnownProject>(ProjectType.SQLite, lp))); 
+						LegacyProjects.ForEach((lp) => _convertJobs.Add(new Tuple<ProjectType, KnownProject>(ProjectType.DesktopSQLite, lp))); 
 						CurrentPage = WelcomeTabPages.CEIP;
 					}
 					else if (SelectedConvertProjectsButtonTag == convertProjectsSelectionIndividuelButtonPanel.Tag.ToString())
@@ -285,7 +285,7 @@ namespace ZenlaNia.Citavi.Shell
 				// The legacy file is always opened as SQLite, whatever the target type, because it
 				// is the conversion source. Cancellation is not passed here, so cancelling only
 				// takes effect inside the conversion and upload calls.
-				var desktopConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.SQLite, kp.ConnectionString, true, CancellationToken.None);
+				var desktopConfiguration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.DesktopSQLite, kp.ConnectionString, true, CancellationToken.None);
 				var projectFileName = Path.GetFileNameWithoutExtension(kp.ConnectionString);
 
 				// IndexOf finds the first matching tuple. If the same job appears twice, both
@@ -312,7 +312,7 @@ namespace ZenlaNia.Citavi.Shell
 				}
 				else
 				{
-					if (projectType == ProjectType.SQLite)
+					if (projectType == ProjectType.DesktopSQLite)
 					{
 						"Convert project (Start)".TrackTrace(SeverityLevel.Information, ("ConnectionString", kp.ConnectionString));
 						var projectFolder = new DirectoryInfo(FolderPath);
@@ -322,7 +322,7 @@ namespace ZenlaNia.Citavi.Shell
 								await desktopConfiguration.SQLiteProjectInfo.ConvertToCurrentVersionAsync(Program.Engine, projectFilePath, progress, cancellationToken);
 
 								"Convert project (End)".TrackTrace(SeverityLevel.Information, ("ConnectionString", kp.ConnectionString));
-								converted.Add(new KnownProject(ProjectType.SQLite, projectFilePath));
+								converted.Add(new KnownProject(ProjectType.DesktopSQLite, projectFilePath));
 							}
 							catch (Exception ex)
 							{
@@ -348,7 +348,7 @@ namespace ZenlaNia.Citavi.Shell
 								}
 							}
 					}
-					else if (projectType == ProjectType.Cloud)
+					else if (projectType == ProjectType.DesktopCloud)
 					{
 						"Convert project (Start)".TrackTrace(SeverityLevel.Information, ("ConnectionString", kp.ConnectionString));
 						// The cloud path first converts into a scratch folder under the temp path.
@@ -394,7 +394,7 @@ namespace ZenlaNia.Citavi.Shell
 									
 								// The new entry points to the cloud key and does not point to the
 								// temp file, which is deleted just below.
-								converted.Add(new KnownProject(ProjectType.Cloud, project.ProjectSettings.ColorSchemeIdentifier, csBuilder.ToString(), kp.Name));
+								converted.Add(new KnownProject(ProjectType.DesktopCloud, project.ProjectSettings.ColorSchemeIdentifier, csBuilder.ToString(), kp.Name));
 							}
 							else
 							{

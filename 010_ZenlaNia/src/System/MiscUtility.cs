@@ -12,6 +12,13 @@ namespace System
 		/// A byte count in megabytes (1024 × 1024 bytes).
 		/// </summary>
 		public static double BytesToMegabytes(this long bytes) => bytes / 1024d / 1024d;
+
+		/// <summary>
+		/// A size in megabytes in gigabytes (1024 MB).
+		/// </summary>
+		public static double MegabytesToGigabytes(this double megabytes) => megabytes / 1024d;
+
+		public static double MegabytesToGigabytes(this long megabytes) => megabytes / 1024d;
 	}
 
 	public static class TimeSpanUtility
@@ -28,6 +35,18 @@ namespace System
 			if (timeSpan.TotalHours >= 1) text += timeSpan.Hours + " h ";
 			if (timeSpan.TotalMinutes >= 1) text += timeSpan.Minutes + " min ";
 			return text + timeSpan.Seconds + " s";
+		}
+	}
+
+	public static class CultureInfoUtility
+	{
+		/// <summary>
+		/// Whether text in the culture's language is typed through an input method editor (Chinese, Japanese, Korean).
+		/// </summary>
+		public static bool HasImeInput(this CultureInfo culture)
+		{
+			var language = culture?.TwoLetterISOLanguageName;
+			return language == "zh" || language == "ja" || language == "ko";
 		}
 	}
 

@@ -468,6 +468,37 @@ namespace System
 
 		#endregion
 
+		#region Links and braces
+
+		/// <summary>
+		/// The text as a link of a formatted-text label that raises <paramref name="linkTarget"/> when clicked; empty for no text.
+		/// </summary>
+		public static string AsLink(this string text, string linkTarget)
+		{
+			if (string.IsNullOrEmpty(text)) return string.Empty;
+			return "<a href=\"" + System.Security.SecurityElement.Escape(linkTarget ?? string.Empty) + "\">" + System.Security.SecurityElement.Escape(text) + "</a>";
+		}
+
+		static readonly Regex HtmlLinkRegex = new Regex(@"<a\b[^>]*>(?<text>.*?)</a\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Compiled);
+		static readonly Regex RtfLinkRegex = new Regex(@"\{\\field\s*\{\\\*\\fldinst\s*\{?[^{}]*HYPERLINK[^{}]*\}?\}\s*\{\\fldrslt\s*(?<text>(?:[^{}]|\{[^{}]*\})*)\}\s*\}", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+
+		/// <summary>
+		/// Hyperlinks (HTML anchors and RTF HYPERLINK fields) replaced by their text.
+		/// </summary>
+		public static string FlattenHyperlinks(this string text)
+		{
+			if (string.IsNullOrEmpty(text)) return text;
+			text = HtmlLinkRegex.Replace(text, match => match.Groups["text"].Value);
+			return RtfLinkRegex.Replace(text, match => match.Groups["text"].Value);
+		}
+
+		/// <summary>
+		/// The text with curly braces doubled, so that it can stand in a format string.
+		/// </summary>
+		public static string EscapeCurlyBraces(this string text) => text?.Replace("{", "{{").Replace("}", "}}");
+
+		#endregion
+
 		#region Encoding
 
 		public static string EncodeToBase64(this string value) => value == null ? null : Convert.ToBase64String(Encoding.UTF8.GetBytes(value));

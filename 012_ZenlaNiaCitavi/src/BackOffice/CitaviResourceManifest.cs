@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO.Compression;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Net.Http.Formatting;
 using System.Runtime.Serialization;
 
 namespace ZenlaNia.Citavi.BackOffice

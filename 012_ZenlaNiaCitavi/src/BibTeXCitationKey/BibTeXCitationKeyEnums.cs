@@ -5,7 +5,8 @@ namespace ZenlaNia.Citavi.BibTeXCitationKey
 		Abbreviation1,
 		Abbreviation2,
 		Abbreviation3,
-		None
+		None,
+		StandardAbbreviation = Abbreviation1,
 	}
 
 	public enum PersonNameFormatType

@@ -621,7 +621,7 @@ namespace ZenlaNia.Citavi.Citations
                         // Yes means the last name of the first person group has a non-regular font
                         // style while organisation names stay regular. For example, bold last
                         // names with plain organisation names give Yes.
-                        if (personFieldElement.FirstGroupLastNameFontStyle != FontStyles.Regular && personFieldElement.OrganizationNameFontStyle == FontStyles.Regular)
+                        if (personFieldElement.FirstGroupLastNameFontStyle != ZenlaNia.Drawing.FontStyle.Regular && personFieldElement.OrganizationNameFontStyle == ZenlaNia.Drawing.FontStyle.Regular)
                         {
                             _generalPersonFieldElementHasOrganizationNameFormattingDiscrepancy = StyleFinderStyleUsesProperty.Yes;
                             return _generalPersonFieldElementHasOrganizationNameFormattingDiscrepancy;

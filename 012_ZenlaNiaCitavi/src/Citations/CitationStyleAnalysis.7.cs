@@ -445,9 +445,9 @@ namespace ZenlaNia.Citavi.Citations
                 // which template becomes the short citation fallback.
                 switch (GeneralCitationSystem)
                     {
-                    case CitationSystem.AlphanumericalSystem:
-                    case CitationSystem.FootnoteSystem:
-                    case CitationSystem.EndnoteSystem:
+                    case CitationSystem.FootnoteCitationKey:
+                    case CitationSystem.FootnoteCitation:
+                    case CitationSystem.FootnoteFullCitation:
                         foreach (var template in AnalyzedFootnoteAndInTextFallbackTemplates)
                             {
                             // A template whose use case inherits is not used as it stands. The
@@ -467,9 +467,9 @@ namespace ZenlaNia.Citavi.Citations
                                 }
                             }
                         break;
-                    case CitationSystem.AuthorDate:
-                    case CitationSystem.AuthorDateLetter:
-                    case CitationSystem.NumericalSystem:
+                    case CitationSystem.InTextCitation:
+                    case CitationSystem.InTextCitationKey:
+                    case CitationSystem.InTextReferenceNumber:
                     default:
                         // This is the same test as the branch above, with in-text templates ahead
                         // of footnote templates.

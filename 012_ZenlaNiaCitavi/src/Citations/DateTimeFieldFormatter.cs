@@ -136,7 +136,7 @@ namespace ZenlaNia.Citavi.Citations
 								var yearGroup = match.Groups["Year"];
 								// The letter goes directly after the year, e.g. "[n.d. 2022]" with
 								// "a" becomes "[n.d. 2022a]".
-								dateTimeTextUnit.Text = dateTime[..(yearGroup.Index + yearGroup.Length)] + correspondingBibliographyCitation.IdentifyingLetter + dateTime[(yearGroup.Index + yearGroup.Length)..];
+								dateTimeTextUnit.Text = dateTime.Substring(0, yearGroup.Index + yearGroup.Length) + correspondingBibliographyCitation.IdentifyingLetter + dateTime.Substring(yearGroup.Index + yearGroup.Length);
 							}
 							else
 							{

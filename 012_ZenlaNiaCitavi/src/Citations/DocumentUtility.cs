@@ -128,9 +128,9 @@ namespace ZenlaNia.Citavi.Citations
 
         public static WordFieldCollection GetCitaviPlaceholderFields(this Document doc, CitationStyle citationStyle)
         {
-            // A null style yields true, because null never equals Unused, so casing is checked by
+            // A null style yields true, because null never equals None, so casing is checked by
             // default.
-            bool checkCharaterCasing = (citationStyle?.AutoFirstLetterCapitalization != CitationAutoFirstLetterCapitalization.Unused);
+            bool checkCharaterCasing = (citationStyle?.AutoFirstLetterCapitalization != AutoFirstLetterCapitalization.None);
 
             bool requiresIsPartOfCaptionCalculation = (citationStyle?.RequiresIsPartOfCaptionCalculation ?? false);
 

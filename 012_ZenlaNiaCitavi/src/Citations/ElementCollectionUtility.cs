@@ -33,5 +33,27 @@ namespace ZenlaNia.Citavi.Citations
 
 			return null;
 		}
+
+		/// <summary>
+		/// Whether <paramref name="element"/> stands between two literal elements in
+		/// <paramref name="elements"/>; if so, they are returned as the pair before and after it.
+		/// </summary>
+		public static bool TryGetLiteralElementsBeforeAndAfter(IEnumerable<IElement> elements, IElement element, out Tuple<LiteralElement, LiteralElement> literalElementsBeforeAndAfter)
+		{
+			literalElementsBeforeAndAfter = null;
+			if (elements == null || element == null)
+				return false;
+
+			var list = new List<IElement>(elements);
+			var index = list.IndexOf(element);
+			if (index <= 0 || index >= list.Count - 1)
+				return false;
+
+			if (!(list[index - 1] is LiteralElement before) || !(list[index + 1] is LiteralElement after))
+				return false;
+
+			literalElementsBeforeAndAfter = Tuple.Create(before, after);
+			return true;
+		}
 	}
 }

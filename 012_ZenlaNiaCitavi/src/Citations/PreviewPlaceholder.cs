@@ -129,8 +129,8 @@ namespace ZenlaNia.Citavi.Citations
 				case AutoFirstLetterCapitalization.Always:
 					return NeedsCharacterCasingFor_FootnoteCitation_Always;
 
-				case AutoFirstLetterCapitalization.Start:
-				case AutoFirstLetterCapitalization.StartingWithShortTitle:
+				case AutoFirstLetterCapitalization.StartTextInFootnotesForLiteralElements:
+				case AutoFirstLetterCapitalization.StartTextInFootnotesForAllElements:
 					return NeedsCharacterCasingFor_FootnoteCitation_StartOnly;
 
 				default: return false;

@@ -71,7 +71,7 @@ namespace ZenlaNia.Citavi.Citations
             if (inTextCitattion.Reference.ParentReference == null)
                 return false;
 
-            if (inTextCitattion.RuleSetOverride != RuleSetType.AllCitation)
+            if (inTextCitattion.RuleSetOverride != RuleSetOverride.None)
                 return false;
 
             if (inTextCitattion.YearOnly)

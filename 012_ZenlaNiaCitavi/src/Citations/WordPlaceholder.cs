@@ -546,9 +546,9 @@ namespace ZenlaNia.Citavi.Citations
 		{
 			switch (autoFirstLetterCapitalization)
 			{
-				case AutoFirstLetterCapitalization.StartOfSentence:
-				case AutoFirstLetterCapitalization.StartOfSubSentence:
-					// Start-of-sentence and start-of-sub-sentence share one check. Any other
+				case AutoFirstLetterCapitalization.StartTextInFootnotesForLiteralElements:
+				case AutoFirstLetterCapitalization.StartTextInFootnotesForAllElements:
+					// Both start-of-footnote-text modes share one check. Any other
 					// option needs no casing.
 					return WordField.NeedsCharacterCasingForFootnoteCitation_StartOnly;
 				case AutoFirstLetterCapitalization.Always:

@@ -246,9 +246,9 @@ namespace ZenlaNia.Citavi.Composition
 						{
 							// Covers that are not local files are not rendered. Only the type name
 							// is written.
-							case LinkedResourceType.None:
-							case LinkedResourceType.Web:
-							case LinkedResourceType.WebRelative:
+							case LinkedResourceType.Empty:
+							case LinkedResourceType.RemoteUri:
+							case LinkedResourceType.NotAnUri:
 								// Don't render empty cover
 								if (bibliographyComposition.IsRowVisible(ReferencePropertyDescriptor.ReferenceType))
 									builder.Writeln(reference.ReferenceType.NameLocalized);
@@ -700,9 +700,9 @@ namespace ZenlaNia.Citavi.Composition
 
 								switch (reference.CoverPath.LinkedResourceType)
 								{
-									case LinkedResourceType.None:
-									case LinkedResourceType.Web:
-									case LinkedResourceType.WebRelative:
+									case LinkedResourceType.Empty:
+									case LinkedResourceType.RemoteUri:
+									case LinkedResourceType.NotAnUri:
 										break;
 									default:
 										// Process the image

@@ -159,7 +159,7 @@ namespace ZenlaNia.Citavi.Composition
 				var style = Collection.First().Project.ProjectUserSettings.CitationStyle.CitationSystem;
 				// In short format, items are numbered only for footnote-based citation systems;
 				// full format with footnotes always numbers them.
-				if (style == CitationSystem.Footnote || style == CitationSystem.FootnoteInlineBibliography || style == CitationSystem.FootnoteExtended)
+				if (style == CitationSystem.FootnoteCitation || style == CitationSystem.FootnoteCitationKey || style == CitationSystem.FootnoteFullCitation)
 				{
 					formatKnowledgeItemNumber = true;
 				}

@@ -268,7 +268,7 @@ namespace ZenlaNia.Citavi.Composition
 					break;
 			}
 
-			document.Save(filePath, compositionFormat);
+			document.Save(filePath, (SaveFormat)compositionFormat);
 		}
 
 		[OnDeserializing]

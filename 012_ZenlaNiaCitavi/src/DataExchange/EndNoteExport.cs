@@ -1037,8 +1037,8 @@ namespace ZenlaNia.Citavi.DataExchange
                 {
                     switch (item.Location.Address.LinkedResourceType)
                     {
-                        case LinkedResourceType.PortableDocumentUri:
-                        case LinkedResourceType.RelativeInternalPortableDocumentUri:
+                        case LinkedResourceType.AbsoluteFileUri:
+                        case LinkedResourceType.AttachmentFile:
                             try
                             {
                                 // PDFs that do not exist on disk are skipped. A failed copy is

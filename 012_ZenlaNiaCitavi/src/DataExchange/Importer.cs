@@ -977,7 +977,7 @@ namespace ZenlaNia.Citavi.DataExchange
             if (library == null && _transformer.Mapping.LibraryHasRequiredPattern)
                 return;
 
-            location = new Location(reference, LocationType.Library, null, string.Empty);
+            location = new Location(reference, LocationType.Library, (string)null, string.Empty);
 
             if (library != null)
                 location._library = library;
@@ -1770,7 +1770,7 @@ namespace ZenlaNia.Citavi.DataExchange
                         break;
                     case ImportFieldType.CitationKey:
                         value = Metadata.ReferencePropertyDescriptor.CitationKey.Clean(value);
-                        reference.CitationKeyUpdateType = BackOffice.UpdateType.Manual;
+                        reference.CitationKeyUpdateType = UpdateType.Manual;
                         reference.SetCitationKey(value, false);
                         break;
                     case ImportFieldType.CoverFilePath:
@@ -2466,7 +2466,7 @@ namespace ZenlaNia.Citavi.DataExchange
                             _seriesTitleEditorFullName = value;
                         break;
                     case ImportFieldType.ShortTitle:
-                        reference.ShortTitleUpdateType = BackOffice.UpdateType.Manual;
+                        reference.ShortTitleUpdateType = UpdateType.Manual;
                         reference.ShortTitle = value;
                         break;
                     case ImportFieldType.SpecificField1:
@@ -2931,7 +2931,7 @@ namespace ZenlaNia.Citavi.DataExchange
                         break;
                     case ImportFieldType.ParentReferenceShortTitle:
                         _parentReference.ShortTitle = value;
-                        _parentReference.ShortTitleUpdateType = BackOffice.UpdateType.Manual;
+                        _parentReference.ShortTitleUpdateType = UpdateType.Manual;
                         break;
                     case ImportFieldType.ParentReferenceSpecificField1:
                         _parentReference.SpecificField1 = value;
@@ -3004,7 +3004,7 @@ namespace ZenlaNia.Citavi.DataExchange
                         break;
                     case ImportFieldType.ParentReferenceCitationKey:
                         _parentReference.CitationKey = value;
-                        _parentReference.CitationKeyUpdateType = BackOffice.UpdateType.Manual;
+                        _parentReference.CitationKeyUpdateType = UpdateType.Manual;
                         break;
                     case ImportFieldType.ParentReferenceUniformTitle:
                         if (_parentReference.UniformTitle.Length == 0)

@@ -444,12 +444,12 @@ namespace ZenlaNia.Citavi.DataExchange
 						reference.Locations.Add(el);
 						break;
 					case ImportFieldType.LocationCallNumber:
-						var lcn = new Location(reference, LocationType.Library, null, string.Empty);
+						var lcn = new Location(reference, LocationType.Library, (string)null, string.Empty);
 						lcn.CallNumber = value;
 						reference.Locations.Add(lcn);
 						break;
 					case ImportFieldType.LocationLibrary:
-						var ll = new Location(reference, LocationType.Library, null, string.Empty);
+						var ll = new Location(reference, LocationType.Library, (string)null, string.Empty);
 						ll.Library = new Library(reference.Project);
 						ll.Library.Name = value;
 						reference.Locations.Add(ll);

@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using System.ComponentModel;
 using ZenlaNia.Citavi.Metadata;
 

@@ -53,7 +53,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			// afterwards.
 			if (!project.Categories.Any())
 			{
-				document.Save(filePath, saveFormat);
+				document.Save(filePath, (SaveFormat)saveFormat);
 				return;
 			}
 
@@ -148,7 +148,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			// Resets the trailing paragraph left by the last Writeln, which would otherwise keep a
 			// numbered heading style.
 			builder.CurrentParagraph.ParagraphFormat.StyleIdentifier = StyleIdentifier.Normal;
-			document.Save(filePath, saveFormat);
+			document.Save(filePath, (SaveFormat)saveFormat);
 		}
 
 		private static void WriteCategory(Category category, DocumentBuilder builder)

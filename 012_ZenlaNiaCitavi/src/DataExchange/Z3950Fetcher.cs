@@ -23,26 +23,26 @@ namespace ZenlaNia.Citavi.DataExchange
 			// Option values are stored as strings. Timeout below parses "timeOut" back with
 			// Convert.ToInt32.
 			_options                               = new Z3950ConnectionOptions();
-			_options["preferredRecordSyntax"]!     = Transformer.RecordLayout.Format.ToString();
-			_options["elementSetName"]!            = Transformer.OnlineImportSettings.ElementSet.ToString();
-			_options["databaseName"]!              = Transformer.OnlineImportSettings.DatabaseName;
-			_options["timeOut"]!                   = Transformer.OnlineImportSettings.Timeout.ToString();
+			_options["preferredRecordSyntax"]     = Transformer.RecordLayout.Format.ToString();
+			_options["elementSetName"]            = Transformer.OnlineImportSettings.ElementSet.ToString();
+			_options["databaseName"]              = Transformer.OnlineImportSettings.DatabaseName;
+			_options["timeOut"]                   = Transformer.OnlineImportSettings.Timeout.ToString();
 
 			// A blank value or the placeholder "?" leaves the option unset, so the server is sent
 			// no group, user or password at all.
 			if (Transformer.OnlineImportSettings.Group.Trim().Length > 0 && Transformer.OnlineImportSettings.Group != "?")
 			{
-				_options["group"]! = Transformer.OnlineImportSettings.Group;
+				_options["group"] = Transformer.OnlineImportSettings.Group;
 			}
 
 			if (Transformer.OnlineImportSettings.Username.Trim().Length > 0 && Transformer.OnlineImportSettings.Username != "?")
 			{
-				_options["user"]! = Transformer.OnlineImportSettings.Username;
+				_options["user"] = Transformer.OnlineImportSettings.Username;
 			}
 
 			if (Transformer.OnlineImportSettings.Password.Trim().Length > 0 && Transformer.OnlineImportSettings.Password != "?")
 			{
-				_options["pass"]! = Transformer.OnlineImportSettings.Password;
+				_options["pass"] = Transformer.OnlineImportSettings.Password;
 			}
 		}
 

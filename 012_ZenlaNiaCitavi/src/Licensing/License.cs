@@ -12,6 +12,8 @@ using System.Xml;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Resources;
 
+using Environment = ZenlaNia.Environment;
+
 public class License
 {
     public DbServerLicenseType DbServerLicenseType
@@ -741,5 +743,33 @@ public class License
                          ? ResourceHelper.GetEnumName(LicenseType)
                          : "DBServer " + ResourceHelper.GetEnumName(DbServerLicenseType)
                    : ResourceHelper.GetEnumName(LicenseType);
+    }
+
+    /// <summary>
+    /// The 32-bit string hash the licence keys were generated with (the classic .NET Framework
+    /// String.GetHashCode of 32-bit processes), fixed here so keys do not depend on the runtime.
+    /// </summary>
+    static int GetHashCode32(string value)
+    {
+        unchecked
+        {
+            var hash1 = (5381 << 16) + 5381;
+            var hash2 = hash1;
+            // Characters are read in pairs as 32-bit words, including the terminating '\0'.
+            var length = value.Length;
+            var index = 0;
+            int Word(int i) => (i < length ? value[i] : 0) | ((i + 1 < length ? value[i + 1] : 0) << 16);
+            var remaining = length;
+            while (remaining > 2)
+            {
+                hash1 = ((hash1 << 5) + hash1 + (hash1 >> 27)) ^ Word(index);
+                hash2 = ((hash2 << 5) + hash2 + (hash2 >> 27)) ^ Word(index + 2);
+                index += 4;
+                remaining -= 4;
+            }
+            if (remaining > 0)
+                hash1 = ((hash1 << 5) + hash1 + (hash1 >> 27)) ^ Word(index);
+            return hash1 + hash2 * 1566083941;
+        }
     }
 }

@@ -343,16 +343,16 @@ namespace ZenlaNia.Citavi.Licensing
 			//Check license if project should have free access without license
 			if (configuration.Permissions.IgnoreLicense)
 			{
-				configuration.Permissions.LicensePermission = LicensePermission.Write;
+				configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 			}
 			else if (configuration.CloudProjectInfo != null)
 			{
-				configuration.Permissions.LicensePermission = LicensePermission.None;
+				configuration.Permissions.LicensePermission = Citavi.LicensePermission.None;
 				bool isLegacyFree = true;
 				//Check if an account license with batch access is available
 				if (Licenses.HasValidLicenseOfType<BatchLicense>())
 				{
-					configuration.Permissions.LicensePermission = LicensePermission.Write;
+					configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 					configuration.LicensingType = ProjectLicensingType.Batch;
 				}
 				//Check if an account license is available
@@ -376,7 +376,7 @@ namespace ZenlaNia.Citavi.Licensing
 						// paid one makes the project count as User.
 						if (license.Free == false) isLegacyFree = false;
 					}
-					configuration.Permissions.LicensePermission = readOnlyLicenseAvailable == true ? LicensePermission.Read : LicensePermission.Write;
+					configuration.Permissions.LicensePermission = readOnlyLicenseAvailable == true ? Citavi.LicensePermission.Read : Citavi.LicensePermission.Write;
 					configuration.LicensingType = isLegacyFree ? ProjectLicensingType.Free : ProjectLicensingType.User;
 				}
 				//Check if a valid offline expiry date is saved in the registry (and secured with a signature)
@@ -390,7 +390,7 @@ namespace ZenlaNia.Citavi.Licensing
 						if (CheckOfflineExpiryDate())
 						{
 							configuration.LicensingType = ProjectLicensingType.OfflineExpiryDate;
-							configuration.Permissions.LicensePermission = LicensePermission.Write;
+							configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 						}
 					}
 					else
@@ -398,7 +398,7 @@ namespace ZenlaNia.Citavi.Licensing
 						await dbServerLicense.EvaluateUser(this.DbServerConnectionString, cancellationToken);
 						if (await this.PerformDbLicenseCheckAsync(dbServerLicense, configuration, cancellationToken))
 						{
-							configuration.Permissions.LicensePermission = LicensePermission.Write;
+							configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 						}
 					}
 				}
@@ -411,7 +411,7 @@ namespace ZenlaNia.Citavi.Licensing
 					{
 						throw new LicenseException();
 					}
-					configuration.Permissions.LicensePermission = LicensePermission.Write;
+					configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 				}
 
 				// read only access for trial user to all projects other then shared projects
@@ -419,7 +419,7 @@ namespace ZenlaNia.Citavi.Licensing
 			}
 			else if (configuration.SQLiteProjectInfo != null)
 			{
-				configuration.Permissions.LicensePermission = LicensePermission.None;
+				configuration.Permissions.LicensePermission = Citavi.LicensePermission.None;
 				bool isLegacyFree = true;
 
 				// Create a new connection if no connection is provided.
@@ -434,7 +434,7 @@ namespace ZenlaNia.Citavi.Licensing
 					//Check if an account license with batch access is available
 					if (Licenses.HasValidLicenseOfType<BatchLicense>())
 					{
-						configuration.Permissions.LicensePermission = LicensePermission.Write;
+						configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 						configuration.LicensingType = ProjectLicensingType.Batch;
 						return; //we don't check there if contact is completely allowed to open a shared project with DB Server License which i.e. has only WriteShared rights
 					}
@@ -454,7 +454,7 @@ namespace ZenlaNia.Citavi.Licensing
 							}
 							if (license.Free == false) isLegacyFree = false;
 						}
-						configuration.Permissions.LicensePermission = readOnlyLicenseAvailable == true ? LicensePermission.Read : LicensePermission.Write;
+						configuration.Permissions.LicensePermission = readOnlyLicenseAvailable == true ? Citavi.LicensePermission.Read : Citavi.LicensePermission.Write;
 						configuration.LicensingType = isLegacyFree ? ProjectLicensingType.Free : ProjectLicensingType.User;
 						return; //we don't check there if contact is completely allowed to open a shared project with DB Server License which i.e. has only WriteShared rights
 					}
@@ -466,7 +466,7 @@ namespace ZenlaNia.Citavi.Licensing
 						{
 							if (CheckOfflineExpiryDate())
 							{
-								configuration.Permissions.LicensePermission = LicensePermission.Write;
+								configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 								configuration.LicensingType = ProjectLicensingType.OfflineExpiryDate;
 								return;
 							}
@@ -476,7 +476,7 @@ namespace ZenlaNia.Citavi.Licensing
 							await dbServerLicense.EvaluateUser(this.DbServerConnectionString, cancellationToken);
 							if (await this.PerformDbLicenseCheckAsync(dbServerLicense, configuration, cancellationToken))
 							{
-								configuration.Permissions.LicensePermission = LicensePermission.Write;
+								configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 							}
 						}
 					}
@@ -488,7 +488,7 @@ namespace ZenlaNia.Citavi.Licensing
 			}
 			else if (configuration.SqlServerProjectInfo != null)
 			{
-				configuration.Permissions.LicensePermission = LicensePermission.None;
+				configuration.Permissions.LicensePermission = Citavi.LicensePermission.None;
 
 				// Create a new connection if no connection is provided.
 				DbConnection tempConnection = null;
@@ -507,14 +507,14 @@ namespace ZenlaNia.Citavi.Licensing
 						// message is set and LicenseException is thrown.
 						if (DbServerLicense.IsOffline && CheckOfflineExpiryDate())
 						{
-							configuration.Permissions.LicensePermission = LicensePermission.Write;
+							configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 							configuration.LicensingType = ProjectLicensingType.OfflineExpiryDate;
 							return;
 						}
 						else if (await CheckReferenceSumSqlServerAsync(configuration, configuration.SqlServerProjectInfo, cancellationToken, connection ?? tempConnection))
 						{
 							configuration.LicensingType = ProjectLicensingType.Free;
-							configuration.Permissions.LicensePermission = LicensePermission.Write;
+							configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 							return;
 						}
 						else
@@ -532,12 +532,12 @@ namespace ZenlaNia.Citavi.Licensing
 						if (dbServerLicense.EvaluatedDbServerLicenseType == DbServerLicenseType.ConcurrentRead && configuration.Permissions.DbPermission == ProjectDbPermission.Read) //this license type is not allowed for opening projects with write access 
 						{
 							configuration.LicensingType = ProjectLicensingType.DbServerConcurrentRead;
-							configuration.Permissions.LicensePermission = LicensePermission.Read;
+							configuration.Permissions.LicensePermission = Citavi.LicensePermission.Read;
 							return;
 						}
 						else if (await this.PerformDbLicenseCheckAsync(dbServerLicense, configuration, cancellationToken))
 						{
-							configuration.Permissions.LicensePermission = LicensePermission.Write;
+							configuration.Permissions.LicensePermission = Citavi.LicensePermission.Write;
 							return;
 						}
 						else
@@ -684,7 +684,7 @@ namespace ZenlaNia.Citavi.Licensing
 			if (configuration?.CloudProjectInfo == null) return false;
 
 			// Apply read access for trial users on non-shared projects.
-			return HasCitaviWebOnlyTrialLicense() && configuration.ProjectRoleType != ProjectRoleType.User;
+			return HasCitaviWebOnlyTrialLicense() && configuration.ProjectRoleType != ProjectRoleType.Author;
 		}
 
 		/// <summary>
@@ -695,7 +695,7 @@ namespace ZenlaNia.Citavi.Licensing
 		{
 			if (ShouldRestrictTrialUserAccess(configuration))
 			{
-				configuration.Permissions.LicensePermission = LicensePermission.Read;
+				configuration.Permissions.LicensePermission = Citavi.LicensePermission.Read;
 			}
 		}
 	}

@@ -44,7 +44,7 @@ namespace ZenlaNia.Citavi.Metadata
 
 				// This cast assumes that ids below the annotation-specific range share their
 				// numeric values with CitaviEntityPropertyId.
-				return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).CanSetValue;
+				return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).CanSetValue;
 			}
 		}
 
@@ -130,7 +130,7 @@ namespace ZenlaNia.Citavi.Metadata
 				if ((int)PropertyId >= 100)
 					return typeof(string);
 
-				return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).DataType;
+				return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).DataType;
 			}
 		}
 
@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.Metadata
 			if ((int)PropertyId >= 100)
 				return 0;
 
-			return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).Compare(x, y);
+			return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).Compare(x, y);
 		}
 
 		int ICitaviPropertyDescriptor.Compare(object x, object y)
@@ -246,7 +246,7 @@ namespace ZenlaNia.Citavi.Metadata
 			if ((int)PropertyId >= 100)
 				return ZenlaNia.Resources.ResourceHelper.GetPropertyName(typeof(Annotation).Name, PropertyId.ToString(), culture);
 
-			return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).GetNameLocalized(shortVersion, culture);
+			return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).GetNameLocalized(shortVersion, culture);
 		}
 
 		public string GetNameLocalized(bool shortVerion = false)
@@ -336,7 +336,7 @@ namespace ZenlaNia.Citavi.Metadata
 			if ((int)PropertyId >= 100)
 				return null;
 
-			return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).GetValue(item);
+			return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).GetValue(item);
 		}
 
 		object ICitaviPropertyDescriptor.GetValue(object item)

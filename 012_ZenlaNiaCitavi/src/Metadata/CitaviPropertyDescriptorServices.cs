@@ -148,13 +148,13 @@ namespace ZenlaNia.Citavi.Metadata
 						// A null culture uses the overload without one, so the resource manager
 						// falls back to the current UI culture.
 						if (culture is null)
-							return Resources.Entities.ResourceManager.GetString($"{nameof(CommonProperty)}_{PropertyId}_Short");
+							return Resources.Entities.ResourceManager.GetString($"{"CommonProperty"}_{PropertyId}_Short");
 						else
-							return Resources.Entities.ResourceManager.GetString($"{nameof(CommonProperty)}_{PropertyId}_Short", culture);
+							return Resources.Entities.ResourceManager.GetString($"{"CommonProperty"}_{PropertyId}_Short", culture);
 				}
 			}
 
-			return ResourceHelper.GetPropertyName(nameof(CommonProperty), PropertyId.ToString(), culture);
+			return ResourceHelper.GetPropertyName("CommonProperty", PropertyId.ToString(), culture);
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace ZenlaNia.Citavi.Metadata
 						return false;
 				}
 
-				return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).CanSetValue;
+				return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).CanSetValue;
 			}
 		}
 
@@ -121,7 +121,7 @@ namespace ZenlaNia.Citavi.Metadata
 				if ((int)PropertyId >= 100)
 					return typeof(string);
 
-				return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).DataType;
+				return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).DataType;
 			}
 		}
 
@@ -186,7 +186,7 @@ namespace ZenlaNia.Citavi.Metadata
 			// This is reversed compared with the annotation version: shared ids are delegated, and
 			// unhandled ids of 100 and above compare as equal.
 			if ((int)PropertyId < 100)
-				return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).Compare(x, y);
+				return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).Compare(x, y);
 
 			return 0;
 		}
@@ -242,7 +242,7 @@ namespace ZenlaNia.Citavi.Metadata
 			if ((int)PropertyId >= 100)
 				return ZenlaNia.Resources.ResourceHelper.GetPropertyName(typeof(ImportGroup).Name, PropertyId.ToString(), culture);
 
-			return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).GetNameLocalized(shortVersion, culture);
+			return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).GetNameLocalized(shortVersion, culture);
 		}
 
 		public string GetNameLocalized(bool shortVersion = false)
@@ -342,7 +342,7 @@ namespace ZenlaNia.Citavi.Metadata
 			if ((int)PropertyId >= 100)
 				return null;
 
-			return ((CitaviPropertyDescriptor)CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).GetValue(item);
+			return (CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId)).GetValue(item);
 		}
 
 		object ICitaviPropertyDescriptor.GetValue(object item)

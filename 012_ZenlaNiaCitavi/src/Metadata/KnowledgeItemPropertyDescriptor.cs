@@ -834,23 +834,23 @@ namespace ZenlaNia.Citavi.Metadata
             return propertyName switch
             {
                 nameof(Annotation) or
-                nameof(KnowledgeItem.AnnotationId) => Annotation,
+                "AnnotationId" => Annotation,
                 nameof(Address) => Address,
                 nameof(Categories) or
-                nameof(KnowledgeItem.CategoriesIds) => Categories,
+                "CategoriesIds" => Categories,
                 nameof(CoreStatement) => CoreStatement,
                 nameof(CoreStatementUpdateType) => CoreStatementUpdateType,
                 nameof(CreatedBy) => CreatedBy,
                 nameof(CreatedOn) => CreatedOn,
                 nameof(EntityLinks) => EntityLinks,
                 nameof(Groups) or
-                nameof(KnowledgeItem.GroupsIds) => Groups,
+                "GroupsIds" => Groups,
                 nameof(FullName) => FullName,
                 nameof(Id) => Id,
                 nameof(ImageDescription) => ImageDescription,
                 nameof(IsBound) => IsBound,
                 nameof(Keywords) or
-                nameof(KnowledgeItem.KeywordsIds) => Keywords,
+                "KeywordsIds" => Keywords,
                 nameof(KnowledgeItemType) => KnowledgeItemType,
                 nameof(MirrorsReferencePropertyId) => MirrorsReferencePropertyId,
                 nameof(ModifiedBy) => ModifiedBy,
@@ -860,7 +860,7 @@ namespace ZenlaNia.Citavi.Metadata
                 nameof(QuotationIndex) => QuotationIndex,
                 nameof(QuotationType) => QuotationType,
                 nameof(Reference) or
-                nameof(KnowledgeItem.ReferenceId) => Reference,
+                "ReferenceId" => Reference,
                 nameof(Relevance) => Relevance,
                 nameof(StaticIds) => StaticIds,
                 nameof(TextSourceTextFormat) => TextSourceTextFormat,

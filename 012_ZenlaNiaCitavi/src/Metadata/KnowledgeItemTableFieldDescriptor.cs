@@ -716,7 +716,7 @@ namespace ZenlaNia.Citavi.Metadata
                         }
                         // With no usable static ids, the item's own Id becomes its static id, but
                         // only when the project grants write access. For DesktopCloud that means
-                        // the role is Admin, User or Viewer; otherwise the database permission
+                        // the user holds any project role; otherwise the database permission
                         // must be Write. With no permission the list stays empty.
                         if (staticIdsDeserializationResultIsInvalid)
                         {
@@ -726,9 +726,10 @@ namespace ZenlaNia.Citavi.Metadata
                             {
                                 switch (item.Project.DesktopProjectConfiguration.ProjectRoleType)
                                 {
-                                    case Azure.ProjectRoleType.Admin:
-                                    case Azure.ProjectRoleType.User:
-                                    case Azure.ProjectRoleType.Viewer:
+                                    case Azure.ProjectRoleType.Owner:
+                                    case Azure.ProjectRoleType.Manager:
+                                    case Azure.ProjectRoleType.Author:
+                                    case Azure.ProjectRoleType.Reader:
                                         permission = true;
                                         break;
                                 }
@@ -745,8 +746,8 @@ namespace ZenlaNia.Citavi.Metadata
                                 // also recorded in StaticIdFix, keyed by the item Id.
                                 switch (item.Project.ProjectType)
                                 {
-                                    case ProjectType.Desktop:
-                                    case ProjectType.Web:
+                                    case ProjectType.DesktopSQLite:
+                                    case ProjectType.DesktopCloud:
                                     case ProjectType.WebProject:
                                         item.Project.DesktopProjectConfiguration.StaticIdFix.StaticIds[item.Id] = staticId;
                                         break;
@@ -927,9 +928,10 @@ namespace ZenlaNia.Citavi.Metadata
                             {
                                 switch (item.Project.DesktopProjectConfiguration.ProjectRoleType)
                                 {
-                                    case Azure.ProjectRoleType.Admin:
-                                    case Azure.ProjectRoleType.User:
-                                    case Azure.ProjectRoleType.Viewer:
+                                    case Azure.ProjectRoleType.Owner:
+                                    case Azure.ProjectRoleType.Manager:
+                                    case Azure.ProjectRoleType.Author:
+                                    case Azure.ProjectRoleType.Reader:
                                         permission = true;
                                         break;
                                 }
@@ -944,8 +946,8 @@ namespace ZenlaNia.Citavi.Metadata
                                 ids.Add(staticId);
                                 switch (item.Project.ProjectType)
                                 {
-                                    case ProjectType.Desktop:
-                                    case ProjectType.Web:
+                                    case ProjectType.DesktopSQLite:
+                                    case ProjectType.DesktopCloud:
                                     case ProjectType.WebProject:
                                         item.Project.DesktopProjectConfiguration.StaticIdFix.StaticIds[item.Id] = staticId;
                                         break;

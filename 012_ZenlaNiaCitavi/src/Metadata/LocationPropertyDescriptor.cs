@@ -1,4 +1,5 @@
 using System;
+using ZenlaNia.Citavi.Comparers;
 using System.Collections.Generic;
 using System.Data;
 using System.Dynamic;
@@ -80,7 +81,7 @@ namespace ZenlaNia.Citavi.Metadata
 					default:
 						// The cast relies on these IDs sharing their numeric values with
 						// CitaviEntityPropertyId.
-						return ((CitaviEntityPropertyId)PropertyId).GetPropertyDescriptor().CanSetValue;
+						return CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId).CanSetValue;
 				}
 			}
 		}
@@ -199,7 +200,7 @@ namespace ZenlaNia.Citavi.Metadata
 						{
 							return typeof(string);
 						}
-						return ((CitaviEntityPropertyId)PropertyId).GetPropertyDescriptor().DataType;
+						return CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId).DataType;
 				}
 			}
 		}
@@ -356,7 +357,7 @@ namespace ZenlaNia.Citavi.Metadata
 					return x.Reference.CompareTo(y.Reference);
 			}
 			// Shared entity properties are ordered by the common descriptor.
-			return ((CitaviEntityPropertyId)PropertyId).GetPropertyDescriptor().Compare(x, y);
+			return CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId).Compare(x, y);
 		}
 
 		/// <summary>
@@ -596,7 +597,7 @@ namespace ZenlaNia.Citavi.Metadata
 					return item.Reference;
 
 				default:
-					return ((CitaviEntityPropertyId)PropertyId).GetPropertyDescriptor().GetValue(item);
+					return CitaviPropertyDescriptorServices.GetPropertyDescriptor((CitaviEntityPropertyId)PropertyId).GetValue(item);
 			}
 		}
 
@@ -702,7 +703,7 @@ namespace ZenlaNia.Citavi.Metadata
 					return IsDummy;
 
 				case nameof(Library):
-				case nameof(Location.LibraryId):
+				case "LibraryId":
 					return Library;
 
 				case nameof(LocationType):
@@ -726,7 +727,7 @@ namespace ZenlaNia.Citavi.Metadata
 				case nameof(Project):
 					return Project;
 
-				case nameof(Location.ReferenceId):
+				case "ReferenceId":
 				case nameof(Reference):
 					return Reference;
 

@@ -101,7 +101,7 @@ namespace ZenlaNia.Citavi.Metadata
                     {
                         // A LinkedResource instance is kept as it is. Any other value, null
                         // included, is turned into text and converted to a LinkedResource.
-                        var linkedResource = value is LinkedResource ? (LinkedResource)value : value?.ToString();
+                        var linkedResource = value is LinkedResource ? (LinkedResource)value : (LinkedResource)value?.ToString();
                         item.CoverPath = linkedResource;
                     }
                     break;

@@ -159,7 +159,7 @@ namespace ZenlaNia.Citavi.Metadata
 				case ReferencePropertyId.PageRange:
 					// A null value stands for an empty range, so it changes only a range that is
 					// not already PageRange.Empty.
-					if (value is null) return item.PageRange != PageRange.Empty;
+					if (value is null) return item.PageRange != ZenlaNia.PageRange.Empty;
 					// Text is turned into a range through Update on the current range, not parsed
 					// on its own, and that result is compared with the current range.
 					var pageRange = value is PageRange pr ? pr : item.PageRange.Update(value?.ToString());
@@ -324,7 +324,7 @@ namespace ZenlaNia.Citavi.Metadata
 				default:
 					// Each ReferencePropertyId needs a case here; a property without one throws
 					// NotImplementedException on every call.
-					throw new NotImplementedException($"{nameof(ReferencePropertyId)}.{PropertyId} is not implemented in {GetType().Name}.{nameof(CitaviPropertyDescriptor.SetValue)}.");
+					throw new NotImplementedException($"{nameof(ReferencePropertyId)}.{PropertyId} is not implemented in {GetType().Name}.{nameof(SetValue)}.");
 			}
 		}
 

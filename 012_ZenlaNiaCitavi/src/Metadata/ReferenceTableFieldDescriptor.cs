@@ -1760,14 +1760,14 @@ namespace ZenlaNia.Citavi.Metadata
         case CloudProjectSubset.ReferenceQuotations:
           return false;
         case CloudProjectSubset.ReferenceNavigation:
-          if (propertyName == nameof(Reference.PublishersIds))
+          if (propertyName == "PublishersIds")
             return false;
           break;
         // Leaves out the keyword, category and group ids but keeps the person and publisher ids.
         case CloudProjectSubset.ReferenceTitle:
-          if (propertyName == nameof(Reference.KeywordsIds) ||
-              propertyName == nameof(Reference.CategoriesIds) ||
-              propertyName == nameof(Reference.GroupsIds))
+          if (propertyName == "KeywordsIds" ||
+              propertyName == "CategoriesIds" ||
+              propertyName == "GroupsIds")
             return false;
           break;
         case CloudProjectSubset.ReferenceShortTitle:
@@ -1775,23 +1775,23 @@ namespace ZenlaNia.Citavi.Metadata
         // Only the keyword, category and group id lists go with this subset; every other property
         // is left out.
         case CloudProjectSubset.ReferenceContent:
-          if (propertyName == nameof(Reference.KeywordsIds) ||
-              propertyName == nameof(Reference.CategoriesIds) ||
-              propertyName == nameof(Reference.GroupsIds))
+          if (propertyName == "KeywordsIds" ||
+              propertyName == "CategoriesIds" ||
+              propertyName == "GroupsIds")
             return true;
 
           return false;
         // Locations and annotations do not contains this informations
         case CloudProjectSubset.LocationWithAnnotations:
-          if (propertyName == nameof(Reference.AuthorsIds) ||
-              propertyName == nameof(Reference.CollaboratorsIds) ||
-              propertyName == nameof(Reference.OthersInvolvedIds) ||
-              propertyName == nameof(Reference.TranslatorsIds) ||
-              propertyName == nameof(Reference.EditorsIds) ||
-              propertyName == nameof(Reference.PublishersIds) ||
-              propertyName == nameof(Reference.KeywordsIds) ||
-              propertyName == nameof(Reference.CategoriesIds) ||
-              propertyName == nameof(Reference.GroupsIds))
+          if (propertyName == "AuthorsIds" ||
+              propertyName == "CollaboratorsIds" ||
+              propertyName == "OthersInvolvedIds" ||
+              propertyName == "TranslatorsIds" ||
+              propertyName == "EditorsIds" ||
+              propertyName == "PublishersIds" ||
+              propertyName == "KeywordsIds" ||
+              propertyName == "CategoriesIds" ||
+              propertyName == "GroupsIds")
             return false;
           break;
       }

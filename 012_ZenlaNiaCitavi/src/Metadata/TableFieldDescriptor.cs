@@ -175,7 +175,7 @@ namespace ZenlaNia.Citavi.Metadata
 				throw new InvalidCastException($"Value {value} cannot be converted to bool.");
 		}
 
-		protected void SetCrossReference<TParent, TChild>(TParent item, Object value, Func<Guid, TChild> childExtractor, Action<TParent, TChild> childSetter, Action<TParent, Guid> childIdSetter)
+		protected void SetCrossReference<TParent, TChild>(TParent item, Object value, Func<Guid, TChild> childExtractor, Action<TParent, TChild> childSetter, Action<TParent, Guid> childIdSetter = null)
 			where TParent : CitaviEntity
 			where TChild : CitaviEntity
 		{
@@ -217,7 +217,7 @@ namespace ZenlaNia.Citavi.Metadata
 			childSetter(item, child);
 		}
 
-		protected void SetNullableCrossReference<TParent, TChild>(TParent item, Object value, Func<Guid, TChild> childExtractor, Action<TParent, TChild> childSetter, Action<TParent, Guid?> childIdSetter)
+		protected void SetNullableCrossReference<TParent, TChild>(TParent item, Object value, Func<Guid, TChild> childExtractor, Action<TParent, TChild> childSetter, Action<TParent, Guid?> childIdSetter = null)
 			where TParent : CitaviEntity
 			where TChild : CitaviEntity
 		{
@@ -446,7 +446,7 @@ namespace ZenlaNia.Citavi.Metadata
 			return getter() != valueBool;
 		}
 
-		protected bool WillUpdateCrossReference<TParent, TChild>(TParent item, object value, Func<Guid, TChild> childExtractor, Func<TParent, TChild> childGetter, Func<TParent, Guid> childIdGetter)
+		protected bool WillUpdateCrossReference<TParent, TChild>(TParent item, object value, Func<Guid, TChild> childExtractor, Func<TParent, TChild> childGetter, Func<TParent, Guid> childIdGetter = null)
 			where TParent : CitaviEntity
 			where TChild : CitaviEntity
 		{
@@ -488,7 +488,7 @@ namespace ZenlaNia.Citavi.Metadata
 			return !(childGetter(item) == child);
 		}
 
-		protected bool WillUpdateNullableCrossReference<TParent, TChild>(TParent item, object value, Func<Guid, TChild> childExtractor, Func<TParent, TChild> childGetter, Func<TParent, Guid?> childIdGetter)
+		protected bool WillUpdateNullableCrossReference<TParent, TChild>(TParent item, object value, Func<Guid, TChild> childExtractor, Func<TParent, TChild> childGetter, Func<TParent, Guid?> childIdGetter = null)
 			where TParent : CitaviEntity
 			where TChild : CitaviEntity
 		{

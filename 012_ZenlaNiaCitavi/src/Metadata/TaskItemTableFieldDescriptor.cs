@@ -284,7 +284,7 @@ namespace ZenlaNia.Citavi.Metadata
 				case TaskItemTableFieldId.ReferenceID:
 					switch (item.Project.ProjectType)
                     {
-                        case ProjectType.SqlDb:
+                        case ProjectType.DesktopSqlServer:
                             break;
                         default:
                             break;

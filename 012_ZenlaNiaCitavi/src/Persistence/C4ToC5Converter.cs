@@ -690,7 +690,7 @@ internal static class C4ToC5Converter
 										if (rtfDocument.HasContent())
 										{
 											textSourceTextFormat = TextFormat.Rtf;
-											textIsComplex = rtfDocument.GetComplexityLevel() != RtfComplexityLevel.None;
+											textIsComplex = rtfDocument.GetComplexityLevel() != ZenlaNia.WordProcessing.ComplexityLevel.None;
 										}
 									}
 
@@ -1066,7 +1066,7 @@ internal static class C4ToC5Converter
 										if (rtfDocument.HasContent())
 										{
 											abstractSourceTextFormat = TextFormat.Rtf;
-											abstractIsComplex = rtfDocument.GetComplexityLevel() != RtfComplexityLevel.None;
+											abstractIsComplex = rtfDocument.GetComplexityLevel() != ZenlaNia.WordProcessing.ComplexityLevel.None;
 										}
 									}
 
@@ -1077,7 +1077,7 @@ internal static class C4ToC5Converter
 										if (rtfDocument.HasContent())
 										{
 											evaluationSourceTextFormat = TextFormat.Rtf;
-											evaluationIsComplex = rtfDocument.GetComplexityLevel() != RtfComplexityLevel.None;
+											evaluationIsComplex = rtfDocument.GetComplexityLevel() != ZenlaNia.WordProcessing.ComplexityLevel.None;
 										}
 									}
 
@@ -1088,7 +1088,7 @@ internal static class C4ToC5Converter
 										if (rtfDocument.HasContent())
 										{
 											tableOfContentsSourceTextFormat = TextFormat.Rtf;
-											tableOfContentsIsComplex = rtfDocument.GetComplexityLevel() != RtfComplexityLevel.None;
+											tableOfContentsIsComplex = rtfDocument.GetComplexityLevel() != ZenlaNia.WordProcessing.ComplexityLevel.None;
 										}
 									}
 

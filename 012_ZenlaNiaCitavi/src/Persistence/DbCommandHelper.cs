@@ -204,24 +204,30 @@ namespace ZenlaNia.Citavi.Persistence
             return StringUtility.ReplaceStringFirstOccurrence(statement, "{SqlTraceString}", sql ?? "");
         }
 
-        public static string GetSelectStatement(string schema, CloudProjectSubset subset, string orderBy = "", string sql = null, bool useIdTable = false, TargetIdType targetIdType = TargetIdType.EntityId, BaseFullDesktopQueryOptions baseFullDesktopQueryOptions = null)
+        /// <summary>
+        /// The statement for a SQLite project, whose tables have no schema.
+        /// </summary>
+        public static string GetSelectStatement(CloudProjectSubset entitySubset, string orderBy = "", string sql = null, bool useIdTable = false, TargetIdType targetIdType = TargetIdType.EntityId, BaseFullDesktopQueryOptions baseFullDesktopQueryOptions = null)
+            => GetSelectStatement(null, entitySubset, orderBy, sql, useIdTable, targetIdType, baseFullDesktopQueryOptions);
+
+        public static string GetSelectStatement(string schema, CloudProjectSubset entitySubset, string orderBy = "", string sql = null, bool useIdTable = false, TargetIdType targetIdType = TargetIdType.EntityId, BaseFullDesktopQueryOptions baseFullDesktopQueryOptions = null)
         {
             // orderBy, useIdTable, targetIdType and baseFullDesktopQueryOptions are accepted but
             // never used here, so ReferenceFullDesktop gets no option-based column trimming on
             // this path.
             schema ??= string.Empty;
             string basicStatement;
-            if (subset == CloudProjectSubset.Category)
+            if (entitySubset == CloudProjectSubset.Category)
             {
-                // The Category subset returns two statements split by ';', one for the categories
+                // The Category entitySubset returns two statements split by ';', one for the categories
                 // and one for CategoryCategory. The reader has to move on to the next result set
                 // to read the second one. InjectSql fills only the first placeholder, so only the
                 // first statement gets the injected filter.
-                basicStatement = $"{GetSelectStatementFromFieldDescriptors(schema, subset)};{GetSelectStatementFromFieldDescriptors(schema, CloudProjectSubset.CategoryCategory)}";
+                basicStatement = $"{GetSelectStatementFromFieldDescriptors(schema, entitySubset)};{GetSelectStatementFromFieldDescriptors(schema, CloudProjectSubset.CategoryCategory)}";
             }
             else
             {
-                basicStatement = GetSelectStatementFromFieldDescriptors(schema, subset);
+                basicStatement = GetSelectStatementFromFieldDescriptors(schema, entitySubset);
             }
 
             return InjectSql(basicStatement, sql);

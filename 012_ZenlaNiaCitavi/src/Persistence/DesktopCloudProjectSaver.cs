@@ -1,3 +1,4 @@
+using ZenlaNia.ApplicationInsights;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -193,7 +194,7 @@ namespace ZenlaNia.Citavi.Persistence
 
             // Without write permission nothing is posted. The save at most pulls remote changes or
             // discards the local change map.
-            if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Write)
+            if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
             {
                 if (Project.UpdateLocalRepository)
                 {

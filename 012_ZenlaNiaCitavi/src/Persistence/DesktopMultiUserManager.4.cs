@@ -271,7 +271,7 @@ namespace ZenlaNia.Citavi.Persistence
                         case EntityState.Unchanged:
                             {
                                 var syncEqualsLocalValue = existingAnnotation.WillUpdateMultiUserChanges(propertyValues)
-                                                                             .Where(item => !item.willUpdate)
+                                                                             .Where(item => !item.Item2)
                                                                              .Select(item => item.pair.Property)
                                                                              .ToList();
 
@@ -290,7 +290,7 @@ namespace ZenlaNia.Citavi.Persistence
                                 // Collected before the RemoveAll below, so it covers properties
                                 // where the incoming value already equals the local one.
                                 var willBeUpdatedPropertyIds = existingAnnotation.WillUpdateMultiUserChanges(propertyValues)
-                                                                                 .Where(item => !item.willUpdate)
+                                                                                 .Where(item => !item.Item2)
                                                                                  .Select(item => item.pair.Property.ToString())
                                                                                  .ToList();
 
@@ -353,7 +353,7 @@ namespace ZenlaNia.Citavi.Persistence
                             {
                                 var syncEqualsLocalValue = existingCategory.WillUpdateMultiUserChanges(propertyValues)
                                                                            .Where(item => !item.willUpdate)
-                                                                           .Select(item => item.pair.Property)
+                                                                           .Select(item => item.Item1.Property)
                                                                            .ToList();
 
                                 propertyValues.RemoveAll(pv => syncEqualsLocalValue.Contains(pv.Property));
@@ -370,7 +370,7 @@ namespace ZenlaNia.Citavi.Persistence
                                 // matches the local edit can stop being marked as locally changed.
                                 var willBeUpdatedPropertyIds = existingCategory.WillUpdateMultiUserChanges(propertyValues)
                                                                                 .Where(item => !item.willUpdate)
-                                                                                .Select(item => item.pair.Property.ToString())
+                                                                                .Select(item => item.Item1.Property.ToString())
                                                                                 .ToList();
 
                                 // Unsaved local edits win over incoming values for the same

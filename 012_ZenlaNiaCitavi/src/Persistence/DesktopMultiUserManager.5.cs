@@ -33,7 +33,7 @@ namespace ZenlaNia.Citavi.Persistence
             case EntityState.Modified:
               //Conflict: Handle simple multi-user property updates and local property modifications.
               List<string> syncEqualsLocalPropertyNames = existingEntityLink.WillUpdateMultiUserChanges( entityLinkPropertyValues ).
-                                                                             Where( item => !item.changesApplied ).
+                                                                             Where( item => !item.Item2 ).
                                                                              Select( item => item.propertyValuePair.Property.ToString() ).
                                                                              ToList();
               // This runs while OriginalValuesMap still lists every locally edited property, so
@@ -54,7 +54,7 @@ namespace ZenlaNia.Citavi.Persistence
             case EntityState.Unchanged:
               //When there are no local concurrent edits, apply multi user updates to the local database.
               var propertiesToRemove = existingEntityLink.WillUpdateMultiUserChanges( entityLinkPropertyValues ).
-                                                          Where( item => !item.changesApplied ).
+                                                          Where( item => !item.Item2 ).
                                                           Select( item => item.propertyValuePair.Property ).
                                                           ToList( );
               // These properties would not change anything, so they are dropped before the update
@@ -95,7 +95,7 @@ namespace ZenlaNia.Citavi.Persistence
               case EntityState.Modified:
                 //Conflict: Handle simple multi-user property updates and local property modifications.
                 List<string> syncEqualsLocalPropertyNames = existingGroup.WillUpdateMultiUserChanges( groupPropertyValues ).
-                                                                          Where( item => !item.changesApplied ).
+                                                                          Where( item => !item.Item2 ).
                                                                           Select( item => item.propertyValuePair.Property.ToString() ).
                                                                           ToList();
                 groupPropertyValues.RemoveAll( pair => existingGroupEntityChange.OriginalValuesMap.ContainsKey( pair.Property.ToString() ) );
@@ -111,7 +111,7 @@ namespace ZenlaNia.Citavi.Persistence
               case EntityState.Unchanged:
                 //When there are no local concurrent edits, apply multi user updates to the local database.
                 var propertiesToRemove = existingGroup.WillUpdateMultiUserChanges( groupPropertyValues ).
-                                                       Where( item => !item.changesApplied ).
+                                                       Where( item => !item.Item2 ).
                                                        Select( item => item.propertyValuePair.Property ).
                                                        ToList();
                 groupPropertyValues.RemoveAll( pv => propertiesToRemove.Contains( pv.Property ) );
@@ -240,7 +240,7 @@ namespace ZenlaNia.Citavi.Persistence
               case EntityState.Modified:
                 //Conflict: Handle simple multi-user property updates and local property modifications.
                 List<string> syncEqualsLocalPropertyNames = existingKeyword.WillUpdateMultiUserChanges( keywordPropertyValues ).
-                                                                            Where( item => !item.changesApplied ).
+                                                                            Where( item => !item.Item2 ).
                                                                             Select( item => item.propertyValuePair.Property.ToString() ).
                                                                             ToList();
                 // The original values are still intact at this point, so every locally edited
@@ -261,7 +261,7 @@ namespace ZenlaNia.Citavi.Persistence
               case EntityState.Unchanged:
                 //When there are no local concurrent edits, apply multi user updates to the local database.
                 var propertiesToRemove = existingKeyword.WillUpdateMultiUserChanges( keywordPropertyValues ).
-                                                         Where( item => !item.changesApplied ).
+                                                         Where( item => !item.Item2 ).
                                                          Select( item => item.propertyValuePair.Property ).
                                                          ToList();
                 keywordPropertyValues.RemoveAll( pv => propertiesToRemove.Contains( pv.Property ) );

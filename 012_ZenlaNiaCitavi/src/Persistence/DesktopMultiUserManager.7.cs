@@ -30,7 +30,7 @@ namespace ZenlaNia.Citavi.Persistence
 						switch (existingPeriodicalEntityChange?.EntityState ?? EntityState.Unchanged)
 						{
 							case EntityState.Unchanged: //first save not successfull
-								var syncEqualsLocalValue = existingPeriodical.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.isKey == false).Select(item => item.Item1.Property).ToList();
+								var syncEqualsLocalValue = existingPeriodical.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.Item2 == false).Select(item => item.Item1.Property).ToList();
 								livePropertyValues.RemoveAll(pair => syncEqualsLocalValue.Contains(pair.Property));
 								// Skip the update when at most one pair remains: the Id pair is
 								// always kept (it is a key), so a count of 1 means no live value
@@ -41,7 +41,7 @@ namespace ZenlaNia.Citavi.Persistence
 								}
 								break;
 							case EntityState.Modified: //change not yet saved
-								var persistedPropertyValues = existingPeriodical.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.isKey == false).Select(item => item.Item1.Property.ToString()).ToList();
+								var persistedPropertyValues = existingPeriodical.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.Item2 == false).Select(item => item.Item1.Property.ToString()).ToList();
 								//if the persisted key exists, the live value should be ignored
 								livePropertyValues.RemoveAll(pair => existingPeriodicalEntityChange.OriginalValuesMap.ContainsKey(pair.Property.ToString()));
 								// Properties whose live value already equals the local one are
@@ -181,7 +181,7 @@ namespace ZenlaNia.Citavi.Persistence
 						switch (existingPersonEntityChange?.EntityState ?? EntityState.Unchanged)
 						{
 							case EntityState.Unchanged: //first save not successfull
-								var syncEqualsLocalValue = existingPerson.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.isKey == false).Select(item => item.Item1.Property).ToList();
+								var syncEqualsLocalValue = existingPerson.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.Item2 == false).Select(item => item.Item1.Property).ToList();
 								livePropertyValues.RemoveAll(pair => syncEqualsLocalValue.Contains(pair.Property));
 								// The Id pair always remains, so a count above 1 means at least
 								// one live value differs from the local one.
@@ -195,7 +195,7 @@ namespace ZenlaNia.Citavi.Persistence
 								}
 								break;
 							case EntityState.Modified: //change not yet saved
-								var persistedPropertyValues = existingPerson.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.isKey == false).Select(item => item.Item1.Property.ToString()).ToList();
+								var persistedPropertyValues = existingPerson.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.Item2 == false).Select(item => item.Item1.Property.ToString()).ToList();
 								//if the persisted key exists, the live value should be ignored
 								livePropertyValues.RemoveAll(pair => existingPersonEntityChange.OriginalValuesMap.ContainsKey(pair.Property.ToString()));
 								foreach (var property in persistedPropertyValues)
@@ -298,7 +298,7 @@ namespace ZenlaNia.Citavi.Persistence
 						switch (existingPublisherEntityChange?.EntityState ?? EntityState.Unchanged)
 						{
 							case EntityState.Unchanged: //first save not successfull
-								var syncEqualsLocalValue = existingPublisher.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.isKey == false).Select(item => item.Item1.Property).ToList();
+								var syncEqualsLocalValue = existingPublisher.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.Item2 == false).Select(item => item.Item1.Property).ToList();
 								livePropertyValues.RemoveAll(pair => syncEqualsLocalValue.Contains(pair.Property));
 								// The Id pair always remains, so a count above 1 means a live
 								// value differs from the local one.
@@ -308,7 +308,7 @@ namespace ZenlaNia.Citavi.Persistence
 								}
 								break;
 							case EntityState.Modified: //change not yet saved
-								var persistedPropertyValues = existingPublisher.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.isKey == false).Select(item => item.Item1.Property.ToString()).ToList();
+								var persistedPropertyValues = existingPublisher.WillUpdateMultiUserChanges(livePropertyValues).Where(item => item.Item2 == false).Select(item => item.Item1.Property.ToString()).ToList();
 								//if the persisted key exists, the live value should be ignored
 								livePropertyValues.RemoveAll(pair => existingPublisherEntityChange.OriginalValuesMap.ContainsKey(pair.Property.ToString()));
 								foreach (var property in persistedPropertyValues)

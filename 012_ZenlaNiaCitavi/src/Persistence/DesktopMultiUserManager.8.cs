@@ -112,7 +112,7 @@ namespace ZenlaNia.Citavi.Persistence
 			/// omitDeletedRemotely is true, remotely deleted siblings are skipped, so the index can
 			/// be lower than with false.
 			/// </summary>
-			public Int32 IndexDynamic(Boolean omitDeletedRemotely)
+			public Int32 IndexDynamic(Boolean omitDeletedRemotely = false)
 			{
 				if (Parent == null) return -1;
 
@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.Persistence
 						{
 							case EntityState.Unchanged:
 							{
-								var syncEqualsLocalValue = existingSeriesTitle.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.willUpdateChanges).Select(item => item.propertyValue.Property).ToList();
+								var syncEqualsLocalValue = existingSeriesTitle.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property).ToList();
 								// Incoming values that already match the local ones are dropped,
 								// so no change is recorded for them.
 								propertyValues.RemoveAll(pv => syncEqualsLocalValue.Contains(pv.Property));
@@ -194,7 +194,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 							case EntityState.Modified:
 							{
-								var propertyIdsToRemove = existingSeriesTitle.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.willUpdateChanges).Select(item => item.propertyValue.Property.ToString()).ToList();
+								var propertyIdsToRemove = existingSeriesTitle.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property.ToString()).ToList();
 								// Properties with a pending local edit keep the local value; the
 								// remote value for them is discarded.
 								propertyValues.RemoveAll(pair => existingSeriesTitleEntityChange.OriginalValuesMap.ContainsKey(pair.Property.ToString()));
@@ -398,7 +398,7 @@ namespace ZenlaNia.Citavi.Persistence
 					{
 						case EntityState.Unchanged:
 						{
-							var syncEqualsLocalValue = existingReferenceItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.willUpdateChanges).Select(item => item.propertyValue.Property).ToList();
+							var syncEqualsLocalValue = existingReferenceItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property).ToList();
 							propertyValues.RemoveAll(pv => syncEqualsLocalValue.Contains(pv.Property));
 
 							if (propertyValues.Count > 1)
@@ -418,7 +418,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 						case EntityState.Modified:
 						{
-							var propertyIdsToRemove = existingReferenceItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.willUpdateChanges).Select(item => item.propertyValue.Property.ToString()).ToList();
+							var propertyIdsToRemove = existingReferenceItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property.ToString()).ToList();
 							propertyValues.RemoveAll(pair => existingReferenceItemEntityChange.OriginalValuesMap.ContainsKey(pair.Property.ToString()));
 
 							foreach (var propertyIdToRemove in propertyIdsToRemove)
@@ -467,7 +467,7 @@ namespace ZenlaNia.Citavi.Persistence
 					{
 						case EntityState.Unchanged:
 						{
-							var syncEqualsLocalValue = existingTaskItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.willUpdateChanges).Select(item => item.propertyValue.Property).ToList();
+							var syncEqualsLocalValue = existingTaskItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property).ToList();
 							propertyValues.RemoveAll(pv => syncEqualsLocalValue.Contains(pv.Property));
 
 							if (propertyValues.Count > 1)
@@ -481,7 +481,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 						case EntityState.Modified:
 						{
-							var propertyIdsToRemove = existingTaskItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.willUpdateChanges).Select(item => item.propertyValue.Property.ToString()).ToList();
+							var propertyIdsToRemove = existingTaskItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property.ToString()).ToList();
 							propertyValues.RemoveAll(pair => existingTaskItemEntityChange.OriginalValuesMap.ContainsKey(pair.Property.ToString()));
 
 							foreach (var propertyIdToRemove in propertyIdsToRemove)

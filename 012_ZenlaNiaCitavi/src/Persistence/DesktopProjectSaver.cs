@@ -28,7 +28,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 		#region Properties 
 
-		public bool CanSaveProjectSettings => Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Write;
+		public bool CanSaveProjectSettings => Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 		public bool CanSaveProjectUserSettings
 		{

@@ -523,6 +523,7 @@ namespace ZenlaNia.Citavi.Persistence
 		public void TrackModified(object entity) => TrackModified(entity, "_Modified", SetOriginalValueOption.SetToNull, null);
 		public void TrackModified(object entity, Enum propertyId) => TrackModified(entity, propertyId.ToString(), SetOriginalValueOption.SetToNull, null);
 		public void TrackModified(object entity, Enum propertyId, SetOriginalValueOption setOriginalValueOption, object originalValue) => TrackModified(entity, propertyId.ToString(), setOriginalValueOption, originalValue);
+		public void TrackModified(object entity, Enum propertyId, SetOriginalValueOption setOriginalValueOption) => TrackModified(entity, propertyId.ToString(), setOriginalValueOption, null);
 		public void TrackModified(object entity, string property) => TrackModified(entity, property, SetOriginalValueOption.SetToNull, null);
 
 		public void TrackModified(object entity, string property, SetOriginalValueOption setOriginalValueOption, object originalValue)

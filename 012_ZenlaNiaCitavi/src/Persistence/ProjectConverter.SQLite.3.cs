@@ -172,7 +172,7 @@ namespace ZenlaNia.Citavi.Persistence
                     {
                         // TransformText produces the whole SQL script. It may hold several
                         // statements, which run in a single ExecuteNonQueryAsync call.
-                        command.CommandText = new RecycleBin().TransformText();
+                        command.CommandText = new SqlScripts.SQLite.ConversionScripts.Citavi6.RecycleBin().TransformText();
                         await command.ExecuteNonQueryAsync();
 
                         command.CommandText = "UPDATE DBVersion SET Version = '6.0.2', ServiceRelease = 0";
@@ -206,7 +206,7 @@ namespace ZenlaNia.Citavi.Persistence
                         await command.ExecuteNonQueryAsync();
 
                         // Create new tables
-                        command.CommandText = new RecycleBin().TransformText();
+                        command.CommandText = new SqlScripts.SQLite.ConversionScripts.Citavi6.RecycleBin().TransformText();
                         await command.ExecuteNonQueryAsync();
 
                         // SQLite requires a DEFAULT on a NOT NULL column added by ALTER TABLE. The
@@ -546,7 +546,7 @@ namespace ZenlaNia.Citavi.Persistence
                         await command.ExecuteNonQueryAsync();
 
                         // Create new tables
-                        command.CommandText = new RecycleBin().TransformText();
+                        command.CommandText = new SqlScripts.SQLite.ConversionScripts.Citavi6.RecycleBin().TransformText();
                         await command.ExecuteNonQueryAsync();
 
                         command.CommandText = "UPDATE DBVersion SET Version = '6.0.3', ServiceRelease = 2";

@@ -238,7 +238,7 @@ namespace ZenlaNia.Citavi.Persistence
         {
             // Linked files can only be exported by the file-path overload, which knows a target
             // directory.
-            if (_settings?.IncludeLinkedFiles > ExportEntitiesFilesKind.None)
+            if (_settings?.IncludeLinkedFiles > IncludeLinkedFilesType.None)
             { throw new System.InvalidOperationException("IncludeLinkedFiles may only be used for Write(filePath)"); }
 
             if (Compatibility == ProjectXmlExportCompatibility.Citavi4)
@@ -253,7 +253,7 @@ namespace ZenlaNia.Citavi.Persistence
 
         public void Write(System.Text.StringBuilder stringBuilder, System.Threading.CancellationToken cancellationToken, System.IProgress<PercentageAndTextProgressInfo>? progress = null)
         {
-            if (_settings?.IncludeLinkedFiles > ExportEntitiesFilesKind.None)
+            if (_settings?.IncludeLinkedFiles > IncludeLinkedFilesType.None)
             { throw new System.InvalidOperationException("IncludeLinkedFiles may only be used for Write(filePath)"); }
 
             using var w = System.Xml.XmlWriterSafe.Create(stringBuilder, GetXmlWriterSettings());
@@ -269,7 +269,7 @@ namespace ZenlaNia.Citavi.Persistence
 
         public void Write(System.IO.Stream stream, System.Threading.CancellationToken cancellationToken, System.IProgress<PercentageAndTextProgressInfo>? progress = null)
         {
-            if (_settings?.IncludeLinkedFiles > ExportEntitiesFilesKind.None)
+            if (_settings?.IncludeLinkedFiles > IncludeLinkedFilesType.None)
             { throw new System.InvalidOperationException("IncludeLinkedFiles may only be used for Write(filePath)"); }
 
             using var w = System.Xml.XmlWriterSafe.Create(stream, GetXmlWriterSettings());
@@ -285,7 +285,7 @@ namespace ZenlaNia.Citavi.Persistence
 
         public void Write(string filePath, System.Threading.CancellationToken cancellationToken, System.IProgress<PercentageAndTextProgressInfo>? progress = null)
         {
-            if (_settings?.IncludeLinkedFiles > ExportEntitiesFilesKind.None)
+            if (_settings?.IncludeLinkedFiles > IncludeLinkedFilesType.None)
             {
                 // This overload throws ArgumentException, while the other overloads throw
                 // InvalidOperationException for the same setting.

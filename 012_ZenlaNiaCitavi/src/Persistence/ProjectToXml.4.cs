@@ -34,7 +34,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 			// The version attribute is always written. Name, connection identifier and changeset
 			// are added only when their sources exist.
-			w.WriteAttributeString("Version", ZenlaNia.Citavi.Environment.InformationalVersion.ToString());
+			w.WriteAttributeString("Version", ZenlaNia.Environment.InformationalVersion.ToString());
 
 			if (!string.IsNullOrEmpty(Settings.ProjectName))
 				w.WriteAttributeString("Name", Settings.ProjectName);

@@ -74,15 +74,15 @@ public partial class ProjectToXml
                     //In plain text form, respectively firstname, lastname
                     if (Settings.WriteContactInfosAsPlainText)
                     {
-                        if (fieldName == nameof(FieldDescriptorId.CreatedBy))
+                        if (fieldName == nameof(TaskItemTableFieldId.CreatedBy))
                         {
                             value = entity.Created?.GetPlainTextKey();
                         }
-                        else if (fieldName == nameof(FieldDescriptorId.ModifiedBy))
+                        else if (fieldName == nameof(TaskItemTableFieldId.ModifiedBy))
                         {
                             value = entity.Modified?.GetPlainTextKey();
                         }
-                        else if (fieldName == nameof(FieldDescriptorId.AssignedTo))//The assigned is not written as guid in the xml but as the person name in plain test form
+                        else if (fieldName == nameof(TaskItemTableFieldId.AssignedTo))//The assigned is not written as guid in the xml but as the person name in plain test form
                         {
                             value = (entity as TaskItem).GetAssigned()?.GetPlainTextKey();
                         }

@@ -1,3 +1,4 @@
+using System.Data;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Persistence.SqlScripts.SQLite;
 using System;

@@ -1062,7 +1062,7 @@ namespace ZenlaNia.Citavi.Persistence
         #region 6.0.1 sr0 -> 6.0.2 sr0
             if (version == new Version(6, 0, 1) && serviceRelease == 0)
             {
-                Command.CommandText = new RecycleBin(Schema).TransformText();
+                Command.CommandText = new SqlScripts.SQL_Server.ConversionScripts.Citavi6.RecycleBin(Schema).TransformText();
                 await Command.ExecuteNonQueryAndLogAsync(BatchLogger, CancellationToken.None);
 
                 Command.CommandText = $"update {schemaQuoted}.[DBVersion] set [Version] = '6.0.2', [ServiceRelease] = 0";
@@ -1084,7 +1084,7 @@ namespace ZenlaNia.Citavi.Persistence
                 Command.CommandText = $"DROP TABLE {schemaQuoted}.RecycleBinConstraint";
                 await Command.ExecuteNonQueryAndLogAsync(BatchLogger, CancellationToken.None);
 
-                Command.CommandText = new RecycleBin(Schema).TransformText();
+                Command.CommandText = new SqlScripts.SQL_Server.ConversionScripts.Citavi6.RecycleBin(Schema).TransformText();
                 await Command.ExecuteNonQueryAndLogAsync(BatchLogger, CancellationToken.None);
 
                 Command.CommandText = $"ALTER TABLE {schemaQuoted}.Location ADD NameUpdateType int NOT NULL constraint DF_Location_NameUpdateType default 0";

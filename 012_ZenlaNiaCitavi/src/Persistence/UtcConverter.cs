@@ -37,7 +37,7 @@ namespace ZenlaNia.Citavi.Persistence
 			var timeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);
 			switch (project.ProjectType)
 			{
-				case ProjectType.LocalFile:
+				case ProjectType.DesktopSQLite:
 				case ProjectType.DesktopSqlServer:
 					return ExecuteAsync(project, timeZoneInfo, progress, cancellationToken);
 
@@ -75,7 +75,7 @@ namespace ZenlaNia.Citavi.Persistence
 				using (var connection = await project.PersistenceManager.CreateAndOpenConnectionAsync(cancellationToken))
 				using (var command = connection.CreateCommand())
 				{
-					if (project.ProjectType != ProjectType.LocalFile)
+					if (project.ProjectType != ProjectType.DesktopSQLite)
 					{
 						// On servers a changeset constraint row with the next number is inserted
 						// first, inside the same transaction as the updates.
@@ -150,7 +150,7 @@ namespace ZenlaNia.Citavi.Persistence
 			{
 				switch (project.ProjectType)
 				{
-					case ProjectType.LocalFile:
+					case ProjectType.DesktopSQLite:
 						// The SQLite form skips NULLs with WHERE; the server form updates every
 						// row and keeps NULL through CASE.
 						command.CommandText = project.PersistenceManager.ReplaceSchema($"UPDATE [Schema].[{tableDescriptor.TableName}] SET {field.FieldName} = {dateAdd.Replace("[DATE]", field.FieldName.ToString())} WHERE {field.FieldName} IS NOT NULL");

@@ -2143,10 +2143,10 @@ namespace ZenlaNia.Citavi.Search
                         // electronic-address location being non-null.
                         switch (location.Address.LinkedResourceType)
                         {
-                            case LinkedResourceType.Doi:
-                            case LinkedResourceType.File:
-                            case LinkedResourceType.FileRelativeToConfigurationDirectory:
-                            case LinkedResourceType.FileRelativeToProjectDirectory:
+                            case LinkedResourceType.AttachmentRemote:
+                            case LinkedResourceType.AttachmentFile:
+                            case LinkedResourceType.AbsoluteFileUri:
+                            case LinkedResourceType.RelativeFileUri:
                                 return true;
                         }
 

@@ -72,7 +72,7 @@ namespace ZenlaNia.Citavi.Settings
 			// The handler is invoked through the environment's event dispatch rather than directly
 			// on the calling thread.
 			if (SettingsReloaded != null)
-				CitaviEngine.Environment.SendEvent(delegate (object d)
+				ZenlaNia.Environment.SendEvent(delegate (object d)
 				{
 					SettingsReloaded(this, null);
 				});
@@ -357,7 +357,7 @@ namespace ZenlaNia.Citavi.Settings
                 {
                     writer.WriteStartDocument();
                     writer.WriteStartElement(XmlRootName);
-                    writer.WriteElementString("Version", CitaviEngine.Environment.InformationalVersion.ToString());
+                    writer.WriteElementString("Version", ZenlaNia.Environment.InformationalVersion.ToString());
                     if (options.CitationStyles)
                         if (Engine.CitationStyleManager.KnownCitationStyles != null)
                         {
@@ -525,7 +525,7 @@ namespace ZenlaNia.Citavi.Settings
                 // threads started later match.
                 Thread.CurrentThread.CurrentUICulture = General.UICulture;
                 CultureInfo.DefaultThreadCurrentUICulture = General.UICulture;
-                CitaviEngine.Environment.DefaultFontForRtf = General.DefaultFontForRtf;
+                ZenlaNia.Environment.DefaultFontForRtf = General.DefaultFontForRtf;
                 LicenseManager.SupportKey = General.SupportKey;
 
                 // The default engine type stops here, before known cloud projects are added.
@@ -1115,7 +1115,7 @@ namespace ZenlaNia.Citavi.Settings
             await Provider.ReadSettingsAsync(cancellationToken, _bibTeXCitationKey, _dataExchange, _general, _location, _queryEngine, _rename, _syndicationFeed);
             Thread.CurrentThread.CurrentUICulture = General.UICulture;
             CultureInfo.DefaultThreadCurrentUICulture = General.UICulture;
-            CitaviEngine.Environment.DefaultFontForRtf = General.DefaultFontForRtf;
+            ZenlaNia.Environment.DefaultFontForRtf = General.DefaultFontForRtf;
             LicenseManager.SupportKey = General.SupportKey;
             if (CitaviAccount.IsLoggedIn && NetworkInformation.IsNetworkAvailable)
                 _general.KnownProjects.AddCloudProjectsAndValidate(CitaviAccount.Projects.Select(k => new KnownProject(k)), true);

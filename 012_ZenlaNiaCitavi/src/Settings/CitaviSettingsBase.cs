@@ -1152,7 +1152,7 @@ namespace ZenlaNia.Citavi.Settings
 			// Properties are switched temporarily to the old version so the provider reads the
 			// values saved under it. They are set back to the current version before the values
 			// are stored as dirty and saved, so the data is rewritten under the new version.
-			foreach (var prop in this.Properties)
+			foreach (CitaviSettingsProperty prop in this.Properties)
 				prop.SettingVersion = existingVersion;
 
 			CitaviSettingsPropertyValueCollection existingCitaviSettingsPropertyValues = Provider.GetPropertyValues(this.Properties);
@@ -1166,7 +1166,7 @@ namespace ZenlaNia.Citavi.Settings
 			// they are copied into this instance.
 			Upgrade(existingCitaviSettingsPropertyValues, existingVersion);
 
-			foreach (var prop in this.Properties)
+			foreach (CitaviSettingsProperty prop in this.Properties)
 				prop.SettingVersion = Version;
 
 			foreach (var prop in existingCitaviSettingsPropertyValues)
@@ -1203,7 +1203,7 @@ namespace ZenlaNia.Citavi.Settings
 
 			Upgrade(existingCitaviSettingsPropertyValues, existingVersion);
 
-			foreach (var prop in this.Properties)
+			foreach (CitaviSettingsProperty prop in this.Properties)
 				prop.SettingVersion = Version;
 
 			foreach (CitaviSettingsPropertyValue prop in existingCitaviSettingsPropertyValues)

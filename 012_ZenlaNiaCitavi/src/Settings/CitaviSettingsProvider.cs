@@ -844,7 +844,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             catch (TaskCanceledException e)
             {
-                TrackException(e, severity: SeverityLevel.Information);
+                TrackException(e, severityLevel: SeverityLevel.Information);
                 return false;
             }
             catch (Exception e)
@@ -878,7 +878,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             catch (TaskCanceledException e)
             {
-                TrackException(e, severity: SeverityLevel.Information);
+                TrackException(e, severityLevel: SeverityLevel.Information);
                 return false;
             }
             catch (Exception e)
@@ -1009,7 +1009,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             catch (Exception e)
             {
-                TrackException(e, severity: SeverityLevel.Warning);
+                TrackException(e, severityLevel: SeverityLevel.Warning);
             }
         }
 

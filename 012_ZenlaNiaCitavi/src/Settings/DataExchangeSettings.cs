@@ -1297,7 +1297,7 @@ namespace ZenlaNia.Citavi.Settings
 
             // The resource holds entries of the form id:name separated by '|'. Each entry must
             // have both parts and a valid Guid, or indexing or the Guid constructor throws.
-            var bookstoreFavorites = Properties.LocalizedResources.BookstoreFavorites.Split('|');
+            var bookstoreFavorites = ZenlaNia.Citavi.Properties.LocalizedResources.BookstoreFavorites.Split('|');
             foreach (var bookstoreFavorite in bookstoreFavorites)
             {
                 var bookstoreFavoriteData = bookstoreFavorite.Split(':');
@@ -1353,7 +1353,7 @@ namespace ZenlaNia.Citavi.Settings
                         // not count. Example: "A|bad|C" adds A, then "bad" uses up the second try,
                         // so C is never reached.
                         int favoriteCount = 2;
-                        var defaultIds = Properties.LocalizedResources.OnlineTransformerFavorites.Split('|');
+                        var defaultIds = ZenlaNia.Citavi.Properties.LocalizedResources.OnlineTransformerFavorites.Split('|');
 
                         foreach (var defaultId in defaultIds)
                         {
@@ -1382,7 +1382,7 @@ namespace ZenlaNia.Citavi.Settings
                     {
                         // Empty and unparsable tokens in the localized list are skipped silently,
                         // and the order of the resource is kept.
-                        var options = Properties.LocalizedResources.OnlineTransformerIsbnFavorites.Split('|');
+                        var options = ZenlaNia.Citavi.Properties.LocalizedResources.OnlineTransformerIsbnFavorites.Split('|');
 
                         foreach (var option in options)
                         {
@@ -1399,7 +1399,7 @@ namespace ZenlaNia.Citavi.Settings
 
                 case TransformerFavoriteType.Online_Location:
                     {
-                        var options = Properties.LocalizedResources.OnlineTransformerLookupLocationsFavorites.Split('|');
+                        var options = ZenlaNia.Citavi.Properties.LocalizedResources.OnlineTransformerLookupLocationsFavorites.Split('|');
 
                         foreach (var option in options)
                         {
@@ -1416,7 +1416,7 @@ namespace ZenlaNia.Citavi.Settings
 
                 case TransformerFavoriteType.Online:
                     {
-                        var options = Properties.LocalizedResources.OnlineTransformerFavorites.Split('|');
+                        var options = ZenlaNia.Citavi.Properties.LocalizedResources.OnlineTransformerFavorites.Split('|');
 
                         foreach (var option in options)
                         {

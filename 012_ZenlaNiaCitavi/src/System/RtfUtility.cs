@@ -270,12 +270,12 @@ namespace System
 		/// Adds a picture of the file at <paramref name="fileName"/>, scaled so that its longer side
 		/// measures <paramref name="size"/> pixels.
 		/// </summary>
-		public static void InsertThumbnail(this DocumentBuilder builder, string fileName, int size)
+		public static Aspose.Words.Drawing.Shape InsertThumbnail(this DocumentBuilder builder, string fileName, int size)
 		{
 			using (var image = Image.FromFile(fileName))
 			{
 				var scale = (double)size / Math.Max(image.Width, image.Height);
-				builder.InsertImage(fileName, image.Width * scale * 72 / image.HorizontalResolution, image.Height * scale * 72 / image.VerticalResolution);
+				return builder.InsertImage(fileName, image.Width * scale * 72 / image.HorizontalResolution, image.Height * scale * 72 / image.VerticalResolution);
 			}
 		}
 
@@ -491,6 +491,8 @@ namespace System
 
 		#region Editing
 
+		public static FontStyle GetFontStyle(this Run run) => TranslateFontStyle(run?.Font);
+
 		public static FontStyle TranslateFontStyle(Aspose.Words.Font font)
 		{
 			var fontStyle = FontStyle.Regular;
@@ -511,12 +513,12 @@ namespace System
 
 		/// <summary>
 		/// Removes the empty paragraphs at the start and the end of the document; one paragraph is
-		/// always kept.
+		/// always kept. Returns the document.
 		/// </summary>
-		public static void TrimBlankParagraphs(Document document)
+		public static Document TrimBlankParagraphs(Document document)
 		{
 			if (document == null)
-				return;
+				return null;
 
 			var paragraphs = document.GetChildNodes(NodeType.Paragraph, true).Cast<Paragraph>().ToList();
 
@@ -531,6 +533,8 @@ namespace System
 				paragraphs[0].Remove();
 				paragraphs.RemoveAt(0);
 			}
+
+			return document;
 		}
 
 		/// <summary>

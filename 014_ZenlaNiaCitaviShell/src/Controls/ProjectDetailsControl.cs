@@ -210,7 +210,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 			var hasChanges = false;
 			switch (WorkingKnownProject.ProjectType)
 			{
-				case ProjectType.SQLite:
+				case ProjectType.DesktopSQLite:
 					var settings = new ProjectSettings(null, new CitaviSettingsProvider(new SQLiteSettingsStore(WorkingKnownProject.ConnectionString)));
 
 					if (WorkingKnownProject.Description != OriginalKnownProject.Description)
@@ -237,7 +237,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 						await ZenlaNia.Citavi.Settings.CitaviSettingsExtensions.SaveAsync(settings);
 					}
 					break;
-				case ProjectType.CloudAzure:
+				case ProjectType.DesktopCloud:
 					var json = new JObject();
 					if (WorkingKnownProject.Description != OriginalKnownProject.Description)
 					{
@@ -299,7 +299,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 						}
 					}
 					break;
-				case ProjectType.SQLServer:
+				case ProjectType.DesktopSqlServer:
 					var builder = new CitaviSqlConnectionStringBuilder(Program.Engine.SqlServerInfo.ConnectionString);
 					builder.Schema = WorkingKnownProject.Name;
 					var connectionString = builder.ToString(true);
@@ -402,7 +402,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 
 			switch (WorkingKnownProject.ProjectType)
 			{
-				case ProjectType.CloudAzure:
+				case ProjectType.DesktopCloud:
 					_colorButtons.Add(cloudProjectColorBrownButton);
 					_colorButtons.Add(cloudProjectColorBlueButton);
 					_colorButtons.Add(cloudProjectColorYellowButton);
@@ -424,7 +424,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 					textEditors.Add(cloudProjectNameTextEditor);
 					textEditors.Add(cloudProjectDescriptionTextEditor);
 					break;
-				case ProjectType.SQLite:
+				case ProjectType.DesktopSQLite:
 					_colorButtons.Add(sqliteProjectColorBrownButton);
 					_colorButtons.Add(sqliteProjectColorBlueButton);
 					_colorButtons.Add(sqliteProjectColorYellowButton);
@@ -438,7 +438,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 					mainTabControl.SelectedTab = mainTabControl.Tabs[1];
 					deleteProjectLabel.Visible = false;
 					break;
-				case ProjectType.SQLServer:
+				case ProjectType.DesktopSqlServer:
 					_colorButtons.Add(sqlserverProjectColorBrownButton);
 					_colorButtons.Add(sqlserverProjectColorBlueButton);
 					_colorButtons.Add(sqlserverProjectColorYellowButton);
@@ -550,7 +550,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 
 		private async void deleteProjectLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			if (WorkingKnownProject.ProjectType != ProjectType.CloudAzure) return;
+			if (WorkingKnownProject.ProjectType != ProjectType.DesktopCloud) return;
 			if (ProjectRoleType == ZenlaNia.Azure.ProjectRoleType.Owner)
 			{
 				using (var input = new InputBox(this))

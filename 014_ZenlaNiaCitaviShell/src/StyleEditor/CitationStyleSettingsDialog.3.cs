@@ -50,9 +50,9 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             // Unspecified is never stored. It becomes AuthorYear, so the switch below never
             // reaches its Unspecified case from this path.
-            if (citationSystem == CitationSystem.Unspecified)
+            if (citationSystem == CitationSystem.None)
             {
-                citationSystem = CitationSystem.AuthorYear;
+                citationSystem = CitationSystem.InTextCitation;
             }
 
             _citationStyle.CitationSystem = citationSystem;
@@ -63,16 +63,16 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             // block is removed or reordered.
             switch (citationSystem)
             {
-                case CitationSystem.Unspecified:
-                case CitationSystem.SuperscriptedNumbers:
-                case CitationSystem.AuthorYear:
-                case CitationSystem.InlineLabels:
-                case CitationSystem.AbbreviatedKey:
-                case CitationSystem.GermanHyperfootnotes:
+                case CitationSystem.None:
+                case CitationSystem.FootnoteCitation:
+                case CitationSystem.InTextCitation:
+                case CitationSystem.InTextCitationKey:
+                case CitationSystem.FootnoteCitationKey:
+                case CitationSystem.FootnoteFullCitation:
                 default:
                     _citationStyle.BibliographyRuleSet.ListFormat = CitationStyleListFormat.NoList;
                     break;
-                case CitationSystem.NumericalRecurrences:
+                case CitationSystem.InTextReferenceNumber:
                     _citationStyle.BibliographyRuleSet.ListFormat = CitationStyleListFormat.OrderedList;
                     break;
             }
@@ -250,7 +250,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             // appearance so the numbers follow first citation.
             CitationStyleSortOption defaultSortOption;
 
-            if (citationSystem == CitationSystem.NumericalRecurrences)
+            if (citationSystem == CitationSystem.InTextReferenceNumber)
             {
                 defaultSortOption = CitationStyleSortOption.OrderOfAppearance;
             }

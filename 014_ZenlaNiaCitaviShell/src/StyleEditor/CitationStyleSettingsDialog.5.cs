@@ -42,15 +42,15 @@ public partial class CitationStyleSettingsDialog : FormBase
             // falls to the default branch here and is shown as a text-reference style.
             switch (_citationStyle.CitationSystem)
             {
-                case CitationSystem.ReferenceNumbers:
+                case CitationSystem.InTextReferenceNumber:
                     citationClassNumberReferencesNavigationButton.Checked = true;
                     citationClassTextReferencesNavigationButton.Checked = false;
                     titleLabel.Text = StyleEditorResources.CitationStyleSettingsDialog_titleLabelReferenceNumbers;
                     titleInformationLabel.Text = StyleEditorResources.CitationStyleSettingsDialog_titleInformationLabelReferenceNumbers;
                     break;
-                case CitationSystem.AuthorYear:
-                case CitationSystem.AuthorTitle:
-                case CitationSystem.AuthorEditor:
+                case CitationSystem.InTextCitation:
+                case CitationSystem.InTextCitationKey:
+                case CitationSystem.FootnoteCitation:
                 default:
                     citationClassTextReferencesNavigationButton.Checked = true;
                     citationClassNumberReferencesNavigationButton.Checked = false;
@@ -88,14 +88,14 @@ public partial class CitationStyleSettingsDialog : FormBase
             Telemetry.TrackTrace("CitationStyleSettingsDialog.Initialize", SeverityLevel.Verbose, ("cultureEditor.SelectedItem", cultureEditor.SelectedItem));
 
             // CITATION SYSTEM
-            citationSystemEditor.SetListItemsFromEnum(typeof(CitationSystem), false, CitationSystem.Unknown, CitationSystem.RecordNumbers);
+            citationSystemEditor.SetListItemsFromEnum(typeof(CitationSystem), false, CitationSystem.None, CitationSystem.Other);
             // RecordNumbers is excluded from the selectable items above, so a style that still
             // uses it is moved to AuthorYear; otherwise SelectedItem would point at a value the
             // list does not contain. This changes the loaded style object itself, not only the
             // dialog.
-            if (_citationStyle.CitationSystem == CitationSystem.RecordNumbers)
+            if (_citationStyle.CitationSystem == CitationSystem.Other)
             {
-                _citationStyle.CitationSystem = CitationSystem.AuthorYear;
+                _citationStyle.CitationSystem = CitationSystem.InTextCitation;
             }
             citationSystemEditor.SelectedItem = _citationStyle.CitationSystem;
             #endregion
@@ -495,14 +495,14 @@ public partial class CitationStyleSettingsDialog : FormBase
             // Each prefix and suffix is set only when the style's dictionary contains that
             // quotation type, so a missing key leaves the editor at whatever text it already had
             // instead of throwing a KeyNotFoundException.
-            if (_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.Direct))
+            if (_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.DirectQuotation))
             {
-                standardPrefixInTextDirectQuotationEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType[QuotationType.Direct];
+                standardPrefixInTextDirectQuotationEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType[QuotationType.DirectQuotation];
             }
 
-            if (_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.Indirect))
+            if (_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.IndirectQuotation))
             {
-                standardPrefixInTextIndirectQuotationEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType[QuotationType.Indirect];
+                standardPrefixInTextIndirectQuotationEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType[QuotationType.IndirectQuotation];
             }
 
             if (_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.Summary))
@@ -515,19 +515,19 @@ public partial class CitationStyleSettingsDialog : FormBase
                 standardPrefixInTextCommentEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType[QuotationType.Comment];
             }
 
-            if (_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.QuickRef))
+            if (_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.QuickReference))
             {
-                standardPrefixInTextQuickReferenceEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType[QuotationType.QuickRef];
+                standardPrefixInTextQuickReferenceEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType[QuotationType.QuickReference];
             }
 
-            if (_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.Direct))
+            if (_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.DirectQuotation))
             {
-                standardSuffixInTextDirectQuotationEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType[QuotationType.Direct];
+                standardSuffixInTextDirectQuotationEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType[QuotationType.DirectQuotation];
             }
 
-            if (_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.Indirect))
+            if (_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.IndirectQuotation))
             {
-                standardSuffixInTextIndirectQuotationEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType[QuotationType.Indirect];
+                standardSuffixInTextIndirectQuotationEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType[QuotationType.IndirectQuotation];
             }
 
             if (_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.Summary))
@@ -540,9 +540,9 @@ public partial class CitationStyleSettingsDialog : FormBase
                 standardSuffixInTextCommentEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType[QuotationType.Comment];
             }
 
-            if (_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.QuickRef))
+            if (_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.QuickReference))
             {
-                standardSuffixInTextQuickReferenceEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType[QuotationType.QuickRef];
+                standardSuffixInTextQuickReferenceEditor.TaggedText = _citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType[QuotationType.QuickReference];
             }
 
 
@@ -550,14 +550,14 @@ public partial class CitationStyleSettingsDialog : FormBase
 
             // The footnote rule set keeps its own prefix and suffix dictionaries, separate from
             // the in-text ones, and is read with the same missing-key rule.
-            if (_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.Direct))
+            if (_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.DirectQuotation))
             {
-                standardPrefixFootnoteDirectQuotationEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType[QuotationType.Direct];
+                standardPrefixFootnoteDirectQuotationEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType[QuotationType.DirectQuotation];
             }
 
-            if (_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.Indirect))
+            if (_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.IndirectQuotation))
             {
-                standardPrefixFootnoteIndirectQuotationEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType[QuotationType.Indirect];
+                standardPrefixFootnoteIndirectQuotationEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType[QuotationType.IndirectQuotation];
             }
 
             if (_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.Summary))
@@ -570,19 +570,19 @@ public partial class CitationStyleSettingsDialog : FormBase
                 standardPrefixFootnoteCommentEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType[QuotationType.Comment];
             }
 
-            if (_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.QuickRef))
+            if (_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.ContainsKey(QuotationType.QuickReference))
             {
-                standardPrefixFootnoteQuickReferenceEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType[QuotationType.QuickRef];
+                standardPrefixFootnoteQuickReferenceEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType[QuotationType.QuickReference];
             }
 
-            if (_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.Direct))
+            if (_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.DirectQuotation))
             {
-                standardSuffixFootnoteDirectQuotationEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType[QuotationType.Direct];
+                standardSuffixFootnoteDirectQuotationEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType[QuotationType.DirectQuotation];
             }
 
-            if (_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.Indirect))
+            if (_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.IndirectQuotation))
             {
-                standardSuffixFootnoteIndirectQuotationEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType[QuotationType.Indirect];
+                standardSuffixFootnoteIndirectQuotationEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType[QuotationType.IndirectQuotation];
             }
 
             if (_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.Summary))
@@ -595,9 +595,9 @@ public partial class CitationStyleSettingsDialog : FormBase
                 standardSuffixFootnoteCommentEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType[QuotationType.Comment];
             }
 
-            if (_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.QuickRef))
+            if (_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.ContainsKey(QuotationType.QuickReference))
             {
-                standardSuffixFootnoteQuickReferenceEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType[QuotationType.QuickRef];
+                standardSuffixFootnoteQuickReferenceEditor.TaggedText = _citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType[QuotationType.QuickReference];
             }
             #endregion
 

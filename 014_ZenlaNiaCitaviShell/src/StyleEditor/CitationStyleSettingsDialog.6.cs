@@ -41,7 +41,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 switch (citationClass)
                 {
                     case BackOffice.CitationClass.Numerical:
-                        citationSystemEditor.SelectedItem = BackOffice.CitationSystem.Numerical;
+                        citationSystemEditor.SelectedItem = BackOffice.CitationSystem.InTextReferenceNumber;
                         // Numerical citing always uses an ordered list for the bibliography. The
                         // check avoids setting the button when it is already checked.
                         if (listFormatOrderedListRadioButton.Checked is false)
@@ -54,9 +54,9 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         // Switching back to textual citing only replaces a Numerical selection.
                         // Any other non-numerical system the user already picked is kept.
                         var selectedCitationSystem = (BackOffice.CitationSystem)citationSystemEditor.SelectedItem;
-                        if (selectedCitationSystem == BackOffice.CitationSystem.Numerical)
+                        if (selectedCitationSystem == BackOffice.CitationSystem.InTextReferenceNumber)
                         {
-                            citationSystemEditor.SelectedItem = BackOffice.CitationSystem.AuthorYear;
+                            citationSystemEditor.SelectedItem = BackOffice.CitationSystem.InTextCitation;
                         }
 
                         // Leaving numerical citing drops the ordered list, because textual styles
@@ -297,14 +297,14 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             // Sub-index options matter only when references from multiple citations are merged,
             // whether all of them or only the non-recurring ones.
             var subIndexSettingsEnabled = mergeAll || mergeNonRecurring;
-            var visible = citationSystem == BackOffice.CitationSystem.Numerical && subIndexSettingsEnabled;
+            var visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && subIndexSettingsEnabled;
             // Visibility is compared before it is set, so the layout is not triggered again when
             // nothing changes.
             if (formatSubIndexAsFollowsGroupBox.Visible != visible) formatSubIndexAsFollowsGroupBox.Visible = visible;
             if (compositeCitationSeparatingTextGroupBox.Visible != visible) compositeCitationSeparatingTextGroupBox.Visible = visible;
             if (compositeCitationSortingGroupBox.Visible != visible) compositeCitationSortingGroupBox.Visible = visible;
 
-            visible = citationSystem == BackOffice.CitationSystem.Numerical && subIndexSettingsEnabled;
+            visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && subIndexSettingsEnabled;
             if (subIndexNumbersInMultipleCitationsPanel.Visible != visible) subIndexNumbersInMultipleCitationsPanel.Visible = visible;
             if (subIndexNumbersInMultipleCitationsSeparatorPanel.Visible != visible) subIndexNumbersInMultipleCitationsSeparatorPanel.Visible = visible;
             if (rangifySubIndexNumbersInMultipleCitationPanel.Visible != visible) rangifySubIndexNumbersInMultipleCitationPanel.Visible = visible;
@@ -379,15 +379,15 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 // A selected tab is moved off before it becomes hidden, so the tab control never
                 // shows an invisible page. The navigation button is moved along with it to stay in
                 // sync.
-                if (mainTabControl.SelectedTab == TabAmbiguousReferences && citationSystem == BackOffice.CitationSystem.Numerical)
+                if (mainTabControl.SelectedTab == TabAmbiguousReferences && citationSystem == BackOffice.CitationSystem.InTextReferenceNumber)
                 {
                     mainTabControl.SelectedTab = TabMultipleReferences;
                     multipleReferencesNavigationButton.Checked = true;
                 }
 
                 // The ambiguous-references tab applies only to non-numerical citing.
-                TabAmbiguousReferences.Visible = citationSystem != BackOffice.CitationSystem.Numerical;
-                ambiguousReferencesNavigationButton.Visible = citationSystem != BackOffice.CitationSystem.Numerical;
+                TabAmbiguousReferences.Visible = citationSystem != BackOffice.CitationSystem.InTextReferenceNumber;
+                ambiguousReferencesNavigationButton.Visible = citationSystem != BackOffice.CitationSystem.InTextReferenceNumber;
 
                 // The technical tab is shown only for internal sessions. If it is selected
                 // otherwise, the help tab takes its place first.
@@ -400,42 +400,42 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 TabTechnicalInformation.Visible = CommandLineArgs.GarretraInternal;
                 technicalInformationNavigationButton.Visible = CommandLineArgs.GarretraInternal;
 
-                bibliographyReferenceNumbersTitlePanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
-                bibliographyReferenceNumbersPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
+                bibliographyReferenceNumbersTitlePanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
+                bibliographyReferenceNumbersPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
 
-                bibliographyTabListFormatTitlePanel.Visible = citationSystem != BackOffice.CitationSystem.Numerical;
-                bibliographyTabListFormatPanel.Visible = citationSystem != BackOffice.CitationSystem.Numerical;
+                bibliographyTabListFormatTitlePanel.Visible = citationSystem != BackOffice.CitationSystem.InTextReferenceNumber;
+                bibliographyTabListFormatPanel.Visible = citationSystem != BackOffice.CitationSystem.InTextReferenceNumber;
 
-                bibliographyReferenceNumbersTabMultipleCitationsTitlePanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
-                bibliographyTabReferenceNumbersCompositeCitationsPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
+                bibliographyReferenceNumbersTabMultipleCitationsTitlePanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
+                bibliographyTabReferenceNumbersCompositeCitationsPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
 
-                inTextCitationsMultipleEntryLinePanel.Visible = citationSystem != BackOffice.CitationSystem.Numerical;
-                inTextCitationsMultipleEntrySeparatorPanel.Visible = citationSystem != BackOffice.CitationSystem.Numerical;
+                inTextCitationsMultipleEntryLinePanel.Visible = citationSystem != BackOffice.CitationSystem.InTextReferenceNumber;
+                inTextCitationsMultipleEntrySeparatorPanel.Visible = citationSystem != BackOffice.CitationSystem.InTextReferenceNumber;
 
-                footnotesMultipleEntryLinePanel.Visible = citationSystem != BackOffice.CitationSystem.Numerical;
-                footnotesMultipleEntryPanel.Visible = citationSystem != BackOffice.CitationSystem.Numerical;
-                footnotesMultipleEntrySortGroupBox.Visible = citationSystem != BackOffice.CitationSystem.Numerical;
+                footnotesMultipleEntryLinePanel.Visible = citationSystem != BackOffice.CitationSystem.InTextReferenceNumber;
+                footnotesMultipleEntryPanel.Visible = citationSystem != BackOffice.CitationSystem.InTextReferenceNumber;
+                footnotesMultipleEntrySortGroupBox.Visible = citationSystem != BackOffice.CitationSystem.InTextReferenceNumber;
 
-                indexNumberDefinitionInTextLabel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
-                mainIndexNumbersInMultipleCitationsPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
-                mainIndexNumbersInMultipleCitationsSeparatorPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
-                rangifyMainIndexNumbersInMultipleCitationPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
+                indexNumberDefinitionInTextLabel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
+                mainIndexNumbersInMultipleCitationsPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
+                mainIndexNumbersInMultipleCitationsSeparatorPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
+                rangifyMainIndexNumbersInMultipleCitationPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
 
                 // Here only the "merge all" option makes sub-index panels visible.
                 var mergeSubIndexSettingsVisible = optionMergeAllReferencesFromMultipleCitationsCheckBox.Checked;
-                subIndexNumbersInMultipleCitationsPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical && mergeSubIndexSettingsVisible;
-                subIndexNumbersInMultipleCitationsSeparatorPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical && mergeSubIndexSettingsVisible;
-                rangifySubIndexNumbersInMultipleCitationPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical && mergeSubIndexSettingsVisible;
-                showMainIndexNumbersOptionsPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical && mergeSubIndexSettingsVisible;
-                suppressSubIndexNumbersOnFullRangeCheckBox.Visible = citationSystem == BackOffice.CitationSystem.Numerical && mergeSubIndexSettingsVisible;
+                subIndexNumbersInMultipleCitationsPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && mergeSubIndexSettingsVisible;
+                subIndexNumbersInMultipleCitationsSeparatorPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && mergeSubIndexSettingsVisible;
+                rangifySubIndexNumbersInMultipleCitationPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && mergeSubIndexSettingsVisible;
+                showMainIndexNumbersOptionsPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && mergeSubIndexSettingsVisible;
+                suppressSubIndexNumbersOnFullRangeCheckBox.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && mergeSubIndexSettingsVisible;
 
-                rangifyIndexNumbersDisclaimerLabel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
-                multipleReferencesIndexNumbersMiscellaneousPanel.Visible = citationSystem == BackOffice.CitationSystem.Numerical;
+                rangifyIndexNumbersDisclaimerLabel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
+                multipleReferencesIndexNumbersMiscellaneousPanel.Visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber;
 
                 // The in-text sort group box changes grid row with the citation system. Under
                 // numerical citing, rows 4 onward hold index-number panels, so the box moves below
                 // them to row 21.
-                if (citationSystem == BackOffice.CitationSystem.Numerical)
+                if (citationSystem == BackOffice.CitationSystem.InTextReferenceNumber)
                 {
                     multipleCitationsTableLayoutPanel.SetRow(inTextCitationsMultipleEntrySortGroupBox, 21);
                 }
@@ -465,8 +465,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                     // Both navigation buttons are set together so that exactly one of them is
                     // checked. Events are suspended so that checking them does not feed back into
                     // the citation system.
-                    citationClassNumberReferencesNavigationButton.Checked = citationSystem == BackOffice.CitationSystem.Numerical ? true : false;
-                    citationClassTextReferencesNavigationButton.Checked = citationSystem == BackOffice.CitationSystem.Numerical ? false : true;
+                    citationClassNumberReferencesNavigationButton.Checked = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber ? true : false;
+                    citationClassTextReferencesNavigationButton.Checked = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber ? false : true;
                 }
 
                 catch (System.Exception ex)

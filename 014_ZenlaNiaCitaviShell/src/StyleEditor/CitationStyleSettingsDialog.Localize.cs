@@ -95,10 +95,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             // A boxed enum is unboxed as a nullable, so a null or non-CitationSystem selection
             // yields TextReferences rather than throwing.
-            var citationSystemSelectedItem = citationSystemEditor.SelectedItem as CitationSystem? ?? CitationSystem.TextReferences;
+            var citationSystemSelectedItem = citationSystemEditor.SelectedItem as CitationSystem? ?? CitationSystem.InTextCitation;
 
             // Unknown and Custom are left out of the list, so they can never be picked here.
-            citationSystemEditor.SetListItemsFromEnum(typeof(CitationSystem), false, culture, CitationSystem.Unknown, CitationSystem.Custom);
+            citationSystemEditor.SetListItemsFromEnum(typeof(CitationSystem), false, culture, CitationSystem.None, CitationSystem.Other);
             // Reapplies the choice captured above. Without this, rebuilding the items would reset
             // the citation system whenever the language changes.
             citationSystemEditor.SelectedItem = citationSystemSelectedItem;

@@ -215,6 +215,8 @@ namespace System.IO
 		/// Whether <paramref name="identity"/> has <paramref name="rights"/> on the file or folder. Where the access rules cannot be read
 		/// (no Windows security on the host), the rights are tried: read by listing or reading, write by <see cref="TryCreateFile(string, bool)"/>.
 		/// </summary>
+		public static bool CheckAccess(this FileSystemInfo fileOrFolder, WindowsIdentity identity, FileSystemRights rights) => CheckAccess(fileOrFolder.FullName, identity, rights);
+
 		public static bool CheckAccess(string path, WindowsIdentity identity, FileSystemRights rights)
 		{
 			if (string.IsNullOrEmpty(path) || !(Directory.Exists(path) || File.Exists(path))) return false;

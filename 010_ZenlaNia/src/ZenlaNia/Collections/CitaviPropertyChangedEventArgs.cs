@@ -30,7 +30,7 @@ namespace ZenlaNia.Collections
 		/// </summary>
 		public IPropertyDescriptor Property => PropertyDescriptor;
 
-		object IPropertyChangedEventArgs.Property => PropertyDescriptor;
+		IPropertyDescriptor IPropertyChangedEventArgs.Property => PropertyDescriptor;
 
 		public object OldValue { get; }
 

@@ -1,81 +1,90 @@
 namespace ZenlaNia.Collections
 {
 	/// <summary>
-	/// What happened to a collection. Several names stand for the same kind of change.
+	/// What happened to a collection. Each name has a value of its own, because callers tell apart e.g. Add and AddRange
+	/// in the same switch; the regions group the names by kind of change.
 	/// </summary>
 	public enum CollectionChangeType
 	{
-		/// <summary>No change named.</summary>
+		#region No change named
 		Undefined,
-		None = Undefined,
-		/// <summary>Items were added.</summary>
+		None,
+		#endregion
+		#region Items were added
 		Add,
-		Added = Add,
-		AddRange = Add,
-		ItemsAdded = Add,
-		ItemAdded = Add,
-		AddedItem = Add,
-		Insert = Add,
-		Inserting = Add,
-		/// <summary>Items were removed.</summary>
+		Added,
+		AddRange,
+		ItemsAdded,
+		ItemAdded,
+		AddedItem,
+		Insert,
+		Inserting,
+		#endregion
+		#region Items were removed
 		Remove,
-		Removed = Remove,
-		RemoveRange = Remove,
-		ItemsRemoved = Remove,
-		ItemRemoved = Remove,
-		Removing = Remove,
-		Delete = Remove,
-		Deleted = Remove,
-		ItemsDeleted = Remove,
-		BatchDelete = Remove,
-		ItemsRemovedByChangeOfPersistentKey = Remove,
-		/// <summary>Items were replaced by others.</summary>
+		Removed,
+		RemoveRange,
+		ItemsRemoved,
+		ItemRemoved,
+		Removing,
+		Delete,
+		Deleted,
+		ItemsDeleted,
+		BatchDelete,
+		ItemsRemovedByChangeOfPersistentKey,
+		#endregion
+		#region Items were replaced by others
 		Replace,
-		Replaced = Replace,
-		Set = Replace,
-		/// <summary>Items changed their position.</summary>
+		Replaced,
+		Set,
+		#endregion
+		#region Items changed their position
 		Move,
-		Moved = Move,
-		ItemsMoved = Move,
-		/// <summary>All items were removed.</summary>
+		Moved,
+		ItemsMoved,
+		#endregion
+		#region All items were removed
 		Clear,
-		Cleared = Clear,
-		Clearing = Clear,
-		/// <summary>The collection changed as a whole; reload it.</summary>
+		Cleared,
+		Clearing,
+		#endregion
+		#region The collection changed as a whole; reload it
 		Reset,
-		Refresh = Reset,
-		Initialize = Reset,
-		Invalidated = Reset,
-		BackingListChanged = Reset,
-		OnObjectLoadCompleted = Reset,
-		DataBindingUpdate = Reset,
-		/// <summary>The order changed.</summary>
+		Refresh,
+		Initialize,
+		Invalidated,
+		BackingListChanged,
+		OnObjectLoadCompleted,
+		DataBindingUpdate,
+		#endregion
+		#region The order changed
 		Sort,
-		Sorted = Sort,
-		/// <summary>A property of an item changed.</summary>
+		Sorted,
+		#endregion
+		#region Properties of items changed
 		PropertyChanged,
-		PropertyChange = PropertyChanged,
-		Property = PropertyChanged,
-		SetProperty = PropertyChanged,
-		ItemPropertyChanged = PropertyChanged,
-		ItemChanged = PropertyChanged,
-		ItemsChanged = PropertyChanged,
-		ItemUpdated = PropertyChanged,
-		ItemsUpdated = PropertyChanged,
-		Update = PropertyChanged,
-		Change = PropertyChanged,
-		Changed = PropertyChanged,
-		Modify = PropertyChanged,
-		Modified = PropertyChanged,
-		Edit = PropertyChanged,
-		Renamed = PropertyChanged,
-		InstanceChanged = PropertyChanged,
-		ProjectedEntityChange = PropertyChanged,
-		/// <summary>Several kinds of change at once.</summary>
+		PropertyChange,
+		Property,
+		SetProperty,
+		ItemPropertyChanged,
+		ItemChanged,
+		ItemsChanged,
+		ItemUpdated,
+		ItemsUpdated,
+		Update,
+		Change,
+		Changed,
+		Modify,
+		Modified,
+		Edit,
+		Renamed,
+		InstanceChanged,
+		ProjectedEntityChange,
+		#endregion
+		#region Several kinds of change at once, or the start and end of a change
 		MultiChange,
-		/// <summary>A change is about to start.</summary>
 		BeforeChange,
-		/// <summary>A change has ended.</summary>
 		AfterChange
+		#endregion
 	}
 }

@@ -5,7 +5,7 @@ namespace ZenlaNia.Collections
 	/// </summary>
 	public interface IPropertyChangedEventArgs
 	{
-		object Property { get; }
+		IPropertyDescriptor Property { get; }
 
 		object OldValue { get; }
 

@@ -45,7 +45,7 @@ namespace ZenlaNia.Collections
 
 		public PropertyDescriptor<T> Property { get; }
 
-		object IPropertyChangedEventArgs.Property => Property;
+		IPropertyDescriptor IPropertyChangedEventArgs.Property => Property;
 
 		public object OldValue { get; }
 

@@ -141,6 +141,12 @@ namespace ZenlaNia.Collections
 				OnCollectionChanged(CollectionChangedEventArgs<T>.Reset());
 		}
 
+		/// <summary>
+		/// Announces the whole content as changed, e.g. after the items changed in a way the
+		/// collection cannot see.
+		/// </summary>
+		public void RaiseReset() => OnCollectionChanged(CollectionChangedEventArgs<T>.Reset());
+
 		protected virtual void OnCollectionChanged(CollectionChangedEventArgs<T> e)
 		{
 			if (IsNotificationSuspended)
@@ -289,7 +295,7 @@ namespace ZenlaNia.Collections
 			if (records.Count == 0)
 				return;
 
-			OnCollectionChanged(new CollectionChangedEventArgs<T>(CollectionChangeType.Add, records));
+			OnCollectionChanged(new CollectionChangedEventArgs<T>(records.Count == 1 ? CollectionChangeType.Add : CollectionChangeType.AddRange, records));
 
 			foreach (var record in records)
 				OnAfterInsertAfterChangeNotification(record.Index, record.Item);
@@ -342,7 +348,7 @@ namespace ZenlaNia.Collections
 			if (removed.Count == 0)
 				return;
 
-			OnCollectionChanged(new CollectionChangedEventArgs<T>(CollectionChangeType.Remove, removed));
+			OnCollectionChanged(new CollectionChangedEventArgs<T>(removed.Count == 1 ? CollectionChangeType.Remove : CollectionChangeType.RemoveRange, removed));
 
 			foreach (var record in removed)
 				OnAfterRemove(record.Item);
@@ -574,10 +580,12 @@ namespace ZenlaNia.Collections
 			switch (e.ChangeType)
 			{
 				case CollectionChangeType.Add:
+				case CollectionChangeType.AddRange:
 					InsertItemRange(this.Items.Count, e.Items.Where(_filterPredicate), true);
 					break;
 
 				case CollectionChangeType.Remove:
+				case CollectionChangeType.RemoveRange:
 					RemoveItemRange(e.Items, false);
 					break;
 

@@ -1,3 +1,4 @@
+using System.Xml;
 using ZenlaNia.Citavi.Metadata;
 using System;
 using System.Collections.Generic;

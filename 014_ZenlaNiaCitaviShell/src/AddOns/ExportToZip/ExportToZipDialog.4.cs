@@ -8,10 +8,10 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Resources = ZenlaNia.Citavi.Shell.AddOns.ExportToZip.Properties.ExportToZip;
 
 namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 {
+    using Resources = ZenlaNia.Citavi.Shell.AddOns.ExportToZip.Properties.ExportToZip;
     public partial class ExportToZipDialog : ProjectShellForm
 	{
 		#region Event Handlers

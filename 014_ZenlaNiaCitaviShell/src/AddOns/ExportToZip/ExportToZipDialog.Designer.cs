@@ -343,7 +343,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
             {
                 var bibliographyDetails = WordAddInBridge.GetBibliographyDetails(Project);
 
-                if (bibliographyDetails?.CitationSystem == BackOffice.CitationSystem.Number)
+                if (bibliographyDetails?.CitationSystem == BackOffice.CitationSystem.InTextReferenceNumber)
                 {
                     var bibliography = bibliographyDetails.Bibliographies.First();
                     result = (string.IsNullOrEmpty(bibliography.BibliographyCitations.First()?.NumberInBibliography) ? string.Empty : bibliography.BibliographyCitations.First()?.NumberInBibliography.ReplaceAll(".", string.Empty)) + selectAttachmentSchemaPage_txt_Seperator.Text + result;

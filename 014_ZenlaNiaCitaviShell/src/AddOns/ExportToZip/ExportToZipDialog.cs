@@ -30,7 +30,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
             _isWordRunning = WordAddInBridge.IsProjectAssigned(Project);
             // The pattern match is false when no bibliography details are returned. It is true
             // only for a numbered citation system.
-            _isWordRunningWithNumberStyle = WordAddInBridge.GetBibliographyDetails(Project) is { CitationSystem: ZenlaNia.Citavi.BackOffice.CitationSystem.Numbered };
+            _isWordRunningWithNumberStyle = WordAddInBridge.GetBibliographyDetails(Project) is { CitationSystem: ZenlaNia.Citavi.BackOffice.CitationSystem.InTextReferenceNumber };
             // The passed settings are kept separately from _settings, so the values the dialog
             // opened with stay available.
             _oldSettings = settings;

@@ -270,7 +270,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 var creation = new ProjectCreationOptions
                 {
                     AddToKnownProjects = false,
-                    ProjectType = ProjectType.Citavi,
+                    ProjectType = ProjectType.DesktopSQLite,
                     ProjectName = _project.Name,
                     ConnectionString = Pathes.CitaviFile.FullName
                 };
@@ -759,7 +759,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
             {
                 WordBibliographyDetails wordBibliographyDetails = WordAddInBridge.GetBibliographyDetails(_project);
                 // Numbers are added only when the citation system is Arabic numerals.
-                if (_settings.SelectAttachmentSchemaPage_AddTocEntryNumber && wordBibliographyDetails != null && wordBibliographyDetails.CitationSystem == CitationSystem.ArabicNumerals)
+                if (_settings.SelectAttachmentSchemaPage_AddTocEntryNumber && wordBibliographyDetails != null && wordBibliographyDetails.CitationSystem == CitationSystem.InTextReferenceNumber)
                 {
                     foreach (Location location in project.AllLocations.FilterByPathExisting().ToList())
                     {

@@ -212,7 +212,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 		{
 			return string.Format("{0} [#{1}] > {2}", location.Reference.ShortTitle, location.Reference.Id, location.FullName);
 		}
-		internal static bool IsCitaviFileAttachment(this Location location) => location.Address.LinkedResourceType == LinkedResourceType.File;
+		internal static bool IsCitaviFileAttachment(this Location location) => location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile;
 		/// <summary>
 		/// Builds a file name from the key template for this reference's type. The template file is
 		/// imported on every call.

@@ -40,8 +40,8 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
         static HasAttachmentUIElement()
         {
-            _attachment = Resources.Attachment;
-            _attachmentWhite = Resources.AttachmentWhite;
+            _attachment = Shell.Properties.Resources.Attachment;
+            _attachmentWhite = Shell.Properties.Resources.AttachmentWhite;
             _imageWidth = Control2.ScaleProportional(_attachment.Width);
             _imageHeight = Control2.ScaleProportional(_attachment.Height);
         }
@@ -70,7 +70,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
                     // The hand cursor signals clickability, so it appears only for projects with
                     // resolved Write permission, the same rule OnMouseDown enforces.
-                    if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.Write)) return Cursors.Default;
+                    if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.ReadWrite)) return Cursors.Default;
 
                     return KnownCursors.Hand;
                 }
@@ -142,7 +142,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 var reference = row.GetSourceItem<Reference, ReferenceNavigationGridDisplayItem>();
                 if (reference == null) return eatMessage;
 
-                if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.Write))
+                if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.ReadWrite))
                     return eatMessage;
 
                 if (!(this.Control.TopLevelControl is MainForm mainForm))

@@ -28,8 +28,8 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
         static Label1UIElement()
         {
-            _label = Resources.Label1;
-            _labelWhite = Resources.Label1White;
+            _label = Shell.Properties.Resources.Label1;
+            _labelWhite = Shell.Properties.Resources.Label1White;
             _imageWidth = Control2.ScaleProportional(_label.Width);
             _imageHeight = Control2.ScaleProportional(_label.Height);
         }
@@ -52,7 +52,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 var reference = row.GetSourceItem<Reference, ReferenceTableDisplayItem>();
                 if (reference == null) return Cursors.Default;
 
-                return reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.Write ? KnownCursors.Hand : Cursors.Default;
+                return reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.ReadWrite ? KnownCursors.Hand : Cursors.Default;
             }
            
         }
@@ -99,7 +99,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 var reference = row.GetSourceItem<Reference, ReferenceTableDisplayItem>();
                 if (reference == null) return eatMessage;
 
-                if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.Write))
+                if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.ReadWrite))
                     return eatMessage;
 
                 // The model property is written directly, and the cell shows the new state when

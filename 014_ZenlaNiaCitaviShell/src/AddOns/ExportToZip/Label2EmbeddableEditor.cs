@@ -120,8 +120,8 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 		/// </summary>
 		static Label2UIElement()
 		{
-			_label = Resources.Label2;
-			_labelWhite = Resources.Label2White;
+			_label = Shell.Properties.Resources.Label2;
+			_labelWhite = Shell.Properties.Resources.Label2White;
 			_imageWidth = Control2.ScaleProportional(_label.Width);
 			_imageHeight = Control2.ScaleProportional(_label.Height);
 		}
@@ -162,7 +162,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
 				if (sourceItem is null)
 					return Cursors.Default;
-				return sourceItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.All ? KnownCursors.Hand : Cursors.Default;
+				return sourceItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite ? KnownCursors.Hand : Cursors.Default;
 			}
 		}
 
@@ -210,7 +210,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 				return eatMessage;
 			// Without full project permission the click is ignored, leaving the reference
 			// unchanged.
-			if (sourceItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.All)
+			if (sourceItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 				return eatMessage;
 			sourceItem.HasLabel2 = !sourceItem.HasLabel2;
 			// Returning true consumes the click so the grid does not also act on it.

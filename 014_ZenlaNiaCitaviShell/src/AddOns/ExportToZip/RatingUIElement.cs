@@ -36,8 +36,8 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 					drawOuterBorders,
 					isToolTip)
 		{
-			_noStar = Resources.RatingNoStar12px;
-			_star = Resources.RatingOneStar12px;
+			_noStar = Shell.Properties.Resources.RatingNoStar12px;
+			_star = Shell.Properties.Resources.RatingOneStar12px;
 			_imageWidth = Control2.ScaleProportional(_star.Width);
 			_imageHeight = Control2.ScaleProportional(_star.Height);
 			// Star rectangles are rebuilt on every paint, so hit tests always use the last drawn
@@ -62,7 +62,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 					var sourceItem = ultraGridRow.GetSourceItem<Reference, ReferenceTableDisplayItem>();
 					if (sourceItem is null)
 						return Cursors.Default;
-					if (sourceItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.All)
+					if (sourceItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 						return Cursors.Default;
 					if (_starRects.Any(item => item.Contains(_mouseLocation)))
 						return KnownCursors.Hand;
@@ -135,7 +135,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 				var sourceItem = ultraGridRow.GetSourceItem<Reference, ReferenceTableDisplayItem>();
 				if (sourceItem is null)
 					return eatMessage;
-				if (sourceItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.All)
+				if (sourceItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 					return eatMessage;
 
 				// A click in the left margin before the first star clears the rating.

@@ -699,7 +699,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 		/// Counts only electronic locations of the Database, Attachment, CitaviAttachment and Other
 		/// kinds. Local and Remote addresses do not make this true.
 		/// </summary>
-		public bool HasAttachment => Reference.Locations.Where(location => location.LocationType == LocationType.ElectronicLocation && (location.Address.LinkedResourceType == LinkedResourceType.Database || location.Address.LinkedResourceType == LinkedResourceType.Attachment || location.Address.LinkedResourceType == LinkedResourceType.CitaviAttachment || location.Address.LinkedResourceType == LinkedResourceType.Other)).Any();
+		public bool HasAttachment => Reference.Locations.Where(location => location.LocationType == LocationType.ElectronicLocation && (location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote || location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)).Any();
 
 		public bool HasLabel1 => _reference.HasLabel1;
 
@@ -1600,14 +1600,14 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 						case LocationType.ElectronicLocation:
 							switch (location.Address.LinkedResourceType)
 							{
-								case LinkedResourceType.Local:
-								case LinkedResourceType.Attachment:
-								case LinkedResourceType.CitaviAttachment:
-								case LinkedResourceType.Database:
-								case LinkedResourceType.Other:
-								case LinkedResourceType.LibraryTransferFile:
+								case LinkedResourceType.NotAnUri:
+								case LinkedResourceType.AttachmentFile:
+								case LinkedResourceType.AttachmentRemote:
+								case LinkedResourceType.AbsoluteFileUri:
+								case LinkedResourceType.RelativeFileUri:
+								case LinkedResourceType.Empty:
 									return groupBy == ReferencePropertyDisplayId.LocationsElectronic ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true);
-								case LinkedResourceType.Remote:
+								case LinkedResourceType.RemoteUri:
 									return showDomain ? string.Format(Strings.ElectronicAddressInfo_Remote_LocationLabel_withDomain_short, location.Address.Resolve().Host) : location.Address.GetGroupByRowLabel(true);
 								default:
 									// Unknown linked resource types get the generic label, then ":
@@ -1633,14 +1633,14 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 					{
 						switch (location.Address.LinkedResourceType)
 						{
-							case LinkedResourceType.Local:
-							case LinkedResourceType.Attachment:
-							case LinkedResourceType.CitaviAttachment:
-							case LinkedResourceType.Database:
-							case LinkedResourceType.Other:
-							case LinkedResourceType.LibraryTransferFile:
+							case LinkedResourceType.NotAnUri:
+							case LinkedResourceType.AttachmentFile:
+							case LinkedResourceType.AttachmentRemote:
+							case LinkedResourceType.AbsoluteFileUri:
+							case LinkedResourceType.RelativeFileUri:
+							case LinkedResourceType.Empty:
 								return location.Address.GetGroupByRowLabel(false);
-							case LinkedResourceType.Remote:
+							case LinkedResourceType.RemoteUri:
 								return string.Format(Strings.ElectronicAddressInfo_Remote_LocationLabel_withDomain_short, location.Address.Resolve().Host);
 							default:
 								return location.Address.GetGroupByRowLabel(true) + ": " + location;

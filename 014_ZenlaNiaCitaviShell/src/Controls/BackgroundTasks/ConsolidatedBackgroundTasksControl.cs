@@ -24,8 +24,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.BackgroundTasks
             {
                 switch (ConsolidatedBackgroundTask.Type.Name)
                 {
-                    case nameof(Shell.SaveProjectBackgroundTask):
-                    case nameof(Archives.CreateProjectArchiveTask):
+                    case nameof(SaveProjectBackgroundTask):
+                    case nameof(CreateProjectArchiveTask):
                         return false;
                     default:
                         return true;

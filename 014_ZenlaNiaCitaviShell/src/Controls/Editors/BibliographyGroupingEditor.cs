@@ -74,10 +74,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
             default:
               switch (bibliographyGrouping.GroupingType)
               {
-                case BibliographyGroupingType.Person:
+                case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
                   caption = ControlTexts.BibliographyGrouping_PersonAll;
                   break;
-                case BibliographyGroupingType.Category:
+                case BibliographyGroupingType.Categories:
                   caption = ControlTexts.BibliographyGrouping_CategoryAll;
                   break;
                 case BibliographyGroupingType.CustomField1:
@@ -107,28 +107,28 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                 case BibliographyGroupingType.CustomField9:
                   caption = ControlTexts.BibliographyGrouping_CustomField9All;
                   break;
-                case BibliographyGroupingType.Group:
+                case BibliographyGroupingType.Groups:
                   caption = ControlTexts.BibliographyGrouping_GroupAll;
                   break;
-                case BibliographyGroupingType.Keyword:
+                case BibliographyGroupingType.Keywords:
                   caption = ControlTexts.BibliographyGrouping_KeywordAll;
                   break;
-                case BibliographyGroupingType.ModifyingUser:
+                case BibliographyGroupingType.ModifiedBy:
                   caption = ControlTexts.BibliographyGrouping_ModifiedByAll;
                   break;
                 case BibliographyGroupingType.Periodical:
                   caption = ControlTexts.BibliographyGrouping_PeriodicalAll;
                   break;
-                case BibliographyGroupingType.Publisher:
+                case BibliographyGroupingType.Publishers:
                   caption = ControlTexts.BibliographyGrouping_PublisherAll;
                   break;
-                case BibliographyGroupingType.ReferenceType:
+                case BibliographyGroupingType.ReferenceTypes:
                   caption = ControlTexts.BibliographyGrouping_ReferenceTypeAll;
                   break;
                 case BibliographyGroupingType.SeriesTitle:
                   caption = ControlTexts.BibliographyGrouping_SeriesTitleAll;
                   break;
-                case BibliographyGroupingType.Task:
+                case BibliographyGroupingType.Tasks:
                   caption = ControlTexts.BibliographyGrouping_TaskAll;
                   break;
                 case BibliographyGroupingType.YearResolved:
@@ -163,20 +163,20 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
             string value;
             switch (bibliographyGrouping.GroupingType)
             {
-              case BibliographyGroupingType.Group:
-              case BibliographyGroupingType.Keyword:
-              case BibliographyGroupingType.Task:
-              case BibliographyGroupingType.Person:
+              case BibliographyGroupingType.Groups:
+              case BibliographyGroupingType.Keywords:
+              case BibliographyGroupingType.Tasks:
+              case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
               case BibliographyGroupingType.Periodical:
-              case BibliographyGroupingType.Publisher:
+              case BibliographyGroupingType.Publishers:
               case BibliographyGroupingType.SeriesTitle:
-              case BibliographyGroupingType.Category:
+              case BibliographyGroupingType.Categories:
                 // For entity-backed types the resolved entity's FullName is preferred, then the
                 // stored FilterText, then the N/A text.
                 var entity = bibliographyGrouping.GetEntity(Project);
                 value = entity == null ? string.IsNullOrEmpty(bibliographyGrouping.FilterText) ? Strings.NA : bibliographyGrouping.FilterText : entity.FullName;
                 break;
-              case BibliographyGroupingType.ReferenceType:
+              case BibliographyGroupingType.ReferenceTypes:
                 // An empty FilterValue yields null here, so the ReferenceType text is formatted
                 // with no value.
                 value = string.IsNullOrEmpty(bibliographyGrouping.FilterValue) ? null : ReferenceType.GetReferenceType(bibliographyGrouping.FilterValue).NameLocalized;
@@ -188,13 +188,13 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 
             switch (bibliographyGrouping.GroupingType)
             {
-              case BibliographyGroupingType.Person:
+              case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
                 return ControlTexts.BibliographyGrouping_PersonSingle.FormatString(value);
               case BibliographyGroupingType.Caption:
                 return ControlTexts.BibliographyGrouping_CaptionSingle;
-              case BibliographyGroupingType.Category:
+              case BibliographyGroupingType.Categories:
                 return ControlTexts.BibliographyGrouping_CategorySingle.FormatString(value);
-              case BibliographyGroupingType.CreatingUser:
+              case BibliographyGroupingType.CreatedBy:
                 return ControlTexts.BibliographyGrouping_CreatedBySingle.FormatString(value);
               case BibliographyGroupingType.CustomField1:
                 return ControlTexts.BibliographyGrouping_CustomField1Single.FormatString(value);
@@ -214,23 +214,23 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                 return ControlTexts.BibliographyGrouping_CustomField8Single.FormatString(value);
               case BibliographyGroupingType.CustomField9:
                 return ControlTexts.BibliographyGrouping_CustomField9Single.FormatString(value);
-              case BibliographyGroupingType.Group:
+              case BibliographyGroupingType.Groups:
                 return ControlTexts.BibliographyGrouping_GroupSingle.FormatString(value);
-              case BibliographyGroupingType.Keyword:
+              case BibliographyGroupingType.Keywords:
                 return ControlTexts.BibliographyGrouping_KeywordSingle.FormatString(value);
-              case BibliographyGroupingType.ModifyingUser:
+              case BibliographyGroupingType.ModifiedBy:
                 return ControlTexts.BibliographyGrouping_ModifiedBySingle.FormatString(value);
               case BibliographyGroupingType.Periodical:
                 return ControlTexts.BibliographyGrouping_PeriodicalSingle.FormatString(value);
-              case BibliographyGroupingType.Publisher:
+              case BibliographyGroupingType.Publishers:
                 return ControlTexts.BibliographyGrouping_PublisherSingle.FormatString(value);
-              case BibliographyGroupingType.ReferenceType:
+              case BibliographyGroupingType.ReferenceTypes:
                 return ControlTexts.BibliographyGrouping_ReferenceTypeSingle.FormatString(value);
-              case BibliographyGroupingType.SavedSearch:
+              case BibliographyGroupingType.SavedSearches:
                 return ControlTexts.BibliographyGrouping_SavedSearchSingle.FormatString(value);
               case BibliographyGroupingType.SeriesTitle:
                 return ControlTexts.BibliographyGrouping_SeriesTitleSingle.FormatString(value);
-              case BibliographyGroupingType.Task:
+              case BibliographyGroupingType.Tasks:
                 return ControlTexts.BibliographyGrouping_TaskSingle.FormatString(value);
               case BibliographyGroupingType.YearResolved:
                 return ControlTexts.BibliographyGrouping_YearResolvedSingle.FormatString(value);
@@ -267,16 +267,16 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 
           switch (bibliographyGrouping.GroupingType)
           {
-            case BibliographyGroupingType.Person:
+            case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
               icon = Properties.Resources.Person;
               break;
             case BibliographyGroupingType.Caption:
               icon = Properties.Resources.RectangularTextSelection;
               break;
-            case BibliographyGroupingType.Category:
+            case BibliographyGroupingType.Categories:
               icon = Properties.Resources.Category;
               break;
-            case BibliographyGroupingType.ReferenceType:
+            case BibliographyGroupingType.ReferenceTypes:
             case BibliographyGroupingType.CustomField1:
             case BibliographyGroupingType.CustomField2:
             case BibliographyGroupingType.CustomField3:
@@ -286,30 +286,30 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
             case BibliographyGroupingType.CustomField7:
             case BibliographyGroupingType.CustomField8:
             case BibliographyGroupingType.CustomField9:
-            case BibliographyGroupingType.CreatingUser:
-            case BibliographyGroupingType.ModifyingUser:
+            case BibliographyGroupingType.CreatedBy:
+            case BibliographyGroupingType.ModifiedBy:
             case BibliographyGroupingType.YearResolved:
               icon = Properties.Resources.Reference;
               break;
-            case BibliographyGroupingType.Group:
+            case BibliographyGroupingType.Groups:
               icon = Properties.Resources.Group;
               break;
-            case BibliographyGroupingType.Keyword:
+            case BibliographyGroupingType.Keywords:
               icon = Properties.Resources.Keyword;
               break;
             case BibliographyGroupingType.Periodical:
               icon = Properties.Resources.Periodical;
               break;
-            case BibliographyGroupingType.Publisher:
+            case BibliographyGroupingType.Publishers:
               icon = Properties.Resources.Publisher;
               break;
-            case BibliographyGroupingType.SavedSearch:
+            case BibliographyGroupingType.SavedSearches:
               icon = Properties.Resources.SavedSearchExpand;
               break;
             case BibliographyGroupingType.SeriesTitle:
               icon = Properties.Resources.SeriesTitle;
               break;
-            case BibliographyGroupingType.Task:
+            case BibliographyGroupingType.Tasks:
               icon = Properties.Resources.Workspace_Tasks;
               break;
             default:
@@ -437,13 +437,13 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
       string autoText;
       switch (groupingType)
       {
-        case BibliographyGroupingType.Person:
+        case BibliographyGroupingType.AuthorsOrEditorsOrInstitutions:
           autoText = ControlTexts.BibliographyGroupingEditor_PersonAll_None;
           break;
-        case BibliographyGroupingType.Category:
+        case BibliographyGroupingType.Categories:
           autoText = ControlTexts.BibliographyGroupingEditor_CategoryAll_None;
           break;
-        case BibliographyGroupingType.CreatingUser:
+        case BibliographyGroupingType.CreatedBy:
           autoText = ControlTexts.BibliographyGroupingEditor_CreatedByAll_None;
           break;
         case BibliographyGroupingType.CustomField1:
@@ -473,25 +473,25 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
         case BibliographyGroupingType.CustomField9:
           autoText = ControlTexts.BibliographyGroupingEditor_CustomField9All_None;
           break;
-        case BibliographyGroupingType.Group:
+        case BibliographyGroupingType.Groups:
           autoText = ControlTexts.BibliographyGroupingEditor_GroupAll_None;
           break;
-        case BibliographyGroupingType.Keyword:
+        case BibliographyGroupingType.Keywords:
           autoText = ControlTexts.BibliographyGroupingEditor_KeywordAll_None;
           break;
-        case BibliographyGroupingType.ModifyingUser:
+        case BibliographyGroupingType.ModifiedBy:
           autoText = ControlTexts.BibliographyGroupingEditor_ModifiedByAll_None;
           break;
         case BibliographyGroupingType.Periodical:
           autoText = ControlTexts.BibliographyGroupingEditor_PeriodicalAll_None;
           break;
-        case BibliographyGroupingType.Publisher:
+        case BibliographyGroupingType.Publishers:
           autoText = ControlTexts.BibliographyGroupingEditor_PublisherAll_None;
           break;
         case BibliographyGroupingType.SeriesTitle:
           autoText = ControlTexts.BibliographyGroupingEditor_SeriesTitleAll_None;
           break;
-        case BibliographyGroupingType.Task:
+        case BibliographyGroupingType.Tasks:
           autoText = ControlTexts.BibliographyGroupingEditor_TaskAll_None;
           break;
         case BibliographyGroupingType.YearResolved:

@@ -2042,10 +2042,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 								break;
 							// A copied thought is duplicated into a new thought in the target
 							// category. A moved thought keeps only the target category.
-							case KnowledgeItemType.Thought:
+							case KnowledgeItemType.Text:
 								if (e.Effect == DragDropEffects.Copy)
 								{
-									var knowledgeItem = new KnowledgeItem(Project, KnowledgeItemType.Thought);
+									var knowledgeItem = new KnowledgeItem(Project, KnowledgeItemType.Text);
 									knowledgeItem.CoreStatement = item.CoreStatement;
 									knowledgeItem.Categories.Add(targetCategory);
 									Project.Thoughts.Add(knowledgeItem);

@@ -157,7 +157,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                 // In online projects the viewer is hidden and the label shows the transfer state
                 // first; the cases that return leave the image hidden until a later property
                 // change calls Reset again.
-                if (Project.ProjectType == ProjectType.Online)
+                if (Project.ProjectType == ProjectType.DesktopCloud)
                 {
                     mainImageViewer.Visible = false;
                     Localize();

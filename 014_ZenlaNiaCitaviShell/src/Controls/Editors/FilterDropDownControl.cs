@@ -192,20 +192,20 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 					break;
 				case GoToType.Person:
 					_filterPersons = collectFromKnowledgeItems.
-						Where(kn => kn.Reference != null && kn.KnowledgeItemType != KnowledgeItemType.Note).
+						Where(kn => kn.Reference != null && kn.KnowledgeItemType != KnowledgeItemType.ReferenceProperty).
 						SelectMany(kn => kn.Reference.GetPersons()).Distinct().OrderBy(person => person);
 					mainGrid.DataSource = _filterPersons.ToList();
 					break;
 				case GoToType.Periodical:
 					_filterPeriodicals = collectFromKnowledgeItems.
-						Where(kn => kn.Reference != null && kn.KnowledgeItemType != KnowledgeItemType.Note).
+						Where(kn => kn.Reference != null && kn.KnowledgeItemType != KnowledgeItemType.ReferenceProperty).
 						Where(kn => kn.Reference.Periodical != null).
 						Select(kn => kn.Reference.Periodical).Distinct().OrderBy(periodical => periodical);
 					mainGrid.DataSource = _filterPeriodicals.ToList();
 					break;
 				case GoToType.SeriesTitle:
 					_filterSeriesTitles = collectFromKnowledgeItems.
-						Where(kn => kn.Reference != null && kn.KnowledgeItemType != KnowledgeItemType.Note).
+						Where(kn => kn.Reference != null && kn.KnowledgeItemType != KnowledgeItemType.ReferenceProperty).
 						Where(kn => kn.Reference.SeriesTitle != null).
 						Select(kn => kn.Reference.SeriesTitle).Distinct().OrderBy(seriesTitle => seriesTitle);
 					mainGrid.DataSource = _filterSeriesTitles.ToList();
@@ -524,7 +524,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 					{
 						// Uses the same notes-and-no-reference exclusion as the knowledge-item
 						// Initialize, so the counts match the listed values.
-						count = _collectFromKnowledgeItems.Count(kn => kn.KnowledgeItemType != KnowledgeItemType.Note && kn.Reference != null && kn.Reference.Periodical == periodical);
+						count = _collectFromKnowledgeItems.Count(kn => kn.KnowledgeItemType != KnowledgeItemType.ReferenceProperty && kn.Reference != null && kn.Reference.Periodical == periodical);
 					}
 					break;
 				case GoToType.Person:
@@ -535,7 +535,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 					}
 					else
 					{
-						count = _collectFromKnowledgeItems.Count(kn => kn.KnowledgeItemType != KnowledgeItemType.Note && kn.Reference != null && kn.Reference.GetPersons().Contains(person));
+						count = _collectFromKnowledgeItems.Count(kn => kn.KnowledgeItemType != KnowledgeItemType.ReferenceProperty && kn.Reference != null && kn.Reference.GetPersons().Contains(person));
 					}
 					break;
 				case GoToType.Publisher:
@@ -554,7 +554,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 					}
 					else
 					{
-						count = _collectFromKnowledgeItems.Count(kn => kn.KnowledgeItemType != KnowledgeItemType.Note && kn.Reference != null && kn.Reference.SeriesTitle == seriesTitle);
+						count = _collectFromKnowledgeItems.Count(kn => kn.KnowledgeItemType != KnowledgeItemType.ReferenceProperty && kn.Reference != null && kn.Reference.SeriesTitle == seriesTitle);
 					}
 					break;
 			}

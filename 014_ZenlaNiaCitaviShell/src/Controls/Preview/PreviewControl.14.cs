@@ -316,7 +316,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 // The owner's own text is shown only when its address resolves to exactly the
                 // active URI and points to an original or local file; in every other case the
                 // minimal form of the URI is shown.
-                if (_addressOwner != null && _addressOwner.Address.Resolve() is Uri uri && uri == _activeUri && (_addressOwner.Address.LinkedResourceType == LinkedResourceType.OriginalFile || _addressOwner.Address.LinkedResourceType == LinkedResourceType.LocalFile))
+                if (_addressOwner != null && _addressOwner.Address.Resolve() is Uri uri && uri == _activeUri && (_addressOwner.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || _addressOwner.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri))
                 {
                     imageViewerInfoEditor.Text = string.Format(textTemplate, ((object)_addressOwner).ToString());
                 }

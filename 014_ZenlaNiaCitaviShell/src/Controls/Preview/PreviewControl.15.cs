@@ -286,8 +286,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
       // The owner's own name is shown only when its address resolves to exactly the active URI and
       // is a file attachment or central file. Otherwise the URI itself is shown.
-      if (_addressOwner != null && _addressOwner.Address.Resolve() is Uri resolvedUri && resolvedUri == _activeUri && (_addressOwner.Address.LinkedResourceType == LinkedResourceType.FileAttachment ||
-                                                                                                                     _addressOwner.Address.LinkedResourceType == LinkedResourceType.CentralFile))
+      if (_addressOwner != null && _addressOwner.Address.Resolve() is Uri resolvedUri && resolvedUri == _activeUri && (_addressOwner.Address.LinkedResourceType == LinkedResourceType.AttachmentFile ||
+                                                                                                                     _addressOwner.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri))
       {
         fileEntryPageInfoEditor.Text = string.Format(informationTemplate, _addressOwner.ToString());
       }
@@ -405,7 +405,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         switch(quotationType)
         {
           // A direct quote keeps the copied text itself, as RTF when available.
-          case QuotationType.DirectQuote:
+          case QuotationType.DirectQuotation:
           {
             if (isRtf)
               knowledgeItem.TextRtf = RTFUtility.StripRtf(copiedText);
@@ -473,8 +473,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         string informationTemplate = _addressOwner == null ? string.Empty : _addressOwner.Address.GetLabel() + " {0}";
 
         if (_addressOwner != null && _addressOwner.Address.Resolve() is Uri resolvedUri2 && resolvedUri2 == _activeUri &&
-            (_addressOwner.Address.LinkedResourceType == LinkedResourceType.FileAttachment ||
-             _addressOwner.Address.LinkedResourceType == LinkedResourceType.CentralFile))
+            (_addressOwner.Address.LinkedResourceType == LinkedResourceType.AttachmentFile ||
+             _addressOwner.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri))
         {
           windowsPreviewInfoEditor.Text = String.Format(informationTemplate, _addressOwner.ToString());
         }

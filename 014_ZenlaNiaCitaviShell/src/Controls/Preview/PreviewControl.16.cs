@@ -592,7 +592,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     // Going back from a PDF cache deletes the cached file and reloads the original
                     // address live, then refreshes the caching status so the cache is no longer
                     // used.
-                    if (_webView2Browser != null && _webView2Browser.CoreWebView2 != null && _addressOwner.Address.OriginalString != null && _addressOwner.Address.LinkedResourceType == LinkedResourceType.Uri)
+                    if (_webView2Browser != null && _webView2Browser.CoreWebView2 != null && _addressOwner.Address.OriginalString != null && _addressOwner.Address.LinkedResourceType == LinkedResourceType.RemoteUri)
                     {
                         ActivePreviewType = PreviewType.Browser;
                         ActiveUri = _addressOwner.Address.Resolve(true);

@@ -317,7 +317,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
             // For a non-cloud address, a null result means the address is invalid. Cloud addresses
             // skip this check because their file may not be cached yet.
-            if (resourceUri == null && !(this._addressOwner.Address.LinkedResourceType == LinkedResourceType.Cloud))
+            if (resourceUri == null && !(this._addressOwner.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote))
             {
                 this.ShowLocationHasInvalidAddress();
                 return false;
@@ -335,7 +335,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         {
             // Cloud locations return the cloud result directly and never reach the local attaching
             // checks below.
-            if (location.Address.LinkedResourceType == LinkedResourceType.Cloud)
+            if (location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)
             {
                 return TryHandleCloudAttachment(location);
             }
@@ -437,7 +437,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         {
             // Deferring applies only to file path locations. Other local types preview even while
             // siblings are attaching.
-            if (location.Address?.LinkedResourceType != LinkedResourceType.FilePath)
+            if (location.Address?.LinkedResourceType != LinkedResourceType.AttachmentFile)
                 return false;
 
             return HasAttachingLocation(location);
@@ -539,7 +539,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     knowledgeItem.Paragraph.NotifyPropertyChanged(nameof(knowledgeItem.LinkedPage));
                     return;
                 }
-                else if (address.Resolve() == null && address.LinkedResourceType != LinkedResourceType.Cloud)
+                else if (address.Resolve() == null && address.LinkedResourceType != LinkedResourceType.AttachmentRemote)
                 {
                     // A broken non-cloud link offers to clear the address. Clearing sets an empty
                     // string, not null.

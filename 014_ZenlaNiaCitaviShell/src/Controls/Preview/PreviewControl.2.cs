@@ -656,7 +656,7 @@ public partial class PreviewControl : CitaviUserControl, IObserveChildControls
 		// For URL-based PDFs the user is asked first unless the setting allows it. -1 cancels. 0
 		// saves a local copy and aborts the highlight. Any other result continues and stores the
 		// checkbox state in the setting.
-		if (!Program.Settings.Warnings.AllowAnnotationsOnRemotePdfs && _pdfViewControl.Location.Address.LinkedResourceType == LinkedResourceType.URL)
+		if (!Program.Settings.Warnings.AllowAnnotationsOnRemotePdfs && _pdfViewControl.Location.Address.LinkedResourceType == LinkedResourceType.RemoteUri)
 		{
 			var result = ShowMessageBox(
 				Resources.Strings.AnnotationOnRemotePdfWarning,

@@ -78,7 +78,7 @@ public partial class PreviewControl:CitaviUserControl, IObserveChildControls
 
 				// Only locally reachable files are written back; any other resource type returns
 				// before options are built or anything is exported.
-				if (linkedResourceType is not LinkedResourceType.File and not LinkedResourceType.Copy and not LinkedResourceType.ReferenceInfoFile)
+				if (linkedResourceType is not LinkedResourceType.AttachmentFile and not LinkedResourceType.AbsoluteFileUri and not LinkedResourceType.RelativeFileUri)
 				{
 					return;
 				}

@@ -52,7 +52,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 // elsewhere is seen as it is now.
                 annotation.Location?.Address?.RefreshCachingStatus();
 
-                if (annotation.Location?.Address?.LinkedResourceType == LinkedResourceType.External && 
+                if (annotation.Location?.Address?.LinkedResourceType == LinkedResourceType.AttachmentRemote && 
                     annotation.Location?.Address?.CachingStatus != CachingStatus.Cached)
                 {
                     // The caching is started without awaiting it here; the task fetched next is
@@ -94,7 +94,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
                 annotation.Location?.Address?.RefreshCachingStatus();
 
-                if (annotation.Location?.Address?.LinkedResourceType == LinkedResourceType.External && 
+                if (annotation.Location?.Address?.LinkedResourceType == LinkedResourceType.AttachmentRemote && 
                     annotation.Location?.Address?.CachingStatus != CachingStatus.Cached)
                 {
                     annotation.Location?.Address?.CacheAsync();

@@ -264,7 +264,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 				citaviForm.Cursor = Cursors.WaitCursor;
 				// The new comment is tied to the active item and its reference. ActiveListItem is
 				// dereferenced without a check, so an active item is required here.
-				citaviForm.ProjectShell.ShowKnowledgeItemFormForNewQuotation(citaviForm, knowledgeItemPreview.ActiveListItem.Reference, KnowledgeItemType.Quotation, QuotationType.Comment, knowledgeItemPreview.ActiveListItem, null, null, null, KnowledgeItemFormInheritType.CommentOnQuotation);
+				citaviForm.ProjectShell.ShowKnowledgeItemFormForNewQuotation(citaviForm, knowledgeItemPreview.ActiveListItem.Reference, KnowledgeItemType.Text, QuotationType.Comment, knowledgeItemPreview.ActiveListItem, null, null, null, KnowledgeItemFormInheritType.CommentOnQuotation);
 			}
 			finally
 			{

@@ -51,7 +51,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 				mediaPlayerInfoEditor.ResetText();
 
 				// always show address label if an address owner exists & the uri matches this address & the address type is File or URL
-				if (_addressOwner != null && _addressOwner.Address.Resolve() is Uri addressUri && addressUri == _activeUri && (_addressOwner.Address.LinkedResourceType == LinkedResourceType.File || _addressOwner.Address.LinkedResourceType == LinkedResourceType.URL))
+				if (_addressOwner != null && _addressOwner.Address.Resolve() is Uri addressUri && addressUri == _activeUri && (_addressOwner.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || _addressOwner.Address.LinkedResourceType == LinkedResourceType.RemoteUri))
 				{
 					// The owner's label is combined with the owner's own text only when the
 					// owner's address resolves to exactly this URI. Otherwise the URI itself is

@@ -157,8 +157,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             ActivePreviewType = PreviewType.Pdf;
             // This must come after OpenDocument and RefreshCachingStatus, because it depends on
             // the refreshed caching status.
-            toolbarsManager.Tools["SaveLocalPdfCopy"].SharedProps.Visible = (HasWritePermissions && Style == PreviewControlStyle.MainFormPreview && _activeLocation.Address.LinkedResourceType == LinkedResourceType.File && _activeLocation.Address.CachingStatus == CachingStatus.Available);
-            if (_addressOwner?.Address?.LinkedResourceType == LinkedResourceType.File)
+            toolbarsManager.Tools["SaveLocalPdfCopy"].SharedProps.Visible = (HasWritePermissions && Style == PreviewControlStyle.MainFormPreview && _activeLocation.Address.LinkedResourceType == LinkedResourceType.AttachmentFile && _activeLocation.Address.CachingStatus == CachingStatus.Available);
+            if (_addressOwner?.Address?.LinkedResourceType == LinkedResourceType.AttachmentFile)
             {
                 // ActivePreviewType was set to Pdf just above, so for file addresses this is
                 // always true here.
@@ -184,10 +184,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             switch (e.Type)
             {
                 case AnnotationCreatingType.QuotationCreating:
-                    await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.DirectCitation);
+                    await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.DirectQuotation);
                     break;
                 case AnnotationCreatingType.SourceHighlightCreating:
-                    await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.IndirectCitation, e.IsSourceToolMarker);
+                    await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.IndirectQuotation, e.IsSourceToolMarker);
                     break;
                 case AnnotationCreatingType.TaskCreating:
                     NewReferenceTask();

@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                             switch (quotationType)
                             {
                                 case QuotationType.Passage:
-                                    KnowledgeItem quotation = new KnowledgeItem(_activeReference, KnowledgeItemType.Passage);
+                                    KnowledgeItem quotation = new KnowledgeItem(_activeReference, KnowledgeItemType.Text);
                                     DefinePageRange(quotation, imageContentInfo);
 
                                     // If building the path fails with anything but a too-long
@@ -87,7 +87,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                                     {
                                         switch (CurrentProjectType)
                                         {
-                                            case ProjectType.Web:
+                                            case ProjectType.DesktopCloud:
                                                 address = Path.Combine(Path.GetTempPath(), AttachmentNameUtility.ProposeFileName(quotation.Reference)) + ".jpg";
                                                 break;
 

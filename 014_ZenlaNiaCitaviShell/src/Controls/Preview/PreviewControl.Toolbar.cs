@@ -107,7 +107,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 							case "CopyToProject":
 								// A web address has no local file to attach, so a local copy of
 								// the page is saved instead.
-								if (_addressOwner.Address.LinkedResourceType == LinkedResourceType.Web)
+								if (_addressOwner.Address.LinkedResourceType == LinkedResourceType.RemoteUri)
 								{
 									SaveLocalCopy();
 									return;
@@ -231,15 +231,15 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 									case PreviewType.Browser:
 									case PreviewType.Epub:
 									case PreviewType.TextFile:
-										await CreateKnowledgeItemFromBrowserSelection(QuotationType.Direct);
+										await CreateKnowledgeItemFromBrowserSelection(QuotationType.DirectQuotation);
 										break;
 
 									case PreviewType.Pdf:
-										await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.Direct);
+										await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.DirectQuotation);
 										break;
 
 									case PreviewType.WindowsPreview:
-										CreateAndOpenKnowledgeItemFromWindowsPreviewSelection(QuotationType.Direct);
+										CreateAndOpenKnowledgeItemFromWindowsPreviewSelection(QuotationType.DirectQuotation);
 										break;
 								}
 								break;
@@ -249,15 +249,15 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 									case PreviewType.Browser:
 									case PreviewType.Epub:
 									case PreviewType.TextFile:
-										await CreateKnowledgeItemFromBrowserSelection(QuotationType.Indirect);
+										await CreateKnowledgeItemFromBrowserSelection(QuotationType.IndirectQuotation);
 										break;
 
 									case PreviewType.Pdf:
-										await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.Indirect);
+										await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.IndirectQuotation);
 										break;
 
 									case PreviewType.WindowsPreview:
-										CreateAndOpenKnowledgeItemFromWindowsPreviewSelection(QuotationType.Indirect);
+										CreateAndOpenKnowledgeItemFromWindowsPreviewSelection(QuotationType.IndirectQuotation);
 										break;
 								}
 								break;
@@ -323,7 +323,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 										// A local PDF file is first saved as a copy to a place the
 										// user picks, and that copy is opened. Other locations are
 										// opened directly from their URI.
-										if (_activeLocation is not null && _activeLocation.Address.LinkedResourceType == LinkedResourceType.File)
+										if (_activeLocation is not null && _activeLocation.Address.LinkedResourceType == LinkedResourceType.AttachmentFile)
 										{
 											try
 											{
@@ -858,7 +858,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 									_pdfViewControl.ActivateTool(ToolType.Marker, ToolSettings.IndentationRed, 1, ToolMode.Persistent);
 								else
 								{
-									await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.ColoredHighlighting);
+									await CreateKnowledgeItemFromPdfSelectionAsync(QuotationType.Highlight);
 									// The current tool is activated again so it stays persistent
 									// after the quotation is created.
 									_pdfViewControl.ActivateTool(_pdfViewControl.Tool.ToolType, _pdfViewControl.Tool.ToolSettings, _pdfViewControl.Tool.Relevance, ToolMode.Persistent);

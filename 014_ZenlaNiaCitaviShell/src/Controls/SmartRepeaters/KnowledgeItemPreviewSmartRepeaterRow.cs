@@ -768,11 +768,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 
 			// Direct citations start 12 scaled pixels lower than other types. Their page range
 			// editor and icon image are skipped, and so are all the detail rows below.
-			if (ListItem.KnowledgeItemType == KnowledgeItemType.DirectCitation) y += Control2.ScaleY(12);
+			if (ListItem.KnowledgeItemType == KnowledgeItemType.Subheading) y += Control2.ScaleY(12);
 
 			// The page range gets its own editor only when it is not already appended to the
 			// reference text and its row is visible. Otherwise the icon starts at x = 0.
-			if (ListItem.KnowledgeItemType != KnowledgeItemType.DirectCitation && SmartRepeater.KnowledgeItemComposition.AppendPageNumbersToReference == false && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.PageRange))
+			if (ListItem.KnowledgeItemType != KnowledgeItemType.Subheading && SmartRepeater.KnowledgeItemComposition.AppendPageNumbersToReference == false && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.PageRange))
 			{
 				PageRangeEditor.Location = new Point(x, y);
 				// Data is reloaded only when the ReloadData flag is set. Any other refresh action
@@ -790,7 +790,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 			if (IsDummy == false)
 			{
 				IconBox.Location = new Point(x, y + Control2.ScaleY(3));
-				if (ListItem.KnowledgeItemType != KnowledgeItemType.DirectCitation && (action & SmartRepeaterRefresh.ReloadData) == SmartRepeaterRefresh.ReloadData)
+				if (ListItem.KnowledgeItemType != KnowledgeItemType.Subheading && (action & SmartRepeaterRefresh.ReloadData) == SmartRepeaterRefresh.ReloadData)
 				{
 					IconBox.Image = ListItem.GetIcon();
 				}
@@ -859,7 +859,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 				// The text is reset before being reassigned, but not for dummy rows.
 				if (!IsDummy) CoreStatementEditor.ResetText();
 
-				if (ListItem.KnowledgeItemType == KnowledgeItemType.DirectCitation)
+				if (ListItem.KnowledgeItemType == KnowledgeItemType.Subheading)
 				{
 					CoreStatementEditor.ForeColor = KnownColors.TitleBlue;
 					CoreStatementEditor.Font = Environment.DefaultFontBold;
@@ -880,7 +880,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 			// edge.
 			y = CoreStatementPanel.Bottom;
 
-			if (ListItem.KnowledgeItemType == KnowledgeItemType.Quotation && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Text))
+			if (ListItem.KnowledgeItemType == KnowledgeItemType.Text && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Text))
 			{
 				KnowledgeItemTextPanel.Location = new Point(0, y);
 				// Most detail panels end 26 unscaled px short of the content width. The image
@@ -904,7 +904,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 				y = KnowledgeItemTextPanel.Bottom;
 			}
 
-			if (ListItem.KnowledgeItemType == KnowledgeItemType.Image && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Address))
+			if (ListItem.KnowledgeItemType == KnowledgeItemType.File && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Address))
 			{
 				if (IsDummy)
 				{
@@ -935,7 +935,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 
 			// An image description is shown only for image items with non-empty text. An empty
 			// description takes no space at all.
-			if (ListItem.KnowledgeItemType == KnowledgeItemType.Image && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.ImageDescription) && string.IsNullOrEmpty(ListItem.ImageDescription) == false)
+			if (ListItem.KnowledgeItemType == KnowledgeItemType.File && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.ImageDescription) && string.IsNullOrEmpty(ListItem.ImageDescription) == false)
 			{
 				ImageDescriptionPanel.Location = new Point(0, y);
 				ImageDescriptionPanel.Width = ContentPanel.Width;
@@ -993,7 +993,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 				y = ReferencePanel.Bottom + Control2.ScaleY(5);
 			}
 
-			if (ListItem.KnowledgeItemType != KnowledgeItemType.DirectCitation && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Keywords))
+			if (ListItem.KnowledgeItemType != KnowledgeItemType.Subheading && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Keywords))
 			{
 				// Each label row overlaps the section above by 2 px. Its label and editor sit 2 px
 				// into the panel, so the text lines up visually.
@@ -1015,7 +1015,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 				y = KeywordsPanel.Bottom;
 			}
 
-			if (ListItem.KnowledgeItemType != KnowledgeItemType.DirectCitation && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Categories))
+			if (ListItem.KnowledgeItemType != KnowledgeItemType.Subheading && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Categories))
 			{
 				CategoriesPanel.Location = new Point(0, y - Control2.ScaleY(2));
 				CategoriesPanel.Width = ContentPanel.Width - 26;
@@ -1034,7 +1034,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 				y = CategoriesPanel.Bottom;
 			}
 
-			if (ListItem.KnowledgeItemType != KnowledgeItemType.DirectCitation && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Groups))
+			if (ListItem.KnowledgeItemType != KnowledgeItemType.Subheading && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.Groups))
 			{
 				GroupsPanel.Location = new Point(0, y - Control2.ScaleY(2));
 				GroupsPanel.Width = ContentPanel.Width - 26;
@@ -1053,7 +1053,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 				y = GroupsPanel.Bottom;
 			}
 
-			if (ListItem.KnowledgeItemType != KnowledgeItemType.DirectCitation && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.CreatedBy))
+			if (ListItem.KnowledgeItemType != KnowledgeItemType.Subheading && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.CreatedBy))
 			{
 				CreatedByPanel.Location = new Point(0, y - Control2.ScaleY(2));
 				CreatedByPanel.Width = ContentPanel.Width - 26;
@@ -1072,7 +1072,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 				y = CreatedByPanel.Bottom;
 			}
 
-			if (ListItem.KnowledgeItemType != KnowledgeItemType.DirectCitation && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.ModifiedBy))
+			if (ListItem.KnowledgeItemType != KnowledgeItemType.Subheading && SmartRepeater.KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.ModifiedBy))
 			{
 				ModifiedByPanel.Location = new Point(0, y - Control2.ScaleY(2));
 				ModifiedByPanel.Width = ContentPanel.Width - 26;

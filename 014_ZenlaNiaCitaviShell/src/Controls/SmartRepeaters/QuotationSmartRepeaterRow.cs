@@ -959,10 +959,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                             {
                                 switch (ListItem.Address.LinkedResourceType)
                                 {
-                                    case LinkedResourceType.AbsoluteLocal:
-                                    case LinkedResourceType.AbsoluteRemote:
-                                    case LinkedResourceType.RelativeLocal:
-                                    case LinkedResourceType.RelativeRemote:
+                                    case LinkedResourceType.AbsoluteFileUri:
+                                    case LinkedResourceType.AttachmentFile:
+                                    case LinkedResourceType.RelativeFileUri:
+                                    case LinkedResourceType.AttachmentRemote:
                                         var uri = ListItem.Address.Resolve();
                                         if (uri.IsExistingFile())
                                         {
@@ -1130,7 +1130,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
             _isShowingPdf = false;
             // The broken-chain state, which offers to create a link, applies only with write
             // access and while the PDF preview is the active right-pane tab.
-            if (!_hasPdfQuotation && SmartRepeater.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.WriteAccess)
+            if (!_hasPdfQuotation && SmartRepeater.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
             {
                 // This cast assumes the row is hosted in MainForm. OnMouseUp checks that with a
                 // type test, but this method does not.

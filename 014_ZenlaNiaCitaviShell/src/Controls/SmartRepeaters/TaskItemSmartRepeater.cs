@@ -181,7 +181,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                     // ListItem must already be set when this getter first runs, because the
                     // permission check reads its project.
                     var activeProject = ListItem.Project;
-                    if (activeProject.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ModifyAll)
+                    if (activeProject.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
                     {
                         _importanceIconBox.Cursor = Drawing.KnownCursors.Hand;
                         this.ObserveImportanceIconBox(true);
@@ -273,7 +273,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                     _stateEditor.TabStop = false;
 
                     var activeProject = ListItem.Project;
-                    if (activeProject.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ModifyAll)
+                    if (activeProject.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
                         _stateEditor.Enabled = false;
                 }
                 return _stateEditor;
@@ -339,7 +339,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                 parentPanel.Controls.Add(pictureBox);
 
             var activeProject = ListItem.Project;
-            if (activeProject.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ModifyAll)
+            if (activeProject.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
                 this.ObserveControl(pictureBox, true);
 
             return pictureBox;
@@ -585,7 +585,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
             height = FullNamePanel.Bottom;
             // The creator and editor lines appear only for CitaviWeb projects. In the other branch
             // only the creator panel is hidden, and the editor panel is not touched there.
-            if (((CitaviEntity)this.ListItem).Project.ProjectType == ProjectType.CitaviWeb)
+            if (((CitaviEntity)this.ListItem).Project.ProjectType == ProjectType.DesktopCloud)
             {
                 this.CreatedByPanel.Visible = true;
                 this.CreatedByPanel.Location = new Point(0, height + Control2.ScaleY(5));

@@ -13,7 +13,7 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Button = ZenlaNia.Controls.Button;
+using Button = System.Windows.Forms.Button;
 
 namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 {
@@ -148,7 +148,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 
 			switch (KnownProject.ProjectType)
 			{
-				case ProjectType.Desktop:
+				case ProjectType.DesktopSQLite:
 
 					// If the project file is missing, the role becomes NotConfirmed and nothing
 					// else is loaded, so the popup still opens with the stale details.
@@ -181,7 +181,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 
 					break;
 
-				case ProjectType.Cloud:
+				case ProjectType.DesktopCloud:
 
 					var csBuilder = new CloudCSBuilder(KnownProject.ConnectionString);
 					projectKey = csBuilder.Key;
@@ -240,7 +240,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 
 					break;
 
-				case ProjectType.Server:
+				case ProjectType.DesktopSqlServer:
 
 					var builder = new Microsoft.Data.SqlClient.CitaviSqlConnectionStringBuilder(Program.Engine.SqlServerInfo.ConnectionString);
 					builder.Schema = KnownProject.Name;
@@ -259,7 +259,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 					var contacts = new DesktopProjectContactCollection(KnownProject, Program.Engine);
 					ProjectMembers = await contacts.LoadMembersAsync();
 
-					var configuration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.Server, connectionString);
+					var configuration = await DesktopProjectConfiguration.OpenAsync(Program.Engine, ProjectType.DesktopSqlServer, connectionString);
 					ProjectRoleType = configuration.ProjectRoleType;
 
 					if (_knownProjectChanged)
@@ -332,19 +332,19 @@ namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 
 			if (this.ClientRectangle.Contains(PointToClient(Cursor.Position)) || this.ContainsFocus)
 			{
-				if (KnownProject.ProjectType == ProjectType.Cloud && (!CitaviAccount.IsLoggedIn || !NetworkInformation.IsNetworkAvailable))
+				if (KnownProject.ProjectType == ProjectType.DesktopCloud && (!CitaviAccount.IsLoggedIn || !NetworkInformation.IsNetworkAvailable))
 				{
 						projectMembersButton.Visible = false;
 						moreButton.Visible = false;
 						return;
 				}
 				else
-				if (KnownProject.ProjectType == ProjectType.Cloud)
+				if (KnownProject.ProjectType == ProjectType.DesktopCloud)
 				{
 					projectMembersButton.Visible = true;
 					moreButton.Visible = true;
 				}
-				else if (KnownProject.ProjectType == ProjectType.Server && Program.Engine.SqlServerInfo == null)
+				else if (KnownProject.ProjectType == ProjectType.DesktopSqlServer && Program.Engine.SqlServerInfo == null)
 				{
 					projectMembersButton.Visible = false;
 					moreButton.Visible = false;

@@ -116,12 +116,12 @@ namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 
 				if (AdminSettings.DisableCitaviAccount)
 				{
-					knownProjects.RemoveAll(knownProject => knownProject.ProjectType == ProjectType.Cloud);
+					knownProjects.RemoveAll(knownProject => knownProject.ProjectType == ProjectType.DesktopCloud);
 				}
 
 				if(!Program.Engine.HasDbServerConfiguration)
 				{
-					knownProjects.RemoveAll(knownProject => knownProject.ProjectType == ProjectType.Server);
+					knownProjects.RemoveAll(knownProject => knownProject.ProjectType == ProjectType.DesktopSqlServer);
 				}
 				
 				

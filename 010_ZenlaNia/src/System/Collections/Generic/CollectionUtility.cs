@@ -33,6 +33,39 @@ namespace System.Collections.Generic
 		/// </summary>
 		public static int IndexOf<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key) => dictionary.Keys.IndexOf(key);
 
+		/// <summary>
+		/// The position of the first item that matches; -1 when none does.
+		/// </summary>
+		public static int FindFirstIndex<T>(this IEnumerable<T> items, Func<T, bool> match)
+		{
+			var index = 0;
+			foreach (var item in items)
+			{
+				if (match(item)) return index;
+				index++;
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// The items and, depth first, their children (each parent before its children).
+		/// </summary>
+		public static IEnumerable<T> TraverseHierarchy<T>(this IEnumerable<T> items, Func<T, bool> hasChildren, Func<T, IEnumerable<T>> children)
+		{
+			if (items == null) yield break;
+			foreach (var item in items)
+			{
+				yield return item;
+				if (!hasChildren(item)) continue;
+				foreach (var child in TraverseHierarchy(children(item), hasChildren, children)) yield return child;
+			}
+		}
+
+		/// <summary>
+		/// The item and, depth first, its descendants.
+		/// </summary>
+		public static IEnumerable<T> TraverseHierarchy<T>(this T item, Func<T, bool> hasChildren, Func<T, IEnumerable<T>> children) => TraverseHierarchy(new[] { item }, hasChildren, children);
+
 		public static List<T> FindAll<T>(this IEnumerable<T> items, Predicate<T> match) => items.Where(item => match(item)).ToList();
 
 		public static List<TOutput> ConvertAll<TInput, TOutput>(IEnumerable<TInput> items, Converter<TInput, TOutput> converter) => items.Select(item => converter(item)).ToList();
@@ -49,6 +82,22 @@ namespace System.Collections.Generic
 		{
 			if (items == null) return;
 			foreach (var item in items.ToList()) collection.Add(item);
+		}
+
+		/// <summary>
+		/// Adds <paramref name="item"/> unless it is null.
+		/// </summary>
+		public static void AddIfNotNull<T>(this ICollection<T> collection, T item)
+		{
+			if (item != null) collection.Add(item);
+		}
+
+		/// <summary>
+		/// Removes the items from position <paramref name="count"/> on, so that at most <paramref name="count"/> remain.
+		/// </summary>
+		public static void RemoveFromCount<T>(this IList<T> list, int count)
+		{
+			while (list.Count > Math.Max(0, count)) list.RemoveAt(list.Count - 1);
 		}
 
 		/// <summary>

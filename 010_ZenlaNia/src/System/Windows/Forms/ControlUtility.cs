@@ -12,7 +12,7 @@ namespace System.Windows.Forms
 		/// <summary>
 		/// The innermost active control, following the active control of nested containers.
 		/// </summary>
-		public static Control GetActiveControlResolved(Control control)
+		public static Control GetActiveControlResolved(this Control control)
 		{
 			var active = (control as ContainerControl)?.ActiveControl ?? control;
 			while (active is ContainerControl container && container.ActiveControl != null && container.ActiveControl != active)

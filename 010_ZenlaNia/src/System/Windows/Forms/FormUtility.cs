@@ -8,7 +8,7 @@ namespace System.Windows.Forms
 		/// <summary>
 		/// Shows the form in front: restores it when minimized and activates it.
 		/// </summary>
-		public static void BringToFrontEx(Form form)
+		public static void BringToFrontEx(this Form form)
 		{
 			if (form == null || form.IsDisposed) return;
 			if (form.WindowState == FormWindowState.Minimized) form.WindowState = FormWindowState.Normal;

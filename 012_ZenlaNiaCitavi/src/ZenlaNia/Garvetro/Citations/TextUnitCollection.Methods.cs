@@ -241,7 +241,7 @@ namespace ZenlaNia.Citavi.Citations
 										}
 										break;
 
-									case AutoFirstLetterCapitalization.AlwaysCapitalizeTextAndExecuteCharacterCasingAccordingToCitationStyleInformation:
+									case AutoFirstLetterCapitalization.StartTextInFootnotesForAllElements:
 									case AutoFirstLetterCapitalization.Always:
 										if (footnoteCitation.Entry.Placeholder.NeedsCharacterCasingForFootnoteCitation(citation.CitationStyle.AutoFirstLetterCapitalization))
 										{

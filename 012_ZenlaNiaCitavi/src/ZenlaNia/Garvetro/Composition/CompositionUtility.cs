@@ -293,7 +293,7 @@ public static class CompositionUtility
       // and files.
       switch (knowledgeItem.KnowledgeItemType)
       {
-        case KnowledgeItemType.DirectQuotation:
+        case KnowledgeItemType.Text:
         case KnowledgeItemType.File:
 
           // Each of these lines first resets the font and paragraph and applies the Normal style,
@@ -380,9 +380,9 @@ public static class CompositionUtility
         // This branch dereferences citationStyle, so it must not be null here.
         switch (citationStyle.CitationSystem)
         {
-          case BackOffice.CitationSystem.AuthorDate_Superscript:
-          case BackOffice.CitationSystem.UniqueName_Superscript:
-          case BackOffice.CitationSystem.UniqueNumber_Superscript:
+          case BackOffice.CitationSystem.FootnoteCitation:
+          case BackOffice.CitationSystem.FootnoteCitationKey:
+          case BackOffice.CitationSystem.FootnoteFullCitation:
             Telemetry.TrackTrace("Calling InsertKnowledgeItemReferenceAsFootnote", SeverityLevel.Verbose, ("KnowledgeItemCompositionReferenceHandling", composition.ReferenceHandling.ToStringSafe()), ("CitationSystem", citationStyle.CitationSystem.ToStringSafe()));
             InsertKnowledgeItemReferenceAsFootnote(knowledgeItem, builder, composition, overridingPlaceholder);
             break;
@@ -446,7 +446,7 @@ public static class CompositionUtility
       default:
         // This reads the project's current citation style, not the citationStyle worked out in
         // InsertKnowledgeItems.
-        if (knowledgeItem.Project.ProjectUserSettings.CitationStyle.IsSpaceBeforeCitationRequired && knowledgeItem.KnowledgeItemType == KnowledgeItemType.DirectQuotation)
+        if (knowledgeItem.Project.ProjectUserSettings.CitationStyle.IsSpaceBeforeCitationRequired && knowledgeItem.KnowledgeItemType == KnowledgeItemType.Text)
           builder.Write(" ");
 
         // The empty run marks where the citation will be written. The placeholder entry keeps it

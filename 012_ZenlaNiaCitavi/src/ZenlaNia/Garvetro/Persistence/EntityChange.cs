@@ -25,6 +25,15 @@ namespace ZenlaNia.Citavi.Persistence
 		internal bool OmitFullTextExtraction { get; set; }
 		public Dictionary<string, object> OriginalValuesMap => LazyInitializer.EnsureInitialized(ref _originalValuesMap);
 		internal bool WasModifiedAfterInsert { get; set; }
+		/// <summary>
+		/// Whether the entry stands for a change of an entity or for an id reserved for an entity
+		/// that is being created.
+		/// </summary>
+		public EntityChangeType ChangeType { get; set; }
+		/// <summary>
+		/// The names of the changed properties.
+		/// </summary>
+		public IEnumerable<string> PropertyNames => OriginalValuesMap.Keys;
 
 		#endregion
 
@@ -34,7 +43,8 @@ namespace ZenlaNia.Citavi.Persistence
 		{
 			EntityChange clone = new EntityChange(EntityState)
 			{
-				WasModifiedAfterInsert = WasModifiedAfterInsert
+				WasModifiedAfterInsert = WasModifiedAfterInsert,
+				ChangeType = ChangeType
 			};
 
 			// Keeps the clone's map null when the source map was never created.

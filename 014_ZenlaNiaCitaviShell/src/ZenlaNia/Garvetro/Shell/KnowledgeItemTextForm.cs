@@ -594,19 +594,19 @@ namespace ZenlaNia.Citavi.Shell
 			Bitmap image = null;
 			switch ((QuotationType)((ComboBoxHelper)comboBox.Items[e.Index]).Value)
 			{
-				case QuotationType.ActiveComment:
+				case QuotationType.Comment:
 					image = Properties.Resources.QuotationComment;
 					break;
-				case QuotationType.Direct:
+				case QuotationType.DirectQuotation:
 					image = Properties.Resources.QuotationText;
 					break;
-				case QuotationType.Indirect:
+				case QuotationType.IndirectQuotation:
 					image = Properties.Resources.QuotationIndirect;
 					break;
 				case QuotationType.QuickReference:
 					image = Properties.Resources.QuotationQuickReference;
 					break;
-				case QuotationType.Summarization:
+				case QuotationType.Summary:
 					image = Properties.Resources.QuotationSummary;
 					break;
 			}

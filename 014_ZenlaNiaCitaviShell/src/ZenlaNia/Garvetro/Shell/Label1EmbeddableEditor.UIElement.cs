@@ -39,7 +39,7 @@ namespace ZenlaNia.Citavi.Shell
  
         // Any permission other than Editable shows the default cursor, because OnMouseDown ignores
         // clicks then.
-        return reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Editable ? KnownCursors.Hand : Cursors.Default;
+        return reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite ? KnownCursors.Hand : Cursors.Default;
       }
     }
 
@@ -115,7 +115,7 @@ namespace ZenlaNia.Citavi.Shell
       if (reference is null)
         return eat;
 
-      if (reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Editable)
+      if (reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
         return eat;
 
       // The reference itself is changed, not the cell value, so the grid shows the new state

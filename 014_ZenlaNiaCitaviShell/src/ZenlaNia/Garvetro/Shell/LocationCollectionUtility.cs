@@ -21,7 +21,7 @@ namespace ZenlaNia.Citavi.Shell
 
         public static async Task ConvertToCloudProjectLocalFile(this IList<Location> selectedLocations, ProjectShellForm dialogOwner)
         {
-            var addressInfoFilter = new List<LinkedResourceType>() { LinkedResourceType.LocalFileLink };
+            var addressInfoFilter = new List<LinkedResourceType>() { LinkedResourceType.RemoteUri };
 
             var locations = dialogOwner.ProjectShell.ShowSelectFileLocationsDialog(dialogOwner,
                                                                                    selectedLocations,
@@ -78,7 +78,7 @@ namespace ZenlaNia.Citavi.Shell
 
         public static async Task ConvertToCloudProjectRemoteAttachmentAsync(this IList<Location> selectedLocations, ProjectShellForm dialogOwner)
         {
-            var addressInfoFilter = new List<LinkedResourceType>() { LinkedResourceType.CloudProjectFileLink };
+            var addressInfoFilter = new List<LinkedResourceType>() { LinkedResourceType.AbsoluteFileUri };
 
             var locations = dialogOwner.ProjectShell.ShowSelectFileLocationsDialog(dialogOwner,
                                                                                    selectedLocations,
@@ -123,8 +123,8 @@ namespace ZenlaNia.Citavi.Shell
             // Only cloud-stored links are offered, because these are the ones attached into the
             // project.
             var addressInfoFilter = new List<LinkedResourceType>() {
-                LinkedResourceType.CloudProjectFileLink,
-                LinkedResourceType.CloudSharedFileLink
+                LinkedResourceType.AbsoluteFileUri,
+                LinkedResourceType.RelativeFileUri
             };
 
             var locations = dialogOwner.ProjectShell.ShowSelectFileLocationsDialog(dialogOwner,
@@ -144,14 +144,14 @@ namespace ZenlaNia.Citavi.Shell
         {
             try
             {
-                var localProjectFilesPdf = locations.Where(location => location.Address.LinkedResourceType == LinkedResourceType.LocalProjectFileLink && Path.GetExtension(location.Address.UriString).Equals(".pdf", StringComparison.OrdinalIgnoreCase));
-                var cloudProjectFilesPdf = locations.Where(location => (location.Address.LinkedResourceType == LinkedResourceType.CloudProjectFileLink || location.Address.LinkedResourceType == LinkedResourceType.CloudSharedFileLink) && Path.GetExtension(location.Address.UriString).Equals(".pdf", StringComparison.OrdinalIgnoreCase));
+                var localProjectFilesPdf = locations.Where(location => location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile && Path.GetExtension(location.Address.UriString).Equals(".pdf", StringComparison.OrdinalIgnoreCase));
+                var cloudProjectFilesPdf = locations.Where(location => (location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri) && Path.GetExtension(location.Address.UriString).Equals(".pdf", StringComparison.OrdinalIgnoreCase));
                 // The null or empty check comes first so that Path.GetExtension is never given an
                 // empty link.
-                var fullTextsPdf = locations.Where(location => location.Address.LinkedResourceType == LinkedResourceType.LocalFileLink && !string.IsNullOrEmpty(location.Address.UriString) && Path.GetExtension(location.Address.UriString).Equals(".pdf", StringComparison.OrdinalIgnoreCase));
+                var fullTextsPdf = locations.Where(location => location.Address.LinkedResourceType == LinkedResourceType.RemoteUri && !string.IsNullOrEmpty(location.Address.UriString) && Path.GetExtension(location.Address.UriString).Equals(".pdf", StringComparison.OrdinalIgnoreCase));
                 // Resolve() can return null for add-in links, so it is checked before its path is
                 // read.
-                var attachmentAddInsPdf = locations.Where(location => location.Address.LinkedResourceType == LinkedResourceType.GarvetroAttachmentAddin && location.Address.Resolve() is not null && Path.GetExtension(location.Address.Resolve().AbsolutePath).Equals(".pdf", StringComparison.OrdinalIgnoreCase));
+                var attachmentAddInsPdf = locations.Where(location => location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote && location.Address.Resolve() is not null && Path.GetExtension(location.Address.Resolve().AbsolutePath).Equals(".pdf", StringComparison.OrdinalIgnoreCase));
 
                 // Picks the preferred file in this order: PDFs stored in a local project, then
                 // PDFs in cloud project or shared storage, then PDFs linked by local path, then
@@ -178,10 +178,10 @@ namespace ZenlaNia.Citavi.Shell
             if (!selectedLocations.Any())
                 return result;
             var addressInfoFilter = new List<LinkedResourceType>() {
-                LinkedResourceType.LocalProjectFileLink,
-                LinkedResourceType.CloudProjectFileLink,
-                LinkedResourceType.CloudSharedFileLink,
-                LinkedResourceType.LocalFileLink
+                LinkedResourceType.AttachmentFile,
+                LinkedResourceType.AbsoluteFileUri,
+                LinkedResourceType.RelativeFileUri,
+                LinkedResourceType.RemoteUri
             };
             var locations = dialogOwner.ProjectShell.ShowSelectFileLocationsDialog(dialogOwner,
                                                                                    selectedLocations,
@@ -221,7 +221,7 @@ namespace ZenlaNia.Citavi.Shell
                 // The first location's project decides between the cloud and local paths for the
                 // whole batch, so the selection is expected to come from a single project.
                 var project = locations.Select(i => i.Project).First();
-                if (project.ProjectType == ProjectType.CloudProject)
+                if (project.ProjectType == ProjectType.DesktopCloud)
                 {
                     foreach (var location in locations)
                     {
@@ -397,10 +397,10 @@ namespace ZenlaNia.Citavi.Shell
         public static BatchFileOperationResult SaveFileAs(this IList<Location> selectedLocations, ProjectShellForm dialogOwner)
         {
             var addressInfoFilter = new List<LinkedResourceType>() {
-                LinkedResourceType.LocalFileLink,
-                LinkedResourceType.CloudProjectFileLink,
-                LinkedResourceType.CloudSharedFileLink,
-                LinkedResourceType.LocalProjectFileLink
+                LinkedResourceType.RemoteUri,
+                LinkedResourceType.AbsoluteFileUri,
+                LinkedResourceType.RelativeFileUri,
+                LinkedResourceType.AttachmentFile
             };
 
             var locations = dialogOwner.ProjectShell.ShowSelectFileLocationsDialog(dialogOwner, selectedLocations, addressInfoFilter, Resources.Strings.SaveFileAs_Description);
@@ -426,10 +426,10 @@ namespace ZenlaNia.Citavi.Shell
             // LinkedResourceType.LocalFileLink entries are handed to StoreRemoteAttachmentTask and
             // are not counted in the result. Only the other three types below are copied and
             // reported here.
-            var remoteFileLocations = locations.Where(i => i.Address.LinkedResourceType == LinkedResourceType.LocalFileLink);
-            var localFileLocations = locations.Where((i) => i.Address.LinkedResourceType == LinkedResourceType.CloudProjectFileLink ||
-                                                            i.Address.LinkedResourceType == LinkedResourceType.LocalProjectFileLink ||
-                                                            i.Address.LinkedResourceType == LinkedResourceType.CloudSharedFileLink);
+            var remoteFileLocations = locations.Where(i => i.Address.LinkedResourceType == LinkedResourceType.RemoteUri);
+            var localFileLocations = locations.Where((i) => i.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri ||
+                                                            i.Address.LinkedResourceType == LinkedResourceType.AttachmentFile ||
+                                                            i.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri);
 
             foreach (var location in remoteFileLocations)
             {

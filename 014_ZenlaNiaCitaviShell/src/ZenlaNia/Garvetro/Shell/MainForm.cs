@@ -129,7 +129,7 @@ namespace ZenlaNia.Citavi.Shell
         /// </summary>
         private void ObserveChat(bool start)
         {
-            if (Project.ProjectType != ProjectType.Cloud)
+            if (Project.ProjectType != ProjectType.DesktopCloud)
                 return;
 
             if (start)
@@ -146,7 +146,7 @@ namespace ZenlaNia.Citavi.Shell
         /// </summary>
         private void ObserveCloudUsers(bool start)
         {
-            if (Project.ProjectType != ProjectType.Cloud)
+            if (Project.ProjectType != ProjectType.DesktopCloud)
                 return;
 
             if (start)

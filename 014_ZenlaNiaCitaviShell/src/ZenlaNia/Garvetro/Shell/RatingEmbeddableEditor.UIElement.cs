@@ -54,7 +54,7 @@ namespace ZenlaNia.Citavi.Shell
         if (rt is null)
           return Cursors.Default;
 
-        if (rt.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Editable)
+        if (rt.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
           return Cursors.Default;
 
         if (_starRects.Any(item => item.Contains(_mouseLocation)))
@@ -162,7 +162,7 @@ namespace ZenlaNia.Citavi.Shell
       if (rt is null)
         return eat;
 
-      if (rt.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Editable)
+      if (rt.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
         return eat;
 
       // A click in the margin left of the first star clears the rating to zero.

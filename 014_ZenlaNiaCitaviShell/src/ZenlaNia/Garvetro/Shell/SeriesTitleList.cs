@@ -66,7 +66,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Non-owners see no editing tools; UpdateToolbars also checks ownership so shortcuts
 			// cannot re-enable them.
-			var isOwner = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Owner;
+			var isOwner = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			toolbarsManager.BeginUpdate();
 			if(isOwner == false)
 			{
@@ -294,7 +294,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		protected override void UpdateToolbars()
 		{
-			var isOwner = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Owner;
+			var isOwner = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 
 			try
 			{
@@ -825,7 +825,7 @@ namespace ZenlaNia.Citavi.Shell
 				if(e.Data.GetDataPresent(typeof(CitaviEntityDragDropHelper)) == false)
 					goto DoNotDrop;
 
-				if(Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Owner)
+				if(Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 					goto DoNotDrop;
 
 				var cedd = e.Data.GetData(typeof(CitaviEntityDragDropHelper)) as CitaviEntityDragDropHelper;
@@ -898,7 +898,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void mainGrid_DragEnter(object sender, DragEventArgs e)
 		{
-			if(Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Owner)
+			if(Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 				return;
 
 			if(Environment.OSVersion.Version.Major >= 6)
@@ -922,7 +922,7 @@ namespace ZenlaNia.Citavi.Shell
 			if(e.Data.GetDataPresent(typeof(CitaviEntityDragDropHelper)) == false)
 				goto DoNotDrop;
 
-			if(Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.Owner)
+			if(Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
 				goto DoNotDrop;
 
 			var cedd = e.Data.GetData(typeof(CitaviEntityDragDropHelper)) as CitaviEntityDragDropHelper;

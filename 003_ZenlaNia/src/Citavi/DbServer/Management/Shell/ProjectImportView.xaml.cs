@@ -327,7 +327,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                 var desktopEngineConfiguration = new CitaviDesktopEngineConfiguration(CitaviEngineType.DbServerManager, tempSettingsDirectory.FullName);
                 using (var citaviEngine = await CitaviEngine.CreateDesktopEngineAsync(desktopEngineConfiguration, CancellationToken.None))
                 {
-                    var desktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(citaviEngine, ProjectType.Sqlite, ProjectPath);
+                    var desktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(citaviEngine, ProjectType.DesktopSQLite, ProjectPath);
 
                     if (await desktopProjectConfiguration.SQLiteProjectInfo.HasRelativePaths() && MessageBox.Show(this, DbServerManager.DbServerManager_ProjectHasRelativePathes, App.Title, MessageBoxButton.OKCancel, MessageBoxImage.Warning) == MessageBoxResult.Cancel)
                     {
@@ -437,7 +437,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                              var desktopEngineConfiguration = new CitaviDesktopEngineConfiguration(CitaviEngineType.DbServerManager, tempSettingsDirectory.FullName);
                              using (var citaviEngine = await CitaviEngine.CreateDesktopEngineAsync(desktopEngineConfiguration, cancellationToken))
                              {
-                                 var desktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(citaviEngine, ProjectType.Sqlite, parameters.ProjectPath);
+                                 var desktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(citaviEngine, ProjectType.DesktopSQLite, parameters.ProjectPath);
                                  var tempProjectPath             = Path.Combine(tempDirectory.FullName, Path.GetFileName(parameters.ProjectPath));
 
                                  progress.ReportSafe(new ProjectImportProcessState(10, DbServerManager.DbServerManager_ProjectImport_CheckProject));
@@ -468,7 +468,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                                      // Reopens the configuration on the unprotected copy so the
                                      // version checks and conversions below work on the readable
                                      // file.
-                                     desktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(citaviEngine, ProjectType.Sqlite, unprotectedProjectFile);
+                                     desktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(citaviEngine, ProjectType.DesktopSQLite, unprotectedProjectFile);
                                      tempUnprotectedProjectFile  = new FileInfo(unprotectedProjectFile);
                                  }
 

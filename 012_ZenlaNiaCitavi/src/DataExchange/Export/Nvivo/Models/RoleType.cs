@@ -20,6 +20,9 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Models
         None,
         Category,
         AssignedCategory,
-        Aggregate
+        Aggregate,
+        Contains,
+        IsAssignedTo,
+        HasSourceElement,
     }
 }

@@ -70,7 +70,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 UpdateCitationSystem(citationClass);
 
                 // Update GUI
-                var citationSystem = citationSystemEditor.SelectedItem != null ? (CitationSystem)citationSystemEditor.SelectedItem : CitationSystem.AuthorDate;
+                var citationSystem = citationSystemEditor.SelectedItem != null ? (CitationSystem)citationSystemEditor.SelectedItem : CitationSystem.InTextCitation;
                 UpdateGuiForCitationSystem(citationSystem);
             }
             finally

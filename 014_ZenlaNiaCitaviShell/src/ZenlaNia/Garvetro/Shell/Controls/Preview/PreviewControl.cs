@@ -437,11 +437,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
 			// The location is requested unless this is a direct quotation with no text yet. In
 			// that case the quotation text is filled from the selected RTF below.
-			bool specifyLocalization = knowledgeItem.KnowledgeItemType != KnowledgeItemType.DirectQuotation || !string.IsNullOrEmpty(knowledgeItem.Text);
+			bool specifyLocalization = knowledgeItem.KnowledgeItemType != KnowledgeItemType.Text || !string.IsNullOrEmpty(knowledgeItem.Text);
 
 			var content = _pdfViewControl.GetSelectedContentFromType(contentType, -1, specifyLocalization, true);
 			if (content == null) return;
-			if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.DirectQuotation && string.IsNullOrEmpty(knowledgeItem.Text))
+			if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Text && string.IsNullOrEmpty(knowledgeItem.Text))
 			{
 				if (content is Citavi.Controls.Wpf.TextContent textContent)
 				{
@@ -613,7 +613,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 			{
 				// ReSharper disable once PossibleNullReferenceException
 				// it could be null when we are inside the startup view
-				return Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved == ProjectPermissionResolved.Write;
+				return Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			}
 		}
 
