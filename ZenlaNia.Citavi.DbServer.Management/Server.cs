@@ -58,7 +58,7 @@ namespace ZenlaNia.Citavi.DbServer.Management
 			}
 		}
 
-		public string ConnectionString { get; }
+		public string ConnectionString { get; private set; }
 
 		public User CurrentUser
 		{

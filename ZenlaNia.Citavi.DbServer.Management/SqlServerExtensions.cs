@@ -9,7 +9,7 @@ namespace ZenlaNia.Citavi.DbServer.Management
 	/// What the management keeps about servers between calls: the databases and schemas last read, and the
 	/// names of backup and conversion log files.
 	/// </summary>
-	public static class SqlServerExtensions
+	public static partial class SqlServerExtensions
 	{
 		#region Variables
 

@@ -82,6 +82,31 @@ namespace ZenlaNia.Citavi
 		}
 
 		/// <summary>
+		/// Item-by-item comparison of two sequences (ids, categories…) with the items' default order;
+		/// at equal items the shorter sequence comes first.
+		/// </summary>
+		public static int CompareTo<T>(this IEnumerable<T> collection, IEnumerable<T> other)
+		{
+			return System.Collections.Generic.CollectionUtility.CompareTo(collection, other, null);
+		}
+
+		/// <summary>
+		/// As <see cref="CompareTo{T}(IEnumerable{T}, IEnumerable{T})"/> with <paramref name="comparer"/> (null: the items' default
+		/// order). Unless <paramref name="orderMatters"/>, both sequences are sorted first, so the same items in another order compare
+		/// as equal.
+		/// </summary>
+		public static int CompareTo<T>(this IEnumerable<T> collection, IEnumerable<T> other, IComparer<T> comparer, bool orderMatters)
+		{
+			comparer = comparer ?? Comparer<T>.Default;
+			if (!orderMatters)
+			{
+				collection = collection?.OrderBy(item => item, comparer).ToList();
+				other = other?.OrderBy(item => item, comparer).ToList();
+			}
+			return System.Collections.Generic.CollectionUtility.CompareTo(collection, other, comparer);
+		}
+
+		/// <summary>
 		/// Key match ignores case, so "ABC" and "abc" count as the same key.
 		/// </summary>
 		public static bool ContainsKey<T>(this IEnumerable<T> collection, string key) where T : CitaviKeyedEntity, ICitaviKeyedEntity<T>

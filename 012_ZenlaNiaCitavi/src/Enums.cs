@@ -152,7 +152,8 @@ namespace ZenlaNia.Citavi
 	public enum CloudConnectivityState
 	{
 		Disconnected = 0,
-		Connected = 1
+		Connected = 1,
+		Offline = 2
 	}
 
 	/// <summary>

@@ -1400,7 +1400,7 @@ namespace ZenlaNia.Citavi
 									Address.RefreshCachingStatus();
 									if (Address.CachingStatus == CachingStatus.Waiting)
 									{
-										if (AblyConnectivity.CurrentConnectivityState == Citavi.ConnectivityState.Offline)
+										if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Offline)
 										{
 											return Properties.Resources.CloudWarning_16x;
 										}
@@ -1426,7 +1426,7 @@ namespace ZenlaNia.Citavi
 						var overridenUri = Address.Resolve();
 						if(overridenUri != null)
 						{
-							return overridenUri.GetIcon(UriUtility.IconSize.Small);
+							return (Bitmap)overridenUri.GetIcon(UriUtility.IconSize.Small);
 						}
 
 						return Properties.Resources.Unknown_16;
@@ -1708,7 +1708,7 @@ namespace ZenlaNia.Citavi
 			}
 			else if (value.ParentInternal != this)
 			{
-				value = value.Clone(this as IHasLinkedResource, LinkedResourceCloneOption.Copy, false);
+				value = value.Clone(this as IHasLinkedResourceInternal, LinkedResourceCloneOption.Copy, false);
 			}
 			//if the value stays the same: do nothing at all
 			if (value.Equals(_address))

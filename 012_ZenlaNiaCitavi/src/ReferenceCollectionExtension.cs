@@ -259,7 +259,7 @@ namespace ZenlaNia.Citavi
 		public static IEnumerable<Location> GetPdfFileLocations(this IEnumerable<Reference> references)
 		{
 			return references.SelectMany(reference => reference.Locations, (reference, location) => new { reference, location })
-				.Where(a => ((a.location.LocationType == LocationType.LocalComputer)
+				.Where(a => ((a.location.LocationType == LocationType.ElectronicAddress)
 					 && (a.location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri
 					 || a.location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri
 					 || a.location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile

@@ -159,7 +159,7 @@ namespace ZenlaNia.Citavi.Shell
             // Only reachable attachment-only locations whose address is a file path or attachment
             // entry can be previewed.
             var locations = reference.Locations.Where(location => location.Address.LinkedResourceStatus != LinkedResourceStatus.NotAvailable
-                                                           && location.LocationType == LocationType.AttachmentOnly
+                                                           && location.LocationType == LocationType.ElectronicAddress
                                                            && (
                                                             location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile
                                                             || location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri

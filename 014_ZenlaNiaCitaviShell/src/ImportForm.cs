@@ -148,7 +148,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// ask if we should keep the keywords
 			var hasKeywords = _importedReferences.Any( reference => reference.Keywords.Any() );
-			var hasLocations = _importedReferences.Any( reference => reference.Locations.Any( location => location.LocationType == LocationType.WebPage ) );
+			var hasLocations = _importedReferences.Any( reference => reference.Locations.Any( location => location.LocationType == LocationType.ElectronicAddress ) );
 
 			var removeKeywords = false;
 			var removeLocations = false;
@@ -190,7 +190,7 @@ namespace ZenlaNia.Citavi.Shell
 					if ( removeLocations )
 					{
 						foreach ( var reference in acceptedReferences )
-							reference.Locations.RemoveAll( location => location.LocationType == LocationType.WebPage );
+							reference.Locations.RemoveAll( location => location.LocationType == LocationType.ElectronicAddress );
 					}
 				}
 			else

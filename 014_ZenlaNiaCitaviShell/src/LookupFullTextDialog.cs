@@ -553,7 +553,7 @@ namespace ZenlaNia.Citavi.Shell
       foreach (LookupFullTextItem lookupFullTextItem in _lookupFullTextItems)
       {
         if (!lookupFullTextItem.Checked) continue;
-        lookupFullTextItem.Reference.Locations.Add(LocationType.FullText, lookupFullTextItem.Url, "", false);
+        lookupFullTextItem.Reference.Locations.Add(LocationType.ElectronicAddress, lookupFullTextItem.Url, "", false);
         counter++;
       }
       if (counter == 1)

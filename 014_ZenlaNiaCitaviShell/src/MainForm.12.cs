@@ -320,7 +320,7 @@ namespace ZenlaNia.Citavi.Shell
 						// Locations also count as present when the parent reference has library or
 						// web locations.
 						hasData = locations.Any() ||
-								  (info.Row.ListItem.ParentReference != null && (info.Row.ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.Library).Any() || info.Row.ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.Web).Any()));
+								  (info.Row.ListItem.ParentReference != null && (info.Row.ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.Library).Any() || info.Row.ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.ElectronicAddress).Any()));
 					}
 					else
 					{

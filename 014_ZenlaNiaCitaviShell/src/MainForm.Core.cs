@@ -482,7 +482,7 @@ namespace ZenlaNia.Citavi.Shell
       }
 
       // Only URI locations are shown in this repeater.
-      var dataSource = _activeReference.Locations.AsFiltered(item => item.LocationType == LocationType.Uri);
+      var dataSource = _activeReference.Locations.AsFiltered(item => item.LocationType == LocationType.ElectronicAddress);
 
       RefreshUriLocationsSmartRepeaterHeight(dataSource);
 

@@ -64,7 +64,7 @@ namespace ZenlaNia.Citavi.Shell
 					// Only the records of this one collection change are checked. The title lookup
 					// runs when the first added online address is linked to a resource.
 					var collRecords = citaviPropertyChanged?.CollectionChangedTrigger.Records.Select( record => record.Item as Location );
-					var onlineAddressRecs = collRecords?.Where( location => location.LocationType == LocationType.OnlineAddress );
+					var onlineAddressRecs = collRecords?.Where( location => location.LocationType == LocationType.ElectronicAddress );
 					if ( onlineAddressRecs?.Any() == true )
 					{
 						var first = onlineAddressRecs.First();

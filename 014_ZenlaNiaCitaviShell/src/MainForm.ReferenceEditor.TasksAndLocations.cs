@@ -187,7 +187,7 @@ namespace ZenlaNia.Citavi.Shell
         private void locationsSmartRepeater_ActiveListItemChanged(object sender, EventArgs e)
         {
             // Sync the selections of the locations and uri locations tab
-            if (ActiveWorkspace == MainFormWorkspace.ReferenceEditor && ActiveReferenceEditorTabPage == MainFormReferencesTabPage.TasksAndLocations && locationsSmartRepeater.ActiveListItem != null && locationsSmartRepeater.ActiveListItem.LocationType == LocationType.Uri && uriLocationsSmartRepeater.DataSource.Contains(locationsSmartRepeater.ActiveListItem))
+            if (ActiveWorkspace == MainFormWorkspace.ReferenceEditor && ActiveReferenceEditorTabPage == MainFormReferencesTabPage.TasksAndLocations && locationsSmartRepeater.ActiveListItem != null && locationsSmartRepeater.ActiveListItem.LocationType == LocationType.ElectronicAddress && uriLocationsSmartRepeater.DataSource.Contains(locationsSmartRepeater.ActiveListItem))
                 uriLocationsSmartRepeater.ActiveListItem = locationsSmartRepeater.ActiveListItem;
         }
 
@@ -231,7 +231,7 @@ namespace ZenlaNia.Citavi.Shell
                     case MouseButtons.Left:
 
                         // Only check for Uri's
-                        if (e.Row.ListItem.LocationType == LocationType.Uri)
+                        if (e.Row.ListItem.LocationType == LocationType.ElectronicAddress)
                         {
                             // Only when RightPane and Preview are visible
                             if (_previewControl != null && ActiveRightPaneTab == RightPaneTab.Preview)
@@ -485,7 +485,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 
 			// Create Locations (depending on optimizePdfBeforeUpload and addAsLocalCloudProjectLink)
-			reference.Locations.AddRange(fileNames.Select(fileName => new { fileName, linkedResource = new LinkedResource(fileName, attachmentAction, attachmentNaming) { OptimizePdfBeforeUpload = optimizePdfBeforeUpload, IsLocalCloudProjectFileLink = addAsLocalCloudProjectLink} }).Select(a => new Location(reference, LocationType.Uri, a.linkedResource, "")));
+			reference.Locations.AddRange(fileNames.Select(fileName => new { fileName, linkedResource = new LinkedResource(fileName, attachmentAction, attachmentNaming) { OptimizePdfBeforeUpload = optimizePdfBeforeUpload, IsLocalCloudProjectFileLink = addAsLocalCloudProjectLink} }).Select(a => new Location(reference, LocationType.ElectronicAddress, a.linkedResource, "")));
 
 			// Execute Task & Merge Reference
 			if (!String.IsNullOrEmpty(firstPdf))
@@ -518,7 +518,7 @@ namespace ZenlaNia.Citavi.Shell
 						}
 						if (!Project.Engine.Settings.DataExchange.DownloadLocations)
 						{
-							importReference.Locations.RemoveAll(item => item.LocationType != LocationType.Uri);
+							importReference.Locations.RemoveAll(item => item.LocationType != LocationType.ElectronicAddress);
 						}
 						reference.MergeReference(importReference, true);
 					}
@@ -549,7 +549,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
             }
 
-            ProjectShell.ShowLocationForm(this, reference: reference, locationType: LocationType.Private);
+            ProjectShell.ShowLocationForm(this, reference: reference, locationType: LocationType.PrivateCollection);
         }
 
         /// <summary>
@@ -576,7 +576,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
             }
 
-            ProjectShell.ShowLocationForm(this, reference: reference, locationType: LocationType.Uri);
+            ProjectShell.ShowLocationForm(this, reference: reference, locationType: LocationType.ElectronicAddress);
         }
 
         /// <summary>

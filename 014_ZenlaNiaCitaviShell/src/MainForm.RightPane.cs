@@ -230,7 +230,7 @@ namespace ZenlaNia.Citavi.Shell
             // preview.
             if (_aiPaperSearchPreviewMode == AiPaperSearchPreviewMode.Location)
             {
-                var location = _aiPaperSearchActiveReference.Locations.FirstOrDefault(l => l.LocationType == LocationType.URI);
+                var location = _aiPaperSearchActiveReference.Locations.FirstOrDefault(l => l.LocationType == LocationType.ElectronicAddress);
 
                 if (location != null)
                 {

@@ -58,7 +58,7 @@ namespace ZenlaNia.Citavi.Shell
 						{
 							// The caption counts only file locations, so a reference with three
 							// links and one file shows a count of 1.
-							showPreviewPopupMenuTool.SharedProps.Caption = StringUtility.FormatSmart(Resources.Tools.MainForm_ShowPreviewNumberOfFiles, ActiveReference.Locations.Where(location => location.LocationType == LocationType.File).Count());
+							showPreviewPopupMenuTool.SharedProps.Caption = StringUtility.FormatSmart(Resources.Tools.MainForm_ShowPreviewNumberOfFiles, ActiveReference.Locations.Where(location => location.LocationType == LocationType.ElectronicAddress).Count());
 
 							switch (PreviewControl.ActivePreviewType)
 							{

@@ -130,7 +130,7 @@ namespace ZenlaNia.Citavi.Shell
 			subNode = node.Nodes.Add("PrivateCollectionLocations", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_PrivateCollectionLocations, Project.AllLocations.Where(l => l.LocationType == LocationType.PrivateCollection).Count()));
 
 			// Locations / Electronic locations
-			subNode = node.Nodes.Add("ElectronicLocations", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_ElectronicLocations, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic).Count()));
+			subNode = node.Nodes.Add("ElectronicLocations", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_ElectronicLocations, Project.AllLocations.Where(l => l.LocationType == LocationType.ElectronicAddress).Count()));
 
 
 			// Cloud projects store files as cloud attachments and have no local or relative file
@@ -139,23 +139,23 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				default:
 					// Locations / Electronic locations / Files
-					subNode.Nodes.Add("Attachments", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Attachments, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.AttachmentFile).Count()));
+					subNode.Nodes.Add("Attachments", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Attachments, Project.AllLocations.Where(l => l.LocationType == LocationType.ElectronicAddress && l.Address.LinkedResourceType == LinkedResourceType.AttachmentFile).Count()));
 					// Locations / Electronic locations / Absolute or relavtive files
-					subNode.Nodes.Add("AbsoluteOrRelativeFiles", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Files, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && (l.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || l.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)).Count()));
+					subNode.Nodes.Add("AbsoluteOrRelativeFiles", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Files, Project.AllLocations.Where(l => l.LocationType == LocationType.ElectronicAddress && (l.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || l.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)).Count()));
 					// Locations / Electronic locations / URLs
-					subNode.Nodes.Add("RemoteUri", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_URLs, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.RemoteUri).Count()));
+					subNode.Nodes.Add("RemoteUri", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_URLs, Project.AllLocations.Where(l => l.LocationType == LocationType.ElectronicAddress && l.Address.LinkedResourceType == LinkedResourceType.RemoteUri).Count()));
 					// Locations / Electronic locations / Other
-					subNode.Nodes.Add("NotAnUriOrEmpty", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Other, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.Empty).Count()));
+					subNode.Nodes.Add("NotAnUriOrEmpty", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Other, Project.AllLocations.Where(l => l.LocationType == LocationType.ElectronicAddress && l.Address.LinkedResourceType == LinkedResourceType.Empty).Count()));
 					break;
 
 				case ProjectType.DesktopCloud:
 					// Locations / Electronic locations / Attachments
-					subNode.Nodes.Add("AttachmentsRemote", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Attachments, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote).Count()));
+					subNode.Nodes.Add("AttachmentsRemote", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Attachments, Project.AllLocations.Where(l => l.LocationType == LocationType.ElectronicAddress && l.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote).Count()));
 
 					// Locations / Electronic locations / URLs
-					subNode.Nodes.Add("RemoteUri", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_URLs, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.RemoteUri).Count()));
+					subNode.Nodes.Add("RemoteUri", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_URLs, Project.AllLocations.Where(l => l.LocationType == LocationType.ElectronicAddress && l.Address.LinkedResourceType == LinkedResourceType.RemoteUri).Count()));
 					// Locations / Electronic locations / Other
-					subNode.Nodes.Add("NotAnUriOrEmpty", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Other, Project.AllLocations.Where(l => l.LocationType == LocationType.Electronic && l.Address.LinkedResourceType == LinkedResourceType.Empty).Count()));
+					subNode.Nodes.Add("NotAnUriOrEmpty", string.Format("{0}: {1}", ZenlaNia.Resources.ControlTexts.ProjectPropertiesDialog_Statistics_Other, Project.AllLocations.Where(l => l.LocationType == LocationType.ElectronicAddress && l.Address.LinkedResourceType == LinkedResourceType.Empty).Count()));
 
 					break;
 			}

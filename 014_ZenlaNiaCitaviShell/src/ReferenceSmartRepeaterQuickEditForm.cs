@@ -323,7 +323,7 @@ namespace ZenlaNia.Citavi.Shell
 				// Only library and private-collection locations are taken from the parent
 				// reference. Its file and URL locations are left out.
 				allReferenceLocations.AddRange(_info.Row.ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.Library));
-				allReferenceLocations.AddRange(_info.Row.ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.Private));
+				allReferenceLocations.AddRange(_info.Row.ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.PrivateCollection));
 			}
 
 			// With no locations at all, there is nothing to edit, so Edit is hidden. The add menu
@@ -343,7 +343,7 @@ namespace ZenlaNia.Citavi.Shell
 					toolbar.Tools["Edit"].SharedProps.ToolTipTitle = Tools.QuickEditForm_EditLocationLibrary_ToolTipTitle;
 					break;
 
-				case LocationType.Private:
+				case LocationType.PrivateCollection:
 					toolbar.Tools["Edit"].SharedProps.ToolTipTitle = Tools.QuickEditForm_EditLocationPrivateCollection_ToolTipTitle;
 					break;
 
@@ -368,7 +368,7 @@ namespace ZenlaNia.Citavi.Shell
 			toolbar.Tools["Edit"].SharedProps.ToolTipTextFormatted = string.Format(Tools.QuickEditForm_Edit_ToolTipTextFormatted, item);
 			// Open and Preview are offered only for default locations. Library and
 			// private-collection entries have nothing to open.
-			if (item.LocationType == LocationType.Default)
+			if (item.LocationType == LocationType.ElectronicAddress)
 			{
 				switch (item.Address.LinkedResourceType)
 				{
@@ -396,7 +396,7 @@ namespace ZenlaNia.Citavi.Shell
 				}
 			}
 
-			if (item.LocationType == LocationType.Default)
+			if (item.LocationType == LocationType.ElectronicAddress)
 			{
 				switch (item.Address.LinkedResourceType)
 				{

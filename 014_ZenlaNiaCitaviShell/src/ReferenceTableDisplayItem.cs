@@ -566,12 +566,12 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		{
 			// Only electronic locations count, and labels are deduplicated as in GroupByLocations.
 			int groupByFanOutListIndex = GetGroupByFanOutListIndex(ReferencePropertyId.Locations, ReferencePropertyDisplayId.LocationsElectronic);
-			if (groupByFanOutListIndex == -1 && !((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.Electronic).Any())
+			if (groupByFanOutListIndex == -1 && !((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.ElectronicAddress).Any())
 			{
 				return string.Empty;
 			}
 			List<string> list = new List<string>();
-			foreach (Location item in ((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.Electronic))
+			foreach (Location item in ((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.ElectronicAddress))
 			{
 				list.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsElectronic));
 			}
@@ -768,7 +768,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			return Reference.Locations.Where((Location location) => location.LocationType == LocationType.Electronic && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri || location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)).Any();
+			return Reference.Locations.Where((Location location) => location.LocationType == LocationType.ElectronicAddress && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri || location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)).Any();
 		}
 	}
 
@@ -852,13 +852,13 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	/// locations are stored in.
 	/// </summary>
 	public string Locations => ((IEnumerable<string>)((from location in (NotificationCollection<Location>)(object)_reference.Locations
-		where location.LocationType == LocationType.Electronic
+		where location.LocationType == LocationType.ElectronicAddress
 		select ((object)location.Address).ToString()).Concat(from location in (NotificationCollection<Location>)(object)_reference.Locations
-		where location.LocationType != LocationType.Electronic
+		where location.LocationType != LocationType.ElectronicAddress
 		select ((object)location).ToString()))).ToString("; ");
 
 	public string LocationsElectronic => ((IEnumerable<LinkedResource>)(from location in (NotificationCollection<Location>)(object)_reference.Locations
-		where location.LocationType == LocationType.Electronic
+		where location.LocationType == LocationType.ElectronicAddress
 		select location.Address)).ToString("; ");
 
 	public string LocationsInLibrary => ((IEnumerable<Location>)((NotificationCollection<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.Library)).ToString("; ");
@@ -1828,7 +1828,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			switch (fanOutProperty.ReferencePropertyDisplayId)
 			{
 			case ReferencePropertyDisplayId.LocationsElectronic:
-				return _reference.Locations.GetLocationsOfType(LocationType.Electronic);
+				return _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress);
 			case ReferencePropertyDisplayId.LocationsInLibrary:
 				return _reference.Locations.GetLocationsOfType(LocationType.Library);
 			case ReferencePropertyDisplayId.LocationsInPrivateCollection:
@@ -1920,7 +1920,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			switch (fanOutProperty.ReferencePropertyDisplayId)
 			{
 			case ReferencePropertyDisplayId.LocationsElectronic:
-				enumerable = _reference.Locations.GetLocationsOfType(LocationType.Electronic);
+				enumerable = _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress);
 				flag = true;
 				break;
 			case ReferencePropertyDisplayId.LocationsInLibrary:
@@ -2017,7 +2017,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		case ReferencePropertyDisplayId.None:
 			switch (location.LocationType)
 			{
-			case LocationType.Electronic:
+			case LocationType.ElectronicAddress:
 				return location.Address.LinkedResourceType switch
 				{
 					LinkedResourceType.Empty => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
@@ -2065,7 +2065,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			}
 			return Strings.AddressInfo_LocationTypeLibrary_LocationLabel;
 		case ReferencePropertyDisplayId.LocationsElectronic:
-			if (location.LocationType == LocationType.Electronic)
+			if (location.LocationType == LocationType.ElectronicAddress)
 			{
 				return location.Address.LinkedResourceType switch
 				{

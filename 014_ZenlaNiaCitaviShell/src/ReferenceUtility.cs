@@ -244,7 +244,7 @@ namespace ZenlaNia.Citavi.Shell
         /// </summary>
         public static bool HasAttachment(this Reference reference)
         {
-            return reference.Locations.Where(location => location.LocationType == LocationType.LibraryServer && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote ||
+            return reference.Locations.Where(location => location.LocationType == LocationType.ElectronicAddress && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote ||
                                                                                                                  location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile ||
                                                                                                                  location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri ||
                                                                                                                  location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)).Any();

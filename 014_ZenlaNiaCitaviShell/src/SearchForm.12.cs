@@ -38,7 +38,7 @@ namespace ZenlaNia.Citavi.Shell
 					// SQLite projects never reach this point, and SQL Server projects only do when
 					// full-text search is disabled. The warning shows only above 50 linked files,
 					// extracted-text items or file references.
-					var numberOfFilesThatNeedFullTextExtraction = Project.AllLocations.Where(location => location.LocationType == LocationType.LinkedResource && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.ExtractedTextOnly || location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri)).Count();
+					var numberOfFilesThatNeedFullTextExtraction = Project.AllLocations.Where(location => location.LocationType == LocationType.ElectronicAddress && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.ExtractedTextOnly || location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri)).Count();
 					if (numberOfFilesThatNeedFullTextExtraction > 50)
 					{
 						var projectType = Project.ProjectType;

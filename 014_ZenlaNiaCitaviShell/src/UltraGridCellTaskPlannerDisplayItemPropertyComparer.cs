@@ -82,8 +82,8 @@ namespace ZenlaNia.Citavi.Shell
 						return -1;
 
 					// Only the first catalog location that has a library is compared.
-					var locx = rx.Locations.FirstOrDefault(item => item.LocationType == LocationType.LibraryCatalog && item.Library != null);
-					var locy = ry.Locations.FirstOrDefault(item => item.LocationType == LocationType.LibraryCatalog && item.Library != null);
+					var locx = rx.Locations.FirstOrDefault(item => item.LocationType == LocationType.Library && item.Library != null);
+					var locy = ry.Locations.FirstOrDefault(item => item.LocationType == LocationType.Library && item.Library != null);
 
 					if (locx == null)
 					{

@@ -369,7 +369,7 @@ namespace ZenlaNia.Citavi.Citations
 
 			// Only the id is carried over into a new item owned by the publication project. No
 			// content is cloned here.
-			var clonedKnowledgeItem = new KnowledgeItem(Project, item.Id, makeIdStatic: false);
+			var clonedKnowledgeItem = new KnowledgeItem(Project, item.Id, createNewId: false);
 			Project.AllKnowledgeItems.AddItem(clonedKnowledgeItem);
 		}
 
@@ -384,7 +384,7 @@ namespace ZenlaNia.Citavi.Citations
 					// once per batch.
 					if (newItems.FirstOrDefault(kn => kn.Id == item.Id) is null)
 					{
-						var clonedKnowledgeItem = new KnowledgeItem(Project, item.Id, makeIdStatic: false);
+						var clonedKnowledgeItem = new KnowledgeItem(Project, item.Id, createNewId: false);
 						newItems.Add(clonedKnowledgeItem);
 					}
 				}

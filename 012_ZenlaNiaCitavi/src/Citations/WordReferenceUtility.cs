@@ -80,7 +80,7 @@ namespace ZenlaNia.Citavi.Citations
 			{
 				location.Annotations.Clear();
 
-				if (location.LocationType != LocationType.Standard)
+				if (location.LocationType != LocationType.ElectronicAddress)
 				{
 					reference._locations.Remove(location);
 				}

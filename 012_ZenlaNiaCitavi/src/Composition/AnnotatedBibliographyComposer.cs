@@ -534,7 +534,7 @@ namespace ZenlaNia.Citavi.Composition
 								locations.Sort();
 								foreach (var location in locations)
 								{
-									if (location.LocationType == LocationType.Uri)
+									if (location.LocationType == LocationType.ElectronicAddress)
 									{
 										var uri = location.Address.Resolve();
 										// An address that cannot be resolved is written as plain
@@ -885,7 +885,7 @@ namespace ZenlaNia.Citavi.Composition
 								locations.Sort();
 								foreach (var location in locations)
 								{
-									if (location.LocationType == LocationType.Uri)
+									if (location.LocationType == LocationType.ElectronicAddress)
 									{
 										var uri = location.Address.Resolve();
 										if (uri == null)

@@ -2,6 +2,7 @@ using Aspose.Words;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -199,7 +199,7 @@ namespace ZenlaNia.Citavi.Composition
 			this._rows.AddItemInternal(new GroupCompositionRow(GroupPropertyDescriptor.Notes, false));
 			this._rows.AddItemInternal(new GroupCompositionRow(GroupPropertyDescriptor.KnowledgeItems, false));
 			this._rows.AddItemInternal(new GroupCompositionRow(GroupPropertyDescriptor.References, false));
-			this._rows.ResumeNotification(raiseChanged: false, raiseNotify: false);
+			this._rows.ResumeNotification(false, false);
 			this._rows.RaiseReset();
 		}
 

@@ -17,13 +17,13 @@ namespace ZenlaNia.Citavi.Composition
 		/// </summary>
 		public GroupCompositionRow this[GroupPropertyDescriptor property] => this.FirstOrDefault(row => row.Property == property);
 
-		internal void AddItemInternal(GroupCompositionRow row) => base.AddItem(row, raiseNotify: false);
+		internal void AddItemInternal(GroupCompositionRow row) => base.AddItem(row, false);
 		/// <summary>
-		/// Removes every item with notification suppressed.
+		/// Removes every item; callers suspend the notification around it.
 		/// </summary>
-		internal void ClearInternal() => this.RemoveItemRange(this, raiseNotify: false);
+		internal void ClearInternal() => this.RemoveItemRange(this, false);
 		public bool Contains(GroupPropertyDescriptor property) => this.Any(row => row.Property == property);
-		internal void InsertItemInternal(int index, GroupCompositionRow row) => this.InsertItem(index, row, raiseNotify: false);
+		internal void InsertItemInternal(int index, GroupCompositionRow row) => this.InsertItem(index, row, false);
 		internal void RemoveItemInternal(GroupCompositionRow row) => base.RemoveItem(row);
 	}
 }

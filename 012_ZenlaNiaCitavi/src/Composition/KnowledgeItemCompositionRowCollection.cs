@@ -14,7 +14,7 @@ namespace ZenlaNia.Citavi.Composition
 	{
 		#region Constructors
 
-		internal KnowledgeItemCompositionRowCollection() : base(sorted: true, discardDuplicates: false, handleRowNotifications: true, handleRowCollectionNotifications: true)
+		internal KnowledgeItemCompositionRowCollection() : base(true, false, true, true)
 		{
 		}
 

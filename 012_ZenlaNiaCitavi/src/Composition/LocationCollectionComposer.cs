@@ -95,7 +95,7 @@ namespace ZenlaNia.Citavi.Composition
 					// Index is zero-based, so the first location is shown as number 1.
 					builder.Write(string.Format("{0} {1}:\t", Resources.Entities.Location, location.Index + 1));
 
-					if (location.LocationType == LocationType.Url)
+					if (location.LocationType == LocationType.ElectronicAddress)
 					{
 						var uri = location.Address.Resolve();
 						// Addresses that cannot be resolved are written as plain text rather than

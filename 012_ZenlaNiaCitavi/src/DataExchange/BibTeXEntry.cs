@@ -83,7 +83,7 @@ namespace ZenlaNia.Citavi.DataExchange
                     {
                         foreach (Location location in reference.Locations)
                         {
-                            if (location.LocationType == LocationType.ElectronicLocation)
+                            if (location.LocationType == LocationType.ElectronicAddress)
                             {
                                 Uri uri = location.Address.Resolve();
                                 if (uri == null) continue;
@@ -142,7 +142,7 @@ namespace ZenlaNia.Citavi.DataExchange
                     {
                         foreach (Location location in reference.Locations)
                         {
-                            if (location.LocationType == LocationType.ElectronicLocation)
+                            if (location.LocationType == LocationType.ElectronicAddress)
                             {
                                 Uri uri = location.Address.Resolve();
                                 if (uri == null) continue;

@@ -704,7 +704,7 @@ namespace ZenlaNia.Citavi.DataExchange
 
 					foreach (Location q in reference.Locations)
 					{
-						if (q.LocationType == LocationType.File)
+						if (q.LocationType == LocationType.ElectronicAddress)
 						{
 							Uri uri = q.Address.Resolve();
 
@@ -752,7 +752,7 @@ namespace ZenlaNia.Citavi.DataExchange
 
 					foreach (Location q in reference.Locations)
 					{
-						if (q.LocationType == LocationType.File)
+						if (q.LocationType == LocationType.ElectronicAddress)
 						{
 							Uri uri = q.Address.Resolve();
 

@@ -272,7 +272,7 @@ namespace ZenlaNia.Citavi.Persistence
                             {
                                 var syncEqualsLocalValue = existingAnnotation.WillUpdateMultiUserChanges(propertyValues)
                                                                              .Where(item => !item.Item2)
-                                                                             .Select(item => item.pair.Property)
+                                                                             .Select(item => item.Item1.Property)
                                                                              .ToList();
 
                                 // Drops incoming values that already equal the local values, so
@@ -291,7 +291,7 @@ namespace ZenlaNia.Citavi.Persistence
                                 // where the incoming value already equals the local one.
                                 var willBeUpdatedPropertyIds = existingAnnotation.WillUpdateMultiUserChanges(propertyValues)
                                                                                  .Where(item => !item.Item2)
-                                                                                 .Select(item => item.pair.Property.ToString())
+                                                                                 .Select(item => item.Item1.Property.ToString())
                                                                                  .ToList();
 
                                 // Properties that were edited locally and are still unsaved keep

@@ -34,7 +34,7 @@ namespace ZenlaNia.Citavi.Persistence
               //Conflict: Handle simple multi-user property updates and local property modifications.
               List<string> syncEqualsLocalPropertyNames = existingEntityLink.WillUpdateMultiUserChanges( entityLinkPropertyValues ).
                                                                              Where( item => !item.Item2 ).
-                                                                             Select( item => item.propertyValuePair.Property.ToString() ).
+                                                                             Select( item => item.Item1.Property.ToString() ).
                                                                              ToList();
               // This runs while OriginalValuesMap still lists every locally edited property, so
               // all of them are dropped from the remote set and local edits win. That includes the
@@ -55,7 +55,7 @@ namespace ZenlaNia.Citavi.Persistence
               //When there are no local concurrent edits, apply multi user updates to the local database.
               var propertiesToRemove = existingEntityLink.WillUpdateMultiUserChanges( entityLinkPropertyValues ).
                                                           Where( item => !item.Item2 ).
-                                                          Select( item => item.propertyValuePair.Property ).
+                                                          Select( item => item.Item1.Property ).
                                                           ToList( );
               // These properties would not change anything, so they are dropped before the update
               // call.
@@ -96,7 +96,7 @@ namespace ZenlaNia.Citavi.Persistence
                 //Conflict: Handle simple multi-user property updates and local property modifications.
                 List<string> syncEqualsLocalPropertyNames = existingGroup.WillUpdateMultiUserChanges( groupPropertyValues ).
                                                                           Where( item => !item.Item2 ).
-                                                                          Select( item => item.propertyValuePair.Property.ToString() ).
+                                                                          Select( item => item.Item1.Property.ToString() ).
                                                                           ToList();
                 groupPropertyValues.RemoveAll( pair => existingGroupEntityChange.OriginalValuesMap.ContainsKey( pair.Property.ToString() ) );
                 foreach ( string propertyName in syncEqualsLocalPropertyNames )
@@ -112,7 +112,7 @@ namespace ZenlaNia.Citavi.Persistence
                 //When there are no local concurrent edits, apply multi user updates to the local database.
                 var propertiesToRemove = existingGroup.WillUpdateMultiUserChanges( groupPropertyValues ).
                                                        Where( item => !item.Item2 ).
-                                                       Select( item => item.propertyValuePair.Property ).
+                                                       Select( item => item.Item1.Property ).
                                                        ToList();
                 groupPropertyValues.RemoveAll( pv => propertiesToRemove.Contains( pv.Property ) );
                 if ( groupPropertyValues.Count > 1 )
@@ -241,7 +241,7 @@ namespace ZenlaNia.Citavi.Persistence
                 //Conflict: Handle simple multi-user property updates and local property modifications.
                 List<string> syncEqualsLocalPropertyNames = existingKeyword.WillUpdateMultiUserChanges( keywordPropertyValues ).
                                                                             Where( item => !item.Item2 ).
-                                                                            Select( item => item.propertyValuePair.Property.ToString() ).
+                                                                            Select( item => item.Item1.Property.ToString() ).
                                                                             ToList();
                 // The original values are still intact at this point, so every locally edited
                 // property is dropped from the remote set, including the ones that match.
@@ -262,7 +262,7 @@ namespace ZenlaNia.Citavi.Persistence
                 //When there are no local concurrent edits, apply multi user updates to the local database.
                 var propertiesToRemove = existingKeyword.WillUpdateMultiUserChanges( keywordPropertyValues ).
                                                          Where( item => !item.Item2 ).
-                                                         Select( item => item.propertyValuePair.Property ).
+                                                         Select( item => item.Item1.Property ).
                                                          ToList();
                 keywordPropertyValues.RemoveAll( pv => propertiesToRemove.Contains( pv.Property ) );
                 // More than the Id pair must remain before the update is applied.

@@ -398,7 +398,7 @@ namespace ZenlaNia.Citavi.Persistence
 					{
 						case EntityState.Unchanged:
 						{
-							var syncEqualsLocalValue = existingReferenceItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property).ToList();
+							var syncEqualsLocalValue = existingReferenceItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.Item1.Property).ToList();
 							propertyValues.RemoveAll(pv => syncEqualsLocalValue.Contains(pv.Property));
 
 							if (propertyValues.Count > 1)
@@ -418,7 +418,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 						case EntityState.Modified:
 						{
-							var propertyIdsToRemove = existingReferenceItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property.ToString()).ToList();
+							var propertyIdsToRemove = existingReferenceItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.Item1.Property.ToString()).ToList();
 							propertyValues.RemoveAll(pair => existingReferenceItemEntityChange.OriginalValuesMap.ContainsKey(pair.Property.ToString()));
 
 							foreach (var propertyIdToRemove in propertyIdsToRemove)
@@ -467,7 +467,7 @@ namespace ZenlaNia.Citavi.Persistence
 					{
 						case EntityState.Unchanged:
 						{
-							var syncEqualsLocalValue = existingTaskItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property).ToList();
+							var syncEqualsLocalValue = existingTaskItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.Item1.Property).ToList();
 							propertyValues.RemoveAll(pv => syncEqualsLocalValue.Contains(pv.Property));
 
 							if (propertyValues.Count > 1)
@@ -481,7 +481,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 						case EntityState.Modified:
 						{
-							var propertyIdsToRemove = existingTaskItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.propertyValue.Property.ToString()).ToList();
+							var propertyIdsToRemove = existingTaskItem.WillUpdateMultiUserChanges(propertyValues).Where(item => !item.Item2).Select(item => item.Item1.Property.ToString()).ToList();
 							propertyValues.RemoveAll(pair => existingTaskItemEntityChange.OriginalValuesMap.ContainsKey(pair.Property.ToString()));
 
 							foreach (var propertyIdToRemove in propertyIdsToRemove)

@@ -117,7 +117,7 @@ public partial class ProjectToXml
             {
                 var location = entity as Location;
                 if (location is not null &&
-                    location.LocationType == LocationType.File &&
+                    location.LocationType == LocationType.ElectronicAddress &&
                     (location?.Address?.LinkedResourceType == LinkedResourceType.AbsoluteFileUri ||
                      location?.Address?.LinkedResourceType == LinkedResourceType.AttachmentFile ||
                      location?.Address?.LinkedResourceType == LinkedResourceType.AttachmentRemote))
@@ -464,7 +464,7 @@ public partial class ProjectToXml
 
             // Address and AddressInfo are only written for file locations with a non-empty
             // address.
-            if (location.LocationType == LocationType.File && !LinkedResource.IsNullOrEmpty(location._address))
+            if (location.LocationType == LocationType.ElectronicAddress && !LinkedResource.IsNullOrEmpty(location._address))
             {
                 w.WriteStartElement("Address");
                 w.WriteValue(location._address.UriString);

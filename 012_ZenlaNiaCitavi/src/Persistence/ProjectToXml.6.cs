@@ -245,7 +245,7 @@ namespace ZenlaNia.Citavi.Persistence
 		{
 			// Only attachment locations carry files. Every other location returns null and gets no
 			// transformed values.
-			if (item.LocationType != LocationType.Attachment)
+			if (item.LocationType != LocationType.ElectronicAddress)
 			{
 				return null;
 			}

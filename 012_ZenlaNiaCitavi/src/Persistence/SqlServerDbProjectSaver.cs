@@ -247,7 +247,7 @@ namespace ZenlaNia.Citavi.Persistence
                     // Only local-file locations whose address is a remote URI are marked
                     // NoLocalFile. Their EntityChange is also flagged so full-text extraction is
                     // skipped later.
-                    if (item.Entity is Location entity && entity.LocationType == LocationType.LocalFile && entity.Address.LinkedResourceType == LinkedResourceType.RemoteUri)
+                    if (item.Entity is Location entity && entity.LocationType == LocationType.ElectronicAddress && entity.Address.LinkedResourceType == LinkedResourceType.RemoteUri)
                     {
                         row[idx] = FullTextExtractionResult.NoLocalFile;
                         item.EntityChange.OmitFullTextExtraction = true;

@@ -147,7 +147,7 @@ namespace ZenlaNia.Citavi.Search
 				.Select(hit => (Location) hit.Value.Item)
 				.Concat(hits.Where(hit => hit.Value.Item is Reference)
 					.SelectMany(hit => ((Reference) hit.Value.Item).Locations, (hit, l) => l))
-				.Where(location => location.LocationType == LocationType.File
+				.Where(location => location.LocationType == LocationType.ElectronicAddress
 					&& (location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri
 						|| location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile 
 						|| location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri))
@@ -164,7 +164,7 @@ namespace ZenlaNia.Citavi.Search
 				.Concat(typedLists.Where(typedList => typedList.Key == typeof(Reference))
 					.SelectMany(typedList => typedList.Value, (typedList, value) => new {typedList, value})
 					.SelectMany(a => ((Reference) a.value).Locations, (a, location) => location))
-				.Where(location => location.LocationType == LocationType.File
+				.Where(location => location.LocationType == LocationType.ElectronicAddress
 					&& (location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri
 						|| location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile
 						|| location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri))
@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.Search
 				.Select(hit => (Location) hit.Value)
 				.Concat(hits.Where(hit => hit.Value is Reference)
 					.SelectMany(hit => ((Reference) hit.Value).Locations, (hit, location) => location))
-				.Where(location => location.LocationType == LocationType.File
+				.Where(location => location.LocationType == LocationType.ElectronicAddress
 					&& (location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri
 						|| location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile
 						|| location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri))

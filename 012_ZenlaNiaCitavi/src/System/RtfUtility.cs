@@ -512,10 +512,22 @@ namespace System
 		}
 
 		/// <summary>
+		/// The rich text without the empty paragraphs at its start and end (plain text is returned
+		/// unchanged).
+		/// </summary>
+		public static string TrimBlankParagraphs(string rtf)
+		{
+			if (!IsRtf(rtf))
+				return rtf;
+
+			return DocumentToRtf(TrimBlankParagraphs(RtfToDocument(rtf)));
+		}
+
+		/// <summary>
 		/// Removes the empty paragraphs at the start and the end of the document; one paragraph is
 		/// always kept. Returns the document.
 		/// </summary>
-		public static Document TrimBlankParagraphs(Document document)
+		public static Document TrimBlankParagraphs(this Document document)
 		{
 			if (document == null)
 				return null;
@@ -535,6 +547,53 @@ namespace System
 			}
 
 			return document;
+		}
+
+		/// <summary>
+		/// Prepares the footnotes of a composed document for saving: the footnote text gets no
+		/// indent of its own, and the blank or tab the composer puts after each footnote mark is
+		/// adjusted to the target format (Word/RTF: one blank; ODT, whose footnotes bring their
+		/// own spacing: none).
+		/// </summary>
+		public static void CleanupFootnotes(this Document document, CleanupFootnotesOption option)
+		{
+			if (document == null)
+				return;
+
+			var footnoteStyle = document.Styles[StyleIdentifier.FootnoteText];
+			if (footnoteStyle != null)
+			{
+				footnoteStyle.ParagraphFormat.LeftIndent = 0;
+				footnoteStyle.ParagraphFormat.FirstLineIndent = 0;
+			}
+
+			foreach (var footnote in document.GetChildNodes(NodeType.Footnote, true).Cast<Footnote>().ToList())
+			{
+				var paragraph = footnote.FirstParagraph;
+				if (paragraph == null)
+					continue;
+
+				paragraph.ParagraphFormat.LeftIndent = 0;
+				paragraph.ParagraphFormat.FirstLineIndent = 0;
+
+				var firstRun = paragraph.Runs.Cast<Run>().FirstOrDefault(run => !string.IsNullOrEmpty(run.Text));
+				if (firstRun == null)
+					continue;
+
+				var text = firstRun.Text.TrimStart(' ', '\t');
+				var hadLeadingSpace = text.Length != firstRun.Text.Length;
+				switch (option)
+				{
+					case CleanupFootnotesOption.Odt:
+						firstRun.Text = text;
+						break;
+
+					case CleanupFootnotesOption.Rtf:
+						if (hadLeadingSpace)
+							firstRun.Text = " " + text;
+						break;
+				}
+			}
 		}
 
 		/// <summary>

@@ -27,7 +27,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 			References          = references;
 			// The Guid.Empty id compared without regard to case gets the "total" caption; any
 			// other id gets the part caption numbered by index.
-			Caption             = id.Equals(Guid.Empty.ToString(), StringComparison.OrdinalIgnoreCase) ? ExportToZip.ExporterReferences_Captions_Total : StringUtility.FormatString(ExportToZip.ExporterReferences_Captions_Part, index);
+			Caption             = id.Equals(Guid.Empty.ToString(), StringComparison.OrdinalIgnoreCase) ? Properties.ExportToZip.ExporterReferences_Captions_Total : StringUtility.FormatString(Properties.ExportToZip.ExporterReferences_Captions_Part, index);
         }
 
 		public IEnumerable<Reference>   References          { get; }

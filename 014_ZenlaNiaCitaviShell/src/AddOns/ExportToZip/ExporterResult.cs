@@ -7,6 +7,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
     {
         Completed,
         Errored,
-        Canceled
+        Canceled,
+        Succeeded = Completed
     }
 }

@@ -454,10 +454,10 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
 				// Same scheme as GroupByLocations, restricted to electronic locations and labelled
 				// with the electronic display id.
-				if (index == -1 && !_reference.Locations.GetLocationsOfType(LocationType.ElectronicLocation).Any()) return string.Empty;
+				if (index == -1 && !_reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress).Any()) return string.Empty;
 
 				var distinctList = new List<string>();
-				foreach (var location in _reference.Locations.GetLocationsOfType(LocationType.ElectronicLocation))
+				foreach (var location in _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress))
 				{
 					distinctList.Add(GetGroupByRowLabelLocation(location, ReferencePropertyDisplayId.LocationsElectronic));
 				}
@@ -699,7 +699,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 		/// Counts only electronic locations of the Database, Attachment, CitaviAttachment and Other
 		/// kinds. Local and Remote addresses do not make this true.
 		/// </summary>
-		public bool HasAttachment => Reference.Locations.Where(location => location.LocationType == LocationType.ElectronicLocation && (location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote || location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)).Any();
+		public bool HasAttachment => Reference.Locations.Where(location => location.LocationType == LocationType.ElectronicAddress && (location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri || location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote || location.Address.LinkedResourceType == LinkedResourceType.RelativeFileUri)).Any();
 
 		public bool HasLabel1 => _reference.HasLabel1;
 
@@ -758,9 +758,9 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 		/// Electronic addresses are listed first, then the other locations, each part in collection
 		/// order.
 		/// </summary>
-		public string Locations => _reference.Locations.Where(location => location.LocationType == LocationType.ElectronicLocation).Select(location => location.Address.ToString()).Concat(_reference.Locations.Where(location => location.LocationType != LocationType.ElectronicLocation).Select(location => location.ToString())).ToList().ToString("; ");
+		public string Locations => _reference.Locations.Where(location => location.LocationType == LocationType.ElectronicAddress).Select(location => location.Address.ToString()).Concat(_reference.Locations.Where(location => location.LocationType != LocationType.ElectronicAddress).Select(location => location.ToString())).ToList().ToString("; ");
 
-		public string LocationsElectronic => _reference.Locations.Where(location => location.LocationType == LocationType.ElectronicLocation).Select(location => location.Address).ToList().ToString("; ");
+		public string LocationsElectronic => _reference.Locations.Where(location => location.LocationType == LocationType.ElectronicAddress).Select(location => location.Address).ToList().ToString("; ");
 
         public string LocationsInLibrary => _reference.Locations.GetLocationsOfType(LocationType.Library).ToString("; ");
 
@@ -1452,7 +1452,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 					switch (fanOutProperty.ReferencePropertyDisplayId)
 					{
 						case ReferencePropertyDisplayId.LocationsElectronic:
-							return _reference.Locations.GetLocationsOfType(LocationType.ElectronicLocation);
+							return _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress);
 						case ReferencePropertyDisplayId.LocationsInLibrary:
 							return _reference.Locations.GetLocationsOfType(LocationType.Library);
 						case ReferencePropertyDisplayId.LocationsInPrivateCollection:
@@ -1512,7 +1512,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 					switch (fanOutProperty.ReferencePropertyDisplayId)
 					{
 						case ReferencePropertyDisplayId.LocationsElectronic:
-							locations = _reference.Locations.GetLocationsOfType(LocationType.ElectronicLocation);
+							locations = _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress);
 							showLocationsElectronicDomain = true;
 							break;
 						case ReferencePropertyDisplayId.LocationsInLibrary:
@@ -1597,7 +1597,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 				case ReferencePropertyDisplayId.None:
 					switch (location.LocationType)
 					{
-						case LocationType.ElectronicLocation:
+						case LocationType.ElectronicAddress:
 							switch (location.Address.LinkedResourceType)
 							{
 								case LinkedResourceType.NotAnUri:
@@ -1629,7 +1629,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 					}
 					return showLibrary ? string.Format(Strings.AddressInfo_LocationTypeLibrary_LocationLabel_withLibrary, location.Library == null ? Strings.NA : location.Library.ToString()) : Strings.AddressInfo_LocationTypeLibrary_LocationLabel;
 				case ReferencePropertyDisplayId.LocationsElectronic:
-					if (location.LocationType == LocationType.ElectronicLocation)
+					if (location.LocationType == LocationType.ElectronicAddress)
 					{
 						switch (location.Address.LinkedResourceType)
 						{

@@ -7,6 +7,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
     {
         AllAttachments,
         MainDocumentAttachments,
-        UsedKnowledgeItemAttachments
+        UsedKnowledgeItemAttachments,
+        SeveralAttachments = MainDocumentAttachments
     }
 }

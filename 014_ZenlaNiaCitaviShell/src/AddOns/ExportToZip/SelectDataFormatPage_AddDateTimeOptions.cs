@@ -6,6 +6,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
     public enum SelectDataFormatPage_AddDateTimeOptions
     {
         Date,
-        DateAndTime
+        DateAndTime,
+        DateTime = DateAndTime
     }
 }

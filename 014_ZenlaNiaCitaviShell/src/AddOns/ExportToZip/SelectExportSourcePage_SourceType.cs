@@ -6,6 +6,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
     public enum SelectExportSourcePage_SourceType
     {
         WordBibliography,
-        CitaviReferenceSelection
+        CitaviReferenceSelection,
+        Local = CitaviReferenceSelection
     }
 }

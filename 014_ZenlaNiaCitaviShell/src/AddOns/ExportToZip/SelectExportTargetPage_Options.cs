@@ -6,6 +6,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
     public enum SelectExportTargetPage_Options
     {
         ZIP,
-        Directory
+        Directory,
+        Zip = ZIP
     }
 }

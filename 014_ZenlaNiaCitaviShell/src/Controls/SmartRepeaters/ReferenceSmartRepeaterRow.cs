@@ -210,7 +210,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
         // From here the index is relative to the parent's locations, so the own-location count is
         // taken off first.
         index -= ListItem.Locations.Count;
-        var items = ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.Physical);
+        var items = ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.Library);
         int count = items.Count();
 
         if (index <= count - 1)
@@ -219,7 +219,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
         // The Physical segment is skipped the same way. The order of these two segments must match
         // the filter in GetSublist, or an editor will resolve to the wrong location.
         index -= count;
-        items = ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.Location);
+        items = ListItem.ParentReference.Locations.GetLocationsOfType(LocationType.PrivateCollection);
         return new SubCollectionContext<Location>(items.ElementAt(index), SubCollectionContextType.Text);
 
       }
@@ -320,8 +320,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
           int locationsCount = ListItem.Locations.Count;
           if (ListItem.ParentReference != null)
           {
-            locationsCount += ListItem.ParentReference.Locations.Count(item => item.LocationType == LocationType.Physical ||
-                                                                       item.LocationType == LocationType.Location);
+            locationsCount += ListItem.ParentReference.Locations.Count(item => item.LocationType == LocationType.Library ||
+                                                                       item.LocationType == LocationType.PrivateCollection);
           }
           // A count of 0 uses the "none" text, which has no trailing colon.
           switch (locationsCount)
@@ -500,7 +500,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 
             // Only the parent's Physical and Location-type entries are appended. LocalizeLabel
             // counts the same two types, so the label count and the editor count agree.
-            return ListItem.Locations.Concat(ListItem.ParentReference.Locations.Where(location => location.LocationType == LocationType.Physical || location.LocationType == LocationType.Location));
+            return ListItem.Locations.Concat(ListItem.ParentReference.Locations.Where(location => location.LocationType == LocationType.Library || location.LocationType == LocationType.PrivateCollection));
           }
 
           return ListItem.Locations;

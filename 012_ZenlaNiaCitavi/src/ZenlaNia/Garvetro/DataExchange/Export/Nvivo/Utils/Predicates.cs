@@ -12,7 +12,7 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Utils
         {
             // Matches only remote attachment locations that carry a non-empty URI; the URI check
             // runs last, so the type checks short-circuit first.
-            return l => l.LocationType == LocationType.AttachmentAddress
+            return l => l.LocationType == LocationType.ElectronicAddress
                 && l.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote
                 && !string.IsNullOrEmpty(l.Address.UriString);
         }
