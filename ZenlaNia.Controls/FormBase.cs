@@ -35,6 +35,18 @@ namespace ZenlaNia.Controls
 
 		#endregion
 
+		#region Scaling
+
+		/// <summary>The value in pixels for the screen's scaling.</summary>
+		protected int ScaleX(int value) => Control2.ScaleX(value);
+
+		protected int ScaleY(int value) => Control2.ScaleY(value);
+
+		/// <summary>A horizontal position or length in pixels for the screen's scaling.</summary>
+		protected int ScalePositionValueX(int value) => Control2.ScaleX(value);
+
+		#endregion
+
 		#region Fade and invoke
 
 		/// <summary>

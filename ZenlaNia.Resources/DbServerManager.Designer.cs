@@ -1219,5 +1219,95 @@ namespace ZenlaNia.Resources {
                 return ResourceManager.GetString("DbServerManager_UserFeedbackRenameProjectName", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The licence cannot be removed: {0} per-seat licences are still needed for the users who hold one. Withdraw per-seat licences from users first..
+        /// </summary>
+        public static string DbServerManager_ReduceLicenceCount {
+            get {
+                return ResourceManager.GetString("DbServerManager_ReduceLicenceCount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connection has been set up..
+        /// </summary>
+        public static string DbServerManager_Wizard_Process_Completed {
+            get {
+                return ResourceManager.GetString("DbServerManager_Wizard_Process_Completed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The process was cancelled..
+        /// </summary>
+        public static string DbServerManager_Wizard_Process_Canceled {
+            get {
+                return ResourceManager.GetString("DbServerManager_Wizard_Process_Canceled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The database name contains characters that are not allowed:.
+        /// </summary>
+        public static string DbServerManager_DatabaseInvalidCharacters {
+            get {
+                return ResourceManager.GetString("DbServerManager_DatabaseInvalidCharacters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The database {0} cannot be used..
+        /// </summary>
+        public static string DbServerManager_Wizard_InvalidDatabase {
+            get {
+                return ResourceManager.GetString("DbServerManager_Wizard_InvalidDatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A database of this name exists already..
+        /// </summary>
+        public static string DbServerManager_DatabaseIsInUse {
+            get {
+                return ResourceManager.GetString("DbServerManager_DatabaseIsInUse", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connecting to the server {0} ....
+        /// </summary>
+        public static string DbServerManager_Wizard_Process_ConnectToServer {
+            get {
+                return ResourceManager.GetString("DbServerManager_Wizard_Process_ConnectToServer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Converting the database ....
+        /// </summary>
+        public static string DbServerManager_Wizard_ConvertingDatabase {
+            get {
+                return ResourceManager.GetString("DbServerManager_Wizard_ConvertingDatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connecting to the database {0} ....
+        /// </summary>
+        public static string DbServerManager_Wizard_Process_ConnectToDatabase {
+            get {
+                return ResourceManager.GetString("DbServerManager_Wizard_Process_ConnectToDatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Creating the database {0} ....
+        /// </summary>
+        public static string DbServerManager_Wizard_Process_CreateDatabase {
+            get {
+                return ResourceManager.GetString("DbServerManager_Wizard_Process_CreateDatabase", resourceCulture);
+            }
+        }
     }
 }

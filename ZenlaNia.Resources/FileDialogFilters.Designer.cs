@@ -346,5 +346,14 @@ namespace ZenlaNia.Resources {
                 return ResourceManager.GetString("Xml", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DBServer licences (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        public static string CitaviDBServerLicense {
+            get {
+                return ResourceManager.GetString("CitaviDBServerLicense", resourceCulture);
+            }
+        }
     }
 }

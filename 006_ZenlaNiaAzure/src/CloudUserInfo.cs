@@ -67,9 +67,9 @@ namespace ZenlaNia.Azure
 
                 try
                 {
-                    using (var stream = new MemoryStream(UserImageData))
-                    using (var image = Image.FromStream(stream))
-                        _userImage = new Bitmap(image);
+                    // The stream stays with the image (GDI+ reads from it lazily); keeping the
+                    // decoded image itself preserves RawFormat, which the chat uses for the MIME type.
+                    _userImage = Image.FromStream(new MemoryStream(UserImageData));
                 }
                 catch (ArgumentException)
                 {

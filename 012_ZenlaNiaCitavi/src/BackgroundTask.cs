@@ -213,7 +213,7 @@ namespace ZenlaNia.Citavi
             {
                 return;
             }
-            Progress.ReportSafe(text, percentage, this);
+            Progress.ReportSafe(text, percentage, Status, this);
         }
 
         protected void ReportProgress(Enum status, IDictionary<string, string> properties)

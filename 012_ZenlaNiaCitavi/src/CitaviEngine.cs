@@ -568,7 +568,7 @@ namespace ZenlaNia.Citavi
 			Regex regex = new Regex(@"^([A-Z][a-z]-)?[a-z]{2}(-[A-Z]{2,3})?$", RegexOptions.CultureInvariant);
 			foreach (var directory in directories)
 			{
-				if (regex.IsMatch(directory.Name) && IO.Path2.GetFilesSafe(directory, "ZenlaNia.Resources.resources.dll", SearchOption.TopDirectoryOnly).Any())
+				if (regex.IsMatch(directory.Name) && System.IO.Path2.GetFilesSafe(directory, "ZenlaNia.Resources.resources.dll", SearchOption.TopDirectoryOnly).Any())
 				{
 					try
 					{

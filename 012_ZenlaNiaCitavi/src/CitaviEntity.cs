@@ -901,7 +901,7 @@ namespace ZenlaNia.Citavi
 
             switch (Project?.ProjectType)
             {
-                case ProjectType.File:
+                case ProjectType.DesktopSQLite:
                 case ProjectType.DesktopCloud:
                 case ProjectType.BreezeCloud:
 

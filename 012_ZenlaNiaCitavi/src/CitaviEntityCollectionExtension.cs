@@ -17,6 +17,15 @@ namespace ZenlaNia.Citavi
 
 		#region Methods
 
+		/// <summary>
+		/// Binds the collection's items to their project, as CitaviEntity.Bind does; IsBound tells
+		/// whether an item already was.
+		/// </summary>
+		internal static List<(CitaviEntity Entity, bool IsBound)> Bind<T>(this CitaviEntityCollection<T> collection) where T : CitaviEntity, ICitaviEntity<T>
+		{
+			return CitaviEntity.Bind(collection.Cast<CitaviEntity>().ToList()).Select(bound => (bound.Entity, bound.WasBound)).ToList();
+		}
+
 		#region Public Methods
 
 		/// <summary>

@@ -474,7 +474,7 @@ namespace ZenlaNia.Citavi
 	{
 		AdditionsEditsDeletionsMoves,
 		SyncBibliographicInformation,
-		AdditionsEditsDeletions
+		AdditionsEditsDeletions = AdditionsEditsDeletionsMoves
 	}
 
 	public enum RoleEnum

@@ -50,7 +50,7 @@ namespace ZenlaNia.Citavi
 		/// The timeout counts from the last message received, not from the start; zero or a
 		/// negative value disables it. Returns the last property set the server sent.
 		/// </summary>
-		public async Task<IDictionary<string, string>> RunAsync(IDictionary<string, string> controllerProperties, CancellationToken cancellationToken, System.IProgress<PercentageAndTextProgressInfo> progress, int timeout = 60000)
+		public async Task<IDictionary<string, string>> RunAsync(IDictionary<string, string> controllerProperties, CancellationToken cancellationToken, System.IProgress<PercentageAndTextProgressInfo> progress = null, int timeout = 60000)
 		{
 			DateTime lastProgressReceived;
 
@@ -145,7 +145,7 @@ namespace ZenlaNia.Citavi
 								jobProperties["ProgressPercentage"] = highestPercentageReceived.ToString();
 								jobProperties["ProgressText"] = highestPercentageProgressText;
 							}
-							progress.ReportSafe(jobProperties);
+							progress.ReportSafe(highestPercentageProgressText, highestPercentageReceived);
 						}
 					});
 					ApplicationInsights.Telemetry.SetCurrentOperationId(jobId);
@@ -170,7 +170,7 @@ namespace ZenlaNia.Citavi
 					// inside the grace window wins the race and the job completes
 					// normally. Timeout fires only if both deadlines expire.
 					DateTime? lateAckGraceDeadline = null;
-					while (state.IsActive())
+					while (state != TaskStatus.RanToCompletion && state != TaskStatus.Faulted && state != TaskStatus.Canceled)
 					{
 						cancellationToken.ThrowIfCancellationRequested();
 						await Task.Delay(100);

@@ -88,7 +88,7 @@ namespace ZenlaNia.Citavi
             { 
                 // The resolved address is turned into a local path; a file that does not exist
                 // there is reported as FileNotFoundException.
-                var fileInfo = new FileInfo(UriUtility.GetLocalPathSafe(LinkedResource.Resolve(remoteIfPossible: true)));
+                var fileInfo = new FileInfo(UriUtility.GetLocalPathSafe(LinkedResource.Resolve(ignoreCache: true)));
 
                 if (!fileInfo.Exists)
                     throw new FileNotFoundException(Strings.FileNotFound.FormatString(fileInfo.FullName));

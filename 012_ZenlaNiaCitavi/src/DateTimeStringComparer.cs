@@ -7,9 +7,11 @@ namespace ZenlaNia.Citavi
 	/// Compares texts that hold dates ("2019-05-03", "3.5.2019", "May 2019") by the dates they
 	/// name. Texts that hold no date sort after those that do, among themselves by their text.
 	/// </summary>
-	public class DateTimeStringComparer : IComparer<string>
+	public class DateTimeStringComparer : IComparer<string>, System.Collections.IComparer
 	{
 		public static DateTimeStringComparer Default { get; } = new DateTimeStringComparer();
+
+		int System.Collections.IComparer.Compare(object x, object y) => Compare(x?.ToString(), y?.ToString());
 
 		public int Compare(string x, string y)
 		{

@@ -20,6 +20,19 @@ namespace ZenlaNia.Citavi
 
 		#endregion
 
+		#region Properties
+
+		/// <summary>
+		/// The stored picture bytes as base64 (for data URIs in the chat HTML); null without a picture.
+		/// </summary>
+		[Newtonsoft.Json.JsonIgnore]
+		public string UserImageDataBase64
+		{
+			get { return UserImageData == null || UserImageData.Length == 0 ? null : Convert.ToBase64String(UserImageData); }
+		}
+
+		#endregion
+
 		#region Methods
 
 		/// <summary>

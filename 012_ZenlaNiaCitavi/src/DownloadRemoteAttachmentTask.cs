@@ -56,9 +56,9 @@ namespace ZenlaNia.Citavi
             try
             {
                 Telemetry.TrackTrace("DownloadRemoteAttachmentTask.RunAsync:");
-                // The address is resolved with remoteIfPossible so the client receives the blob
+                // The address is resolved past the local cache so the client receives the blob
                 // URI rather than a local path.
-                var blob = new global::Azure.Storage.Blobs.Specialized.BlockBlobClient(LinkedResource.Resolve(remoteIfPossible: true));
+                var blob = new global::Azure.Storage.Blobs.Specialized.BlockBlobClient(LinkedResource.Resolve(ignoreCache: true));
 
                 // A missing blob falls through to the else branch and is reported as an attaching
                 // failure like any other exception.

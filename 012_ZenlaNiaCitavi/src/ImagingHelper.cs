@@ -19,7 +19,7 @@ namespace ZenlaNia.Citavi
 			var docManager = new GdPictureImaging();
 			var documentFormat = docManager.GetDocumentFormatFromFile(fileInfo.FullName);
 
-			if (documentFormat == DocumentFormat.DocumentFormatUNKNOWN || documentFormat == DocumentFormat.DocumentFormatPDF)
+			if (documentFormat == GdPicture.DocumentFormat.DocumentFormatUNKNOWN || documentFormat == GdPicture.DocumentFormat.DocumentFormatPDF)
 				return false;
 
 			return true;
@@ -30,7 +30,7 @@ namespace ZenlaNia.Citavi
 			var docManager = new GdPictureImaging();
 			var documentFormat = docManager.GetDocumentFormatFromFile(fileInfo.FullName);
 
-			return documentFormat == DocumentFormat.DocumentFormatPDF;
+			return documentFormat == GdPicture.DocumentFormat.DocumentFormatPDF;
 		}
 
 		/// <summary>

@@ -110,6 +110,26 @@ namespace ZenlaNia.Citavi
         [CitaviDataMember(Breeze = false, DesktopCloud = false, OnlineSearch = false, WordAddIn = false)]
         public string CacheFilePath { get; private set; }
 
+        /// <summary>
+        /// Where the local copy of a remote address is kept: the owning entity's id with the
+        /// extension of the address (".html" for a page without one), in the folder the project
+        /// keeps that kind of entity's files in.
+        /// </summary>
+        internal string AbsoluteFilePathInternal
+        {
+            get
+            {
+                var entity = ParentInternal?.CitaviEntity;
+                if (entity?.Project == null)
+                    return null;
+
+                var folder = entity.Project.Addresses.GetFolderPath(ParentInternal.CitaviFolder);
+                var extension = Uri.TryCreate(UriString ?? OriginalString, UriKind.Absolute, out var uri) ? Path.GetExtension(uri.AbsolutePath) : null;
+
+                return Path.Combine(folder, entity.Id + (string.IsNullOrEmpty(extension) ? ".html" : extension));
+            }
+        }
+
         public CachingStatus CachingStatus { get; internal set; }
 
         public string ErrorMessage
@@ -2506,7 +2526,7 @@ namespace ZenlaNia.Citavi
             }
         }
 
-        internal void SetAttachingFailed(string message, Exception exception = null)
+        internal void SetAttachingFailed(string message = null, Exception exception = null)
         {
             // Error is combined with the current status, so Attaching|Error keeps the information
             // PerformRetry needs.

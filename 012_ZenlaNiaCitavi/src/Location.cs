@@ -1439,7 +1439,7 @@ namespace ZenlaNia.Citavi
 		/// </summary>
 		public PreviewBehaviour GetPreviewBehaviourResolved()
 		{
-			if (this.PreviewBehaviour != PreviewBehaviour.Undefined)
+			if (this.PreviewBehaviour != PreviewBehaviour.Auto)
 			{
 				return this.PreviewBehaviour;
 			}

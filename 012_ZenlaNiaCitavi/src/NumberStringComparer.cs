@@ -10,7 +10,7 @@ namespace ZenlaNia.Citavi
 	/// "9" sorts before "10". CompareMode chooses how the numbers are found; values without a
 	/// number, and ties, fall back to a culture-aware text comparison.
 	/// </summary>
-	public class NumberStringComparer : IComparer<string>
+	public class NumberStringComparer : IComparer<string>, System.Collections.IComparer
 	{
 		#region Fields
 
@@ -40,6 +40,8 @@ namespace ZenlaNia.Citavi
 		#endregion
 
 		#region Methods
+
+		int System.Collections.IComparer.Compare(object x, object y) => Compare(x?.ToString(), y?.ToString());
 
 		public int Compare(string x, string y)
 		{

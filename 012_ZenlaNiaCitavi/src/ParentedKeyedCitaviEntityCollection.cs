@@ -57,7 +57,7 @@ namespace ZenlaNia.Citavi
 		{
             var newItems = new List<T>();
             collection = MatchToParent(collection, ref newItems);
-            InsertItemRange(index, newItems, clearPersistentCollection: false);
+            InsertItemRange(index, newItems, false);
             return collection;
 		}
 

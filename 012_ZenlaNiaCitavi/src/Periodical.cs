@@ -505,13 +505,13 @@ namespace ZenlaNia.Citavi
 		{
 			if (!IsBound)
 			{
-				throw new InvalidOperationException($"This periodical is not part of the project's {nameof(PeriodicalCollection)}.");
+				throw new InvalidOperationException($"This periodical is not part of the project's {nameof(ProjectPeriodicalCollection)}.");
 			}
 			// Merging with itself would move references onto itself and then remove this
 			// periodical from the project.
 			if (periodicalsToBeDiscarded.Contains(this))
 			{
-				throw new InvalidOperationException($"Cannot merge this periodical with a {nameof(PeriodicalCollection)} which contains this periodical.");
+				throw new InvalidOperationException($"Cannot merge this periodical with a {nameof(ProjectPeriodicalCollection)} which contains this periodical.");
 			}
 
 			// Key properties are excluded here; MergePropertyValues fills them only when the new

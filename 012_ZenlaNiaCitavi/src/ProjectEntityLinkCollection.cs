@@ -30,7 +30,7 @@ namespace ZenlaNia.Citavi
 		/// Links come with no default items, and duplicate ids are healed while the collection is
 		/// loaded.
 		/// </summary>
-		internal ProjectEntityLinkCollection(Project parent) : base(parent: parent, addDefaultItems: false, supportsHealingDuplicateId: true)
+		internal ProjectEntityLinkCollection(Project parent) : base(false, false, true, false, parent)
 		{
 		}
 
@@ -244,7 +244,7 @@ namespace ZenlaNia.Citavi
 			// is inserted.
 			var match = MatchToProject(item);
 
-			if (!match.IsMatch) base.InsertItem(index: index, item: match.Item, notifyChange: false);
+			if (!match.IsMatch) base.InsertItem(index: index, item: match.Item, performChecks: false);
 
 			return match.Item;
 		}
@@ -256,7 +256,7 @@ namespace ZenlaNia.Citavi
 			// the insert and the returned sequence.
 			var matchInformation = collection.Select(item => MatchToProject(item)).ToList();
 
-			base.InsertItemRange(index: index, collection: matchInformation.Where(match => !match.IsMatch).Select(match => match.Item), notifyChange: false);
+			base.InsertItemRange(index: index, collection: matchInformation.Where(match => !match.IsMatch).Select(match => match.Item), performChecks: false);
 
 			return matchInformation.Select(match => match.Item);
 		}

@@ -582,9 +582,9 @@ namespace ZenlaNia.Citavi
 
 
 				if (tableFieldDescriptor == null)
-					yield return (propertyValue, property.WillUpdate(entity: this, newValue: propertyValue.Value));
+					yield return (propertyValue, property.WillUpdate(this, propertyValue.Value));
 				else
-					yield return (propertyValue, tableFieldDescriptor.WillUpdate(entity: this, newValue: propertyValue.Value));
+					yield return (propertyValue, tableFieldDescriptor.WillUpdate(this, propertyValue.Value));
 			}
 		}
 

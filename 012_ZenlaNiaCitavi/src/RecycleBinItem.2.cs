@@ -229,7 +229,7 @@ namespace ZenlaNia.Citavi
 			using (MemoryStream ms = new())
 			{
 				JsonSerializerSettings jsonSettings = new JsonSerializerSettings();
-				CitaviJsonConfig.Configure(jsonSettings, CitaviSerializationContextType.Compact, StreamingContextStates.All, CitaviEntityCloneOption.RetainOriginalId, null, entity);
+				CitaviJsonConfig.Configure(jsonSettings, CitaviSerializationContextType.Compact, StreamingContextStates.All, CitaviEntityCloneOption.RetainOriginalId, null, new[] { entity });
 				((CitaviSerializationContext)jsonSettings.Context.Context).SerializeProjectCategories = false;
 
 				string json = JsonConvert.SerializeObject(entity, jsonSettings);
@@ -246,7 +246,7 @@ namespace ZenlaNia.Citavi
 			using (MemoryStream ms = new())
 			{
 				JsonSerializerSettings jsonSettings = new JsonSerializerSettings();
-				CitaviJsonConfig.Configure(jsonSettings, CitaviSerializationContextType.Compact, StreamingContextStates.All, CitaviEntityCloneOption.RetainOriginalId, null, entity);
+				CitaviJsonConfig.Configure(jsonSettings, CitaviSerializationContextType.Compact, StreamingContextStates.All, CitaviEntityCloneOption.RetainOriginalId, null, new[] { entity });
 
 				string json = JsonConvert.SerializeObject(entity, jsonSettings);
 				using (MemoryStream sourceStream = new MemoryStream(Encoding.UTF8.GetBytes(json)))

@@ -127,7 +127,7 @@ namespace ZenlaNia.Citavi
         /// updated when the reference is bound and TeX keys are enabled. With checks on, a disabled
         /// TeX setting clears the key.
         /// </summary>
-        internal void SetBibTeXKey(string value, bool performChecks)
+        internal void SetBibTeXKey(string value, bool performChecks = true)
         {
             if (performChecks)
             {
@@ -200,7 +200,7 @@ namespace ZenlaNia.Citavi
         /// <summary>
         /// Follows the same check and clean scheme as SetBibTeXKey, but with no key dictionary.
         /// </summary>
-        internal void SetCitationKey(string value, bool performChecks)
+        internal void SetCitationKey(string value, bool performChecks = true)
         {
             if (performChecks)
             {
@@ -229,7 +229,7 @@ namespace ZenlaNia.Citavi
                 CitationKeyUpdateType == UpdateType.Manual)
             {
                 CitationKeyUpdateType = UpdateType.Automatic;
-                GenerateCitationKey(generateNew: false);
+                GenerateCitationKey(false);
                 return;
             }
 
@@ -329,7 +329,7 @@ namespace ZenlaNia.Citavi
                 }
                 else if (value.ParentInternal != this)
                 {
-                    value = value.Clone(this, LinkedResourceCloneOption.Copy, cloneReferenceAndLocation: false);
+                    value = value.Clone(this, LinkedResourceCloneOption.Copy, false);
                 }
                 // The comparison runs after normalisation, so a resource equal to the current
                 // cover is not a change.
@@ -1041,7 +1041,7 @@ namespace ZenlaNia.Citavi
         /// other property id is ignored, so nothing is stored, mirrored or notified. Pass
         /// notifyMirror false to update only the field and leave Locations untouched.
         /// </summary>
-        internal void SetOnlineAddress(string value, ReferencePropertyDescriptor source, bool notifyMirror)
+        internal void SetOnlineAddress(string value, ReferencePropertyDescriptor source, bool notifyMirror = true)
         {
             object oldValue;
 
@@ -1191,9 +1191,9 @@ namespace ZenlaNia.Citavi
                     else
                     {
                         // The linked location is updated in place, and the resource built above is
-                        // used only for its UriString. updateMirroredUri is false because the
-                        // reference field has already been set.
-                        isAlreadyMirrored._address.UpdateUriString(resource.UriString, updateMirroredUri: false);
+                        // used only for its UriString; the reference field has already been
+                        // set.
+                        isAlreadyMirrored._address.UpdateUriString(resource.UriString);
                     }
                     break;
             }

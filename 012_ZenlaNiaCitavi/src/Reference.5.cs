@@ -402,7 +402,7 @@ namespace ZenlaNia.Citavi
 		{
 			ReleaseBaseEvents();
 			// This removes every legacy subscriber at once.
-			LegacyPropertyChanged = null;
+			_legacyPropertyChanged = null;
 			ObserveKnowledgeItems(false);
 			// The linked items may be null, and the Observe methods dereference them without a
 			// check.

@@ -6,6 +6,7 @@ using ZenlaNia.Collections;
 using ZenlaNia.Resources;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;

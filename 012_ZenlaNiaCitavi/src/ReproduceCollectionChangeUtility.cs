@@ -16,7 +16,7 @@ namespace ZenlaNia.Citavi
 		/// Replays a change raised in another project onto this collection; returns whether this
 		/// collection was changed.
 		/// </summary>
-		public static bool ReproduceCollectionChange<T>(this CitaviEntityCollection<T> collection, CollectionChangedEventArgs<T> e, ReproduceCollectionChangeOption reproduceCollectionChangeOption, Func<IEnumerable<T>, IList<T>> collectionCloner, Action<T, T, ReplaceContentByEditItemOption> contentReplacer) where T : CitaviEntity, ICitaviEntity<T>
+		public static bool ReproduceCollectionChange<T>(this CitaviEntityCollection<T> collection, CollectionChangedEventArgs<T> e, ReproduceCollectionChangeOption reproduceCollectionChangeOption, Func<IEnumerable<T>, IList<T>> collectionCloner = null, Action<T, T, ReplaceContentByEditItemOption> replaceContentFunc = null) where T : CitaviEntity, ICitaviEntity<T>
 		{
 			if ((e.HasRecords == false) || e.Records.First().Item == null) // safety check
 				return false;
@@ -30,7 +30,7 @@ namespace ZenlaNia.Citavi
 				case CollectionChangeType.ItemsAdded:
 					return ReproduceAdded(collection, e, reproduceCollectionChangeOption, collectionCloner);
 				case CollectionChangeType.ItemsChanged:
-					return ReproduceChanged(collection, e, reproduceCollectionChangeOption, contentReplacer);
+					return ReproduceChanged(collection, e, reproduceCollectionChangeOption, replaceContentFunc);
 				case CollectionChangeType.ItemsDeleted:
 					return ReproduceDeleted(collection, e, reproduceCollectionChangeOption);
 				case CollectionChangeType.ItemsMoved:
@@ -51,7 +51,8 @@ namespace ZenlaNia.Citavi
 			if (records.Any() == false)
 				return false;
 
-			var items = collectionCloner(records.Select(r => r.Item));
+			// Without a cloner the items are taken over as they are.
+			var items = collectionCloner?.Invoke(records.Select(r => r.Item)) ?? records.Select(r => r.Item).ToList();
 
 			collection.SuspendNotification();
 			for (int i = 0; i < records.Count; i++)
@@ -82,7 +83,11 @@ namespace ZenlaNia.Citavi
 					throw new ApplicationException("ReproduceCollectionChanges was called with CollectionChangeType.ItemsChanged and ReproduceCollectionChangeOption.AdditionsEditsDeletions, but no corresponding item was found in this project.");
 				}
 
-				contentReplacer(item, newItem, action);
+				// Without a replacer the item's own ReplaceContentByEditItem takes the content over.
+				if (contentReplacer != null)
+					contentReplacer(item, newItem, action);
+				else
+					item.ReplaceContentByEditItem(newItem, out _);
 				hasChanges = true;
 			}
 			return hasChanges;

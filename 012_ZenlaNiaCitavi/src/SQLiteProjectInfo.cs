@@ -498,7 +498,7 @@ namespace ZenlaNia.Citavi
                                         continue;
                                     }
                                     break;
-                                case SQLiteErrorCode.NotADatabase:
+                                case SQLiteErrorCode.NotADb:
                                     SQLiteErrorCode = errorCode;
                                     ErrorMessage = Strings.CannotOpenCitaviProjectFile;
                                     break;

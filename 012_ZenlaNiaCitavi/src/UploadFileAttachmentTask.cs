@@ -7,6 +7,7 @@ using Azure.Storage.Blobs.Specialized;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure.Storage;
 using ZenlaNia.Pdf;
+using ZenlaNia.Drawing;
 using Document = ZenlaNia.Pdf.Document;
 
 namespace ZenlaNia.Citavi

@@ -395,7 +395,7 @@ namespace ZenlaNia.Citavi.Shell
 					try
 					{
 						var status = await ServiceManager.GetAsync<BackOfficeEntityStatus>("GetStatus", CancellationToken.None, $"id={manifest.Id}", true);
-						if (status != BackOfficeEntityStatus.Active && status != BackOfficeEntityStatus.NotCertified)
+						if (status != BackOfficeEntityStatus.Enabled && status != BackOfficeEntityStatus.NotCertified)
 						{
 							Telemetry.TrackTrace($"Skip Addon {addonId}: {status}");
 							continue;

@@ -345,7 +345,7 @@ namespace ZenlaNia.Citavi.Shell
                             }
                             else if (arxivIdEditor.Focused)
                             {
-                                ReferenceUtility.CompleteTitleData(Reference, this, DataExchange.ReferenceIdentifierType.ArxivId);
+                                ReferenceUtility.CompleteTitleData(Reference, this, DataExchange.ReferenceIdentifierType.Arxiv);
                             }
                             else
                             {

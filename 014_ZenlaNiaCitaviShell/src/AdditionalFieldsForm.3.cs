@@ -373,7 +373,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (translatorEditor.Focused) translatorEditor.Validate();
 			else translatorEditor.Focus();
-			ProjectShell.ShowPersonsDialog(this, Reference, PersonRole.Translators);
+			ProjectShell.ShowPersonsDialog(this, Reference, PersonRole.Translator);
 		}
 		private void ShowPageCountDialog()
 		{

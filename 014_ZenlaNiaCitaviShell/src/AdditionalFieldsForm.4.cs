@@ -544,7 +544,7 @@ namespace ZenlaNia.Citavi.Shell
         private void arxivIdLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // Fetches title data for the reference using its arXiv identifier.
-            ReferenceUtility.CompleteTitleData(Reference, this, ReferenceIdentifierType.ArxivId);
+            ReferenceUtility.CompleteTitleData(Reference, this, ReferenceIdentifierType.Arxiv);
         }
 
         /// <summary>

@@ -162,7 +162,7 @@ namespace ZenlaNia.Citavi.Shell
 		}
 		private void pubMedIdLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			ReferenceUtility.CompleteTitleData(Reference, this, DataExchange.ReferenceIdentifierType.PubMed);
+			ReferenceUtility.CompleteTitleData(Reference, this, DataExchange.ReferenceIdentifierType.PubMedId);
 		}
 
 		private void reference_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -483,11 +483,11 @@ namespace ZenlaNia.Citavi.Shell
 			textEditor.Validate();
 			if (sender == pubMedIdEditor)
 			{
-				ReferenceUtility.CompleteTitleData(Reference, this, DataExchange.ReferenceIdentifierType.PubMed);
+				ReferenceUtility.CompleteTitleData(Reference, this, DataExchange.ReferenceIdentifierType.PubMedId);
 			}
 			else if (sender == pmcIdEditor)
 			{
-				ReferenceUtility.CompleteTitleData(Reference, this, DataExchange.ReferenceIdentifierType.PMC);
+				ReferenceUtility.CompleteTitleData(Reference, this, DataExchange.ReferenceIdentifierType.PmcId);
 			}
 			else
 			{

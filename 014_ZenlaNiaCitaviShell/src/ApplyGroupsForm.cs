@@ -1346,7 +1346,7 @@ namespace ZenlaNia.Citavi.Shell
             // 
             // helpBox
             // 
-            helpBox.SetCitaviHelpProvider_HelpContext(helpBox, HelpContext.ApplyGroupsFormHelpBox);
+            helpBox.SetCitaviHelpProvider_HelpContext(helpBox, HelpContext.ApplyGroups);
             helpBox.Dock = DockStyle.Right;
             helpBox.Location = new Point(554, 0);
             helpBox.Margin = new Padding(0);
@@ -1362,7 +1362,7 @@ namespace ZenlaNia.Citavi.Shell
             Controls.Add(redrawPanel_Fill_Panel);
             MinimumSize = new Size(770, 500);
             Name = "ApplyGroupsForm";
-            StaticHelpContext = HelpContext.ApplyGroupsForm;
+            StaticHelpContext = HelpContext.ApplyGroups;
             Text = "Apply Groups";
             paddingPanel.ResumeLayout(false);
             contentPanel.ResumeLayout(false);

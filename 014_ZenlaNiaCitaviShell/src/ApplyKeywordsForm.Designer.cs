@@ -524,7 +524,7 @@ namespace ZenlaNia.Citavi.Shell
 			// 
 			// helpBox
 			// 
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.helpBox, global::ZenlaNia.Citavi.HelpContext.K_201_Reference_ApplyKeywordsForm_General);
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.helpBox, global::ZenlaNia.Citavi.HelpContext.ApplyKeywords);
 			this.helpBox.Dock = System.Windows.Forms.DockStyle.Right;
 			this.helpBox.Location = new global::System.Drawing.Point(554, 0);
 			this.helpBox.Margin = new global::System.Windows.Forms.Padding(0);

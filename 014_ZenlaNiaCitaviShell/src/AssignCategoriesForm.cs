@@ -910,7 +910,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 // For selection changes, only the Changed type refreshes the lists. Expanding and
                 // collapsing always refresh them.
-                case ProjectCategoriesChangeType.Selection:
+                case ProjectCategoriesChangeType.AllCategoriesCollectionChanged:
                     if (e.CollectionChangedEventArgs.ChangeType == CollectionChangeType.Changed)
                     {
                         ResetLastUsedCategories();
@@ -918,8 +918,8 @@ namespace ZenlaNia.Citavi.Shell
                     }
                     break;
 
-                case ProjectCategoriesChangeType.Expand:
-                case ProjectCategoriesChangeType.Collapse:
+                case ProjectCategoriesChangeType.CollectionInHierarchyChanged:
+                case ProjectCategoriesChangeType.CategoryRepositioned:
                     ResetLastUsedCategories();
                     RefreshPreviewText();
                     break;
@@ -1723,7 +1723,7 @@ namespace ZenlaNia.Citavi.Shell
             this.Controls.Add(this.helpBox);
             this.MinimumSize = new System.Drawing.Size(820, 500);
             this.Name = "AssignCategoriesForm";
-            this.StaticHelpContext = HelpContext.AssignCategoriesForm;
+            this.StaticHelpContext = HelpContext.AssignCategories;
             this.Text = "Kategorien";
             this.contentPanel.ResumeLayout(false);
             this.contentPanel.PerformLayout();

@@ -149,7 +149,7 @@ namespace ZenlaNia.Citavi.Shell
             // 
             // helpBox
             // 
-            helpBox.SetCitaviHelpProvider_HelpContext(helpBox, HelpContext.AssignTaskDialog);
+            helpBox.SetCitaviHelpProvider_HelpContext(helpBox, HelpContext.AssignTask);
             helpBox.Dock = DockStyle.Right;
             helpBox.Location = new System.Drawing.Point(359, 0);
             helpBox.Name = "helpBox";
@@ -268,7 +268,7 @@ namespace ZenlaNia.Citavi.Shell
             Name = "AssignTaskDialog";
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            StaticHelpContext = HelpContext.AssignTaskDialog;
+            StaticHelpContext = HelpContext.AssignTask;
             Text = "Aufgabe zuweisen";
             paddingPanel.ResumeLayout(false);
             contentPanel.ResumeLayout(false);

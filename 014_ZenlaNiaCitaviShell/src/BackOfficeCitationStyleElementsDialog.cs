@@ -59,7 +59,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		#region Members
 
-		readonly ServiceManager _serviceManager = new (ControllerType.CitationStyleElementController);
+		readonly ServiceManager _serviceManager = new (ControllerType.CitationStyleElement);
 
 		#endregion
 
@@ -71,7 +71,7 @@ namespace ZenlaNia.Citavi.Shell
 		List<CitationStyleElementInfo> Elements { get; set; }
 		IEnumerable<IUpdatableCitationStyleElement> Existing { get; set; }
 		string        LngFilter       { get; set; }
-		ServiceManager ServiceManager { get; } = new(ControllerType.CitationStyleElementController);
+		ServiceManager ServiceManager { get; } = new(ControllerType.CitationStyleElement);
 		CultureInfo    UICulture      { get { return ZenlaNia.Environment.DesignTime ? CultureInfo.GetCultureInfo("en") : Program.Engine is not null ? Program.Engine.Settings.General.UICulture.TwoLetterISOLanguageName.Equals("de", StringComparison.OrdinalIgnoreCase) ? CultureInfo.GetCultureInfo("de") : CultureInfo.GetCultureInfo("en") : CultureInfo.GetCultureInfo("en"); } }
 		public List<IUpdatableCitationStyleElement> Selected { get; } = new();
         CitationStyleElementType     Type { get; set; }

@@ -136,7 +136,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (Tasks.Contains(task)) return;
 
-			Name = task.LongName ?? task.ShortName ?? Name ?? Type.Name;
+			Name = task.ShortName ?? Name ?? task.LongName ?? Type.Name;
 			EventHandler<PercentageAndTextProgressInfo> handler = (sender, info) => OnProgressChanged(task, info);
 			_progressHandlers[task] = handler;
 			task.Progress.ProgressChanged += handler;

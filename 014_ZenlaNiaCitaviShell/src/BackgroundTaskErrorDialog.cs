@@ -252,7 +252,7 @@ namespace ZenlaNia.Citavi.Shell
 			switch (this.SelectedBackgroundTask.ErrorInfo.ErrorCode)
 			{
 				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.ProjectSaveFaulted:
-				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.ApiCallFailed:
+				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.WebApiCallFaulted:
 				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.CopyOrMoveAttachmentFailed:
 					// Only the inner exception of the task's faulted Task is inspected.
 					switch (this.SelectedBackgroundTask.Task.Exception.InnerException)
@@ -431,7 +431,7 @@ namespace ZenlaNia.Citavi.Shell
 			// This is a snapshot of the tasks already in error when the dialog opens. Tasks that
 			// fail later are added through BackgroundTaskCleanupCompleted rather than by
 			// re-filtering.
-			this._sourceCollection = new NotificationCollection<BackgroundTask>(CitaviEngine.BackgroundTasks.Where(i => i.Status == BackgroundTaskStatus.Error));
+			this._sourceCollection = new NotificationCollection<BackgroundTask>(CitaviEngine.BackgroundTasks.Where(i => i.Status == BackgroundTaskStatus.Faulted));
 			CitaviEngine.BackgroundTasks.BackgroundTaskCleanupCompleted += this.BackgroundTasksBackgroundTaskCleanupCompleted;
 			CitaviEngine.BackgroundTasks.CollectionChanged += this.BackgroundTasksCollectionChanged;
 			CitaviEngine.BackgroundTasks.BackgroundTaskRestarted += this.BackgroundTasksBackgroundTaskRestarted;
@@ -443,7 +443,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Only tasks that finished in the error state are added, and the Contains check
 			// prevents a task that is already listed from getting a second grid row.
-			if (e.BackgroundTask.Status == BackgroundTaskStatus.Error && !this._sourceCollection.Contains(e.BackgroundTask))
+			if (e.BackgroundTask.Status == BackgroundTaskStatus.Faulted && !this._sourceCollection.Contains(e.BackgroundTask))
 			{
 				this._sourceCollection.Add(e.BackgroundTask);
 			}
@@ -497,12 +497,12 @@ namespace ZenlaNia.Citavi.Shell
 			switch (this.SelectedBackgroundTask.ErrorInfo.ErrorCode)
 			{
 				//Download errors.
-				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.FileNotFoundOnDisk:
+				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.AttachmentNotFound:
 				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.DownloadAttachmentFailed:
 					this.ActiveDetailsTab = ActiveDetailsTabKey.AttachmentError;
 					break;
 				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.ProjectSaveFaulted:
-				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.ApiCallFailed:
+				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.WebApiCallFaulted:
 				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.DeleteAttachmentFailed:
 				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.AttachDownloadInfoFailed:
 				case BackgroundTaskErrorInfo.BackgroundTaskErrorCode.RemoveDownloadInfoFailed:

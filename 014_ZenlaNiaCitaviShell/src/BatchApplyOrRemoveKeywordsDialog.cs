@@ -88,7 +88,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				allKeywordsGrid.DataSource = new BindingCollection<Keyword>(notificationCollection);
 				toolbarsManager.Visible = false;
-				helpBox.ShowHelp(HelpContext.BatchApplyKeywordsRemove);
+				helpBox.ShowHelp(HelpContext.BatchRemoveKeywords);
 			}
 			else
 			{
@@ -100,7 +100,7 @@ namespace ZenlaNia.Citavi.Shell
 				}
 
 				allKeywordsGrid.DataSource = new BindingCollection<Keyword>(Project.Keywords);
-				helpBox.ShowHelp(HelpContext.BatchApplyKeywordsApply);
+				helpBox.ShowHelp(HelpContext.BatchApplyKeywords);
 			}
 		}
 

@@ -88,7 +88,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				Cursor = Cursors.WaitCursor;
 				// Only references whose key is still empty get one; existing keys stay unchanged.
-				Project.BibTeXKeyAssistant.GenerateAll(CreateKeyType.MissingKeys, false);
+				Project.BibTeXKeyAssistant.GenerateAll(CreateKeyType.Complete, false);
 				MainForm.RefreshReferenceNavigationGridForProject(Project);
 			}
 			finally
@@ -106,7 +106,7 @@ namespace ZenlaNia.Citavi.Shell
 				Cursor = Cursors.WaitCursor;
 				// Overwrites the keys of all references in the project, including ones already
 				// set.
-				Project.BibTeXKeyAssistant.GenerateAll(CreateKeyType.OverwriteAll, false);
+				Project.BibTeXKeyAssistant.GenerateAll(CreateKeyType.Overwrite, false);
 				MainForm.RefreshReferenceNavigationGridForProject(Project);
 			}
 			finally

@@ -126,7 +126,7 @@ namespace ZenlaNia.Citavi.Shell
 						bibliographyGrouping.EmptyReferencesSettings = null;
 						break;
 					default:
-						bibliographyGrouping.CaptionType = BibliographyGroupingCaptionType.Entity;
+						bibliographyGrouping.CaptionType = BibliographyGroupingCaptionType.Auto;
 						bibliographyGrouping.Caption = string.Empty;
 						bibliographyGrouping.Suppress = false;
 						break;
@@ -428,7 +428,7 @@ namespace ZenlaNia.Citavi.Shell
 					switch ((Int32)groupingTypeSavedSearchesCaptionTypeEditor.SelectedItem)
 					{
 						case 0:
-							bibliographyGrouping.CaptionType = BibliographyGroupingCaptionType.Entity;
+							bibliographyGrouping.CaptionType = BibliographyGroupingCaptionType.Auto;
 							break;
 						case 1:
 							bibliographyGrouping.CaptionType = BibliographyGroupingCaptionType.Manual;
@@ -452,7 +452,7 @@ namespace ZenlaNia.Citavi.Shell
 					switch ((Int32)emptyReferencesCaptionTypeEditor.SelectedItem)
 					{
 						case 0:
-							bibliographyGrouping.EmptyReferencesSettings.CaptionType = BibliographyGroupingCaptionType.Entity;
+							bibliographyGrouping.EmptyReferencesSettings.CaptionType = BibliographyGroupingCaptionType.Auto;
 							break;
 						case 1:
 							bibliographyGrouping.EmptyReferencesSettings.CaptionType = BibliographyGroupingCaptionType.Manual;
@@ -469,7 +469,7 @@ namespace ZenlaNia.Citavi.Shell
 					switch ((Int32)singleCaptionTypeEditor.SelectedItem)
 					{
 						case 0:
-							bibliographyGrouping.CaptionType = BibliographyGroupingCaptionType.Entity;
+							bibliographyGrouping.CaptionType = BibliographyGroupingCaptionType.Auto;
 							break;
 						case 1:
 							bibliographyGrouping.CaptionType = BibliographyGroupingCaptionType.Manual;
@@ -704,7 +704,7 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 				case BibliographyGroupingType.SavedSearches:
 					groupingTypeSavedSearchesSingleEditor.Text = bibliographyGrouping.FilterValue;
-					groupingTypeSavedSearchesCaptionTypeEditor.SelectedItem = bibliographyGrouping.CaptionType == BibliographyGroupingCaptionType.Entity ? 0 : string.IsNullOrEmpty(bibliographyGrouping.Caption) ? 1 : 2;
+					groupingTypeSavedSearchesCaptionTypeEditor.SelectedItem = bibliographyGrouping.CaptionType == BibliographyGroupingCaptionType.Auto ? 0 : string.IsNullOrEmpty(bibliographyGrouping.Caption) ? 1 : 2;
 					groupingTypeSavedSearchesManualCaptionEditor.Visible = (Int32)groupingTypeSavedSearchesCaptionTypeEditor.SelectedItem == 2;
 					groupingTypeSavedSearchesManualCaptionEditor.Text = bibliographyGrouping.CaptionType == BibliographyGroupingCaptionType.Manual && !string.IsNullOrEmpty(bibliographyGrouping.Caption) ? bibliographyGrouping.Caption : string.Empty;
 					groupingTypeSavedSearchesSuppressCheckBox.Checked = bibliographyGrouping.Suppress;
@@ -713,11 +713,11 @@ namespace ZenlaNia.Citavi.Shell
 					sortDirectionEditor.SelectedItem = bibliographyGrouping.SortDirection;
 					emptyReferencesSuppressCheckBox.Checked = bibliographyGrouping.EmptyReferencesSettings.Suppress;
 					emptyReferencesPositionEditor.SelectedItem = bibliographyGrouping.EmptyReferencesSettings.Position;
-					emptyReferencesCaptionTypeEditor.SelectedItem = bibliographyGrouping.EmptyReferencesSettings.CaptionType == BibliographyGroupingCaptionType.Entity ? 0 : string.IsNullOrEmpty(bibliographyGrouping.EmptyReferencesSettings.Caption) ? 1 : 2;
+					emptyReferencesCaptionTypeEditor.SelectedItem = bibliographyGrouping.EmptyReferencesSettings.CaptionType == BibliographyGroupingCaptionType.Auto ? 0 : string.IsNullOrEmpty(bibliographyGrouping.EmptyReferencesSettings.Caption) ? 1 : 2;
 					emptyReferencesManualCaptionEditor.Visible = (Int32)emptyReferencesCaptionTypeEditor.SelectedItem == 2;
 					emptyReferencesManualCaptionEditor.Text = bibliographyGrouping.EmptyReferencesSettings.CaptionType == BibliographyGroupingCaptionType.Manual && !string.IsNullOrEmpty(bibliographyGrouping.EmptyReferencesSettings.Caption) ? bibliographyGrouping.EmptyReferencesSettings.Caption : string.Empty;
 					singleSuppressCheckBox.Checked = bibliographyGrouping.Suppress;
-					singleCaptionTypeEditor.SelectedItem = bibliographyGrouping.CaptionType == BibliographyGroupingCaptionType.Entity ? 0 : string.IsNullOrEmpty(bibliographyGrouping.Caption) ? 1 : 2;
+					singleCaptionTypeEditor.SelectedItem = bibliographyGrouping.CaptionType == BibliographyGroupingCaptionType.Auto ? 0 : string.IsNullOrEmpty(bibliographyGrouping.Caption) ? 1 : 2;
 					singleManualCaptionEditor.Visible = (Int32)singleCaptionTypeEditor.SelectedItem == 2;
 					singleManualCaptionEditor.Text = bibliographyGrouping.CaptionType == BibliographyGroupingCaptionType.Manual && !string.IsNullOrEmpty(bibliographyGrouping.Caption) ? bibliographyGrouping.Caption : string.Empty;
 					allRadioButton.Checked = bibliographyGrouping.GroupingMode == BibliographyGroupingMode.All;
@@ -791,7 +791,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				switch (bibliographyGrouping.EmptyReferencesSettings.CaptionType)
 				{
-					case BibliographyGroupingCaptionType.Entity:
+					case BibliographyGroupingCaptionType.Auto:
 
 						autoText += "\"" + EmptyReferencesSettings.GetAutoText(bibliographyGrouping.GroupingType) + "\"";
 						break;
@@ -894,7 +894,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			if (value == 2) emptyReferencesManualCaptionEditor.Focus();
 
-			_dict[SelectedCriterionControl.GroupingType].EmptyReferencesSettings.CaptionType = value == 0 ? BibliographyGroupingCaptionType.Entity : BibliographyGroupingCaptionType.Manual;
+			_dict[SelectedCriterionControl.GroupingType].EmptyReferencesSettings.CaptionType = value == 0 ? BibliographyGroupingCaptionType.Auto : BibliographyGroupingCaptionType.Manual;
 
 			UpdateEmptyReferencesLabels();
 		}

@@ -208,7 +208,7 @@ namespace ZenlaNia.Citavi.Shell
 			// section that can have empty references. These editors get 17 extra pixels, 44
 			// instead of 27 at 100 %. parent is only dereferenced when it is a section, because
 			// the OR short-circuits for ungrouped editors.
-			if (!(!isUngroupedReferencesEditor && parent.GroupingMode != BibliographyGroupingMode.NoDuplicates) || parent.CanHaveEmptyReferences)
+			if (!(!isUngroupedReferencesEditor && parent.GroupingMode != BibliographyGroupingMode.Single) || parent.CanHaveEmptyReferences)
 			{
 				height += Control2.ScaleY(17);
 			}
@@ -261,14 +261,14 @@ namespace ZenlaNia.Citavi.Shell
 
 				if (grouping.HasGroupings)
 				{
-					if (grouping.CanHaveUngroupedReferences && grouping.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Beginning)
+					if (grouping.CanHaveUngroupedReferences && grouping.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Top)
 					{
 						AddGroupingEditor(grouping, level + 1, ref y, true);
 					}
 
 					AddGroupings(grouping.Groupings, level + 1, ref y);
 
-					if (grouping.CanHaveUngroupedReferences && grouping.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.End)
+					if (grouping.CanHaveUngroupedReferences && grouping.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Bottom)
 					{
 						AddGroupingEditor(grouping, level + 1, ref y, true);
 					}
@@ -334,14 +334,14 @@ namespace ZenlaNia.Citavi.Shell
 
 						// The set's own ungrouped references appear at top level, before or after
 						// all sections.
-						if (ActiveGroupingSet.CanHaveUngroupedReferences && ActiveGroupingSet.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Beginning)
+						if (ActiveGroupingSet.CanHaveUngroupedReferences && ActiveGroupingSet.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Top)
 						{
 							AddGroupingEditor(ActiveGroupingSet, 0, ref y, true);
 						}
 
 						AddGroupings(ActiveGroupingSet.Groupings, 0, ref y);
 
-						if (ActiveGroupingSet.CanHaveUngroupedReferences && ActiveGroupingSet.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.End)
+						if (ActiveGroupingSet.CanHaveUngroupedReferences && ActiveGroupingSet.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Bottom)
 						{
 							AddGroupingEditor(ActiveGroupingSet, 0, ref y, true);
 						}
@@ -430,8 +430,8 @@ namespace ZenlaNia.Citavi.Shell
 						groupingSetToolbarsManager.Tools["DemoteGrouping"].SharedProps.Enabled = false;
 						// The ungrouped-references entry only switches between the beginning and
 						// the end, so only the move toward the other end is enabled.
-						groupingSetToolbarsManager.Tools["MoveGroupingDown"].SharedProps.Enabled = SelectedGroupingEditor.GroupingsParent.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Beginning;
-						groupingSetToolbarsManager.Tools["MoveGroupingUp"].SharedProps.Enabled = SelectedGroupingEditor.GroupingsParent.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.End;
+						groupingSetToolbarsManager.Tools["MoveGroupingDown"].SharedProps.Enabled = SelectedGroupingEditor.GroupingsParent.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Top;
+						groupingSetToolbarsManager.Tools["MoveGroupingUp"].SharedProps.Enabled = SelectedGroupingEditor.GroupingsParent.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Bottom;
 						groupingSetToolbarsManager.Tools["PromoteGrouping"].SharedProps.Enabled = false;
 					}
 					else
@@ -793,7 +793,7 @@ namespace ZenlaNia.Citavi.Shell
 						if (SelectedGroupingEditor.IsUngroupedReferencesEditor)
 						{
 							IBibliographyGroupingsParent parent = SelectedGroupingEditor.GroupingsParent;
-							parent.UngroupedReferencesSettings.Position = UngroupedReferencesPosition.End;
+							parent.UngroupedReferencesSettings.Position = UngroupedReferencesPosition.Bottom;
 							ResetGroupingsPanel();
 							SelectedGroupingEditor = groupingSetPanel.Controls.OfType<BibliographyGroupingEditor>().Where(editor => editor.GroupingsParent == parent && editor.IsUngroupedReferencesEditor).FirstOrDefault();
 						}
@@ -817,7 +817,7 @@ namespace ZenlaNia.Citavi.Shell
 						if (SelectedGroupingEditor.IsUngroupedReferencesEditor)
 						{
 							IBibliographyGroupingsParent parent = SelectedGroupingEditor.GroupingsParent;
-							parent.UngroupedReferencesSettings.Position = UngroupedReferencesPosition.Beginning;
+							parent.UngroupedReferencesSettings.Position = UngroupedReferencesPosition.Top;
 							ResetGroupingsPanel();
 							SelectedGroupingEditor = groupingSetPanel.Controls.OfType<BibliographyGroupingEditor>().Where(editor => editor.GroupingsParent == parent && editor.IsUngroupedReferencesEditor).FirstOrDefault();
 						}

@@ -349,7 +349,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             var formSettingsProvider = new CitaviSettingsProvider(Program.Engine, CitaviSettingsType.UI);
             var formSettings = new ZenlaNia.Controls.FormSettings(formSettingsProvider);
-            await formSettings.LoadAsync(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.AppEventsSettings));
+            await formSettings.LoadAsync(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UserSettings));
             ZenlaNia.Controls.FormBase.FormSettings = formSettings;
         });
 

@@ -116,7 +116,7 @@ namespace ZenlaNia.Citavi.Shell
 					return;
 				}
 
-				if (message.ContactKey == CitaviAccount.ContactKey && message.Origin == ChatMessage.ChatMessageOrigin.SendErrorConnectivity)
+				if (message.ContactKey == CitaviAccount.ContactKey && message.Origin == ChatMessage.ChatMessageOrigin.SentFailed)
 				{
 					// User send the message when was not connected and could establish the connection
 					// Update gui
@@ -208,9 +208,9 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// Going offline marks every pending sent message as failed. For the current user's
 				// messages, AddMessage then only swaps the status image.
-				foreach (var sendMessage in Project.DesktopProjectConfiguration.CloudProjectInfo.ChatMessages.Where(i => i.Origin == ChatMessage.ChatMessageOrigin.Send))
+				foreach (var sendMessage in Project.DesktopProjectConfiguration.CloudProjectInfo.ChatMessages.Where(i => i.Origin == ChatMessage.ChatMessageOrigin.Sent))
 				{
-					sendMessage.Origin = ChatMessage.ChatMessageOrigin.SendErrorConnectivity;
+					sendMessage.Origin = ChatMessage.ChatMessageOrigin.SentFailed;
 					AddMessage(sendMessage);
 				}
 			}

@@ -292,7 +292,7 @@ namespace ZenlaNia.Citavi.Shell
             }
             else
             {
-                _reference.CitationKeyUpdateType = UpdateType.Auto;
+                _reference.CitationKeyUpdateType = UpdateType.Automatic;
                 _reference.CitationKey = autoEditor.Text;
             }
         }
@@ -300,7 +300,7 @@ namespace ZenlaNia.Citavi.Shell
         void updateAllButton_Click(object sender, EventArgs e)
         {
             var updateAll = false;
-            var createKeyType = CreateKeyType.Keep;
+            var createKeyType = CreateKeyType.None;
 
             using (var dialog = new CreateCitationKeyDialog(this)) {
                 dialog.ColorScheme = ColorScheme;
@@ -309,7 +309,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
             }
 
-            if (createKeyType != CreateKeyType.Keep) {
+            if (createKeyType != CreateKeyType.None) {
                 Project.CitationKeyAssistant.GenerateAll(createKeyType);
                 MainForm.RefreshReferenceNavigationGridForProject(Project);
                 updateAll = true;
@@ -338,7 +338,7 @@ namespace ZenlaNia.Citavi.Shell
             autoEditor.Text = Project.CitationKeyAssistant.GenerateKey(_reference);
             manualEditor.Text = _reference.CitationKey;
 
-            if (_reference.CitationKeyUpdateType == UpdateType.Auto)
+            if (_reference.CitationKeyUpdateType == UpdateType.Automatic)
             {
                 autoRadioButton.Checked = true;
             }

@@ -39,7 +39,7 @@ namespace ZenlaNia.Citavi.Shell
 			countLabel.Text = string.Format(Strings.AvailableOnlineLibraries, string.Empty);
 			ShowCountOnlineCitationStylesWaitState(true);
 
-			helpBox.ShowHelp(HelpContext.CitationStyleFavoriteDialog_Hints);
+			helpBox.ShowHelp(HelpContext.CitationStyleFavoriteDialog);
 
 			#region Simple Search tab
 
@@ -89,7 +89,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// Ignore the Undefined value since we want to list is as the first item with "All" as his
 				// text and use null instead of ConcentrationArea.Undefined as his value.
-				if (concentrationArea == ConcentrationArea.Undefined || concentrationArea == ConcentrationArea.BusinessAndEconomics)
+				if (concentrationArea == ConcentrationArea.None || concentrationArea == ConcentrationArea.Economics)
 				{ }
 				else
 					listItems.Add(concentrationArea, concentrationArea.GetEnumName(languageOs));
@@ -98,14 +98,14 @@ namespace ZenlaNia.Citavi.Shell
 			// The top entry pairs the Undefined value with the display name of
 			// BusinessAndEconomics, so that name is the "all areas" text. It is inserted after
 			// Sort so it stays first no matter how it would sort.
-			listItems.Insert(0, new ComboBoxHelper(ConcentrationArea.Undefined, ConcentrationArea.BusinessAndEconomics.GetEnumName(languageOs))); // Add an entry at the top of the list
+			listItems.Insert(0, new ComboBoxHelper(ConcentrationArea.None, ConcentrationArea.Economics.GetEnumName(languageOs))); // Add an entry at the top of the list
 			simpleConcentrationAreaEditor.ListItems = listItems;
 			// Undefined is the "no filter" value: SimpleSearchQueryCitationStyleAsync leaves the
 			// query's ConcentrationArea unset when this item is selected.
-			simpleConcentrationAreaEditor.SelectedItem = ConcentrationArea.Undefined;
+			simpleConcentrationAreaEditor.SelectedItem = ConcentrationArea.None;
 
 			// Reset the value of the combo box. Do not remove it, it is necessary to set the displaytext "All".
-			simpleConcentrationAreaEditor.SelectedItem = ConcentrationArea.Undefined;
+			simpleConcentrationAreaEditor.SelectedItem = ConcentrationArea.None;
 
 			// ShortNumber is passed as an argument to SetListItemsFromEnum, unlike the advanced
 			// editors below.
@@ -412,7 +412,7 @@ namespace ZenlaNia.Citavi.Shell
 					simpleQuery.Name = SimpleSearchEnteredFreeTextCriteria;
 				}
 
-				if (SimpleSearchSelectedConcentrationArea != ConcentrationArea.Undefined)
+				if (SimpleSearchSelectedConcentrationArea != ConcentrationArea.None)
 				{
 					simpleQuery.ConcentrationArea = SimpleSearchSelectedConcentrationArea;
 				}

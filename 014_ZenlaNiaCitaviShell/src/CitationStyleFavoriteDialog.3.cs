@@ -209,13 +209,13 @@ namespace ZenlaNia.Citavi.Shell
                     switch (AdvancedSearchSelectedFullReferenceAuthorsLastNameFontStyle)
                     {
                         case StyleFinderFullReferenceAuthorsLastNameFontStyle.Neutral:
-                            advancedQuery.BibliographyBookAuthorsLastNameFontStyle.Add(StyleFinderBasicFontStyle.None);
+                            advancedQuery.BibliographyBookAuthorsLastNameFontStyle.Add(StyleFinderBasicFontStyle.Neutral);
                             break;
                         case StyleFinderFullReferenceAuthorsLastNameFontStyle.Bold:
-                            advancedQuery.BibliographyBookAuthorsLastNameFontStyle.Add(StyleFinderBasicFontStyle.BoldBoth);
+                            advancedQuery.BibliographyBookAuthorsLastNameFontStyle.Add(StyleFinderBasicFontStyle.Bold);
                             break;
                         case StyleFinderFullReferenceAuthorsLastNameFontStyle.Italics:
-                            advancedQuery.BibliographyBookAuthorsLastNameFontStyle.Add(StyleFinderBasicFontStyle.ItalicsBoth);
+                            advancedQuery.BibliographyBookAuthorsLastNameFontStyle.Add(StyleFinderBasicFontStyle.Italics);
                             break;
                         case StyleFinderFullReferenceAuthorsLastNameFontStyle.SmallCaps:
                             // The SmallCaps choice is queried as AllCaps, not as the SmallCaps
@@ -232,19 +232,19 @@ namespace ZenlaNia.Citavi.Shell
                     switch (AdvancedSearchSelectedFullReferenceAuthorsFirstNameFormat)
                     {
                         case StyleFinderFullReferenceAuthorsFirstNameFormat.Full:
-                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.FirstNamesFull);
+                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.Full);
                             break;
                         case StyleFinderFullReferenceAuthorsFirstNameFormat.Abbreviated:
-                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.FirstNameAbbreviatedWithPeriod);
+                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.Abbreviated);
                             break;
                         case StyleFinderFullReferenceAuthorsFirstNameFormat.AbbreviatedNoPeriod:
-                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.FirstNameAbbreviatedWithoutPeriod);
+                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.AbbreviatedNoPeriod);
                             break;
                         case StyleFinderFullReferenceAuthorsFirstNameFormat.AbbreviatedCompact:
-                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.FirstNameAbbreviatedCompact);
+                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.AbbreviatedCompact);
                             break;
                         case StyleFinderFullReferenceAuthorsFirstNameFormat.Compact:
-                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.FirstNamesCompact);
+                            advancedQuery.BibliographyBookAuthorsFirstNameFormat.Add(StyleFinderPersonFirstNameFormat.Compact);
                             break;
                     }
 
@@ -258,19 +258,19 @@ namespace ZenlaNia.Citavi.Shell
                         // Each book-title case sets both the font style and the quotation-mark
                         // flag. A title style alone does not pin down whether quotes are used.
                         case StyleFinderFullReferenceBookTitleFormat.Neutral:
-                            advancedQuery.BibliographyBookTitleFontStyle.Add(StyleFinderBasicFontStyle.None);
+                            advancedQuery.BibliographyBookTitleFontStyle.Add(StyleFinderBasicFontStyle.Neutral);
                             advancedQuery.BibliographyBookTitleUsesQuotationMarks = StyleFinderStyleUsesProperty.No;
                             break;
                         case StyleFinderFullReferenceBookTitleFormat.NeutralInQuotationMarks:
-                            advancedQuery.BibliographyBookTitleFontStyle.Add(StyleFinderBasicFontStyle.None);
+                            advancedQuery.BibliographyBookTitleFontStyle.Add(StyleFinderBasicFontStyle.Neutral);
                             advancedQuery.BibliographyBookTitleUsesQuotationMarks = StyleFinderStyleUsesProperty.Yes;
                             break;
                         case StyleFinderFullReferenceBookTitleFormat.Italics:
-                            advancedQuery.BibliographyBookTitleFontStyle.Add(StyleFinderBasicFontStyle.ItalicsBoth);
+                            advancedQuery.BibliographyBookTitleFontStyle.Add(StyleFinderBasicFontStyle.Italics);
                             advancedQuery.BibliographyBookTitleUsesQuotationMarks = StyleFinderStyleUsesProperty.No;
                             break;
                         case StyleFinderFullReferenceBookTitleFormat.ItalicsInQuotationMarks:
-                            advancedQuery.BibliographyBookTitleFontStyle.Add(StyleFinderBasicFontStyle.ItalicsBoth);
+                            advancedQuery.BibliographyBookTitleFontStyle.Add(StyleFinderBasicFontStyle.Italics);
                             advancedQuery.BibliographyBookTitleUsesQuotationMarks = StyleFinderStyleUsesProperty.Yes;
                             break;
                     }
@@ -320,19 +320,19 @@ namespace ZenlaNia.Citavi.Shell
                     switch (AdvancedSearchSelectedFullReferenceJournalArticleTitleFormat)
                     {
                         case StyleFinderFullReferenceJournalArticleTitleFormat.Neutral:
-                            advancedQuery.BibliographyJournalArticleTitleFontStyle.Add(StyleFinderBasicFontStyle.None);
+                            advancedQuery.BibliographyJournalArticleTitleFontStyle.Add(StyleFinderBasicFontStyle.Neutral);
                             advancedQuery.BibliographyJournalArticleTitleUsesQuotationMarks = StyleFinderStyleUsesProperty.No;
                             break;
                         case StyleFinderFullReferenceJournalArticleTitleFormat.NeutralInQuotationMarks:
-                            advancedQuery.BibliographyJournalArticleTitleFontStyle.Add(StyleFinderBasicFontStyle.None);
+                            advancedQuery.BibliographyJournalArticleTitleFontStyle.Add(StyleFinderBasicFontStyle.Neutral);
                             advancedQuery.BibliographyJournalArticleTitleUsesQuotationMarks = StyleFinderStyleUsesProperty.Yes;
                             break;
                         case StyleFinderFullReferenceJournalArticleTitleFormat.Italics:
-                            advancedQuery.BibliographyJournalArticleTitleFontStyle.Add(StyleFinderBasicFontStyle.ItalicsBoth);
+                            advancedQuery.BibliographyJournalArticleTitleFontStyle.Add(StyleFinderBasicFontStyle.Italics);
                             advancedQuery.BibliographyJournalArticleTitleUsesQuotationMarks = StyleFinderStyleUsesProperty.No;
                             break;
                         case StyleFinderFullReferenceJournalArticleTitleFormat.ItalicsInQuotationMarks:
-                            advancedQuery.BibliographyJournalArticleTitleFontStyle.Add(StyleFinderBasicFontStyle.ItalicsBoth);
+                            advancedQuery.BibliographyJournalArticleTitleFontStyle.Add(StyleFinderBasicFontStyle.Italics);
                             advancedQuery.BibliographyJournalArticleTitleUsesQuotationMarks = StyleFinderStyleUsesProperty.Yes;
                             break;
                     }
@@ -348,25 +348,25 @@ namespace ZenlaNia.Citavi.Shell
                             // The non-italic name formats accept neutral, bold, all caps and small
                             // caps. Only the italic formats ask for italics.
                             advancedQuery.BibliographyJournalArticlePeriodicalNameUsesAbbreviation = StyleFinderStyleUsesProperty.No;
-                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.None);
-                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.BoldBoth);
+                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.Neutral);
+                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.Bold);
                             advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.AllCaps);
                             advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.SmallCaps);
                             break;
                         case StyleFinderFullReferenceJournalArticleJournalNameFormat.FullNameItalics:
                             advancedQuery.BibliographyJournalArticlePeriodicalNameUsesAbbreviation = StyleFinderStyleUsesProperty.No;
-                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.ItalicsBoth);
+                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.Italics);
                             break;
                         case StyleFinderFullReferenceJournalArticleJournalNameFormat.AbbreviatedName:
                             advancedQuery.BibliographyJournalArticlePeriodicalNameUsesAbbreviation = StyleFinderStyleUsesProperty.Yes;
-                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.None);
-                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.BoldBoth);
+                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.Neutral);
+                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.Bold);
                             advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.AllCaps);
                             advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.SmallCaps);
                             break;
                         case StyleFinderFullReferenceJournalArticleJournalNameFormat.AbbreviatedNameItalics:
                             advancedQuery.BibliographyJournalArticlePeriodicalNameUsesAbbreviation = StyleFinderStyleUsesProperty.Yes;
-                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.ItalicsBoth);
+                            advancedQuery.BibliographyJournalArticlePeriodicalNameFontStyle.Add(StyleFinderBasicFontStyle.Italics);
                             break;
                     }
 

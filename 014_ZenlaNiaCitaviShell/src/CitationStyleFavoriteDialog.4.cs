@@ -145,7 +145,7 @@ namespace ZenlaNia.Citavi.Shell
                     simpleSearchResultsTitleLabel.Text = ControlTexts.CitationStyleFavoriteDialog_resultsTitleLabel;
                     simpleSearchMessageLabel.Visible = true;
                     simpleSearchMessageLabel.BringToFront();
-                    helpBox.ShowHelp(HelpContext.CitationStyleFavoriteDialog_noResults);
+                    helpBox.ShowHelp(HelpContext.CitationStyleFavoriteDialog);
                     simpleSearchCitationStylePreviewControl.Reset();
                     simpleSearchPreviewTitleLabel.Text = ControlTexts.CitationStyleFavoriteDialog_previewTitleLabel;
                 }
@@ -207,7 +207,7 @@ namespace ZenlaNia.Citavi.Shell
                     advancedSearchResultsTitleLabel.Text = ControlTexts.CitationStyleFavoriteDialog_resultsTitleLabel;
                     advancedSearchMessageLabel.Visible = true;
                     advancedSearchMessageLabel.BringToFront();
-                    helpBox.ShowHelp(HelpContext.CitationStyleFavoriteDialog_noResults);
+                    helpBox.ShowHelp(HelpContext.CitationStyleFavoriteDialog);
                     advancedSearchCitationStylePreviewControl.Reset();
                     advancedSearchPreviewTitleLabel.Text = ControlTexts.CitationStyleFavoriteDialog_previewTitleLabel;
                 }

@@ -34,7 +34,7 @@ namespace ZenlaNia.Citavi.Shell
             // counterpart's property. With a null trigger, nothing is suppressed.
             if (itemType == typeof(KnowledgeItem))
             {
-                if (firstRecordTriggerType != null && (KnowledgeItemPropertyId)firstRecordTriggerType == KnowledgeItemPropertyId.RelatedReference)
+                if (firstRecordTriggerType != null && (KnowledgeItemPropertyId)firstRecordTriggerType == KnowledgeItemPropertyId.Reference)
                 {
                     _suppressTypes.Add(typeof(KnowledgeItem), new List<Type>() { typeof(Reference) });
                 }

@@ -47,7 +47,7 @@ namespace ZenlaNia.Citavi.Shell
 
 						if (word == null)
 						{
-							TextFormat textFormat = format == "Rich Text Format" ? TextFormat.Rtf : TextFormat.Plain;
+							TextFormat textFormat = format == "Rich Text Format" ? TextFormat.Rtf : TextFormat.Text;
 							return _composer.Compose(textFormat);
 						}
 

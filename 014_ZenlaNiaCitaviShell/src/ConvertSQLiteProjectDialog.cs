@@ -145,7 +145,7 @@ namespace ZenlaNia.Citavi.Shell
             }
             // The local folder starts at the configured default; the label keeps its localized
             // "default" text and the tooltip shows the real path.
-            FolderPath = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.SQLite);
+            FolderPath = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
             sqliteProjectNameTextEditor.Text = _oldProjectFileName;
             cloudProjectNameTextEditor.Text = _oldProjectFileName;
             // The cloud entry is added first when the account is allowed, so dictionary order
@@ -277,7 +277,7 @@ namespace ZenlaNia.Citavi.Shell
         /// </summary>
         private void sqlliteProjectFolderLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var defaultFolder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.SQLite);
+            var defaultFolder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
             using (var dialog = new CommonOpenFileDialog())
             {
                 dialog.IsFolderPicker = true;

@@ -577,13 +577,13 @@ namespace ZenlaNia.Citavi.Shell
 
 						// no selection
 						if (referenceSelection == ReferenceSelection.Selected && referenceSelectionSupporter.IsAllSelected)
-							referenceSelection = ReferenceSelection.Filtered;
-						if (referenceSelection == ReferenceSelection.Filtered && !referenceSelectionSupporter.HasFilter)
+							referenceSelection = ReferenceSelection.Filter;
+						if (referenceSelection == ReferenceSelection.Filter && !referenceSelectionSupporter.HasFilter)
 							referenceSelection = ReferenceSelection.All;
 
 						switch (referenceSelection)
 						{
-							case ReferenceSelection.Filtered:
+							case ReferenceSelection.Filter:
 								references = referenceSelectionSupporter.GetFilteredReferences();
 								break;
 							case ReferenceSelection.Selected:
@@ -683,7 +683,7 @@ namespace ZenlaNia.Citavi.Shell
 					var addedReferences = TargetProjectShell.Project.References.AddRange(clones).ToList();
 					TargetProjectShell.Project.EntityLinks.AddRange(clonesWithResult.Item2);
 
-					ImportGroup importGroup = new ImportGroup(TargetProjectShell.Project, ImportGroupType.CreatedByCitaviAndPartOfReferenceWorkflow);
+					ImportGroup importGroup = new ImportGroup(TargetProjectShell.Project, ImportGroupType.Custom);
 					importGroup.References.AddRange(addedReferences);
 					TargetProjectShell.Project.ImportGroups.Add(importGroup);
 
@@ -731,7 +731,7 @@ namespace ZenlaNia.Citavi.Shell
 								if (Project.ProjectType == ProjectType.DesktopCloud &&
 									TargetProjectShell.Project.ProjectType == ProjectType.DesktopCloud)
 								{
-									while (linkedResources.Any(i => i.LinkedResourceStatus == LinkedResourceStatus.InConflict))
+									while (linkedResources.Any(i => i.LinkedResourceStatus == LinkedResourceStatus.WaitingForServerTransaction))
 									{
 										c.ThrowIfCancellationRequested();
 										await Task.Delay(500);
@@ -739,7 +739,7 @@ namespace ZenlaNia.Citavi.Shell
 								}
 							}, Resources.Strings.CopyOrMoveToProjectWizard_AttachmentsBeeingMoved, cancellationTokenSource: cancellationTokenSource);
 
-							if (linkedResources.Any(i => i.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Missing)))
+							if (linkedResources.Any(i => i.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Error)))
 							{
 								MessageBox.Show(this, Resources.Strings.CopyOrMoveToProjectWizard_AttachmentMoveFailed, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 								return;
@@ -827,24 +827,24 @@ namespace ZenlaNia.Citavi.Shell
 			if (filteredReferences != null && filteredReferences.Any())
 			{
 				var filteredText = StringUtility.FormatSmart(Resources.Strings.ReferenceSelectionFiltered_Smart, filteredReferences.Count());
-				helpers.Add(ReferenceSelection.Filtered, filteredText);
+				helpers.Add(ReferenceSelection.Filter, filteredText);
 			}
 			helpers.Add(ReferenceSelection.All,
 				StringUtility.FormatSmart(Resources.Strings.ReferenceSelectionAll_Smart, Project.References.Count()));
 			selectedReferencesEditor.ListItems = helpers;
 			switch (_referenceSelection)
 			{
-				case ReferenceSelection.Filtered:
-					if (helpers.Any(item => item.Value.Equals(ReferenceSelection.Filtered)))
-						selectedReferencesEditor.SelectedItem = ReferenceSelection.Filtered;
+				case ReferenceSelection.Filter:
+					if (helpers.Any(item => item.Value.Equals(ReferenceSelection.Filter)))
+						selectedReferencesEditor.SelectedItem = ReferenceSelection.Filter;
 					else
 						selectedReferencesEditor.SelectedItem = ReferenceSelection.All;
 					break;
 				case ReferenceSelection.Selected:
 					if (helpers.Any(item => item.Value.Equals(ReferenceSelection.Selected)))
 						selectedReferencesEditor.SelectedItem = ReferenceSelection.Selected;
-					else if (helpers.Any(item => item.Value.Equals(ReferenceSelection.Filtered)))
-						selectedReferencesEditor.SelectedItem = ReferenceSelection.Filtered;
+					else if (helpers.Any(item => item.Value.Equals(ReferenceSelection.Filter)))
+						selectedReferencesEditor.SelectedItem = ReferenceSelection.Filter;
 					else
 						selectedReferencesEditor.SelectedItem = ReferenceSelection.All;
 					break;
@@ -1105,7 +1105,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 
 					// Check if project is readonly, prevent import if so
-					if (_targetDesktopConfiguration.Permissions.DbPermission != ProjectDbPermission.ReadWrite)
+					if (_targetDesktopConfiguration.Permissions.DbPermission != ProjectDbPermission.Write)
 					{
 						MessageBox.Show(this, string.Format(Resources.Strings.ProjectIsReadOnly, selectedKnownProject.Name), ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 						return MethodResult.NoSuccess;
@@ -1309,17 +1309,17 @@ namespace ZenlaNia.Citavi.Shell
 
 			if (sender == copyRadioButton)
 			{
-				helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_Copy);
+				helpBox.ShowHelp(HelpContext.CopyOrMoveWizardCopy);
 				success = true;
 			}
 			else if (sender == moveRadioButton)
 			{
-				helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_Move);
+				helpBox.ShowHelp(HelpContext.CopyOrMoveWizardMove);
 				success = true;
 			}
 			else if (sender == activateTargetProjectCheckBox)
 			{
-				helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_ActivateTargetProject);
+				helpBox.ShowHelp(HelpContext.CopyOrMoveWizardActivateTargetProject);
 				success = true;
 			}
 			else if (sender == referenceCloneOptionsTree)
@@ -1328,7 +1328,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			else if (sender == treatReferencesWithEqualIsbnAsEqualCheckBox)
 			{
-				helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_TreatIdentifierisEqual);
+				helpBox.ShowHelp(HelpContext.CopyOrMoveWizardTreatReferencesWithEqualIsbnAsEqual);
 				success = true;
 			}
 
@@ -1353,11 +1353,11 @@ namespace ZenlaNia.Citavi.Shell
 
 			if (mainTabControl.SelectedTab.Key == "Details")
 			{
-				helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_ChooseData);
+				helpBox.ShowHelp(HelpContext.CopyOrMoveWizardDataDetails);
 			}
 			else
 			{
-				helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_ChooseReferences);
+				helpBox.ShowHelp(HelpContext.CopyOrMoveWizard);
 			}
 		}
 
@@ -1367,9 +1367,9 @@ namespace ZenlaNia.Citavi.Shell
 
 			if (node == null)
 			{
-				if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveToAnotherProject_ChooseData)
+				if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveWizardDataDetails)
 				{
-					helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_ChooseData);
+					helpBox.ShowHelp(HelpContext.CopyOrMoveWizardDataDetails);
 				}
 			}
 			else
@@ -1377,30 +1377,30 @@ namespace ZenlaNia.Citavi.Shell
 				switch (node.Key)
 				{
 					case "Categories":
-						if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveToAnotherProject_CopyCategories)
+						if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveWizardDataDetailsCategories)
 						{
-							helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_CopyCategories);
+							helpBox.ShowHelp(HelpContext.CopyOrMoveWizardDataDetailsCategories);
 						}
 						break;
 
 					case "CreateAllCategoriesInTargetProject":
-						if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveToAnotherProject_CreateAllCategoriesInTargetProject)
+						if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveWizardDataDetailsCreateAllCategoriesInTargetProject)
 						{
-							helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_CreateAllCategoriesInTargetProject);
+							helpBox.ShowHelp(HelpContext.CopyOrMoveWizardDataDetailsCreateAllCategoriesInTargetProject);
 						}
 						break;
 
 					case "CopySelectedCategoriesToTargetProject":
-						if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveToAnotherProject_CorrespondingCategoriesInTargetProject)
+						if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveWizardDataDetailsCopySelectedCategoriesToTargetProject)
 						{
-							helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_CorrespondingCategoriesInTargetProject);
+							helpBox.ShowHelp(HelpContext.CopyOrMoveWizardDataDetailsCopySelectedCategoriesToTargetProject);
 						}
 						break;
 
 					default:
-						if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveToAnotherProject_ChooseData)
+						if (helpBox.ActiveHelpContext != HelpContext.CopyOrMoveWizardDataDetails)
 						{
-							helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_ChooseData);
+							helpBox.ShowHelp(HelpContext.CopyOrMoveWizardDataDetails);
 						}
 						break;
 				}
@@ -1579,7 +1579,7 @@ namespace ZenlaNia.Citavi.Shell
 			referenceCloneOptionsTree.CreationFilter = new TreeViewCreationFilter();
 
 			Reset();
-			helpBox.ShowHelp(HelpContext.CopyOrMoveToAnotherProject_ChooseReferences);
+			helpBox.ShowHelp(HelpContext.CopyOrMoveWizard);
 			focusTimer.Start();
 			base.OnLoad(e);
 		}

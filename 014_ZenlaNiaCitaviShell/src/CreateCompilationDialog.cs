@@ -330,7 +330,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <param name="e">The <see cref="EventArgs"/> for the event</param>
 		protected override void OnLoad(EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.CreateCompilation);
+			helpBox.ShowHelp(HelpContext.CreateCompilationGeneral);
 			Reset();
 			base.OnLoad(e);
 		}

@@ -1064,9 +1064,9 @@ namespace ZenlaNia.Citavi.Shell
 					if (ProjectToConvert == null)
 					{
 						if (IsCitavi2Project)
-							helpBox.ShowHelp(HelpContext.c3_file_convert_c2_for_c3);
+							helpBox.ShowHelp(HelpContext.CreateProjectDialogC2Project);
 						else
-							helpBox.ShowHelp(soloProjectRadioButton.Checked ? HelpContext.c3_file_new_solo_project_create : HelpContext.c3_file_new_team_project_create);
+							helpBox.ShowHelp(soloProjectRadioButton.Checked ? HelpContext.CreateProjectDialogNewProject : HelpContext.c3_file_new_team_project_create);
 					}
 					else
 						helpBox.ShowHelp(ProjectToConvert.ProjectInfo.IsTeamProject ? HelpContext.c3_file_save_as_team_project_convert : HelpContext.c3_file_save_as_solo_project_convert);
@@ -1115,7 +1115,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					#region Show the appropriate help topic, texts and nav buttons
 
-					helpBox.ShowHelp(HelpContext.c3_file_new_team_project_create_progress);
+					helpBox.ShowHelp(HelpContext.CreateProjectDialogProgress);
 					backButton.Visible = false;
 					okButton.Visible = false;
 					// Hiding OK, Back and the control box leaves no way to close the dialog while
@@ -1335,7 +1335,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (this.soloProjectRadioButton.Checked)
 			{
 				titleLabel.Text = ControlTexts.CreateProjectDialog_titleLabel_NewSoloProject;
-				helpBox.ShowHelp(HelpContext.c3_file_new_solo_project_create);
+				helpBox.ShowHelp(HelpContext.CreateProjectDialogNewProject);
 				okButton.Text = ProjectToConvert == null ? ControlTexts.okButton : ControlTexts.NextButton;
 				this.ShowHideDisclosingLabel(false, false);
 				folderEditor.Text = Program.Engine.EngineInfo.GetFolderPath(CitaviFolder.Projects);

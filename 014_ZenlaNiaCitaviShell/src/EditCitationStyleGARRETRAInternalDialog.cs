@@ -82,14 +82,14 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void option3ActionLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			this._dialogResultAction = EditDerivedCitationStyleAction.Edit;
+			this._dialogResultAction = EditDerivedCitationStyleAction.DirectEditDerived;
 			// Setting DialogResult closes the modal dialog.
 			this.DialogResult = DialogResult.OK;      
 		}
 
 		private void option1ActionLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			this._dialogResultAction = EditDerivedCitationStyleAction.LoadAndEditMasterStyle;
+			this._dialogResultAction = EditDerivedCitationStyleAction.LoadAndEditMaster;
 			this.DialogResult = DialogResult.OK;      
 		}
 
@@ -153,7 +153,7 @@ namespace ZenlaNia.Citavi.Shell
         // The normalized name, with ".ccs", is written back so NameOfCopy returns the file name
         // that was checked.
         this.nameOfCopyTextEditor.Text = copyFile.Name;
-        this._dialogResultAction = EditDerivedCitationStyleAction.CopyAndEdit;
+        this._dialogResultAction = EditDerivedCitationStyleAction.CopyDetachAndEditDerived;
         this.DialogResult = DialogResult.OK;
       }
     }

@@ -341,7 +341,7 @@ namespace ZenlaNia.Citavi.Shell
             this.Name = "EquivalentCharactersListDialog";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.StaticHelpContext = HelpContext.EquivalentCharacters;
+            this.StaticHelpContext = HelpContext.EquivalentCharacterPairs;
             this.Text = "Zeichenäquivalenz";
             this.contentPanel.ResumeLayout(false);
             ((ISupportInitialize)this.mainGrid).EndInit();

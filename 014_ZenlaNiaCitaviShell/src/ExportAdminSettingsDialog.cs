@@ -154,7 +154,7 @@ namespace ZenlaNia.Citavi.Shell
             // This default applies even when the expiry checkbox stays unchecked; it is only used
             // if that box is ticked. AddYears maps a leap day to 28 February of the next year.
             this.expiryDateTimeEditor.SelectedDateTime = DateTime.Today.AddYears(1);
-            this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsOverview);
+            this.helpBox.ShowHelp(HelpContext.ExportAdminSettings);
             base.OnLoad(e);
         }
 
@@ -223,11 +223,11 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (sender == this.userDataPathInitialSettingsEditor)
             {
-                this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsInitialSettingsFile);
+                this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsInitialSettings);
             }
             else if (sender == this.proxyConfigurationCheckBox)
             {
-                this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsProxyConfiguration);
+                this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsDisableFeaturesProxyConfiguration);
             }
         }
 
@@ -239,7 +239,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (sender == this.userDataPathInitialSettingsEditor)
             {
-                this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsUserDataPath);
+                this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsUserDataPathFolder);
             }
             else if (sender == proxyConfigurationCheckBox)
             {
@@ -333,13 +333,13 @@ namespace ZenlaNia.Citavi.Shell
             switch (this.mainTabControl.SelectedTab.Key)
             {
                 case "StartTab":
-                    this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsOverview);
+                    this.helpBox.ShowHelp(HelpContext.ExportAdminSettings);
                     break;
                 case "InitialSettings":
                     this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsInitialSettings);
                     break;
                 case "UserDataPath":
-                    this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsUserDataPath);
+                    this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsUserDataPathFolder);
                     break;
                 case "AdminSettings":
                     this.helpBox.ShowHelp(HelpContext.ExportAdminSettingsAdminSettings);

@@ -256,7 +256,7 @@ namespace ZenlaNia.Citavi.Shell
                         IList<Reference> selected = owner is not null && !owner.IsAllSelected ? owner.GetSelectedReferences() : null;
                         IList<Reference> filtered = owner is not null && owner.HasFilter ? owner.GetFilteredReferences() : null;
 
-                        referenceSelectionSelectedRadioButton.Tag = HelpContext.ReferenceSelectionSelected;
+                        referenceSelectionSelectedRadioButton.Tag = HelpContext.ExportWizardReferenceSelectionSelected;
                         if (selected != null && selected.Any())
                         {
                             referenceSelectionSelectedRadioButton.Text = Resources.Strings.ReferenceSelectionSelected_Smart.FormatSmart(selected.Count());
@@ -286,7 +286,7 @@ namespace ZenlaNia.Citavi.Shell
                             referenceSelectionFilteredRadioButton.Visible = false;
                         }
 
-                        referenceSelectionFilteredRadioButton.Tag = HelpContext.ReferenceSelectionFiltered;
+                        referenceSelectionFilteredRadioButton.Tag = HelpContext.ExportWizardReferenceSelectionFilter;
 
                         if (!referenceSelectionFilteredRadioButton.Visible)
                         {
@@ -297,7 +297,7 @@ namespace ZenlaNia.Citavi.Shell
                         }
 
                         referenceSelectionAllRadionButton.Text = Resources.Strings.ReferenceSelectionAll_Smart.FormatSmart(Project.References.Count());
-                        referenceSelectionAllRadionButton.Tag = HelpContext.ReferenceSelectionAll;
+                        referenceSelectionAllRadionButton.Tag = HelpContext.ExportWizardReferenceSelectionAll;
 
                         helpBox.ShowHelp(HelpContext.DataExchange);
 
@@ -390,9 +390,9 @@ namespace ZenlaNia.Citavi.Shell
                         {
                             var items = new ComboBoxHelperCollection();
 
-                            items.Add(PersonNameSequence.FirstNameLastName, Resources.Enums.PersonNameSequence_FirstnameLastname);
-                            items.Add(PersonNameSequence.LastNameFirstName, Resources.Enums.PersonNameSequence_LastnameFirstnameWithComma);
-                            items.Add(PersonNameSequence.LastNameFirstNameWithoutSeperator, Resources.Enums.PersonNameSequence_LastnameFirstnameWithoutComma);
+                            items.Add(PersonNameSequence.FirstnameLastname, Resources.Enums.PersonNameSequence_FirstnameLastname);
+                            items.Add(PersonNameSequence.LastnameFirstnameWithComma, Resources.Enums.PersonNameSequence_LastnameFirstnameWithComma);
+                            items.Add(PersonNameSequence.LastnameFirstnameWithoutComma, Resources.Enums.PersonNameSequence_LastnameFirstnameWithoutComma);
 
                             bibTeXExportTransformerPersonNameSequenceTextEditor.ListItems = items;
 
@@ -499,9 +499,9 @@ namespace ZenlaNia.Citavi.Shell
 
                         // The help text is assigned as RTF, and only when the transformer has a
                         // non-empty help context.
-                        if (_activeTransformer.GetHelpContext(TransformerType.Export) != string.Empty)
+                        if (_activeTransformer.GetHelpContext(TransformerType.FileExport) != string.Empty)
                         {
-                            bibTeXExportTransformerHelpContextTextEditor.Rtf = _activeTransformer.GetHelpContext(TransformerType.Export);
+                            bibTeXExportTransformerHelpContextTextEditor.Rtf = _activeTransformer.GetHelpContext(TransformerType.FileExport);
                         }
 
                         // User-made transformers are shown with their name and "save" preselected.

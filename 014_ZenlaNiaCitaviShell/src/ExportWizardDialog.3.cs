@@ -249,10 +249,10 @@ namespace ZenlaNia.Citavi.Shell
             switch (_tabIndex)
             {
                 case 0:
-                    helpBox.ShowHelp(HelpContext.DataExchangeExportWizardGeneralSettings);
+                    helpBox.ShowHelp(HelpContext.ExportWizard);
                     break;
                 case 1:
-                    helpBox.ShowHelp(HelpContext.DataExchangeExportWizardTransformerSelection);
+                    helpBox.ShowHelp(HelpContext.ExportWizardTransformerSelection);
                     break;
                 case 2:
                     helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportToFileOrClipboard);
@@ -261,23 +261,23 @@ namespace ZenlaNia.Citavi.Shell
                     helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportTransformerOptions);
                     break;
                 case 4:
-                    helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptions);
+                    helpBox.ShowHelp(HelpContext.BibTeXExportCustomize);
                     break;
                 case 5:
-                    helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXExportSettings);
+                    helpBox.ShowHelp(HelpContext.BibTeXExportMisc);
                     break;
                 case 6:
-                    helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsFields);
+                    helpBox.ShowHelp(HelpContext.BibTeXExportFieldMapping);
                     break;
                 case 7:
-                    helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsSave);
+                    helpBox.ShowHelp(HelpContext.BibTeXExportSaveDefinition);
                     break;
                 case 8:
                     // Online export can supply its own credential help text. HelpContext.Empty is
                     // shown first, so the free text replaces any previous context.
                     if (_activeTransformer.OnlineExportSettings.CrendentialHelpContext != null)
                     {
-                        helpBox.ShowHelp(HelpContext.Empty);
+                        helpBox.ShowHelp(HelpContext.None);
                         helpBox.SetHelpText(_activeTransformer.OnlineExportSettings.CrendentialHelpContext.ToString());
                     }
                     else
@@ -297,7 +297,7 @@ namespace ZenlaNia.Citavi.Shell
             nextButton.Enabled = ValidateTab();
             // The help button is disabled when no help context is active, for example after free
             // text from a credential help context has been shown.
-            helpBox.Enabled = helpBox.ActiveHelpContext != HelpContext.Empty;
+            helpBox.Enabled = helpBox.ActiveHelpContext != HelpContext.None;
             backButton.Visible = _tabHistory.Count > 0;
             if (_tabIndex == 0)
             {
@@ -495,79 +495,79 @@ namespace ZenlaNia.Citavi.Shell
 
             else if (sender == bibTeXExportTransformerExportTaggedFieldsCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsTaggedFields);
+                helpBox.ShowHelp(HelpContext.BibTeXExportTaggedFields);
             }
 
             else if (sender == exportSettingsBibTeXUseBracesCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsUseBraces);
+                helpBox.ShowHelp(HelpContext.BibTeXExportUseBraces);
             }
 
             else if (sender == bibTeXExportTransformerUseLaTeXCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsUseLaTeX);
+                helpBox.ShowHelp(HelpContext.BibTeXExportUseLaTeX);
             }
 
             else if (sender == bibTeXExportTransformerUseBibLaTeXCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsUseBibLaTeX);
+                helpBox.ShowHelp(HelpContext.BibTeXExportUseBibLaTeXPackage);
             }
 
             else if (sender == exportSettingsBibTeXUseLaTeXCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsUseLaTeXInExportedFile);
+                helpBox.ShowHelp(HelpContext.BibTeXExportUseLaTeXOverride);
             }
 
             else if (sender == bibTeXExportTransformerYearTwoDigitsCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsYearInTwoDigits);
+                helpBox.ShowHelp(HelpContext.BibTeXExportYearTwoDigits);
             }
 
             else if (sender == bibTeXExportTransformerMergeTitleFieldsCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsMergeTitleFields);
+                helpBox.ShowHelp(HelpContext.BibTeXExportMergeTitle);
             }
 
             else if (sender == bibTeXExportTransformerUseCrossRefCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsUseCrossRef);
+                helpBox.ShowHelp(HelpContext.BibTeXExportCrossRef);
             }
 
             else if (sender == bibTeXExportTransformerMaxFieldLengthCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsMaxFieldLength);
+                helpBox.ShowHelp(HelpContext.BibTeXExportMaxFieldLength);
             }
 
             else if (sender == bibTeXExportTransformerUseLaTeXUrlCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsUseLaTeXUrl);
+                helpBox.ShowHelp(HelpContext.BibTeXExportUseLaTeXURL);
             }
 
             else if (sender == exportSettingsBibTeXUseLaTeXURLCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsUseLaTeXUrlInExportedFile);
+                helpBox.ShowHelp(HelpContext.BibTeXExportUseLaTeXURLOverride);
             }
 
             else if (sender == bibTeXExportTransformerUseUnixFormatCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsUnixFormat);
+                helpBox.ShowHelp(HelpContext.BibTexExportUseUnixFormat);
             }
 
             else if (sender == mergeTitleFieldsParentReferenceCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsParentReference);
+                helpBox.ShowHelp(HelpContext.BibTeXExportMergeTitleFieldsParentReference);
             }
 
             else if (sender == exportSettingsModifyBibTeXTransformerLabel)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardExportBibTeXTransformerOptionsModifyTransformer);
+                helpBox.ShowHelp(HelpContext.BibTeXExportCustomizeTransformer);
             }
             else if (sender == scanTeXFileDialogButton
                 || sender == scanTeXFileLabel
                 || sender == scanTeXFileTextEditor
                 || sender == scanTeXFileCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExchangeExportWizardScanTeXFile);
+                helpBox.ShowHelp(HelpContext.BibTeXExportScanTeXPublication);
             }
             else
             {
@@ -736,14 +736,14 @@ namespace ZenlaNia.Citavi.Shell
         {
             // The transformer's own export help text is preferred. Otherwise the file export help
             // context is used. With neither, the help box keeps what it showed before.
-            string helpStr = e.Transformer.GetHelpContext(TransformerType.Export);
+            string helpStr = e.Transformer.GetHelpContext(TransformerType.FileExport);
             if (!string.IsNullOrEmpty(helpStr))
             {
                 helpBox.SetHelpText(helpStr);
             }
             else if (e.Transformer.FileExportSettings != null
                 && e.Transformer.FileExportSettings.HelpContext != null
-                && e.Transformer.FileExportSettings.HelpContext.HelpContextEx != HelpContext.Empty)
+                && e.Transformer.FileExportSettings.HelpContext.HelpContextEx != HelpContext.None)
             {
                 helpBox.ShowHelp(e.Transformer.FileExportSettings.HelpContext.HelpContextEx);
             }

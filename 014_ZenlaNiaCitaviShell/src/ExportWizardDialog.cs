@@ -259,8 +259,8 @@ namespace ZenlaNia.Citavi.Shell
                     bibTeXExportSettings.YearTwoDigits = bibTeXExportTransformerYearTwoDigitsCheckBox.Checked;
                     bibTeXExportSettings.ExportTaggedFields = bibTeXExportTransformerExportTaggedFieldsCheckBox.Checked;
                     _activeTransformer.FieldEditing.KeywordSplitter = bibTeXExportTransformerKeywordSplitterTextEditor.Text;
-                    _activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Authors).Splitter = bibTeXExportTransformerPersonSplitterTextEditor.Text;
-                    _activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Authors).Sequence = (PersonNameSequence)bibTeXExportTransformerPersonNameSequenceTextEditor.SelectedItem;
+                    _activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Splitter = bibTeXExportTransformerPersonSplitterTextEditor.Text;
+                    _activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence = (PersonNameSequence)bibTeXExportTransformerPersonNameSequenceTextEditor.SelectedItem;
                     // The encoding is stored as its code page number in text, for example UTF-8 is
                     // saved as "65001".
                     _activeTransformer.RecordLayout.Encoding = ((System.Text.Encoding)bibTeXExportTransformerTextFormatTextEditor.SelectedItem).CodePage.ToString();
@@ -272,7 +272,7 @@ namespace ZenlaNia.Citavi.Shell
                     if (bibTeXExportTransformerSaveYesRadioButton.Checked)
                     {
                         // The help text is stored under the two-letter code of the UI language.
-                        _activeTransformer.AddHelpContext(TransformerType.Export, bibTeXExportTransformerHelpContextTextEditor.Rtf, Program.Engine.Settings.General.UICulture.TwoLetterISOLanguageName);
+                        _activeTransformer.AddHelpContext(TransformerType.FileExport, bibTeXExportTransformerHelpContextTextEditor.Rtf, Program.Engine.Settings.General.UICulture.TwoLetterISOLanguageName);
                         _activeTransformer.Name = bibTeXExportTransformerNameTextEditor.Text;
                         // The file name comes from the new name. The checks below work on this
                         // generated name.

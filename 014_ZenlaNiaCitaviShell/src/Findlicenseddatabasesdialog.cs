@@ -71,7 +71,7 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						if (transformer.Name.IndexOf("(Chadwyck)") != -1)
 						{
-							group.Override.NodeAppearance.Image = InformationProvider.GetProviderIcon(InformationProviderType.PciProQuest);
+							group.Override.NodeAppearance.Image = InformationProvider.GetProviderIcon(InformationProviderType.ProQuest);
 						}
 						else
 						{
@@ -98,7 +98,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					if (transformer.Name.IndexOf("(Chadwyck)") != -1)
 					{
-						group.Text = string.Format("{0} [<a>{1}</a>]", InformationProvider.GetProviderDisplayName(InformationProviderType.PciProQuest), Resources.Strings.FindLicensedDatabases_AddCredentials);
+						group.Text = string.Format("{0} [<a>{1}</a>]", InformationProvider.GetProviderDisplayName(InformationProviderType.ProQuest), Resources.Strings.FindLicensedDatabases_AddCredentials);
 					}
 					else if (transformer.Provider == InformationProviderType.ProQuest)
 					{
@@ -115,7 +115,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// Databases already in the online-search favourites are shown disabled and
 				// unticked; all others start ticked.
-				if (Program.Engine.Settings.DataExchange.IsTransformerFavorite(TransformerFavoriteType.OnlineSearch, transformer.Id))
+				if (Program.Engine.Settings.DataExchange.IsTransformerFavorite(TransformerFavoriteType.Online, transformer.Id))
 					node.Enabled = false;
 				else
 					node.CheckedState = CheckState.Checked;
@@ -184,7 +184,7 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						// Each ticked database is stored as a favourite and then announced; Invoke
 						// throws if no handler is subscribed to AddTransformer.
-						Program.Engine.Settings.DataExchange.AddTransformerFavorite(TransformerFavoriteType.OnlineSearch, ((Transformer)node.Tag).Id);
+						Program.Engine.Settings.DataExchange.AddTransformerFavorite(TransformerFavoriteType.Online, ((Transformer)node.Tag).Id);
 						AddTransformer.Invoke(this, new AddTransformerEventArgs(((Transformer)node.Tag).Id));
 					}
 				}

@@ -57,13 +57,13 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         if(((StateButtonTool)toolbarsManager.Tools["FormatBibCit"]).Checked)
                         {
-                            if(brokenCodeEntry.RuleSetOverride != RuleSetOverride.Bibliography)
+                            if(brokenCodeEntry.RuleSetOverride != RuleSetOverride.Bibcit)
                             {
-                                brokenCodeEntry.RuleSetOverride = RuleSetOverride.Bibliography;
+                                brokenCodeEntry.RuleSetOverride = RuleSetOverride.Bibcit;
                                 textChanged = true;
                             }
                         }
-                        else if(brokenCodeEntry.RuleSetOverride == RuleSetOverride.Bibliography)
+                        else if(brokenCodeEntry.RuleSetOverride == RuleSetOverride.Bibcit)
                         {
                             brokenCodeEntry.RuleSetOverride = RuleSetOverride.None;
                             textChanged = true;
@@ -74,13 +74,13 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         if(((StateButtonTool)toolbarsManager.Tools["FormatTextCit"]).Checked)
                         {
-                            if(brokenCodeEntry.RuleSetOverride != RuleSetOverride.InText)
+                            if(brokenCodeEntry.RuleSetOverride != RuleSetOverride.Textcit)
                             {
-                                brokenCodeEntry.RuleSetOverride = RuleSetOverride.InText;
+                                brokenCodeEntry.RuleSetOverride = RuleSetOverride.Textcit;
                                 textChanged = true;
                             }
                         }
-                        else if(brokenCodeEntry.RuleSetOverride == RuleSetOverride.InText)
+                        else if(brokenCodeEntry.RuleSetOverride == RuleSetOverride.Textcit)
                         {
                             brokenCodeEntry.RuleSetOverride = RuleSetOverride.None;
                             textChanged = true;
@@ -91,13 +91,13 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         if(((StateButtonTool)toolbarsManager.Tools["FormatFootCit"]).Checked)
                         {
-                            if(brokenCodeEntry.RuleSetOverride != RuleSetOverride.Footnote)
+                            if(brokenCodeEntry.RuleSetOverride != RuleSetOverride.Footcit)
                             {
-                                brokenCodeEntry.RuleSetOverride = RuleSetOverride.Footnote;
+                                brokenCodeEntry.RuleSetOverride = RuleSetOverride.Footcit;
                                 textChanged = true;
                             }
                         }
-                        else if(brokenCodeEntry.RuleSetOverride == RuleSetOverride.Footnote)
+                        else if(brokenCodeEntry.RuleSetOverride == RuleSetOverride.Footcit)
                         {
                             brokenCodeEntry.RuleSetOverride = RuleSetOverride.None;
                             textChanged = true;
@@ -388,15 +388,15 @@ namespace ZenlaNia.Citavi.Shell
                     // the first left image, and the status icon is appended after it.
                     switch(document.FileFormat)
                     {
-                        case DocumentFileFormat.WordDocx:
-                        case DocumentFileFormat.WordDoc:
+                        case DocumentFileFormat.Docx:
+                        case DocumentFileFormat.Doc:
                             documentNode.LeftImages.Add(Resources.Word);
                             break;
 
-                        case DocumentFileFormat.OdtDocument:
+                        case DocumentFileFormat.Odt:
                             documentNode.LeftImages.Add(Resources.Writer);
                             break;
-                        case DocumentFileFormat.RtfDocument:
+                        case DocumentFileFormat.Rtf:
                         default:
                             documentNode.LeftImages.Add(Resources.RtfDocument);
                             break;

@@ -51,14 +51,14 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// Bibliography and Text Citation
 				this.toolbarsManager.Tools["FormatBibCit"].SharedProps.Enabled = true;
-				((StateButtonTool)this.toolbarsManager.Tools["FormatBibCit"]).Checked = entry.RuleSetOverride == RuleSetOverride.Bibliography;
+				((StateButtonTool)this.toolbarsManager.Tools["FormatBibCit"]).Checked = entry.RuleSetOverride == RuleSetOverride.Bibcit;
 				// These buttons and the bibliography button above all follow one RuleSetOverride
 				// value, so at most one is checked. None is checked when the override is any other
 				// value.
 				this.toolbarsManager.Tools["FormatTextCit"].SharedProps.Enabled = true;
-				((StateButtonTool)this.toolbarsManager.Tools["FormatTextCit"]).Checked = entry.RuleSetOverride == RuleSetOverride.InText;
+				((StateButtonTool)this.toolbarsManager.Tools["FormatTextCit"]).Checked = entry.RuleSetOverride == RuleSetOverride.Textcit;
 				this.toolbarsManager.Tools["FormatFootCit"].SharedProps.Enabled = true;
-				((StateButtonTool)this.toolbarsManager.Tools["FormatFootCit"]).Checked = entry.RuleSetOverride == RuleSetOverride.Footnote;
+				((StateButtonTool)this.toolbarsManager.Tools["FormatFootCit"]).Checked = entry.RuleSetOverride == RuleSetOverride.Footcit;
 
 				// Others
 				this.toolbarsManager.Tools["FormatPersonOnly"].SharedProps.Enabled = true;

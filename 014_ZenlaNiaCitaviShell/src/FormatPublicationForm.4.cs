@@ -89,11 +89,11 @@ namespace ZenlaNia.Citavi.Shell
 
 						if (citationDocument.RawFileFormatPlaceholders.Count == 0)
 						{
-							helpBox.ShowHelp(HelpContext.FormatPublicationDocumentWithoutPlaceholders);
+							helpBox.ShowHelp(HelpContext.FormatPublicationDocumentNodeNoCitations);
 						}
 						else
 						{
-							helpBox.ShowHelp(HelpContext.FormatPublicationDocument);
+							helpBox.ShowHelp(HelpContext.FormatPublicationDocumentNodeCitations);
 						}
 
 						toolbarsManager.Tools["FileRemoveDocument"].SharedProps.Enabled = true;
@@ -129,7 +129,7 @@ namespace ZenlaNia.Citavi.Shell
 									previewEditor.Rtf = placeholder.GetPreviewRtf(null, _previewSize);
 									previewEditor.ZoomFactor = previewEditorZoomFactor;
 
-									helpBox.ShowHelp(HelpContext.FormatPublicationEmptyPlaceholder);
+									helpBox.ShowHelp(HelpContext.FormatPublicationCitationNodeNoEntry);
 
 									horizontalSplitContainer.Panel2Collapsed = false;
 									// Math.Min only ever shrinks the splitter. At least 80 scaled
@@ -154,7 +154,7 @@ namespace ZenlaNia.Citavi.Shell
 									previewEditor.Rtf = placeholder.GetPreviewRtf(null, _previewSize);
 									previewEditor.ZoomFactor = previewEditorZoomFactor;
 
-									helpBox.ShowHelp(HelpContext.FormatPublicationPlaceholderWithManyEntries);
+									helpBox.ShowHelp(HelpContext.FormatPublicationCitationNodeManyEntries);
 									_activeReference = null;
 
 									break;
@@ -194,7 +194,7 @@ namespace ZenlaNia.Citavi.Shell
 										foundReferencesPanel.Visible = false;
 										noReferencesFoundPanel.Visible = true;
 
-										helpBox.ShowHelp(HelpContext.FormatPublicationEntryWithoutReference);
+										helpBox.ShowHelp(HelpContext.FormatPublicationEntryNodeNoReferenceMatch);
 										_activeReference = null;
 									}
 									else
@@ -220,11 +220,11 @@ namespace ZenlaNia.Citavi.Shell
 
 										if (placeholderEntry.IsManuallyAssigned)
 										{
-											helpBox.ShowHelp(HelpContext.FormatPublicationEntryWithoutMatchesWithManuallyAssignedReference);
+											helpBox.ShowHelp(HelpContext.FormatPublicationCitationNodeNoEntryCorrected);
 										}
 										else
 										{
-											helpBox.ShowHelp(HelpContext.FormatPublicationEntryWithoutMatchesWithReference);
+											helpBox.ShowHelp(HelpContext.FormatPublicationEntryNodeNoReferenceMatchCorrected);
 										}
 									}
 
@@ -249,7 +249,7 @@ namespace ZenlaNia.Citavi.Shell
 									referenceGrid.DisplayLayout.Bands[0].Columns["Checked"].Hidden = true;
 
 									horizontalSplitContainer.SplitterDistance = Math.Min(horizontalSplitContainer.SplitterDistance, horizontalSplitContainer.Height - ScalePositionValueX(80));
-									helpBox.ShowHelp(HelpContext.FormatPublicationEntryWithSingleMatch);
+									helpBox.ShowHelp(HelpContext.FormatPublicationEntryNodeReferenceMatch);
 									break;
 
 								default:
@@ -272,7 +272,7 @@ namespace ZenlaNia.Citavi.Shell
 										// several grid rows when more than one candidate is
 										// listed.
 										horizontalSplitContainer.SplitterDistance = Math.Min(horizontalSplitContainer.SplitterDistance, horizontalSplitContainer.Height - ScalePositionValueX(130));
-										helpBox.ShowHelp(HelpContext.FormatPublicationEntryWithMatches);
+										helpBox.ShowHelp(HelpContext.FormatPublicationEntryNodeManyReferenceMatches);
 									}
 									else
 									{
@@ -285,7 +285,7 @@ namespace ZenlaNia.Citavi.Shell
 										var displayRef = _displayCollection.Find(item => item.Reference == reference);
 										displayRef.Checked = true;
 										horizontalSplitContainer.SplitterDistance = Math.Min(horizontalSplitContainer.SplitterDistance, horizontalSplitContainer.Height - ScalePositionValueX(80));
-										helpBox.ShowHelp(HelpContext.FormatPublicationEntryWithMatchesWithReference);
+										helpBox.ShowHelp(HelpContext.FormatPublicationEntryNodeManyReferenceMatchesCorrected);
 									}
 
 									break;

@@ -492,7 +492,7 @@ namespace ZenlaNia.Citavi.Shell
 					_addedGroup = new Group(Project, nameEditor.Text);
 					_addedGroup.Notes = notesEditor.Text;
 					_addedGroup.DisplayType = (displayTypeReferenceEditorCheckBox.Checked && !displayTypeKnowledgeOrganizerCheckBox.Checked) ? GroupDisplayType.ReferenceEditor :
-											  ((displayTypeKnowledgeOrganizerCheckBox.Checked && !displayTypeReferenceEditorCheckBox.Checked) ? GroupDisplayType.KnowledgeOrganizer : GroupDisplayType.Both);
+											  ((displayTypeKnowledgeOrganizerCheckBox.Checked && !displayTypeReferenceEditorCheckBox.Checked) ? GroupDisplayType.KnowledgeOrganizer : GroupDisplayType.All);
 
 					Project.Groups.Add(_addedGroup);
 
@@ -617,7 +617,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (displayTypeReferenceEditorCheckBox.Checked)
 			{
-				_workingGroup.DisplayType = displayTypeKnowledgeOrganizerCheckBox.Checked ? GroupDisplayType.Both : GroupDisplayType.ReferenceEditor;
+				_workingGroup.DisplayType = displayTypeKnowledgeOrganizerCheckBox.Checked ? GroupDisplayType.All : GroupDisplayType.ReferenceEditor;
 			}
 			else if (displayTypeKnowledgeOrganizerCheckBox.Checked)
 			{

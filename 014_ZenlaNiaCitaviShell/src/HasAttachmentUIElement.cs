@@ -158,7 +158,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Only reachable attachment-only locations whose address is a file path or attachment
             // entry can be previewed.
-            var locations = reference.Locations.Where(location => location.Address.LinkedResourceStatus != LinkedResourceStatus.NotAvailable
+            var locations = reference.Locations.Where(location => location.Address.LinkedResourceStatus != LinkedResourceStatus.Error
                                                            && location.LocationType == LocationType.ElectronicAddress
                                                            && (
                                                             location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile

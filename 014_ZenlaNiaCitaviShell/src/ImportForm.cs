@@ -399,7 +399,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				var dataExchangeProperty = importSession.DataExchangeProperty as FileImportDataExchangeProperty;
 				if ( dataExchangeProperty != null )
-					importGroup = new ImportGroup( Project, ImportGroupType.AdobeAcrobat );
+					importGroup = new ImportGroup( Project, ImportGroupType.AdobeAcrobatFileImport );
 			}
 			else
 			{
@@ -417,7 +417,7 @@ namespace ZenlaNia.Citavi.Shell
 					var fileImport = importSession.DataExchangeProperty as FileImportDataExchangeProperty;
 					if ( fileImport != null )
 					{
-						importGroup = new ImportGroup( Project, ImportGroupType.File )
+						importGroup = new ImportGroup( Project, ImportGroupType.FileImport )
 						{
 							Notes = fileImport.FileName
 						};
@@ -950,8 +950,8 @@ namespace ZenlaNia.Citavi.Shell
 
 					UpdateImportState();
 				}
-				else if ( progressEventArgs.Status == ProgressStatus.Done ||
-						 progressEventArgs.Status == ProgressStatus.Aborted ||
+				else if ( progressEventArgs.Status == ProgressStatus.End ||
+						 progressEventArgs.Status == ProgressStatus.Cancel ||
 						 progressEventArgs.Status == ProgressStatus.NoReferencesFound )
 				{
 					if ( progressEventArgs.Details != null && progressEventArgs.Details.Caption != null )

@@ -216,16 +216,16 @@ namespace ZenlaNia.Citavi.Shell
                             switch (tabularDefinitionOptionSet.CheckedItem.DataValue.ToString())
                             {
                                 case "Excel":
-                                    _dataExchangeProperty.Format = ImportRecordFormat.XLS;
-                                    _activeTransformer = Transformer.Create(Program.Engine, ImportRecordFormat.XLS);
+                                    _dataExchangeProperty.Format = ImportRecordFormat.Excel;
+                                    _activeTransformer = Transformer.Create(Program.Engine, ImportRecordFormat.Excel);
                                     break;
                                 case "SQLite":
                                     _dataExchangeProperty.Format = ImportRecordFormat.SQLite;
                                     _activeTransformer = Transformer.Create(Program.Engine, ImportRecordFormat.SQLite);
                                     break;
                                 case "TextFile":
-                                    _dataExchangeProperty.Format = ImportRecordFormat.TextFile;
-                                    _activeTransformer = Transformer.Create(Program.Engine, ImportRecordFormat.TextFile);
+                                    _dataExchangeProperty.Format = ImportRecordFormat.TextTagged;
+                                    _activeTransformer = Transformer.Create(Program.Engine, ImportRecordFormat.TextTagged);
                                     break;
                             }
                         }
@@ -238,7 +238,7 @@ namespace ZenlaNia.Citavi.Shell
 
                     case 9: // Tabular File Selection
                         _dataExchangeProperty.FileName = tabularDefinitionFileSelectionTextEditor.Text;
-                        if (!_activeTransformer.IsInEditMode && _activeTransformer.RecordLayout.Format == ImportRecordFormat.TextFile || _activeTransformer.RecordLayout.Format == ImportRecordFormat.XML)
+                        if (!_activeTransformer.IsInEditMode && _activeTransformer.RecordLayout.Format == ImportRecordFormat.TextTagged || _activeTransformer.RecordLayout.Format == ImportRecordFormat.Xml)
                         {
                             // For tabular text or XML sources this page ends the wizard at once,
                             // so the encoding, delimiter and preview pages are not shown.
@@ -249,7 +249,7 @@ namespace ZenlaNia.Citavi.Shell
                     case 10: // Excel and SQLite Source File Selection
                         switch (_dataExchangeProperty.Format)
                         {
-                            case ImportRecordFormat.XLS:
+                            case ImportRecordFormat.Excel:
                                 // The display text of the checked option is passed as the
                                 // worksheet or table name to read.
                                 _dataExchangeProperty.Args = new object[] { tabularDefinitionTableSelectionOptionSet.CheckedItem.DisplayText };
@@ -345,7 +345,7 @@ namespace ZenlaNia.Citavi.Shell
                                     return false;
                                 }
 
-                                if (File.Exists(Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.RecordLayout), _activeTransformer.FileName)))
+                                if (File.Exists(Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Mappings), _activeTransformer.FileName)))
                                 {
                                     if (MessageBox.Show(this, string.Format(Strings.TransformerOverride, _activeTransformer.FileName), "Citavi", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.No)
                                     {
@@ -363,7 +363,7 @@ namespace ZenlaNia.Citavi.Shell
                                 _activeTransformer.AddHelpContext(TransformerType.Transformer, customTransformerHelpContextTextEditor.Rtf, Program.Engine.Settings.General.UICulture.TwoLetterISOLanguageName);
                             }
 
-                            var destinationFileName = Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.RecordLayout), _activeTransformer.FileName);
+                            var destinationFileName = Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Mappings), _activeTransformer.FileName);
 
                             // File.Create truncates an existing file, so the overwrite question
                             // above must come first. The definition is added to the manager only
@@ -428,10 +428,10 @@ namespace ZenlaNia.Citavi.Shell
                             _dataExchangeProperty.TransformerIdList.Add(AdobeAcrobatFileImport.Id);
                             // These checks run in this order, so if more than one button were
                             // checked, the last match would win. Link maps to Unspecified.
-                            if (pdfImportCopyFilesRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.CopyFile;
-                            if (pdfImportMoveFilesRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.MoveFile;
-                            if (pdfImportLinkRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.Unspecified;
-                            _dataExchangeProperty.AttachmentNaming = pdfImportRenameFileCheckBox.Checked ? AttachmentNaming.TrimAndUnderscore : AttachmentNaming.Unspecified;
+                            if (pdfImportCopyFilesRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.Copy;
+                            if (pdfImportMoveFilesRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.Move;
+                            if (pdfImportLinkRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.None;
+                            _dataExchangeProperty.AttachmentNaming = pdfImportRenameFileCheckBox.Checked ? AttachmentNaming.Rename : AttachmentNaming.Keep;
                             // The naming choice for a single file is also kept in the settings as
                             // the default for later PDF imports. The multiple-file page does not
                             // store it.
@@ -454,10 +454,10 @@ namespace ZenlaNia.Citavi.Shell
 
                         _dataExchangeProperty.Args = checkedRowsValues.ToArray();
                         _dataExchangeProperty.TransformerIdList.Add(AdobeAcrobatFileImport.Id);
-                        if (pdfImportCopyFilesRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.CopyFile;
-                        if (pdfImportMoveFilesRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.MoveFile;
-                        if (pdfImportLinkRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.Unspecified;
-                        _dataExchangeProperty.AttachmentNaming = pdfImportRenameFileCheckBox.Checked ? AttachmentNaming.TrimAndUnderscore : AttachmentNaming.Unspecified;
+                        if (pdfImportCopyFilesRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.Copy;
+                        if (pdfImportMoveFilesRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.Move;
+                        if (pdfImportLinkRadioButton.Checked) _dataExchangeProperty.AttachmentAction = AttachmentAction.None;
+                        _dataExchangeProperty.AttachmentNaming = pdfImportRenameFileCheckBox.Checked ? AttachmentNaming.Rename : AttachmentNaming.Keep;
                         break;
 
                     case 26:

@@ -74,7 +74,7 @@ namespace ZenlaNia.Citavi.Shell
 							{
 								_tabIndex = 2;
 							}
-							else if (_activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.Undefined)
+							else if (_activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.None)
 							{
 								_tabIndex = 3;
 							}
@@ -98,7 +98,7 @@ namespace ZenlaNia.Citavi.Shell
 							{
 								_tabIndex = 20;
 							}
-							else if (_activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.Undefined)
+							else if (_activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.None)
 							{
 								_tabIndex++;
 							}
@@ -223,7 +223,7 @@ namespace ZenlaNia.Citavi.Shell
 									{
 										_tabIndex = 2;
 									}
-									else if (_activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.Undefined)
+									else if (_activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.None)
 									{
 										_tabIndex = 3;
 									}

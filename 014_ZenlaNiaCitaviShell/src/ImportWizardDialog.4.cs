@@ -204,7 +204,7 @@ public partial class ImportWizardDialog : ProjectShellForm
 					// "a\nb\nc", so the match offsets used below line up with the editor's text.
 					personNameParseSettingsPreviewTextEditor.Text = personNameParseSettingsPreviewText.Replace("\r\n", "\n").Replace("\r", "\n");
 
-					personNameParseSettingsSequenceTextEditor.SetListItemsFromEnum(typeof(PersonNameSequence), true, PersonNameSequence.LastFirst, PersonNameSequence.FirstLast);
+					personNameParseSettingsSequenceTextEditor.SetListItemsFromEnum(typeof(PersonNameSequence), true, PersonNameSequence.LastnameFirstnameWithComma, PersonNameSequence.FirstnameLastname);
 
 					// Zero means no order was saved, so the order is detected from the preview; a
 					// detection result of zero is shown as Automatic.
@@ -623,7 +623,7 @@ public partial class ImportWizardDialog : ProjectShellForm
 							transformerList.Initialize(TransformerFavoriteType.Application);
 							break;
 						case ImportSourceSelection.TaggedTextFile:
-							transformerList.Initialize(TransformerFavoriteType.TaggedTextFile);
+							transformerList.Initialize(TransformerFavoriteType.Text);
 							break;
 						case ImportSourceSelection.Bibliograhy:
 							transformerList.Initialize(TransformerFavoriteType.Bibliography);

@@ -310,25 +310,25 @@ namespace ZenlaNia.Citavi.Shell
             // The help box is reset first, so any case that shows nothing leaves it empty rather
             // than showing the previous page's text. This happens on tab 12 with no delimiter
             // checked, and on tab 23 with an unknown transformer.
-            helpBox.ShowHelp(HelpContext.Empty);
+            helpBox.ShowHelp(HelpContext.None);
 
             switch (_tabIndex)
             {
                 case 0: //Format selection
                     if (applicationImportRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.Start_Import_Applications);
+                        helpBox.ShowHelp(HelpContext.ImportWizardReferenceManagementSoftware);
                     }
                     else if (nvivoImportRadioButton.Checked && NVivioImporter != null)
                     {
                         // The help text for this option comes from the importer itself, so it uses
                         // SetHelpText rather than a fixed HelpContext.
-                        var helpContext = NVivioImporter.GetHelpContext(TransformerType.Import);
+                        var helpContext = NVivioImporter.GetHelpContext(TransformerType.FileImport);
                         helpBox.SetHelpText(helpContext);
                     }
                     else if (textImportRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.Start_Import_Text);
+                        helpBox.ShowHelp(HelpContext.ImportWizardTaggedFile);
                     }
                     else if (onlineRequestRadioButton.Checked)
                     {
@@ -336,19 +336,19 @@ namespace ZenlaNia.Citavi.Shell
                     }
                     else if (tabularImportRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.Start_Import_Tabular);
+                        helpBox.ShowHelp(HelpContext.ImportWizardTabularData);
                     }
                     else if (bibliographyImportRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.Start_Import_Bibliography);
+                        helpBox.ShowHelp(HelpContext.ImportWizardBibliographyImport);
                     }
                     else if (pdfImportRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.Start_Import_Pdf);
+                        helpBox.ShowHelp(HelpContext.ImportWizardPdfImport);
                     }
                     else
                     {
-                        helpBox.ShowHelp(HelpContext.Start_Import);
+                        helpBox.ShowHelp(HelpContext.ImportWizard);
                     }
 
                     break;
@@ -356,11 +356,11 @@ namespace ZenlaNia.Citavi.Shell
                 case 1: //File or clipboard
                     if (fileImportRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.File_Selection_File);
+                        helpBox.ShowHelp(HelpContext.ImportWizardTaggedFileSelection);
                     }
                     else
                     {
-                        helpBox.ShowHelp(HelpContext.File_Selection_Clipboard);
+                        helpBox.ShowHelp(HelpContext.ImportWizardTaggedFileClipboard);
                     }
                     fileNameTextEditor.Enabled = fileImportRadioButton.Checked;
                     fileSelectionDialogButton.Enabled = fileImportRadioButton.Checked;
@@ -368,7 +368,7 @@ namespace ZenlaNia.Citavi.Shell
                     break;
 
                 case 2: //Text encoding
-                    helpBox.ShowHelp(HelpContext.File_Encoding);
+                    helpBox.ShowHelp(HelpContext.ImportWizardTaggedFileEncoding);
 
                     break;
 
@@ -414,7 +414,7 @@ namespace ZenlaNia.Citavi.Shell
                     }
                     else if (tabularDefinitionOptionSet.CheckedItem.DataValue is Transformer)
                     {
-                        var helpContext = (tabularDefinitionOptionSet.CheckedItem.DataValue as Transformer).GetHelpContext(TransformerType.Import);
+                        var helpContext = (tabularDefinitionOptionSet.CheckedItem.DataValue as Transformer).GetHelpContext(TransformerType.FileImport);
                         if (!string.IsNullOrEmpty(helpContext))
                         {
                             helpBox.SetHelpText(helpContext);
@@ -431,13 +431,13 @@ namespace ZenlaNia.Citavi.Shell
                         switch ((tabularDefinitionOptionSet.CheckedItem.DataValue as string))
                         {
                             case "Excel":
-                                helpBox.ShowHelp(HelpContext.Tabular_Format_Excel);
+                                helpBox.ShowHelp(HelpContext.ImportWizardTabularExcel);
                                 break;
                             case "TextFile":
-                                helpBox.ShowHelp(HelpContext.Start_Import_Tabular);
+                                helpBox.ShowHelp(HelpContext.ImportWizardTabularData);
                                 break;
                             case "SQLite":
-                                helpBox.ShowHelp(HelpContext.Tabular_Format_File_Sqlite);
+                                helpBox.ShowHelp(HelpContext.ImportWizardTabularSQLite);
                                 break;
                         }
                     }
@@ -449,43 +449,43 @@ namespace ZenlaNia.Citavi.Shell
                     break;
 
                 case 9: //Tabular definition (file selection
-                    helpBox.ShowHelp(HelpContext.Tabular_File);
+                    helpBox.ShowHelp(HelpContext.ImportWizardTabularFileSelection);
 
                     break;
 
                 case 10: //Tabular definition (table selection)
                     var format = _dataExchangeProperty.Format;
-                    helpBox.ShowHelp(HelpContext.Tabular_Table_Excel);
+                    helpBox.ShowHelp(HelpContext.ImportWizardTabularExcelSheetSelection);
 
                     break;
 
                 case 11:
-                    helpBox.ShowHelp(HelpContext.File_Encoding);
+                    helpBox.ShowHelp(HelpContext.ImportWizardTaggedFileEncoding);
 
                     break;
 
                 case 12: //Tabular definition (text file: delimiter)
                     if (tabularDefinitionDelimiterCommaRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.Tabular_Text_Delimiter_Comma);
+                        helpBox.ShowHelp(HelpContext.ImportWizardTabularDelimiterComma);
                     }
                     else if (tabularDefinitionDelimiterOtherRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.Tabular_Text_Delimiter_Other);
+                        helpBox.ShowHelp(HelpContext.ImportWizardTabularDelimiterOther);
                     }
                     else if (tabularDefinitionDelimiterSemiColonRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.Tabular_Text_Delimiter_Semicolon);
+                        helpBox.ShowHelp(HelpContext.ImportWizardTabularDelimiterSemiColon);
                     }
                     else if (tabularDefinitionDelimiterTabRadioButton.Checked)
                     {
-                        helpBox.ShowHelp(HelpContext.Tabular_Text_Delimiter_Tab);
+                        helpBox.ShowHelp(HelpContext.ImportWizardTabularDelimiterTab);
                     }
 
                     break;
 
                 case 13: //Tabular definition (mapping, management)
-                    helpBox.ShowHelp(HelpContext.Tabular_Mapping);
+                    helpBox.ShowHelp(HelpContext.ImportWizardTabularReferenceTypeMapping);
 
                     break;
 
@@ -508,7 +508,7 @@ namespace ZenlaNia.Citavi.Shell
                     break;
 
                 case 18: //Tabular definition (mapping, save and name)
-                    helpBox.ShowHelp(HelpContext.Tabular_Mapping_Save);
+                    helpBox.ShowHelp(HelpContext.ImportWizardTabularSave);
 
                     break;
 
@@ -538,7 +538,7 @@ namespace ZenlaNia.Citavi.Shell
                             switch (transformerList.SelectedTransformer.Id.ToString().ToUpper())
                             {
                                 case "B8B24CF4-A551-4FBA-8A8F-D71C333892BB":
-                                    helpBox.ShowHelp(HelpContext.Select_Application_Endnote);
+                                    helpBox.ShowHelp(HelpContext.ImportWizardEndNote);
                                     break;
                                 case "D044D0BC-BBEF-444A-8F3E-82D70935D7B9":
                                     helpBox.ShowHelp(HelpContext.Select_Application_Rss);
@@ -550,7 +550,7 @@ namespace ZenlaNia.Citavi.Shell
                     }
                     else
                     {
-                        helpBox.ShowHelp(HelpContext.Select_Application);
+                        helpBox.ShowHelp(HelpContext.ImportWizardReferenceManagementSoftware);
                     }
 
                     break;

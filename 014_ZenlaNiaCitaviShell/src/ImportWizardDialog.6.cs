@@ -329,7 +329,7 @@ namespace ZenlaNia.Citavi.Shell
             // and {1} with the file import help part.
             if (_lastImportSourceSelection == ImportSourceSelection.LocatorPiped || _lastImportSourceSelection == ImportSourceSelection.TaggedTextFile)
             {
-                helpBox.ShowHelp(HelpContext.Default);
+                helpBox.ShowHelp(HelpContext.None);
                 if (_tabIndex == 23)
                 {
                     var helpContext = ImportHelpRtfString
@@ -374,7 +374,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (_lastImportSourceSelection == ImportSourceSelection.TaggedTextFile)
             {
-                _activeTransformer = Transformer.Create(Program.Engine, ImportRecordFormat.Default);
+                _activeTransformer = Transformer.Create(Program.Engine, ImportRecordFormat.None);
                 _dataExchangeProperty = new FileImportDataExchangeProperty {Transformer = null};
                 _history.Add(_tabIndex);
                 _tabIndex = 1;

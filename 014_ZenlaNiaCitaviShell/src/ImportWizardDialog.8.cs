@@ -74,5 +74,5 @@ public partial class ImportWizardDialog : ProjectShellForm
 
 	private static bool _pdfImportRenameFileCheckboxChecked = false;
 
-	private static AttachmentAction _pdfImportAttachmentAction = AttachmentAction.AddAsLink;
+	private static AttachmentAction _pdfImportAttachmentAction = AttachmentAction.None;
 }

@@ -290,7 +290,7 @@ namespace ZenlaNia.Citavi.Shell
                         // from the file properties becomes the session default and the name
                         // parsing page (tab 3) is shown. It is only used as the start page if the
                         // encoding page was not already chosen, so encoding is always asked first.
-                        if (_activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.Invalid)
+                        if (_activeTransformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.None)
                         {
                             LastImportFileFormat.PersonNameSequence = _dataExchangeProperty.PersonTextParserSettings.Sequence;
                             if (_tabIndex == 0) _tabIndex = 3;
@@ -348,7 +348,7 @@ namespace ZenlaNia.Citavi.Shell
                         case AttachmentAction.Copy:
                             pdfImportCopyFilesRadioButton.Checked = true;
                             break;
-                        case AttachmentAction.Link:
+                        case AttachmentAction.None:
                             pdfImportLinkRadioButton.Checked = true;
                             break;
                         case AttachmentAction.Move:
@@ -357,7 +357,7 @@ namespace ZenlaNia.Citavi.Shell
                     }
 
                     break;
-                case ProjectType.MyFiles:
+                case ProjectType.DesktopCloud:
                     _pdfImportAttachmentAction = AttachmentAction.Copy;
                     pdfImportCopyFilesRadioButton.Visible = false;
                     pdfImportMoveFilesRadioButton.Visible = false;
@@ -385,7 +385,7 @@ namespace ZenlaNia.Citavi.Shell
             // win, then Move. If none is checked, the previous action is kept.
             if (pdfImportCopyFilesRadioButton.Checked) _pdfImportAttachmentAction = AttachmentAction.Copy;
             if (pdfImportMoveFilesRadioButton.Checked) _pdfImportAttachmentAction = AttachmentAction.Move;
-            if (pdfImportLinkRadioButton.Checked) _pdfImportAttachmentAction = AttachmentAction.Link;
+            if (pdfImportLinkRadioButton.Checked) _pdfImportAttachmentAction = AttachmentAction.None;
 
             base.OnClosing(e);
         }

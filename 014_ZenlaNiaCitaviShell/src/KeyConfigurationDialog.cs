@@ -181,7 +181,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			else
 			{
-				this.helpBox.ShowHelp(HelpContext.CitationKeyDialog);
+				this.helpBox.ShowHelp(HelpContext.CitationKeyConfiguration);
 				this.autoUpdateCheckBox.Visible = true;
 				this.autoUpdateCheckBox.Checked = _keyAssistant.KeyTemplates.AutoUpdate;
 			}
@@ -411,7 +411,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				if (template.ReferenceTypeId == 0)
 				{
-					defaultTextEditor.Text = _tempKeyAssistant.KeyTemplates[ReferenceTypeId.Undefined].ToString(this.Project);
+					defaultTextEditor.Text = _tempKeyAssistant.KeyTemplates[ReferenceTypeId.None].ToString(this.Project);
 					continue;
 				}
 
@@ -574,7 +574,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				StringBuilder sb = new StringBuilder();
 
-				var referenceTypeId = ReferenceTypeId.Undefined;
+				var referenceTypeId = ReferenceTypeId.None;
 
 				if (((TextEditor)sender).Tag != null)
 				{
@@ -592,7 +592,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					foreach (var reference in this.Project.References.ToList())
 					{
-						if (reference.ReferenceType.ReferenceTypeId == referenceTypeId || referenceTypeId == ReferenceTypeId.Undefined)
+						if (reference.ReferenceType.ReferenceTypeId == referenceTypeId || referenceTypeId == ReferenceTypeId.None)
 						{
 							sb.AppendLine(this._tempKeyAssistant.GenerateTemplatePreview(keyTemplate, reference));
 							count++;
@@ -629,11 +629,11 @@ namespace ZenlaNia.Citavi.Shell
 			if (keyAssistantFromExportToZip != null)
 			{
 				this._tempKeyAssistant = tempKeyAssistantFromExportToZip;
-				keyTemplate = referenceType == null ? this._tempKeyAssistant.KeyTemplates[ReferenceTypeId.Undefined].Clone(keyAssistantFromExportToZip.KeyTemplates) : this._tempKeyAssistant.KeyTemplates[referenceType.ReferenceTypeId].Clone(keyAssistantFromExportToZip.KeyTemplates);
+				keyTemplate = referenceType == null ? this._tempKeyAssistant.KeyTemplates[ReferenceTypeId.None].Clone(keyAssistantFromExportToZip.KeyTemplates) : this._tempKeyAssistant.KeyTemplates[referenceType.ReferenceTypeId].Clone(keyAssistantFromExportToZip.KeyTemplates);
 			}
 			else
 			{
-				keyTemplate = referenceType == null ? this._tempKeyAssistant.KeyTemplates[ReferenceTypeId.Undefined].Clone(this._keyAssistant.KeyTemplates) : this._tempKeyAssistant.KeyTemplates[referenceType.ReferenceTypeId].Clone(this._keyAssistant.KeyTemplates);
+				keyTemplate = referenceType == null ? this._tempKeyAssistant.KeyTemplates[ReferenceTypeId.None].Clone(this._keyAssistant.KeyTemplates) : this._tempKeyAssistant.KeyTemplates[referenceType.ReferenceTypeId].Clone(this._keyAssistant.KeyTemplates);
 			}
 
 			using (KeyItemConfigurationDialog keyItemConfigurationDialog = new KeyItemConfigurationDialog(this, referenceType, keyTemplate))
@@ -721,17 +721,17 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (sender == this.autoUpdateCheckBox)
 			{
-				this.helpBox.ShowHelp(HelpContext.AutoUpdateCitationKeys);
+				this.helpBox.ShowHelp(HelpContext.CitationKeyConfigurationAutoUpdate);
 			}
 			else if (sender == this.previewTextEditor)
 			{
 				if (_isBibTeXKeyConfiguration)
 				{
-					this.helpBox.ShowHelp(HelpContext.BibTeXKeyAssistantPreview);
+					this.helpBox.ShowHelp(HelpContext.BibTeXKeyConfigurationPreview);
 				}
 				else
 				{
-					this.helpBox.ShowHelp(HelpContext.CitationKeyAssistantPreview);
+					this.helpBox.ShowHelp(HelpContext.CitationKeyConfigurationPreview);
 				}
 			}
 			else
@@ -742,7 +742,7 @@ namespace ZenlaNia.Citavi.Shell
 				}
 				else
 				{
-					this.helpBox.ShowHelp(HelpContext.CitationKeyDialog);
+					this.helpBox.ShowHelp(HelpContext.CitationKeyConfiguration);
 				}
 			}
 		}
@@ -783,11 +783,11 @@ namespace ZenlaNia.Citavi.Shell
 						// missing keys, and index 2 leaves createKeyType at None.
 						if (messageBox.Result == 0)
 						{
-							createKeyType = CreateKeyType.All;
+							createKeyType = CreateKeyType.Overwrite;
 						}
 						else if (messageBox.Result == 1)
 						{
-							createKeyType = CreateKeyType.Missing;
+							createKeyType = CreateKeyType.Complete;
 						}
 					}
 				}
@@ -824,7 +824,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					// Counts are taken before GenerateAll, because generation fills the keys that
 					// the "missing" count looks for.
-					countReferencesWithUpdatedKeys = createKeyType == CreateKeyType.All
+					countReferencesWithUpdatedKeys = createKeyType == CreateKeyType.Overwrite
 						? countReferences
 						: this.Project.BibTeXKeyAssistant.References.Count(r => string.IsNullOrEmpty(r.BibTeXKey));
 
@@ -836,9 +836,9 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					// For MissingOrAutoUpdated, references set to automatic update count even when
 					// they already have a key.
-					countReferencesWithUpdatedKeys = createKeyType == CreateKeyType.All
+					countReferencesWithUpdatedKeys = createKeyType == CreateKeyType.Overwrite
 						? countReferences
-						: this.Project.CitationKeyAssistant.References.Count(r => createKeyType == CreateKeyType.MissingOrAutoUpdated
+						: this.Project.CitationKeyAssistant.References.Count(r => createKeyType == CreateKeyType.OverwriteOnlyAuto
 							? string.IsNullOrEmpty(r.CitationKey) || r.CitationKeyUpdateType == UpdateType.Automatic
 							: string.IsNullOrEmpty(r.CitationKey));
 

@@ -244,8 +244,8 @@ namespace ZenlaNia.Citavi.Shell
                         this.textAbbreviateRadioButton.Checked = textKeyItem.TextKeyFormatType == TextKeyFormatType.Abbreviate;
                         this.textFirstWordRadioButton.Checked = textKeyItem.TextKeyFormatType == TextKeyFormatType.FirstWord;
                         this.textNoneRadioButton.Checked = textKeyItem.TextKeyFormatType == TextKeyFormatType.None;
-                        this.textRemoveCharCountRadioButton.Checked = textKeyItem.TextKeyFormatType == TextKeyFormatType.RemoveNumberOfLetters;
-                        this.textRemoveWordCountRadioButton.Checked = textKeyItem.TextKeyFormatType == TextKeyFormatType.RemoveNumberOfWords;
+                        this.textRemoveCharCountRadioButton.Checked = textKeyItem.TextKeyFormatType == TextKeyFormatType.NumberOfChars;
+                        this.textRemoveWordCountRadioButton.Checked = textKeyItem.TextKeyFormatType == TextKeyFormatType.NumberOfWords;
                         // NumberOfChars and NumberOfWords are always shown, even when their radio
                         // button is not the checked one.
                         this.textRemoveCharCountTextEditor.Text = textKeyItem.NumberOfChars.ToString();

@@ -39,8 +39,8 @@ namespace ZenlaNia.Citavi.Shell
             if (sender == textAbbreviateRadioButton) ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.Abbreviate;
             else if (sender == textFirstWordRadioButton) ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.FirstWord;
             else if (sender == textNoneRadioButton) ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.None;
-            else if (sender == textRemoveCharCountRadioButton) ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.RemoveCharCount;
-            else if (sender == textRemoveWordCountRadioButton) ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.RemoveWordCount;
+            else if (sender == textRemoveCharCountRadioButton) ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.NumberOfChars;
+            else if (sender == textRemoveWordCountRadioButton) ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.NumberOfWords;
             else if (sender == lowercaseCheckBox)
             {
                 keyItem.Lowercase = lowercaseCheckBox.Checked;
@@ -60,7 +60,7 @@ namespace ZenlaNia.Citavi.Shell
                     textRemoveCharCountTextEditor.Text = "1";
                 }
 
-                ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.RemoveCharCount;
+                ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.NumberOfChars;
 
                 // Editing the count also selects its radio button, so the stored format type
                 // matches what the dialog shows.
@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell
                     textRemoveWordCountTextEditor.Text = "1";
                 }
 
-                ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.RemoveWordCount;
+                ((TextKeyItem)keyItem).TextKeyFormatType = TextKeyFormatType.NumberOfWords;
 
                 textRemoveWordCountRadioButton.Checked = true;
             }

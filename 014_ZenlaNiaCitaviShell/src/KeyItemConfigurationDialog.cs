@@ -534,7 +534,7 @@ namespace ZenlaNia.Citavi.Shell
             // Refreshes the editor from _lastDateTimeFormat, so that value must be set first.
             RefreshDateTimeFormatEditor();
             this.dateGroupBox.Visible = true;
-            this.helpBox.ShowHelp(HelpContext.KeyItemConfigurationDialogDate);
+            this.helpBox.ShowHelp(HelpContext.KeyItemConfigurationDate);
         }
 
         #endregion

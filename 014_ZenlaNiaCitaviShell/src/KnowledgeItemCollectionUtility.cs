@@ -302,15 +302,15 @@ namespace ZenlaNia.Citavi.Shell
             // A composition with no reference handling would insert the items without any source,
             // so one is chosen from the footnote flag. This changes only the cloned composition,
             // never the stored settings.
-            if (composition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.None)
+            if (composition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.OmitReference)
             {
                if (asFootnote)
                {
-                  composition.ReferenceHandling = KnowledgeItemCompositionReferenceHandling.FullFootnotes;
+                  composition.ReferenceHandling = KnowledgeItemCompositionReferenceHandling.FullFormatWithFootnotes;
                }
                else
                {
-                  composition.ReferenceHandling = KnowledgeItemCompositionReferenceHandling.InTextCitations;
+                  composition.ReferenceHandling = KnowledgeItemCompositionReferenceHandling.FullFormatWithInTextCitations;
                }
             }
 

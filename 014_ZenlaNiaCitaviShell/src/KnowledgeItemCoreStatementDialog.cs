@@ -189,7 +189,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			get
 			{
-				return this.autoRadioButton.Checked ? UpdateType.Auto : UpdateType.Manual;
+				return this.autoRadioButton.Checked ? UpdateType.Automatic : UpdateType.Manual;
 			}
 		}
 

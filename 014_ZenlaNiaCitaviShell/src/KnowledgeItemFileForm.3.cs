@@ -174,7 +174,7 @@ namespace ZenlaNia.Citavi.Shell
 				  break;
 
 				case "GenerateCoreStatementAutomatically":
-				  _workingKnowledgeItem.CoreStatementUpdateType = (((StateButtonTool)tool).Checked ? UpdateType.Automatically : UpdateType.Manually);
+				  _workingKnowledgeItem.CoreStatementUpdateType = (((StateButtonTool)tool).Checked ? UpdateType.Automatic : UpdateType.Manually);
 				  break;
 
 				case "HelpLiveUpdate":

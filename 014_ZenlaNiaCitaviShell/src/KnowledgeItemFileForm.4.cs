@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 // A core statement typed by hand is marked manual-only so automatic updates do not
                 // overwrite it.
-                _workingKnowledgeItem.CoreStatementUpdateType = UpdateType.OnlyManually;
+                _workingKnowledgeItem.CoreStatementUpdateType = UpdateType.Manual;
                 _workingKnowledgeItem.CoreStatement = coreStatementEditor.Text;
             }
         }
@@ -219,7 +219,7 @@ namespace ZenlaNia.Citavi.Shell
                 // in-text-with-brackets display type.
                 foreach (var group in _workingKnowledgeItem.Groups.ToList().Where(g => !g.IsBound))
                 {
-                    group.DisplayType = GroupDisplayType.InTextAndTextWithBrackets;
+                    group.DisplayType = GroupDisplayType.KnowledgeOrganizer;
                 }
             }
 

@@ -552,8 +552,8 @@ namespace ZenlaNia.Citavi.Shell
 			}
 
 			groupsEditor.ListItems = Project.Groups
-				.Where(group => group.DisplayType == GroupDisplayType.Display
-							 || group.DisplayType == GroupDisplayType.AutoDisplay)
+				.Where(group => group.DisplayType == GroupDisplayType.All
+							 || group.DisplayType == GroupDisplayType.KnowledgeOrganizer)
 				.ToList();
 		}
 

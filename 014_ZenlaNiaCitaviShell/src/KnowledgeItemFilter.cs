@@ -1127,7 +1127,7 @@ namespace ZenlaNia.Citavi.Shell
     {
       switch (e.ChangeType)
       {
-        case ProjectCategoriesChangeType.CollectionChanged:
+        case ProjectCategoriesChangeType.AllCategoriesCollectionChanged:
           switch (e.CollectionChangedEventArgs.ChangeType)
           {
             case CollectionChangeType.ItemsChanged:
@@ -1163,7 +1163,7 @@ namespace ZenlaNia.Citavi.Shell
           break;
 
         // Moving a category in the tree can change how it prints, so both caches are cleared.
-        case ProjectCategoriesChangeType.Repositioned:
+        case ProjectCategoriesChangeType.CategoryRepositioned:
           if (e.RepositionedCategory == Category)
           {
             if (String.IsNullOrEmpty(_description) && String.IsNullOrEmpty(_name))

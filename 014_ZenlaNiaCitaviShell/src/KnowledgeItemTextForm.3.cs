@@ -396,7 +396,7 @@ public partial class KnowledgeItemTextForm : ProjectShellForm, ICitaviEntityData
         return property.PropertyId switch
         {
             KnowledgeItemPropertyId.CoreStatement => coreStatementEditor,
-            KnowledgeItemPropertyId.Category => categoriesEditor,
+            KnowledgeItemPropertyId.Categories => categoriesEditor,
             KnowledgeItemPropertyId.Groups => groupsEditor,
             KnowledgeItemPropertyId.Keywords => keywordsEditor,
             KnowledgeItemPropertyId.PageRange => pageRangeEditor,

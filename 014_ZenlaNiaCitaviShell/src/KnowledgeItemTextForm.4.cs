@@ -190,7 +190,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Only default and category groups are offered; groups with any other display type are
             // left out of the picker.
-            groupsEditor.ListItems = Project.Groups.Where(group => group.DisplayType == GroupDisplayType.Default || group.DisplayType == GroupDisplayType.Category).ToList();
+            groupsEditor.ListItems = Project.Groups.Where(group => group.DisplayType == GroupDisplayType.All || group.DisplayType == GroupDisplayType.KnowledgeOrganizer).ToList();
         }
 
         private void RefreshKeywordsEditor()

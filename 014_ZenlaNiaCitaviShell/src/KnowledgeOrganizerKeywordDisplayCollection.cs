@@ -30,7 +30,7 @@ namespace ZenlaNia.Citavi.Shell
         {
           // Only membership changes of the keyword's knowledge items refresh the grid; property
           // edits, moves and replacements inside that list leave the shown count unchanged.
-          case KeywordPropertyId.AllKnowledgeItems:
+          case KeywordPropertyId.KnowledgeItems:
             if (e.HasRecords && (e.Records.First().Trigger != null && e.Records.First().Trigger.CollectionChangedTrigger != null))
             {
               switch (e.Records.First().Trigger.CollectionChangedTrigger.ChangeType)

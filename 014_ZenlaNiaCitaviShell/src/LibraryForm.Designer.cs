@@ -236,7 +236,7 @@ namespace ZenlaNia.Citavi.Shell
       // 
       this.nameEditor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-      this.helpBox.SetCitaviHelpProvider_HelpContext(this.nameEditor, HelpContext.LibraryFormName);
+      this.helpBox.SetCitaviHelpProvider_HelpContext(this.nameEditor, HelpContext.LibraryName);
       this.nameEditor.Cursor = System.Windows.Forms.Cursors.IBeam;
       this.nameEditor.Location = new System.Drawing.Point(110, 40);
       this.nameEditor.Margin = new System.Windows.Forms.Padding(0, 20, 20, 0);
@@ -271,7 +271,7 @@ namespace ZenlaNia.Citavi.Shell
       // 
       this.notesEditor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-      this.helpBox.SetCitaviHelpProvider_HelpContext(this.notesEditor, HelpContext.LibraryFormNotes);
+      this.helpBox.SetCitaviHelpProvider_HelpContext(this.notesEditor, HelpContext.LibraryNotes);
       this.notesEditor.DetectLinks = true;
       this.notesEditor.Location = new System.Drawing.Point(110, 100);
       this.notesEditor.Margin = new System.Windows.Forms.Padding(0, 0, 20, 10);
@@ -295,7 +295,7 @@ namespace ZenlaNia.Citavi.Shell
       // 
       this.abbreviationEditor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-      this.helpBox.SetCitaviHelpProvider_HelpContext(this.abbreviationEditor, HelpContext.LibraryFormAbbreviation);
+      this.helpBox.SetCitaviHelpProvider_HelpContext(this.abbreviationEditor, HelpContext.LibraryAbbreviation);
       this.abbreviationEditor.Cursor = System.Windows.Forms.Cursors.IBeam;
       this.abbreviationEditor.Location = new System.Drawing.Point(110, 80);
       this.abbreviationEditor.Margin = new System.Windows.Forms.Padding(0, 0, 20, 0);

@@ -510,8 +510,8 @@ namespace ZenlaNia.Citavi.Shell
                                 toolbarsManager.SetContextMenuUltra(mainEditor, "LibraryEditorContextMenu");
                                 if (hasWritePermissions)
                                     mainEditor.DropDownStyle = ZenlaNia.Controls.DropDownStyle.DropDown;
-                                helpBox.SetCitaviHelpProvider_HelpContext(mainEditor, HelpContext.LocationForm_Library);
-                                helpBox.SetCitaviHelpProvider_HelpContext(callNumberEditor, HelpContext.LocationForm_CallNumber);
+                                helpBox.SetCitaviHelpProvider_HelpContext(mainEditor, HelpContext.LocationLibrary);
+                                helpBox.SetCitaviHelpProvider_HelpContext(callNumberEditor, HelpContext.LocationCallNumber);
                             }
 
                             if (hasWritePermissions)
@@ -541,8 +541,8 @@ namespace ZenlaNia.Citavi.Shell
                                 callNumberEditor.DropDownStyle = ZenlaNia.Controls.DropDownStyle.DropDown;
                             }
 
-                            helpBox.SetCitaviHelpProvider_HelpContext(mainEditor, HelpContext.LocationForm_PrivateCollection);
-                            helpBox.SetCitaviHelpProvider_HelpContext(callNumberEditor, HelpContext.LocationForm_PrivateCollectionCallNumber);
+                            helpBox.SetCitaviHelpProvider_HelpContext(mainEditor, HelpContext.LocationPrivateCollectionLocation);
+                            helpBox.SetCitaviHelpProvider_HelpContext(callNumberEditor, HelpContext.LocationPrivateCollectionCallNumber);
                         }
                         if (hasWritePermissions)
                         {
@@ -1706,7 +1706,7 @@ namespace ZenlaNia.Citavi.Shell
             // notesEditor
             // 
             this.notesEditor.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.helpBox.SetCitaviHelpProvider_HelpContext(this.notesEditor, HelpContext.LocationForm_Notes);
+            this.helpBox.SetCitaviHelpProvider_HelpContext(this.notesEditor, HelpContext.LocationNotes);
             this.notesEditor.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.notesEditor.Location = new System.Drawing.Point(110, 70);
             this.notesEditor.Margin = new System.Windows.Forms.Padding(0, 0, 0, 10);
@@ -1744,7 +1744,7 @@ namespace ZenlaNia.Citavi.Shell
             // callNumberEditor
             // 
             this.callNumberEditor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.helpBox.SetCitaviHelpProvider_HelpContext(this.callNumberEditor, HelpContext.LocationForm_CallNumber);
+            this.helpBox.SetCitaviHelpProvider_HelpContext(this.callNumberEditor, HelpContext.LocationCallNumber);
             this.callNumberEditor.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.callNumberEditor.EnterBehavior = ZenlaNia.Controls.TextEditorEnterBehavior.None;
             this.callNumberEditor.Location = new System.Drawing.Point(110, 50);

@@ -611,7 +611,7 @@ namespace ZenlaNia.Citavi.Shell
 
       mainGrid.DisplayLayout.Appearance.BorderColor = KnownColors.LineGray;
       mainGrid.DisplayLayout.BorderStyle = UIElementBorderStyle.Solid;
-      helpBox.ShowHelp(HelpContext.ShellLookupFullTextDialog);
+      helpBox.ShowHelp(HelpContext.LookupFullText);
       Localize();
       base.OnLoad(e);
       startupTimer.Start();

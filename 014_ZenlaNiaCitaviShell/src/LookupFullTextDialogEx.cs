@@ -36,7 +36,7 @@ namespace ZenlaNia.Citavi.Shell
 		private Boolean _isClosing;
 		private OpenUrlInfo _openUrlInfo;
 		private NotificationCollection<Reference> _references = new NotificationCollection<Reference>();
-		private ReferenceSelection _selection = ReferenceSelection.SelectedReferences;
+		private ReferenceSelection _selection = ReferenceSelection.Selected;
 		private List<ReferenceTypeId> _supportedReferenceTypes;
 		private System.Threading.CancellationTokenSource _tokenSource = new System.Threading.CancellationTokenSource();
 
@@ -128,8 +128,8 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (WorkingProject == null)
 				return;
-			var sourceAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.AttachmentFolder, Project));
-			var workingAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.AttachmentFolder, WorkingProject));
+			var sourceAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Attachments, Project));
+			var workingAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Attachments, WorkingProject));
 			foreach (var workingReference in _references)
 			{
 				var reference = Project.References.FindId(workingReference.Id);
@@ -150,7 +150,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 				}
 			}
-			if (Project.ProjectType != ProjectType.BackOffice)
+			if (Project.ProjectType != ProjectType.DesktopCloud)
 			if (workingAttachmentFolder.Exists && sourceAttachmentFolder.Exists)
 			{
 				await GenericProgressDialog.RunAction(this, () => Path2.CopyTo(workingAttachmentFolder, sourceAttachmentFolder));
@@ -175,7 +175,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					switch (Project.ProjectType)
 					{
-						case ProjectType.BackOffice:
+						case ProjectType.DesktopCloud:
 							var added = existingReference.Locations.AddRange(newLocations.CloneCollection(existingReference, CitaviEntityCloneOptions.Default));
 							attachingTasks.AddRange(added.Select(i => i.Address.GetAttachingTask()));
 							break;
@@ -225,13 +225,13 @@ namespace ZenlaNia.Citavi.Shell
 
 			if (referencesWithAttachments.Count > 1)
 			{
-				var importGroup = new ImportGroup(Project, ImportGroupType.PoolWithAttachments);
+				var importGroup = new ImportGroup(Project, ImportGroupType.LookupFullTextWithAttachment);
 				importGroup.References.AddRange(referencesWithAttachments);
 				Project.ImportGroups.Add(importGroup);
 			}
 			if (referencesWithUrls.Count > 1)
 			{
-				var importGroup = new ImportGroup(Project, ImportGroupType.PoolWithLinks);
+				var importGroup = new ImportGroup(Project, ImportGroupType.LookupFullTextWithUrl);
 				importGroup.References.AddRange(referencesWithUrls);
 				Project.ImportGroups.Add(importGroup);
 			}
@@ -296,7 +296,7 @@ namespace ZenlaNia.Citavi.Shell
 				var referenceSelectionSupporter = DialogOwner as ISupportReferenceSelection;
 				if (selectionTextEditor.SelectedItem == null)
 				{
-					_selection = ReferenceSelection.AllReferences;
+					_selection = ReferenceSelection.All;
 				}
 				else
 				{
@@ -305,10 +305,10 @@ namespace ZenlaNia.Citavi.Shell
 				IEnumerable<Reference> selectedReferences;
 				switch (_selection)
 				{
-					case ReferenceSelection.FilteredReferences:
+					case ReferenceSelection.Filter:
 						selectedReferences = referenceSelectionSupporter?.HasFilter != true ? null : referenceSelectionSupporter.GetFilteredReferences().Where(reference => _supportedReferenceTypes.Contains(reference.ReferenceType.ReferenceTypeId) || !string.IsNullOrEmpty(reference.ArxivId) || !string.IsNullOrEmpty(reference.Doi));
 						break;
-					case ReferenceSelection.SelectedReferences:
+					case ReferenceSelection.Selected:
 						selectedReferences = referenceSelectionSupporter?.IsAllSelected != false ? null : referenceSelectionSupporter.GetSelectedReferences().Where(reference => _supportedReferenceTypes.Contains(reference.ReferenceType.ReferenceTypeId) || !string.IsNullOrEmpty(reference.ArxivId) || !string.IsNullOrEmpty(reference.Doi));
 						break;
 					default:
@@ -382,8 +382,8 @@ namespace ZenlaNia.Citavi.Shell
 				var progress = new Progress<PercentageAndTextProgressInfo>();
 				progress.ProgressChanged += LookupFullText_ProgressChanged;
 				var openUrlManager = new OpenUrlManager(Program.Engine.Settings.DataExchange.OpenUrl.Url, Program.Engine.Settings.DataExchange.EZProxyUrl);
-				var sourceAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.AttachmentFolder, Project));
-				var workingAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.AttachmentFolder, WorkingProject));
+				var sourceAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Attachments, Project));
+				var workingAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Attachments, WorkingProject));
 				try
 				{
 					var alreadyCheckedReferences = _collection.Where(item => item.State == LookupFullTextState.AlreadyHasFile).Select(item => item.Reference).ToList();
@@ -445,15 +445,15 @@ namespace ZenlaNia.Citavi.Shell
 
 			if (selectedReferences.Any())
 			{
-				comboBoxItems.Add(ReferenceSelection.SelectedReferences, Strings.LookupFullText_ReferenceSelectionSelected_Smart);
+				comboBoxItems.Add(ReferenceSelection.Selected, Strings.LookupFullText_ReferenceSelectionSelected_Smart);
 			}
 			if (filteredReferences.Any() && filteredReferences.Count() != allReferences.Count())
 			{
-				comboBoxItems.Add(ReferenceSelection.FilteredReferences, Strings.LookupFullText_ReferenceSelectionFiltered_Smart);
+				comboBoxItems.Add(ReferenceSelection.Filter, Strings.LookupFullText_ReferenceSelectionFiltered_Smart);
 			}
 			if (allReferences.Any())
 			{
-				comboBoxItems.Add(ReferenceSelection.AllReferences, Strings.LookupFullText_ReferenceSelectionAll_Smart);
+				comboBoxItems.Add(ReferenceSelection.All, Strings.LookupFullText_ReferenceSelectionAll_Smart);
 			}
 			if (!comboBoxItems.Any())
 			{
@@ -465,7 +465,7 @@ namespace ZenlaNia.Citavi.Shell
 				var itemToSelect = comboBoxItems.FirstOrDefault(item => (ReferenceSelection)item.Value == _selection);
 				if (itemToSelect == null)
 				{
-					_selection = ReferenceSelection.AllReferences;
+					_selection = ReferenceSelection.All;
 					itemToSelect = comboBoxItems.FirstOrDefault(item => (ReferenceSelection)item.Value == _selection);
 				}
 				if (itemToSelect == null)
@@ -490,7 +490,7 @@ namespace ZenlaNia.Citavi.Shell
 				noReferencesInfoLabel,
 				cancelledButton
 			});
-			helpBox.ShowHelp(HelpContext.Lookup_FullText_FindFullTextDialog);
+			helpBox.ShowHelp(HelpContext.LookupFullText);
 			toolbarsManager.Tools["FilterBySelectedReferences"].SharedProps.Caption = Tools.FilterBySelectedReferences;
 			toolbarsManager.Tools["OpenLinkResolver"].SharedProps.Caption = Tools.MainForm_OpenUrlLink;
 			base.Localize();
@@ -548,7 +548,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					continue;
 				}
-				group.State = LookupFullTextState.NotProcessed;
+				group.State = LookupFullTextState.None;
 				group.ProgressInt = 0;
 				group.ProgressText = string.Empty;
 			}
@@ -562,11 +562,11 @@ namespace ZenlaNia.Citavi.Shell
 				var displayItem = _collection.Where(item => item.Reference == reference).First();
 				displayItem.ProgressInt = e.Percentage;
 				displayItem.ProgressText = e.Text;
-				displayItem.State = e.Status == null ? LookupFullTextState.NotProcessed : (LookupFullTextState)e.Status;
+				displayItem.State = e.Status == null ? LookupFullTextState.None : (LookupFullTextState)e.Status;
 				mainGrid.DisplayLayout.Bands[0].SortedColumns.RefreshSort(false);
 				var value = _collection.Select(item => item.ProgressInt).Sum();
 				mainProgressBar.Value = value;
-				if (displayItem.State == LookupFullTextState.AlreadyHasFile || displayItem.State == LookupFullTextState.FileNotFoundButUrl)
+				if (displayItem.State == LookupFullTextState.AlreadyHasFile || displayItem.State == LookupFullTextState.URLFound)
 				{
 					_canAccept = true;
 					if (!_isBusy)
@@ -640,13 +640,13 @@ namespace ZenlaNia.Citavi.Shell
 		private void ezProxyLabel_Enter(object sender, EventArgs e)
 		{
 			if (HelpBox != null)
-				HelpBox.ShowHelp(HelpContext.Lookup_FullText_FindFullTextDialog_EZProxy);
+				HelpBox.ShowHelp(HelpContext.LookupFullTextEZproxy);
 		}
 
 		private void ezProxyLabel_Leave(object sender, EventArgs e)
 		{
 			if (HelpBox != null)
-				HelpBox.ShowHelp(HelpContext.Lookup_FullText_FindFullTextDialog);
+				HelpBox.ShowHelp(HelpContext.LookupFullText);
 		}
 
 		private void ezProxyLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -700,9 +700,9 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				LookupFullTextDisplayItem ia = a.Row.GetSourceItem<LookupFullTextDisplayItem>();
 				LookupFullTextDisplayItem ib = b.Row.GetSourceItem<LookupFullTextDisplayItem>();
-				if (ia.State == LookupFullTextState.NoResult && ib.State != LookupFullTextState.NoResult) //ganz unten
+				if (ia.State == LookupFullTextState.NotFound && ib.State != LookupFullTextState.NotFound) //ganz unten
 					return -1;
-				if (ib.State == LookupFullTextState.NoResult && ia.State != LookupFullTextState.NoResult) //ganz unten
+				if (ib.State == LookupFullTextState.NotFound && ia.State != LookupFullTextState.NotFound) //ganz unten
 					return 1;
 				if (ia.ProgressInt == 0 && ib.ProgressInt == 0) //Anzeige nach Titel aufsteigend
 					return ib.Title.CompareTo(ia.Title);
@@ -843,11 +843,11 @@ namespace ZenlaNia.Citavi.Shell
 					Brush barBackBrush = null;
 					switch (item.State)
 					{
-						case LookupFullTextState.NotProcessed:
+						case LookupFullTextState.None:
 							barBackBrush = KnownBrushes.GetBrush(KnownColorIdentifier.ZenlaNiaLighterGreen);
 							rowBackBrush = KnownBrushes.GetBrush(KnownColorIdentifier.ZenlaNiaLighterGreen);
 							break;
-						case LookupFullTextState.NoResult:
+						case LookupFullTextState.NotFound:
 							return false;
 						case LookupFullTextState.AlreadyHasFile:
 							barBackBrush = KnownBrushes.GetBrush(KnownColorIdentifier.ZenlaNiaLighterGreen);
@@ -858,11 +858,11 @@ namespace ZenlaNia.Citavi.Shell
 							barBackBrush = Red;
 							rowBackBrush = Red;
 							break;
-						case LookupFullTextState.FileFound:
+						case LookupFullTextState.PDFFound:
 							barBackBrush = Green;
 							rowBackBrush = Green;
 							break;
-						case LookupFullTextState.FileNotFoundButUrl:
+						case LookupFullTextState.URLFound:
 							barBackBrush = Yellow;
 							rowBackBrush = Yellow;
 							break;

@@ -521,15 +521,15 @@ namespace ZenlaNia.Citavi.Shell
             {
                 if (sender == createDummyLocationCheckBox)
                 {
-                    helpBox.ShowHelp(HelpContext.LookupLocations_CreateDummyLocation);
+                    helpBox.ShowHelp(HelpContext.LookupLocationsCreateDummyLocation);
                 }
                 else if(sender == firstLocationRadioButton)
                 {
-                    helpBox.ShowHelp(HelpContext.LookupLocations_FirstLocation); 
+                    helpBox.ShowHelp(HelpContext.LookupLocationsStopAfterFirstHit); 
                 }
                 else if (sender == allLocationsRadioButton)
                 {
-                    helpBox.ShowHelp(HelpContext.LookupLocations_AllLocations);
+                    helpBox.ShowHelp(HelpContext.LookupLocationsAllHits);
                 }
                 else
                 {

@@ -153,7 +153,7 @@ namespace ZenlaNia.Citavi.Shell
                 if (!referenceIdentifierList.Any())
                 {
                     // add possible pubmedId
-                    referenceIdentifierList = _referenceIdentifierSupport.FindIdentifier("pmid: " + inputValue, ReferenceIdentifierType.PubMed, allowSeveral: false, allowMultipleFormatsForOneIdentifier: false, false);
+                    referenceIdentifierList = _referenceIdentifierSupport.FindIdentifier("pmid: " + inputValue, ReferenceIdentifierType.PubMedId, allowSeveral: false, allowMultipleFormatsForOneIdentifier: false, false);
                 }
                 // remove ISBN10 failed
                 referenceIdentifierList.RemoveAll(item => item.Type == ReferenceIdentifierType.Isbn && item.ISBNCheckFailed);
@@ -459,7 +459,7 @@ namespace ZenlaNia.Citavi.Shell
                             {
                                 url = string.Format("http://kvk.ubka.uni-karlsruhe.de/hylib-bin/kvk/nph-kvk2.cgi?maske=kvk-last&title=UB+Karlsruhe%3A+Karlsruher+Virtueller+Katalog+KVK+%3A+Ergebnisanzeige&header=http%3A%2F%2Fwww.ubka.uni-karlsruhe.de%2Fkvk%2Fkvk%2Fkvk-header_de_2006_11.html&spacer=http%3A%2F%2Fwww.ubka.uni-karlsruhe.de%2Fkvk%2Fkvk%2Fkvk-spacer_de_2006_11.html&footer=http%3A%2F%2Fwww.ubka.uni-karlsruhe.de%2Fkvk%2Fkvk%2Fkvk-footer_de_2006_11.html&css=http%3A%2F%2Fwww.ubka.uni-karlsruhe.de%2Fkvk%2Fkvk%2Fkvk-neu2.css&input-charset=utf-8&kvk-session=7D63JKHX&ALL=&TI=&PY=&AU=&SB={0}&CI=&SS=&ST=&PU=&VERBUENDE=&kataloge=SWB&kataloge=BVB&kataloge=NRW&kataloge=HEBIS&kataloge=HEBIS_RETRO&kataloge=KOBV&kataloge=GBV&kataloge=DDB&kataloge=STABI_BERLIN&kataloge=TIB&kataloge=OEVK_GBV&kataloge=VD17&kataloge=ZDB&OESTERREICH=&kataloge=BIBOPAC&kataloge=LBOE&kataloge=OENB_1501&kataloge=OENB_1930&kataloge=OENB_1992&SCHWEIZ=&kataloge=HELVETICAT&kataloge=BASEL&kataloge=ZUERICH&kataloge=ETH&kataloge=VKCH_RERO&target=_blank&Timeout=120&inhibit_redirect=1", item.ReferenceIdentifier.Value);
                             }
-                            else if (item.ReferenceIdentifier.Type == ReferenceIdentifierType.PubMed)
+                            else if (item.ReferenceIdentifier.Type == ReferenceIdentifierType.PubMedId)
                             {
                                 url = "http://www.ncbi.nlm.nih.gov/pubmed/" + item.ReferenceIdentifier.Value;
                             }
@@ -531,12 +531,12 @@ namespace ZenlaNia.Citavi.Shell
                 }
                 else if (sender == fileImportRadioButton)
                 {
-                    this.RefreshHelpContextAsync(HelpContext.MassReferenceIdentifierImportFile);
+                    this.RefreshHelpContextAsync(HelpContext.MassReferenceIdentifierDownloadFileImport);
                     this.addToListButton.Text = Resources.Strings.MassReferenceIdentifier_ImportFromFile;
                 }
                 else if (sender == clipboardRadioButton)
                 {
-                    this.RefreshHelpContextAsync(HelpContext.MassReferenceIdentifierImportFromClipboard);
+                    this.RefreshHelpContextAsync(HelpContext.MassReferenceIdentifierDownloadClipboard);
                     this.addToListButton.Text = Resources.Strings.MassReferenceIdentifier_ImportFromClipboard;
                 }
             }
@@ -553,7 +553,7 @@ namespace ZenlaNia.Citavi.Shell
                 var items = _referenceIdentifierSupport.FindIdentifier(this.isbnTextEditor.Text, allowSeveral:false, allowMultipleFormatsForOneIdentifier:false);
                 if (items.Any() == false)
                 {
-                    items = _referenceIdentifierSupport.FindIdentifier("pmid: " + this.isbnTextEditor.Text, ReferenceIdentifierType.PubMed, allowSeveral: false, allowMultipleFormatsForOneIdentifier: false);
+                    items = _referenceIdentifierSupport.FindIdentifier("pmid: " + this.isbnTextEditor.Text, ReferenceIdentifierType.PubMedId, allowSeveral: false, allowMultipleFormatsForOneIdentifier: false);
                 }
                 else if (items.Count == 2)
                     items.RemoveAt(1);
@@ -581,8 +581,8 @@ namespace ZenlaNia.Citavi.Shell
             try
             {
                 var allRefList = new List<Reference>();
-                var sourceAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.AttachmentFolder, this.Project));
-                var workingAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.AttachmentFolder, WorkingProject));
+                var sourceAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Attachments, this.Project));
+                var workingAttachmentFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Attachments, WorkingProject));
                 foreach (LookupReferenceIdentifierItem lookUpItem in this._referenceIdentifierLookupItems)
                 {
                     if (lookUpItem.Reference is null)
@@ -689,7 +689,7 @@ namespace ZenlaNia.Citavi.Shell
                     }
                 }
 
-                var group = new ImportGroup(Program.ActiveProjectShell.Project, ImportGroupType.Default);
+                var group = new ImportGroup(Program.ActiveProjectShell.Project, ImportGroupType.OnlineSearch);
                 group.References.AddRange(importedReferences);
                 Program.ActiveProjectShell.Project.ImportGroups.Add(group);
 

@@ -478,13 +478,13 @@ namespace ZenlaNia.Citavi.Shell
                     switch (e.Effect)
 					{
 						case DragDropEffects.Move:
-							ActiveReference.Locations.Add(item, AttachmentAction.NoneWithMove, Program.Engine.Settings.DataExchange.PdfImportAttachmentNaming);
+							ActiveReference.Locations.Add(item, AttachmentAction.Move, Program.Engine.Settings.DataExchange.PdfImportAttachmentNaming);
 							break;
 						case DragDropEffects.Link:
-							ActiveReference.Locations.Add(item, AttachmentAction.None, AttachmentNaming.None);
+							ActiveReference.Locations.Add(item, AttachmentAction.None, AttachmentNaming.Keep);
 							break;
 						case DragDropEffects.Copy:
-							ActiveReference.Locations.Add(item, AttachmentAction.NoneWithCopy, Program.Engine.Settings.DataExchange.PdfImportAttachmentNaming);
+							ActiveReference.Locations.Add(item, AttachmentAction.Copy, Program.Engine.Settings.DataExchange.PdfImportAttachmentNaming);
 							break;
 						default:
 							continue;
@@ -542,7 +542,7 @@ namespace ZenlaNia.Citavi.Shell
 			switch (Project.ProjectType)
 			{
 				// Files dropped on a global project are always copied; modifier keys are ignored.
-				case ProjectType.GlobalProject:
+				case ProjectType.DesktopCloud:
 					e.Effect = DragDropEffects.Copy;
 					break;
 				default:

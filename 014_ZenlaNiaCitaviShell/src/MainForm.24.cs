@@ -542,7 +542,7 @@ namespace ZenlaNia.Citavi.Shell
 		}
 		private void abstractEditor_Enter(object sender, System.EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ReferenceEditorAbstract);
+			helpBox.ShowHelp(HelpContext.Abstract);
 		}
 
 		/// <summary>
@@ -563,7 +563,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void evaluationEditor_Enter(object sender, System.EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ReferenceEditorEvaluation);
+			helpBox.ShowHelp(HelpContext.Evaluation);
 		}
 
 		private void evaluationEditor_Modified(object Sender)
@@ -608,7 +608,7 @@ namespace ZenlaNia.Citavi.Shell
 		}
 		private void tableOfContentsEditor_Enter(object sender, System.EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ReferenceEditorTableOfContents);
+			helpBox.ShowHelp(HelpContext.TableOfContents);
 		}
 
 		private void tableOfContentsEditor_Validating(object sender, System.ComponentModel.CancelEventArgs e)

@@ -245,7 +245,7 @@ namespace ZenlaNia.Citavi.Shell
 			MainTBM.SetContextMenuUltra(headingLabel, null);
 
 			ActiveRightPaneTab = RightPaneTab.QuickHelp;
-			helpBox.ShowHelp(HelpContext.TaskPlanner);
+			helpBox.ShowHelp(HelpContext.TaskPlanning);
 
 			ChangeSplitterLayout(Program.Settings.MainForm.TaskPlannerActiveSplitterLayout);
 

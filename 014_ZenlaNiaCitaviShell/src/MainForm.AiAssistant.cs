@@ -72,7 +72,7 @@ namespace ZenlaNia.Citavi.Shell
 			IEnumerable<Location> locationsToCache = reference.Locations
 				.Where(x =>
 					x.Address.UriString == reference.OnlineAddress ||
-					x.Address.CachingStatus == CachingStatus.Pending);
+					x.Address.CachingStatus == CachingStatus.Waiting);
 
 			// The first location that ends the loop stops all further caching attempts for this
 			// reference.
@@ -82,7 +82,7 @@ namespace ZenlaNia.Citavi.Shell
 			reference.Locations.ForEach(x => x.Address.RefreshCachingStatus());
 			// Any location still pending after the attempt puts the reference on the list that
 			// later gets PreviewControl.SaveLocalCopy.
-			if (reference.Locations.Any(x => x.Address.CachingStatus == CachingStatus.Pending))
+			if (reference.Locations.Any(x => x.Address.CachingStatus == CachingStatus.Waiting))
 			{
 				referencesNeedingSaveLocalCopy.Add(reference);
 			}
@@ -114,7 +114,7 @@ namespace ZenlaNia.Citavi.Shell
 			reference.Locations.ForEach(x => x.Address.RefreshCachingStatus());
 
 			// Skip if already cached, or if any location in the reference already owns a cache file.
-			bool hasCache = location.Address.CachingStatus == CachingStatus.Pending ||
+			bool hasCache = location.Address.CachingStatus == CachingStatus.Waiting ||
 							reference.Locations.Any(x => !string.IsNullOrEmpty(x.Address.CacheFilePath));
 
 			if (hasCache) return true;
@@ -156,11 +156,11 @@ namespace ZenlaNia.Citavi.Shell
 			// (10 × 500 ms) plus the final check. The loop also ends as soon as the task leaves
 			// the Busy state.
 			int timeoutCounter = 0;
-			while (backgroundTask.Status == BackgroundTaskStatus.Busy)
+			while (backgroundTask.Status == BackgroundTaskStatus.Running)
 			{
 				// Success means a cache file path is set while the status reads Pending. The task
 				// is then cancelled, because the file is already there.
-				bool succeeded = location.Address.CachingStatus == CachingStatus.Pending &&
+				bool succeeded = location.Address.CachingStatus == CachingStatus.Waiting &&
 								 !string.IsNullOrEmpty(location.Address.CacheFilePath);
 				bool timedOut = timeoutCounter >= 10;
 
@@ -195,7 +195,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private void AddReferencesToProject(List<Reference> selectedReferences)
 		{
-			ImportGroup projectGroup = new ImportGroup(Project, ImportGroupType.DataExchange);
+			ImportGroup projectGroup = new ImportGroup(Project, ImportGroupType.AIAssistant);
 			projectGroup.References.AddRange(selectedReferences);
 			AISearchPaperFields searchPaperFields = new AISearchPaperFields();
 			searchPaperFields.SearchText = findPapersTextEditorTemp;
@@ -324,7 +324,7 @@ namespace ZenlaNia.Citavi.Shell
 				return (reference.PubMedId, DataExchange.ReferenceIdentifierType.PubMedId);
 
 			if (!string.IsNullOrEmpty(reference.ArxivId))
-				return (reference.ArxivId, DataExchange.ReferenceIdentifierType.ArxivId);
+				return (reference.ArxivId, DataExchange.ReferenceIdentifierType.Arxiv);
 
 			return (null, DataExchange.ReferenceIdentifierType.Unknown);
 		}

@@ -83,7 +83,7 @@ namespace ZenlaNia.Citavi.Shell
       /// </summary>
       private string BuildAiPaperSearchAuthorLabel(AiPaperSearchPaper paper)
       {
-        var parserSettings = new PersonTextParserSettings { Sequence = PersonNameSequence.LastCommaFirstMiddle };
+        var parserSettings = new PersonTextParserSettings { Sequence = PersonNameSequence.LastnameFirstnameWithComma };
 
         var rawAuthors = paper.Authors == null
             ? new List<string>()
@@ -690,7 +690,7 @@ namespace ZenlaNia.Citavi.Shell
 
       private void AddAiPaperSearchReferencesToProject(List<Reference> selectedReferences)
       {
-        var importGroup = new ImportGroup(this.Project, ImportGroupType.BibliographyGrouping);
+        var importGroup = new ImportGroup(this.Project, ImportGroupType.AIAssistant);
         // The import group records the chosen papers and stores the search text as JSON in its
         // notes.
         importGroup.References.AddRange(selectedReferences);

@@ -147,7 +147,7 @@ namespace ZenlaNia.Citavi.Shell
                                             // online search case. Empty notes make the
                                             // deserialized result null, and reading SearchText
                                             // from it would throw.
-                                            case ImportGroupType.AiAssistant:
+                                            case ImportGroupType.AIAssistant:
                                                 // The workspace is switched and the fields are
                                                 // cleared before they are filled, so values from an
                                                 // earlier search do not mix with the restored ones.

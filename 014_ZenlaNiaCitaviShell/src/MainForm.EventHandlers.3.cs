@@ -17,7 +17,7 @@ namespace ZenlaNia.Citavi.Shell {
             switch (ActiveReferenceEditorTabPage) {
                 case MainFormReferencesTabPage.Overview:
                     overviewSmartRepeater.Select();
-                    helpBox.ShowHelp(HelpContext.MainFormReferencesOverviewTab);
+                    helpBox.ShowHelp(HelpContext.Overview);
                 break;
 
                 case MainFormReferencesTabPage.Reference:
@@ -177,7 +177,7 @@ namespace ZenlaNia.Citavi.Shell {
                 break;
 
                 case MainFormReferencesTabPage.Quotations:
-                    helpBox.ShowHelp(HelpContext.MainFormReferencesQuotationsTab);
+                    helpBox.ShowHelp(HelpContext.Quotations);
                     quotationSmartRepeater.Select();
                 break;
 
@@ -472,7 +472,7 @@ namespace ZenlaNia.Citavi.Shell {
             // Only the first failed save task is handled on each activation.
             var faultedSaveBackgroundTask = CitaviEngine.BackgroundTasks
                 .OfType<SaveProjectBackgroundTask>()
-                .Where(e => e.Status == BackgroundTaskStatus.Failed)
+                .Where(e => e.Status == BackgroundTaskStatus.Faulted)
                 .FirstOrDefault();
             
             if (faultedSaveBackgroundTask is not null) {

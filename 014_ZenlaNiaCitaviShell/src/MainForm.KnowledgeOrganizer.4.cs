@@ -1,3 +1,7 @@
+using System;
+using System.Windows.Forms;
+using ZenlaNia.ApplicationInsights;
+
 namespace ZenlaNia.Citavi.Shell
 {
 	public partial class MainForm : ProjectShellForm, ISupportReferenceSelection

@@ -308,7 +308,7 @@ namespace ZenlaNia.Citavi.Shell
             // cloud project and no connection is available; cancelling it also aborts the cut.
             if (sourceProject.ProjectType == ProjectType.DesktopCloud || Project.ProjectType == ProjectType.DesktopCloud)
             {
-                if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.NoConnectionAvailable && MessageBox.Show(this, Strings.CutEntitiesOfflineCloudWarning, ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) != DialogResult.OK) return false;
+                if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Disconnected && MessageBox.Show(this, Strings.CutEntitiesOfflineCloudWarning, ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) != DialogResult.OK) return false;
             }
             return true;
         }

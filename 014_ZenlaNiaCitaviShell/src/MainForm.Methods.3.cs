@@ -274,7 +274,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// The success and fault icons reflect every task, including hidden ones, while the
 			// busy count leaves out hidden tasks.
-			var hasCompletedTasks = CitaviEngine.BackgroundTasks.Any(i => i.Status == BackgroundTaskStatus.RanToCompletion);
+			var hasCompletedTasks = CitaviEngine.BackgroundTasks.Any(i => i.Status == BackgroundTaskStatus.Completed);
 			var hasFaultedTasks = CitaviEngine.BackgroundTasks.Any(i => i.Status == BackgroundTaskStatus.Faulted);
 
 			statusBar.Panels["BackgroundTaskSuceededImage"].Width = Control2.ScaleX(20);

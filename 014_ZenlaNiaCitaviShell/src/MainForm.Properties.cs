@@ -335,7 +335,7 @@ namespace ZenlaNia.Citavi.Shell
                 // when the collection is first created, so later accesses return that same
                 // collection.
                 var se = (from taskItem in Project.AllTaskItems
-                          where taskItem.State != TaskState.Finished
+                          where taskItem.State != TaskState.Done
                           select taskItem);
 
                 if (_taskPlannerTaskItems == null)

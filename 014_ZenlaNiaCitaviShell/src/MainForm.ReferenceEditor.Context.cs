@@ -225,7 +225,7 @@ namespace ZenlaNia.Citavi.Shell
 			// Existing groups keep their display type.
 			foreach (var group in oldGroups)
 			{
-				group.DisplayType = GroupDisplayType.DisplaySpecial;
+				group.DisplayType = GroupDisplayType.ReferenceEditor;
 			}
 		}
 

@@ -429,11 +429,11 @@ namespace ZenlaNia.Citavi.Shell
                     break;
                 case ReferencePropertyId.PubMedId:
                     if (!Validate()) return; //Fix for CIT-2482
-                    ReferenceUtility.CompleteTitleData(ActiveReference, this, ReferenceIdentifierType.PubMed);
+                    ReferenceUtility.CompleteTitleData(ActiveReference, this, ReferenceIdentifierType.PubMedId);
                     break;
                 case ReferencePropertyId.PmcId:
                     if (!Validate()) return; //Fix for CIT-2482
-                    ReferenceUtility.CompleteTitleData(ActiveReference, this, ReferenceIdentifierType.PMC);
+                    ReferenceUtility.CompleteTitleData(ActiveReference, this, ReferenceIdentifierType.PmcId);
                     break;
             }
         }

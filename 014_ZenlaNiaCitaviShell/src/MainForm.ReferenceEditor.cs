@@ -643,7 +643,7 @@ namespace ZenlaNia.Citavi.Shell
                 case MainFormReferencesTabPage.Overview:
                     if (_refreshOverviewPending)
                         RefreshOverview();
-                    helpBox.ShowHelp(HelpContext.PreviewControlOverview);
+                    helpBox.ShowHelp(HelpContext.Overview);
                     break;
                 case MainFormReferencesTabPage.Reference:
                     if (_refreshReferencePending)
@@ -664,7 +664,7 @@ namespace ZenlaNia.Citavi.Shell
                 case MainFormReferencesTabPage.Quotations:
                     if (_refreshQuotationsPending)
                         RefreshQuotations();
-                    helpBox.ShowHelp(HelpContext.PreviewControlQuotations);
+                    helpBox.ShowHelp(HelpContext.Quotations);
                     break;
                 case MainFormReferencesTabPage.TasksAndLocations:
                     if (_refreshTasksAndLocationsPending)

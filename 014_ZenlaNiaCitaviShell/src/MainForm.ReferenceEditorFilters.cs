@@ -540,17 +540,17 @@ namespace ZenlaNia.Citavi.Shell
             try
             {
                 var files = (string[])e.Data.GetData(DataFormats.FileDrop);
-                var attachmentAction = AttachmentAction.CopyAndKeepOriginal;
+                var attachmentAction = AttachmentAction.Copy;
 
                 // The drag effect chosen by the source sets how attachments are handled: a move
                 // deletes the original file, a link keeps the file where it is, and anything else
                 // copies it.
                 if (e.Effect == DragDropEffects.Move)
-                    attachmentAction = AttachmentAction.CopyAndDeleteOriginal;
+                    attachmentAction = AttachmentAction.Move;
                 else if (e.Effect == DragDropEffects.Link)
-                    attachmentAction = AttachmentAction.KeepInPlace;
+                    attachmentAction = AttachmentAction.None;
                 else
-                    attachmentAction = AttachmentAction.CopyAndKeepOriginal;
+                    attachmentAction = AttachmentAction.Copy;
 
                 Func<IProgress<string>, System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<Reference>>> importFunc =
                     progress =>
@@ -583,7 +583,7 @@ namespace ZenlaNia.Citavi.Shell
                     var importedReferences = Project.References.AddRange(resultingReferences);
                     if (importedReferences.Any())
                     {
-                        var importGroup = new ImportGroup(Project, ImportGroupType.Import);
+                        var importGroup = new ImportGroup(Project, ImportGroupType.FileImport);
                         importGroup.References.AddRange(importedReferences);
                         Project.ImportGroups.Add(importGroup);
                     }

@@ -81,7 +81,7 @@ namespace ZenlaNia.Citavi.Shell
             // always true, whatever focusIfFullScreen says.
             if (uriLocationsSmartRepeater.ActiveListItem == null)
             {
-                PreviewControl.ShowLocationPreview(null, _activeReference, PreviewBehaviour.Default, true);
+                PreviewControl.ShowLocationPreview(null, _activeReference, PreviewBehaviour.Auto, true);
             }
             else
             {
@@ -123,13 +123,13 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (uriLocationsSmartRepeater.ActiveListItem == null)
             {
-                PreviewControl.ShowLocationPreview(null, _activeReference, PreviewBehaviour.Default, true);
+                PreviewControl.ShowLocationPreview(null, _activeReference, PreviewBehaviour.Auto, true);
             }
             else
             {
                 // The override behaviour applies only while a temporary default location is set.
                 var previewBehaviour = _tempDefaultLocation == null
-                    ? PreviewBehaviour.Default 
+                    ? PreviewBehaviour.Auto 
                     : _tempPreviewBehaviour;
 
                 PreviewControl.ShowLocationPreview(uriLocationsSmartRepeater.ActiveListItem, previewBehaviour, focusIfFullScreen);

@@ -440,7 +440,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Only subject and person groups are listed; other display types are left out of the
 			// editor.
-			groupsEditor.ListItems = Project.Groups.Where(group => group.DisplayType == GroupDisplayType.Subject || group.DisplayType == GroupDisplayType.Person).ToList();
+			groupsEditor.ListItems = Project.Groups.Where(group => group.DisplayType == GroupDisplayType.All || group.DisplayType == GroupDisplayType.KnowledgeOrganizer).ToList();
 			_refreshGroupsEditorPending = false;
 		}
 

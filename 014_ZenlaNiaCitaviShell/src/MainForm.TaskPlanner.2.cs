@@ -35,7 +35,7 @@ partial class MainForm
 		// Completed tasks are excluded up front. The query is passed to the collection
 		// constructor.
 		var taskItems = from taskItem in Project.AllTaskItems
-					where taskItem.State != TaskState.Completed
+					where taskItem.State != TaskState.Done
                     select taskItem;
 		_taskPlannerTaskItems = new NotificationCollection<TaskItem>(false, false, true, false, taskItems);
 

@@ -60,7 +60,7 @@ namespace ZenlaNia.Citavi.Shell
 			((ComboBoxTool)this.toolbarsManager.Tools["FormulaSize"]).SelectedIndex = 2;
 			this.toolbarsManager.Tools["FormulaSize"].SharedProps.ToolTipText = ZenlaNia.Resources.Tools.MathEditorForm_FormulaSize_ToolTipText;
 
-			this.helpBox.ShowHelp(HelpContext.EditorFormulaEditor);
+			this.helpBox.ShowHelp(HelpContext.MathEditorGeneral);
 
 			//Disable preview word processor for SetFocus()
 			NativeMethods.EnableWindow(this.previewWordProcessor.Handle, false);

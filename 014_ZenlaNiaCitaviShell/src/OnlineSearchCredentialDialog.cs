@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell
             this._informationProvider = informationProvider;
         }
 
-        private InformationProviderType _informationProvider = InformationProviderType.Undefined;
+        private InformationProviderType _informationProvider = InformationProviderType.None;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="OnlineSearchCredentialDialog"/> class.
@@ -138,7 +138,7 @@ namespace ZenlaNia.Citavi.Shell
             // their {0} placeholders.
             switch (_informationProvider)
             {
-                case InformationProviderType.Undefined:
+                case InformationProviderType.None:
                     {
                         if (_transformer == null) break;
 
@@ -193,7 +193,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 switch (_informationProvider)
                 {
-                    case InformationProviderType.Undefined:
+                    case InformationProviderType.None:
                         {
                             OnlineRequestCredential credential = new OnlineRequestCredential();
                             credential.DisplayName = _transformer.Name;
@@ -222,7 +222,7 @@ namespace ZenlaNia.Citavi.Shell
                 // no provider, only _transformer below receives them.
                 switch (_informationProvider)
                 {
-                    case InformationProviderType.Undefined:
+                    case InformationProviderType.None:
                         break;
 
                     default:

@@ -206,7 +206,7 @@ namespace ZenlaNia.Citavi.Shell
 			anyFieldBasicOnlineSearchTermControl.Location = new Point(44, 28);
 			anyFieldBasicOnlineSearchTermControl.Margin = new Padding(3, 0, 3, 3);
 			anyFieldBasicOnlineSearchTermControl.Name = "anyFieldBasicOnlineSearchTermControl";
-			anyFieldBasicOnlineSearchTermControl.SearchAttribute = SearchAttributeType.Any;
+			anyFieldBasicOnlineSearchTermControl.SearchAttribute = SearchAttributeType.AnyField;
 			anyFieldBasicOnlineSearchTermControl.Size = new Size(658, 21);
 			anyFieldBasicOnlineSearchTermControl.TabIndex = 6;
 			// 
@@ -601,13 +601,13 @@ namespace ZenlaNia.Citavi.Shell
 				advancedSearchTermPanel.Controls.Add(searchTermControl);
 				searchTermControl.Scale(Control2.AutoScaleSize);
 
-				searchTermControl.InitSearchAttributes(_availableSearchAttributes, SearchAttributeType.Any);
-				searchTermControl.SelectedSearchAttributeType = SearchAttributeType.Any;
+				searchTermControl.InitSearchAttributes(_availableSearchAttributes, SearchAttributeType.AnyField);
+				searchTermControl.SelectedSearchAttributeType = SearchAttributeType.AnyField;
 
 				// Assigning a type the row's attribute list does not offer leaves the old
 				// selection in place. The check therefore tells whether Any, and then Title, is
 				// offered by the selected transformers.
-				if (searchTermControl.SelectedSearchAttributeType != SearchAttributeType.Any)
+				if (searchTermControl.SelectedSearchAttributeType != SearchAttributeType.AnyField)
 				{ // Even the "Any" field is empty, we were not successfull
 					searchTermControl.SelectedSearchAttributeType = SearchAttributeType.Title;
 
@@ -781,7 +781,7 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						switch (searchTerm.SearchAttributeType)
 						{
-							case SearchAttributeType.Any: anyFieldBasicOnlineSearchTermControl.Text = searchTerm.Text; break;
+							case SearchAttributeType.AnyField: anyFieldBasicOnlineSearchTermControl.Text = searchTerm.Text; break;
 							case SearchAttributeType.Author: authorBasicOnlineSearchTermControl.Text = searchTerm.Text; break;
 							case SearchAttributeType.Title: titleBasicOnlineSearchTermControl.Text = searchTerm.Text; break;
 							case SearchAttributeType.DateOfPublication: dateOfPublicationSearchTermCounter += 1; break;
@@ -1099,7 +1099,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		internal void RefreshInternal()
 		{
-			transformerListControl.Initialize(TransformerFavoriteType.OnlineSearch);
+			transformerListControl.Initialize(TransformerFavoriteType.Online);
 			UpdateAvailableSearchAttributes();
 
 			if (_activeDataExchangeProperty != null)
@@ -1153,7 +1153,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					else if (i == 0)
 					{
-						searchTermControl.InitSearchAttributes(_availableSearchAttributes, SearchAttributeType.Any);
+						searchTermControl.InitSearchAttributes(_availableSearchAttributes, SearchAttributeType.AnyField);
 					}
 					else if (i == 1)
 					{
@@ -1173,7 +1173,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					else
 					{
-						searchTermControl.InitSearchAttributes(_availableSearchAttributes, SearchAttributeType.Any);
+						searchTermControl.InitSearchAttributes(_availableSearchAttributes, SearchAttributeType.AnyField);
 					}
 
 					i++;
@@ -1237,7 +1237,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (transformerListControl.SelectedTransformers.Any() == false) helpBox.ShowHelp(HelpContext.InitialOnlineSearchHelp);
 			else
 			{
-				helpBox.ShowHelp(HelpContext.Default);
+				helpBox.ShowHelp(HelpContext.None);
 				// The help text depends on whether the basic tab, at index 0, is shown.
 				helpBox.SetHelpText(TransformerHelpContext.CreateOnlineTransformerListHelpContext(transformerListControl.SelectedTransformers, searchTermTabControl.SelectedTab.Index == 0));
 			}

@@ -114,7 +114,7 @@ namespace ZenlaNia.Citavi.Shell
                 this.sqlServerProgressBar.Show();
             }
 
-            if(AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Online)
+            if(AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connected)
             {
                 this.cloudProgressBar.Show();
                 this.cloudProgressBar.Visible = true;
@@ -146,7 +146,7 @@ namespace ZenlaNia.Citavi.Shell
                     //A lot of logic is killed if the connection is not there - so we need to be sure about it
                     await AblyConnectivity.CheckAblyConnectionAsync();
                 }
-                if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Online)
+                if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connected)
                 {
                     try
                     {

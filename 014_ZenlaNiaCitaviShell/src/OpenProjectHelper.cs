@@ -52,7 +52,7 @@ namespace ZenlaNia.Citavi.Shell
                 return;
             }
             #endregion
-            var projectFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProjectsFolder));
+            var projectFolder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects));
             var options = new ProjectCreationOptions();
             var showShareCloudProjectDialog = false;
             // The dialog result, a SqlServer type and an empty name all end creation here;
@@ -1063,7 +1063,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 switch (desktopProjectConfiguration.Permissions.DbPermission)
                 {
-                    case ProjectDbPermission.ReadOnly:
+                    case ProjectDbPermission.Read:
                         MessageBox.Show(DialogOwner, Resources.Strings.ProjectNeedsConversion_ReadOnly, DialogOwner.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     case ProjectDbPermission.None:

@@ -53,7 +53,7 @@ namespace ZenlaNia.Citavi.Shell
       get
       {
         if (_serviceManager == null)
-          _serviceManager = new ServiceManager(ControllerType.OpenUrls);
+          _serviceManager = new ServiceManager(ControllerType.OpenUrl);
 
         return _serviceManager;
       }

@@ -170,7 +170,7 @@ namespace ZenlaNia.Citavi.Shell
 		protected override void OnLoad(EventArgs e)
 		{
 		    RefereshInternal();
-            helpBox.ShowHelp(HelpContext.OpenURL_chooser);
+            helpBox.ShowHelp(HelpContext.OpenUrlSelection);
 			base.OnLoad(e);
 		}
 

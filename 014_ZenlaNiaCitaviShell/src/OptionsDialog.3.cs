@@ -90,11 +90,11 @@ namespace ZenlaNia.Citavi.Shell
                 {
                     if (messageBox.Result == 0)
                     {
-                        createKeyType = CreateKeyType.All;
+                        createKeyType = CreateKeyType.Overwrite;
                     }
                     else if (messageBox.Result == 1)
                     {
-                        createKeyType = CreateKeyType.OnlyWhenEmpty;
+                        createKeyType = CreateKeyType.Complete;
                     }
                 }
             }
@@ -562,12 +562,12 @@ namespace ZenlaNia.Citavi.Shell
             #region Allgemein Options
             if (control == autoDownloadCoverFromLehmannCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_DownloadCoverAutomaticly);
+                helpBox.ShowHelp(HelpContext.OptionsAutoDownloadCoverFromLehmann);
                 helpIsSet = true;
             }
             else if (control == clearHistoryButton)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_DeleteList_HistoryPathFavorite);
+                helpBox.ShowHelp(HelpContext.OptionsClearHistory);
                 helpIsSet = true;
             }
             #endregion
@@ -576,90 +576,90 @@ namespace ZenlaNia.Citavi.Shell
             #region LaTeXQuoteCommandMessageBox
             else if (control == laTeXQuoteCommandTextEditor)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_LaTeX_QuoteSymbol);
+                helpBox.ShowHelp(HelpContext.OptionsLaTeXQuoteCommand);
                 helpIsSet = true;
             }
             #endregion
             else if (control == laTeXCiteTextEditor)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_LaTeX_Cite);
+                helpBox.ShowHelp(HelpContext.OptionsLaTeXCiteCommand);
                 helpIsSet = true;
             }
             else if (control == laTeXProjectFolderTextEditor)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_LaTeX_ProjectFolder);
+                helpBox.ShowHelp(HelpContext.OptionsLaTeXProjectFolder);
                 helpIsSet = true;
             }
             else if (control == teXCheckBox || control == configureBibTeXKeyButton)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_BibTex_Enable);
+                helpBox.ShowHelp(HelpContext.OptionsTeX);
                 helpIsSet = true;
             }
             else if (control == laTeXEncodingForKnowledgeItemsCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_LaTeX_Encoding_KnowledgeItems);
+                helpBox.ShowHelp(HelpContext.OptionsLaTeXEncodingForKnowledgeItems);
                 helpIsSet = true;
             }
             #endregion
             #region Allgmein Options
             else if (control == dateTimeFormatEditor)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_Settings_DateTimeFormat);
+                helpBox.ShowHelp(HelpContext.OptionsDateTimeFormat);
                 helpIsSet = true;
             }
             else if (control == ezProxyUrlTextEditor || control == ezProxyUrlLabel)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_Settings_EZProxyURL_Url);
+                helpBox.ShowHelp(HelpContext.OptionsEZProxy);
                 helpIsSet = true;
             }
             else if (control == favoriteBookstoreEditor)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_Settings_FavoriteBookstore);
+                helpBox.ShowHelp(HelpContext.OptionsFavoriteBookstore);
                 helpIsSet = true;
             }
             else if (control == includeOriginalPublicationForYearResolvedCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_Settings_IncludeFirstPubYearForResolvedTimeIntervals);
+                helpBox.ShowHelp(HelpContext.OptionsIncludeOriginalPublicationForYearResolved);
                 helpIsSet = true;
             }
             else if (control == pdfCompressionCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_PDFCompression);
+                helpBox.ShowHelp(HelpContext.PDFCompression);
                 helpIsSet = true;
             }
             else if (control == openLastProjectDirectlyCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_Settings_OpenLastOpenedProjectDirectlyAfterStart);
+                helpBox.ShowHelp(HelpContext.OptionsOpenLastProjectDirect);
                 helpIsSet = true;
             }
             else if (control == proxyConfigurationButton)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_Settings_Proxy);
+                helpBox.ShowHelp(HelpContext.OptionsProxyConfiguration);
                 helpIsSet = true;
             }
             else if (control == preferredTextEditorTextEditor)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_Settings_PreferredTextEditor);
+                helpBox.ShowHelp(HelpContext.OptionsPreferredTextEditor);
                 helpIsSet = true;
             }
             else if (control == userDataFolderPathEditor)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_Settings_ProgramdataCitaviFolder);
+                helpBox.ShowHelp(HelpContext.OptionsUserDataFolderPath);
                 helpIsSet = true;
             }
             else if (control == userNameEditor)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_Settings_UserName);
+                helpBox.ShowHelp(HelpContext.OptionsUserName);
                 helpIsSet = true;
             }
             else if (control == isbnDownloadLocationsCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_IBSNLocations);
+                helpBox.ShowHelp(HelpContext.OptionsDownloadLocations);
                 helpIsSet = true;
             }
             else if (control == isbnDownloadKeywordsCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.AllgOption_IBSNTags);
+                helpBox.ShowHelp(HelpContext.OptionsDownloadKeywords);
                 helpIsSet = true;
             }
             #endregion
@@ -667,12 +667,12 @@ namespace ZenlaNia.Citavi.Shell
             #region Datenaustausch options
             else if (control == baseUrlLabel || control == openUrlBaseUrlEditor)
             {
-                helpBox.ShowHelp(HelpContext.DataExOption_OpenURL_Url);
+                helpBox.ShowHelp(HelpContext.OptionsOpenUrlBaseUrl);
                 helpIsSet = true;
             }
             else if (control == directImportCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DataExOption_SearchRessources_AutomaticalImport);
+                helpBox.ShowHelp(HelpContext.OptionsDirectImport);
                 helpIsSet = true;
             }
             else if (control == downloadKeywordsCheckBox)
@@ -687,7 +687,7 @@ namespace ZenlaNia.Citavi.Shell
             }
             else if (control == changeOnlineCredentialsLabel)
             {
-                helpBox.ShowHelp(HelpContext.DataExOption_SearchRessource_ChangeLoginInformationForSearches);
+                helpBox.ShowHelp(HelpContext.OptionsOnlineRequestCredential);
                 helpIsSet = true;
             }
             #endregion
@@ -702,17 +702,17 @@ namespace ZenlaNia.Citavi.Shell
 
             else if (control == resetWarningsButton)
             {
-                helpBox.ShowHelp(HelpContext.DarstellungOption_Messages_ResetMessages);
+                helpBox.ShowHelp(HelpContext.OptionsResetMessages);
                 helpIsSet = true;
             }
             else if (control == publicationAssitantReferenceDoubleClickActionEditor)
             {
-                helpBox.ShowHelp(HelpContext.DarstellungOption_WritingAssistant_ReferenceDoubleClickAction);
+                helpBox.ShowHelp(HelpContext.OptionsPublicationAssistantReferenceDoubleClickAction);
                 helpIsSet = true;
             }
             else if (control == publicationAssistantKnowledgeItemDoubleClickActionEditor)
             {
-                helpBox.ShowHelp(HelpContext.DarstellungOption_WritingAssistant_KnowledgeItemDoubleClickAction);
+                helpBox.ShowHelp(HelpContext.OptionsPublicationAssistantKnowledgeItemDoubleClickAction);
                 helpIsSet = true;
             }
             #endregion
@@ -720,12 +720,12 @@ namespace ZenlaNia.Citavi.Shell
             #region Backup options
             else if (control == backupFolderPathEditor)
             {
-                helpBox.ShowHelp(HelpContext.BackupOption_FolderPath);
+                helpBox.ShowHelp(HelpContext.OptionsBackupFolderPath);
                 helpIsSet = true;
             }
             else if (control == numberOfBackupGenerationsEditor)
             {
-                helpBox.ShowHelp(HelpContext.BackupOption_NumberOfGenerations);
+                helpBox.ShowHelp(HelpContext.OptionsNumberOfBackupGenerations);
                 helpIsSet = true;
             }
             #endregion
@@ -733,7 +733,7 @@ namespace ZenlaNia.Citavi.Shell
             #region Schlüsselvergabe options
             else if (control == citationKeyCheckBox || control == configureCitationKeyButton)
             {
-                helpBox.ShowHelp(HelpContext.DatenübernahmeEinstellungen_Schluessel_Zitierschluessel);
+                helpBox.ShowHelp(HelpContext.OptionsCitationKey);
                 helpIsSet = true;
             }
             #endregion
@@ -741,7 +741,7 @@ namespace ZenlaNia.Citavi.Shell
             #region Writing Assistant options
             else if (control == includeCoreStatementWhenInsertingKnowledgeItemCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.DatenübernahmeEinstellungen_WritingAssistant_CoreStatement);
+                helpBox.ShowHelp(HelpContext.OptionsIncludeCoreStatementWhenInsertingKnowledgeItem);
                 helpIsSet = true;
             }
             #endregion
@@ -749,12 +749,12 @@ namespace ZenlaNia.Citavi.Shell
             #region Rtf Editor Options
             else if (control == embedImagesInRtfCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.EditorOptions_Images);
+                helpBox.ShowHelp(HelpContext.OptionsEmbedImagesInRtf);
                 helpIsSet = true;
             }
             else if (control == resampleImagesInRtfCheckBox)
             {
-                helpBox.ShowHelp(HelpContext.EditorOptions_ResampleImages);
+                helpBox.ShowHelp(HelpContext.OptionsResampleImagesInRtf);
                 helpIsSet = true;
             }
             #endregion

@@ -22,13 +22,13 @@ namespace ZenlaNia.Citavi.Shell
                 // used for the lookup instead.
                 if (Program.Engine.Settings.DataExchange.OpenUrl.Id == Guid.Empty)
                 {
-                    var openUrlInfo = await new Citavi.BackOffice.ServiceManager(BackOffice.ControllerType.OpenUrlInfo).GetAsync<Citavi.BackOffice.OpenUrlInfo>("GetByUrl", args: $"url={Program.Engine.Settings.DataExchange.OpenUrl.Url}");
+                    var openUrlInfo = await new Citavi.BackOffice.ServiceManager(BackOffice.ControllerType.OpenUrl).GetAsync<Citavi.BackOffice.OpenUrlInfo>("GetByUrl", args: $"url={Program.Engine.Settings.DataExchange.OpenUrl.Url}");
                     _openUrlInfo = openUrlInfo;
                 }
                 else
                 {
                     // The stored id takes precedence over the address whenever one is set.
-                    var openUrlInfo = await new Citavi.BackOffice.ServiceManager(BackOffice.ControllerType.OpenUrlInfo).GetByIdAsync<Citavi.BackOffice.OpenUrlInfo>(Program.Engine.Settings.DataExchange.OpenUrl.Id.ToString());
+                    var openUrlInfo = await new Citavi.BackOffice.ServiceManager(BackOffice.ControllerType.OpenUrl).GetByIdAsync<Citavi.BackOffice.OpenUrlInfo>(Program.Engine.Settings.DataExchange.OpenUrl.Id.ToString());
                     _openUrlInfo = openUrlInfo;
                 }
             }

@@ -314,8 +314,8 @@ namespace ZenlaNia.Citavi.Shell
 				this.azureAuthenticationTokenTextEditor.Text = Program.Engine.Settings.General.AzureAuthenticationToken;
 			}
 
-			this.isbnTransformerListControl.Initialize(TransformerFavoriteType.Isbn);
-			this.locationTransformerListControl.Initialize(TransformerFavoriteType.Location);
+			this.isbnTransformerListControl.Initialize(TransformerFavoriteType.Online_Isbn);
+			this.locationTransformerListControl.Initialize(TransformerFavoriteType.Online_Location);
 
 			try
 			{

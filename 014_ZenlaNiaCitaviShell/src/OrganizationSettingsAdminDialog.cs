@@ -352,31 +352,31 @@ namespace ZenlaNia.Citavi.Shell
 
 			else if(sender == metadataNameTextEditor)
 			{
-				helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminDialog_metadataNameTextEditor);
+				helpBox.ShowHelp(HelpContext.OrganizationSettingsName);
 			}
 
 			else if(sender == metadataDescriptionTextEditor)
 			{
-				helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminDialog_metadataDescriptionTextEditor);
+				helpBox.ShowHelp(HelpContext.OrganizationSettingsDescription);
 			}
 
 			else if(sender == metadataPublicRadioButton)
 			{
-				helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminDialog_metadataConsentForPublicCheckBox);
+				helpBox.ShowHelp(HelpContext.OrganizationSettingsAccessPublic);
 			}
 
 			else if(sender == metadataTestOnlyRadioButton)
 			{
-				helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminDialog_metadataConsentForTestingCheckBox);
+				helpBox.ShowHelp(HelpContext.OrganizationSettingsAccessTest);
 			}
 
 			else if(sender == metadataIdTextEditor)
 			{
-				helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminDialog_metadataDescriptionTextEditor);
+				helpBox.ShowHelp(HelpContext.OrganizationSettingsDescription);
 			}
 
 			else if(_currentPage == 2)
-				helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminDialog_metadata);
+				helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminMetadata);
 		}
 
 		private void editButton_Click(object sender, EventArgs e)
@@ -550,13 +550,13 @@ namespace ZenlaNia.Citavi.Shell
 			switch(_currentPage)
 			{
 				case 1:
-					helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminDialog_start);
+					helpBox.ShowHelp(HelpContext.OrganizationSettingsAdmin);
 					break;
 				case 2:
-					helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminDialog_metadata);
+					helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminMetadata);
 					break;
 				case 3:
-					helpBox.ShowHelp(HelpContext.OrganizationSettingsAdminDialog_export);
+					helpBox.ShowHelp(HelpContext.OrganizationSettingsExport);
 					break;
 			}
 		}

@@ -242,7 +242,7 @@ public class OrganizationSettingsExportDialog : FormBase
                     break;
 
                 case 3:
-                    helpBox.ShowHelp(HelpContext.OrganizationSettingsExportSqlServerAdmin);
+                    helpBox.ShowHelp(HelpContext.OrganizationSettingsExportSqlServer);
                     if (DbServerSettings.OrganizationSettingUpdatedOn != DateTime.MinValue)
                     {
                         createOrUpdateOrganisationSettingLinkLabel.Text = ControlTexts.OrganizationSettingsExportDialog_updateOrganisationSettingLinkLabel;

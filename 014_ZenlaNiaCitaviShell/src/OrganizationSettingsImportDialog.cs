@@ -287,7 +287,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				importTreeView.SuspendLayout();
 
-				helpBox.ShowHelp(HelpContext.OrganizationSettingsImportOptions);
+				helpBox.ShowHelp(HelpContext.OrganizationSettingsImport);
 				importTreeView.Nodes.Clear();
 				// Nodes are shown sorted in descending order, so the order of the Add calls below
 				// is not the display order.
@@ -608,11 +608,11 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (sender == organizationSettingsUpdateCheckBox)
 			{
-				helpBox.ShowHelp(HelpContext.OrganizationSettingUpdate);
+				helpBox.ShowHelp(HelpContext.OrganizationSettingsAutoUpdate);
 			}
 			else
 			{
-				helpBox.ShowHelp(HelpContext.OrganizationSettingsImportOptions);
+				helpBox.ShowHelp(HelpContext.OrganizationSettingsImport);
 			}
 		}
 
@@ -634,9 +634,9 @@ namespace ZenlaNia.Citavi.Shell
 				return;
 
 			if (node.Key == "AutoCheckForLiveUpdate")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsAutomaticUpdates);
+				helpBox.ShowHelp(HelpContext.OptionsAutoCheckForLiveUpdate);
 			else if (node.Key == "OpenUrl")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsOpenUrl);
+				helpBox.ShowHelp(HelpContext.OptionsOpenUrlBaseUrl);
 			else if (node.Key == "RetrievalDefinitionFavorites")
 				helpBox.ShowHelp(HelpContext.CitaviOptionsRetrievalDefinition);
 			else if (node.Key == "IsbnFavorites")
@@ -644,15 +644,15 @@ namespace ZenlaNia.Citavi.Shell
 			else if (node.Key == "TagDefinitionFavorites")
 				helpBox.ShowHelp(HelpContext.CitaviOptionsTagDefinition);
 			else if (node.Key == "UserName")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsUserName);
+				helpBox.ShowHelp(HelpContext.OptionsUserName);
 			else if (node.Key == "ProxyConfiguration")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsProxyConfiguration);
+				helpBox.ShowHelp(HelpContext.OptionsProxyConfiguration);
 			else if (node.Key == "TransformerLocation")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsTransformerLocation);
+				helpBox.ShowHelp(HelpContext.OptionsTransformerLocation);
 			else if (node.Key == "CitationStyle")
 				helpBox.ShowHelp(HelpContext.CitaviOptionsCitationStyle);
 			else if (node.Key == "RSSFeeds")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsRSSFeeds);
+				helpBox.ShowHelp(HelpContext.OptionsRssFeeds);
 		}
 
 		#endregion

@@ -316,7 +316,7 @@ namespace ZenlaNia.Citavi.Shell
 			switch (Path.GetExtension(path).ToLowerInvariant().Trim())
 			{
 				case ".doc":
-					_composer.Save(path, CompositionFileFormat.DocDoc);
+					_composer.Save(path, CompositionFileFormat.Doc);
 					break;
 				case ".docx":
 					_composer.Save(path, CompositionFileFormat.Docx);

@@ -376,7 +376,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			if (this.arabicRadioButton.Checked)
 			{
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogArabicRadioButton);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumeralSystemArabic);
 			}
 		}
 
@@ -386,7 +386,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogArabicRadioButton);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumeralSystemArabic);
 		}
 
 		private void bibCitCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -426,14 +426,14 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					footCitCheckBox.Checked = false;
 				}
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogBibCitCheckBox);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionBibCit);
 			}
 			_eventsSuspended = false;
 		}
 
 		private void bibCitCheckBox_MouseEnter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogBibCitCheckBox);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionBibCit);
 		}
 
 		private void bibOnlyCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -473,14 +473,14 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					footCitCheckBox.Checked = false;
 				}
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogBibOnlyCheckBox);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionBibOnly);
 			}
 			_eventsSuspended = false;
 		}
 
 		private void bibOnlyCheckBox_MouseEnter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogBibOnlyCheckBox);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionBibOnly);
 		}
 
 		private void columnRadioButton_MouseEnter(object sender, EventArgs e)
@@ -489,7 +489,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogColumnRadioButton);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypeColumns);
 		}
 
 		private void columnRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -500,7 +500,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			if (this.columnRadioButton.Checked)
 			{
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogColumnRadioButton);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypeColumns);
 			}
 		}
 
@@ -539,14 +539,14 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					textCitCheckBox.Checked = false;
 				}
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogFootCitCheckBox);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionFootCit);
 			}
 			_eventsSuspended = false;
 		}
 
 		private void footCitCheckBox_MouseEnter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogFootCitCheckBox);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionFootCit);
 		}
 
 		private void insertAsFootnoteButton_Click(object sender, EventArgs e)
@@ -563,7 +563,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void mainPanel_MouseLeave(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialog);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionDialog);
 		}
 
 		private void noBibCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -579,14 +579,14 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					this.bibOnlyCheckBox.Checked = false;
 				}
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogNoBibCheckBox);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNoBib);
 			}
 			_eventsSuspended = false;
 		}
 
 		private void noBibCheckBox_MouseEnter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogNoBibCheckBox);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNoBib);
 		}
 
 		private void noParCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -606,7 +606,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					this.bibCitCheckBox.Checked = false;
 				}
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogNoParCheckBox);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNoPar);
 			}
 			_eventsSuspended = false;
 		}
@@ -617,7 +617,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogNoParCheckBox);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNoPar);
 		}
 
 		private void otherRadioButton_MouseEnter(object sender, EventArgs e)
@@ -626,7 +626,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogOtherRadioButton);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypeOther);
 		}
 
 		private void otherRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -637,7 +637,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			if (this.otherRadioButton.Checked)
 			{
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogOtherRadioButton);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypeOther);
 			}
 		}
 
@@ -647,7 +647,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogPageRadioButton);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypePage);
 		}
 
 		private void pageRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -658,7 +658,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			if (this.pageRadioButton.Checked)
 			{
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogPageRadioButton);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypePage);
 			}
 		}
 
@@ -668,7 +668,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogPageRange);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionPageRange);
 		}
 
 		private void pageRangeEditor_MouseEnter(object sender, EventArgs e)
@@ -677,7 +677,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogPageRange);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionPageRange);
 		}
 
 		private void paragraphRadioButton_MouseEnter(object sender, EventArgs e)
@@ -686,7 +686,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogParagraphRadioButton);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypeParagraph);
 		}
 
 		private void paragraphRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -697,7 +697,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			if (this.paragraphRadioButton.Checked)
 			{
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogParagraphRadioButton);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypeParagraph);
 			}
 		}
 
@@ -730,14 +730,14 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					footCitCheckBox.Checked = false;
 				}
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogPersonOnlyCheckBox);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionPersonOnly);
 			}
 			_eventsSuspended = false;
 		}
 
 		private void personOnlyCheckBox_MouseEnter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogPersonOnlyCheckBox);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionPersonOnly);
 		}
 
 		private void marginRadioButton_MouseEnter(object sender, EventArgs e)
@@ -746,7 +746,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogMarginRadioButton);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypeMargin);
 		}
 
 		private void marginRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -757,7 +757,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			if (this.marginRadioButton.Checked)
 			{
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogMarginRadioButton);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumberingTypeMargin);
 			}
 		}
 
@@ -767,7 +767,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogRomanLowerCaseRadioButton);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumeralSystemRomanLowerCase);
 		}
 
 		private void romanLowerCaseRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -778,7 +778,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			if (this.romanLowerCaseRadioButton.Checked)
 			{
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogRomanLowerCaseRadioButton);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumeralSystemRomanLowerCase);
 			}
 		}
 
@@ -788,7 +788,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogRomanUpperCaseRadioButton);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumeralSystemRomanUpperCase);
 		}
 
 		private void romanUpperCaseRadioButton_MouseEnter(object sender, EventArgs e)
@@ -797,7 +797,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				return;
 			}
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogRomanUpperCaseRadioButton);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionNumeralSystemRomanUpperCase);
 		}
 
 		private void startTimer_Tick(object sender, EventArgs e)
@@ -849,14 +849,14 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					footCitCheckBox.Checked = false;
 				}
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogTextCitCheckBox);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionTextCit);
 			}
 			_eventsSuspended = false;
 		}
 
 		private void textCitCheckBox_MouseEnter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogTextCitCheckBox);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionTextCit);
 		}
 
 		private void yearOnlyCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -888,14 +888,14 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					footCitCheckBox.Checked = false;
 				}
-				helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogYearOnlyCheckBox);
+				helpBox.ShowHelp(HelpContext.PublicationAssistantOptionYearOnly);
 			}
 			_eventsSuspended = false;
 		}
 
 		private void yearOnlyCheckBox_MouseEnter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.ParametrizedPlaceholderDialogYearOnlyCheckBox);
+			helpBox.ShowHelp(HelpContext.PublicationAssistantOptionYearOnly);
 		}
 		#endregion
 

@@ -57,7 +57,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// The radio buttons are hidden here, so the folder editor and browse button move left
 			// by 18 pixels, the indent they had under the radio button.
-			if (Project.ProjectType == ProjectType.NewMaterialField)
+			if (Project.ProjectType == ProjectType.DesktopCloud)
 			{
 				chooseLocationRadioButton.Visible = false;
 				exportToExistingFileRadioButton.Visible = false;
@@ -288,7 +288,7 @@ namespace ZenlaNia.Citavi.Shell
 			// A null stored folder means the last export went into the existing files;
 			// NewMaterialField projects always use a chosen folder because the in-place option is
 			// hidden.
-			if (Program.Engine.Settings.DataExchange.PdfExportFolder is null && Project.ProjectType != ProjectType.NewMaterialField)
+			if (Program.Engine.Settings.DataExchange.PdfExportFolder is null && Project.ProjectType != ProjectType.DesktopCloud)
 			{
 				exportToExistingFileRadioButton.Checked = true;
 			}
@@ -309,7 +309,7 @@ namespace ZenlaNia.Citavi.Shell
 			// With a single PDF the active-entry option would equal the preview option, so it
 			// needs at least two files.
 			if (_activeReferencePdfs.Count > 1)
-				comboBoxHelperCollection.Add(PdfExportSelection.ActiveReferencesPdfs, StringUtility.FormatString(Resources.Enums.PdfExportSelection_ActiveReferencePdfs, _activeReferencePdfs.Count));
+				comboBoxHelperCollection.Add(PdfExportSelection.ActiveReference, StringUtility.FormatString(Resources.Enums.PdfExportSelection_ActiveReferencePdfs, _activeReferencePdfs.Count));
 
 			_allReferencesPdfs = Project.References.GetPdfFileLocations().OrderBy(location => location.Address).ToList();
 
@@ -324,7 +324,7 @@ namespace ZenlaNia.Citavi.Shell
 			// ordered by Address.
 			if (_selectedReferencesPdfs.Any() && !_selectedReferencesPdfs.SequenceEqual(_activeReferencePdfs) && !_selectedReferencesPdfs.SequenceEqual(_allReferencesPdfs))
 			{
-				comboBoxHelperCollection.Add(PdfExportSelection.SelectedReferencesPdfs, StringUtility.FormatString(Resources.Enums.PdfExportSelection_SelectedReferencesPdfs, _selectedReferencesPdfs.Count));
+				comboBoxHelperCollection.Add(PdfExportSelection.SelectedReferences, StringUtility.FormatString(Resources.Enums.PdfExportSelection_SelectedReferencesPdfs, _selectedReferencesPdfs.Count));
 			}
 
 			_filteredReferencesPdfs = new List<Location>();
@@ -337,20 +337,20 @@ namespace ZenlaNia.Citavi.Shell
 			// set of files.
 			if (_filteredReferencesPdfs.Any() && !_filteredReferencesPdfs.SequenceEqual(_activeReferencePdfs) && !_filteredReferencesPdfs.SequenceEqual(_allReferencesPdfs) && !_filteredReferencesPdfs.SequenceEqual(_selectedReferencesPdfs))
 			{
-				comboBoxHelperCollection.Add(PdfExportSelection.FilteredReferencesPdfs, StringUtility.FormatString(Resources.Enums.PdfExportSelection_FilteredReferencesPdfs, _filteredReferencesPdfs.Count));
+				comboBoxHelperCollection.Add(PdfExportSelection.FilteredReferences, StringUtility.FormatString(Resources.Enums.PdfExportSelection_FilteredReferencesPdfs, _filteredReferencesPdfs.Count));
 			}
 
 			// If the project's PDFs are exactly the active entry's, the "all" option would repeat
 			// it.
 			if (!_allReferencesPdfs.SequenceEqual(_activeReferencePdfs))
 			{
-				comboBoxHelperCollection.Add(PdfExportSelection.AllReferencesPdfs, StringUtility.FormatString(Resources.Enums.PdfExportSelection_AllReferencesPdfs, _allReferencesPdfs.Count));
+				comboBoxHelperCollection.Add(PdfExportSelection.All, StringUtility.FormatString(Resources.Enums.PdfExportSelection_AllReferencesPdfs, _allReferencesPdfs.Count));
 			}
 
 			selectedPdfFilesEditor.ListItems = comboBoxHelperCollection;
 			selectedPdfFilesEditor.SelectedItem = PdfExportSelection.PreviewPdf;
 
-			helpBox.ShowHelp(HelpContext.PdfExportDialog);
+			helpBox.ShowHelp(HelpContext.PdfExport);
 
 			// The viewer is taken only when the owner is a MainForm with an initialized PDF
 			// viewer; otherwise it stays null.
@@ -411,11 +411,11 @@ namespace ZenlaNia.Citavi.Shell
 
 			List<Location> locations = (PdfExportSelection)this.selectedPdfFilesEditor.SelectedItem! switch
 			{
-				PdfExportSelection.ActiveReferencesPdfs => _activeReferencePdfs,
-				PdfExportSelection.AllReferencesPdfs => _allReferencesPdfs,
-				PdfExportSelection.FilteredReferencesPdfs => _filteredReferencesPdfs,
+				PdfExportSelection.ActiveReference => _activeReferencePdfs,
+				PdfExportSelection.All => _allReferencesPdfs,
+				PdfExportSelection.FilteredReferences => _filteredReferencesPdfs,
 				PdfExportSelection.PreviewPdf => new List<Location> { _activeLocation },
-				PdfExportSelection.SelectedReferencesPdfs => _selectedReferencesPdfs,
+				PdfExportSelection.SelectedReferences => _selectedReferencesPdfs,
 				_ => throw new NotImplementedException(),
 			};
 
@@ -424,7 +424,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (!locations.Any())
 				return;
 
-			if (Project.ProjectType != ProjectType.NewMaterialField)
+			if (Project.ProjectType != ProjectType.DesktopCloud)
 			{
 				// The preview is closed so the PDFs can be written; the saved tuples are what the
 				// catch block uses to reopen it.
@@ -440,7 +440,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				var exportInfo = new PdfExportInfo()
 				{
-					ExportFileAction = PdfExportFileAction.SkipOrCreateNewName,
+					ExportFileAction = PdfExportFileAction.Rename,
 					Files = files,
 					TargetDirectory = this.folderPathEditor.Text,
 					ExportToSameFile = exportToExistingFileRadioButton.Checked,
@@ -470,18 +470,18 @@ namespace ZenlaNia.Citavi.Shell
 						switch (msgBox.Result)
 						{
 							case 0:
-								exportInfo.ExportFileAction = PdfExportFileAction.CreateNewFile;
+								exportInfo.ExportFileAction = PdfExportFileAction.Rename;
 								break;
 							case 1:
-								exportInfo.ExportFileAction = PdfExportFileAction.Override;
+								exportInfo.ExportFileAction = PdfExportFileAction.Overwrite;
 								break;
 							default:
 								throw new NotImplementedException();
 						}
 					}
 				}
-				else if (Project.ProjectType == ProjectType.NewMaterialField)
-					exportInfo.ExportFileAction = PdfExportFileAction.CreateNewFile;
+				else if (Project.ProjectType == ProjectType.DesktopCloud)
+					exportInfo.ExportFileAction = PdfExportFileAction.Rename;
 
 				// In a read-only project, invisible annotations are removed from the locations
 				// before writing back into the original files.
@@ -548,7 +548,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			else
 			{
-				helpBox.ShowHelp(HelpContext.PdfExportDialog);
+				helpBox.ShowHelp(HelpContext.PdfExport);
 			}
 		}
 
@@ -587,16 +587,16 @@ namespace ZenlaNia.Citavi.Shell
 			var references = 1;
 			switch ((PdfExportSelection)selectedPdfFilesEditor.SelectedItem)
 			{
-				case PdfExportSelection.ActiveReferencesPdfs:
+				case PdfExportSelection.ActiveReference:
 					references = _activeReferencePdfs.Count;
 					break;
-				case PdfExportSelection.AllReferencesPdfs:
+				case PdfExportSelection.All:
 					references = _allReferencesPdfs.Count;
 					break;
-				case PdfExportSelection.FilteredReferencesPdfs:
+				case PdfExportSelection.FilteredReferences:
 					references = _filteredReferencesPdfs.Count;
 					break;
-				case PdfExportSelection.SelectedReferencesPdfs:
+				case PdfExportSelection.SelectedReferences:
 					references = _selectedReferencesPdfs.Count;
 					break;
 			}

@@ -252,19 +252,19 @@ namespace ZenlaNia.Citavi.Shell
             {
                 switch (_personRole)
                 {
-                    case PersonRole.Authors:
+                    case PersonRole.Author:
                         _personDisplayItems = ConvertPersonCollectionToBindingList(_reference.Authors);
                         break;
-                    case PersonRole.Collaborators:
+                    case PersonRole.Collaborator:
                         _personDisplayItems = ConvertPersonCollectionToBindingList(_reference.Collaborators);
                         break;
-                    case PersonRole.Editors:
+                    case PersonRole.Editor:
                         _personDisplayItems = ConvertPersonCollectionToBindingList(_reference.Editors);
                         break;
                     case PersonRole.People:
                         _personDisplayItems = ConvertPersonCollectionToBindingList(_reference.OthersInvolved);
                         break;
-                    case PersonRole.Translators:
+                    case PersonRole.Translator:
                         _personDisplayItems = ConvertPersonCollectionToBindingList(_reference.Translators);
                         break;
                     default:
@@ -327,11 +327,11 @@ namespace ZenlaNia.Citavi.Shell
 
             if (control is UltraGrid == false || mainGrid.ActiveRow == null)
             {
-                helpBox.ShowHelp(HelpContext.ReferenceEditorSelectAuthor);
+                helpBox.ShowHelp(HelpContext.PersonsDialogGeneral);
             }
             else if (mainGrid.ActiveRow != null && mainGrid.ActiveCell == null)
             {
-                helpBox.ShowHelp(HelpContext.ReferenceEditorSelectAuthor);
+                helpBox.ShowHelp(HelpContext.PersonsDialogGeneral);
             }
             else if (mainGrid.ActiveRow != null && mainGrid.ActiveCell != null)
             {
@@ -340,28 +340,28 @@ namespace ZenlaNia.Citavi.Shell
                 switch (cell.Column.Key)
                 {
                     case "FirstName":
-                        helpBox.ShowHelp(HelpContext.ReferenceEditorSelectAuthorFirstName);
+                        helpBox.ShowHelp(HelpContext.PersonFirstName);
                         break;
                     case "LastName":
-                        helpBox.ShowHelp(HelpContext.ReferenceEditorSelectAuthorLastName);
+                        helpBox.ShowHelp(HelpContext.PersonLastName);
                         break;
                     case "MiddleName":
-                        helpBox.ShowHelp(HelpContext.ReferenceEditorSelectAuthorMiddleName);
+                        helpBox.ShowHelp(HelpContext.PersonMiddleName);
                         break;
                     case "Abbreviation":
-                        helpBox.ShowHelp(HelpContext.ReferenceEditorSelectAuthorAbbreviation);
+                        helpBox.ShowHelp(HelpContext.PersonAbbreviation);
                         break;
                     case "Prefix":
-                        helpBox.ShowHelp(HelpContext.ReferenceEditorSelectAuthorPrefix);
+                        helpBox.ShowHelp(HelpContext.PersonPrefix);
                         break;
                     case "Suffix":
-                        helpBox.ShowHelp(HelpContext.ReferenceEditorSelectAuthorSuffix);
+                        helpBox.ShowHelp(HelpContext.PersonSuffix);
                         break;
                 }
             }
             else
             {
-                helpBox.ShowHelp(HelpContext.ReferenceEditorSelectAuthor);
+                helpBox.ShowHelp(HelpContext.PersonsDialogGeneral);
                 helpBox.Refresh();
             }
         }

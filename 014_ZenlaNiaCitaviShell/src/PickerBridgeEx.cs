@@ -810,7 +810,7 @@ namespace ZenlaNia.Citavi.Shell
 
 														if (locations.Any())
 														{
-															activeProjectShell.PrimaryMainForm.ShowLocationPreview(locations.First(), PreviewBehaviour.Default);
+															activeProjectShell.PrimaryMainForm.ShowLocationPreview(locations.First(), PreviewBehaviour.Auto);
 														}
 													}, null);
 												}
@@ -895,7 +895,7 @@ namespace ZenlaNia.Citavi.Shell
 												if (!Enum.IsDefined(typeof(ReferenceIdentifierType), type))
 												{
 													Telemetry.TrackTrace(string.Format("ReferenceIdentifierType not definied '{0}'. Citavi Update required.", type));
-													identifier.Type = ReferenceIdentifierType.None;
+													identifier.Type = ReferenceIdentifierType.Unknown;
 												}
 												else
 												{
@@ -906,7 +906,7 @@ namespace ZenlaNia.Citavi.Shell
 												var info = new DuplicateCheckInfo { id = identifier.Value };
 												duplicateCheckInfos.Add(info);
 
-												if (identifier.Type == ReferenceIdentifierType.None)
+												if (identifier.Type == ReferenceIdentifierType.Unknown)
 												{
 													info.exists = false;
 												}
@@ -1004,7 +1004,7 @@ namespace ZenlaNia.Citavi.Shell
 										var count = Program.Engine.Settings.DataExchange.OnlineTransformerIsbnFavorites.Count;
 										foreach (var fallbackId in Program.Engine.TransformerManager.Settings.IsbnFallback)
 										{
-											if (!Program.Engine.Settings.DataExchange.IsTransformerFavorite(TransformerFavoriteType.Isbn, fallbackId))
+											if (!Program.Engine.Settings.DataExchange.IsTransformerFavorite(TransformerFavoriteType.Online_Isbn, fallbackId))
 											{
 												count++;
 											}
@@ -1131,8 +1131,8 @@ namespace ZenlaNia.Citavi.Shell
 													{
 														try
 														{
-															var removeGbvLocations = !Program.Engine.Settings.DataExchange.IsTransformerFavorite(TransformerFavoriteType.Isbn, Transformer.GbvTransformerId);
-															var removeLoCLocations = !Program.Engine.Settings.DataExchange.IsTransformerFavorite(TransformerFavoriteType.Isbn, Transformer.LoCTransformerId);
+															var removeGbvLocations = !Program.Engine.Settings.DataExchange.IsTransformerFavorite(TransformerFavoriteType.Online_Isbn, Transformer.GbvTransformerId);
+															var removeLoCLocations = !Program.Engine.Settings.DataExchange.IsTransformerFavorite(TransformerFavoriteType.Online_Isbn, Transformer.LoCTransformerId);
 
 															var importTask = pickerImport.StartAsync(activeProjectShell.Project, content, pipeData.ImportFormat);
 															Task.WaitAll(importTask);
@@ -1245,7 +1245,7 @@ namespace ZenlaNia.Citavi.Shell
 														{
 															foundReference = projectShell.Project.References.FindPubMedId(id.Replace("PMID", string.Empty));
 														}
-														else if (identifierType == ReferenceIdentifierType.ArxivId)
+														else if (identifierType == ReferenceIdentifierType.Arxiv)
 														{
 															foundReference = projectShell.Project.References.FindArxivId(id.Replace("arXiv:", string.Empty));
 														}

@@ -398,15 +398,15 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (control == correctPathsButton)
 			{
-				helpBox.ShowHelp(HelpContext.Project_RefreshPaths);
+				helpBox.ShowHelp(HelpContext.CorrectPaths);
 			}
 			else if (control == convertPathsButton)
 			{
-				helpBox.ShowHelp(HelpContext.Project_ConvertPaths);
+				helpBox.ShowHelp(HelpContext.OptionsConvertPaths);
 			}
 			else if (control == useRelativePathsCheckBox)
 			{
-				helpBox.ShowHelp(HelpContext.Not_Implemented);
+				helpBox.ShowHelp(HelpContext.None);
 			}
 			else if (control == databaseTabPageControl)
 			{
@@ -422,7 +422,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			else if (control == autoExportPdfAnnotationsCheckBox)
 			{
-				helpBox.ShowHelp(HelpContext.Project_AutomaticallyExportChangedPdfAnnotations);
+				helpBox.ShowHelp(HelpContext.ProjectPropertiesAutoExportPdfAnnotations);
 			}
 		}
 

@@ -185,13 +185,13 @@ namespace ZenlaNia.Citavi.Shell
 				case "Attachments":
 					{
 						if (Project.ProjectType == ProjectType.DesktopCloud)
-							helpBox.ShowHelp(HelpContext.ShellProjectPropertiesDialogCloudAttachments);
+							helpBox.ShowHelp(HelpContext.ProjectPropertiesAttachementsCloud);
 						else helpBox.ShowHelp(HelpContext.ShellProjectPropertiesDialogPaths);
 						break;
 					}
 				case "CreatedByModifiedBy":
 					{
-							helpBox.ShowHelp(HelpContext.ProjectPropertiesDialogReplaceByContact);
+							helpBox.ShowHelp(HelpContext.ProjectPropertiesCreatedByModifiedBy);
 							break;
 					}
 			}
@@ -207,13 +207,13 @@ namespace ZenlaNia.Citavi.Shell
             {
                 case "Project":
                     {
-							helpBox.ShowHelp(HelpContext.ShellProjectPropertiesDialogProject);
+							helpBox.ShowHelp(HelpContext.ProjectPropertiesProject);
 							okButton.Text = ControlTexts.okButton;
 							break;
                     }
                 case "Statistics":
                     {
-							helpBox.ShowHelp(HelpContext.ShellProjectPropertiesDialogStatistics);
+							helpBox.ShowHelp(HelpContext.ProjectPropertiesStatistics);
 
 							okButton.Text = ControlTexts.okButton;
 							// Statistics are built only the first time the tab is entered; an
@@ -243,7 +243,7 @@ namespace ZenlaNia.Citavi.Shell
                     }
                 case "Database":
                     {
-							helpBox.ShowHelp(HelpContext.ShellProjectPropertiesDialogDatabase);
+							helpBox.ShowHelp(HelpContext.ProjectPropertiesDatabase);
 							okButton.Text = ControlTexts.okButton;
 							break;
                     }

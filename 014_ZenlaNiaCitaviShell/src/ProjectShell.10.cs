@@ -138,7 +138,7 @@ namespace ZenlaNia.Citavi.Shell
 				// Only SaveType.Manual updates user settings. ManualImmediate leaves them unsaved.
 				var desktopDatabaseSaveOptions = new DesktopDatabaseSaveOptions
 				{
-					UserSettingsHandling = saveType == SaveType.Manual ? UserSettingsSaveHandling.UpdateIfNeeded : UserSettingsSaveHandling.NotSaved,
+					UserSettingsHandling = saveType == SaveType.Manual ? UserSettingsSaveHandling.OnlyIfProjectIsDirty : UserSettingsSaveHandling.NotSaved,
 					Tag = options
 				};
 

@@ -364,7 +364,7 @@ namespace ZenlaNia.Citavi.Shell
 				//If we open a cloud project via ProjectFilebased without local mode, we cannot be sure that the pdf is cached yet.
 				#region locationAwaitCaching
 				location.Address.RefreshCachingStatus();
-				if (location.Address.CachingStatus != CachingStatus.Cached)
+				if (location.Address.CachingStatus != CachingStatus.Available)
 				{
 					//this starts already the caching, we don't need to await in this step
 					location.Address.CacheAsync(null);

@@ -44,7 +44,7 @@ namespace ZenlaNia.Citavi.Shell
         /// Creates and shows a <see cref="CopyOrMoveToProjectWizard"/> dialog.
         /// </summary>
         /// <param name="dialogOwner">The dialog owner.</param>
-        public void ShowCopyOrMoveToProjectWizard(ProjectShellForm dialogOwner, ReferenceSelection referenceSelection = ReferenceSelection.Undefined)
+        public void ShowCopyOrMoveToProjectWizard(ProjectShellForm dialogOwner, ReferenceSelection referenceSelection = ReferenceSelection.None)
         {
             using (var dialog = new CopyOrMoveToProjectWizard(dialogOwner,referenceSelection))
             {
@@ -255,12 +255,12 @@ namespace ZenlaNia.Citavi.Shell
                             // named transformer.
                             switch (searchAttributeType)
                             {
-                                case SearchAttributeType.DOI:
-                                    projectShell.ShowLookupReferenceIdentifierDialog(projectShell.PrimaryMainForm, new List<ReferenceIdentifier>() { new ReferenceIdentifier { Type = ReferenceIdentifierType.DOI, Value = identifier } });
+                                case SearchAttributeType.Doi:
+                                    projectShell.ShowLookupReferenceIdentifierDialog(projectShell.PrimaryMainForm, new List<ReferenceIdentifier>() { new ReferenceIdentifier { Type = ReferenceIdentifierType.Doi, Value = identifier } });
                                     break;
 
                                 case SearchAttributeType.ISBN:
-                                    projectShell.ShowLookupReferenceIdentifierDialog(projectShell.PrimaryMainForm, new List<ReferenceIdentifier>() { new ReferenceIdentifier { Type = ReferenceIdentifierType.ISBN, Value = identifier } });
+                                    projectShell.ShowLookupReferenceIdentifierDialog(projectShell.PrimaryMainForm, new List<ReferenceIdentifier>() { new ReferenceIdentifier { Type = ReferenceIdentifierType.Isbn, Value = identifier } });
                                     break;
 
                                 case SearchAttributeType.PubMedId:
@@ -274,7 +274,7 @@ namespace ZenlaNia.Citavi.Shell
                                     // case.
                                     if (string.Equals(transfomerId, Transformer.ArxivTransformerId.ToString(), StringComparison.InvariantCultureIgnoreCase))
                                     {
-                                        projectShell.ShowLookupReferenceIdentifierDialog(projectShell.PrimaryMainForm, new List<ReferenceIdentifier>() { new ReferenceIdentifier { Type = ReferenceIdentifierType.ArxivId, Value = identifier } });
+                                        projectShell.ShowLookupReferenceIdentifierDialog(projectShell.PrimaryMainForm, new List<ReferenceIdentifier>() { new ReferenceIdentifier { Type = ReferenceIdentifierType.Arxiv, Value = identifier } });
                                     }
                                     else
                                     {
@@ -334,7 +334,7 @@ namespace ZenlaNia.Citavi.Shell
 
                         // A detected name order replaces the default person parser settings with a
                         // fresh object that only sets the sequence.
-                        if (detectedFormat.PersonNameSequence != PersonNameSequence.Undefined)
+                        if (detectedFormat.PersonNameSequence != PersonNameSequence.None)
                         {
                             importProperty.PersonTextParserSettings = new PersonTextParserSettings();
                             importProperty.PersonTextParserSettings.Sequence = detectedFormat.PersonNameSequence;
@@ -344,7 +344,7 @@ namespace ZenlaNia.Citavi.Shell
                         // or no name order from either detection or the format's author settings.
                         // Since && binds tighter than ||, either condition alone opens it. For
                         // example, CodePage 1252 with a detected order skips the wizard.
-                        if (importProperty.CodePage == 0 || detectedFormat.PersonNameSequence == PersonNameSequence.Undefined && transformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.Undefined)
+                        if (importProperty.CodePage == 0 || detectedFormat.PersonNameSequence == PersonNameSequence.None && transformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Sequence == PersonNameSequence.None)
                         {
                             using (var importWizard = new ImportWizardDialog(projectShell, importProperty))
                             {

@@ -65,7 +65,7 @@ namespace ZenlaNia.Citavi.Shell
 					case PersonRole.Editor:
 						personCollection = reference.Editors;
 						break;
-					case PersonRole.Others:
+					case PersonRole.OthersInvolved:
 						personCollection = reference.OthersInvolved;
 						break;
 					case PersonRole.Translator:

@@ -57,7 +57,7 @@ public sealed partial class ProjectShell : IDisposable
 				// A location qualifies only if its type is in the filter, it is marked Available
 				// and it is not marked PlannedForDeletion. A null linkedResourceTypeFilter throws
 				// here and in the other branches.
-				locations = selectedLocations.Where(location => linkedResourceTypeFilter.Contains(location.Address.LinkedResourceType) && location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Available) && !location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.PlannedForDeletion)).ToList();
+				locations = selectedLocations.Where(location => linkedResourceTypeFilter.Contains(location.Address.LinkedResourceType) && location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Attached) && !location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.PlannedForDeletion)).ToList();
 				// Web pages need no local file. Any other location whose resolved path does not
 				// exist on disk is dropped.
 				locations = locations.Where(location => File.Exists(UriUtility.GetLocalPathSafe(location.Address.Resolve())) || location.Address.LinkedResourceType == LinkedResourceType.RemoteUri).ToList();
@@ -79,7 +79,7 @@ public sealed partial class ProjectShell : IDisposable
 					// Uses the same qualifying test as for the passed-in locations, with the file
 					// check done inline. Locations are appended per reference, so the list keeps
 					// reference order.
-					var availableLocations = reference.Locations.Where(location => linkedResourceTypeFilter.Contains(location.Address.LinkedResourceType) && location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Available) && !location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.PlannedForDeletion) && (File.Exists(UriUtility.GetLocalPathSafe(location.Address.Resolve())) || location.Address.LinkedResourceType == LinkedResourceType.RemoteUri));
+					var availableLocations = reference.Locations.Where(location => linkedResourceTypeFilter.Contains(location.Address.LinkedResourceType) && location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Attached) && !location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.PlannedForDeletion) && (File.Exists(UriUtility.GetLocalPathSafe(location.Address.Resolve())) || location.Address.LinkedResourceType == LinkedResourceType.RemoteUri));
 
 					locationsList.AddRange(availableLocations);
 				}
@@ -100,7 +100,7 @@ public sealed partial class ProjectShell : IDisposable
 				var locationsList = new List<Location>();
 				foreach (var reference in filteredReferences)
 				{
-					var availableLocations = reference.Locations.Where(location => linkedResourceTypeFilter.Contains(location.Address.LinkedResourceType) && location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Available) && !location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.PlannedForDeletion) && (File.Exists(UriUtility.GetLocalPathSafe(location.Address.Resolve())) || location.Address.LinkedResourceType == LinkedResourceType.RemoteUri));
+					var availableLocations = reference.Locations.Where(location => linkedResourceTypeFilter.Contains(location.Address.LinkedResourceType) && location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Attached) && !location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.PlannedForDeletion) && (File.Exists(UriUtility.GetLocalPathSafe(location.Address.Resolve())) || location.Address.LinkedResourceType == LinkedResourceType.RemoteUri));
 
 					locationsList.AddRange(availableLocations);
 				}
@@ -142,7 +142,7 @@ public sealed partial class ProjectShell : IDisposable
 		// in the project. It uses IsExistingFile instead of File.Exists on the local path.
 		return nodeToReturn == null ? null : (
 		nodeToReturn == allNode ?
-		Project.References.SelectMany(reference => reference.Locations.Where(location => linkedResourceTypeFilter.Contains(location.Address.LinkedResourceType) && location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Available) && !location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.PlannedForDeletion) && (UriUtility.IsExistingFile(location.Address.Resolve()) || location.Address.LinkedResourceType == LinkedResourceType.RemoteUri))).ToList()
+		Project.References.SelectMany(reference => reference.Locations.Where(location => linkedResourceTypeFilter.Contains(location.Address.LinkedResourceType) && location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Attached) && !location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.PlannedForDeletion) && (UriUtility.IsExistingFile(location.Address.Resolve()) || location.Address.LinkedResourceType == LinkedResourceType.RemoteUri))).ToList()
 		: (
 		nodeToReturn == filteredReferencesNode ?
 		filteredReferencesLocations

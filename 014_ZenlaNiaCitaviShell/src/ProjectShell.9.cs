@@ -343,7 +343,7 @@ namespace ZenlaNia.Citavi.Shell
                         // User settings, including the last active reference, are written only by
                         // the owner, or on SQL Server with read-write project-file permission.
                         if (Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved is ProjectPermissionResolved.ReadWrite
-                            || Project?.ProjectType is ProjectType.DesktopSqlServer && Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved is ProjectPermissionResolved.ProjectFileReadWrite)
+                            || Project?.ProjectType is ProjectType.DesktopSqlServer && Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved is ProjectPermissionResolved.ReadWrite)
                         {
                             MapLastReferenceId();
                             await GenericProgressDialog.RunTask(_primaryMainForm, () => Project.ProjectUserSettings.SaveAsync());

@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell
     {
       // Backups apply only to file projects. For server or cloud projects this reads false even
       // after it was set to true, because the setter stores the flag unchanged.
-      get => Project.ProjectType == ProjectType.File && this._createBackup;
+      get => Project.ProjectType == ProjectType.DesktopSQLite && this._createBackup;
       set => this._createBackup = value;
     }
 

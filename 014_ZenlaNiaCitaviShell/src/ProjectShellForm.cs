@@ -751,10 +751,10 @@ namespace ZenlaNia.Citavi.Shell
                         if (iDialog.ShowDialog(this) == DialogResult.OK)
                             switch (iDialog.DialogResultAction)
                             {
-                                case EditDerivedCitationStyleAction.EditAnyway:
+                                case EditDerivedCitationStyleAction.DirectEditDerived:
                                     Program.ShowCitationStyleEditor(this, currentCitationStyle);
                                     break;
-                                case EditDerivedCitationStyleAction.LoadMasterCitationStyle:
+                                case EditDerivedCitationStyleAction.LoadAndEditMaster:
                                     try
                                     {
                                         UseWaitCursor = true;
@@ -798,7 +798,7 @@ namespace ZenlaNia.Citavi.Shell
                                         UseWaitCursor = false;
                                     }
                                     break;
-                                case EditDerivedCitationStyleAction.CreateCopyAndEdit:
+                                case EditDerivedCitationStyleAction.CopyDetachAndEditDerived:
                                     var nameOfCopy = iDialog.NameOfCopy;
                                     var originalCitationStyleFullPath = currentCitationStyle.FileName;
 
@@ -829,7 +829,7 @@ namespace ZenlaNia.Citavi.Shell
                                     Program.Engine.CitationStyleManager.Add(copiedCitationStyle);
                                     Program.ShowCitationStyleEditor(this, copiedCitationStyle);
                                     break;
-                                case EditDerivedCitationStyleAction.Cancel:
+                                case EditDerivedCitationStyleAction.None:
                                 default:
                                     break;
                             }
@@ -1223,10 +1223,10 @@ namespace ZenlaNia.Citavi.Shell
                         {
                             switch (exportDataExchange.ReferenceSelection)
                             {
-                                case ReferenceSelection.MatchingSearchResults:
+                                case ReferenceSelection.Filter:
                                     enabled = false;
                                     break;
-                                case ReferenceSelection.SelectedSearchResults:
+                                case ReferenceSelection.Selected:
                                     enabled = false;
                                     break;
                                 default:
@@ -1238,10 +1238,10 @@ namespace ZenlaNia.Citavi.Shell
                         {
                             switch (exportDataExchange.ReferenceSelection)
                             {
-                                case ReferenceSelection.MatchingSearchResults:
+                                case ReferenceSelection.Filter:
                                     enabled = control.HasFilter;
                                     break;
-                                case ReferenceSelection.SelectedSearchResults:
+                                case ReferenceSelection.Selected:
                                     // A selection export needs a real part selection; with
                                     // everything selected it is disabled.
                                     enabled = !control.IsAllSelected && control.GetSelectedReferences().Any();

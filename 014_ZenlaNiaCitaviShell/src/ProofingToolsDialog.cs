@@ -129,7 +129,7 @@ namespace ZenlaNia.Citavi.Shell
             // helpbox
             this.helpBox.ChangeColorScheme(this.ColorScheme);
             // set helpid corresponding to current view
-            helpBox.ShowHelp(HelpContext.SpellCheckSettings);
+            helpBox.ShowHelp(HelpContext.ProofingToolsDialog);
 
             base.Localize();
         }

@@ -470,7 +470,7 @@ namespace ZenlaNia.Citavi.Shell
                             // The caret is moved to the end, so each reference is appended after
                             // the previous one.
                             referencePreviewEditor.Select(referencePreviewEditor.TextLength, 0);
-                            referencePreviewEditor.SelectedRtf = reference.ToString(TextFormat.Markup);
+                            referencePreviewEditor.SelectedRtf = reference.ToString(TextFormat.Html);
                             counter++;
                         }
                     }

@@ -19,7 +19,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             switch (e.ChangeType)
             {
-                case ProjectCategoriesChangeType.Changed:
+                case ProjectCategoriesChangeType.AllCategoriesCollectionChanged:
                     //Check if it's a rename first
                     if (e.CollectionChangedEventArgs.ChangeType != CollectionChangeType.ItemsChanged) return;
 
@@ -94,8 +94,8 @@ namespace ZenlaNia.Citavi.Shell
                     }
 
                     return;
-                case ProjectCategoriesChangeType.Added:
-                case ProjectCategoriesChangeType.Removed:
+                case ProjectCategoriesChangeType.CollectionInHierarchyChanged:
+                case ProjectCategoriesChangeType.CategoryRepositioned:
                     if (ArrangeKnowledgeItemsBy == Settings.PublicationAssistantArrangeItemsBy.Category)
                     {
                         // The pending flag is set before RefreshInternal so the refresh picks up

@@ -743,7 +743,7 @@ namespace ZenlaNia.Citavi.Shell
 			// nameEditor
 			// 
 			nameEditor.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			helpBox.SetCitaviHelpProvider_HelpContext(nameEditor, HelpContext.PublisherFormName);
+			helpBox.SetCitaviHelpProvider_HelpContext(nameEditor, HelpContext.PublisherName);
 			nameEditor.Cursor = Cursors.IBeam;
 			nameEditor.Location = new System.Drawing.Point(110, 40);
 			nameEditor.Multiline = true;
@@ -775,7 +775,7 @@ namespace ZenlaNia.Citavi.Shell
 			// notesEditor
 			// 
 			notesEditor.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			helpBox.SetCitaviHelpProvider_HelpContext(notesEditor, HelpContext.PublisherFormNotes);
+			helpBox.SetCitaviHelpProvider_HelpContext(notesEditor, HelpContext.PublisherNotes);
 			notesEditor.DetectLinks = true;
 			notesEditor.Location = new System.Drawing.Point(110, 80);
 			notesEditor.Margin = new Padding(0, 0, 20, 20);

@@ -1194,7 +1194,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (FilterSet == null) return;
 			switch (e.ChangeType)
 			{
-			case ProjectCategoriesChangeType.DescriptionChanged:
+			case ProjectCategoriesChangeType.AllCategoriesCollectionChanged:
 				switch (e.CollectionChangedEventArgs.ChangeType)
 				{
 				case ZenlaNia.Collections.CollectionChangeType.PropertyChanged:
@@ -1234,7 +1234,7 @@ namespace ZenlaNia.Citavi.Shell
 				}
 				break;
 
-			case ProjectCategoriesChangeType.PositionChanged:
+			case ProjectCategoriesChangeType.CategoryRepositioned:
 				// Only a move of this filter's own category triggers a rebuild of the cached text.
 				if (e.RepositionedCategory == this.Category)
 				{

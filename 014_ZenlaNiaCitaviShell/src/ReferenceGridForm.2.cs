@@ -338,31 +338,31 @@ namespace ZenlaNia.Citavi.Shell
                 // customFieldProperty null.
                 switch (e.ProjectSettingsType)
                 {
-                    case ProjectSettingsType.CustomField1Name:
+                    case ProjectSettingsType.CustomField1:
                         customFieldProperty = ReferencePropertyDescriptor.CustomField1;
                         break;
-                    case ProjectSettingsType.CustomField2Name:
+                    case ProjectSettingsType.CustomField2:
                         customFieldProperty = ReferencePropertyDescriptor.CustomField2;
                         break;
-                    case ProjectSettingsType.CustomField3Name:
+                    case ProjectSettingsType.CustomField3:
                         customFieldProperty = ReferencePropertyDescriptor.CustomField3;
                         break;
-                    case ProjectSettingsType.CustomField4Name:
+                    case ProjectSettingsType.CustomField4:
                         customFieldProperty = ReferencePropertyDescriptor.CustomField4;
                         break;
-                    case ProjectSettingsType.CustomField5Name:
+                    case ProjectSettingsType.CustomField5:
                         customFieldProperty = ReferencePropertyDescriptor.CustomField5;
                         break;
-                    case ProjectSettingsType.CustomField6Name:
+                    case ProjectSettingsType.CustomField6:
                         customFieldProperty = ReferencePropertyDescriptor.CustomField6;
                         break;
-                    case ProjectSettingsType.CustomField7Name:
+                    case ProjectSettingsType.CustomField7:
                         customFieldProperty = ReferencePropertyDescriptor.CustomField7;
                         break;
-                    case ProjectSettingsType.CustomField8Name:
+                    case ProjectSettingsType.CustomField8:
                         customFieldProperty = ReferencePropertyDescriptor.CustomField8;
                         break;
-                    case ProjectSettingsType.CustomField9Name:
+                    case ProjectSettingsType.CustomField9:
                         customFieldProperty = ReferencePropertyDescriptor.CustomField9;
                         break;
                 }

@@ -193,8 +193,8 @@ namespace ZenlaNia.Citavi.Shell
 			// InternalError is not duplicated. The method returns without any message.
 			var hasLinkedResources = referenceForDuplicate.CoverPath.LinkedResourceStatus switch
 			{
-				LinkedResourceStatus.NotImported or LinkedResourceStatus.InternalError => true,
-				_ => referenceForDuplicate.Locations.Any(i => i.Address.LinkedResourceStatus == LinkedResourceStatus.NotImported || i.Address.LinkedResourceStatus == LinkedResourceStatus.InternalError) || referenceForDuplicate.Quotations.Any(i => i.Address.LinkedResourceStatus == LinkedResourceStatus.NotImported || i.Address.LinkedResourceStatus == LinkedResourceStatus.InternalError)
+				LinkedResourceStatus.Attaching or LinkedResourceStatus.WaitingForServerTransaction => true,
+				_ => referenceForDuplicate.Locations.Any(i => i.Address.LinkedResourceStatus == LinkedResourceStatus.Attaching || i.Address.LinkedResourceStatus == LinkedResourceStatus.WaitingForServerTransaction) || referenceForDuplicate.Quotations.Any(i => i.Address.LinkedResourceStatus == LinkedResourceStatus.Attaching || i.Address.LinkedResourceStatus == LinkedResourceStatus.WaitingForServerTransaction)
 			};
 
 			if (hasLinkedResources)
@@ -351,7 +351,7 @@ namespace ZenlaNia.Citavi.Shell
 			// the project.
 			var references = iDataExchangeProperty.ReferenceSelection switch
 			{
-				ReferenceSelection.Filtered => GetFilteredReferences().ToList(),
+				ReferenceSelection.Filter => GetFilteredReferences().ToList(),
 				ReferenceSelection.Selected => GetSelectedReferences(),
 				_ => (Project.References).ToList(),
 			};

@@ -132,7 +132,7 @@ namespace ZenlaNia.Citavi.Shell
 					return true;
 
 				case "CopyOrMoveReferencesToProject":
-					ProjectShell.ShowCopyOrMoveToProjectWizard(this, ReferenceSelection.SelectedReferences);
+					ProjectShell.ShowCopyOrMoveToProjectWizard(this, ReferenceSelection.Selected);
 					return true;
 
 				case CopyPlaceholderKey:
@@ -296,7 +296,7 @@ namespace ZenlaNia.Citavi.Shell
 					ProjectShell.ShowExportWizard(this);
 					return true;
 				case "CustomizeSavedExportDataExchangeProperties":
-					ProjectShell.ShowDataExchangePropertyCustomizeDialog(this, ZenlaNia.Citavi.BackOffice.TransformerType.Export);
+					ProjectShell.ShowDataExchangePropertyCustomizeDialog(this, ZenlaNia.Citavi.BackOffice.TransformerType.FileExport);
 					return true;
 				case "SavedExportDataExchangePropertyList":
 					PerformSavedExportDataExchangePropertyList(listToolItem);

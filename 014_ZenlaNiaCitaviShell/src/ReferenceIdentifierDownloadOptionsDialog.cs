@@ -161,25 +161,25 @@ namespace ZenlaNia.Citavi.Shell
             isbnDownloadLocationsCheckBox.Checked = Program.Engine.Settings.DataExchange.IsbnDownloadLocations;
             coverDownloadCheckBox.Checked = Program.Engine.Settings.DataExchange.AutoDownloadCover;
 
-            if (Program.Engine.Settings.DataExchange.ReferenceIdentifierDownloadBehaviour == ReferenceIdentifierDownloadBehaviour.CompleteReference)
+            if (Program.Engine.Settings.DataExchange.ReferenceIdentifierDownloadBehaviour == ReferenceIdentifierDownloadBehaviour.FillUp)
                 completeReferenceRadioButton.Checked = true;
             else
                 overrideReferenceRadioButton.Checked = true;
 
             switch (_referenceIdentifierType)
             {
-                case ReferenceIdentifierType.DOI:
-                case ReferenceIdentifierType.ArXivID:
+                case ReferenceIdentifierType.Doi:
+                case ReferenceIdentifierType.Arxiv:
                 case ReferenceIdentifierType.BibCode:
                     isbnDownloadKeywordsCheckBox.Visible = false;
                     isbnDownloadLocationsCheckBox.Visible = false;
                     coverDownloadCheckBox.Visible = false;
                     Height -= 60;
                     break;
-                case ReferenceIdentifierType.ISBN:
+                case ReferenceIdentifierType.Isbn:
                     // Nothing to do
                     break;
-                case ReferenceIdentifierType.PubMedID:
+                case ReferenceIdentifierType.PubMedId:
                     isbnDownloadLocationsCheckBox.Visible = false;
                     coverDownloadCheckBox.Visible = false;
                     isbnDownloadKeywordsCheckBox.Location = coverDownloadCheckBox.Location;
@@ -206,13 +206,13 @@ namespace ZenlaNia.Citavi.Shell
         internal bool DownloadCover => coverDownloadCheckBox.Checked;
         internal bool DownloadLocations => isbnDownloadLocationsCheckBox.Checked;
         internal bool DownloadKeywords => isbnDownloadKeywordsCheckBox.Checked;
-        internal ReferenceIdentifierDownloadBehaviour DownloadBehaviour => completeReferenceRadioButton.Checked ? ReferenceIdentifierDownloadBehaviour.CompleteReference : ReferenceIdentifierDownloadBehaviour.OverrideReference;
+        internal ReferenceIdentifierDownloadBehaviour DownloadBehaviour => completeReferenceRadioButton.Checked ? ReferenceIdentifierDownloadBehaviour.FillUp : ReferenceIdentifierDownloadBehaviour.Overwrite;
         #endregion
 
         #region Methods
         void Accept()
         {
-            Program.Engine.Settings.DataExchange.ReferenceIdentifierDownloadBehaviour = completeReferenceRadioButton.Checked ? ReferenceIdentifierDownloadBehaviour.CompleteReference : ReferenceIdentifierDownloadBehaviour.OverrideReference;
+            Program.Engine.Settings.DataExchange.ReferenceIdentifierDownloadBehaviour = completeReferenceRadioButton.Checked ? ReferenceIdentifierDownloadBehaviour.FillUp : ReferenceIdentifierDownloadBehaviour.Overwrite;
         }
         #endregion
 
@@ -232,11 +232,11 @@ namespace ZenlaNia.Citavi.Shell
            
             base.Localize();
 
-            if (_referenceIdentifierType == ReferenceIdentifierType.ISBN)
+            if (_referenceIdentifierType == ReferenceIdentifierType.Isbn)
                 Text = FormTexts.ReferenceIdentifierDownloadOptionsDialog_Isbn;
-            if (_referenceIdentifierType == ReferenceIdentifierType.PubMedID)
+            if (_referenceIdentifierType == ReferenceIdentifierType.PubMedId)
                 Text = FormTexts.ReferenceIdentifierDownloadOptionsDialog_PubMedId;
-            if (_referenceIdentifierType == ReferenceIdentifierType.DOI)
+            if (_referenceIdentifierType == ReferenceIdentifierType.Doi)
                 Text = FormTexts.ReferenceIdentifierDownloadOptionsDialog_Doi;
 
             if (System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "es")

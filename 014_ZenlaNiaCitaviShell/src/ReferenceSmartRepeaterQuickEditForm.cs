@@ -897,7 +897,7 @@ namespace ZenlaNia.Citavi.Shell
 							// The remembered folder is the one of the final image path, which is
 							// the temp folder for an image taken from a PDF.
 							Program.Settings.InitialDirectories.SetInitialDirectoryContext(InitialDirectoryContext.Cover, Path.GetDirectoryName(imagePath));
-							info.Row.ListItem.CoverPath = new LinkedResource(imagePath, attachmentAction, AttachmentNaming.Shortened);
+							info.Row.ListItem.CoverPath = new LinkedResource(imagePath, attachmentAction, AttachmentNaming.Auto);
 						}
 						break;
 
@@ -1124,7 +1124,7 @@ namespace ZenlaNia.Citavi.Shell
 							var filePath = Path2.GetTempFileName("jpg", false);
 							gdPictureImaging.SaveAsJPEG(imageId, filePath);
 
-							info.Row.ListItem.CoverPath = new LinkedResource(filePath, AttachmentAction.Copy, AttachmentNaming.Shortened);
+							info.Row.ListItem.CoverPath = new LinkedResource(filePath, AttachmentAction.Copy, AttachmentNaming.Auto);
 						}
 						catch (Exception ex)
 						{
@@ -1159,7 +1159,7 @@ namespace ZenlaNia.Citavi.Shell
 							case ReferencePropertyId.Locations:
 								if (owner is not MainForm { PreviewControl: not null } locationMainForm) return;
 								locationMainForm.ActiveRightPaneTab = RightPaneTab.Preview;
-								locationMainForm.PreviewControl.ShowLocationPreview(info.Row.GetSubCollectionContext<Location>(info.Control).Item, PreviewBehaviour.SwitchToPreview);
+								locationMainForm.PreviewControl.ShowLocationPreview(info.Row.GetSubCollectionContext<Location>(info.Control).Item, PreviewBehaviour.SkipEntryPage);
 								break;
 
 							case ReferencePropertyId.Quotations:
@@ -1176,7 +1176,7 @@ namespace ZenlaNia.Citavi.Shell
 						{
 							owner.Cursor = Cursors.WaitCursor;
 							// ShowCover reloads the cover box and switches to the preview.
-							info.Row.CoverBox.Reset(PreviewBehaviour.SwitchToPreview);
+							info.Row.CoverBox.Reset(PreviewBehaviour.SkipEntryPage);
 						}
 						catch (Exception ex)
 						{

@@ -83,7 +83,7 @@ namespace ZenlaNia.Citavi.Shell
                     searchTerm = reference.PmcId;
                     break;
 
-                case ReferenceIdentifierType.ArxivId:
+                case ReferenceIdentifierType.Arxiv:
                     if (string.IsNullOrEmpty(reference.ArxivId))
                     {
                         MessageBox.Show(parent, Strings.ReferenceDataCompletion_InvalidArxivId, parent.ProductName,
@@ -95,11 +95,11 @@ namespace ZenlaNia.Citavi.Shell
 
                 // With NotSet no identifier check runs and searchTerm stays null; the lookup is
                 // still attempted with that null term.
-                case ReferenceIdentifierType.NotSet:
+                case ReferenceIdentifierType.Unknown:
                     break;
 
             }
-            var downloadBehaviour = ReferenceIdentifierDownloadBehaviour.Merge;
+            var downloadBehaviour = ReferenceIdentifierDownloadBehaviour.FillUp;
             bool downloadCoverPicture;
             bool downloadKeywords;
             bool downloadLocations;

@@ -277,7 +277,7 @@ namespace ZenlaNia.Citavi.Shell
 						}
 						else
 						{
-							wordProcessor.SetRtf(RtfUtility.GetEmptyRtf(), TextComplexMu.ComplexityLevel.Default, TextFormat.Plain, Project.DesktopProjectConfiguration.Permissions.PermissionResolved);
+							wordProcessor.SetRtf(RtfUtility.GetEmptyRtf(), TextComplexMu.ComplexityLevel.Default, TextFormat.Text, Project.DesktopProjectConfiguration.Permissions.PermissionResolved);
 						}
 						break;
 
@@ -288,7 +288,7 @@ namespace ZenlaNia.Citavi.Shell
 						}
 						else
 						{
-							wordProcessor.SetRtf(RtfUtility.GetEmptyRtf(), TextComplexMu.ComplexityLevel.Default, TextFormat.Plain, Project.DesktopProjectConfiguration.Permissions.PermissionResolved);
+							wordProcessor.SetRtf(RtfUtility.GetEmptyRtf(), TextComplexMu.ComplexityLevel.Default, TextFormat.Text, Project.DesktopProjectConfiguration.Permissions.PermissionResolved);
 						}
 						break;
 
@@ -299,7 +299,7 @@ namespace ZenlaNia.Citavi.Shell
 						}
 						else
 						{
-							wordProcessor.SetRtf(RtfUtility.GetEmptyRtf(), TextComplexMu.ComplexityLevel.Default, TextFormat.Plain, Project.DesktopProjectConfiguration.Permissions.PermissionResolved);
+							wordProcessor.SetRtf(RtfUtility.GetEmptyRtf(), TextComplexMu.ComplexityLevel.Default, TextFormat.Text, Project.DesktopProjectConfiguration.Permissions.PermissionResolved);
 						}
 						break;
 				}

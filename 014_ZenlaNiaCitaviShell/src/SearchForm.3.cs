@@ -72,15 +72,15 @@ public partial class SearchForm : ProjectShellForm
 
             if (ActiveWorkspace == SearchFormWorkspace.Extended)
             {
-                this.helpBox.ShowHelp(HelpContext.SearchForm_ExtendedSearch);
+                this.helpBox.ShowHelp(HelpContext.SearchFormExtendedSearch);
             }
             else if (ActiveWorkspace == SearchFormWorkspace.Quick)
             {
-                this.helpBox.ShowHelp(HelpContext.SearchForm_QuickSearch);
+                this.helpBox.ShowHelp(HelpContext.SearchFormQuickSearch);
             }
             else
             {
-                this.helpBox.ShowHelp(HelpContext.SearchForm_SavedSearches);
+                this.helpBox.ShowHelp(HelpContext.SearchFormCollections);
             }
         }
         finally

@@ -33,7 +33,7 @@ namespace ZenlaNia.Citavi.Shell
 			bool helpFound = false;
 			if (sender == quickSearchMatchCaseCheckBox || sender == extendedSearchMatchCaseCheckBox)
 			{
-				helpBox.ShowHelp(HelpContext.MatchCase);
+				helpBox.ShowHelp(HelpContext.SearchFormMatchCase);
 				helpFound = true;
 			}
 			else if ((sender == quickSearchMatchEquivalentCharactersCheckBox)
@@ -41,17 +41,17 @@ namespace ZenlaNia.Citavi.Shell
 				|| (sender == quickSearchEditEquivalentCharactersLabel)
 				|| (sender == extendedSearchEditEquivalentCharactersLabel))
 			{
-				helpBox.ShowHelp(HelpContext.MatchCharactersEquivalentTo);
+				helpBox.ShowHelp(HelpContext.SearchFormMatchEquivalentCharacters);
 				helpFound = true;
 			}
 			else if (sender == quickSearchMatchWholeWordCheckBox || sender == extendedSearchMatchWholeWordCheckBox)
 			{
-				helpBox.ShowHelp(HelpContext.MatchWholeWord);
+				helpBox.ShowHelp(HelpContext.SearchFormMatchWholeWord);
 				helpFound = true;
 			}
 			else if (sender == saveSavedSearchButton)
 			{
-				helpBox.ShowHelp(HelpContext.SaveSavedSearchButton);
+				helpBox.ShowHelp(HelpContext.SearchFromSaveCollection);
 				helpFound = true;
 			}
 			else if ((sender == quickSearchResultsGrid)
@@ -69,7 +69,7 @@ namespace ZenlaNia.Citavi.Shell
 			// workspace's general help.
 			if (!helpFound && ActiveWorkspace == SearchFormWorkspace.Extended)
 			{
-				helpBox.ShowHelp(HelpContext.ExtendedSearch);
+				helpBox.ShowHelp(HelpContext.SearchFormExtendedSearch);
 				helpFound = true;
 			}
 			// Stopping the timer keeps a pending tick from overwriting the specific help just
@@ -311,7 +311,7 @@ namespace ZenlaNia.Citavi.Shell
 						try
 						{
 							this.SuspendGui();
-							this.helpBox.ShowHelp(HelpContext.ExtendedSearch);
+							this.helpBox.ShowHelp(HelpContext.SearchFormExtendedSearch);
 							bool foundAnyResults = false;
 							bool foundAnyReferences = false;
 							// In the extended workspace, results count only while the results
@@ -356,7 +356,7 @@ namespace ZenlaNia.Citavi.Shell
 						try
 						{
 							this.SuspendGui();
-							this.helpBox.ShowHelp(HelpContext.QuickSearch);
+							this.helpBox.ShowHelp(HelpContext.SearchFormQuickSearch);
 							bool foundAnyResults = false;
 							bool foundAnyReferences = false;
 							this.AcceptButton = this.quickSearchStartButton;
@@ -390,7 +390,7 @@ namespace ZenlaNia.Citavi.Shell
 						}
 						break;
 					case SearchFormWorkspace.SavedSearches:
-						this.helpBox.ShowHelp(HelpContext.SavedSearches);
+						this.helpBox.ShowHelp(HelpContext.SearchFormCollections);
 						// Saved searches have no result grid, so the result-related buttons are
 						// hidden.
 						this.saveSavedSearchButton.Visible = false;
@@ -745,13 +745,13 @@ namespace ZenlaNia.Citavi.Shell
 			switch (this.ActiveWorkspace)
 			{
 				case SearchFormWorkspace.Extended:
-					this.helpBox.ShowHelp(HelpContext.ExtendedSearch);
+					this.helpBox.ShowHelp(HelpContext.SearchFormExtendedSearch);
 					break;
 				case SearchFormWorkspace.Quick:
-					this.helpBox.ShowHelp(HelpContext.QuickSearch);
+					this.helpBox.ShowHelp(HelpContext.SearchFormQuickSearch);
 					break;
 				case SearchFormWorkspace.SavedSearches:
-					this.helpBox.ShowHelp(HelpContext.SavedSearches);
+					this.helpBox.ShowHelp(HelpContext.SearchFormCollections);
 					break;
 			}
 		}

@@ -289,7 +289,7 @@ namespace ZenlaNia.Citavi.Shell
             // 
             this.standardAbbreviationEditor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.helpBox.SetCitaviHelpProvider_HelpContext(this.standardAbbreviationEditor, ZenlaNia.Citavi.HelpContext.SeriesTitleForm_StandardAbbreviation);
+            this.helpBox.SetCitaviHelpProvider_HelpContext(this.standardAbbreviationEditor, ZenlaNia.Citavi.HelpContext.SeriesTitleStandardAbbreviation);
             this.standardAbbreviationEditor.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.standardAbbreviationEditor.Location = new System.Drawing.Point(110, 119);
             this.standardAbbreviationEditor.Margin = new System.Windows.Forms.Padding(0, 0, 20, 0);
@@ -322,7 +322,7 @@ namespace ZenlaNia.Citavi.Shell
             // 
             this.nameEditor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.helpBox.SetCitaviHelpProvider_HelpContext(this.nameEditor, ZenlaNia.Citavi.HelpContext.SeriesTitleForm_Name);
+            this.helpBox.SetCitaviHelpProvider_HelpContext(this.nameEditor, ZenlaNia.Citavi.HelpContext.SeriesTitleName);
             this.nameEditor.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.nameEditor.Location = new System.Drawing.Point(110, 40);
             this.nameEditor.Margin = new System.Windows.Forms.Padding(0, 20, 20, 0);
@@ -347,7 +347,7 @@ namespace ZenlaNia.Citavi.Shell
             // 
             this.notesEditor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.helpBox.SetCitaviHelpProvider_HelpContext(this.notesEditor, ZenlaNia.Citavi.HelpContext.SeriesTitleForm_Notes);
+            this.helpBox.SetCitaviHelpProvider_HelpContext(this.notesEditor, ZenlaNia.Citavi.HelpContext.SeriesTitleNotes);
             this.notesEditor.DetectLinks = true;
             this.notesEditor.Location = new System.Drawing.Point(110, 179);
             this.notesEditor.Margin = new System.Windows.Forms.Padding(0, 0, 20, 20);
@@ -372,7 +372,7 @@ namespace ZenlaNia.Citavi.Shell
             // 
             this.userAbbreviation1Editor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.helpBox.SetCitaviHelpProvider_HelpContext(this.userAbbreviation1Editor, ZenlaNia.Citavi.HelpContext.SeriesTitleForm_UserAbbreviation1);
+            this.helpBox.SetCitaviHelpProvider_HelpContext(this.userAbbreviation1Editor, ZenlaNia.Citavi.HelpContext.SeriesTitleUserAbbreviation1);
             this.userAbbreviation1Editor.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.userAbbreviation1Editor.Location = new System.Drawing.Point(110, 139);
             this.userAbbreviation1Editor.Margin = new System.Windows.Forms.Padding(0, 0, 20, 0);
@@ -385,7 +385,7 @@ namespace ZenlaNia.Citavi.Shell
             // 
             this.userAbbreviation2Editor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.helpBox.SetCitaviHelpProvider_HelpContext(this.userAbbreviation2Editor, ZenlaNia.Citavi.HelpContext.SeriesTitleForm_UserAbbreviation2);
+            this.helpBox.SetCitaviHelpProvider_HelpContext(this.userAbbreviation2Editor, ZenlaNia.Citavi.HelpContext.SeriesTitleUserAbbreviation2);
             this.userAbbreviation2Editor.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.userAbbreviation2Editor.Location = new System.Drawing.Point(110, 159);
             this.userAbbreviation2Editor.Margin = new System.Windows.Forms.Padding(0, 0, 20, 0);
@@ -421,7 +421,7 @@ namespace ZenlaNia.Citavi.Shell
             this.editorsEditor.AllowUndo = false;
             this.editorsEditor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.helpBox.SetCitaviHelpProvider_HelpContext(this.editorsEditor, ZenlaNia.Citavi.HelpContext.SeriesTitleForm_Editors);
+            this.helpBox.SetCitaviHelpProvider_HelpContext(this.editorsEditor, ZenlaNia.Citavi.HelpContext.SeriesTitleEditors);
             this.editorsEditor.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.editorsEditor.DropDownStyle = ZenlaNia.Controls.DropDownStyle.DropDownList;
             this.editorsEditor.Location = new System.Drawing.Point(110, 80);

@@ -258,7 +258,7 @@ namespace ZenlaNia.Citavi.Shell
 
             switch (desktopProjectConfiguration.Permissions.DbPermission)
             {
-                case ProjectDbPermission.WriteDB:
+                case ProjectDbPermission.Write:
                     // Check if file is read-only
                     var fileInfo = new FileInfo(desktopProjectConfiguration.ConnectionIdentifier);
                     if ((fileInfo.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
@@ -284,8 +284,8 @@ namespace ZenlaNia.Citavi.Shell
                         MessageBox.Show(DialogOwner, message, DialogOwner.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     return;
-                case ProjectDbPermission.NoAccessToDB:
-                case ProjectDbPermission.ReadOnly:
+                case ProjectDbPermission.None:
+                case ProjectDbPermission.Read:
                     Telemetry.TrackTrace("Unexpected permission state encounter in HandleInconsistencyException", SeverityLevel.Error, ("DbPermission", desktopProjectConfiguration.Permissions.DbPermission));
                     {
                         var message = string.Format(Strings.RepairIntegrity_UserMessage_FileReadOnlyForUnknownReason, projectName);

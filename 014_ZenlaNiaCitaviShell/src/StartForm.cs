@@ -143,7 +143,7 @@ public class StartForm : FormBase {
 
 			// Initialize known projects
 			if(!Program.Engine.Settings.General.KnownProjects.Any()) {
-				Program.Engine.Settings.General.KnownProjects.Reset(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.KnowledgeBase));
+				Program.Engine.Settings.General.KnownProjects.Reset(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects));
 			}
 			Program.Engine.Settings.SettingsReloaded += Engine_SettingsReloaded;
 			Program.Engine.SettingsChanged += Engine_SettingsChanged;

@@ -154,7 +154,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// The editor holds no value of its own; the drawn icon comes from the owner's cell
 				// value, not from this property.
-				return TaskImportance.Normal;
+				return TaskImportance.Middle;
 			}
 			set
 			{

@@ -98,7 +98,7 @@ namespace ZenlaNia.Citavi.Shell
 			object value = this.Owner.GetValue(this.OwnerContext);
 
 			// An empty cell (null or DBNull) is drawn as Normal importance.
-			TaskImportance taskImportance = value == null || value == DBNull.Value ? TaskImportance.Normal : (TaskImportance)value;
+			TaskImportance taskImportance = value == null || value == DBNull.Value ? TaskImportance.Middle : (TaskImportance)value;
 
 			// Centres the icon in the cell, e.g. a 24 px wide cell with a 16 px icon starts 4 px
 			// in.
@@ -114,11 +114,11 @@ namespace ZenlaNia.Citavi.Shell
 
 			switch(taskImportance)
 			{
-				case TaskImportance.Minor:
+				case TaskImportance.Low:
 					drawParams.Graphics.DrawImage(isMasterProject ? _projectTaskMinor : _referenceTaskMinor, drawingRectangle);
 					break;
 
-				case TaskImportance.Important:
+				case TaskImportance.High:
 					drawParams.Graphics.DrawImage(isMasterProject ? _projectTaskImportant : _referenceTaskImportant, drawingRectangle);
 					break;
 
@@ -164,7 +164,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// Each left click cycles Important to Minor, Minor to Normal and Normal to
 				// Important.
-				item.Importance = item.Importance == TaskImportance.Important ? TaskImportance.Minor : item.Importance == TaskImportance.Minor ? TaskImportance.Normal : TaskImportance.Important;
+				item.Importance = item.Importance == TaskImportance.High ? TaskImportance.Low : item.Importance == TaskImportance.Low ? TaskImportance.Middle : TaskImportance.High;
 				// Marks the click as handled once importance changed, so the grid does not treat
 				// it further.
 				eatMessage = true;

@@ -292,7 +292,7 @@ namespace ZenlaNia.Citavi.Shell
             notesEditor.Top -= y;
             notesEditor.Height += y;
 
-            helpBox.SetCitaviHelpProvider_HelpContext(nameEditor, HelpContext.TaskItemFormProjectTaskName);
+            helpBox.SetCitaviHelpProvider_HelpContext(nameEditor, HelpContext.TaskProjectTask);
 
             ObserveProjectTasks(true);
 
@@ -300,7 +300,7 @@ namespace ZenlaNia.Citavi.Shell
             importanceMiddlePictureBox.Image = ShellResources.ProjectTaskImportanceMiddle;
             importanceLowPictureBox.Image = ShellResources.ProjectTaskImportanceLow;
 
-            helpBox.ShowHelp(HelpContext.TaskItemFormProjectTaskName);
+            helpBox.ShowHelp(HelpContext.TaskProjectTask);
 
         }
 
@@ -324,13 +324,13 @@ namespace ZenlaNia.Citavi.Shell
             referenceLabel.Text = _originalTaskItem.Reference.ToString();
             ObserveProjectReferences(true);
 
-            helpBox.SetCitaviHelpProvider_HelpContext(nameEditor, HelpContext.TaskItemFormReferenceTaskName);
+            helpBox.SetCitaviHelpProvider_HelpContext(nameEditor, HelpContext.TaskName);
 
             importanceHighPictureBox.Image = ShellResources.ReferenceTaskImportanceHigh;
             importanceMiddlePictureBox.Image = ShellResources.ReferenceTaskImportanceMiddle;
             importanceLowPictureBox.Image = ShellResources.ReferenceTaskImportanceLow;
 
-            helpBox.ShowHelp(HelpContext.TaskItemFormReferenceTaskName);
+            helpBox.ShowHelp(HelpContext.TaskName);
         } 
 
         public override void Localize()
@@ -759,15 +759,15 @@ namespace ZenlaNia.Citavi.Shell
             if (HelpBox == null) return;
 
             if (sender == dueDateEditor) 
-                HelpBox.ShowHelp(HelpContext.TaskItemFormDueDateEditor);
+                HelpBox.ShowHelp(HelpContext.TaskDueDate);
             else if (sender == nameEditor) 
-                HelpBox.ShowHelp(HelpContext.TaskItemFormReferenceTaskName);
+                HelpBox.ShowHelp(HelpContext.TaskName);
 			else if (sender == importanceHighRadioButton || sender == importanceMiddleRadioButton || sender == importanceLowRadioButton)
-				HelpBox.ShowHelp(HelpContext.TaskItemFormImportance);
+				HelpBox.ShowHelp(HelpContext.TaskImportance);
 			else if (sender == notesEditor)
-				HelpBox.ShowHelp(HelpContext.TaskItemFormNotesEditor);
+				HelpBox.ShowHelp(HelpContext.TaskNotes);
 			else if (sender == stateEditor)
-				HelpBox.ShowHelp(HelpContext.TaskItemFormState);
+				HelpBox.ShowHelp(HelpContext.TaskState);
 		}
 
 		private void createdModifedInfoMenuButton_Click(object sender, EventArgs e)

@@ -91,7 +91,7 @@ namespace ZenlaNia.Citavi.Shell
             get
             {
                 if (string.IsNullOrEmpty(_updateFilePath))
-                    _updateFilePath = Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UpdateFiles), "Citavi7Setup.exe");
+                    _updateFilePath = Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.CitaviUpdate), "Citavi7Setup.exe");
 
                 return _updateFilePath;
             }
@@ -219,8 +219,8 @@ namespace ZenlaNia.Citavi.Shell
                 if (ValidateExistingUpdateFile())
                     return;
 
-                if (!Directory.Exists(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UpdateFiles)))
-                    Directory.CreateDirectory(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UpdateFiles));
+                if (!Directory.Exists(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.CitaviUpdate)))
+                    Directory.CreateDirectory(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.CitaviUpdate));
 
                 _cancelDownload = false;
                 _eventsSuspended = false;

@@ -267,8 +267,8 @@ namespace ZenlaNia.Citavi.Shell
 					if (directoryInfo.Exists)
 					{
 						LogFirstStart("  Copying Projects...");
-						desktopEngineConfiguration.EnsureFolderExists(CitaviFolder.Projects_);
-						var projectsFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects_));
+						desktopEngineConfiguration.EnsureFolderExists(CitaviFolder.Projects);
+						var projectsFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects));
 						CopyDirectoryAndRecord(directoryInfo, projectsFolder, LastMigrationReport.ProjectsCopied);
 						// Only copied paths that contain "ctv6" are counted as projects. Other
 						// files in the Projects tree are copied but not counted.
@@ -296,7 +296,7 @@ namespace ZenlaNia.Citavi.Shell
 						LogFirstStart("  Copying Settings...");
 						// Settings files go into the ApplicationData folder. The block after the
 						// version checks then renames them there.
-						var settingsFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.ApplicationData));
+						var settingsFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.UserData));
 
 						CopyDirectoryAndRecord(directoryInfo, settingsFolder, LastMigrationReport.SettingsFilesCopied);
 						LogFirstStart($"    → Copied {LastMigrationReport.SettingsFilesCopied.Count} settings files");
@@ -373,7 +373,7 @@ namespace ZenlaNia.Citavi.Shell
 						directoryInfo = new DirectoryInfo(Path.Combine(path, "Settings"));
 						if (directoryInfo.Exists)
 						{
-							var settingsFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.ApplicationData));
+							var settingsFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.UserData));
 
 							Path2.CopyTo(directoryInfo, settingsFolder);
 						}
@@ -443,7 +443,7 @@ namespace ZenlaNia.Citavi.Shell
 
 						if (directoryInfo.Exists)
 						{
-							var settingsFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.ApplicationData));
+							var settingsFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.UserData));
 
 							Path2.CopyTo(directoryInfo, settingsFolder);
 						}
@@ -456,7 +456,7 @@ namespace ZenlaNia.Citavi.Shell
 				// so the app treats them as taken from an older version.
 				if (legacyUsed is true)
 				{
-					var userDataFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.ApplicationData));
+					var userDataFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.UserData));
 
 					var userDataFolderPath = userDataFolder.FullName;
 
@@ -546,7 +546,7 @@ namespace ZenlaNia.Citavi.Shell
 				// Runs even when no older install was found, so a report with LegacyVersion 0 is
 				// still written.
 				SaveLastMigrationReport(desktopEngineConfiguration);
-				LogFirstStart($"  Migration report saved to: {Path.Combine(desktopEngineConfiguration.GetFolderPath(CitaviFolder.ApplicationData), "migration-report-latest.json")}");
+				LogFirstStart($"  Migration report saved to: {Path.Combine(desktopEngineConfiguration.GetFolderPath(CitaviFolder.UserData), "migration-report-latest.json")}");
 
 				LogFirstStart("CheckFirstStart() completed");
 				LogFirstStart($"Log file location: {FirstStartLogPath}");
@@ -644,7 +644,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Clean up settings folders to simulate a fresh first start
 
-			var userDataFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.ApplicationData));
+			var userDataFolder = new DirectoryInfo(desktopEngineConfiguration.GetFolderPath(CitaviFolder.UserData));
 			var userDataFolderPath = userDataFolder.FullName;
 			// The prefix is "c6-" when the ApplicationData path contains "Citavi 7", otherwise
 			// "c5-". Only files with that prefix are removed.
@@ -916,9 +916,9 @@ namespace ZenlaNia.Citavi.Shell
 				// Try from the active paths
 				var paths = new[]
 				{
-					cfg?.GetFolderPath(CitaviFolder.ApplicationData),
 					cfg?.GetFolderPath(CitaviFolder.UserData),
-					cfg?.GetFolderPath(CitaviFolder.Projects_)
+					cfg?.GetFolderPath(CitaviFolder.UserData),
+					cfg?.GetFolderPath(CitaviFolder.Projects)
 				};
 
 				foreach (var p in paths)
@@ -1099,7 +1099,7 @@ namespace ZenlaNia.Citavi.Shell
 				if (LastMigrationReport is null)
 					return;
 
-				var folder = new DirectoryInfo(cfg.GetFolderPath(CitaviFolder.ApplicationData));
+				var folder = new DirectoryInfo(cfg.GetFolderPath(CitaviFolder.UserData));
 				// Names include the time to the second, so the history is kept. The "latest" file
 				// is overwritten on each save. Null properties are left out of the JSON.
 				var fileName = $"migration-report-{DateTime.Now:yyyyMMdd-HHmmss}.json";

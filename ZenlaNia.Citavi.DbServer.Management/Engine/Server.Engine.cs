@@ -3,6 +3,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.Data.SqlClient;
 using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Citavi.Persistence;
 

@@ -396,6 +396,39 @@ namespace System
 
 		public static char FirstChar(this string value) => string.IsNullOrEmpty(value) ? '\0' : value[0];
 
+		public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
+
+		public static bool IsLastCharDigit(this string value) => !string.IsNullOrEmpty(value) && char.IsDigit(value[value.Length - 1]);
+
+		public static bool IsLastCharUpperCase(this string value) => !string.IsNullOrEmpty(value) && char.IsUpper(value[value.Length - 1]);
+
+		/// <summary>
+		/// True when the text is exactly one of <paramref name="characters"/>.
+		/// </summary>
+		public static bool EqualsAny(this string value, char[] characters) => value != null && value.Length == 1 && characters != null && Array.IndexOf(characters, value[0]) >= 0;
+
+		public static bool EqualsAny(this string value, params string[] values) => values != null && values.Contains(value);
+
+		static readonly Regex EtAlRegex = new Regex(@"\bet\.?\s*al\b\.?", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+
+		/// <summary>
+		/// Whether the text holds "et al" (or "et al.") as a word.
+		/// </summary>
+		public static bool ContainsEtAl(this string value) => !string.IsNullOrEmpty(value) && EtAlRegex.IsMatch(value);
+
+		/// <summary>
+		/// Cuts the text to at most <paramref name="maxLength"/> characters at the last word boundary before the limit
+		/// (at the limit when the first word is longer); "…" is appended within the limit when <paramref name="addEllipsis"/>.
+		/// </summary>
+		public static string TruncateAtWordBoundary(this string value, int maxLength, bool addEllipsis)
+		{
+			if (value == null || value.Length <= maxLength) return value;
+			var limit = addEllipsis ? Math.Max(0, maxLength - 1) : maxLength;
+			var cut = value.LastIndexOf(' ', Math.Min(limit, value.Length - 1));
+			var result = (cut > 0 ? value.Substring(0, cut) : value.Substring(0, limit)).TrimEnd();
+			return addEllipsis ? result + "\u2026" : result;
+		}
+
 		public static char LastChar(this string value) => string.IsNullOrEmpty(value) ? '\0' : value[value.Length - 1];
 
 		/// <summary>
@@ -443,6 +476,28 @@ namespace System
 			}
 			parts.Add(sb.ToString());
 			return options == StringSplitOptions.RemoveEmptyEntries ? parts.Where(p => p.Length > 0).ToArray() : parts.ToArray();
+		}
+
+		/// <summary>
+		/// The text split into words and separators, each separating character (punctuation, separator or whitespace) a part of its own:
+		/// "J.-P. Sartre" gives "J", ".", "-", "P", ".", " ", "Sartre".
+		/// </summary>
+		public static string[] SeparateWordsKeepSeparator(this string value)
+		{
+			var parts = new List<string>();
+			if (string.IsNullOrEmpty(value)) return parts.ToArray();
+			var word = new StringBuilder();
+			foreach (var c in value)
+			{
+				if (char.IsPunctuation(c) || char.IsSeparator(c) || char.IsWhiteSpace(c))
+				{
+					if (word.Length > 0) { parts.Add(word.ToString()); word.Clear(); }
+					parts.Add(c.ToString());
+				}
+				else word.Append(c);
+			}
+			if (word.Length > 0) parts.Add(word.ToString());
+			return parts.ToArray();
 		}
 
 		public static IEnumerable<char> Reverse(this string value, bool ignoreWhitespace)

@@ -27,6 +27,21 @@ namespace System
 		/// <summary>
 		/// An absolute address for text that is one, a file address for a rooted path, else a relative address.
 		/// </summary>
+		/// <summary>
+		/// Like <see cref="CreateUri(string)"/>; text that makes no address gives null, or throws when <paramref name="throwOnError"/>.
+		/// </summary>
+		public static Uri CreateUri(this string text, bool throwOnError)
+		{
+			try
+			{
+				return CreateUri(text);
+			}
+			catch (UriFormatException) when (!throwOnError)
+			{
+				return null;
+			}
+		}
+
 		public static Uri CreateUri(string text)
 		{
 			text = (text ?? string.Empty).Trim();
@@ -118,6 +133,13 @@ namespace System
 		}
 
 		public static bool IsExistingFile(this Uri uri) => GetFileInfo(uri)?.Exists == true;
+
+		/// <summary>
+		/// The folder of a file address; null for other addresses.
+		/// </summary>
+		public static DirectoryInfo GetDirectoryInfo(this Uri uri) => uri != null && uri.IsAbsoluteUri && uri.IsFile ? new DirectoryInfo(uri.LocalPath) : null;
+
+		public static bool IsExistingDirectory(this Uri uri) => GetDirectoryInfo(uri)?.Exists == true;
 
 		#endregion
 

@@ -104,6 +104,11 @@ namespace ZenlaNia
 		}
 
 		/// <summary>
+		/// An Arabic number text as letters; text that is no number is returned as it is.
+		/// </summary>
+		public static string ToLetter(string number, bool lowercase) => int.TryParse(number?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? ToLetter(value, lowercase) : number;
+
+		/// <summary>
 		/// The number in <paramref name="numeralSystem"/>; Arabic numbers are padded on the left to <paramref name="minimumLength"/>
 		/// with <paramref name="fillWith"/>.
 		/// </summary>

@@ -301,6 +301,8 @@ namespace ZenlaNia.Citavi.BackOffice
 	public enum TransformerType
 	{
 		None = 0,
+		/// <summary>Not yet worked out (same value as None).</summary>
+		Undefined = None,
 		FileExport = 1,
 		OnlineImport = 2,
 		OnlineExport = 4,

@@ -16,7 +16,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		{
 			StringBuilder sb = new StringBuilder();
 			// Add concentration area
-			if (this.ConcentrationArea != ConcentrationArea.Unknown)
+			if (this.ConcentrationArea != ConcentrationArea.None)
 				sb.AppendFormat("concentrationArea={0}&", ((int)this.ConcentrationArea).ToString());
 			// Add name
 			if (!string.IsNullOrWhiteSpace(this.Name))

@@ -54,7 +54,7 @@ namespace ZenlaNia.Citavi.BackOffice
 			get
 			{
 				if (_versionResolved == default(Version))
-					_versionResolved = Convertation.VersionConverter.ConvertIntegerToVersion(Version);
+					_versionResolved = VersionConverter.ConvertIntegerToVersion(Version);
 
 				return _versionResolved;
 			}

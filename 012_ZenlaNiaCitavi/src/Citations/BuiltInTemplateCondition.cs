@@ -1,6 +1,7 @@
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Resources;
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.Serialization;

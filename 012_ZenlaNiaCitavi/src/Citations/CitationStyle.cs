@@ -901,7 +901,7 @@ namespace ZenlaNia.Citavi.Citations
 		{
 			get
 			{
-				CultureUtility.TryGetCultureInfo(_cultureName, "en", out var ci);
+				System.Globalization.CultureUtility.TryGetCultureInfo(_cultureName, "en", out var ci);
 				return ci;
 			}
 			set

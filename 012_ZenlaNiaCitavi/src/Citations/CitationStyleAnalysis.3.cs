@@ -319,8 +319,8 @@ namespace ZenlaNia.Citavi.Citations
                     return _bibliographyJournalArticlePeriodicalNameUsesAbbreviation;
                 }
 
-                // Every usage other than Empty is reported as Yes.
-                if (BibliographyJournalArticlePeriodicalFieldElement.PeriodicalNameUsage == ReferenceElementContentUsage.Empty)
+                // Every usage other than the full name is reported as Yes.
+                if (BibliographyJournalArticlePeriodicalFieldElement.PeriodicalNameUsage == PeriodicalNameUsage.Name)
                     _bibliographyJournalArticlePeriodicalNameUsesAbbreviation = StyleFinderStyleUsesProperty.No;
                 else
                     _bibliographyJournalArticlePeriodicalNameUsesAbbreviation = StyleFinderStyleUsesProperty.Yes;

@@ -444,9 +444,9 @@ namespace ZenlaNia.Citavi.Citations
 			{
 				foreach (var element in Elements)
 				{
-					if (element is FieldElement field)
+					if (element is FieldElement fieldElement)
 					{
-						var descriptor = ReferencePropertyDescriptor.GetPropertyDescriptor(field.PropertyId);
+						var descriptor = ReferencePropertyDescriptor.GetPropertyDescriptor(fieldElement.PropertyId);
 						if (descriptor != null)
 						{
 							if (descriptor.IsCoreField
@@ -832,7 +832,7 @@ namespace ZenlaNia.Citavi.Citations
 						if (descriptor != null)
 						{
 							if (referenceType != null && descriptor.IsCoreField)
-								names.Add(descriptor.GetNameLocalized(referenceType, suppressShowOnlyIf: false, cultureInfo: UICulture));
+								names.Add(descriptor.GetNameLocalized(referenceType, culture: UICulture));
 							else
 								names.Add(((PropertyDescriptor<Reference>)descriptor).GetNameLocalized(false, UICulture));
 						}
@@ -1103,9 +1103,9 @@ namespace ZenlaNia.Citavi.Citations
 					if (descriptor != null)
 					{
 						if (referenceType != null && descriptor.IsCoreField)
-							stringBuilder.Append(descriptor.GetNameLocalized(referenceType, suppressShowOnlyIf: false, cultureInfo: null));
+							stringBuilder.Append(descriptor.GetNameLocalized(referenceType, culture: null));
 						else
-							stringBuilder.Append(descriptor.GetNameLocalized(suppressShowOnlyIf: false));
+							stringBuilder.Append(descriptor.GetNameLocalized(false));
 					}
 				}
 				else if (element is LiteralElement literal)

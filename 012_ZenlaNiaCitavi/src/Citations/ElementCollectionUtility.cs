@@ -13,10 +13,12 @@ namespace ZenlaNia.Citavi.Citations
 		/// neighbours: a list of three, the element before (null at the start), the match and the
 		/// element after (null at the end). Null when nothing matches.
 		/// </summary>
-		public static IList<IElement> FindWithPreviousAndNext(this ElementCollection elements, Func<IElement, bool> predicate)
+		public static IList<IElement> FindWithPreviousAndNext(this IEnumerable<IElement> elementsToSearch, Func<IElement, bool> predicate)
 		{
-			if (elements == null)
+			if (elementsToSearch == null)
 				return null;
+
+			var elements = elementsToSearch as IList<IElement> ?? new List<IElement>(elementsToSearch);
 
 			for (int i = 0; i < elements.Count; i++)
 			{

@@ -329,7 +329,7 @@ namespace ZenlaNia.Citavi.Citations
 					case "SortCustomMacro":
 						using (var customReferenceComparerReader = r.ReadSubtree())
 						{
-							if (customReferenceComparerReader.ReadToFollowing(nameof(CustomReferenceComparer)))
+							if (customReferenceComparerReader.ReadToFollowing("CustomReferenceComparer"))
 							{
 								using (var customReferenceComparer = customReferenceComparerReader.ReadSubtree())
 								{

@@ -62,7 +62,7 @@ namespace ZenlaNia.Citavi.Citations
 
             // The resource holds one placeholder per language separated by '|'; every entry is
             // tried.
-            string[] inPrintPlaceholders = Resources.InPrintPlaceholderLanguageVersions.Split('|');
+            string[] inPrintPlaceholders = Properties.Resources.InPrintPlaceholderLanguageVersions.Split('|');
 
             var period = reference.Year;
             // Unlike the other conditions, whitespace is not trimmed here, so a blank year reaches

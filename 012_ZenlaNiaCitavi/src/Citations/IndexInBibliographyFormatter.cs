@@ -83,7 +83,7 @@ namespace ZenlaNia.Citavi.Citations
             var result = new TextUnitCollection();
 
             var style = element.CitationStyle;
-            var showManyCitationIndexes = style != null && style.InTextCitationRuleSet.ShowMainIndexNumbersInMultipleCitation != QuotationMultipleCitationIndexPolicy.FirstOccurence;
+            var showManyCitationIndexes = style != null && style.InTextCitationRuleSet.ShowMainIndexNumbersInMultipleCitation != ShowMainIndexNumbersInMultipleCitation.Once;
             // Without a style the full sub-index range is collapsed to the main index by default.
             var suppressSubSepIndex = style?.InTextCitationRuleSet.SuppressSubIndexNumbersOnFullRange ?? true;
 

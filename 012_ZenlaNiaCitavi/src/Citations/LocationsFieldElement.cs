@@ -230,7 +230,7 @@ namespace ZenlaNia.Citavi.Citations
                 {
                     // Remote addresses are written unescaped and without quotes; all other
                     // locations use their own string form.
-                    values.Add(location.Address.ToString(UriFormatStyle.Unescaped, addQuotes: false));
+                    values.Add(location.Address.ToString(UriFormatStyle.Unescaped));
                 } else
                 {
                 values.Add(location.ToString());

@@ -844,8 +844,8 @@ public class MultipleCitation : ReadOnlyCollection<PlaceholderCitation>
 				elementSuppression &= ~TemplateStructuralElementSuppression.IndexInBibliographyMainIndex;
 				elementSuppression &= ~TemplateStructuralElementSuppression.IndexInBibliographySubIndex;
 				elementSuppression &= ~TemplateStructuralElementSuppression.PersonFieldElement;
-				elementSuppression &= ~TemplateStructuralElementSuppression.YearFieldElement;
-				elementSuppression &= ~TemplateStructuralElementSuppression.CitationKeySuffixElement;
+				elementSuppression &= ~TemplateStructuralElementSuppression.DateTimeFieldElement;
+				elementSuppression &= ~TemplateStructuralElementSuppression.CitationKeyFieldElement;
 
 				// If the placeholder already sits inside the same kind of brackets the range would
 				// print, or everything is run-in text, the template's own opening and closing
@@ -2142,7 +2142,6 @@ public class MultipleCitation : ReadOnlyCollection<PlaceholderCitation>
 
 			// Bibliography citations are never reordered here, and the sorted flag stays unset.
 			case CitationType.Bibliography:
-			case CitationType.InlineBibliography:
 			default:
 				break;
 		}

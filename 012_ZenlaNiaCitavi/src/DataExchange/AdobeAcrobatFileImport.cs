@@ -460,7 +460,7 @@ namespace ZenlaNia.Citavi.DataExchange
                     reference = new Reference(Project, ReferenceType.JournalArticle);
                 if (string.IsNullOrEmpty(reference.TableOfContents.Text))
                     reference.TableOfContents.Text = document.GetTableOfContentAsPlainText();
-                if (string.IsNullOrEmpty(reference.PageCount))
+                if (string.IsNullOrEmpty(reference.PageCount.ToString()))
                     reference.PageCount = document.GetPageCount().ToString();
                 // PDF metadata authors are used only when the lookup gave none and the citation
                 // block did not claim the author field.
@@ -713,7 +713,7 @@ namespace ZenlaNia.Citavi.DataExchange
             else if (dataExchangeProperty.SearchTerms.ElementAt(0).SearchAttributeType == SearchAttributeType.ISBN)
             {
                 var transformer = await Transformers.GetByIdAsync(transformerId, cancellationToken);
-                Reference result = await new ReferenceIdentifierSupport().FetchIsbnAsync(null, transformer, dataExchangeProperty.SearchTerms.ElementAt(0).Text, excludeOtherISBN: true, cancellationToken);
+                Reference result = await new ReferenceIdentifierSupport().FetchIsbnAsync(null, transformer, dataExchangeProperty.SearchTerms.ElementAt(0).Text, true, cancellationToken);
                 results.AddIfNotNull(result);
                 return results;
             }

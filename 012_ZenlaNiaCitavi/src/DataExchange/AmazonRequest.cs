@@ -150,9 +150,9 @@ namespace ZenlaNia.Citavi.DataExchange
 						Text = searchTerm.Text
 					});
 				}
-				var url = serviceManager.Post<string>("GetAmazonUrl", oInfoQuery);
+				var serviceUrl = serviceManager.Post<string>("GetAmazonUrl", oInfoQuery);
 				this.PageCount++;
-				return url;
+				return serviceUrl;
 			}
 			var hmac = new HMACSHA256((new UTF8Encoding()).GetBytes(Password));
 

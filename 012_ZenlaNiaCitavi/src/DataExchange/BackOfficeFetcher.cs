@@ -154,7 +154,7 @@ namespace ZenlaNia.Citavi.DataExchange
                         client.DefaultRequestHeaders.Add("ContactKey", CitaviAccount.ContactKey);
                         // Only verified, valid account licenses with a non-empty key are sent,
                         // deduplicated and joined with ";".
-                        var accountKeys = CollectionUtility.ToString(CitaviEngine.LicenseManager.Licenses.OfType<AccountLicense>().Where(lic =>
+                        var accountKeys = System.Collections.Generic.CollectionUtility.ToString(CitaviEngine.LicenseManager.Licenses.OfType<AccountLicense>().Where(lic =>
                         {
                             return !string.IsNullOrEmpty(lic.AccountKey) && lic.IsVerified && lic.IsValid;
                         }).Select(lic => lic.AccountKey).Distinct(), ";");

@@ -1229,7 +1229,7 @@ namespace ZenlaNia.Citavi.DataExchange
 						{
 							// The attributes must be fetched before Properties is read. A failure
 							// skips only that attachment.
-							await q.Address.FetchAttributesAsync();
+							await q.Address.FetchAttributesAsync(System.Threading.CancellationToken.None);
 							string decodedAttachmentFileName = System.Net.WebUtility.UrlDecode(q.Address.Properties.FileName);
 
 							string name = System.IO.Path.GetFileNameWithoutExtension(decodedAttachmentFileName);

@@ -333,7 +333,7 @@ namespace ZenlaNia.Citavi.DataExchange
               if (_settings == null)
               {
                 var serviceManager = new ServiceManager(ControllerType.DataExchange);
-                _settings = await serviceManager.GetAsync<DataExchangeSettingsInfo>("GetDataExchangeSettings");
+                _settings = await serviceManager.GetAsync<DataExchangeSettingsInfo>("GetDataExchangeSettings", CancellationToken.None);
               }
             }
             catch (Exception ex)

@@ -392,6 +392,34 @@ namespace ZenlaNia.Citavi.DataExchange
         /// type bytes, plus 2, 7 and 4, minus 4. For example, a journal article with fields of 5
         /// and 10 characters gives 8 + 13 + 2 + 2 + 7 + 4 − 4 = 32.
         /// </summary>
+        /// <summary>
+        /// Cloud projects keep their attachments on the server: every remote attachment of the
+        /// exported references is cached locally first, so its PDF can be copied into the export's
+        /// data folder. An attachment that cannot be cached is left out of the export (it is
+        /// skipped later as a missing file), it never stops the export.
+        /// </summary>
+        private static async Task DownloadAllAttachment(IEnumerable<Reference> references, CancellationToken token)
+        {
+            var addresses = references
+                .SelectMany(reference => reference.Locations)
+                .Where(location => location.LocationType == LocationType.ElectronicAddress && location.Address != null && location.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote)
+                .Select(location => location.Address)
+                .ToList();
+
+            foreach (var address in addresses)
+            {
+                token.ThrowIfCancellationRequested();
+                try
+                {
+                    await address.CacheAsync();
+                }
+                catch (Exception ex) when (ex is not OperationCanceledException)
+                {
+                    ex.TrackException();
+                }
+            }
+        }
+
         private int GetReferenceLength(List<string> fields)
         {
             int length = 0;
@@ -1047,7 +1075,7 @@ namespace ZenlaNia.Citavi.DataExchange
                                     continue;
                                 // A unique name keeps PDFs with the same name from different
                                 // references from overwriting each other.
-                                string newFilePath = Path2.GetUniqueFilePath(directory, Path.GetFileName((string)item.Location.Address), null);
+                                string newFilePath = Path2.GetUniqueFilePath(directory.FullName, Path.GetFileName((string)item.Location.Address), null);
                                 File.Copy(Uri.UnescapeDataString(item.Uri.AbsolutePath), newFilePath);
                                 if (value.Length > 0)
                                     value.Append("\r\n");

@@ -2582,7 +2582,7 @@ namespace ZenlaNia.Citavi.DataExchange
                         References.Remove(refToRemove);
 
                         var keysInTable = new List<string>();
-                        foreach (var keyInTable in _parentReferenceTable.Keys)
+                        foreach (string keyInTable in _parentReferenceTable.Keys)
                         {
                             if (_parentReferenceTable[keyInTable] == refToRemove)
                             {

@@ -11,6 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
+using SpaceProcessingModeValues = DocumentFormat.OpenXml.SpaceProcessingModeValues;
 
 namespace ZenlaNia.Citavi.DataExchange
 {

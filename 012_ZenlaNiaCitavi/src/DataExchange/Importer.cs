@@ -1849,7 +1849,7 @@ namespace ZenlaNia.Citavi.DataExchange
                                 using (var destStream = File.Create(tempFilePath))
                                     dataStream.CopyTo(destStream);
 
-                                reference.Locations.Add(tempFilePath, BackOffice.AttachmentAction.Move, BackOffice.AttachmentNaming.Auto);
+                                reference.Locations.Add(tempFilePath, AttachmentAction.Move, AttachmentNaming.Auto);
                             }
                             else
                             {
@@ -1863,7 +1863,7 @@ namespace ZenlaNia.Citavi.DataExchange
                                 {
                                     if (helper.DownloadPdf(pdfLink, tempFilePath, CancellationToken.None) && File.Exists(tempFilePath))
                                     {
-                                        reference.Locations.Add(tempFilePath, BackOffice.AttachmentAction.Move, BackOffice.AttachmentNaming.Rename);
+                                        reference.Locations.Add(tempFilePath, AttachmentAction.Move, AttachmentNaming.Rename);
                                     }
                                 }
                             }

@@ -460,7 +460,7 @@ namespace ZenlaNia.Citavi.DataExchange
                                         }
 
                                         if (field.IsIssnField && field.IsElectronicIssnMatch(recordItem, record, _recordLayout.SubfieldDelimiter))
-                                            item.FieldType = field.FieldType == ImportFieldType.PeriodicalIssn ? ImportFieldType.PeriodicalIssnElectronic : ImportFieldType.PeriodicalIssnPrint;
+                                            item.FieldType = field.FieldType == ImportFieldType.PeriodicalIssn ? ImportFieldType.PeriodicalEIssn : ImportFieldType.ParentReferencePeriodicalEIssn;
                                         else
                                             item.FieldType = field.FieldType;
                                     }
@@ -655,11 +655,11 @@ namespace ZenlaNia.Citavi.DataExchange
                 if (_fieldMappingCollection.DefaultFieldMapping is null)
                     return false;
 
-                foreach (var field in _fieldMappingCollection.DefaultFieldMapping.FieldList)
+                foreach (var mappingField in _fieldMappingCollection.DefaultFieldMapping.FieldList)
                 {
                     // When several library fields exist, the last one decides the result.
-                    if (field.FieldType == ImportFieldType.LocationLibrary || field.FieldType == ImportFieldType.ParentReferenceLocationLibrary)
-                        _libraryHasRequiredPattern = !string.IsNullOrEmpty(field.RequiredPattern);
+                    if (mappingField.FieldType == ImportFieldType.LocationLibrary || mappingField.FieldType == ImportFieldType.ParentReferenceLocationLibrary)
+                        _libraryHasRequiredPattern = !string.IsNullOrEmpty(mappingField.RequiredPattern);
                 }
 
                 return _libraryHasRequiredPattern.GetValueOrDefault();

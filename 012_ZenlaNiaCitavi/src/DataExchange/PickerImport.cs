@@ -379,7 +379,7 @@ namespace ZenlaNia.Citavi.DataExchange
 
 							// MergeReference runs after the type and parent are set, so fields
 							// valid for the adopted type can be carried over.
-							reference.MergeReference(adobeReference);
+							reference.MergeReference(adobeReference, true);
 
 							// apply new bibtex key
 							reference.BibTeXKey = adobeReference.BibTeXKey;
@@ -515,7 +515,7 @@ namespace ZenlaNia.Citavi.DataExchange
 						}
 						break;
 					default:
-						var referenceField = (ReferencePropertyId)Enum.Parse(typeof(ReferencePropertyId), importField.ToString());
+						var referenceField = (ZenlaNia.Citavi.Metadata.ReferencePropertyId)Enum.Parse(typeof(ZenlaNia.Citavi.Metadata.ReferencePropertyId), importField.ToString());
 						reference.SetValue(referenceField, value);
 						break;
 				}
@@ -596,18 +596,18 @@ namespace ZenlaNia.Citavi.DataExchange
 					}
 
 					transformer = await project.Engine.TransformerManager.GetByIdAsync(new Guid(transformerId));
-					var properties = new OnlineImportDataExchangeProperty();
-					properties.Transformer = transformer;
+					var asinProperties = new OnlineImportDataExchangeProperty();
+					asinProperties.Transformer = transformer;
 
 					var searchTerm = new SearchTerm();
 					searchTerm.SearchAttributeType = SearchAttributeType.Custom1;
 					searchTerm.Text = "ASIN";
 					searchTerm.Text = asin;
 
-					properties.SearchTerms.Add(searchTerm);
+					asinProperties.SearchTerms.Add(searchTerm);
 
-					var fetcher = new FetcherFactory().Create(transformer, properties);
-					_importer = new Importer(fetcher);
+					var asinFetcher = new FetcherFactory().Create(transformer, asinProperties);
+					_importer = new Importer(asinFetcher);
 
 					if (project != null)
 					{
@@ -628,14 +628,14 @@ namespace ZenlaNia.Citavi.DataExchange
 						// A non-blank ASIN gives a guid derived from its text, so the same item
 						// gives the same id. A new guid is used when that id already exists in the
 						// project or is empty.
-						var guid = string.IsNullOrWhiteSpace(asin) ? Guid.NewGuid() : asin.CreateGuidFromString();
+						var guid = string.IsNullOrWhiteSpace(asin) ? Guid.NewGuid() : GuidUtility.CreateGuidFromString(asin);
 
 						if(project.FindId(guid) != null || guid == Guid.Empty)
 							guid = Guid.NewGuid();
 
 						var newRef = new Reference(project, guid, false);
 						newRef._referenceType = importRef.ReferenceType;
-						newRef.MergeReference(importRef);
+						newRef.MergeReference(importRef, true);
 
 						return new List<Reference>() { newRef };
 					}

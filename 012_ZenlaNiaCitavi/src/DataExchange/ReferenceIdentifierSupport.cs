@@ -178,7 +178,7 @@ namespace ZenlaNia.Citavi.DataExchange
                         if (transformer == null)
                             continue;
 
-                        reference = await this.FetchIsbnAsync(engine, transformer, referenceIdentifier.Value, cancellationToken: cancellationToken);
+                        reference = await this.FetchIsbnAsync(engine, transformer, referenceIdentifier.Value, token: cancellationToken);
                         if (reference != null)
                         {
                             reference.Isbn = referenceIdentifier.Value;

@@ -557,7 +557,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			{
 				if (reader.Name == "Location")
 				{
-                    var location = new Location(locations.Parent, LocationType.ElectronicAddress, null, "");
+                    var location = new Location(locations.Parent, LocationType.ElectronicAddress, (string)null, "");
 					using ( var subReader = reader.ReadSubtree() )
 						ReadLocation(subReader, location);
 					locations.Add(location);

@@ -63,6 +63,11 @@ namespace ZenlaNia.Citavi.DataExchange
 
         public bool UseUnixFormat { get; set; }
 
+        /// <summary>
+        /// Years are written with their last two digits (2017 as "17").
+        /// </summary>
+        public bool YearTwoDigits { get; set; }
+
         #endregion
 
         #region Methods
@@ -121,6 +126,7 @@ namespace ZenlaNia.Citavi.DataExchange
             UseLaTeXPackage = settings.UseLaTeXPackage;
             UseLaTeXURLPackage = settings.UseLaTeXURLPackage;
             UseUnixFormat = settings.UseUnixFormat;
+            YearTwoDigits = settings.YearTwoDigits;
         }
 
         /// <summary>
@@ -194,6 +200,10 @@ namespace ZenlaNia.Citavi.DataExchange
                         UseUnixFormat = ReadBoolean(reader, UseUnixFormat);
                         break;
 
+                    case "YearTwoDigits":
+                        YearTwoDigits = ReadBoolean(reader, YearTwoDigits);
+                        break;
+
                     case "Flags":
                         Code = reader.ReadString();
                         break;
@@ -228,6 +238,7 @@ namespace ZenlaNia.Citavi.DataExchange
             writer.WriteElementString("UseLaTeXPackage", UseLaTeXPackage.ToString());
             writer.WriteElementString("UseLaTeXURLPackage", UseLaTeXURLPackage.ToString());
             writer.WriteElementString("UseUnixFormat", UseUnixFormat.ToString());
+            writer.WriteElementString("YearTwoDigits", YearTwoDigits.ToString());
 
             if (!string.IsNullOrEmpty(Code))
                 writer.WriteElementString("Flags", Code);

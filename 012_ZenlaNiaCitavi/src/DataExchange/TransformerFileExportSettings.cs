@@ -99,6 +99,31 @@ namespace ZenlaNia.Citavi.DataExchange
             }
         }
 
+        /// <summary>
+        /// The extension (with its dot) of the first file type in <see cref="FileDialogFilter"/>,
+        /// e.g. ".ris" for "RIS (*.ris)|*.ris"; ".txt" when the filter names none.
+        /// </summary>
+        public string DefaultFileExtension
+        {
+            get
+            {
+                var filter = FileDialogFilter;
+                var parts = filter.Split('|');
+                // Filters come as "description|pattern" pairs; the patterns are the odd parts.
+                for (var i = 1; i < parts.Length; i += 2)
+                {
+                    foreach (var pattern in parts[i].Split(';'))
+                    {
+                        var extension = System.IO.Path.GetExtension(pattern.Trim());
+                        if (!string.IsNullOrEmpty(extension) && extension != ".*" && extension.IndexOf('*') < 0)
+                            return extension.ToLowerInvariant();
+                    }
+                }
+
+                return ".txt";
+            }
+        }
+
         public bool OneRowPerField { get; set; }
 
         public ExportRecordDelimiter RecordDelimiter { get; set; }

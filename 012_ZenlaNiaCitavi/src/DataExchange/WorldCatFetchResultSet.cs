@@ -107,7 +107,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			return usmarc.ToString();
 		}
 
-		private string SeriesTitleToUsMarcString(SeriesTitle title)
+		private string SeriesTitleToUsMarcString(WorldCatModel.SeriesTitle title)
 		{
 			var usmarc = new StringBuilder();
 
@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.DataExchange
 		/// Builds 264 with $a place, $b publisher and $c date. The record's one publication date is
 		/// repeated on every publisher line.
 		/// </summary>
-		private string PublisherToUsMarcString(Publisher p, string? publicationDate)
+		private string PublisherToUsMarcString(WorldCatModel.Publisher p, string? publicationDate)
 		{
 			var usmarc = new StringBuilder();
 			usmarc.Append("264  ");

@@ -113,7 +113,7 @@ namespace ZenlaNia.Citavi.Metadata
 				switch (PropertyId)
 				{
 					case AnnotationPropertyId.Location:
-						return typeof(Metadata.Location);
+						return typeof(Location);
 
 					case AnnotationPropertyId.OriginalColor:
 						return typeof(Color);

@@ -433,6 +433,10 @@ namespace ZenlaNia.Citavi.Metadata
 
     public enum KnowledgeItemPropertyId
     {
+        /// <summary>
+        /// No property (a change that names none is skipped).
+        /// </summary>
+        Undefined = -1,
         Id = 0,
         CreatedBy = 1,
         CreatedOn = 3,
@@ -579,7 +583,17 @@ namespace ZenlaNia.Citavi.Metadata
         Notes,
         PreviewBehaviour,
         Reference,
-        FullText
+        FullText,
+        /// <summary>
+        /// Trigger of a bulk change of several values of the location's reference (e.g. a
+        /// multi-user merge); inserting locations under it is not tracked as a touch.
+        /// </summary>
+        Values,
+        /// <summary>
+        /// Trigger of a change of the reference's whole location list (e.g. copying or merging
+        /// references); inserting locations under it is not tracked as a touch.
+        /// </summary>
+        Locations
     }
 
     internal enum LocationTableFieldId

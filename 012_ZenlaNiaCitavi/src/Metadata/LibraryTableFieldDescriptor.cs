@@ -266,7 +266,7 @@ namespace ZenlaNia.Citavi.Metadata
 					// Hashes the lowercased full name, so two names that differ only in case give
 					// the same key. The column is VarChar of length 40. A SHA-1 digest is 20
 					// bytes.
-					return item.FullName.ToLowerInvariant().GetSha1Hash();
+					return ZenlaNia.Security.SecurityUtility.GetSha1Hash(item.FullName.ToLowerInvariant());
 			}
 			return base.GetValueForDb(item);
 		}

@@ -280,7 +280,7 @@ internal class LocationTableFieldDescriptor: TableFieldDescriptor, ITableFieldDe
 		{
 			LocationTableFieldId.Address => LinkedResource.IsNullOrEmpty(item._address) || !item._address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Attached)
 				? (object)DBNull.Value
-				: item._address.SerializeObject(CitaviSerializationContextType.DatabaseEntity),
+				: CitaviJsonConvert.SerializeObject(item._address, CitaviSerializationContextType.DatabaseEntity),
 			LocationTableFieldId.CallNumber => item._valueData.CallNumber.GetDBValue(),
 			LocationTableFieldId.LibraryID => item.Project.ProjectType switch
 			{
@@ -335,7 +335,7 @@ internal class LocationTableFieldDescriptor: TableFieldDescriptor, ITableFieldDe
 			case LocationTableFieldId.Address:
 				// Reading uses the DatabaseEntity serialization context, the same one
 				// GetValueForDb writes with.
-				var address = value == DBNull.Value || value is null ? null : value.ToString().DeserializeObject<LinkedResource>(null, CitaviSerializationContextType.DatabaseEntity);
+				var address = value == DBNull.Value || value is null ? null : CitaviJsonConvert.DeserializeObject<LinkedResource>(value.ToString(), null, CitaviSerializationContextType.DatabaseEntity);
 				// A null or undeserializable value leaves the existing _address in place instead
 				// of clearing it.
 				if (address != null)
@@ -463,7 +463,7 @@ internal class LocationTableFieldDescriptor: TableFieldDescriptor, ITableFieldDe
 			case LocationTableFieldId.Address:
 				// The incoming value is read with the CloudEntity context, not DatabaseEntity as
 				// in SetValueFromDb.
-				var address = value == DBNull.Value || value is null ? null : value.ToString().DeserializeObject<LinkedResource>(null, CitaviSerializationContextType.CloudEntity);
+				var address = value == DBNull.Value || value is null ? null : CitaviJsonConvert.DeserializeObject<LinkedResource>(value.ToString(), null, CitaviSerializationContextType.CloudEntity);
 				if (address == null)
 				{
 					return false;

@@ -13,7 +13,7 @@ namespace ZenlaNia.Citavi.Metadata
 		public string GetNameLocalized(ReferenceType referenceType, bool shortVersion = false, System.Globalization.CultureInfo culture = null)
 		{
 			if (referenceType is null)
-				return base.GetNameLocalized(shortVersion, culture);
+				return GetNameLocalized(shortVersion, culture);
 
 			if (this.IsCoreField)
 			{

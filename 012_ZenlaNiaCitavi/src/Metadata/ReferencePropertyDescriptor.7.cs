@@ -239,7 +239,7 @@ namespace ZenlaNia.Citavi.Metadata
 					// Null maps to the Unknown type and a string is looked up by its text. Any
 					// other value is cast to ReferenceType, which throws InvalidCastException for
 					// other types, since a cast from object applies no user-defined conversion.
-					var referenceType = value is null ? ReferenceType.GetReferenceType(ReferenceTypeId.Unknown) : value is string ? ReferenceType.GetReferenceType(value.ToString()) : (ReferenceType)value;
+					var referenceType = value is null ? ZenlaNia.Citavi.ReferenceType.GetReferenceType(ReferenceTypeId.Unknown) : value is string ? ZenlaNia.Citavi.ReferenceType.GetReferenceType(value.ToString()) : (ReferenceType)value;
 					return referenceType != item.ReferenceType;
 				case ReferencePropertyId.SeriesTitle:
 					var seriesTitleId = GuidUtility.ToGuids(value);

@@ -579,13 +579,13 @@ namespace ZenlaNia.Citavi.Metadata
 			{
 				if (propertyNames.Contains("Source"))
 				{
-					returnValue.Add(EntityLinkTableFieldDescriptor.SourceID);
-					returnValue.Add(EntityLinkTableFieldDescriptor.SourceType);
+					returnValue.Add((ITableFieldDescriptor<T>)(object)EntityLinkTableFieldDescriptor.SourceID);
+					returnValue.Add((ITableFieldDescriptor<T>)(object)EntityLinkTableFieldDescriptor.SourceType);
 				}
 				if (propertyNames.Contains("Target"))
 				{
-					returnValue.Add(EntityLinkTableFieldDescriptor.TargetID);
-					returnValue.Add(EntityLinkTableFieldDescriptor.TargetType);
+					returnValue.Add((ITableFieldDescriptor<T>)(object)EntityLinkTableFieldDescriptor.TargetID);
+					returnValue.Add((ITableFieldDescriptor<T>)(object)EntityLinkTableFieldDescriptor.TargetType);
 				}
 			}
 			#endregion For entity links, the source/target types must also be supplied

@@ -588,7 +588,7 @@ namespace ZenlaNia.Citavi.Persistence
                 {
                     // Descending order already puts nulls last, so the substitution is applied
                     // only for ascending order.
-                    if (string.Equals(field, nameof(TaskItem.DateForSorting), System.StringComparison.OrdinalIgnoreCase) && orderByParts[1].Equals("asc", System.StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(field, nameof(Reference.DateForSorting), System.StringComparison.OrdinalIgnoreCase) && orderByParts[1].Equals("asc", System.StringComparison.OrdinalIgnoreCase))
                     {
                         // In an ascending order we will have null values first.
                         // But we want them at the end, since they should be the least important.
@@ -602,7 +602,7 @@ namespace ZenlaNia.Citavi.Persistence
             {
                 // With no direction the sort is ascending by default, so the same substitution for
                 // nulls applies.
-                if (string.Equals(field, nameof(TaskItem.DateForSorting), System.StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(field, nameof(Reference.DateForSorting), System.StringComparison.OrdinalIgnoreCase))
                 {
                     // In an ascending order we will have null values first.
                     // But we want them at the end, since they should be the least important.

@@ -249,7 +249,7 @@ namespace ZenlaNia.Citavi.Persistence
 					if (Project.PersistenceManager.ChangeMap.Any() || Project.PersistenceManager.IsSaveRetry)
 					{
 						// Throw if this project exceeds the free edition limits.
-						if (Project.DesktopProjectConfiguration.LicensingType == LicensingType.Free && Project.References.Count > 100)
+						if (Project.DesktopProjectConfiguration.LicensingType == ProjectLicensingType.Free && Project.References.Count > 100)
 							throw new FreeLicenseLimitationExceededException(Project.ProjectType);
 
 						Project.OnSaving(Project.PersistenceManager.ChangeMap);

@@ -223,7 +223,7 @@ namespace ZenlaNia.Citavi.Persistence
 			{
 				Project._importGroups.SuspendNotification();
 				Project._importGroups.AutoSort = true;
-				Project._importGroups.ResumeNotification(raisePendingOnCollectionChanged: false, raisePendingOnPropertyChanged: false);
+				Project._importGroups.ResumeNotification(false, false);
 			}
 
 			//Remove import groups above the maximum import group count setting
@@ -233,8 +233,8 @@ namespace ZenlaNia.Citavi.Persistence
 
 		internal void ConsolidateKeyedEntities<T>() where T : CitaviKeyedEntity
 		{
-			var keyedProperyDescriptors = typeof(T)
-				.GetPropertyDescriptors()
+			var keyedProperyDescriptors = CitaviPropertyDescriptor
+				.GetPropertyDescriptors(typeof(T))
 				.Where(propertyDescriptor => propertyDescriptor.IsPartOfKey)
 				.Select(propertyDescriptor => propertyDescriptor.PropertyEnum.ToString())
 				.ToList();
@@ -356,7 +356,7 @@ namespace ZenlaNia.Citavi.Persistence
 		internal Task LoadAsync(IProgress<PercentageAndTextProgressInfo> progress, CancellationToken cancellationToken)
 		{
 			//Check if user can get access to project.
-			if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved is PermissionResolved.None)
+			if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved is ProjectPermissionResolved.None)
 			{
 				// Without resolved permission no load is started and null is returned instead of a
 				// task.
@@ -716,18 +716,18 @@ namespace ZenlaNia.Citavi.Persistence
 			switch (propertyName)
 			{
 				//Database fields that are different from ShortProperty Names:
-				case nameof(Annotation.AbstractFormatted):
-				case nameof(Periodical.TableOfContentsFormatted):
-				case nameof(Reference.EvaluationFormatted):
-				case nameof(KnowledgeItem.TextFormatted):
+				case "AbstractFormatted":
+				case "TableOfContentsFormatted":
+				case "EvaluationFormatted":
+				case "TextFormatted":
 					// Formatted properties are stored in columns ending in Html. For example,
 					// TextFormatted becomes TextHtml.
 					return propertyName.Replace("Formatted", "Html");
 
-				case nameof(Reference.PeriodicalID):
+				case "PeriodicalID":
 					return nameof(Reference.Periodical);
 
-				case nameof(Reference.SeriesTitleID):
+				case "SeriesTitleID":
 					return nameof(Reference.SeriesTitle);
 
 				default:

@@ -20,7 +20,7 @@ namespace ZenlaNia.Citavi.Persistence
 					{
 						using (var command = (SQLiteCommand)connection.CreateCommand())
 						{
-							var columns = DatabaseTool.GetTableColumns(command, nameof(Account));
+							var columns = DatabaseTool.GetTableColumns(command, "Account");
 
 							// An empty column list means the table is absent, so the ALTER is
 							// skipped rather than failing on a missing table.
@@ -32,12 +32,12 @@ namespace ZenlaNia.Citavi.Persistence
 								// column would throw and roll back everything.
 								if (!columnInfo)
 								{
-									command.CommandText = $@"ALTER TABLE {nameof(Account)} ADD ReservedData TEXT";
+									command.CommandText = $@"ALTER TABLE {"Account"} ADD ReservedData TEXT";
 									await command.ExecuteNonQueryAsync();
 								}
 							}
 
-							columns = DatabaseTool.GetTableColumns(command, nameof(Role));
+							columns = DatabaseTool.GetTableColumns(command, "Role");
 
 							if (columns.Any())
 							{
@@ -45,7 +45,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 								if (!columnInfo)
 								{
-									command.CommandText = $@"ALTER TABLE {nameof(Role)} ADD ReservedData TEXT";
+									command.CommandText = $@"ALTER TABLE {"Role"} ADD ReservedData TEXT";
 									await command.ExecuteNonQueryAsync();
 								}
 							}

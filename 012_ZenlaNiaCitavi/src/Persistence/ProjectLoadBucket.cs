@@ -436,7 +436,7 @@ namespace ZenlaNia.Citavi.Persistence
                         // keep the order they were read in.
                         var knowledgeItems = NeedsReordering ?
                             knowledgeItemGroup.OrderBy(quotation => quotation._dataContractQuotationIndex) :
-                            knowledgeItemGroup;
+                            knowledgeItemGroup.AsEnumerable();
 
                         knowledgeItemGroup.Key._quotations.InitializeBulk(knowledgeItems);
                     }
@@ -604,7 +604,7 @@ namespace ZenlaNia.Citavi.Persistence
                         if (!parent.ReferenceType.AllowedChildren.Contains(child.ReferenceType))
                         {
                             Telemetry.TrackTrace(
-                                new()
+                                new GarretraTraceTelemetry()
                                 {
                                     Message = "ProjectLoader found invalid parent-child relation in database. Parent reference cannot have reference as child reference",
                                     SeverityLevel = SeverityLevel.Error,

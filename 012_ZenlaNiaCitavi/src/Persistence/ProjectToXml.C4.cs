@@ -141,7 +141,7 @@ namespace ZenlaNia.Citavi.Persistence
                 }
                 // The whole PageRange element is omitted for an empty range; readers must treat a
                 // missing element as no pages.
-                if (ki._valueData.PageRange != ZenlaNia.Citavi.PageRange.Empty)
+                if (ki._valueData.PageRange != ZenlaNia.PageRange.Empty)
                 {
                     w.WriteStartElement("PageRange");
                     w.WriteAttributeString("StartPage", ki._valueData.PageRange.StartPage.ToString());
@@ -335,7 +335,7 @@ namespace ZenlaNia.Citavi.Persistence
                     }
                 }
                 // NotSpecified is the default and is not written.
-                if (location._valueData.PreviewBehaviour != PreviewBehaviour.NotSpecified)
+                if (location._valueData.PreviewBehaviour != PreviewBehaviour.Auto)
                     w.WriteAttributeString("PreviewBehaviour", location._valueData.PreviewBehaviour.ToString());
                 if (!LinkedResource.IsNullOrEmpty(location._address))
                 {

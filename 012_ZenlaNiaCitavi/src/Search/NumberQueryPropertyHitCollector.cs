@@ -442,7 +442,7 @@ namespace ZenlaNia.Citavi.Search
 								// whole-word.
 								var matches = findString.Matches(categorizable.Categories.ToString());
 
-								foreach(var match in matches)
+								foreach(Match match in matches)
 									propertyHit.RegexMatches.InnerItems.Add(match);
 							}
 						}

@@ -1921,7 +1921,7 @@ namespace ZenlaNia.Citavi.Search
                             return CollectionUtility.ToString(_textNumberDateProperties.Select(property => new
                             {
                                 property,
-                                name = Resources.Entities.ResourceManager.GetString(property.ComponentType.Name) + " - " + property.GetNameLocalized()
+                                name = Resources.Entities.ResourceManager.GetString(property.ComponentType.Name) + " - " + property.GetNameLocalized(false)
                             }).OrderBy(a => a.name).Select(a => a.name), Environment.NewLine);
                 }
             }

@@ -13,6 +13,7 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Persistence;
 using ZenlaNia.Net;
 using Formatting = Newtonsoft.Json.Formatting;
+using ZenlaNia.Citavi.WordAddIn.Interop;
 using JsonConverter = Newtonsoft.Json.JsonConverter;
 using JsonConvert = Newtonsoft.Json.JsonConvert;
 using JsonSerializerSettings = Newtonsoft.Json.JsonSerializerSettings;

@@ -28,12 +28,11 @@ namespace ZenlaNia.Citavi.Serialization
 
             var settings = new JsonSerializerSettings();
             CitaviJsonConfig.Configure(
-                settings: settings,
-                serializationContext: CitaviSerializationContextType.DesktopCloud,
-                streamingContext: StreamingContextStates.All,
-                entityCloneOption: CitaviEntityCloneOption.RetainOriginalId,
-                project: project,
-                contractResolver: null);
+                settings,
+                CitaviSerializationContextType.DesktopCloud,
+                StreamingContextStates.All,
+                CitaviEntityCloneOption.RetainOriginalId,
+                project);
 
             var serializer = JsonSerializer.Create(settings);
 

@@ -16,6 +16,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
+using LicenseManager = ZenlaNia.Citavi.Licensing.LicenseManager;
 
 namespace ZenlaNia.Citavi.Settings
 {

@@ -258,7 +258,7 @@ namespace ZenlaNia.Citavi.Settings
 				// properties whose local value is not loaded or not dirty are re-read, so unsaved
 				// local edits win over incoming changes. Unknown names map to null and are
 				// dropped.
-				var globalSettingsToUpdate = propertyNames.Where(prop => prop != nameof(ZenlaNiaGlobalSettings.KnownProjects)).Select(prop => Properties[prop]).Where(prop => prop != null && prop.CloudSync && (PropertyValues[prop.Name] == null || !PropertyValues[prop.Name].IsDirty)).ToArray();
+				var globalSettingsToUpdate = propertyNames.Where(prop => prop != nameof(GeneralSettings.KnownProjects)).Select(prop => Properties[prop]).Where(prop => prop != null && prop.CloudSync && (PropertyValues[prop.Name] == null || !PropertyValues[prop.Name].IsDirty)).ToArray();
 				Telemetry.TrackTrace($"Broadcast: {propertyNames.ToString(";")}");
 				if (globalSettingsToUpdate.Length != 0)
 					Provider.ReadProperties(this, globalSettingsToUpdate);
@@ -904,7 +904,7 @@ namespace ZenlaNia.Citavi.Settings
 				// Only declared properties can be selected. Names that match no property are
 				// ignored silently.
 				var columns = props.ToList();
-				foreach (var setting in this.Properties)
+				foreach (CitaviSettingsProperty setting in this.Properties)
 				{
 					if (columns.Contains(setting.Name))
 					{

@@ -139,7 +139,7 @@ namespace ZenlaNia.Citavi.Settings
 
                 try
                 {
-                    await CitaviAccount.WebApiClient.PostToCitaviApiAsJsonAsync("BroadcastSettingChange", message, log: true);
+                    await CitaviAccount.WebApiClient.PostToCitaviApiAsJsonAsync("BroadcastSettingChange", message);
                 }
                 catch (Exception e)
                 {
@@ -1034,7 +1034,7 @@ namespace ZenlaNia.Citavi.Settings
             if (!ignoreDirtyState)
             {
                 foreach (var value in values)
-                    value.RefreshDirtyState(updateSerializedValue: true);
+                    value.RefreshDirtyState(skipIfDirty: false);
 
                 values = values.Where((propertyValue) => propertyValue.IsDirty);
             }

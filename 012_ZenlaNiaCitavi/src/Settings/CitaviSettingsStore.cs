@@ -26,9 +26,9 @@ namespace ZenlaNia.Citavi.Settings
     /// the request.
     /// </summary>
     internal abstract Task<Dictionary<string, string>> ReadAsync(IEnumerable<CitaviSettingsProperty> collection, CancellationToken cancellationToken);
-    internal abstract Dictionary<string, string> Read(IEnumerable<CitaviSettingsProperty> collection, CancellationToken cancellationToken);
-    internal abstract Task<int> WriteAsync(IEnumerable<CitaviSettingsPropertyValue> collection, CancellationToken cancellationToken);
-    internal abstract int Write(IEnumerable<CitaviSettingsPropertyValue> collection, CancellationToken cancellationToken);
+    internal abstract Dictionary<string, string> Read(IEnumerable<CitaviSettingsProperty> collection, CancellationToken cancellationToken = default);
+    internal abstract Task<int> WriteAsync(IEnumerable<CitaviSettingsPropertyValue> collection, CancellationToken cancellationToken = default);
+    internal abstract int Write(IEnumerable<CitaviSettingsPropertyValue> collection, CancellationToken cancellationToken = default);
     #endregion Abstract Methods
 
     #region Protected Methods
@@ -51,13 +51,13 @@ namespace ZenlaNia.Citavi.Settings
     #endregion Protected Methods
 
     #region Public Methods
-    public async Task<string> ReadAsync(CitaviSettingsProperty property, CancellationToken cancellationToken)
+    public async Task<string> ReadAsync(CitaviSettingsProperty property, CancellationToken cancellationToken = default)
     {
       var values = await ReadAsync(new List<CitaviSettingsProperty>() { property }, cancellationToken);
       // Falls back to null when the property has no stored value.
       return values.Any() ? values.First().Value : default;
     }
-    public string Read(CitaviSettingsProperty property, CancellationToken cancellationToken)
+    public string Read(CitaviSettingsProperty property, CancellationToken cancellationToken = default)
     {
       var values = Read(new List<CitaviSettingsProperty>() { property }, cancellationToken);
       return values.Any() ? values.First().Value : default;

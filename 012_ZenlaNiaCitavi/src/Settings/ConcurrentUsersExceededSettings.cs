@@ -2,6 +2,7 @@ namespace ZenlaNia.Citavi.Settings
 {
     #region using
 
+    using System;
     using System.Collections.Generic;
     using System.Net.Mail;
     using Resources;

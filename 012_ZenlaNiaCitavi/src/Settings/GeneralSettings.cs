@@ -457,6 +457,16 @@ namespace ZenlaNia.Citavi.Settings
             set => SetValue(value);
         }
 
+        /// <summary>
+        /// The user's initials, as entered in the initials dialog.
+        /// </summary>
+        [DataMember]
+        public string Initials
+        {
+            get => GetValue<string>();
+            set => SetValue(value);
+        }
+
         [DataMember]
         public string UserName
         {

@@ -252,7 +252,7 @@ namespace ZenlaNia.Citavi.Settings
                         if (matchCSB.IsPasswordMasked && !itemCSB.IsPasswordMasked)
                         {
                             matchCSB.Password = itemCSB.Password;
-                            item.ConnectionString = matchCSB.ToString(viewPassword: true);
+                            item.ConnectionString = matchCSB.ToString(false, PasswordHandling.ForceShow);
                         }
                     }
                     catch (Exception ex)
@@ -364,7 +364,7 @@ namespace ZenlaNia.Citavi.Settings
         internal void RemoveLegacyProjectsFromList()
         {
             // Remove legacy sqlite project files from list
-            foreach (var item in ToList())
+            foreach (var item in this.ToList())
             {
                 // Match invalid version number if it exists
                 if (item.ProjectType == ProjectType.DesktopSQLite && Regex.IsMatch(item.ConnectionString, ".ct.3$|.ct.4$|.ct.5$"))

@@ -8,6 +8,7 @@ namespace ZenlaNia.Citavi.Settings
 		Temporary,
 		Xml,
 		SQLite,
-		TableStorage
+		TableStorage,
+		SqlServer
 	}
 }

@@ -367,6 +367,20 @@ namespace System
 		}
 
 		/// <summary>
+		/// Sort order of two rich texts: by their plain text, in the current culture and ignoring
+		/// case; empty texts come first.
+		/// </summary>
+		public static int CompareRtf(this string x, string y)
+		{
+			if (string.Equals(x, y, StringComparison.Ordinal))
+				return 0;
+
+			var xText = RtfToPlainText(x) ?? string.Empty;
+			var yText = RtfToPlainText(y) ?? string.Empty;
+			return string.Compare(xText, yText, CultureInfo.CurrentCulture, CompareOptions.IgnoreCase);
+		}
+
+		/// <summary>
 		/// The text of an HTML fragment. <paramref name="keepStructure"/> keeps paragraphs and line
 		/// breaks as new lines, <paramref name="keepFormatting"/> keeps the character markup
 		/// (bold, italic, …) as tags.

@@ -86,9 +86,9 @@ namespace ZenlaNia.Citavi.Shell.Backup
 
 			// Failed and Cancelled count as creation errors, while Aborted is reported separately
 			// as a user abort.
-			if (backupTask.Status == BackgroundTaskStatus.Failed || backupTask.Status == BackgroundTaskStatus.Cancelled) return (BackupWorkerErrorCodes.BackupFileCouldNotBeCreated, null);
+			if (backupTask.Status == BackgroundTaskStatus.Faulted || backupTask.Status == BackgroundTaskStatus.Cancelled) return (BackupWorkerErrorCodes.BackupFileCouldNotBeCreated, null);
 
-			if (backupTask.Status == BackgroundTaskStatus.Aborted) return (BackupWorkerErrorCodes.AbortedByUser, null);
+			if (backupTask.Status == BackgroundTaskStatus.Cancelled) return (BackupWorkerErrorCodes.AbortedByUser, null);
 
 			// Pruning runs only after a successful archive.
 			DeleteOldBackupFiles(backupFolder, numberOfGenerations);
@@ -311,7 +311,7 @@ namespace ZenlaNia.Citavi.Shell.Backup
 		}
 		public Task<Project> RecoverAsync(IProgress<PercentageAndTextProgressInfo> progress)
 		{
-			var activeLibraryPath = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ActiveLibrary);
+			var activeLibraryPath = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
 			return RecoverAsync(Program.Engine, activeLibraryPath, progress);
 		}
 		public async Task<Project> RecoverAsync(CitaviEngine engine, string projectFolderPath, IProgress<PercentageAndTextProgressInfo> progress)

@@ -70,7 +70,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 case CitationSystem.FootnoteCitationKey:
                 case CitationSystem.FootnoteFullCitation:
                 default:
-                    _citationStyle.BibliographyRuleSet.ListFormat = CitationStyleListFormat.NoList;
+                    _citationStyle.BibliographyRuleSet.ListFormat = CitationStyleListFormat.None;
                     break;
                 case CitationSystem.InTextReferenceNumber:
                     _citationStyle.BibliographyRuleSet.ListFormat = CitationStyleListFormat.OrderedList;
@@ -147,7 +147,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             else if (listFormatUnorderedListRadioButton.Checked)
                 _citationStyle.BibliographyRuleSet.ListFormat = CitationStyleListFormat.UnorderedList;
             else
-                _citationStyle.BibliographyRuleSet.ListFormat = CitationStyleListFormat.NoList;
+                _citationStyle.BibliographyRuleSet.ListFormat = CitationStyleListFormat.None;
 
             var mergeAllReferencesFromMultipleCitationsInCompositeBibliographyCitations =
                 optionMergeAllReferencesFromMultipleCitationsCheckBox.Checked;
@@ -191,15 +191,15 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             }
             else if (compositeCitationSortOptionAuthorYearAscendingTitleRadioButton.Checked)
             {
-                compositeCitationSortOption = CitationStyleSortOption.AuthorYearAscendingTitle;
+                compositeCitationSortOption = CitationStyleSortOption.AuthorThenYearAscendingThenTitle;
             }
             else if (compositeCitationSortOptionAuthorYearDescendingTitleRadioButton.Checked)
             {
-                compositeCitationSortOption = CitationStyleSortOption.AuthorYearDescendingTitle;
+                compositeCitationSortOption = CitationStyleSortOption.AuthorThenYearDescendingThenTitle;
             }
             else if (compositeCitationSortOptionFirstAuthorYearAscendingTitleRadioButton.Checked)
             {
-                compositeCitationSortOption = CitationStyleSortOption.FirstAuthorOnlyYearAscendingTitle;
+                compositeCitationSortOption = CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle;
             }
             else if (compositeCitationSortOptionCustomRadioButton.Checked)
             {
@@ -256,7 +256,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             }
             else
             {
-                defaultSortOption = CitationStyleSortOption.AuthorYearAscendingTitle;
+                defaultSortOption = CitationStyleSortOption.AuthorThenYearAscendingThenTitle;
             }
 
             // The buttons are tested in this order, so if more than one were checked, the first
@@ -275,23 +275,23 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             }
             else if (bibliographySortOptionAuthorYearAscendingTitleRadioButton.Checked)
             {
-                bibliographySortOption = CitationStyleSortOption.AuthorYearAscendingTitle;
+                bibliographySortOption = CitationStyleSortOption.AuthorThenYearAscendingThenTitle;
             }
             else if (bibliographySortOptionAuthorYearDescendingTitleRadioButton.Checked)
             {
-                bibliographySortOption = CitationStyleSortOption.AuthorYearDescendingTitle;
+                bibliographySortOption = CitationStyleSortOption.AuthorThenYearDescendingThenTitle;
             }
             else if (bibliographySortOptionFirstAuthorYearAscendingTitleRadioButton.Checked)
             {
-                bibliographySortOption = CitationStyleSortOption.FirstAuthorOnlyYearAscendingTitle;
+                bibliographySortOption = CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle;
             }
             else if (bibliographySortOptionFirstAuthorYearDescendingTitleRadioButton.Checked)
             {
-                bibliographySortOption = CitationStyleSortOption.FirstAuthorOnlyYearDescendingTitle;
+                bibliographySortOption = CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle;
             }
             else if (bibliographySortOptionAPARadioButton.Checked)
             {
-                bibliographySortOption = CitationStyleSortOption.BibliographyAPAStyle;
+                bibliographySortOption = CitationStyleSortOption.APA;
             }
             else
             {
@@ -341,10 +341,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             _citationStyle.AmbiguityResolvingAddFirstNamesNameOrder = (PersonNameOrder)ambiguityResolvingAddFirstNamesPersonNameOrderEditor.SelectedItem;
 
             if (addPersonsUntilCitationIsUniqueCheckBox.Checked)
-                ambiguityResolvingFlags = ambiguityResolvingFlags | AmbiguityResolving.AddAuthorsUntilUnique;
+                ambiguityResolvingFlags = ambiguityResolvingFlags | AmbiguityResolving.AddPersonsUntilCitationIsUnique;
 
             if (addLetterAfterYearCheckBox.Checked)
-                ambiguityResolvingFlags = ambiguityResolvingFlags | AmbiguityResolving.AppendIdentifyingLetter;
+                ambiguityResolvingFlags = ambiguityResolvingFlags | AmbiguityResolving.AddLetterAfterYear;
 
             // The letter target is saved whether or not appending a letter is enabled.
             _citationStyle.AppendIdentifyingLetterTo = (AppendIdentifyingLetterTo)appendIdentifyingLetterToEditor.SelectedItem;
@@ -371,19 +371,19 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             }
             else if (inTextSortOptionAuthorThenYearAscendingThenTitleRadioButton.Checked)
             {
-                inTextSortOption = CitationStyleSortOption.AuthorYearAscendingTitle;
+                inTextSortOption = CitationStyleSortOption.AuthorThenYearAscendingThenTitle;
             }
             else if (inTextSortOptionAuthorThenYearDescendingThenTitleRadioButton.Checked)
             {
-                inTextSortOption = CitationStyleSortOption.AuthorYearDescendingTitle;
+                inTextSortOption = CitationStyleSortOption.AuthorThenYearDescendingThenTitle;
             }
             else if (inTextSortOptionFirstAuthorThenYearAscendingThenTitleRadioButton.Checked)
             {
-                inTextSortOption = CitationStyleSortOption.FirstAuthorOnlyYearAscendingTitle;
+                inTextSortOption = CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle;
             }
             else if (inTextSortOptionFirstAuthorThenYearDescendingThenTitleRadioButton.Checked)
             {
-                inTextSortOption = CitationStyleSortOption.FirstAuthorOnlyYearDescendingTitle;
+                inTextSortOption = CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle;
             }
             else if (inTextSortOptionIndexInBibliographyRadioButton.Checked)
             {
@@ -443,19 +443,19 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             }
             else if (footnoteSortOptionAuthorThenYearAscendingThenTitleRadioButton.Checked)
             {
-                footnoteSortOption = CitationStyleSortOption.AuthorYearAscendingTitle;
+                footnoteSortOption = CitationStyleSortOption.AuthorThenYearAscendingThenTitle;
             }
             else if (footnoteSortOptionAuthorThenYearDescendingThenTitleRadioButton.Checked)
             {
-                footnoteSortOption = CitationStyleSortOption.AuthorYearDescendingTitle;
+                footnoteSortOption = CitationStyleSortOption.AuthorThenYearDescendingThenTitle;
             }
             else if (footnoteSortOptionFirstAuthorOnlyThenYearAscendingThenTitleRadioButton.Checked)
             {
-                footnoteSortOption = CitationStyleSortOption.FirstAuthorOnlyYearAscendingTitle;
+                footnoteSortOption = CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle;
             }
             else if (footnoteSortOptionFirstAuthorOnlyThenYearDescendingThenTitleRadioButton.Checked)
             {
-                footnoteSortOption = CitationStyleSortOption.FirstAuthorOnlyYearDescendingTitle;
+                footnoteSortOption = CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle;
             }
             else if (footnoteSortOptionIndexInBibliographyRadioButton.Checked)
             {

@@ -64,7 +64,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 // and fromServer false.
                 switch (domain)
                 {
-                    case ReferenceSortingDomain.BibliographyReferences:
+                    case ReferenceSortingDomain.Bibliography:
                         if (this.CitationStyle.BibliographyRuleSet.CustomSorting != null)
                         {
                             code = this.CitationStyle.BibliographyRuleSet.CustomSorting.MacroCode;
@@ -74,7 +74,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         }
 
                         break;
-                    case ReferenceSortingDomain.CompositeCitations:
+                    case ReferenceSortingDomain.CompositeBibliographyCitation:
                         if (this.CitationStyle.BibliographyRuleSet.CustomCompositeCitationSorting != null)
                         {
                             code = this.CitationStyle.BibliographyRuleSet.CustomCompositeCitationSorting.MacroCode;
@@ -84,7 +84,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         }
 
                         break;
-                    case ReferenceSortingDomain.CitationsInTextOrFootnote:
+                    case ReferenceSortingDomain.InTextMultipleCitation:
                         if (this.CitationStyle.InTextCitationRuleSet.CustomSorting != null)
                         {
 
@@ -95,7 +95,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         }
 
                         break;
-                    case ReferenceSortingDomain.Footnote:
+                    case ReferenceSortingDomain.FootnoteMultipleCitation:
                         if (this.CitationStyle.FootnoteRuleSet.CustomSorting != null)
                         {
 
@@ -143,7 +143,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                     CustomMacroCitationComparer editedSorting = null;
                     switch (domain)
                     {
-                        case ReferenceSortingDomain.BibliographyReferences:
+                        case ReferenceSortingDomain.Bibliography:
                             // Creates the comparer on first save. It is owned by the rule set
                             // passed to its constructor, so the matching rule set must be passed
                             // for each domain.
@@ -156,7 +156,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                             this.CitationStyle.BibliographyRuleSet.CustomSorting.Notes = macroEditor.MacroNotes;
                             editedSorting = this.CitationStyle.BibliographyRuleSet.CustomSorting;
                             break;
-                        case ReferenceSortingDomain.CompositeCitations:
+                        case ReferenceSortingDomain.CompositeBibliographyCitation:
                             if (this.CitationStyle.BibliographyRuleSet.CustomCompositeCitationSorting == null)
                                 this.CitationStyle.BibliographyRuleSet.CustomCompositeCitationSorting = new CustomMacroCitationComparer(this.CitationStyle.BibliographyRuleSet);
                             else if (saveAsNew)
@@ -166,7 +166,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                             this.CitationStyle.BibliographyRuleSet.CustomCompositeCitationSorting.Notes = macroEditor.MacroNotes;
                             editedSorting = this.CitationStyle.BibliographyRuleSet.CustomCompositeCitationSorting;
                             break;
-                        case ReferenceSortingDomain.CitationsInTextOrFootnote:
+                        case ReferenceSortingDomain.InTextMultipleCitation:
                             if (this.CitationStyle.InTextCitationRuleSet.CustomSorting == null)
                                 this.CitationStyle.InTextCitationRuleSet.CustomSorting = new CustomMacroCitationComparer(this.CitationStyle.InTextCitationRuleSet);
                             else if (saveAsNew)
@@ -176,7 +176,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                             this.CitationStyle.InTextCitationRuleSet.CustomSorting.Notes = macroEditor.MacroNotes;
                             editedSorting = this.CitationStyle.InTextCitationRuleSet.CustomSorting;
                             break;
-                        case ReferenceSortingDomain.Footnote:
+                        case ReferenceSortingDomain.FootnoteMultipleCitation:
                             if (this.CitationStyle.FootnoteRuleSet.CustomSorting == null)
                                 this.CitationStyle.FootnoteRuleSet.CustomSorting = new CustomMacroCitationComparer(this.CitationStyle.FootnoteRuleSet);
                             else if (saveAsNew)

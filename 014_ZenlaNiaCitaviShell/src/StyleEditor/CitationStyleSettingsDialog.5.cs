@@ -189,11 +189,11 @@ public partial class CitationStyleSettingsDialog : FormBase
 
             switch (_citationStyle.BibliographyRuleSet.ListFormat)
             {
-                case CitationStyleListFormat.Ordered:
+                case CitationStyleListFormat.OrderedList:
                     listFormatOrderedListRadioButton.Checked = true;
                     customizeListFormatButton.Enabled = true;
                     break;
-                case CitationStyleListFormat.Unordered:
+                case CitationStyleListFormat.UnorderedList:
                     listFormatUnorderedListRadioButton.Checked = true;
                     customizeListFormatButton.Enabled = true;
                     break;
@@ -261,7 +261,7 @@ public partial class CitationStyleSettingsDialog : FormBase
                 case CitationStyleSortOption.CustomSortMacro:
                     compositeCitationSortOptionCustomSortMacroRadioButton.Checked = true;
                     break;
-                case CitationStyleSortOption.None:
+                case CitationStyleSortOption.AuthorYearTitle:
                     compositeCitationSortOptionAuthorYearAscendingTitleRadioButton.Checked = true;
                     break;
                 case CitationStyleSortOption.OrderOfAppearance:
@@ -271,7 +271,7 @@ public partial class CitationStyleSettingsDialog : FormBase
             }
             // The sort tree for each domain is refreshed after its radio button is set, since the
             // tree content depends on the selected option.
-            UpdateSortTree(ReferenceSortingDomain.BibliographyCitation);
+            UpdateSortTree(ReferenceSortingDomain.Bibliography);
 
             switch (_citationStyle.BibliographyRuleSet.SortOption)
             {
@@ -284,10 +284,10 @@ public partial class CitationStyleSettingsDialog : FormBase
                 case CitationStyleSortOption.OrderOfAppearance:
                     bibliographySortOptionOrderOfAppearanceRadioButton.Checked = true;
                     break;
-                case CitationStyleSortOption.FirstAuthorThenYearAscendingThenTitle:
+                case CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle:
                     bibliographySortOptionFirstAuthorYearAscendingTitleRadioButton.Checked = true;
                     break;
-                case CitationStyleSortOption.FirstAuthorThenYearDescendingThenTitle:
+                case CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle:
                     bibliographySortOptionFirstAuthorYearDescendingTitleRadioButton.Checked = true;
                     break;
                 case CitationStyleSortOption.APA:
@@ -336,9 +336,9 @@ public partial class CitationStyleSettingsDialog : FormBase
             ambiguityResolvingAddFirstNamesFontStyleEditor.Text = ResourceHelper.GetEnumName((Enum)_citationStyle.AmbiguityResolvingAddFirstNamesFontStyle, culture);
 
 
-            addPersonsUntilCitationIsUniqueCheckBox.Checked = _citationStyle.AmbiguityResolving.HasFlag(AmbiguityResolving.AddAuthors);
+            addPersonsUntilCitationIsUniqueCheckBox.Checked = _citationStyle.AmbiguityResolving.HasFlag(AmbiguityResolving.AddPersonsUntilCitationIsUnique);
 
-            addLetterAfterYearCheckBox.Checked = _citationStyle.AmbiguityResolving.HasFlag(AmbiguityResolving.AddCharacters);
+            addLetterAfterYearCheckBox.Checked = _citationStyle.AmbiguityResolving.HasFlag(AmbiguityResolving.AddLetterAfterYear);
 
             appendIdentifyingLetterToEditor.SetListItemsFromEnum(typeof(AppendIdentifyingLetterTo), false);
             appendIdentifyingLetterToEditor.SelectedItem = _citationStyle.AppendIdentifyingLetterTo;
@@ -375,10 +375,10 @@ public partial class CitationStyleSettingsDialog : FormBase
                 case CitationStyleSortOption.CustomSortMacro:
                     inTextSortOptionCustomSortMacroRadioButton.Checked = true;
                     break;
-                case CitationStyleSortOption.FirstAuthorThenYearAscendingThenTitle:
+                case CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle:
                     inTextSortOptionFirstAuthorThenYearAscendingThenTitleRadioButton.Checked = true;
                     break;
-                case CitationStyleSortOption.FirstAuthorThenYearDescendingThenTitle:
+                case CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle:
                     inTextSortOptionFirstAuthorThenYearDescendingThenTitleRadioButton.Checked = true;
                     break;
                 case CitationStyleSortOption.OrderOfAppearance:
@@ -395,7 +395,7 @@ public partial class CitationStyleSettingsDialog : FormBase
                     break;
             }
 
-            UpdateSortTree(ReferenceSortingDomain.InTextCitation);
+            UpdateSortTree(ReferenceSortingDomain.InTextMultipleCitation);
             #endregion
 
             #region 4. Footnotes
@@ -432,10 +432,10 @@ public partial class CitationStyleSettingsDialog : FormBase
                 case CitationStyleSortOption.OrderOfAppearance:
                     footnoteSortOptionOrderOfAppearanceRadioButton.Checked = true;
                     break;
-                case CitationStyleSortOption.FirstAuthorThenYearAscendingThenTitle:
+                case CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle:
                     footnoteSortOptionFirstAuthorOnlyThenYearAscendingThenTitleRadioButton.Checked = true;
                     break;
-                case CitationStyleSortOption.FirstAuthorThenYearDescendingThenTitle:
+                case CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle:
                     footnoteSortOptionFirstAuthorOnlyThenYearDescendingThenTitleRadioButton.Checked = true;
                     break;
                 case CitationStyleSortOption.AuthorThenYearAscendingThenTitle:
@@ -443,7 +443,7 @@ public partial class CitationStyleSettingsDialog : FormBase
                     footnoteSortOptionAuthorThenYearAscendingThenTitleRadioButton.Checked = true;
                     break;
             }
-            UpdateSortTree(ReferenceSortingDomain.Footnote);
+            UpdateSortTree(ReferenceSortingDomain.FootnoteMultipleCitation);
             #endregion
 
             #region A. Show additional options

@@ -40,7 +40,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
                 switch (citationClass)
                 {
-                    case BackOffice.CitationClass.Numerical:
+                    case BackOffice.CitationClass.NumberReferences:
                         citationSystemEditor.SelectedItem = BackOffice.CitationSystem.InTextReferenceNumber;
                         // Numerical citing always uses an ordered list for the bibliography. The
                         // check avoids setting the button when it is already checked.
@@ -48,7 +48,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                             listFormatOrderedListRadioButton.Checked = true;
 
                         break;
-                    case BackOffice.CitationClass.Textual:
+                    case BackOffice.CitationClass.TextReferences:
                     default:
 
                         // Switching back to textual citing only replaces a Numerical selection.
@@ -244,15 +244,15 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                     sorting = _citationStyle.BibliographyRuleSet.SortCustomProperties;
                     control = bibliographySortTree;
                     break;
-                case Citations.ReferenceSortingDomain.CompositeCitation:
+                case Citations.ReferenceSortingDomain.CompositeBibliographyCitation:
                     sorting = _citationStyle.BibliographyRuleSet.CompositeCitationSortCustomProperties;
                     control = compositeCitationSortTree;
                     break;
-                case Citations.ReferenceSortingDomain.InTextCitations:
+                case Citations.ReferenceSortingDomain.InTextMultipleCitation:
                     sorting = _citationStyle.InTextCitationRuleSet.SortCustomProperties;
                     control = inTextCitationsMultipleEntrySortTree;
                     break;
-                case Citations.ReferenceSortingDomain.Footnotes:
+                case Citations.ReferenceSortingDomain.FootnoteMultipleCitation:
                     sorting = _citationStyle.FootnoteRuleSet.SortCustomProperties;
                     control = footnotesMultipleEntrySortTree;
                     break;
@@ -574,14 +574,14 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 }
                 else if (sender == compositeCitationCustomizeSortButton)
                 {
-                    domain = Citations.ReferenceSortingDomain.CompositeCitation;
+                    domain = Citations.ReferenceSortingDomain.CompositeBibliographyCitation;
                 }
                 else if (sender == inTextCitationsMultipleEntryCustomizeSortButton)
                 {
-                    domain = Citations.ReferenceSortingDomain.InTextCitations;
+                    domain = Citations.ReferenceSortingDomain.InTextMultipleCitation;
                 }
                 else if (sender == footnotesMultipleEntryCustomizeSortButton)
-                    domain = Citations.ReferenceSortingDomain.Footnotes;
+                    domain = Citations.ReferenceSortingDomain.FootnoteMultipleCitation;
                 else
                     return;
 
@@ -616,15 +616,15 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 }
                 else if (sender == compositeCitationCustomizeSortMacroButton)
                 {
-                    domain = Citations.ReferenceSortingDomain.CompositeCitation;
+                    domain = Citations.ReferenceSortingDomain.CompositeBibliographyCitation;
                 }
                 else if (sender == inTextCitationsMultipleEntryCustomizeSortMacroButton)
                 {
-                    domain = Citations.ReferenceSortingDomain.InTextCitations;
+                    domain = Citations.ReferenceSortingDomain.InTextMultipleCitation;
                 }
                 else if (sender == footnotesMultipleEntryCustomizeSortMacroButton)
                 {
-                    domain = Citations.ReferenceSortingDomain.Footnotes;
+                    domain = Citations.ReferenceSortingDomain.FootnoteMultipleCitation;
                 }
                 else
                     return;

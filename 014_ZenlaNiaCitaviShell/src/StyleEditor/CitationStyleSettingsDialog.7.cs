@@ -40,11 +40,11 @@ private void sortTree_DoubleClîck(object sender, EventArgs e)
         if (sender == bibliographySortTree)
             rsd = ReferenceSortingDomain.Bibliography;
         else if (sender == compositeCitationSortTree)
-            rsd = ReferenceSortingDomain.CompositeCitations;
+            rsd = ReferenceSortingDomain.CompositeBibliographyCitation;
         else if (sender == inTextCitationsMultipleEntrySortTree)
-            rsd = ReferenceSortingDomain.InTextCitations;
+            rsd = ReferenceSortingDomain.InTextMultipleCitation;
         else if (sender == footnotesMultipleEntrySortTree)
-            rsd = ReferenceSortingDomain.Footnotes;
+            rsd = ReferenceSortingDomain.FootnoteMultipleCitation;
         else
             return;
 
@@ -543,7 +543,7 @@ private void customizeSortMacroBackOfficeButton_Click(object sender, EventArgs e
     if (sender == bibliographyCustomizeSortMacroBackOfficeButton)
         rsd = ReferenceSortingDomain.Bibliography;
     else if (sender == compositeCitationCustomizeSortMacroBackOfficeButton)
-        rsd = ReferenceSortingDomain.CompositeCitations;
+        rsd = ReferenceSortingDomain.CompositeBibliographyCitation;
     else
         return;
 
@@ -559,12 +559,12 @@ private void customizeSortMacroBackOfficeButton_Click(object sender, EventArgs e
             ruleset = CitationStyle.BibliographyRuleSet;
             break;
 
-        case ReferenceSortingDomain.CompositeCitations:
+        case ReferenceSortingDomain.CompositeBibliographyCitation:
             cmcc = CitationStyle.BibliographyRuleSet.CustomCompositeCitationSorting;
             ruleset = CitationStyle.BibliographyRuleSet;
             break;
 
-        case ReferenceSortingDomain.InTextCitations:
+        case ReferenceSortingDomain.InTextMultipleCitation:
             cmcc = CitationStyle.InTextCitationRuleSet.CustomSorting;
             ruleset = CitationStyle.InTextCitationRuleSet;
             break;
@@ -588,10 +588,10 @@ private void customizeSortMacroBackOfficeButton_Click(object sender, EventArgs e
                 case ReferenceSortingDomain.Bibliography:
                     CitationStyle.BibliographyRuleSet.CustomSorting = cmcc;
                     break;
-                case ReferenceSortingDomain.CompositeCitations:
+                case ReferenceSortingDomain.CompositeBibliographyCitation:
                     CitationStyle.BibliographyRuleSet.CustomCompositeCitationSorting = cmcc;
                     break;
-                case ReferenceSortingDomain.InTextCitations:
+                case ReferenceSortingDomain.InTextMultipleCitation:
                     CitationStyle.InTextCitationRuleSet.CustomSorting = cmcc;
                     break;
                 default:

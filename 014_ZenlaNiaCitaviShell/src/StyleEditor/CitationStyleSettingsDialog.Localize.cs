@@ -109,7 +109,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             concentrationAreaLabel.Text = Resources.StyleEditor.CitationStyleSettingsDialog_concentrationAreaLabel;
 
-            var concentrationArea = ConcentrationArea.Undefined;
+            var concentrationArea = ConcentrationArea.None;
 
             foreach (UltraTreeNode ultraTreeNode in concentrationAreaTree.Nodes)
             {
@@ -124,7 +124,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             var localizedConcentrationAreas = new List<Tuple<ConcentrationArea, string>>();
             // These two members never get a tree node, so they can never be checked in this
             // dialog.
-            var ignoredConcentrationAreas = new Enum[] {ConcentrationArea.InternationalLaw, ConcentrationArea.Undefined};
+            var ignoredConcentrationAreas = new Enum[] {ConcentrationArea.Law, ConcentrationArea.None};
             foreach (Enum enumValue in Enum.GetValues(typeof(ConcentrationArea)))
             {
                 if (ignoredConcentrationAreas != null && ignoredConcentrationAreas.Any(item => item.Equals(enumValue)))
@@ -351,8 +351,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             // PersonNameOrder.Any is left out of the choices. FirstLast is used when nothing was
             // selected.
             ambiguityResolvingAddFirstNamesPersonNameOrderEditor.SetListItemsFromEnum(typeof(PersonNameOrder), false, culture, PersonNameOrder.Any);
-            ambiguityResolvingAddFirstNamesPersonNameOrderEditor.SelectedItem = value == null ? PersonNameOrder.FirstLast : (PersonNameOrder)value;
-            ambiguityResolvingAddFirstNamesPersonNameOrderEditor.Text = value == null ? ResourceHelper.GetEnumName(PersonNameOrder.FirstLast, culture) : ResourceHelper.GetEnumName((PersonNameOrder)value, culture);
+            ambiguityResolvingAddFirstNamesPersonNameOrderEditor.SelectedItem = value == null ? PersonNameOrder.FirstNameLastName : (PersonNameOrder)value;
+            ambiguityResolvingAddFirstNamesPersonNameOrderEditor.Text = value == null ? ResourceHelper.GetEnumName(PersonNameOrder.FirstNameLastName, culture) : ResourceHelper.GetEnumName((PersonNameOrder)value, culture);
 
             ambiguityResolvingAddFirstNamesFirstNameFormatLabel.Text = Resources.StyleEditor.CitationStyleSettingsDialog_ambiguityResolvingAddFirstNamesFirstNameFormatLabel;
 
@@ -375,8 +375,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             value = ambiguityResolvingAddFirstNamesMiddleNameUsageEditor.SelectedItem;
             // MiddleNameUsage.Full is the value used when nothing was selected.
             ambiguityResolvingAddFirstNamesMiddleNameUsageEditor.SetListItemsFromEnum(typeof(MiddleNameUsage), false, culture);
-            ambiguityResolvingAddFirstNamesMiddleNameUsageEditor.SelectedItem = value == null ? MiddleNameUsage.Full : (MiddleNameUsage)value;
-            ambiguityResolvingAddFirstNamesMiddleNameUsageEditor.Text = value == null ? ResourceHelper.GetEnumName(MiddleNameUsage.Full, culture) : ResourceHelper.GetEnumName((MiddleNameUsage)value, culture);
+            ambiguityResolvingAddFirstNamesMiddleNameUsageEditor.SelectedItem = value == null ? MiddleNameUsage.All : (MiddleNameUsage)value;
+            ambiguityResolvingAddFirstNamesMiddleNameUsageEditor.Text = value == null ? ResourceHelper.GetEnumName(MiddleNameUsage.All, culture) : ResourceHelper.GetEnumName((MiddleNameUsage)value, culture);
 
             ambiguityResolvingAddFirstNamesFontStyleLabel.Text = Resources.StyleEditor.CitationStyleSettingsDialog_ambiguityResolvingAddFirstNamesFontStyleLabel;
 

@@ -174,7 +174,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			{
 				// Parent-scope parts are named after the parent reference type, or after
 				// ReferenceType.Unknown when there is none.
-				case ComponentPartScope.Parent:
+				case ComponentPartScope.ParentReference:
 					ReferenceType parentReferenceType = TemplatePanel.TemplateUseCasePanel.TemplateUseCase.ParentReferenceType;
 					if (parentReferenceType == null)
 					{
@@ -186,7 +186,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					}
 
 					break;
-				case ComponentPartScope.Own:
+				case ComponentPartScope.Reference:
 				default:
 					Text = ComponentPart.GetSpecificName(TemplatePanel.TemplateUseCasePanel.TemplateUseCase.ReferenceType);
 					break;
@@ -248,7 +248,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				}
 
 				// The parent arrow sits in the bottom-left corner.
-				if (ComponentPart != null && ComponentPart.Scope == ComponentPartScope.Parent)
+				if (ComponentPart != null && ComponentPart.Scope == ComponentPartScope.ParentReference)
 				{
 					pevent.Graphics.DrawImage(Properties.Resources.ParentReferenceArrow, Control2.ScaleX(2), Height - Control2.ScaleY(10));
 				}
@@ -344,10 +344,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			{
 				// Double-click opens the parent editor for parent-scope parts and the own editor
 				// for everything else. Return always opens the own editor.
-				case ComponentPartScope.Parent:
+				case ComponentPartScope.ParentReference:
 					TemplatePanel.TemplateUseCasePanel.StyleEditor.EditParentComponentPart(ComponentPart);
 					break;
-				case ComponentPartScope.Own:
+				case ComponentPartScope.Reference:
 				default:
 					TemplatePanel.TemplateUseCasePanel.StyleEditor.EditComponentPart(ComponentPart);
 					break;

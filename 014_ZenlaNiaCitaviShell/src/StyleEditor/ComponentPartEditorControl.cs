@@ -395,7 +395,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			{
 				var rt = item.Tag as ReferenceType;
 				if (rt == null) continue;
-				if (rt.ReferenceTypeId == ReferenceTypeId.UnknownBracketed)
+				if (rt.ReferenceTypeId == ReferenceTypeId.Unknown)
 				{
 					item.Key = String.Format("({0})", rt.GetNameLocalizedAsChild(targetCulture));
 				}
@@ -606,7 +606,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					// The bracketed unknown type always goes first, so Groups[0].Items[0], the
 					// fallback used when nothing is checked, is that type. All others follow in
 					// culture-sorted order.
-					if (referenceType.ReferenceTypeId == ReferenceTypeId.UnknownBracketed)
+					if (referenceType.ReferenceTypeId == ReferenceTypeId.Unknown)
 					{
 						item.Text = String.Format("({0})", referenceType.GetNameLocalizedAsChild(targetCulture));
 						item.Tag = referenceType;
@@ -780,7 +780,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					if (activeReferenceType.CoreFields.Contains(p.CoreFieldId) ||
 						p.PropertyId == ReferencePropertyId.UnknownPropertyReferencePropertyId ||
 						p.PropertyId == ReferencePropertyId.Genre ||
-						(activeReferenceType.CoreFields.Contains(ReferenceTypeCoreFieldId.Publisher)
+						(activeReferenceType.CoreFields.Contains(ReferenceTypeCoreFieldId.Publishers)
 						&& p.PropertyId == ReferencePropertyId.Address) ||
 						(activeReferenceType.CoreFields.Contains(ReferenceTypeCoreFieldId.Event)
 						&& p.PropertyId == ReferencePropertyId.EventPlaceList))
@@ -1390,8 +1390,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 		ColorScheme _colorScheme = ColorSchemes.Default;
 		Rectangle _dragOverDrawRectangle = Rectangle.Empty;
-		string _initialReferenceTypeName = ReferenceTypeId.UnknownBracketed.ToString();
-		ReferenceTypeId _initialReferenceTypeId = ReferenceTypeId.UnknownBracketed;
+		string _initialReferenceTypeName = ReferenceTypeId.Unknown.ToString();
+		ReferenceTypeId _initialReferenceTypeId = ReferenceTypeId.Unknown;
 
 		#endregion
 

@@ -522,10 +522,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 // one.
                 switch (this.ComponentPart.Scope)
                 {
-                    case ComponentPartScope.ParentTag:
+                    case ComponentPartScope.ParentReference:
                         this._styleEditorControl.EditParentComponentPart(ComponentPart);
                         break;
-                    case ComponentPartScope.Tag:
+                    case ComponentPartScope.Reference:
                     default:
                         this._styleEditorControl.EditComponentPart(ComponentPart);
                         break;

@@ -323,11 +323,11 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						// With no field element after this literal, Predecessor is preselected,
 						// and with none at all Sequence, so the list always holds a value once the
 						// user ticks the other box.
-						if (LiteralElementHasSuccessorFieldElement) applyConditionEditor.SelectedItem = ElementApplyCondition.Successor;
-						else if (LiteralElementHasPredecessorFieldElement) applyConditionEditor.SelectedItem = ElementApplyCondition.Predecessor;
-						else applyConditionEditor.SelectedItem = ElementApplyCondition.Sequence;
+						if (LiteralElementHasSuccessorFieldElement) applyConditionEditor.SelectedItem = ElementApplyCondition.NextElementHasData;
+						else if (LiteralElementHasPredecessorFieldElement) applyConditionEditor.SelectedItem = ElementApplyCondition.PreviousElementHasData;
+						else applyConditionEditor.SelectedItem = ElementApplyCondition.AnyElementInComponentHasData;
 						break;
-					case ElementApplyCondition.Sequence:
+					case ElementApplyCondition.AnyElementInComponentHasData:
 						// A stored Sequence condition is shown as conditional only while the part
 						// holds at least one field element; otherwise the editor falls back to
 						// showing the always option.
@@ -335,21 +335,21 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						{
 							applyAlwaysCheckBox.Checked = false;
 							applyOnlyIfCheckBox.Checked = true;
-							applyConditionEditor.SelectedItem = ElementApplyCondition.Sequence;
+							applyConditionEditor.SelectedItem = ElementApplyCondition.AnyElementInComponentHasData;
 						}
 						else
 						{
 							applyAlwaysCheckBox.Checked = true;
 							applyOnlyIfCheckBox.Checked = false;
-							applyConditionEditor.SelectedItem = ElementApplyCondition.Sequence;
+							applyConditionEditor.SelectedItem = ElementApplyCondition.AnyElementInComponentHasData;
 						}
 						break;
-					case ElementApplyCondition.Successor:
+					case ElementApplyCondition.NextElementHasData:
 						if (LiteralElementHasSuccessorFieldElement)
 						{
 							applyAlwaysCheckBox.Checked = false;
 							applyOnlyIfCheckBox.Checked = true;
-							applyConditionEditor.SelectedItem = ElementApplyCondition.Successor;
+							applyConditionEditor.SelectedItem = ElementApplyCondition.NextElementHasData;
 						}
 						else
 						{
@@ -358,35 +358,35 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 							// never shows a condition that cannot hold.
 							applyAlwaysCheckBox.Checked = true;
 							applyOnlyIfCheckBox.Checked = false;
-							applyConditionEditor.SelectedItem = ElementApplyCondition.Sequence;
+							applyConditionEditor.SelectedItem = ElementApplyCondition.AnyElementInComponentHasData;
 						}
 						break;
-					case ElementApplyCondition.Predecessor:
+					case ElementApplyCondition.PreviousElementHasData:
 						if (LiteralElementHasPredecessorFieldElement)
 						{
 							applyAlwaysCheckBox.Checked = false;
 							applyOnlyIfCheckBox.Checked = true;
-							applyConditionEditor.SelectedItem = ElementApplyCondition.Predecessor;
+							applyConditionEditor.SelectedItem = ElementApplyCondition.PreviousElementHasData;
 						}
 						else
 						{
 							applyAlwaysCheckBox.Checked = true;
 							applyOnlyIfCheckBox.Checked = false;
-							applyConditionEditor.SelectedItem = ElementApplyCondition.Sequence;
+							applyConditionEditor.SelectedItem = ElementApplyCondition.AnyElementInComponentHasData;
 						}
 						break;
-					case ElementApplyCondition.PredecessorAndSuccessor:
+					case ElementApplyCondition.PreviousAndNextElementsHaveData:
 						if (LiteralElementHasPredecessorFieldElement && LiteralElementHasSuccessorFieldElement)
 						{
 							applyAlwaysCheckBox.Checked = false;
 							applyOnlyIfCheckBox.Checked = true;
-							applyConditionEditor.SelectedItem = ElementApplyCondition.PredecessorAndSuccessor;
+							applyConditionEditor.SelectedItem = ElementApplyCondition.PreviousAndNextElementsHaveData;
 						}
 						else
 						{
 							applyAlwaysCheckBox.Checked = true;
 							applyOnlyIfCheckBox.Checked = false;
-							applyConditionEditor.SelectedItem = ElementApplyCondition.Sequence;
+							applyConditionEditor.SelectedItem = ElementApplyCondition.AnyElementInComponentHasData;
 						}
 						break;
 				}
@@ -427,11 +427,11 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			var componentPartHasAnyFieldElement = ComponentPartHasAnyFieldElement;
 			var componentPartHasTwoOrMoreFieldElements = ComponentPartHasTwoOrMoreFieldElements;
 
-			if (literalElementHasSuccessorFieldElement) entries.Add(ElementApplyCondition.Successor);
-			if (literalElementHasPredecessorFieldElement) entries.Add(ElementApplyCondition.Predecessor);
-			if (literalElementHasPredecessorFieldElement && literalElementHasSuccessorFieldElement) entries.Add(ElementApplyCondition.PredecessorAndSuccessor);
+			if (literalElementHasSuccessorFieldElement) entries.Add(ElementApplyCondition.NextElementHasData);
+			if (literalElementHasPredecessorFieldElement) entries.Add(ElementApplyCondition.PreviousElementHasData);
+			if (literalElementHasPredecessorFieldElement && literalElementHasSuccessorFieldElement) entries.Add(ElementApplyCondition.PreviousAndNextElementsHaveData);
 			// Sequence is offered only with two or more field elements in the part.
-			if (componentPartHasTwoOrMoreFieldElements) entries.Add(ElementApplyCondition.Sequence);
+			if (componentPartHasTwoOrMoreFieldElements) entries.Add(ElementApplyCondition.AnyElementInComponentHasData);
 
 			// With no applicable condition the conditional option is hidden entirely.
 			applyConditionEditor.Visible = entries.Count > 0;
@@ -449,14 +449,14 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				{
 					switch (initalApplyCondition)
 					{
-						case ElementApplyCondition.Sequence:
+						case ElementApplyCondition.AnyElementInComponentHasData:
 							if (!componentPartHasAnyFieldElement)
 							{
 								applyAlwaysCheckBox.Checked = true;
 								applyOnlyIfCheckBox.Checked = false;
 							}
 							break;
-						case ElementApplyCondition.Successor:
+						case ElementApplyCondition.NextElementHasData:
 							if (!literalElementHasSuccessorFieldElement)
 							{
 								if (literalElementHasPredecessorFieldElement)
@@ -464,7 +464,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 									// When the field after the literal is gone but one before
 									// remains, the condition switches to the other side instead of
 									// being dropped.
-									applyConditionEditor.SelectedItem = ElementApplyCondition.Predecessor;
+									applyConditionEditor.SelectedItem = ElementApplyCondition.PreviousElementHasData;
 								}
 								else
 								{
@@ -473,12 +473,12 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 								}
 							}
 							break;
-						case ElementApplyCondition.Predecessor:
+						case ElementApplyCondition.PreviousElementHasData:
 							if (!literalElementHasPredecessorFieldElement)
 							{
 								if (literalElementHasSuccessorFieldElement)
 								{
-									applyConditionEditor.SelectedItem = ElementApplyCondition.Successor;
+									applyConditionEditor.SelectedItem = ElementApplyCondition.NextElementHasData;
 								}
 								else
 								{
@@ -487,7 +487,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 								}
 							}
 							break;
-						case ElementApplyCondition.PredecessorAndSuccessor:
+						case ElementApplyCondition.PreviousAndNextElementsHaveData:
 							if (!(literalElementHasPredecessorFieldElement && literalElementHasSuccessorFieldElement))
 							{
 								applyAlwaysCheckBox.Checked = true;
@@ -506,34 +506,34 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				{
 					switch (initalApplyCondition)
 					{
-						case ElementApplyCondition.Sequence:
+						case ElementApplyCondition.AnyElementInComponentHasData:
 							if (!(literalElementHasPredecessorFieldElement && literalElementHasSuccessorFieldElement))
 							{
 								if (literalElementHasPredecessorFieldElement)
 								{
-									applyConditionEditor.SelectedItem = ElementApplyCondition.Predecessor;
+									applyConditionEditor.SelectedItem = ElementApplyCondition.PreviousElementHasData;
 								}
 								else if (literalElementHasSuccessorFieldElement)
 								{
-									applyConditionEditor.SelectedItem = ElementApplyCondition.Successor;
+									applyConditionEditor.SelectedItem = ElementApplyCondition.NextElementHasData;
 								}
 							}
 							break;
-						case ElementApplyCondition.Successor:
+						case ElementApplyCondition.NextElementHasData:
 							if (!literalElementHasSuccessorFieldElement)
 							{
 								if (literalElementHasPredecessorFieldElement)
 								{
-									applyConditionEditor.SelectedItem = ElementApplyCondition.Predecessor;
+									applyConditionEditor.SelectedItem = ElementApplyCondition.PreviousElementHasData;
 								}
 							}
 							break;
-						case ElementApplyCondition.Predecessor:
+						case ElementApplyCondition.PreviousElementHasData:
 							if (!literalElementHasPredecessorFieldElement)
 							{
 								if (literalElementHasSuccessorFieldElement)
 								{
-									applyConditionEditor.SelectedItem = ElementApplyCondition.Successor;
+									applyConditionEditor.SelectedItem = ElementApplyCondition.NextElementHasData;
 								}
 							}
 							break;
@@ -742,10 +742,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			var entries = new List<Enum>();
 			entries.Add(ElementApplyCondition.Always);
 
-			if (!literalElementHasPredecessorFieldElement) entries.Add(ElementApplyCondition.Predecessor);
-			if (!literalElementHasSuccessorFieldElement) entries.Add(ElementApplyCondition.Successor);
-			if (!(literalElementHasPredecessorFieldElement && literalElementHasSuccessorFieldElement)) entries.Add(ElementApplyCondition.PredecessorAndSuccessor);
-			if (!componentPartHasTwoOrMoreFieldElements) entries.Add(ElementApplyCondition.Sequence);
+			if (!literalElementHasPredecessorFieldElement) entries.Add(ElementApplyCondition.PreviousElementHasData);
+			if (!literalElementHasSuccessorFieldElement) entries.Add(ElementApplyCondition.NextElementHasData);
+			if (!(literalElementHasPredecessorFieldElement && literalElementHasSuccessorFieldElement)) entries.Add(ElementApplyCondition.PreviousAndNextElementsHaveData);
+			if (!componentPartHasTwoOrMoreFieldElements) entries.Add(ElementApplyCondition.AnyElementInComponentHasData);
 
 			applyConditionEditor.SetListItemsFromEnum(typeof(ElementApplyCondition), false, UICulture, entries.ToArray());
 

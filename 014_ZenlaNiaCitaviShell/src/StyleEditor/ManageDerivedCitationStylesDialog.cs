@@ -319,19 +319,19 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		{
 			// The ...ButError states are included so that an entry whose upload failed is sent
 			// again on the next save. The same holds for the delete and update queries below.
-			var toBeAdded = CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.OfflineNew.ToString() || item.CloudState == CloudState.OnlineNewButError.ToString()).ToList();
+			var toBeAdded = CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.NewToBeAdded.ToString() || item.CloudState == CloudState.NewErrorAdding.ToString()).ToList();
 			return toBeAdded;
 		}
 
 		private List<CitationStyleDerivedInfo> GetCitationStyleDerivedInfosToBeDeleted(bool includeItemsWithError = true)
 		{
-			var toBeDeleted = CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.OfflineDeleted.ToString() || item.CloudState == CloudState.OnlineDeletedButError.ToString()).ToList();
+			var toBeDeleted = CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.ExistingToBeDeleted.ToString() || item.CloudState == CloudState.ExistingErrorDeleting.ToString()).ToList();
 			return toBeDeleted;
 		}
 
 		private List<CitationStyleDerivedInfo> GetCitationStyleDerivedInfosToBeUpdated(bool includeItemsWithError = true)
 		{
-			var toBeUpdated = CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.OfflineChanges.ToString() || item.CloudState == CloudState.OnlineChangesButError.ToString()).ToList();
+			var toBeUpdated = CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.ExistingToBeUpdated.ToString() || item.CloudState == CloudState.ExistingErrorUpdating.ToString()).ToList();
 			return toBeUpdated;
 		}
 
@@ -345,7 +345,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			var changesDetected = false;
 			foreach (CitationStyleDerivedInfo infoCollectionItem in CitationStyleDerivedInfoCollection)
 			{
-				if (infoCollectionItem.CloudState != CloudState.OfflineUpToDate.ToString())
+				if (infoCollectionItem.CloudState != CloudState.ExistingUnchanged.ToString())
 				{
 					changesDetected = true;
 					break;
@@ -709,7 +709,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				Name = "Name " + newItemCount.ToString(),
 				FileName = "Name " + newItemCount.ToString(),
 				BasedOnStyleName = CitationStyle.Name,
-				CloudState = CloudState.OfflineNew.ToString()
+				CloudState = CloudState.NewToBeAdded.ToString()
 			};
 			// Added as OfflineNew, so the add phase of the next save uploads it.
 			CitationStyleDerivedInfoCollection.Add(newInfo);
@@ -720,7 +720,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		{
 			var valueList = new List<Tuple<ConcentrationArea, string>>();
 			// GlobalPatent and Unspecified are not offered in the picker.
-			ConcentrationArea[] omitValues = { ConcentrationArea.GlobalPatent, ConcentrationArea.Unspecified };
+			ConcentrationArea[] omitValues = { ConcentrationArea.GlobalPatent, ConcentrationArea.None };
 			foreach (ConcentrationArea value in Enum.GetValues(typeof(ConcentrationArea)))
 			{
 				if (omitValues != null && omitValues.Any(omitValue => omitValue.Equals(value))) continue;
@@ -859,7 +859,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				var text = cell.Value as List<object>;
 				if (text != null)
 				{
-					ConcentrationArea value = ConcentrationArea.Unspecified;
+					ConcentrationArea value = ConcentrationArea.None;
 					// The checked ints are OR-ed into one ConcentrationArea, so 2 and 8 give 10.
 					// SetData without a format stores the value under its type's name.
 					foreach (var v in text) { value |= (ConcentrationArea)v; }
@@ -958,7 +958,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				{
 					// Close Dropdown
 					if (editor.SupportsDropDown && editor.IsDroppedDown) editor.CloseUp();
-					var emptyBitEnumList = new List<object>(ConcentrationAreaFlagsToObjectArray(ConcentrationArea.Unspecified, ",", typeof(int)));
+					var emptyBitEnumList = new List<object>(ConcentrationAreaFlagsToObjectArray(ConcentrationArea.None, ",", typeof(int)));
 					cell.Value = null;
 					cell.Value = emptyBitEnumList;
 				}
@@ -973,8 +973,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			// Entries never uploaded (OfflineNew, OnlineNewButError) go into "online" and are
 			// removed from the collection at once. All others go into "offline" and are only
 			// marked through their Checked cell, so they stay in the collection.
-			var online = toBeDeleted.Where(item => item.CloudState == CloudState.OfflineNew.ToString() || item.CloudState == CloudState.OnlineNewButError.ToString()).ToList();
-			var offline = toBeDeleted.Where(item => item.CloudState != CloudState.OfflineNew.ToString() && item.CloudState != CloudState.OnlineNewButError.ToString()).ToList();
+			var online = toBeDeleted.Where(item => item.CloudState == CloudState.NewToBeAdded.ToString() || item.CloudState == CloudState.NewErrorAdding.ToString()).ToList();
+			var offline = toBeDeleted.Where(item => item.CloudState != CloudState.NewToBeAdded.ToString() && item.CloudState != CloudState.NewErrorAdding.ToString()).ToList();
 
 			string message = string.Empty;
 			if (offline != null && offline.Count > 0)
@@ -1216,7 +1216,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 								// Overwritten entries are tallied in skippedCount and new ones in
 								// importedCount, and both go into the finish message.
 								if (displayItem != null && displayItem.Checked) displayItem.Checked = false;
-								tmpInfo.CloudState = CloudState.OfflineChanges.ToString();
+								tmpInfo.CloudState = CloudState.ExistingToBeUpdated.ToString();
 								if (displayItem != null) itemsWithChanges.Add(displayItem);
 
 								skippedCount++;
@@ -1237,7 +1237,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						info.MasterId = CitationStyle.Id.ToString();
 						// An entry whose Id is not yet in the collection is added as new, whatever
 						// its state was in the source.
-						info.CloudState = CloudState.OfflineNew.ToString();
+						info.CloudState = CloudState.NewToBeAdded.ToString();
 						CitationStyleDerivedInfoCollection.Add(info);
 
 						var displayItemNew = GetCitationStyleDerivedInfoDisplayItem(info);
@@ -1354,7 +1354,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						// awaited call starts. A failure leaves the entry in
 						// OnlineDeletedButError, which the to-be-deleted query still selects, so
 						// the next save tries it again.
-						info.CloudState = CloudState.OnlineDeleteInProgress.ToString();
+						info.CloudState = CloudState.ExistingBusyDeleting.ToString();
 						mainGrid.Refresh();
 
 						try
@@ -1368,13 +1368,13 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 							}
 							else
 							{
-								info.CloudState = CloudState.OnlineDeletedButError.ToString();
+								info.CloudState = CloudState.ExistingErrorDeleting.ToString();
 								mainGrid.Refresh();
 							}
 						}
 						catch (Exception ex)
 						{
-							info.CloudState = CloudState.OnlineDeletedButError.ToString();
+							info.CloudState = CloudState.ExistingErrorDeleting.ToString();
 							var tmp = GetCitationStyleDerivedInfoDisplayItem(info);
 							// The exception text is kept in LastError, and the CloudState tooltip
 							// shows it below the error text.
@@ -1393,7 +1393,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					{
 						UltraGridUtility.ActivateAndSelectRowWithListObject<CitationStyleDerivedInfo, CitationStyleDerivedInfoDisplayItem>(mainGrid, info);
 
-						info.CloudState = CloudState.OnlineChangeInProgress.ToString();
+						info.CloudState = CloudState.ExistingBusyUpdating.ToString();
 						mainGrid.Refresh();
 
 						try
@@ -1408,12 +1408,12 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 							}
 							else
 							{
-								info.CloudState = CloudState.OnlineChangesButError.ToString();
+								info.CloudState = CloudState.ExistingErrorUpdating.ToString();
 							}
 						}
 						catch (Exception ex)
 						{
-							info.CloudState = CloudState.OnlineChangesButError.ToString();
+							info.CloudState = CloudState.ExistingErrorUpdating.ToString();
 							var tmp = GetCitationStyleDerivedInfoDisplayItem(info);
 							if (tmp != null) tmp.LastError = ex.Message;
 							mainGrid.Refresh();
@@ -1430,7 +1430,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					{
 						UltraGridUtility.ActivateAndSelectRowWithListObject<CitationStyleDerivedInfo, CitationStyleDerivedInfoDisplayItem>(mainGrid, info);
 
-						info.CloudState = CloudState.OnlineNewInProgress.ToString();
+						info.CloudState = CloudState.NewBusyAdding.ToString();
 						mainGrid.Refresh();
 
 						try
@@ -1443,13 +1443,13 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 							}
 							else
 							{
-								info.CloudState = CloudState.OnlineNewButError.ToString();
+								info.CloudState = CloudState.NewErrorAdding.ToString();
 								mainGrid.Refresh();
 							}
 						}
 						catch (Exception ex)
 						{
-							info.CloudState = CloudState.OnlineNewButError.ToString();
+							info.CloudState = CloudState.NewErrorAdding.ToString();
 							var tmp = GetCitationStyleDerivedInfoDisplayItem(info);
 							if (tmp != null) tmp.LastError = ex.Message;
 							mainGrid.Refresh();
@@ -1498,7 +1498,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			var changesDetected = false;
 			foreach (CitationStyleDerivedInfo infoCollectionItem in CitationStyleDerivedInfoCollection)
 			{
-				if (infoCollectionItem.CloudState != CloudState.OfflineUpToDate.ToString())
+				if (infoCollectionItem.CloudState != CloudState.ExistingUnchanged.ToString())
 				{
 					changesDetected = true;
 					break;
@@ -1548,7 +1548,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				var values = cell.Value as List<object>;
 				if (values != null)
 				{
-					ConcentrationArea conc = ConcentrationArea.Unspecified;
+					ConcentrationArea conc = ConcentrationArea.None;
 					// The checked items arrive as boxed ints, and OR-ing them gives the flags
 					// value. For example, checked 1 and 4 give 5.
 					foreach (var v in values) { conc |= (ConcentrationArea)v; }
@@ -1577,7 +1577,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 				var toolValues = pickerCell.Value as List<object>;
 
-				ConcentrationArea toolConcVal = ConcentrationArea.Unspecified;
+				ConcentrationArea toolConcVal = ConcentrationArea.None;
 				if (toolValues != null)
 				{
 					foreach (var v in toolValues) { toolConcVal |= (ConcentrationArea)v; }
@@ -1630,7 +1630,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				}
 				else
 				{
-					item.FileNameUpdateType = UpdateType.UserAction;
+					item.FileNameUpdateType = UpdateType.Manual;
 					// Automatically convert the typed file name into a valid file name
 					var diskCorrectedFileName = typedFileName.GetValidFileName();
 
@@ -1881,26 +1881,26 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			var valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.None);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.Empty);
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OfflineUpToDate);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingUnchanged);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateExisting);
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OfflineChanges);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingToBeUpdated);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateEditing);
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OnlineChangeInProgress);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingBusyUpdating);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateWaiting);
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OnlineChangesButError);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingErrorUpdating);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateError);
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OfflineDeleted);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingToBeDeleted);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateDeleting);
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OnlineDeleteInProgress);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingBusyDeleting);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateWaiting);
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OnlineDeletedButError);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingErrorDeleting);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateError);
 			// Not Yet Synced Remotely
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OfflineNew);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.NewToBeAdded);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateNew);
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OnlineNewInProgress);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.NewBusyAdding);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateWaiting);
-			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.OnlineNewButError);
+			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.NewErrorAdding);
 			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateError);
 			columnOnlineStateValueList.DisplayStyle = ValueListDisplayStyle.Picture;
 
@@ -2009,30 +2009,30 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			// after a blank line.
 			switch (item.CloudState)
 			{
-				case CloudState.OfflineDeleted:
+				case CloudState.ExistingToBeDeleted:
 					cell.ToolTipText = Resources.Tools.ManageDerivedCitationStyles_CloudState_Deleting_ToolTipText;
 					break;
-				case CloudState.OfflineUpToDate:
+				case CloudState.ExistingUnchanged:
 					cell.ToolTipText = Resources.Tools.ManageDerivedCitationStyles_CloudState_Existing_ToolTipText;
 					break;
-				case CloudState.OfflineNew:
+				case CloudState.NewToBeAdded:
 					cell.ToolTipText = Resources.Tools.ManageDerivedCitationStyles_CloudState_New_ToolTipText;
 					break;
-				case CloudState.OfflineChanges:
+				case CloudState.ExistingToBeUpdated:
 					cell.ToolTipText = Resources.Tools.ManageDerivedCitationStyles_CloudState_Editing_ToolTipText;
 					break;
-				case CloudState.OnlineChangesButError:
-				case CloudState.OnlineDeletedButError:
-				case CloudState.OnlineNewButError:
+				case CloudState.ExistingErrorUpdating:
+				case CloudState.ExistingErrorDeleting:
+				case CloudState.NewErrorAdding:
 					cell.ToolTipText = Resources.Tools.ManageDerivedCitationStyles_CloudState_Error_ToolTipText;
 					if (!String.IsNullOrWhiteSpace(item.LastError))
 					{
 						cell.ToolTipText += "\r\n\r\n"+ item.LastError;
 					}
 					break;
-				case CloudState.OnlineChangeInProgress:
-				case CloudState.OnlineDeleteInProgress:
-				case CloudState.OnlineNewInProgress:
+				case CloudState.ExistingBusyUpdating:
+				case CloudState.ExistingBusyDeleting:
+				case CloudState.NewBusyAdding:
 					cell.ToolTipText = Resources.Tools.ManageDerivedCitationStyles_CloudState_Waiting_ToolTipText;
 					break;
 				default:

@@ -50,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				RefreshNumeralSystemComboBox(pageNumeralSystemEditor, PageRangeElement.PageNumeralSystem,PageRangeElement.PageUseNumeralSystemOfReference);
 
 				//All
-				RefreshNumberingStyleComboBox(pageMultiNumberingStyleEditor, PageRangeElement.PageNumeralSystem, PageRangeSize.All, PageRangeElement.PageMultiNumberingStyle);
+				RefreshNumberingStyleComboBox(pageMultiNumberingStyleEditor, PageRangeElement.PageNumeralSystem, PageRangeSize.Three, PageRangeElement.PageMultiNumberingStyle);
 
 				// Prefix, separator and suffix are each a text plus a font style. Start and end
 				// have only a font style, because their text comes from the sample labels.
@@ -123,7 +123,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				pageRangeFormattingTwoGroupBox.Expanded = PageRangeElement.PageTwoHasSpecialFormat;
 				// PageRangeSize.More selects the styles offered for the first-of-more-than-one
 				// block. This differs from All, which is used for the general span block.
-				RefreshNumberingStyleComboBox(pageTwoNumberingStyleEditor, PageRangeElement.PageNumeralSystem, PageRangeSize.More, PageRangeElement.PageTwoNumberingStyle);
+				RefreshNumberingStyleComboBox(pageTwoNumberingStyleEditor, PageRangeElement.PageNumeralSystem, PageRangeSize.Two, PageRangeElement.PageTwoNumberingStyle);
 
 				// As with the single-value block, the fields are filled regardless of whether the
 				// group box is expanded.
@@ -154,7 +154,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				RefreshNumeralSystemComboBox(columnNumeralSystemEditor, PageRangeElement.ColumnNumeralSystem,PageRangeElement.ColumnUseNumeralSystemOfReference);
 
 				//All
-				RefreshNumberingStyleComboBox(columnMultiNumberingStyleEditor, PageRangeElement.ColumnNumeralSystem, PageRangeSize.All, PageRangeElement.ColumnMultiNumberingStyle);
+				RefreshNumberingStyleComboBox(columnMultiNumberingStyleEditor, PageRangeElement.ColumnNumeralSystem, PageRangeSize.Three, PageRangeElement.ColumnMultiNumberingStyle);
 
 				// Column block: same layout as the page block, driven by the column numeral system
 				// and its own One and Two special-format flags.
@@ -212,7 +212,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				columnRangeFormattingTwoGroupBox.Expanded = PageRangeElement.ColumnTwoHasSpecialFormat;
 				// Column first-of-more-than-one styles are built from the column numeral system
 				// with PageRangeSize.More.
-				RefreshNumberingStyleComboBox(columnTwoNumberingStyleEditor, PageRangeElement.ColumnNumeralSystem, PageRangeSize.More, PageRangeElement.ColumnTwoNumberingStyle);
+				RefreshNumberingStyleComboBox(columnTwoNumberingStyleEditor, PageRangeElement.ColumnNumeralSystem, PageRangeSize.Two, PageRangeElement.ColumnTwoNumberingStyle);
 
 				columnTwoPrefixEditor.Text = PageRangeElement.ColumnTwoPrefix.Text;
 				columnTwoPrefixFontStyleEditor.SelectedItem = PageRangeElement.ColumnTwoPrefix.FontStyle;
@@ -239,7 +239,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				RefreshNumeralSystemComboBox(paragraphNumeralSystemEditor, PageRangeElement.ParagraphNumeralSystem,PageRangeElement.ParagraphUseNumeralSystemOfReference);
 
 				//All
-				RefreshNumberingStyleComboBox(paragraphMultiNumberingStyleEditor, PageRangeElement.ParagraphNumeralSystem, PageRangeSize.All, PageRangeElement.ParagraphMultiNumberingStyle);
+				RefreshNumberingStyleComboBox(paragraphMultiNumberingStyleEditor, PageRangeElement.ParagraphNumeralSystem, PageRangeSize.Three, PageRangeElement.ParagraphMultiNumberingStyle);
 
 				// Paragraph block: same layout as the page block, driven by the paragraph numeral
 				// system.
@@ -296,7 +296,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				paragraphRangeFormattingTwoGroupBox.Expanded = PageRangeElement.ParagraphTwoHasSpecialFormat;
 				// Paragraph first-of-more-than-one styles are built from the paragraph numeral
 				// system with PageRangeSize.More.
-				RefreshNumberingStyleComboBox(paragraphTwoNumberingStyleEditor, PageRangeElement.ParagraphNumeralSystem, PageRangeSize.More, PageRangeElement.ParagraphTwoNumberingStyle);
+				RefreshNumberingStyleComboBox(paragraphTwoNumberingStyleEditor, PageRangeElement.ParagraphNumeralSystem, PageRangeSize.Two, PageRangeElement.ParagraphTwoNumberingStyle);
 
 				paragraphTwoPrefixEditor.Text = PageRangeElement.ParagraphTwoPrefix.Text;
 				paragraphTwoPrefixFontStyleEditor.SelectedItem = PageRangeElement.ParagraphTwoPrefix.FontStyle;
@@ -323,7 +323,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				RefreshNumeralSystemComboBox(marginNumeralSystemEditor, PageRangeElement.MarginNumeralSystem,PageRangeElement.MarginUseNumeralSystemOfReference);
 
 				//All
-				RefreshNumberingStyleComboBox(marginMultiNumberingStyleEditor, PageRangeElement.MarginNumeralSystem, PageRangeSize.All, PageRangeElement.MarginMultiNumberingStyle);
+				RefreshNumberingStyleComboBox(marginMultiNumberingStyleEditor, PageRangeElement.MarginNumeralSystem, PageRangeSize.Three, PageRangeElement.MarginMultiNumberingStyle);
 
 				// Margin block: same layout as the page block, driven by the margin numeral
 				// system.
@@ -380,7 +380,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				marginRangeFormattingTwoGroupBox.Expanded = PageRangeElement.MarginTwoHasSpecialFormat;
 				// Margin first-of-more-than-one styles are built from the margin numeral system
 				// with PageRangeSize.More.
-				RefreshNumberingStyleComboBox(marginTwoNumberingStyleEditor, PageRangeElement.MarginNumeralSystem, PageRangeSize.More, PageRangeElement.MarginTwoNumberingStyle);
+				RefreshNumberingStyleComboBox(marginTwoNumberingStyleEditor, PageRangeElement.MarginNumeralSystem, PageRangeSize.Two, PageRangeElement.MarginTwoNumberingStyle);
 
 				marginTwoPrefixEditor.Text = PageRangeElement.MarginTwoPrefix.Text;
 				marginTwoPrefixFontStyleEditor.SelectedItem = PageRangeElement.MarginTwoPrefix.FontStyle;
@@ -407,7 +407,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				RefreshNumeralSystemComboBox(otherNumeralSystemEditor, PageRangeElement.OtherNumeralSystem,PageRangeElement.OtherUseNumeralSystemOfReference);
 
 				//All
-				RefreshNumberingStyleComboBox(otherMultiNumberingStyleEditor, PageRangeElement.OtherNumeralSystem, PageRangeSize.All, PageRangeElement.OtherMultiNumberingStyle);
+				RefreshNumberingStyleComboBox(otherMultiNumberingStyleEditor, PageRangeElement.OtherNumeralSystem, PageRangeSize.Three, PageRangeElement.OtherMultiNumberingStyle);
 
 				// Other block: same layout as the page block, driven by the numeral system for
 				// other locations.
@@ -464,7 +464,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				otherRangeFormattingTwoGroupBox.Expanded = PageRangeElement.OtherTwoHasSpecialFormat;
 				// Other first-of-more-than-one styles are built from the other numeral system with
 				// PageRangeSize.More.
-				RefreshNumberingStyleComboBox(otherTwoNumberingStyleEditor, PageRangeElement.OtherNumeralSystem, PageRangeSize.More, PageRangeElement.OtherTwoNumberingStyle);
+				RefreshNumberingStyleComboBox(otherTwoNumberingStyleEditor, PageRangeElement.OtherNumeralSystem, PageRangeSize.Two, PageRangeElement.OtherTwoNumberingStyle);
 
 				otherTwoPrefixEditor.Text = PageRangeElement.OtherTwoPrefix.Text;
 				otherTwoPrefixFontStyleEditor.SelectedItem = PageRangeElement.OtherTwoPrefix.FontStyle;

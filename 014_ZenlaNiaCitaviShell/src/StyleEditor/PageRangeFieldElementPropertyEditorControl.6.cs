@@ -50,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             // NumberingStyle.None means no range end is written for this size, so the separator,
             // end example and both font style editors are switched off. Every block below follows
             // this same rule for its own editor.
-            var value0 = numberingStyle0 != NumberingStyle.None;
+            var value0 = numberingStyle0 != NumberingStyle.Empty;
 
             // Separator
             pageMultiSeparatorEditor.Enabled = value0;
@@ -75,7 +75,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Page one element
             var numberingStyle1 = (NumberingStyle)pageOneNumberingStyleEditor.SelectedItem;
-            var value1 = numberingStyle1 != NumberingStyle.None;
+            var value1 = numberingStyle1 != NumberingStyle.Empty;
 
             // Separator
             pageOneSeparatorEditor.Enabled = value1;
@@ -96,7 +96,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Page two element
             var numberingStyle2 = (NumberingStyle)pageTwoNumberingStyleEditor.SelectedItem;
-            var value2 = numberingStyle2 != NumberingStyle.None;
+            var value2 = numberingStyle2 != NumberingStyle.Empty;
 
             // Separator
             pageTwoSeparatorEditor.Enabled = value2;
@@ -122,7 +122,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             // The numbered locals skip 3, 7, 11 and 15; each group of three belongs to one
             // numbering type.
             var numberingStyle4 = (NumberingStyle)columnMultiNumberingStyleEditor.SelectedItem;
-            var value4 = numberingStyle4 != NumberingStyle.None;
+            var value4 = numberingStyle4 != NumberingStyle.Empty;
 
             // Separator
             columnMultiSeparatorEditor.Enabled = value4;
@@ -143,7 +143,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Column one element
             var numberingStyle5 = (NumberingStyle)columnOneNumberingStyleEditor.SelectedItem;
-            var value5 = numberingStyle5 != NumberingStyle.None;
+            var value5 = numberingStyle5 != NumberingStyle.Empty;
 
             // Separator
             columnOneSeparatorEditor.Enabled = value5;
@@ -164,7 +164,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Column two element
             var numberingStyle6 = (NumberingStyle)columnTwoNumberingStyleEditor.SelectedItem;
-            var value6 = numberingStyle6 != NumberingStyle.None;
+            var value6 = numberingStyle6 != NumberingStyle.Empty;
 
             // Separator
             columnTwoSeparatorEditor.Enabled = value6;
@@ -188,7 +188,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Paragraph multi element
             var numberingStyle8 = (NumberingStyle)paragraphMultiNumberingStyleEditor.SelectedItem;
-            var value8 = numberingStyle8 != NumberingStyle.None;
+            var value8 = numberingStyle8 != NumberingStyle.Empty;
 
             // Separator
             paragraphMultiSeparatorEditor.Enabled = value8;
@@ -209,7 +209,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Paragraph one element
             var numberingStyle9 = (NumberingStyle)paragraphOneNumberingStyleEditor.SelectedItem;
-            var value9 = numberingStyle9 != NumberingStyle.None;
+            var value9 = numberingStyle9 != NumberingStyle.Empty;
 
             // Separator
             paragraphOneSeparatorEditor.Enabled = value9;
@@ -230,7 +230,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Paragraph two element
             var numberingStyle10 = (NumberingStyle)paragraphTwoNumberingStyleEditor.SelectedItem;
-            var value10 = numberingStyle10 != NumberingStyle.None;
+            var value10 = numberingStyle10 != NumberingStyle.Empty;
 
             // Separator
             paragraphTwoSeparatorEditor.Enabled = value10;
@@ -254,7 +254,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Margin multi element
             var numberingStyle12 = (NumberingStyle)marginMultiNumberingStyleEditor.SelectedItem;
-            var value12 = numberingStyle12 != NumberingStyle.None;
+            var value12 = numberingStyle12 != NumberingStyle.Empty;
 
             // Separator
             marginMultiSeparatorEditor.Enabled = value12;
@@ -275,7 +275,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Margin one element
             var numberingStyle13 = (NumberingStyle)marginOneNumberingStyleEditor.SelectedItem;
-            var value13 = numberingStyle13 != NumberingStyle.None;
+            var value13 = numberingStyle13 != NumberingStyle.Empty;
 
             // Separator
             marginOneSeparatorEditor.Enabled = value13;
@@ -296,7 +296,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Margin two element
             var numberingStyle14 = (NumberingStyle)marginTwoNumberingStyleEditor.SelectedItem;
-            var value14 = numberingStyle14 != NumberingStyle.None;
+            var value14 = numberingStyle14 != NumberingStyle.Empty;
 
             // Separator
             marginTwoSeparatorEditor.Enabled = value14;
@@ -320,7 +320,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Other multi element
             var numberingStyle16 = (NumberingStyle)otherMultiNumberingStyleEditor.SelectedItem;
-            var value16 = numberingStyle16 != NumberingStyle.None;
+            var value16 = numberingStyle16 != NumberingStyle.Empty;
 
             // Separator
             otherMultiSeparatorEditor.Enabled = value16;
@@ -341,7 +341,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Other one element
             var numberingStyle17 = (NumberingStyle)otherOneNumberingStyleEditor.SelectedItem;
-            var value17 = numberingStyle17 != NumberingStyle.None;
+            var value17 = numberingStyle17 != NumberingStyle.Empty;
 
             // Separator
             otherOneSeparatorEditor.Enabled = value17;
@@ -362,7 +362,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             #region Other two element
             var numberingStyle18 = (NumberingStyle)otherTwoNumberingStyleEditor.SelectedItem;
-            var value18 = numberingStyle18 != NumberingStyle.None;
+            var value18 = numberingStyle18 != NumberingStyle.Empty;
 
             // Separator
             otherTwoSeparatorEditor.Enabled = value18;
@@ -507,7 +507,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 // A null numbering style selection is passed on as default(NumberingStyle) instead
                 // of throwing.
                 numberingStyle = pageMultiNumberingStyleEditor.SelectedItem != null ? (NumberingStyle)pageMultiNumberingStyleEditor.SelectedItem : default(NumberingStyle);
-                pageRangeSize = PageRangeSize.Multi;
+                pageRangeSize = PageRangeSize.Three;
                 // Each range size gets its own list because the styles offered depend on both the
                 // numeral system and the range size.
                 RefreshNumberingStyleComboBox(pageMultiNumberingStyleEditor, numeralSystem, pageRangeSize, numberingStyle);
@@ -529,7 +529,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 numeralSystem = (int)columnNumeralSystemEditor.SelectedItem == -1 ? 0 : (NumeralSystem)columnNumeralSystemEditor.SelectedItem;
 
                 numberingStyle = columnMultiNumberingStyleEditor.SelectedItem != null ? (NumberingStyle)columnMultiNumberingStyleEditor.SelectedItem : default(NumberingStyle);
-                pageRangeSize = PageRangeSize.Multi;
+                pageRangeSize = PageRangeSize.Three;
                 RefreshNumberingStyleComboBox(columnMultiNumberingStyleEditor, numeralSystem, pageRangeSize, numberingStyle);
 
                 numberingStyle = columnOneNumberingStyleEditor.SelectedItem != null ? (NumberingStyle)columnOneNumberingStyleEditor.SelectedItem : default(NumberingStyle);
@@ -547,7 +547,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 numeralSystem = (int)paragraphNumeralSystemEditor.SelectedItem == -1 ? 0 : (NumeralSystem)paragraphNumeralSystemEditor.SelectedItem;
 
                 numberingStyle = paragraphMultiNumberingStyleEditor.SelectedItem != null ? (NumberingStyle)paragraphMultiNumberingStyleEditor.SelectedItem : default(NumberingStyle);
-                pageRangeSize = PageRangeSize.Multi;
+                pageRangeSize = PageRangeSize.Three;
                 RefreshNumberingStyleComboBox(paragraphMultiNumberingStyleEditor, numeralSystem, pageRangeSize, numberingStyle);
 
                 numberingStyle = paragraphOneNumberingStyleEditor.SelectedItem != null ? (NumberingStyle)paragraphOneNumberingStyleEditor.SelectedItem : default(NumberingStyle);
@@ -565,7 +565,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 numeralSystem = (int)marginNumeralSystemEditor.SelectedItem == -1 ? 0 : (NumeralSystem)marginNumeralSystemEditor.SelectedItem;
 
                 numberingStyle = marginMultiNumberingStyleEditor.SelectedItem != null ? (NumberingStyle)marginMultiNumberingStyleEditor.SelectedItem : default(NumberingStyle);
-                pageRangeSize = PageRangeSize.Multi;
+                pageRangeSize = PageRangeSize.Three;
                 RefreshNumberingStyleComboBox(marginMultiNumberingStyleEditor, numeralSystem, pageRangeSize, numberingStyle);
 
                 numberingStyle = marginOneNumberingStyleEditor.SelectedItem != null ? (NumberingStyle)marginOneNumberingStyleEditor.SelectedItem : default(NumberingStyle);
@@ -583,7 +583,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 numeralSystem = (int)otherNumeralSystemEditor.SelectedItem == -1 ? 0 : (NumeralSystem)otherNumeralSystemEditor.SelectedItem;
 
                 numberingStyle = otherMultiNumberingStyleEditor.SelectedItem != null ? (NumberingStyle)otherMultiNumberingStyleEditor.SelectedItem : default(NumberingStyle);
-                pageRangeSize = PageRangeSize.Multi;
+                pageRangeSize = PageRangeSize.Three;
                 RefreshNumberingStyleComboBox(otherMultiNumberingStyleEditor, numeralSystem, pageRangeSize, numberingStyle);
 
                 numberingStyle = otherOneNumberingStyleEditor.SelectedItem != null ? (NumberingStyle)otherOneNumberingStyleEditor.SelectedItem : default(NumberingStyle);

@@ -295,7 +295,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 // Each numbering kind has three style editors, one per range size (Multi, One,
                 // Two). The range size is passed with the numeral system, so each list offers only
                 // the styles for that combination.
-                var rangeKind                                = Citations.PageRangeSize.Multi;
+                var rangeKind                                = Citations.PageRangeSize.Three;
                 RefreshNumberingStyleComboBox               (pageMultiNumberingStyleEditor, selectedNumeralSystem, rangeKind, selectedStyle);
 
                 selectedStyle                                = (Citations.NumberingStyle)pageOneNumberingStyleEditor.SelectedItem;
@@ -316,7 +316,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                     : (NumeralSystem)columnNumeralSystemEditor.SelectedItem;
 
                 selectedStyle                                = (Citations.NumberingStyle)columnMultiNumberingStyleEditor.SelectedItem;
-                rangeKind                                    = Citations.PageRangeSize.Multi;
+                rangeKind                                    = Citations.PageRangeSize.Three;
                 RefreshNumberingStyleComboBox               (columnMultiNumberingStyleEditor, selectedNumeralSystem, rangeKind, selectedStyle);
 
                 selectedStyle                                = (Citations.NumberingStyle)columnOneNumberingStyleEditor.SelectedItem;
@@ -335,7 +335,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                     : (NumeralSystem)paragraphNumeralSystemEditor.SelectedItem;
 
                 selectedStyle                                = (Citations.NumberingStyle)paragraphMultiNumberingStyleEditor.SelectedItem;
-                rangeKind                                    = Citations.PageRangeSize.Multi;
+                rangeKind                                    = Citations.PageRangeSize.Three;
                 RefreshNumberingStyleComboBox               (paragraphMultiNumberingStyleEditor, selectedNumeralSystem, rangeKind, selectedStyle);
 
                 selectedStyle                                = (Citations.NumberingStyle)paragraphOneNumberingStyleEditor.SelectedItem;
@@ -354,7 +354,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                     : (NumeralSystem)marginNumeralSystemEditor.SelectedItem;
 
                 selectedStyle                                = (Citations.NumberingStyle)marginMultiNumberingStyleEditor.SelectedItem;
-                rangeKind                                    = Citations.PageRangeSize.Multi;
+                rangeKind                                    = Citations.PageRangeSize.Three;
                 RefreshNumberingStyleComboBox               (marginMultiNumberingStyleEditor, selectedNumeralSystem, rangeKind, selectedStyle);
 
                 selectedStyle                                = (Citations.NumberingStyle)marginOneNumberingStyleEditor.SelectedItem;
@@ -373,7 +373,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                     : (NumeralSystem)otherNumeralSystemEditor.SelectedItem;
 
                 selectedStyle                                = (Citations.NumberingStyle)otherMultiNumberingStyleEditor.SelectedItem;
-                rangeKind                                    = Citations.PageRangeSize.Multi;
+                rangeKind                                    = Citations.PageRangeSize.Three;
                 RefreshNumberingStyleComboBox               (otherMultiNumberingStyleEditor, selectedNumeralSystem, rangeKind, selectedStyle);
 
                 selectedStyle                                = (Citations.NumberingStyle)otherOneNumberingStyleEditor.SelectedItem;

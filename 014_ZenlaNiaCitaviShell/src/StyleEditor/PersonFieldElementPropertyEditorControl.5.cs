@@ -43,8 +43,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				// same top-to-bottom order, so the Tab key moves in the order the rows are shown.
 				switch (organizationNameOrder)
 				{
-					case OrganizationNameOrder.TextBeforeNameTextBeforeNameAbbreviationTextBeforeAbbreviationNameTextAfterNameAbbreviationTextAfterAbbreviation:
-					case OrganizationNameOrder.TextBeforeNameTextBeforeNameNameTextAfterName:
+					case OrganizationNameOrder.NameAbbreviation:
+					case OrganizationNameOrder.NameOnly:
 					// Any order not listed, including values added later, falls back to
 					// name-first. That is also the layout the saved row positions were recorded
 					// from.
@@ -82,8 +82,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						break;
 					// Both abbreviation-first orders use the same layout. Hiding the name rows for
 					// the abbreviation-only order is done in UpdateGui, not here.
-					case OrganizationNameOrder.TextBeforeAbbreviationTextBeforeAbbreviationNameTextBeforeNameNameTextAfterNameAbbreviationTextAfterAbbreviation:
-					case OrganizationNameOrder.TextBeforeAbbreviationTextBeforeAbbreviationAbbreviationTextAfterAbbreviation:
+					case OrganizationNameOrder.AbbreviationName:
+					case OrganizationNameOrder.AbbreviationOnly:
 						organizationTextBeforeAbbreviationLabel.Top = _organizationRow1LabelTop;
 						organizationTextBeforeAbbreviationEditor.Top = _organizationRow1EditorTop;
 						organizationTextBeforeAbbreviationFontStyleEditor.Top = _organizationRow1EditorTop;
@@ -152,17 +152,17 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		{
 			// When nothing is selected, this falls back to looking up persons or the original in
 			// the bibliography.
-			var subsequentRepetitionInBibliographyPersonsOmissionHandling = BibliographyRepeatedPersonsOmissionHandling.LookupPersonsOrOriginalInBibliography;
+			var subsequentRepetitionInBibliographyPersonsOmissionHandling = BibliographyRepeatedPersonsOmissionHandling.None;
 			if (subsequentRepetitionInBibliographyPersonsOmissionHandlingTextEditor.SelectedItem != null)
 				subsequentRepetitionInBibliographyPersonsOmissionHandling = (BibliographyRepeatedPersonsOmissionHandling)subsequentRepetitionInBibliographyPersonsOmissionHandlingTextEditor.SelectedItem;
 
 			switch (subsequentRepetitionInBibliographyPersonsOmissionHandling)
 			{
-				case BibliographyRepeatedPersonsOmissionHandling.AllwaysSpecify:
+				case BibliographyRepeatedPersonsOmissionHandling.Special:
 					break;
-				case BibliographyRepeatedPersonsOmissionHandling.OmitPersonsInNextBibliographyReferences:
+				case BibliographyRepeatedPersonsOmissionHandling.Standard:
 					break;
-				case BibliographyRepeatedPersonsOmissionHandling.LookupPersonsOrOriginalInBibliography:
+				case BibliographyRepeatedPersonsOmissionHandling.None:
 					break;
 			}
 		}
@@ -207,10 +207,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			// First-name options apply only when the order includes first names. With a
 			// last-name-only order they are greyed out.
-			boolValue = !((PersonNameOrder)firstGroupPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastName);
+			boolValue = !((PersonNameOrder)firstGroupPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastNameOnly);
 			// Middle-name format is needed only when the usage is not UseDotNameGiven. It is
 			// enabled only when both conditions hold.
-			boolValue3 = ((MiddleNameUsage)firstGroupMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.UseDotNameGiven);
+			boolValue3 = ((MiddleNameUsage)firstGroupMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.None);
 			firstGroupFirstNameFormatLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
 			firstGroupFirstNameFormatEditor.Enabled = boolValue;
 			firstGroupFirstNameFormatEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
@@ -228,8 +228,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			#region Second Group
 
 			// Same rules as the first group, applied to the second group's editors.
-			boolValue = !((PersonNameOrder)secondGroupPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastName);
-			boolValue3 = ((MiddleNameUsage)secondGroupMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.UseDotNameGiven);
+			boolValue = !((PersonNameOrder)secondGroupPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastNameOnly);
+			boolValue3 = ((MiddleNameUsage)secondGroupMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.None);
 			secondGroupFirstNameFormatLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
 			secondGroupFirstNameFormatEditor.Enabled = boolValue;
 			secondGroupFirstNameFormatEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
@@ -247,8 +247,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			#region Last
 
 			// Same rules again, for the last person.
-			boolValue = !((PersonNameOrder)lastPersonPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastName);
-			boolValue3 = ((MiddleNameUsage)lastPersonMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.UseDotNameGiven);
+			boolValue = !((PersonNameOrder)lastPersonPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastNameOnly);
+			boolValue3 = ((MiddleNameUsage)lastPersonMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.None);
 			lastPersonFirstNameFormatLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
 			lastPersonFirstNameFormatEditor.Enabled = boolValue;
 			lastPersonFirstNameFormatEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
@@ -303,36 +303,36 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				// The name rows are shown only when the order includes the name. For the
 				// abbreviation-only order the text editors are hidden (Visible) while their font
 				// style editors are only disabled.
-				boolValue = !(value == OrganizationNameOrder.TextBeforeAbbreviationTextBeforeAbbreviationAbbreviationTextAfterAbbreviation);
+				boolValue = !(value == OrganizationNameOrder.AbbreviationOnly);
 				organizationTextBeforeNameLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
 				organizationTextBeforeNameEditor.Visible = boolValue;
 				organizationTextBeforeNameFontStyleEditor.Enabled = boolValue;
 				organizationTextBeforeNameFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
 				// The condition is recomputed for every row, so each row can be given its own rule
 				// on its own.
-				boolValue = !(value == OrganizationNameOrder.TextBeforeAbbreviationTextBeforeAbbreviationAbbreviationTextAfterAbbreviation);
+				boolValue = !(value == OrganizationNameOrder.AbbreviationOnly);
 				organizationNameFontStyleLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
 				organizationNamePreviewLabel.Visible = boolValue;
 				organizationNameFontStyleEditor.Enabled = boolValue;
 				organizationNameFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-				boolValue = !(value == OrganizationNameOrder.TextBeforeAbbreviationTextBeforeAbbreviationAbbreviationTextAfterAbbreviation);
+				boolValue = !(value == OrganizationNameOrder.AbbreviationOnly);
 				organizationTextAfterNameLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
 				organizationTextAfterNameEditor.Visible = boolValue;
 				organizationTextAfterNameFontStyleEditor.Enabled = boolValue;
 				organizationTextAfterNameFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
 				// The abbreviation rows are shown only when the order includes the abbreviation.
 				// They are hidden for the name-only order.
-				boolValue = !(value == OrganizationNameOrder.TextBeforeNameTextBeforeNameNameTextAfterName);
+				boolValue = !(value == OrganizationNameOrder.NameOnly);
 				organizationTextBeforeAbbreviationLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
 				organizationTextBeforeAbbreviationEditor.Visible = boolValue;
 				organizationTextBeforeAbbreviationFontStyleEditor.Enabled = boolValue;
 				organizationTextBeforeAbbreviationFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-				boolValue = !(value == OrganizationNameOrder.TextBeforeNameTextBeforeNameNameTextAfterName);
+				boolValue = !(value == OrganizationNameOrder.NameOnly);
 				organizationAbbreviationFontStyleLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
 				organizationAbbreviationPreviewLabel.Visible = boolValue;
 				organizationAbbreviationFontStyleEditor.Enabled = boolValue;
 				organizationAbbreviationFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-				boolValue = !(value == OrganizationNameOrder.TextBeforeNameTextBeforeNameNameTextAfterName);
+				boolValue = !(value == OrganizationNameOrder.NameOnly);
 				organizationTextAfterAbbreviationLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
 				organizationTextAfterAbbreviationEditor.Visible = boolValue;
 				organizationTextAfterAbbreviationFontStyleEditor.Enabled = boolValue;
@@ -383,7 +383,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			// Wording and font for omitted persons apply only when the handling is
 			// OmitPersonsInNextBibliographyReferences.
-			boolValue = (BibliographyRepeatedPersonsOmissionHandling)subsequentRepetitionInBibliographyPersonsOmissionHandlingTextEditor.SelectedItem == BibliographyRepeatedPersonsOmissionHandling.OmitPersonsInNextBibliographyReferences;
+			boolValue = (BibliographyRepeatedPersonsOmissionHandling)subsequentRepetitionInBibliographyPersonsOmissionHandlingTextEditor.SelectedItem == BibliographyRepeatedPersonsOmissionHandling.Standard;
 			subsequentRepetitionInBibliographyPersonsOmissionOutputTextEditor.Enabled = boolValue;
 			subsequentRepetitionInBibliographyPersonsOmissionOutputTextEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
 			subsequentRepetitionInBibliographyPersonsOmissionOutputFontStyleEditor.Enabled = boolValue;

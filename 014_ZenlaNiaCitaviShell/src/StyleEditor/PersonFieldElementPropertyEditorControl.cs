@@ -148,7 +148,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 // null and throws a NullReferenceException, and the && short-circuit prevents
                 // that.
                 if (subsequentRepetitionInBibliographyPersonsOmissionHandlingTextEditor.SelectedItem                                                        != null
-                && (BibliographyRepeatedPersonsOmissionHandling)subsequentRepetitionInBibliographyPersonsOmissionHandlingTextEditor.SelectedItem            == BibliographyRepeatedPersonsOmissionHandling.SubstituteRepetitionOutput
+                && (BibliographyRepeatedPersonsOmissionHandling)subsequentRepetitionInBibliographyPersonsOmissionHandlingTextEditor.SelectedItem            == BibliographyRepeatedPersonsOmissionHandling.Special
                 && !string.IsNullOrEmpty(subsequentRepetitionInBibliographyPersonsOmissionOutputTextEditor.Text)) {
                     return true;
                 }

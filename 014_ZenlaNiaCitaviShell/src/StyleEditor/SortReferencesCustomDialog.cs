@@ -496,15 +496,15 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
           if (_citationStyle.BibliographyRuleSet.SortCustomProperties != null)
             _initialSortDescriptors = _citationStyle.BibliographyRuleSet.SortCustomProperties;
           break;
-        case ReferenceSortingDomain.CompositeCitations:
+        case ReferenceSortingDomain.CompositeBibliographyCitation:
           if (_citationStyle.BibliographyRuleSet.CompositeCitationSortCustomProperties != null)
             _initialSortDescriptors = _citationStyle.BibliographyRuleSet.CompositeCitationSortCustomProperties;
           break;
-        case ReferenceSortingDomain.InTextCitations:
+        case ReferenceSortingDomain.InTextMultipleCitation:
           if (_citationStyle.InTextCitationRuleSet.SortCustomProperties != null)
             _initialSortDescriptors = _citationStyle.InTextCitationRuleSet.SortCustomProperties;
           break;
-        case ReferenceSortingDomain.Footnote:
+        case ReferenceSortingDomain.FootnoteMultipleCitation:
           if (_citationStyle.FootnoteRuleSet.SortCustomProperties != null)
             _initialSortDescriptors = _citationStyle.FootnoteRuleSet.SortCustomProperties;
           break;
@@ -822,13 +822,13 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         case ReferenceSortingDomain.Bibliography:
           _citationStyle.BibliographyRuleSet.SortCustomProperties = SortDescriptors;
           break;
-        case ReferenceSortingDomain.CompositeCitations:
+        case ReferenceSortingDomain.CompositeBibliographyCitation:
           _citationStyle.BibliographyRuleSet.CompositeCitationSortCustomProperties = SortDescriptors;
           break;
-        case ReferenceSortingDomain.InTextCitations:
+        case ReferenceSortingDomain.InTextMultipleCitation:
           _citationStyle.InTextCitationRuleSet.SortCustomProperties = SortDescriptors;
           break;
-        case ReferenceSortingDomain.Footnote:
+        case ReferenceSortingDomain.FootnoteMultipleCitation:
           _citationStyle.FootnoteRuleSet.SortCustomProperties = SortDescriptors;
           break;
       }

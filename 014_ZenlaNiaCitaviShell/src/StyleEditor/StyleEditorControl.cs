@@ -624,10 +624,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					{
 						switch (componentPart.Scope)
 						{
-							case ComponentPartScope.ParentReferenceType:
+							case ComponentPartScope.ParentReference:
 								InitializeParentToolbox();
 								break;
-							case ComponentPartScope.ReferenceType:
+							case ComponentPartScope.Reference:
 							default:
 								InitializeToolbox();
 								break;
@@ -637,10 +637,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					{
 						switch (componentPart.Scope)
 						{
-							case ComponentPartScope.ParentReferenceType:
+							case ComponentPartScope.ParentReference:
 								CitationStyle.ParentComponentParts.Remove(componentPart);
 								break;
-							case ComponentPartScope.ReferenceType:
+							case ComponentPartScope.Reference:
 							default:
 								CitationStyle.ComponentParts.Remove(componentPart);
 								break;
@@ -724,7 +724,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 				switch (componentPart.Scope)
 				{
-					case ComponentPartScope.ParentReferenceType:
+					case ComponentPartScope.ParentReference:
 						InitializeParentToolbox();
 						foreach (var group in parentToolboxExplorerBar.Groups)
 						{
@@ -739,7 +739,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 							}
 						}
 						break;
-					case ComponentPartScope.ReferenceType:
+					case ComponentPartScope.Reference:
 					default:
 						InitializeToolbox();
 						foreach (var group in toolboxExplorerBar.Groups)
@@ -1591,7 +1591,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			}
 			else if (selectedObject is ComponentPart componentPart)
 			{
-				var referenceType = componentPart.Scope == ComponentPartScope.ParentReferenceType
+				var referenceType = componentPart.Scope == ComponentPartScope.ParentReference
 					? ActiveTemplateUseCase.ParentReferenceType
 					: ActiveTemplateUseCase.ReferenceType;
 				propertyTitleLabel.Text = string.Format(StyleEditor.StyleEditorPropertyPanelTextComponentPart, componentPart.GetSpecificName(referenceType));
@@ -1679,7 +1679,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			switch (componentPart.Scope)
 			{
-				case ComponentPartScope.ParentReferenceType:
+				case ComponentPartScope.ParentReference:
 					{
 						var item = parentToolboxExplorerBar.GetItemByKey(componentPart.Id);
 						if (item != null && item.Group != null && item.Visible && parentToolboxExplorerBar.Visible)
@@ -1694,7 +1694,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						}
 					}
 					break;
-				case ComponentPartScope.ReferenceType:
+				case ComponentPartScope.Reference:
 					{
 						var item = toolboxExplorerBar.GetItemByKey(componentPart.Id);
 						if (item != null && item.Group != null && item.Visible && toolboxExplorerBar.Visible)

@@ -830,7 +830,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                                     // component parts.
                                     switch (componentPart.Scope)
                                     {
-                                        case ComponentPartScope.ReferenceList:
+                                        case ComponentPartScope.ParentReference:
                                             this.CitationStyle.ParentComponentParts.Add(componentPart);
                                             mainStyleEditorControl.InitializeParentToolbox();
                                             break;
@@ -1588,7 +1588,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                                     {
                                         useCase.Templates[0].ComponentParts.Add(componentPart);
                                     }
-                                    else if (componentPart.Scope == ComponentPartScope.ReferenceList && useCase.ParentReferenceType != null && 
+                                    else if (componentPart.Scope == ComponentPartScope.ParentReference && useCase.ParentReferenceType != null && 
                                              componentPart.ShouldBeVisibleFor(useCase.ParentReferenceType))
                                     {
                                         useCase.Templates[0].ComponentParts.Add(componentPart);

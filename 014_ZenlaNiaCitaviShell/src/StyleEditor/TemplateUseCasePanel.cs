@@ -282,7 +282,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         TemplatePanels.Add(templateUseCase.Templates[i]);
       }
 
-      _inTextCitationRuleSetEditor = CreateRuleSetEditor(RuleSetType.InText);
+      _inTextCitationRuleSetEditor = CreateRuleSetEditor(RuleSetType.InTextCitation);
       _inTextCitationRuleSetEditor.Scale(Control2.AutoScaleSize);
       Controls.Add(_inTextCitationRuleSetEditor);
       SetFlowBreak(_inTextCitationRuleSetEditor, true);
@@ -323,7 +323,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
       var templatUuseCase = TemplateUseCase.CitationStyle.RuleSets[ruleSetType].TemplateUseCases[TemplateUseCase.ReferenceType, TemplateUseCase.ParentReferenceType];
       _bibliographyRuleSetEditor.Text = templatUuseCase.InheritFrom == null ? string.Format(ZenlaNia.Resources.StyleEditor.RuleSetEditorText_NotInherited, ruleSetLocalizedName, ruleSetType, templatUuseCase.Key) : string.Format(ZenlaNia.Resources.StyleEditor.RuleSetEditorText_Inherited, ruleSetLocalizedName, ruleSetType, templatUuseCase.Key, templatUuseCase.InheritFrom.GetNameLocalized(uiCulture));
 
-      ruleSetType = RuleSetType.InText;
+      ruleSetType = RuleSetType.InTextCitation;
       ruleSetLocalizedName = ResourceHelper.GetEnumName(ruleSetType, uiCulture);
       templatUuseCase = TemplateUseCase.CitationStyle.RuleSets[ruleSetType].TemplateUseCases[TemplateUseCase.ReferenceType, TemplateUseCase.ParentReferenceType];
       _inTextCitationRuleSetEditor.Text = templatUuseCase.InheritFrom == null ? string.Format(ZenlaNia.Resources.StyleEditor.RuleSetEditorText_NotInherited, ruleSetLocalizedName, ruleSetType, templatUuseCase.Key) : string.Format(ZenlaNia.Resources.StyleEditor.RuleSetEditorText_Inherited, ruleSetLocalizedName, ruleSetType, templatUuseCase.Key, templatUuseCase.InheritFrom.GetNameLocalized(uiCulture));

@@ -75,6 +75,15 @@ namespace System.IO
 		}
 
 		/// <summary>
+		/// Removes the pairs <see cref="SetMetadata"/> kept for the file.
+		/// </summary>
+		public static void DeleteMetadata(this FileInfo file)
+		{
+			var path = GetMetadataPath(file);
+			if (File.Exists(path)) File.Delete(path);
+		}
+
+		/// <summary>
 		/// The pairs <see cref="SetMetadata"/> kept for the file; null when there are none.
 		/// </summary>
 		public static System.Collections.Generic.Dictionary<string, string> GetMetadata(this FileInfo file)

@@ -193,13 +193,18 @@ namespace System.IO
 		/// Whether a test file can be written to and deleted from <paramref name="directory"/> (the folder is created when missing).
 		/// When it cannot, the error is thrown if <paramref name="throwOnError"/>, else false is returned.
 		/// </summary>
-		public static bool TryCreateFile(this DirectoryInfo directory, bool throwOnError = false)
+		public static bool TryCreateFile(this DirectoryInfo directory, bool throwOnError = false, bool withAccessControl = false)
 		{
 			try
 			{
 				if (!directory.Exists) directory.Create();
 				var testFile = Path.Combine(directory.FullName, "~" + Guid.NewGuid().ToString("N") + ".tmp");
 				File.WriteAllText(testFile, string.Empty);
+				if (withAccessControl)
+				{
+					// The created file must also be open for writing again (access rules may differ from the folder's).
+					using (File.Open(testFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+				}
 				File.Delete(testFile);
 				return true;
 			}
@@ -209,7 +214,7 @@ namespace System.IO
 			}
 		}
 
-		public static bool TryCreateFile(string directory, bool throwOnError = false) => TryCreateFile(new DirectoryInfo(directory), throwOnError);
+		public static bool TryCreateFile(string directory, bool throwOnError = false) => TryCreateFile(new DirectoryInfo(directory), throwOnError, false);
 
 		/// <summary>
 		/// Whether <paramref name="identity"/> has <paramref name="rights"/> on the file or folder. Where the access rules cannot be read
@@ -297,6 +302,27 @@ namespace System.IO
 
 		public static void CopyTo(this DirectoryInfo source, string destination) => CopyTo(source, new DirectoryInfo(destination));
 
+		/// <summary>
+		/// Copies the folder with its files and subfolders into <paramref name="destination"/>, reporting the share of files copied;
+		/// stops between two files when <paramref name="cancellationToken"/> is cancelled.
+		/// </summary>
+		public static void CopyTo(this DirectoryInfo source, DirectoryInfo destination, IProgress<System.Threading.Tasks.PercentageAndTextProgressInfo> progress, System.Threading.CancellationToken cancellationToken)
+		{
+			var files = source.GetFiles("*", SearchOption.AllDirectories);
+			var done = 0;
+			if (!destination.Exists) destination.Create();
+			foreach (var file in files)
+			{
+				cancellationToken.ThrowIfCancellationRequested();
+				var relative = file.FullName.Substring(source.FullName.TrimEnd('\\', '/').Length).TrimStart('\\', '/');
+				var target = new FileInfo(Path.Combine(destination.FullName, relative));
+				if (!target.Directory.Exists) target.Directory.Create();
+				file.CopyTo(target.FullName, true);
+				done++;
+				progress.ReportSafe(new System.Threading.Tasks.PercentageAndTextProgressInfo { Percentage = done * 100 / files.Length, Text = file.Name });
+			}
+		}
+
 		#endregion
 
 		#region Files
@@ -315,6 +341,22 @@ namespace System.IO
 					content = reader.ReadToEnd();
 					return true;
 				}
+			}
+			catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Whether the file can be opened for reading (by others holding it open too); <paramref name="checkReadable"/> false skips the check.
+		/// </summary>
+		public static bool TryRead(this FileInfo file, bool checkReadable)
+		{
+			if (!checkReadable) return true;
+			try
+			{
+				using (file.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)) return true;
 			}
 			catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
 			{

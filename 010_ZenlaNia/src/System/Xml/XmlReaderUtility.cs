@@ -94,6 +94,11 @@ namespace System.Xml
 			return StringUtility.TryParseEnum(text, out T value, true) || Enum.TryParse(text?.Trim(), true, out value) ? value : default(T);
 		}
 
+		/// <summary>
+		/// Reads the element's text as a <typeparamref name="T"/> value (name or number, case ignored); false when it is none.
+		/// </summary>
+		public static bool TryReadEnum<T>(this XmlReader reader, out T value) where T : struct => StringUtility.TryParseEnum(reader.ReadElementContentAsString(), out value, true);
+
 		#endregion
 
 		#region XmlDocument
@@ -113,9 +118,31 @@ namespace System.Xml
 		/// </summary>
 		public static void LoadXmlSafe(this XmlDocument document, string xml)
 		{
-			document.XmlResolver = null;
 			using (var stringReader = new StringReader(xml ?? string.Empty))
-			using (var reader = XmlReader.Create(stringReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }))
+			{
+				LoadXmlSafe(document, stringReader);
+			}
+		}
+
+		/// <summary>
+		/// Loads the XML in <paramref name="stream"/> without resolving external entities or a DTD.
+		/// </summary>
+		public static void LoadXmlSafe(this XmlDocument document, Stream stream)
+		{
+			using (var streamReader = new StreamReader(stream, true))
+			{
+				LoadXmlSafe(document, streamReader);
+			}
+		}
+
+		/// <summary>
+		/// Whitespace is kept as it is, so that signatures over the document stay valid.
+		/// </summary>
+		static void LoadXmlSafe(XmlDocument document, TextReader textReader)
+		{
+			document.XmlResolver = null;
+			document.PreserveWhitespace = true;
+			using (var reader = XmlReader.Create(textReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }))
 			{
 				document.Load(reader);
 			}

@@ -19,6 +19,13 @@ namespace ZenlaNia.Collections
 			PropertyChangedTrigger = propertyChangedTrigger;
 		}
 
+		/// <summary>
+		/// A change of the item as a whole (<paramref name="isReset"/> true) or of nothing in particular.
+		/// </summary>
+		public CitaviPropertyChangedEventArgs(bool isReset) : base(string.Empty) => _isReset = isReset;
+
+		readonly bool _isReset = true;
+
 		#endregion
 
 		#region Properties
@@ -38,7 +45,7 @@ namespace ZenlaNia.Collections
 
 		public IPropertyChangedEventArgs PropertyChangedTrigger { get; }
 
-		public bool IsReset => PropertyDescriptor == null;
+		public bool IsReset => _isReset && PropertyDescriptor == null;
 
 		#endregion
 

@@ -42,6 +42,8 @@ namespace ZenlaNia.Globalization
 		/// </summary>
 		public static bool IsPunctuationForTitleCasing(this string text) => text != null && TitleCasingPunctuation.Contains(text.Trim());
 
+		public static bool HasLowercase(this string text) => !string.IsNullOrEmpty(text) && text.Any(char.IsLower);
+
 		public static bool EqualsOrdinal(this string text, string other) => string.Equals(text, other, StringComparison.Ordinal);
 
 		#endregion

@@ -298,7 +298,7 @@ namespace ZenlaNia.Citavi.Citations.Html
 		/// </summary>
 		public string Wrap()
 		{
-			return Resources.HtmlComposerWrapper.Replace("{body}", RawString);
+			return Properties.Resources.HtmlComposerWrapper.Replace("{body}", RawString);
 		}
 	}
 }

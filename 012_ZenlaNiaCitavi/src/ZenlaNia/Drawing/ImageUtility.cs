@@ -158,6 +158,50 @@ public static class ImageUtility
 	}
 
 	/// <summary>
+	/// Shrinks the image step by step, each step to scaleStep of the width before, until it takes
+	/// at most maxBytes in its own format; fails once the width would fall below minScale of the
+	/// original. An image that is small enough already is returned as it is.
+	/// </summary>
+	public static bool TryResizeImage(byte[] imageData, double scaleStep, double minScale, long maxBytes, out byte[] resizedImageData)
+	{
+		resizedImageData = null;
+
+		if (imageData == null || imageData.Length == 0)
+			return false;
+
+		if (imageData.Length <= maxBytes)
+		{
+			resizedImageData = imageData;
+			return true;
+		}
+
+		using (var originalStream = new MemoryStream(imageData))
+		using (var original = new Bitmap(originalStream))
+		{
+			var format = original.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.MemoryBmp) ? System.Drawing.Imaging.ImageFormat.Png : original.RawFormat;
+
+			for (var scale = scaleStep; scale >= minScale; scale *= scaleStep)
+			{
+				var width = Math.Max(1, (int)(original.Width * scale));
+
+				using (var resized = original.ResizeProportionally(width))
+				using (var resizedStream = new MemoryStream())
+				{
+					resized.Save(resizedStream, format);
+
+					if (resizedStream.Length <= maxBytes)
+					{
+						resizedImageData = resizedStream.ToArray();
+						return true;
+					}
+				}
+			}
+		}
+
+		return false;
+	}
+
+	/// <summary>
 	/// Compresses an image using JPEG quality adjustment to meet a target file size.
 	/// </summary>
 	/// <param name="imageBytes">The original image bytes.</param>

@@ -229,8 +229,8 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                     case SelectExportSourcePage_SourceType.CitaviReferenceSelection:
                         OnProgressChanged(Shell.AddOns.ExportToZip.Properties.ExportToZip.Progress_CreateBibliography);
                         var c = new BibliographyComposer(Program.Engine, _exporterReferenceSet.References);
-                        if (_settings.SelectDataFormatPage_PdfFile) c.Save(Pathes.PdfFile.FullName, CompositionFileFormat.PdfDocumentInTableLayout);
-                        if (_settings.SelectDataFormatPage_WordFile) c.Save(Pathes.DocxFile.FullName, CompositionFileFormat.DocxDocumentInTableLayout);
+                        if (_settings.SelectDataFormatPage_PdfFile) c.Save(Pathes.PdfFile.FullName, CompositionFileFormat.Pdf);
+                        if (_settings.SelectDataFormatPage_WordFile) c.Save(Pathes.DocxFile.FullName, CompositionFileFormat.Docx);
                         break;
                     default:
                         OnProgressChanged(Shell.AddOns.ExportToZip.Properties.ExportToZip.Progress_CreateReferenceList);
@@ -250,7 +250,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 // plus caption, so groups stay apart.
                 string sourceName = _settings.ExportToSubdirectories ? Shell.AddOns.ExportToZip.Properties.ExportToZip.ExportGroup_Title + "_" + _exporterReferenceSet.Caption : Shell.AddOns.ExportToZip.Properties.ExportToZip.ExportGroup_Title;
 
-                var group = new ImportGroup(_project, ImportGroupType.Organisations)
+                var group = new ImportGroup(_project, ImportGroupType.Custom)
                 {
                     Notes = StringUtility.FormatString(Shell.AddOns.ExportToZip.Properties.ExportToZip.ExportGroup_Notes, _settings.CreationDate.ToString("g")),
                     Source = sourceName

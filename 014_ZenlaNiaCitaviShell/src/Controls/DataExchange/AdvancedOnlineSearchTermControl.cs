@@ -146,7 +146,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                 else
                 {
                     // Select "SearchAll"
-                    searchFieldTextEditor.SelectedItem = SearchAttributeType.SearchAll;
+                    searchFieldTextEditor.SelectedItem = SearchAttributeType.AnyField;
                 }
             }
         }
@@ -211,7 +211,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                 else
                 {
                     // Select "SearchAll"
-                    searchFieldTextEditor.SelectedItem = SearchAttributeType.SearchAll;
+                    searchFieldTextEditor.SelectedItem = SearchAttributeType.AnyField;
                 }
             }
         }

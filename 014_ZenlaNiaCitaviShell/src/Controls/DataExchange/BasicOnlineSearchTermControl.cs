@@ -24,7 +24,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 			{
 				// A Year field is the only case that really disables the editor. Other fields stay
 				// editable and only show the notice.
-				if (SearchAttribute == SearchAttributeType.Year)
+				if (SearchAttribute == SearchAttributeType.DateOfPublication)
 				{
 					searchTermTextEditor.Enabled = value;
 					return;
@@ -75,7 +75,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 			set
 			{
 				_searchAttributeType = value;
-				if (_searchAttributeType == SearchAttributeType.Year)
+				if (_searchAttributeType == SearchAttributeType.DateOfPublication)
 				{
 					// The order of these items must match the index mapping in
 					// DateOfPublicationSearchTerms: 0 is all, 1 this year, 2 last, 3 two, 4 five,
@@ -136,7 +136,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 				}
 
 				// Year
-				if (_searchAttributeType == SearchAttributeType.Year)
+				if (_searchAttributeType == SearchAttributeType.DateOfPublication)
 				{
 					int yearsAgo;
 
@@ -302,16 +302,16 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 			// Attribute types not listed here keep the label's designer text.
 			switch (_searchAttributeType)
 			{
-				case SearchAttributeType.Any:
+				case SearchAttributeType.AnyField:
 					searchFieldLabel.Text = Strings.OnlineSearchAttribute_AnyFieldLabel;
 					break;
 				case SearchAttributeType.Author:
 					searchFieldLabel.Text = Strings.OnlineSearchAttribute_AuthorLabel;
 					break;
-				case SearchAttributeType.Title1:
+				case SearchAttributeType.Title:
 					searchFieldLabel.Text = Strings.OnlineSearchAttribute_Title1Label;
 					break;
-				case SearchAttributeType.Year:
+				case SearchAttributeType.DateOfPublication:
 					searchFieldLabel.Text = Strings.OnlineSearchAttribute_YearLabel;
 					break;
 			}
@@ -326,7 +326,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 		/// </summary>
 		public void Reset()
 		{
-			if (_searchAttributeType == SearchAttributeType.Year)
+			if (_searchAttributeType == SearchAttributeType.DateOfPublication)
 			{
 				searchTermTextEditor.SelectedIndex = 0;
 			}
@@ -444,7 +444,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 		protected override void OnMouseClick(MouseEventArgs e)
 		{
 			// A disabled Year field explains with a message box why it cannot be used.
-			if (!searchTermTextEditor.Enabled && _searchAttributeType == SearchAttributeType.Year)
+			if (!searchTermTextEditor.Enabled && _searchAttributeType == SearchAttributeType.DateOfPublication)
 			{
 				var message = Strings.OnlineSearchYearNotSupported;
 				System.Windows.Forms.MessageBox.Show(this, message, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);

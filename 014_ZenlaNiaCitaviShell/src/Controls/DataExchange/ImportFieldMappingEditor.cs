@@ -151,7 +151,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
             _transformer = transformer;
             _simpleMappingList = simpleMappingList;
 
-            personNameSequenceTextEditor.SetListItemsFromEnum(typeof(PersonNameSequence), true, PersonNameSequence.FirstNameLastNameMixed, PersonNameSequence.LastNameFirstName);
+            personNameSequenceTextEditor.SetListItemsFromEnum(typeof(PersonNameSequence), true, PersonNameSequence.FirstNameLastNameMixed, PersonNameSequence.LastnameFirstnameWithComma);
 
             _availableImportFieldTypes = ImportFieldTypeListItem.CreateTypedImportFieldTypeList(referenceType, project);
 
@@ -181,7 +181,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
             // This is the fallback when the loaded settings left no sequence selected.
             if (personNameSequenceTextEditor.SelectedItem == null)
             {
-                personNameSequenceTextEditor.SelectedItem = PersonNameSequence.FirstNameLastName;
+                personNameSequenceTextEditor.SelectedItem = PersonNameSequence.FirstnameLastname;
             }
         }
         /// <summary>
@@ -270,7 +270,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                             case ImportFieldMappingTag.Pages:
                                 // Magazine and newspaper articles use ArticlePages, and all other
                                 // types use PageRange.
-                                if (_activeField.ReferenceTypeId == ImportReferenceType.MagazineArticle || _activeField.ReferenceTypeId == ImportReferenceType.NewspaperArticle)
+                                if (_activeField.ReferenceTypeId == ImportReferenceType.JournalArticle || _activeField.ReferenceTypeId == ImportReferenceType.NewspaperArticle)
                                 {
                                     selectedItem = _availableImportFieldTypes.Where(fieldType => fieldType.ImportFieldType == ImportFieldType.ArticlePages).FirstOrDefault();
                                 }

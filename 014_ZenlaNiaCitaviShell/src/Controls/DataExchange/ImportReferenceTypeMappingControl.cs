@@ -80,7 +80,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
             }
             else
             {
-                _referenceTypeMapping.DefaultReferenceType = ImportReferenceType.Undefined;
+                _referenceTypeMapping.DefaultReferenceType = ImportReferenceType.None;
             }
         }
 

@@ -60,10 +60,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
           var bibliographyGrouping = GroupingsParent as BibliographyGrouping;
           switch (bibliographyGrouping.GroupingMode)
           {
-            case BibliographyGroupingMode.Normal:
+            case BibliographyGroupingMode.All:
               switch (bibliographyGrouping.CaptionType)
               {
-                case BibliographyGroupingCaptionType.CustomCaption:
+                case BibliographyGroupingCaptionType.Manual:
                   caption = string.IsNullOrEmpty(bibliographyGrouping.Caption) ? ControlTexts.BibliographyGrouping_NoCaption : bibliographyGrouping.Caption;
                   break;
                 default:
@@ -159,7 +159,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
         var bibliographyGrouping = GroupingsParent as BibliographyGrouping;
         switch (bibliographyGrouping.GroupingMode)
         {
-          case BibliographyGroupingMode.Normal:
+          case BibliographyGroupingMode.All:
             string value;
             switch (bibliographyGrouping.GroupingType)
             {
@@ -539,7 +539,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
       DrawFormattedString(e.Graphics, Caption, boldRect, foregroundBrush, fontStyle);
 
       // The description row appears for the ungrouped editor and for Normal-mode groupings only.
-      if (IsUngroupedReferencesEditor || bibliographyGrouping.GroupingMode == BibliographyGroupingMode.Normal)
+      if (IsUngroupedReferencesEditor || bibliographyGrouping.GroupingMode == BibliographyGroupingMode.All)
       {
         fontStyle = FontStyle.Regular;
         if (suppress) fontStyle |= FontStyle.Strikeout;
@@ -581,10 +581,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
         {
           switch (bibliographyGrouping.EmptyReferencesSettings.CaptionType)
           {
-            case BibliographyGroupingCaptionType.AutoCaption:
+            case BibliographyGroupingCaptionType.Auto:
               s = @"""" + EmptyReferencesSettings.GetAutoText(bibliographyGrouping.GroupingType) + @"""";
               break;
-            case BibliographyGroupingCaptionType.CustomCaption:
+            case BibliographyGroupingCaptionType.Manual:
               // A custom caption is quoted and truncated to 25 characters. An empty one shows the
               // no-caption text unquoted.
               s = string.IsNullOrEmpty(bibliographyGrouping.EmptyReferencesSettings.Caption) ? ControlTexts.BibliographyGrouping_NoCaption : @"""" + bibliographyGrouping.EmptyReferencesSettings.Caption.Truncate(25, true) + @"""";

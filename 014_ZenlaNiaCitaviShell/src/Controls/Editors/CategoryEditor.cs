@@ -787,7 +787,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 				_isPerformingExternalCall = true;
 				TopLevelControl.Cursor = Cursors.WaitCursor;
 				string path;
-				const CompositionFileFormat fileFormat = CompositionFileFormat.OpenDocument;
+				const CompositionFileFormat fileFormat = CompositionFileFormat.Odt;
 				using (var dialog = new SaveFileDialog())
 				{
 					dialog.Filter = FileDialogFilters.Writer;
@@ -1653,16 +1653,16 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 		{
 			switch (e.ChangeType)
 			{
-				case ProjectCategoriesChangeType.Repositioned:
+				case ProjectCategoriesChangeType.CategoryRepositioned:
 					OnProjectCategoryRepositioned(e);
 					break;
-				case ProjectCategoriesChangeType.Existing:
+				case ProjectCategoriesChangeType.AllCategoriesCollectionChanged:
 					// For Existing changes only Change records are handled, which means text
 					// refresh. Structural changes come through Modified or Repositioned.
 					if (e.CollectionChangedEventArgs.ChangeType != CollectionChangeType.Change) return;
 					OnProjectAllCategoriesChanged(e);
 					break;
-				case ProjectCategoriesChangeType.Modified:
+				case ProjectCategoriesChangeType.CollectionInHierarchyChanged:
 					OnProjectAllCategoriesChanged(e);
 					break;
 			}

@@ -726,14 +726,14 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
         {
             switch (e.ChangeType)
             {
-                case ProjectCategoriesChangeType.Events:
+                case ProjectCategoriesChangeType.AllCategoriesCollectionChanged:
                     // Of the event changes, only Changed (for example a rename) changes the text.
                     // Other event change types are ignored.
                     if (e.CollectionChangedEventArgs.ChangeType != CollectionChangeType.Changed) return;
                     else RefreshText();
                     break;
-                case ProjectCategoriesChangeType.References:
-                case ProjectCategoriesChangeType.Groups:
+                case ProjectCategoriesChangeType.CollectionInHierarchyChanged:
+                case ProjectCategoriesChangeType.CategoryRepositioned:
                     RefreshText();
                     break;
             }

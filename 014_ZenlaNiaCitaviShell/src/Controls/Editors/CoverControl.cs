@@ -163,7 +163,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                     Localize();
                     switch (_reference.CoverPath.LinkedResourceStatus)
                     {
-                        case LinkedResourceStatus.AttachingInProgress:
+                        case LinkedResourceStatus.Attaching:
                             BackgroundTask attachingTask = _reference.CoverPath.GetAttachingTask();
                             if (attachingTask.Status == BackgroundTaskStatus.Waiting)
                                 coverLabel.Text = Strings.LinkedResource_Waiting;
@@ -179,14 +179,14 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                             };
                             return;
 
-                        case LinkedResourceStatus.BlockedByServerTransaction:
+                        case LinkedResourceStatus.WaitingForServerTransaction:
                             coverLabel.Text = Strings.LinkedResource_Cover_WaitingForServerTransaction;
                             return;
 
-                        case LinkedResourceStatus.NotCachedYet:
+                        case LinkedResourceStatus.Attached:
                             // If caching has already finished there is nothing more to wait for,
                             // and this returns with the viewer still hidden.
-                            if (_reference.CoverPath.CachingStatus == CachingStatus.CachingCompleted) return;
+                            if (_reference.CoverPath.CachingStatus == CachingStatus.Available) return;
                             // Only a non-file URI, i.e. a cover not yet in the local cache, starts
                             // a download; a file URI falls through and is displayed normally.
                             if (coverUri?.IsFile == false)
@@ -208,7 +208,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                         default:
                             // ErroneousUpload is tested as a flag, so it is matched even when
                             // combined with other status bits.
-                            if (_reference.CoverPath.LinkedResourceStatus.HasFlag(LinkedResourceStatus.ErroneousUpload))
+                            if (_reference.CoverPath.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Error))
                             {
                                 if (_reference.CoverPath.Exception is MaxAttachmentSizeExceededException)
                                 {
@@ -405,7 +405,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                     default:
                         // Other image formats are attached as the file itself, moved or copied
                         // according to the final drop effect, with a hash-based name.
-                        _reference.CoverPath = new LinkedResource(fileInfo.FullName, drgevent.Effect == DragDropEffects.Move ? AttachmentAction.Move : AttachmentAction.Copy, AttachmentNaming.ComputeHash);
+                        _reference.CoverPath = new LinkedResource(fileInfo.FullName, drgevent.Effect == DragDropEffects.Move ? AttachmentAction.Move : AttachmentAction.Copy, AttachmentNaming.Auto);
                         break;
                 }
             }

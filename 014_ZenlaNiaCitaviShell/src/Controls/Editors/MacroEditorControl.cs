@@ -97,8 +97,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 				_compilerParameters.ReferencedAssemblies.Add(Path.Combine(pathToZenlaNiaDesktopExecutable, "Microsoft.WindowsAPICodePack.Shell.dll"));
 
 				// The folder must exist before it is used as the resolver's cache path.
-				Program.Engine.DesktopEngineConfiguration.EnsureFolderExists(CitaviFolder.ProjectSpecific, null);
-				_dotNetProjectResolver.CachePath = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProjectSpecific, null);
+				Program.Engine.DesktopEngineConfiguration.EnsureFolderExists(CitaviFolder.MacroCache, null);
+				_dotNetProjectResolver.CachePath = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.MacroCache, null);
 
 				// References are loaded into the resolver before it is attached as LanguageData
 				// below.

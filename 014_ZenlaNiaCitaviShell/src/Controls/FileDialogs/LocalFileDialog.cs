@@ -126,8 +126,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 		{
 			// OnFolderNameChanged dereferences these folders, so they must be set before the first
 			// folder change.
-			this._citaviFilesFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.CitaviFiles));
-			this._citaviCoversFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.CitaviCovers));
+			this._citaviFilesFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.Attachments));
+			this._citaviCoversFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.Covers));
 			this._recycleBinFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.RecycleBin));
 			this.Localize();
 

@@ -277,7 +277,7 @@ public partial class CitaviHelpBox : Panel, IExtenderProvider, ICitaviHelpProvid
 
       HelpContext activeHelpContext = helpProvider.GetHelpContextForControl(newActiveControl);
 
-      if (activeHelpContext == HelpContext.NotDefined)
+      if (activeHelpContext == HelpContext.None)
         return false;
 
       // The provider's reference type is copied into the field directly, bypassing the property
@@ -311,7 +311,7 @@ public partial class CitaviHelpBox : Panel, IExtenderProvider, ICitaviHelpProvid
     base.Dispose(disposing);
   }
 
-  [DefaultValue(HelpContext.NotDefined)]
+  [DefaultValue(HelpContext.None)]
   public HelpContext GetCitaviHelpProvider_HelpContext(Control control)
   {
     return GetHelpContextForControl(control);
@@ -323,12 +323,12 @@ public partial class CitaviHelpBox : Panel, IExtenderProvider, ICitaviHelpProvid
     // context.
     if (_controlHelpContexts.Exists(control))
     {
-      if (helpContext == HelpContext.NotDefined)
+      if (helpContext == HelpContext.None)
         _controlHelpContexts.Remove(control);
       else
         _controlHelpContexts[control].HelpContext = helpContext;
     }
-    else if (helpContext != HelpContext.NotDefined)
+    else if (helpContext != HelpContext.None)
       _controlHelpContexts.Add(control, helpContext);
   }
 
@@ -357,7 +357,7 @@ public partial class CitaviHelpBox : Panel, IExtenderProvider, ICitaviHelpProvid
 
   public HelpContext GetHelpContextForControl(Control control)
   {
-    var helpContext = HelpContext.NotDefined;
+    var helpContext = HelpContext.None;
 
     if (control != null && _controlHelpContexts.Exists(control))
       helpContext = _controlHelpContexts[control].HelpContext;
@@ -532,7 +532,7 @@ public partial class CitaviHelpBox : Panel, IExtenderProvider, ICitaviHelpProvid
   {
     if (_activeControl == null)
     {
-      if (_activeHelpContext != HelpContext.None && _activeHelpContext != HelpContext.NotDefined)
+      if (_activeHelpContext != HelpContext.None && _activeHelpContext != HelpContext.None)
         await LoadHelpTextAsync();
     }
     else
@@ -648,9 +648,9 @@ public partial class CitaviHelpBox : Panel, IExtenderProvider, ICitaviHelpProvid
         try
         {
           if (Enabled && _activeHelpContext != HelpContext.None &&
-              _activeHelpContext != HelpContext.NotDefined)
+              _activeHelpContext != HelpContext.None)
           {
-            Program.Engine.DesktopEngineConfiguration.EnsureFolderExists(CitaviFolder.HelpOverride , null);
+            Program.Engine.DesktopEngineConfiguration.EnsureFolderExists(CitaviFolder.CustomHelp , null);
             
             HelpPath helpPath;
             // Without a reference type the override file is keyed by context and UI language only.

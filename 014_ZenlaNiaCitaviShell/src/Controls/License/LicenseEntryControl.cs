@@ -127,7 +127,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.License
                     case Licensing.AccountLicense accountLicense:
                         switch (accountLicense.AccountLicenseType)
                         {
-                            case Licensing.AccountLicenseType.Commercial:
+                            case Licensing.AccountLicenseType.Business:
                                 AddNameValueControl(Strings.nameLabel, accountLicense.UserName);
                                 AddExpiry();
                                 AddNameValueControl(Strings.LicenseDialog_LicenseIdText, accountLicense.CitaviKey);
@@ -145,7 +145,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.License
                                     MakeGray();
                                 }
                                 break;
-                            case Licensing.AccountLicenseType.StudentOrAcademicPerson:
+                            case Licensing.AccountLicenseType.Academic:
                             case Licensing.AccountLicenseType.Campus:
                             case Licensing.AccountLicenseType.Nonshared:
                                 AddNameValueControl(Strings.nameLabel, accountLicense.UserName);

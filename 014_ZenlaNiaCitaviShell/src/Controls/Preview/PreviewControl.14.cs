@@ -295,9 +295,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             else
                 _imageViewer.AfterZoomChange -= imageViewer_AfterZoomChange;
         }
-        void ShowImage(PreviewBehaviour previewBehaviour = PreviewBehaviour.Default)
+        void ShowImage(PreviewBehaviour previewBehaviour = PreviewBehaviour.Auto)
         {
-            if (previewBehaviour == PreviewBehaviour.EntryPage)
+            if (previewBehaviour == PreviewBehaviour.ShowEntryPage)
             {
                 // The link texts are localized only once per control, on the first entry page
                 // shown.
@@ -351,7 +351,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             }
             // The entry page waits for the user to click "show" or "skip"; every other behaviour
             // loads the image straight away.
-            if (previewBehaviour != PreviewBehaviour.EntryPage)
+            if (previewBehaviour != PreviewBehaviour.ShowEntryPage)
                 ShowImage2();
         }
         void ShowImage2()

@@ -308,11 +308,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
     void fileEntryPageSkipEntryPageLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
       if (_activeLocation != null)
-        _activeLocation.PreviewBehaviour = PreviewBehaviour.Preview;
+        _activeLocation.PreviewBehaviour = PreviewBehaviour.SkipEntryPage;
 
       if (_addressOwner.Address.Resolve() is Uri uri && uri.IsFile)
       {
-        ShowFile(PreviewBehaviour.Preview);
+        ShowFile(PreviewBehaviour.SkipEntryPage);
       }
       else
         Browse(false);
@@ -321,7 +321,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
     void showFileLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
       if (_addressOwner.Address.Resolve() is Uri uri && uri.IsFile)
-        ShowFile(PreviewBehaviour.Preview);
+        ShowFile(PreviewBehaviour.SkipEntryPage);
       else
         Browse(false);
     }
@@ -456,9 +456,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
     /// Any behaviour other than Preview shows the entry page with the file icon and links first.
     /// Preview skips straight to the embedded preview.
     /// </summary>
-    void ShowWindowsPreview(PreviewBehaviour previewBehaviour = PreviewBehaviour.Intern)
+    void ShowWindowsPreview(PreviewBehaviour previewBehaviour = PreviewBehaviour.Auto)
     {
-      if (previewBehaviour != PreviewBehaviour.Preview)
+      if (previewBehaviour != PreviewBehaviour.SkipEntryPage)
       {
         if (!_windowsPreviewLocalized)
         {
@@ -509,7 +509,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
         ActivePreviewType = PreviewType.WindowsPreviewEntryPage;
       }
-      if (previewBehaviour == PreviewBehaviour.Preview)
+      if (previewBehaviour == PreviewBehaviour.SkipEntryPage)
         ShowWindowsPreview2();
     }
 
@@ -576,7 +576,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
     void windowsPreviewSkipEntryPageLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
       if (_activeLocation != null)
-        _activeLocation.PreviewBehaviour = PreviewBehaviour.Preview;
+        _activeLocation.PreviewBehaviour = PreviewBehaviour.SkipEntryPage;
 
       ShowWindowsPreview2();
     }

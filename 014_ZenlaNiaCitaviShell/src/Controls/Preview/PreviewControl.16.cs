@@ -286,7 +286,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
             // A cached copy is shown as a file instead of being fetched, unless the caller forces
             // a live load with ignoreCache.
-            if (!ignoreCache && _addressOwner?.Address?.CachingStatus == CachingStatus.Cached)
+            if (!ignoreCache && _addressOwner?.Address?.CachingStatus == CachingStatus.Available)
             {
                 ActiveUri = _addressOwner.Address.Resolve();
                 ShowFile(PreviewBehaviour.Cached);

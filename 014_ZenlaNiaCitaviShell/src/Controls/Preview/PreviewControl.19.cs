@@ -68,8 +68,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
                     switch(this._activeKnowledgeItem.Address.LinkedResourceStatus)
                     {
-                        case LinkedResourceStatus.Uploading:         this.ShowCloudAttachmentUpload(this._activeKnowledgeItem.Address);   return;
-                        case LinkedResourceStatus.Processing:        this.ShowCloudAttachmentProcessed();                                 return;
+                        case LinkedResourceStatus.Attaching:         this.ShowCloudAttachmentUpload(this._activeKnowledgeItem.Address);   return;
+                        case LinkedResourceStatus.WaitingForServerTransaction:        this.ShowCloudAttachmentProcessed();                                 return;
                         case LinkedResourceStatus.Attached:
                             // The caching status is refreshed first so the checks below see
                             // whether the file is now on disk, not a stale value.
@@ -84,13 +84,13 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                                 this.ShowCloudAttachmentDownload(this._activeKnowledgeItem.Address);
                                 return;
                             }
-                            else if (this._activeKnowledgeItem.Address.CachingStatus == CachingStatus.Downloading)
+                            else if (this._activeKnowledgeItem.Address.CachingStatus == CachingStatus.Running)
                                 return;
                             break;
                         default:
                             // LinkedResourceStatus is tested as flags here, so ProcessingFailed is
                             // caught even when it is combined with other bits.
-                            if (this._activeKnowledgeItem.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.ProcessingFailed))
+                            if (this._activeKnowledgeItem.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Error))
                             {
                                 this.ShowCloudAttachmentError();
                                 return;
@@ -128,7 +128,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 // quotation repeater show an entry page first.
                 if (this._activeUri.IsFile)
                 {
-                    this.ShowFile(PreviewBehaviour.Default);
+                    this.ShowFile(PreviewBehaviour.Auto);
                 }
                 else
                 {
@@ -186,12 +186,12 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             }
         }
 
-        public void ShowLocationPreview(Location location, PreviewBehaviour previewBehaviour = PreviewBehaviour.Default, bool focusIfFullScreen = true)
+        public void ShowLocationPreview(Location location, PreviewBehaviour previewBehaviour = PreviewBehaviour.Auto, bool focusIfFullScreen = true)
         {
             this.ShowLocationPreview(location, location.Reference, previewBehaviour, focusIfFullScreen);
         }
 
-        public void ShowLocationPreview(Location location, Reference reference, PreviewBehaviour previewBehaviour = PreviewBehaviour.Default, bool focusIfFullScreen = true)
+        public void ShowLocationPreview(Location location, Reference reference, PreviewBehaviour previewBehaviour = PreviewBehaviour.Auto, bool focusIfFullScreen = true)
         {
             // Validation throws before any state changes, so a bad call leaves the current preview
             // intact.
@@ -359,7 +359,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             // connection.
             if (AblyConnectivity.CurrentConnectivityState != CloudConnectivityState.Connected &&
                 location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Attached) &&
-                location.Address.CachingStatus != CachingStatus.Cached)
+                location.Address.CachingStatus != CachingStatus.Available)
             {
                 this.ShowCloudAttachmentOffline();
                 return true;
@@ -370,16 +370,16 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 case LinkedResourceStatus.Attached:
                     return HandleCloudAttachmentAttached(location);
 
-                case LinkedResourceStatus.Uploading:
+                case LinkedResourceStatus.Attaching:
                     this.ShowCloudAttachmentUpload(location.Address);
                     return true;
 
-                case LinkedResourceStatus.Processing:
+                case LinkedResourceStatus.WaitingForServerTransaction:
                     this.ShowCloudAttachmentProcessed();
                     return true;
 
                 default:
-                    if (location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.ProcessingFailed))
+                    if (location.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Error))
                     {
                         this.ShowCloudAttachmentError();
                         return true;
@@ -407,7 +407,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 this.ShowCloudAttachmentDownload(location.Address);
                 return true;
             }
-            else if (location.Address.CachingStatus == CachingStatus.Downloading)
+            else if (location.Address.CachingStatus == CachingStatus.Running)
             {
                 this.ShowCloudAttachmentDownload(location.Address);
                 return true;
@@ -460,7 +460,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         /// </summary>
         private PreviewBehaviour DeterminePreviewBehaviour(PreviewBehaviour previewBehaviour)
         {
-            if (previewBehaviour == PreviewBehaviour.Default)
+            if (previewBehaviour == PreviewBehaviour.Auto)
             {
                 previewBehaviour = this._activeLocation.PreviewBehaviour;
             }
@@ -468,12 +468,12 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             // When the right pane of the main form is collapsed, the preview is forced to
             // AlwaysPreview so the file is shown directly instead of an entry page. The
             // full-screen form is excluded from this.
-            if (previewBehaviour != PreviewBehaviour.AlwaysPreview && this.Style == PreviewControlStyle.MainFormPreview)
+            if (previewBehaviour != PreviewBehaviour.SkipEntryPage && this.Style == PreviewControlStyle.MainFormPreview)
             {
                 var mainForm = this.TopLevelControl as MainForm;
                 if (mainForm != null && mainForm.IsRightPaneCollapsed && !mainForm.IsPreviewFullScreenForm)
                 {
-                    previewBehaviour = PreviewBehaviour.AlwaysPreview;
+                    previewBehaviour = PreviewBehaviour.SkipEntryPage;
                 }
             }
 
@@ -493,7 +493,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 {
                     this.ShowFile(previewBehaviour);
                 }
-                else if (previewBehaviour == PreviewBehaviour.AlwaysBrowser)
+                else if (previewBehaviour == PreviewBehaviour.SkipEntryPage)
                 {
                     this.Browse(queueForDownload: false);
                 }
@@ -520,7 +520,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
             // ProcessingFailed is compared for equality here, not tested as a flag, so combined
             // statuses fall through to the checks below.
-            if (address.LinkedResourceStatus == LinkedResourceStatus.ProcessingFailed)
+            if (address.LinkedResourceStatus == LinkedResourceStatus.Error)
             {
                 CitaviMessageBox.Show(
                     owner,

@@ -424,8 +424,8 @@ public partial class PreviewControl : CitaviUserControl, IObserveChildControls
 				else
 				{
 					// Create cache file by downloading from remote using shared HttpClient
-					Program.Engine.DesktopEngineConfiguration.EnsureFolderExists(CitaviFolder.PreviewFileCacheFolder);
-					var cacheFolder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.PreviewFileCacheFolder);
+					Program.Engine.DesktopEngineConfiguration.EnsureFolderExists(CitaviFolder.PreviewCache);
+					var cacheFolder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.PreviewCache);
 					var cacheFileName = $"{Guid.NewGuid():N}.txt";
 					var cacheFilePath = Path.Combine(cacheFolder, cacheFileName);
 

@@ -53,7 +53,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 annotation.Location?.Address?.RefreshCachingStatus();
 
                 if (annotation.Location?.Address?.LinkedResourceType == LinkedResourceType.AttachmentRemote && 
-                    annotation.Location?.Address?.CachingStatus != CachingStatus.Cached)
+                    annotation.Location?.Address?.CachingStatus != CachingStatus.Available)
                 {
                     // The caching is started without awaiting it here; the task fetched next is
                     // what gets awaited under the progress dialog.
@@ -95,7 +95,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 annotation.Location?.Address?.RefreshCachingStatus();
 
                 if (annotation.Location?.Address?.LinkedResourceType == LinkedResourceType.AttachmentRemote && 
-                    annotation.Location?.Address?.CachingStatus != CachingStatus.Cached)
+                    annotation.Location?.Address?.CachingStatus != CachingStatus.Available)
                 {
                     annotation.Location?.Address?.CacheAsync();
                     var task = annotation.Location?.Address?.GetCachingTask();

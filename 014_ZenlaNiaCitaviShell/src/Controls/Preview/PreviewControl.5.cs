@@ -90,12 +90,12 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
 						// Files below the project's trash folder can still be moved back but not
 						// copied. Move keeps the value it already had.
-						if (fi.Directory.IsBelowFolder(Project.Addresses.GetFolderPath(CitaviFolder.Trash)))
+						if (fi.Directory.IsBelowFolder(Project.Addresses.GetFolderPath(CitaviFolder.RecycleBin)))
 						{
 							copyToProject = false;
 							moveToProject = moveToProject;
 						}
-						else if (fi.Directory.IsBelowFolder(Project.Addresses.GetFolderPath(CitaviFolder.Data)))
+						else if (fi.Directory.IsBelowFolder(Project.Addresses.GetFolderPath(CitaviFolder.Attachments)))
 						{
 							copyToProject = false;
 							moveToProject = false;
@@ -315,7 +315,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 			// location carries over.
 			if (visible)
 			{
-				(toolbarsManager.Tools["SkipPreviewEntryPage"] as StateButtonTool).Checked = _activeLocation.GetPreviewBehaviourResolved() == PreviewBehaviour.SkipPreviewEntryPage;
+				(toolbarsManager.Tools["SkipPreviewEntryPage"] as StateButtonTool).Checked = _activeLocation.GetPreviewBehaviourResolved() == PreviewBehaviour.SkipEntryPage;
 			}
 			else
 			{

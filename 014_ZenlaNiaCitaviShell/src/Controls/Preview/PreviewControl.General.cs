@@ -247,8 +247,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 		{
 			// This toggles between only two modes. Any other stored value becomes ShortTitle.
 			Program.Settings.MainForm.KnowledgeOrganizerPreviewComposition.ReferenceHandling =
-				Program.Settings.MainForm.KnowledgeOrganizerPreviewComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.ShortTitle
-					? KnowledgeItemCompositionReferenceHandling.FullReference : KnowledgeItemCompositionReferenceHandling.ShortTitle;
+				Program.Settings.MainForm.KnowledgeOrganizerPreviewComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.InsertShortTitle
+					? KnowledgeItemCompositionReferenceHandling.FullFormat : KnowledgeItemCompositionReferenceHandling.InsertShortTitle;
 		}
 
 		public void NewCommentOnQuotation()

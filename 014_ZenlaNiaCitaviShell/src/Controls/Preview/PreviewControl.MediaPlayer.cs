@@ -27,7 +27,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 		/// A null _supportsMediaPlayer means it has not been tried yet, so the entry page is still
 		/// offered. It is refused only after a failed player creation has set it to false.
 		/// </summary>
-		private void ShowMediaPlayer(PreviewBehaviour previewBehaviour = PreviewBehaviour.Preview)
+		private void ShowMediaPlayer(PreviewBehaviour previewBehaviour = PreviewBehaviour.SkipEntryPage)
 		{
 			// only show entry page or media player when charm is supported
 			if (!(_supportsMediaPlayer ?? true))
@@ -37,7 +37,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 			}
 
 			// show entry page
-			if (previewBehaviour != PreviewBehaviour.ExecuteCharm)
+			if (previewBehaviour != PreviewBehaviour.SkipEntryPage)
 			{
 				if (!_mediaPlayerLocalized)
 				{
@@ -93,7 +93,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 			}
 
 			// show media player
-			if (previewBehaviour == PreviewBehaviour.ExecuteCharm)
+			if (previewBehaviour == PreviewBehaviour.SkipEntryPage)
 				ShowMediaPlayer2();
 		}
 
@@ -165,7 +165,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 		{
 			// change preview mode to ExecuteCharm
 			if (_activeLocation != null)
-				_activeLocation.PreviewBehaviour = PreviewBehaviour.ExecuteCharm;
+				_activeLocation.PreviewBehaviour = PreviewBehaviour.SkipEntryPage;
 
 			ShowMediaPlayer2();
 		}

@@ -114,7 +114,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
                                     // MoveDelete hands the saved jpg over to the attachment
                                     // handling of the new quotation.
-                                    quotation.Address = new LinkedResource(address, AttachmentAction.MoveDelete);
+                                    quotation.Address = new LinkedResource(address, AttachmentAction.Move);
 
                                     projectShellForm.ProjectShell.ShowKnowledgeItemFormForExistingItem(projectShellForm, quotation, imageContentInfo.Annotation, contentInfo.Sources);
                                     break;

@@ -840,10 +840,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 								// replaced by an explicit one on this location.
 								var previewBehaviour = _activeLocation.GetPreviewBehaviourResolved();
 
-								if (previewBehaviour == PreviewBehaviour.ShowHelpText)
-									_activeLocation.PreviewBehaviour = PreviewBehaviour.ShowPreview;
+								if (previewBehaviour == PreviewBehaviour.ShowEntryPage)
+									_activeLocation.PreviewBehaviour = PreviewBehaviour.SkipEntryPage;
 								else
-									_activeLocation.PreviewBehaviour = PreviewBehaviour.ShowHelpText;
+									_activeLocation.PreviewBehaviour = PreviewBehaviour.ShowEntryPage;
 								break;
 							case "TextMarkerRed":
 								if (_pdfViewControl is null)

@@ -785,7 +785,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             if (_addressOwner== null) return;
             // A retry is performed only when the status includes the ErrorPermanently flag.
             // HasFlag also accepts a status that combines it with other flags.
-            if (!(_addressOwner.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.ErrorPermanently))) return;
+            if (!(_addressOwner.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Error))) return;
             _addressOwner.Address.PerformRetry();
         }
 

@@ -59,9 +59,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         {
             try
             {
-                if (Directory.Exists(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Temp)))
+                if (Directory.Exists(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.PreviewCache)))
                 {
-                    Directory.Delete(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Temp), true);
+                    Directory.Delete(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.PreviewCache), true);
                 }
             }
             catch (Exception exception)

@@ -525,7 +525,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 			}
 
 			// OpenFailed is tested as a flag, so it may be combined with other status bits.
-			if (ListItem.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.OpenFailed) && ListItem.Address.IsRetryPossible)
+			if (ListItem.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Error) && ListItem.Address.IsRetryPossible)
 			{
 				// Placed 5 pixels right of the editor, matching the gap reserved in the editor's
 				// width.

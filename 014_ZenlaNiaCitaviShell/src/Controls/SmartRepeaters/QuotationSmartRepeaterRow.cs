@@ -537,7 +537,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                     else if (_imageRectangle != Rectangle.Empty)
                     {
                         // Clear any observers that might try to refresh the task progress percentage. If part of the image should be displayed, we can remove the banner instead.
-                        if (ListItem.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.RetryRequired))
+                        if (ListItem.Address.LinkedResourceStatus.HasFlag(LinkedResourceStatus.Error))
                         {
                             if (_backgroundTask != null || _progressBarDrawer != null)
                             {
@@ -567,7 +567,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                                 var message = string.Empty;
                                 switch (ListItem.Address.LinkedResourceStatus)
                                 {
-                                    case LinkedResourceStatus.DownloadPending:
+                                    case LinkedResourceStatus.Attaching:
                                         {
                                             // On the first paint the progress bar is only attached
                                             // and a second paint is requested. Later paints draw
@@ -575,7 +575,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                                             // and the fallback message is drawn.
                                             if (_backgroundTask == null)
                                             {
-                                                if (!AttachAttachmentProgress(ListItem.Address.GetAttachingTask(), task => task.Status == BackgroundTaskStatus.Executing ? Strings.LinkedResourceAttachmentAttaching : Strings.LinkedResource_Waiting)) break;
+                                                if (!AttachAttachmentProgress(ListItem.Address.GetAttachingTask(), task => task.Status == BackgroundTaskStatus.Running ? Strings.LinkedResourceAttachmentAttaching : Strings.LinkedResource_Waiting)) break;
 
                                                 Invalidate();
                                             }
@@ -599,14 +599,14 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                                         ListItem.Address.RefreshCachingStatus();
                                         switch (ListItem.Address.CachingStatus)
                                         {
-                                            case CachingStatus.CachingRequested:
+                                            case CachingStatus.Waiting:
                                                 // CacheAsync is started without awaiting. The
                                                 // Invalidate then leads to a paint that finds
                                                 // Caching and attaches the progress bar.
                                                 ListItem.Address.CacheAsync(null);
                                                 Invalidate();
                                                 return;
-                                            case CachingStatus.Caching:
+                                            case CachingStatus.Running:
                                                 {
                                                     if (_backgroundTask == null)
                                                     {
@@ -640,7 +640,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 
                                     PaintWaitingForServerTransaction(e.Graphics);
                                 }
-                                else if (ListItem.Address.LinkedResourceStatus == LinkedResourceStatus.Available)
+                                else if (ListItem.Address.LinkedResourceStatus == LinkedResourceStatus.Attached)
                                 {
                                     // Keep aspect ratio and scale down image if necessary
                                     var scaleX = (double)_imageRectangle.Width / _image.Width;
@@ -955,7 +955,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                             // This can cause blockage. We should therefore only load the file once, when the user explicitly refreshes the file cache.
                             // Therefore, we check whether the file is actually available, and if it is, then there is no need to check again if
                             // we're updating the image.
-                            if ((action & SmartRepeaterRefresh.ReloadData) == SmartRepeaterRefresh.ReloadData && ListItem.Address.LinkedResourceStatus == LinkedResourceStatus.Available)
+                            if ((action & SmartRepeaterRefresh.ReloadData) == SmartRepeaterRefresh.ReloadData && ListItem.Address.LinkedResourceStatus == LinkedResourceStatus.Attached)
                             {
                                 switch (ListItem.Address.LinkedResourceType)
                                 {

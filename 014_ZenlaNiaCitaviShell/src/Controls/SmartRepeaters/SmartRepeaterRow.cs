@@ -23,6 +23,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 		/// </summary>
 		internal const int ScrollBarBorder	= 20;
 
+		/// <summary>The value in pixels for the screen's scaling, horizontally and vertically.</summary>
+		protected static int ScaleX(int value) => Control2.ScaleX(value);
+		protected static int ScaleY(int value) => Control2.ScaleY(value);
+
 		#endregion
 
 		#region Variables

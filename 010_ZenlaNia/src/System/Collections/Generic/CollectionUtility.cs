@@ -72,6 +72,15 @@ namespace System.Collections.Generic
 
 		public static IEnumerable<T> Except<T>(IEnumerable<T> items, IEnumerable<T> excluded) => Enumerable.Except(items, excluded);
 
+		/// <summary>
+		/// All items but <paramref name="item"/>.
+		/// </summary>
+		public static IEnumerable<T> Except<T>(this IEnumerable<T> items, T item)
+		{
+			var comparer = EqualityComparer<T>.Default;
+			return items.Where(candidate => !comparer.Equals(candidate, item));
+		}
+
 		public static TValue GetValueOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue)) => dictionary.TryGetValue(key, out var value) ? value : defaultValue;
 
 		#endregion
@@ -159,6 +168,27 @@ namespace System.Collections.Generic
 					if (result != 0) return result;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The first item of each key, in the items' order.
+		/// </summary>
+		public static IEnumerable<T> Distinct<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IEqualityComparer<TKey> comparer = null)
+		{
+			var seen = new HashSet<TKey>(comparer ?? EqualityComparer<TKey>.Default);
+			foreach (var item in source)
+			{
+				if (seen.Add(keySelector(item))) yield return item;
+			}
+		}
+
+		/// <summary>
+		/// Whether both sequences have the same keys in the same order.
+		/// </summary>
+		public static bool SequenceEqual<T, TKey>(this IEnumerable<T> first, IEnumerable<T> second, Func<T, TKey> keySelector, IEqualityComparer<TKey> comparer = null)
+		{
+			if (first == null || second == null) return ReferenceEquals(first, second);
+			return first.Select(keySelector).SequenceEqual(second.Select(keySelector), comparer ?? EqualityComparer<TKey>.Default);
 		}
 
 		#endregion

@@ -28,6 +28,11 @@ namespace ZenlaNia.Pdf.Analysis
 
 		public string Key { get; set; }
 
+		/// <summary>
+		/// The page (1-based) the identifier was found on; 0 when it does not come from a page (e.g. from the document's metadata).
+		/// </summary>
+		public int PageNumber { get; set; }
+
 		public override string ToString() => Type + ": " + Key;
 	}
 

@@ -17,4 +17,16 @@ namespace ZenlaNia.Citavi.Cloud.Chatting.HtmlChatTemplates
 	public abstract class HtmlSentFailTemplateBase : TextTemplateBase
 	{
 	}
+
+	public abstract class HtmlChatMessageLeftTemplateBase : TextTemplateBase
+	{
+	}
+
+	public abstract class HtmlChatMessageRightTemplateBase : TextTemplateBase
+	{
+	}
+
+	public abstract class HtmlChatImagePlaceholderTemplateBase : TextTemplateBase
+	{
+	}
 }

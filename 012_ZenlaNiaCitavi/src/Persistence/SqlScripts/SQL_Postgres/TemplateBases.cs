@@ -5,4 +5,8 @@ namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Postgres
 	public abstract class CreateProjectSchemaBase : TextTemplateBase
 	{
 	}
+
+	public abstract class CreateNvivoSchemaBase : TextTemplateBase
+	{
+	}
 }

@@ -5,4 +5,8 @@ namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQLite
 	public abstract class CreateSQLiteProjectBase : TextTemplateBase
 	{
 	}
+
+	public abstract class SetupSQLiteFullTextSearchBase : TextTemplateBase
+	{
+	}
 }

@@ -25,7 +25,7 @@ namespace ZenlaNia.Citavi.Search {
 
     #region Constructors
 
-    internal TextTerm(string field, string defaultField, string text, bool isQuoted) : this(field, defaultField, RelationalOperator.None, text, isQuoted) { }
+    internal TextTerm(string field, string defaultField, string text, bool isQuoted = false) : this(field, defaultField, RelationalOperator.None, text, isQuoted) { }
 
     /// <summary>
     /// Null text is stored as empty, but the length checks below read the original text parameter

@@ -94,12 +94,14 @@ namespace ZenlaNia.Pdf.Analysis
 
 			if (ExtractIdentifier)
 			{
-				var searchedPages = MaxSearchIteration > 0 ? result.Pages.Values.Take(MaxSearchIteration) : result.Pages.Values;
-				foreach (var text in searchedPages)
+				var searchedPages = MaxSearchIteration > 0 ? result.Pages.Take(MaxSearchIteration) : result.Pages;
+				foreach (var page in searchedPages)
 				{
 					token.ThrowIfCancellationRequested();
-					AddIdentifiers(result, text);
+					_currentPageNumber = page.Key;
+					AddIdentifiers(result, page.Value);
 				}
+				_currentPageNumber = 1;
 
 				if (IsWanted(DocumentIdentifierType.Title) && !string.IsNullOrEmpty(title))
 					Add(result, DocumentIdentifierType.Title, title);
@@ -207,7 +209,12 @@ namespace ZenlaNia.Pdf.Analysis
 				Add(result, type, match.Groups["ID"].Value);
 		}
 
-		static void Add(DocumentParserResult result, DocumentIdentifierType type, string key)
+		/// <summary>
+		/// The page whose text is being searched; identifiers found are recorded with it.
+		/// </summary>
+		int _currentPageNumber;
+
+		void Add(DocumentParserResult result, DocumentIdentifierType type, string key)
 		{
 			if (string.IsNullOrWhiteSpace(key))
 				return;
@@ -215,7 +222,7 @@ namespace ZenlaNia.Pdf.Analysis
 			if (result.Identifiers.Any(identifier => identifier.Type == type && string.Equals(identifier.Key, key, StringComparison.OrdinalIgnoreCase)))
 				return;
 
-			result.Identifiers.Add(new DocumentIdentifierResult { Type = type, Key = key });
+			result.Identifiers.Add(new DocumentIdentifierResult { Type = type, Key = key, PageNumber = _currentPageNumber });
 		}
 
 		#endregion

@@ -171,9 +171,9 @@ namespace ZenlaNia.Citavi.DataExchange
 
 			switch (importReferenceType)
 			{
-				case ImportReferenceType.MagazineArticle:
+				case ImportReferenceType.JournalArticle:
 					rt = ReferenceTypeId.JournalArticle;
-					parentRt = ReferenceTypeId.Journal;
+					parentRt = ReferenceTypeId.JournalArticle;
 					break;
 				case ImportReferenceType.NewspaperArticle:
 					rt = ReferenceTypeId.JournalArticle;
@@ -183,9 +183,9 @@ namespace ZenlaNia.Citavi.DataExchange
 					rt = ReferenceTypeId.JournalArticle;
 					parentRt = ReferenceTypeId.Report;
 					break;
-				case ImportReferenceType.Film:
+				case ImportReferenceType.Movie:
 					rt = ReferenceTypeId.JournalArticle;
-					parentRt = ReferenceTypeId.Film;
+					parentRt = ReferenceTypeId.Movie;
 					break;
 				case ImportReferenceType.Newsletter:
 					rt = ReferenceTypeId.Contribution;

@@ -37,13 +37,13 @@ namespace ZenlaNia.Citavi.DataExchange
 
             switch (fileImportDataExchangeProperty.Format)
             {
-                case ImportRecordFormat.ExcelSpreadSheet:
+                case ImportRecordFormat.Excel:
                     _dataTable = ExcelFetcher.Sheet2DataTable(fileImportDataExchangeProperty.FileName, (fileImportDataExchangeProperty.Args as object[])[0] as string, MAXROWS);
                     break;
-                case ImportRecordFormat.SQLiteDatabase:
+                case ImportRecordFormat.SQLite:
                     _dataTable = SQLiteFetcher.SQLiteTable2DataTable(fileImportDataExchangeProperty.FileName, (fileImportDataExchangeProperty.Args as object[])[0] as string);
                     break;
-                case ImportRecordFormat.TabularFile:
+                case ImportRecordFormat.TextTabular:
                     CreatePreviewTextTabularFile(fileImportDataExchangeProperty.FileName, transformer.RecordLayout.TagDelimiter, Convert.ToInt32(transformer.RecordLayout.Encoding));
                     break;
                 default:

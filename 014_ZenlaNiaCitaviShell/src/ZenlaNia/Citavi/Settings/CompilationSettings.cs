@@ -43,7 +43,7 @@ namespace ZenlaNia.Citavi.Settings
 				{
 					_knowledgeItemComposition = new KnowledgeItemComposition
 					{
-						ReferenceHandling = KnowledgeItemCompositionReferenceHandling.None
+						ReferenceHandling = KnowledgeItemCompositionReferenceHandling.OmitReference
 					};
 				}
 

@@ -57,7 +57,7 @@ namespace ZenlaNia.Citavi.Settings
 						value = ZenlaNia.Citavi.AttachmentAction.Copy.ToString();
 						break;
 					case "Link": // Legacy
-						value = ZenlaNia.Citavi.AttachmentAction.Link.ToString();
+						value = ZenlaNia.Citavi.AttachmentAction.None.ToString();
 						break;
 					case "MoveAndRename": // Legacy
 						value = ZenlaNia.Citavi.AttachmentAction.Move.ToString();
@@ -106,7 +106,7 @@ namespace ZenlaNia.Citavi.Settings
 						value = ZenlaNia.Citavi.AttachmentAction.Copy.ToString();
 						break;
 					case "Link": // Legacy
-						value = ZenlaNia.Citavi.AttachmentAction.Link.ToString();
+						value = ZenlaNia.Citavi.AttachmentAction.None.ToString();
 						break;
 					case "MoveAndRename": // Legacy
 						value = ZenlaNia.Citavi.AttachmentAction.Move.ToString();
@@ -164,7 +164,7 @@ namespace ZenlaNia.Citavi.Settings
 								attachmentAction = ZenlaNia.Citavi.AttachmentAction.Copy.ToString();
 								break;
 							case "Link": // Legacy
-								attachmentAction = ZenlaNia.Citavi.AttachmentAction.Link.ToString();
+								attachmentAction = ZenlaNia.Citavi.AttachmentAction.None.ToString();
 								break;
 							case "MoveAndRename": // Legacy
 								attachmentAction = ZenlaNia.Citavi.AttachmentAction.Move.ToString();
@@ -189,7 +189,7 @@ namespace ZenlaNia.Citavi.Settings
 								attachmentActionCloud = ZenlaNia.Citavi.AttachmentAction.Copy.ToString();
 								break;
 							case "Link": // Legacy
-								attachmentActionCloud = ZenlaNia.Citavi.AttachmentAction.Link.ToString();
+								attachmentActionCloud = ZenlaNia.Citavi.AttachmentAction.None.ToString();
 								break;
 							case "MoveAndRename": // Legacy
 								attachmentActionCloud = ZenlaNia.Citavi.AttachmentAction.Move.ToString();

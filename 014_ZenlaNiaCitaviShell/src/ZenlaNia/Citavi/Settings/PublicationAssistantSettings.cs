@@ -78,7 +78,7 @@ namespace ZenlaNia.Citavi.Settings
 					{
 						returnUp = new KnowledgeItemComposition();
 						returnUp.Rows[KnowledgeItemPropertyDescriptor.CoreStatement].Visible = false;
-						returnUp.ReferenceHandling = KnowledgeItemCompositionReferenceHandling.None;
+						returnUp.ReferenceHandling = KnowledgeItemCompositionReferenceHandling.OmitReference;
 						SetValue(returnUp);
 					}
 

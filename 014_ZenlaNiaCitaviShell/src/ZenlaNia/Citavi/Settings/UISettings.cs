@@ -291,9 +291,9 @@ namespace ZenlaNia.Citavi.Settings
 			{
 				// Both migration files live in the UI settings folder. The "c5" file is checked
 				// first, so it wins when both exist.
-				var filePathC5 = Path.Combine(this.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UISettings, null), "c5-UISettings.convert");
+				var filePathC5 = Path.Combine(this.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UserSettings, null), "c5-UISettings.convert");
 
-				var filePathC4 = Path.Combine(this.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UISettings, null), "UISettings.convert");
+				var filePathC4 = Path.Combine(this.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UserSettings, null), "UISettings.convert");
 
 				if (File.Exists(filePathC5))
 				{

@@ -727,7 +727,7 @@ namespace ZenlaNia.Citavi.Shell
 					// before their properties are changed.
 					foreach (var group in _workingKnowledgeItem.Groups.ToList().Where(g => !g.IsBound))
 					{
-						group.DisplayType = GroupDisplayType.Collapsed;
+						group.DisplayType = GroupDisplayType.KnowledgeOrganizer;
 					}
 				}
 

@@ -296,7 +296,7 @@ namespace ZenlaNia.Citavi.Shell
             showHelpTimer.Stop();
             if (IsDisposed || Disposing) return;
 
-            helpBox.ShowHelp(HelpContext.OptionsDialog);
+            helpBox.ShowHelp(HelpContext.Options);
         }
         /// <summary>
         /// The prompt only appears when the user checks the box, not while the form is loading

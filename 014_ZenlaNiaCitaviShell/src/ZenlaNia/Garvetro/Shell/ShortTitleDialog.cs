@@ -188,7 +188,7 @@ namespace ZenlaNia.Citavi.Shell
         /// Auto only when the automatic option is checked. Any other state, including neither
         /// checked, yields Manual.
         /// </summary>
-        public UpdateType ShortTitleUpdateType => (autoRadioButton.Checked ? UpdateType.Auto : UpdateType.Manual);
+        public UpdateType ShortTitleUpdateType => (autoRadioButton.Checked ? UpdateType.Automatic : UpdateType.Manual);
         #endregion
 
         #region Methods

@@ -170,7 +170,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// Only NotConnectable keeps the user on this page. Every other state moves on to
 				// the account page.
-				if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.NotConnectable)
+				if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Disconnected)
 				{
 					MessageBox.Show(Strings.NoInternetConnection, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
@@ -201,7 +201,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					// If the retry is not Connectable, the page stays as it is and no message is
 					// shown.
-					if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connectable)
+					if (AblyConnectivity.CurrentConnectivityState == CloudConnectivityState.Connected)
 					{
 						CurrentPage = WelcomeTabPages.Account;
 						ShowCurrentPage();
@@ -224,7 +224,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void sqliteProjectsFolderLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			var preferLocalAppData = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.ProgramData);
+			var preferLocalAppData = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
 			using (var dialog = new CommonOpenFileDialog())
 			{
 				dialog.IsFolderPicker = true;

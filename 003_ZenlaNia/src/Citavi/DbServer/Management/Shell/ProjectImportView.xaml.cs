@@ -482,7 +482,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                                      (desktopProjectConfiguration.SQLiteProjectInfo.NeedsConversionFromC4ToC5 ?? false) ||
                                      (desktopProjectConfiguration.SQLiteProjectInfo.NeedsConversionFromC5ToC6 ?? false))
                                  {
-                                     await desktopProjectConfiguration.SQLiteProjectInfo.ConvertToCurrentVersionAsync(citaviEngine, tempProjectPath);
+                                     await desktopProjectConfiguration.SQLiteProjectInfo.ConvertToCurrentVersionAsync(citaviEngine, tempProjectPath, null, CancellationToken.None);
                                  }
                                  else
                                  {
@@ -491,7 +491,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                                          // Converts in place without a target path, and the file
                                          // is then copied from parameters.ProjectPath, not from
                                          // the unprotected copy.
-                                         await desktopProjectConfiguration.SQLiteProjectInfo.ConvertToCurrentVersionAsync(citaviEngine);
+                                         await desktopProjectConfiguration.SQLiteProjectInfo.ConvertToCurrentVersionAsync(citaviEngine, null, null, CancellationToken.None);
                                      }
 
                                      File.Copy(parameters.ProjectPath, tempProjectPath,true);

@@ -57,13 +57,13 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 // Any button other than the text-references one counts as numbered references.
                 if (button == citationClassTextReferencesNavigationButton)
                 {
-                    citationClass = CitationClass.AuthorYear;
+                    citationClass = CitationClass.TextReferences;
                     titleLabel.Text = ZenlaNia.Resources.StyleEditor.CitationStyleSettingsDialog_titleLabelAuthorYearKey;
                     titleInformationLabel.Text = ZenlaNia.Resources.StyleEditor.CitationStyleSettingsDialog_titleInformationLabelAuthorYearKey;
                 }
                 else
                 {
-                    citationClass = CitationClass.ReferenceNumber;
+                    citationClass = CitationClass.NumberReferences;
                     titleLabel.Text = ZenlaNia.Resources.StyleEditor.CitationStyleSettingsDialog_titleLabelReferenceNumbers;
                     titleInformationLabel.Text = ZenlaNia.Resources.StyleEditor.CitationStyleSettingsDialog_titleInformationLabelReferenceNumbers;
                 }

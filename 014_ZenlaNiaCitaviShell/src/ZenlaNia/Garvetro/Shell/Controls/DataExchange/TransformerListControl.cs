@@ -313,7 +313,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                         mainToolbarsManager.Tools["TransformerAddTransformer"].SharedProps.Caption = Resources.Strings.TransformerList_AddTransformer_Online;
                         break;
                     }
-                case TransformerFavoriteType.QuestionnaireDefinition:
+                case TransformerFavoriteType.Text:
                     {
                         mainToolbarsManager.Tools["TransformerAddTransformer"].SharedProps.Caption = Resources.Strings.TransformerList_AddTransformer_Text;
                         break;
@@ -380,7 +380,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 
                         break;
                     }
-                case TransformerFavoriteType.QuestionnaireDefinition:
+                case TransformerFavoriteType.Text:
                     {
                         transformerTree.Override.NodeStyle = NodeStyle.OptionButton;
                         transformerTree.Override.CellClickAction = CellClickAction.SelectNodeOnly;
@@ -914,7 +914,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                     if (!transformer.IsValid)
                         return;
 
-                    if (transformer.Status == BackOfficeEntityStatus.Removed)
+                    if (transformer.Status == BackOfficeEntityStatus.Deleted)
                         return;
 
                     if (transformer.Status == BackOfficeEntityStatus.None)
