@@ -37,7 +37,10 @@ namespace ZenlaNia.Azure
 
         public string Email { get; set; }
 
-        public string DataCenter { get; set; }
+        /// <summary>
+        /// The data centre holding the user's projects; null when the API sends none.
+        /// </summary>
+        public DataCenter? DataCenter { get; set; }
 
         public string DataCenterShortName { get; set; }
 

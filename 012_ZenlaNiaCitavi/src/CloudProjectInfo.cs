@@ -461,7 +461,7 @@ namespace ZenlaNia.Citavi
             if (string.IsNullOrEmpty(DataCenterShortName))
             {
                 this.DataCenterShortName = "euw";
-                this.DataCenter = DataCenter.EuropeWest;
+                this.DataCenter = DataCenter.WestEurope;
             }
            
             $"DataCenter: {DataCenter}".TrackTrace();
@@ -578,15 +578,14 @@ namespace ZenlaNia.Citavi
                     DesktopProjectConfiguration.ProjectRoleType = ProjectRoleType.Owner;
                 }
 
-                // Only Blocked and the three editing roles change the database permission. Any
-                // other role keeps the permission already in the configuration.
+                // Readers get read access, the three editing roles write access.
                 switch (DesktopProjectConfiguration.ProjectRoleType)
                 {
-                    case ProjectRoleType.Blocked:
+                    case ProjectRoleType.Reader:
                         DesktopProjectConfiguration.Permissions.DbPermission = ProjectDbPermission.Read;
                         break;
-                    case ProjectRoleType.Collaborator:
-                    case ProjectRoleType.Administrator:
+                    case ProjectRoleType.Author:
+                    case ProjectRoleType.Manager:
                     case ProjectRoleType.Owner:
                         {
                             DesktopProjectConfiguration.Permissions.DbPermission = ProjectDbPermission.Write;

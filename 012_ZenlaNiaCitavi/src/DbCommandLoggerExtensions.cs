@@ -34,10 +34,11 @@ public static class DbCommandLoggerExtensions
             {
                 if (dbCommand.Parameters.Count == 0)
                 {
+                    // BatchLogger keeps one description; stack trace and command text go into it
+                    // line by line.
                     logger?.Error(
                         $"{DateTime.Now} - Execution failed: {ex.Message}",
-                        ex.StackTrace,
-                        dbCommand.CommandText
+                        string.Join(Environment.NewLine, ex.StackTrace, dbCommand.CommandText)
                     );
                 }
                 else
@@ -53,9 +54,8 @@ public static class DbCommandLoggerExtensions
                     }
                     logger?.Error(
                         $"{DateTime.Now} - Execution failed: {ex.Message}",
-                        ex.StackTrace,
-                        dbCommand.CommandText,
-                        $"Parameters: {parameterSB.ToString(2, parameterSB.Length - 2)}"
+                        string.Join(Environment.NewLine, ex.StackTrace, dbCommand.CommandText,
+                            $"Parameters: {parameterSB.ToString(2, parameterSB.Length - 2)}")
                     );
                 }
             }

@@ -496,7 +496,7 @@ namespace ZenlaNia.Citavi
             {
                 ZenlaNia.ApplicationInsights.Telemetry.TrackTrace($"Invite {projectInvitation.ContactKey} to project: {projectInvitation.Result}");
 
-                if(projectInvitation.Result == InviteUserToProjectResult.Success)
+                if(projectInvitation.Result == InviteUserToProjectResult.Ok)
                 {
                     await AddMemberAsync(projectInvitation.ContactKey);
                 }
@@ -767,7 +767,7 @@ namespace ZenlaNia.Citavi
                     Schema = Project != null ? Project.Name : KnownProject.Name
                 };
 
-                var connectionString = connectionStringBuilder.ToString(passwordHandling: PasswordHandling.DecryptPassword);
+                var connectionString = connectionStringBuilder.ToString(false, PasswordHandling.DecryptPassword);
 
                 var projectName = Project != null ? Project.Name : KnownProject.Name;
 
@@ -1043,7 +1043,7 @@ namespace ZenlaNia.Citavi
             {
                 ZenlaNia.ApplicationInsights.Telemetry.TrackTrace($"Remove {projectInvitation.Key} from project: {projectInvitation.Value}");
 
-                if(projectInvitation.Value == RemoveUserFromProjectResult.Success)
+                if(projectInvitation.Value == RemoveUserFromProjectResult.Ok)
                 {
                     RemoveMember(projectInvitation.Key);
                 }

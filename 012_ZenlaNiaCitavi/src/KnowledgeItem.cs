@@ -1305,7 +1305,7 @@ namespace ZenlaNia.Citavi
                                             // scaling.
                                             PrinterSettings MyPrinterSettings = new PrinterSettings();
 
-                                            foreach (PaperSize paperSize in MyPrinterSettings.PaperSizes)
+                                            foreach (System.Drawing.Printing.PaperSize paperSize in MyPrinterSettings.PaperSizes)
                                             {
                                                 if (paperSize.Kind == PaperKind.A4)
                                                 {

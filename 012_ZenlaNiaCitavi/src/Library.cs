@@ -753,6 +753,12 @@ namespace ZenlaNia.Citavi
             }
         }
 
+
+        /// <summary>
+        /// Writes the given pairs in one call (see the IEnumerable overload).
+        /// </summary>
+        internal void UpdateMultiUserChanges(params PropertyValuePair<Library>[] propertyValues) => UpdateMultiUserChanges((IEnumerable<PropertyValuePair<Library>>)propertyValues);
+
         internal void UpdateMultiUserChanges(IEnumerable<PropertyValuePair<Library>> propertyValues)
         {
             foreach (PropertyValuePair<Library> propertyValuePair in propertyValues)

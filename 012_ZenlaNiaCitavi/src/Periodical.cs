@@ -730,6 +730,12 @@ namespace ZenlaNia.Citavi
 			propertyDescriptor.SetValue(this, value);
 		}
 
+
+		/// <summary>
+		/// Writes the given pairs in one call (see the IEnumerable overload).
+		/// </summary>
+		internal void UpdateMultiUserChanges(params Persistence.PropertyValuePair<Periodical>[] propertyValues) => UpdateMultiUserChanges((IEnumerable<Persistence.PropertyValuePair<Periodical>>)propertyValues);
+
 		internal void UpdateMultiUserChanges(IEnumerable<Persistence.PropertyValuePair<Periodical>> propertyValues)
 		{
 			foreach (var p in propertyValues)

@@ -1413,6 +1413,12 @@ namespace ZenlaNia.Citavi
                 .SetValue(this, value);
         }
 
+
+        /// <summary>
+        /// Writes the given pairs in one call (see the IEnumerable overload).
+        /// </summary>
+        internal void UpdateMultiUserChanges(params PropertyValuePair<Person>[] propertyValues) => UpdateMultiUserChanges((IEnumerable<PropertyValuePair<Person>>)propertyValues);
+
         internal void UpdateMultiUserChanges(IEnumerable<PropertyValuePair<Person>> propertyValues)
         {
             foreach (var change in propertyValues)

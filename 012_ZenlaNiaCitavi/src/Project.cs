@@ -1337,11 +1337,11 @@ namespace ZenlaNia.Citavi
 			switch(ProjectType)
 			{
 				case ProjectType.DesktopSqlServer:
-					if (project.DesktopProjectConfiguration.ProjectRoleType != Azure.ProjectRoleType.FullAccess)
+					if (project.DesktopProjectConfiguration.ProjectRoleType != Azure.ProjectRoleType.Owner)
 						throw new InvalidOperationException("Insufficient rights");
 					break;
 				case ProjectType.DesktopCloud:
-					if (project.DesktopProjectConfiguration.ProjectRoleType != Azure.ProjectRoleType.Administrator)
+					if (project.DesktopProjectConfiguration.ProjectRoleType is not (Azure.ProjectRoleType.Owner or Azure.ProjectRoleType.Manager))
 						throw new InvalidOperationException("Insufficient rights");
 					break;
 

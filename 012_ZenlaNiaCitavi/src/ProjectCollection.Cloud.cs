@@ -72,10 +72,13 @@ public sealed partial class ProjectCollection
 			options.DataCenter = CitaviAccount.UserInfo.DataCenter;
 		}
 
-		var createProjectParams = CollectionUtility.ToDictionary(
-				"DataCenter", options.DataCenter.Value,
-				"ProjectName", options.ProjectName,
-				"IsDemoProject", options.InitializeWithDemoData);
+		// The web job takes its controller properties as strings.
+		var createProjectParams = new Dictionary<string, string>
+		{
+			["DataCenter"] = options.DataCenter.Value.ToString(),
+			["ProjectName"] = options.ProjectName,
+			["IsDemoProject"] = options.InitializeWithDemoData ? "true" : "false"
+		};
 
 		string projectKey;
 		// If the completion notification times out, the job may still have created the project

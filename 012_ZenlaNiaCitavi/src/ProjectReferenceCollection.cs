@@ -356,7 +356,7 @@ namespace ZenlaNia.Citavi
 			// Generates a citation key only when the key is empty, citation keys are enabled and
 			// the update type is Automatic. Change notification is suppressed while the key is
 			// generated.
-			if (string.IsNullOrEmpty(item.CitationKey) && Project.Engine.Settings.BibTeXCitationKey.IsCitationKeyEnabled && item.CitationKeyUpdateType == CitationKeyUpdateType.Automatic)
+			if (string.IsNullOrEmpty(item.CitationKey) && Project.Engine.Settings.BibTeXCitationKey.IsCitationKeyEnabled && item.CitationKeyUpdateType == UpdateType.Automatic)
 			{
 				item.SuspendPropertyChangeNotification();
 				item.GenerateCitationKey(false);

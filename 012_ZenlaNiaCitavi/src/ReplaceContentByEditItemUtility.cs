@@ -96,7 +96,7 @@ namespace ZenlaNia.Citavi
 			}
 		}
 
-		internal static void ReplaceContentByEditItem<T, TParent>(this TParent item, TParent editItem, Func<TParent, T> subItemFieldExtractor, Action<TParent, T> subItemSetter, Func<Project, CitaviEntityCollection<T>> projectCollectionExtractor, ReplaceContentByEditItemOption replaceContentOption, Func<T, T> cloner, bool handleResorting = true)
+		internal static void ReplaceContentByEditItem<T, TParent>(this TParent item, TParent editItem, Func<TParent, T> subItemFieldExtractor, Action<TParent, T> subItemSetter, Func<Project, CitaviEntityCollection<T>> projectCollectionExtractor, ReplaceContentByEditItemOption replaceContentOption, Func<T, T> cloner, bool handleResorting = true, bool skipWhenNotFound = false)
 			where T : CitaviEntity, ICitaviEntity<T>
 			where TParent : CitaviEntity, ICitaviEntity<TParent>
 		{
@@ -123,6 +123,9 @@ namespace ZenlaNia.Citavi
 							switch (replaceContentOption)
 							{
 								case ReplaceContentByEditItemOption.RequireAllSubEntitiesExist:
+									// skipWhenNotFound: the field keeps its current value instead of failing.
+									if (skipWhenNotFound)
+										return;
 									throw new ApplicationException("ReplaceContentByEditItem was called with parameter ReplaceContentByEditItemOption.RequireAllSubEntitiesExist, but a subitem of type {0} with the same ID as the edit item's subitem could not be found in this project.".FormatString(typeof(T).Name));
 								case ReplaceContentByEditItemOption.SyncBibliographicInformation:
 									projectSubItem = projectCollection.Add(cloner(subItem));

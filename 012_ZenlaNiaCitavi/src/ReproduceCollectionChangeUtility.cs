@@ -42,7 +42,7 @@ namespace ZenlaNia.Citavi
 
 		private static bool ReproduceAdded<T>(CitaviEntityCollection<T> collection, CollectionChangedEventArgs<T> e, ReproduceCollectionChangeOption option, Func<IEnumerable<T>, IList<T>> collectionCloner) where T : CitaviEntity, ICitaviEntity<T>
 		{
-			if (option != ReproduceCollectionChangeOption.AdditionsEditsDeletions)
+			if (option != ReproduceCollectionChangeOption.AdditionsEditsDeletionsMoves)
 				return false;
 
 			// Items already present by ID are skipped so a repeated notification adds nothing
@@ -70,7 +70,7 @@ namespace ZenlaNia.Citavi
 			var hasChanges = false;
 			// Full replay requires all sub-entities to exist already; sync mode adds the missing
 			// ones.
-			var action = (option == ReproduceCollectionChangeOption.AdditionsEditsDeletions) ? ReplaceContentByEditItemOption.RequireAllSubEntitiesExist : ReplaceContentByEditItemOption.SyncBibliographicInformation;
+			var action = (option == ReproduceCollectionChangeOption.AdditionsEditsDeletionsMoves) ? ReplaceContentByEditItemOption.RequireAllSubEntitiesExist : ReplaceContentByEditItemOption.SyncBibliographicInformation;
 			foreach (var newItem in e.Records.Select(r => r.Item))
 			{
 				var item = collection.FindId(newItem.Id);
@@ -95,7 +95,7 @@ namespace ZenlaNia.Citavi
 
 		private static bool ReproduceDeleted<T>(CitaviEntityCollection<T> collection, CollectionChangedEventArgs<T> e, ReproduceCollectionChangeOption option) where T : CitaviEntity, ICitaviEntity<T>
 		{
-			if (option != ReproduceCollectionChangeOption.AdditionsEditsDeletions)
+			if (option != ReproduceCollectionChangeOption.AdditionsEditsDeletionsMoves)
 				return false;
 
 			// Items are found by ID in this collection before removal.
@@ -105,7 +105,7 @@ namespace ZenlaNia.Citavi
 
 		private static bool ReproduceMoved<T>(CitaviEntityCollection<T> collection, CollectionChangedEventArgs<T> e, ReproduceCollectionChangeOption option) where T : CitaviEntity, ICitaviEntity<T>
 		{
-			if (option != ReproduceCollectionChangeOption.AdditionsEditsDeletions)
+			if (option != ReproduceCollectionChangeOption.AdditionsEditsDeletionsMoves)
 				return false;
 
 			if (!collection.AllowMove)

@@ -514,7 +514,7 @@ namespace ZenlaNia.Citavi
                 break;
             }
 
-            DesktopProjectConfiguration.ProjectRoleType = DesktopProjectConfiguration.Permissions.DbPermission == ProjectDbPermission.Write ? ProjectRoleType.Owner : ProjectRoleType.None;
+            DesktopProjectConfiguration.ProjectRoleType = DesktopProjectConfiguration.Permissions.DbPermission == ProjectDbPermission.Write ? ProjectRoleType.Owner : ProjectRoleType.Reader;
         }
 
         public async Task<bool> HasRelativePaths()

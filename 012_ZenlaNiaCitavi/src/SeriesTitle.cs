@@ -686,6 +686,11 @@ namespace ZenlaNia.Citavi
 
 		public void SetValue(SeriesTitlePropertyId propertyId, object value) => SeriesTitlePropertyDescriptor.GetPropertyDescriptor(propertyId).SetValue(this, value);
 
+		/// <summary>
+		/// Writes the given pairs in one call (see the IEnumerable overload).
+		/// </summary>
+		internal void UpdateMultiUserChanges(params PropertyValuePair<SeriesTitle>[] propertyValues) => UpdateMultiUserChanges((IEnumerable<PropertyValuePair<SeriesTitle>>)propertyValues);
+
 		internal void UpdateMultiUserChanges(IEnumerable<PropertyValuePair<SeriesTitle>> propertyValues)
 		{
 			foreach (var propertyValue in propertyValues)

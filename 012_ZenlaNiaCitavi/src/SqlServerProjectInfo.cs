@@ -136,17 +136,23 @@ namespace ZenlaNia.Citavi
                         // Roles are checked from strongest to weakest, and the first match wins. A
                         // user who belongs to no role keeps the ProjectRoleType already set on the
                         // configuration.
-                        if (await IsInRoleAsync(command, ProjectRoleType.DBOwner))
+                        // The schema's procedures are IsManager, IsAuthor and IsReader
+                        // (CreateSqlServerDesktopProject); the owner is checked on db_owner.
+                        if (await IsInRoleAsync(command, ProjectRoleType.Owner))
                         {
-                            DesktopProjectConfiguration.ProjectRoleType = ProjectRoleType.DBOwner;
+                            DesktopProjectConfiguration.ProjectRoleType = ProjectRoleType.Owner;
                         }
-                        else if (await IsInRoleAsync(command, ProjectRoleType.Writer))
+                        else if (await IsInRoleAsync(command, ProjectRoleType.Manager))
                         {
-                            DesktopProjectConfiguration.ProjectRoleType = ProjectRoleType.Writer;
+                            DesktopProjectConfiguration.ProjectRoleType = ProjectRoleType.Manager;
                         }
-                        else if (await IsInRoleAsync(command, ProjectRoleType.Commentator))
+                        else if (await IsInRoleAsync(command, ProjectRoleType.Author))
                         {
-                            DesktopProjectConfiguration.ProjectRoleType = ProjectRoleType.Commentator;
+                            DesktopProjectConfiguration.ProjectRoleType = ProjectRoleType.Author;
+                        }
+                        else if (await IsInRoleAsync(command, ProjectRoleType.Reader))
+                        {
+                            DesktopProjectConfiguration.ProjectRoleType = ProjectRoleType.Reader;
                         }
                         else if (await IsInRoleAsync(command, ProjectRoleType.Reader))
                         {
@@ -310,7 +316,7 @@ namespace ZenlaNia.Citavi
         {
             try
             {
-                if (role == ProjectRoleType.DBOwner)
+                if (role == ProjectRoleType.Owner)
                 {
                     // Counts as owner when the user is a sysadmin server member or belongs to
                     // db_owner. If there is no matching principal row, the result is false.

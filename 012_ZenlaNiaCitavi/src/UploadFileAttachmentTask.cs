@@ -174,7 +174,7 @@ namespace ZenlaNia.Citavi
 						if (!ZenlaNia.Citavi.Settings.AdminSettings.DisablePDFCompression && LinkedResource.OptimizePdfBeforeUpload)
 							document.Optimize(null);
 						CancellationToken.ThrowIfCancellationRequested();
-						((pdftron.PDF.PDFDoc)document).Save(tempFileStream, pdftron.SDF.SDFDoc.SaveOptions.e_remove_unused | pdftron.SDF.SDFDoc.SaveOptions.e_linearized);
+						document.Save(tempFileStream, pdftron.SDF.SDFDoc.SaveOptions.e_remove_unused | pdftron.SDF.SDFDoc.SaveOptions.e_linearized);
 					}
 					compressedPdfFileInfo = new FileInfo(tempFilePath);
 

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
-using ZenlaNia.Citavi.Security;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Security;
 using System;

@@ -1,4 +1,3 @@
-using ZenlaNia.AI.Desktop;
 using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Icons;
 using ZenlaNia.Citavi.Metadata;

@@ -14,6 +14,7 @@ using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
+using ColumnStyle = System.Windows.Forms.ColumnStyle;
 
 namespace ZenlaNia.Citavi.Shell
 {

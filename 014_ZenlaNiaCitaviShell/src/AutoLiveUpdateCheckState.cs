@@ -1,4 +1,3 @@
-using ZenlaNia.Diagnostics;
 using ZenlaNia.Logging;
 using System.IO.Compression;
 using System.Windows.Forms;

@@ -14,6 +14,7 @@ using System.Windows.Forms;
 using Label = ZenlaNia.Controls.Label;
 using ProgresssBar = ZenlaNia.Controls.ProgressBar;
 using BorderStyle = System.Windows.Forms.BorderStyle;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -54,7 +54,7 @@ namespace ZenlaNia.Citavi.Shell
                 this.noBackupButton.Visible = true;
             }
 
-            this.helpBox.ShowHelp(HelpContext.HelpText);
+            this.helpBox.ShowHelp(HelpContext.BackupFolderPathDialog);
           
             base.OnLoad(e);
 

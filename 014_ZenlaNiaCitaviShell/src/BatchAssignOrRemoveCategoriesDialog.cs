@@ -21,6 +21,7 @@ using Button = ZenlaNia.Controls.Button;
 using Label = ZenlaNia.Controls.Label;
 using TextEditor = ZenlaNia.Controls.TextEditor;
 using UltraGrid = ZenlaNia.Controls.UltraGrid;
+using OptionSet = Infragistics.Win.UltraWinToolbars.OptionSet;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -862,23 +862,23 @@ namespace ZenlaNia.Citavi.Shell
 			switch (SelectedCriterionControl.GroupingType)
 			{
 				case BibliographyGroupingType.Caption:
-					helpBox.ShowHelp(HelpContext.BibliographyGrouping_s3);
+					helpBox.ShowHelp(HelpContext.BibliographyGroupingCaption);
 					break;
 				case BibliographyGroupingType.Groups:
 
-					helpBox.ShowHelp(singleRadioButton.Checked ? HelpContext.BibliographyGrouping_s1_e : HelpContext.BibliographyGrouping_s1);
+					helpBox.ShowHelp(singleRadioButton.Checked ? HelpContext.BibliographyGroupingGroupsSingle : HelpContext.BibliographyGroupingGroupsAll);
 
 					break;
 				case BibliographyGroupingType.ReferenceTypes:
 
-					helpBox.ShowHelp(singleRadioButton.Checked ? HelpContext.BibliographyGrouping_s2_e : HelpContext.BibliographyGrouping_s2);
+					helpBox.ShowHelp(singleRadioButton.Checked ? HelpContext.BibliographyGroupingReferenceTypesSingle : HelpContext.BibliographyGroupingReferenceTypesAll);
 
 					break;
 				case BibliographyGroupingType.SavedSearches:
-					helpBox.ShowHelp(HelpContext.BibliographyGrouping_s4);
+					helpBox.ShowHelp(HelpContext.BibliographyGroupingSavedSearch);
 					break;
 				default:
-					helpBox.ShowHelp(singleRadioButton.Checked ? HelpContext.BibliographyGrouping_s1_c : HelpContext.BibliographyGrouping_s1_b);
+					helpBox.ShowHelp(singleRadioButton.Checked ? HelpContext.BibliographyGroupingAdditionalCriteriaSingle : HelpContext.BibliographyGroupingAdditionalCriteriaAll);
 					break;
 			}
 		}

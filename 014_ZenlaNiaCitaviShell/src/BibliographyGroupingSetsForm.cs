@@ -5,7 +5,6 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Data;
 using ZenlaNia.Resources;
 using System;
 using System.Collections.Generic;
@@ -21,11 +20,11 @@ using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Shell.StyleEditor;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.BackOffice;
-using ZenlaNia.Citavi.Shell.Helpers;
 using ZenlaNia.ApplicationInsights;
 using Button = ZenlaNia.Controls.Button;
 using Label = ZenlaNia.Controls.Label;
 using RadioButton = ZenlaNia.Controls.RadioButton;
+using OptionSet = Infragistics.Win.UltraWinToolbars.OptionSet;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -108,7 +108,7 @@ namespace ZenlaNia.Citavi.Shell
 
             Telemetry.TrackTrace("Calling GetEngineConfiguration()");
             var desktopEngineConfiguration = GetDesktopEngineConfiguration();
-            if(desktopEngineConfiguration.UserDataFolderState != UserDataFolderState.AllOK)
+            if(desktopEngineConfiguration.UserDataFolderState != UserDataFolderState.OK)
             {
                 await Program.ExitAsync(false);
                 return;
@@ -325,7 +325,7 @@ namespace ZenlaNia.Citavi.Shell
             var configuration = new CitaviDesktopEngineConfiguration(initialSettingsFilePath, userDataFolderPath);
             // The dialog repeats until the folder state is AllOK. Cancelling breaks out with a
             // non-OK state, which BootAsync treats as a reason to exit.
-            while (configuration.UserDataFolderState != UserDataFolderState.AllOK)
+            while (configuration.UserDataFolderState != UserDataFolderState.OK)
             {
                 using (var userDataFolderPathDialog = new UserDataFolderPathDialog(configuration.UserDataFolderState, configuration.UserDataFolder))
                 {

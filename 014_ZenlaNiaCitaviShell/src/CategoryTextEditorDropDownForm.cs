@@ -16,8 +16,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using ZenlaNia.ComponentModel;
 using ZenlaNia.Citavi.Shell;
+using Appearance = Infragistics.Win.Appearance;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using ZenlaNia.Citavi.DataProviders;
 using Infragistics.Win.UltraWinSchedule;
 
 

@@ -300,23 +300,23 @@ namespace ZenlaNia.Citavi.Shell
 			// unparsable originals keep theirs.
 			if(Enum.TryParse(CitationStyleDerivedInfoOriginal.CloudState, out cloudState))
 			{
-				if(cloudState == CloudState.Synchronized)
+				if(cloudState == CloudState.ExistingUnchanged)
 				{
 					// Checked means pending deletion and outranks a modification, so a checked and
 					// edited item becomes Deleted.
 					if(Checked)
 					{
-						CloudState = CloudState.Deleted;
+						CloudState = CloudState.ExistingToBeDeleted;
 					}
 					else if(_dirty)
 					{
-						CloudState = CloudState.Modified;
+						CloudState = CloudState.ExistingToBeUpdated;
 					}
 					else
 					{
 						// Reverting edits or unchecking on a synchronized item restores
 						// Synchronized.
-						CloudState = CloudState.Synchronized;
+						CloudState = CloudState.ExistingUnchanged;
 					}
 				}
 			}

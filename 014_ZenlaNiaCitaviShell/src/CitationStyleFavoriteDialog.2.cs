@@ -5,7 +5,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Shell.Helpers;
 using ZenlaNia.Controls;
 using ZenlaNia.Desktop;
 using ZenlaNia.Drawing;

@@ -2,7 +2,6 @@ using ActiproSoftware.SyntaxEditor;
 using Infragistics.Win;
 using System.Web;
 using System.Windows.Forms;
-using ZenlaNia.AI.Desktop;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using Aspose.Words.Lists;
@@ -15,7 +14,6 @@ using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi.Shell.Properties;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.Drawing;
-using ZenlaNia.Collections.Generic;
 
 namespace ZenlaNia.Citavi.Shell;
 

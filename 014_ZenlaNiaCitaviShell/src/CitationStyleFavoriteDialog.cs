@@ -1,4 +1,3 @@
-using ZenlaNia.AI.Desktop;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.Citations;

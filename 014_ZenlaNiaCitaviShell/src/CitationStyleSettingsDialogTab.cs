@@ -9,7 +9,6 @@ using ZenlaNia.Controls.Collections;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.WordProcessing;
-using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;

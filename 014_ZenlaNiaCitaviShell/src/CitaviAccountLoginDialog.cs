@@ -18,6 +18,7 @@ using ZenlaNia.Logging;
 using System.Threading.Tasks;
 using System.Linq;
 using System.Timers;
+using FontStyle = System.Drawing.FontStyle;
 
 #endregion
 
@@ -229,7 +230,7 @@ namespace ZenlaNia.Citavi.Shell
         #region registerLinkLabel_Click
         private void registerLinkLabel_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process2.Start(UrlConstants.CitaviPortalShopTrialUrl, "");
+            System.Process2.Start(UrlConstants.CitaviPortalShopTrialUrl, "");
         }
         #endregion registerLinkLabel_Click
 

@@ -12,7 +12,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Windows;
 using System.Windows.Forms;
 
 namespace ZenlaNia.Citavi.Shell

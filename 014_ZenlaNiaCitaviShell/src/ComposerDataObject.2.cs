@@ -61,7 +61,7 @@ namespace ZenlaNia.Citavi.Shell
 						if (wordApp == null)
 						{
 							// Set the TextFormat
-							TextFormat textFormat = format == DataFormats.Rtf ? TextFormat.Rtf : TextFormat.PlainText;
+							TextFormat textFormat = format == DataFormats.Rtf ? TextFormat.Rtf : TextFormat.Text;
 							return composer.Compose(textFormat);
 						}
 						else // If Word is running under the mouse pointer

@@ -146,7 +146,7 @@ namespace ZenlaNia.Citavi.Shell
 				if (kp == null)
 					return null;
 
-				return kp.FilePath;
+				return kp.ConnectionIdentifier;
 			}
 		}
 

@@ -65,7 +65,7 @@ namespace ZenlaNia.Citavi.Shell
 
         private void completeLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            _createKeyType = CreateKeyType.FillInMissing;
+            _createKeyType = CreateKeyType.Complete;
             DialogResult = DialogResult.OK;
         }
 

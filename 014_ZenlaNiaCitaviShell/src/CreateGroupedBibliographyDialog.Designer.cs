@@ -214,7 +214,7 @@ namespace ZenlaNia.Citavi.Shell
             MinimizeBox = false;
             Name = "CreateGroupedBibliographyDialog";
             ShowInTaskbar = false;
-            StaticHelpContext = HelpContext.OutputGroupedBibliographyDialog;
+            StaticHelpContext = HelpContext.CreateBibliographyGrouped;
             Text = "Zusätzliche Angaben";
             paddingPanel.ResumeLayout(false);
             paddingPanel.PerformLayout();

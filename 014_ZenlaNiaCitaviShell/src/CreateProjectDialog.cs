@@ -25,6 +25,7 @@ using RadioButton = ZenlaNia.Controls.RadioButton;
 using TabControl = ZenlaNia.Controls.TabControl;
 using Timer = System.Windows.Forms.Timer;
 using UltraGrid = ZenlaNia.Controls.UltraGrid;
+using ProgressBar = System.Windows.Forms.ProgressBar;
 
 namespace ZenlaNia.Citavi.Shell
 {
@@ -92,7 +93,7 @@ namespace ZenlaNia.Citavi.Shell
 			// logged and also replaced by the default.
 			if (string.IsNullOrEmpty(FolderPath))
 			{
-				folderEditor.Text = Program.Engine.EngineInfo.GetFolderPath(
+				folderEditor.Text = Program.Engine.DesktopEngineConfiguration.GetFolderPath(
 					CitaviFolder.Projects);
 			}
 			else
@@ -105,7 +106,7 @@ namespace ZenlaNia.Citavi.Shell
 				catch (Exception exception)
 				{
 					Log.Warning(exception, string.Empty, exception.Message, null);
-					folderEditor.Text = Program.Engine.EngineInfo.GetFolderPath(
+					folderEditor.Text = Program.Engine.DesktopEngineConfiguration.GetFolderPath(
 						CitaviFolder.Projects);
 				}
 			}
@@ -346,7 +347,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			backButton.Text = ControlTexts.BackButton;
 
-			var text = Program.Engine.EngineInfo.GetFolderPath(CitaviFolder.Projects);
+			var text = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
 			var userFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 
 			if (text.Contains(userFolder) && !string.IsNullOrEmpty(userFolder))
@@ -417,7 +418,7 @@ namespace ZenlaNia.Citavi.Shell
 				this.progressiveDisclosureLabel.Visible = true;
 				this.folderLabel.Visible = false;
 				this.folderEditor.Visible = false;
-				this.folderEditor.Text = Program.Engine.EngineInfo.GetFolderPath(CitaviFolder.Projects);
+				this.folderEditor.Text = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
 				this.browseButton.Visible = false;
 			}
 		}
@@ -1338,7 +1339,7 @@ namespace ZenlaNia.Citavi.Shell
 				helpBox.ShowHelp(HelpContext.CreateProjectDialogNewProject);
 				okButton.Text = ProjectToConvert == null ? ControlTexts.okButton : ControlTexts.NextButton;
 				this.ShowHideDisclosingLabel(false, false);
-				folderEditor.Text = Program.Engine.EngineInfo.GetFolderPath(CitaviFolder.Projects);
+				folderEditor.Text = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
 			}
 			else
 			{

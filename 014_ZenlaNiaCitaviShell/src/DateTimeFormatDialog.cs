@@ -51,7 +51,7 @@ namespace ZenlaNia.Citavi.Shell
 			// from the initial format.
 			formatStringEditor.Text = _initialFormatString;
 
-			helpBox.ShowHelp(HelpContext.DateAndTimeOutputFormat);
+			helpBox.ShowHelp(HelpContext.CustomDateTimeFormat);
 
 			base.OnLoad(e);
 		}

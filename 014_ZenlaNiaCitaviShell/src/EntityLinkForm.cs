@@ -148,7 +148,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 
 			// Show help
-			helpBox.ShowHelp(HelpContext.LinkedReferencesForm);
+			helpBox.ShowHelp(HelpContext.EntityLinkForm);
 			base.OnLoad(e);
 
 			foreach (CitaviAddOn addOn in AddOns) addOn.OnHostingFormLoaded(this);

@@ -93,7 +93,7 @@ public class ExceptionDialog : ProjectShellForm
 
 	public override void Localize()
 	{
-		LocalizationSupport.LocalizeControls(this,
+		ZenlaNia.Controls.LocalizationSupport.LocalizeControls(this,
 			infoLabel,
 			infoEditor,
 			contextLabel,

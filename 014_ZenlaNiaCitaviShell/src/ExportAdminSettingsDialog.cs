@@ -286,7 +286,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 var options = new SettingsImportExportOptions();
                 options.Bookstores = this.exportBookstoreCheckBox.Checked;
-                options.IsbnFavorites = this.exportRetrievalDefinitionIsbnCheckBox.Checked;
+                options.IsbnTransformerFavorites = this.exportRetrievalDefinitionIsbnCheckBox.Checked;
                 options.OpenUrl = this.exportOpenUrlCheckBox.Checked;
                 options.OrderByEMail = this.exportOrderByEMailCheckBox.Checked;
                 options.OnlineTransformerFavorites = this.exportRetrievalDefinitionCheckBox.Checked;
@@ -294,7 +294,7 @@ namespace ZenlaNia.Citavi.Shell
                 // credentials" leaves both false.
                 options.OnlineTransformerCredentials = this.exportRetrievalDefinitionWithCredentialsRadioButton.Checked;
                 options.RetrievalDefinitionCredentialsRestrictToOrganistation = this.exportRetrievalDefinitionWithCredentialsRestrictToOrganisationRadioButton.Checked;
-                options.TextTransformerFavorites = this.exportTagDefinitionCheckBox.Checked;
+                options.ImportTransformerFavorites = this.exportTagDefinitionCheckBox.Checked;
                 options.Username = this.exportUserNameCheckBox.Checked;
                 options.ProxyConfiguration = this.exportProxyConfigurationCheckBox.Checked;
                 options.CitationStyles = this.exportCitationStylesCheckBox.Checked;

@@ -47,19 +47,19 @@ namespace ZenlaNia.Citavi.Shell
                 // When every reference in the owner is selected, "selected" means the same set as
                 // "all", so it falls back to the filter-or-all choice.
                 if (selection == ReferenceSelection.Selected && owner.IsAllSelected)
-                    selection = ReferenceSelection.AllOrSelected;
+                    selection = ReferenceSelection.Filter;
 
                 // With no filter active, the filtered set and the whole project coincide, so the
                 // selection falls through to the default branch and exports Project.References.
-                if (selection == ReferenceSelection.AllOrSelected && !owner.HasFilter)
-                    selection = ReferenceSelection.Current;
+                if (selection == ReferenceSelection.Filter && !owner.HasFilter)
+                    selection = ReferenceSelection.All;
 
                 // Example: the user picked Selected while everything is selected and no filter is
                 // set. Selected becomes AllOrSelected and then Current, so all project references
                 // are exported.
                 switch (selection)
                 {
-                    case ReferenceSelection.AllOrSelected:
+                    case ReferenceSelection.Filter:
                         references = owner.GetFilteredReferences();
                         break;
 

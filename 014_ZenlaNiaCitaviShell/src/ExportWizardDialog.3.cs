@@ -140,10 +140,10 @@ namespace ZenlaNia.Citavi.Shell
                 // For people and publisher fields, only the text before the first colon is used,
                 // and a colon is appended. For example, a display text "Author: xyz" gives the
                 // label "Author:".
-                if (impFldTypeList[i].ImportFieldType == ImportFieldType.Author ||
-                    impFldTypeList[i].ImportFieldType == ImportFieldType.Editor ||
-                    impFldTypeList[i].ImportFieldType == ImportFieldType.ContributorSeriesEditor ||
-                    impFldTypeList[i].ImportFieldType == ImportFieldType.Publisher)
+                if (impFldTypeList[i].ImportFieldType == ImportFieldType.AuthorsFullName ||
+                    impFldTypeList[i].ImportFieldType == ImportFieldType.EditorsFullName ||
+                    impFldTypeList[i].ImportFieldType == ImportFieldType.SeriesTitleEditorsFullName ||
+                    impFldTypeList[i].ImportFieldType == ImportFieldType.Publishers)
                 {
                     string oStr = impFldTypeList[i].ToString();
                     if (oStr.IndexOf(":") != -1)
@@ -157,7 +157,7 @@ namespace ZenlaNia.Citavi.Shell
                         sLabel = impFldTypeList[i].ToString() + ":";
                     }
                 }
-                else if (impFldTypeList[i].ImportFieldType == ImportFieldType.LocationInLibrary)
+                else if (impFldTypeList[i].ImportFieldType == ImportFieldType.LocationLibrary)
                 {
                     // The library location field uses the shared "Locations" resource text instead
                     // of its own display name.

@@ -87,7 +87,7 @@ namespace ZenlaNia.Citavi.Shell
                     }
                     else if (referenceSelectionFilteredRadioButton.Checked)
                     {
-                        this._referenceSelection = ReferenceSelection.Filtered;
+                        this._referenceSelection = ReferenceSelection.Filter;
                     }
                     else if (referenceSelectionAllRadionButton.Checked)
                     {

@@ -12,7 +12,6 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Controls;
-using ZenlaNia.IO;
 using ZenlaNia.Resources;
 using Application = System.Windows.Forms.Application;
 using Control = System.Windows.Forms.Control;

@@ -20,7 +20,6 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

@@ -161,7 +161,7 @@ namespace ZenlaNia.Citavi.Shell
                             openFileDialog.Multiselect = true;
 
                             //If the current directory is the installation directory, start in the user directory.
-                            if (Environment.CurrentDirectory == Program.Engine.EngineInfo.GetFolderPath(CitaviFolder.Installation))
+                            if (Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Installation))
                                 openFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 
                             if (openFileDialog.ShowDialog(this) == DialogResult.OK)

@@ -218,7 +218,7 @@ namespace ZenlaNia.Citavi.Shell
             this.HasDynamicHelpContext = true;
             this.MinimumSize = new System.Drawing.Size(648, 520);
             this.Name = "FullTextForm";
-            this.StaticHelpContext = HelpContext.FullText_Description;
+            this.StaticHelpContext = HelpContext.FullTextForm;
             this.Text = "Citavi";
             this.paddingPanel.ResumeLayout(false);
             this.contentPanel.ResumeLayout(false);

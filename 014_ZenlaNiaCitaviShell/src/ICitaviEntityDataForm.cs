@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Collections.Generic;
 
 
 namespace ZenlaNia.Citavi.Shell

@@ -2,7 +2,6 @@ using System.Drawing;
 using ZenlaNia.Citavi.Metadata;
 using System.Windows.Forms;
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Generic;
 
 namespace ZenlaNia.Citavi.Shell
 {

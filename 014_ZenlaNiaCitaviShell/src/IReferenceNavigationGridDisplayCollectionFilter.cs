@@ -1,5 +1,4 @@
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Generic;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -22,6 +22,9 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using ProgressBarStyle = Infragistics.Win.UltraWinProgressBar.ProgressBarStyle;
 using Environment = ZenlaNia.Environment;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
+using OptionSet = Infragistics.Win.UltraWinToolbars.OptionSet;
+using Appearance = Infragistics.Win.Appearance;
 
 namespace ZenlaNia.Citavi.Shell
 {
@@ -109,7 +112,7 @@ namespace ZenlaNia.Citavi.Shell
 			mainSplitContainer.Panel2.Cursor = Cursors.Default;
 
 			paddingPanel.BeginUpdate();
-			helpBox.ShowHelp( HelpContext.Import );
+			helpBox.ShowHelp( HelpContext.ImportForm );
 			mainReferenceGrid.CreationFilter = new TreeViewCreationFilter();
 			_importedReferences = new NotificationCollection<Reference>( false, true, false, false );
 			_displayCollection = new ReferenceImportDisplayCollection( mainReferenceGrid, _importedReferences );

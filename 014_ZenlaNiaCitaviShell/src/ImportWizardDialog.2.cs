@@ -13,7 +13,6 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.DataExchange;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;

@@ -331,7 +331,7 @@ namespace ZenlaNia.Citavi.Shell
 									// overridden. The setting is only ever switched off here,
 									// never on.
 									if (!_dataExchangeProperty.Transformer.BuiltIn && Project.Engine.Settings.BibTeXCitationKey.OverrideImportedBibTeXKeys)
-										Project.Engine.Settings.BibTeXCitationKey.OverrideImportedBibTeXKeys = !_dataExchangeProperty.Transformer.Mapping.FieldMappingCollection.ContainsFieldType(ImportFieldType.Bibliography_CitationKey);
+										Project.Engine.Settings.BibTeXCitationKey.OverrideImportedBibTeXKeys = !_dataExchangeProperty.Transformer.Mapping.FieldMappingCollection.ContainsFieldType(ImportFieldType.BibTeXKey);
 								}
 							}
 							catch (Exception ignored)

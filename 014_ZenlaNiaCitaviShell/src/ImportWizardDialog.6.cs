@@ -19,7 +19,6 @@ using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Pdf;
 using ZenlaNia.Resources;
-using ZenlaNia.Search;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -1,9 +1,7 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Generic;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.IO;
 using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using System.Management;
@@ -14,7 +12,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using ZenlaNia.AI.Desktop;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Citavi.Shell.Dialogs;

@@ -17,6 +17,7 @@ using CheckBox = ZenlaNia.Controls.CheckBox;
 using GroupBox = ZenlaNia.Controls.GroupBox;
 using Label = ZenlaNia.Controls.Label;
 using RadioButton = ZenlaNia.Controls.RadioButton;
+using ProgressBar = System.Windows.Forms.ProgressBar;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.Shell.Controls;
-using ZenlaNia.Collections.Specialized;
 using ZenlaNia.Controls;
 
 namespace ZenlaNia.Citavi.Shell

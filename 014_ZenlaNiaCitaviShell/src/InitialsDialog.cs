@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Specialized;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 

@@ -173,7 +173,7 @@ namespace ZenlaNia.Citavi.Shell
                             personAbbreviateTextEditor.Text = personKeyItem.PersonListElement.AbbreviateText;
                         }
 
-                        this.helpBox.ShowHelp(HelpContext.BibTeXSettingsAuthors);
+                        this.helpBox.ShowHelp(HelpContext.KeyItemConfigurationPerson);
                         break;
 
                     // Periodical, Master Periodical
@@ -194,7 +194,7 @@ namespace ZenlaNia.Citavi.Shell
                         this.periodicalAbbreviation3RadioButton.Checked = periodicalKeyItem.PeriodicalFormatType == PeriodicalFormatType.Abbreviation3;
                         this.periodicalFallbackCheckBox.Checked = periodicalKeyItem.UseFallbackName;
                         this.periodicalFormatNoneRadioButton.Checked = periodicalKeyItem.PeriodicalFormatType == PeriodicalFormatType.None;
-                        this.helpBox.ShowHelp(HelpContext.BibTeXSettingsPeriodical);
+                        this.helpBox.ShowHelp(HelpContext.KeyItemConfigurationPeriodical);
                         break;
 
                     case ReferencePropertyId.Year:
@@ -253,7 +253,7 @@ namespace ZenlaNia.Citavi.Shell
                         this.lowercaseCheckBox.Checked = textKeyItem.Lowercase;
                         this.uppercaseCheckBox.Checked = textKeyItem.Uppercase;
 
-                        this.helpBox.ShowHelp(HelpContext.BibTeXSettingsText);
+                        this.helpBox.ShowHelp(HelpContext.KeyItemConfigurationText);
                         break;
                 }
 

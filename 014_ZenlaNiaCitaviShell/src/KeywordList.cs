@@ -12,8 +12,8 @@ using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.Extensions;
 using ZenlaNia.Resources;
+using Appearance = Infragistics.Win.Appearance;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -161,11 +161,11 @@ namespace ZenlaNia.Citavi.Shell
             // For an existing item in a ReferenceManager project, the statement is shown from the
             // original rather than the working copy. The address editor is filled only in the
             // other cases, and is hidden for that combination below.
-            coreStatementEditor.Text = Project.ProjectType != ProjectType.ReferenceManager || _isNew ? _workingKnowledgeItem.CoreStatement : _originalKnowledgeItem.CoreStatement;
+            coreStatementEditor.Text = Project.ProjectType != ProjectType.DesktopCloud || _isNew ? _workingKnowledgeItem.CoreStatement : _originalKnowledgeItem.CoreStatement;
             previewControl.ShowKnowledgeItemFilePreview(_originalKnowledgeItem);
             imageDescriptionEditor.Text = _workingKnowledgeItem.ImageDescription;
 
-            if (_isNew || Project.ProjectType != ProjectType.ReferenceManager)
+            if (_isNew || Project.ProjectType != ProjectType.DesktopCloud)
             {
                 // Resolve may return null. In that case the editor is cleared and its label set to
                 // normal style.
@@ -176,7 +176,7 @@ namespace ZenlaNia.Citavi.Shell
             groupsEditor.Text = _workingKnowledgeItem.Groups.ToString();
             keywordsEditor.Text = _workingKnowledgeItem.Keywords.ToString();
 
-            if (Project.ProjectType == ProjectType.ReferenceManager && !_isNew)
+            if (Project.ProjectType == ProjectType.DesktopCloud && !_isNew)
             {
                 addressEditor.Visible = false;
                 addressBrowseButton.Visible = false;
@@ -330,7 +330,7 @@ namespace ZenlaNia.Citavi.Shell
                     if (_workingKnowledgeItem.Reference == null) Project.Thoughts.Add(_originalKnowledgeItem);
                     else _originalKnowledgeItem.Reference.Quotations.Add(_originalKnowledgeItem);
 
-                    if (Project.ProjectType == ProjectType.ReferenceManager)
+                    if (Project.ProjectType == ProjectType.DesktopCloud)
                         previewControl.ShowKnowledgeItemFilePreview(_originalKnowledgeItem);
 
                     // A comment on a quotation is linked to its source item. Otherwise, a pending

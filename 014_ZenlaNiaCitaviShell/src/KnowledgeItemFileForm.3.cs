@@ -174,7 +174,7 @@ namespace ZenlaNia.Citavi.Shell
 				  break;
 
 				case "GenerateCoreStatementAutomatically":
-				  _workingKnowledgeItem.CoreStatementUpdateType = (((StateButtonTool)tool).Checked ? UpdateType.Automatic : UpdateType.Manually);
+				  _workingKnowledgeItem.CoreStatementUpdateType = (((StateButtonTool)tool).Checked ? UpdateType.Automatic : UpdateType.Manual);
 				  break;
 
 				case "HelpLiveUpdate":
@@ -577,7 +577,7 @@ namespace ZenlaNia.Citavi.Shell
       {
         // In a folder project an address change only refreshes the preview; the working copy's
         // address is left as it is.
-        if (knowledgeItemPropertyDescriptor.PropertyEnum == KnowledgeItemPropertyId.Address && Project.ProjectType == ProjectType.Folder)
+        if (knowledgeItemPropertyDescriptor.PropertyEnum == KnowledgeItemPropertyId.Address && Project.ProjectType == ProjectType.DesktopCloud)
         {
           previewControl.ShowKnowledgeItemFilePreview(_originalKnowledgeItem);
         }

@@ -7,12 +7,10 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Pdf;
-using ZenlaNia.Pdf.Annotations;
 using ZenlaNia.Resources;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
@@ -291,7 +289,7 @@ namespace ZenlaNia.Citavi.Shell
                 // In a CoCitavi project an existing item's core statement is shown from the
                 // original item instead of the working copy, and its address editor is not
                 // refreshed; new items always follow the working copy.
-                if (!_isNew && Project.ProjectType == ProjectType.CoCitavi)
+                if (!_isNew && Project.ProjectType == ProjectType.DesktopCloud)
                 {
                     coreStatementEditor.Text = _originalKnowledgeItem.CoreStatement;
                 }
@@ -303,7 +301,7 @@ namespace ZenlaNia.Citavi.Shell
                 // changed on the working copy.
                 previewControl.ShowKnowledgeItemFilePreview(_originalKnowledgeItem);
                 imageDescriptionEditor.Text = _workingKnowledgeItem.ImageDescription;
-                if (_isNew || !(Project.ProjectType == ProjectType.CoCitavi))
+                if (_isNew || !(Project.ProjectType == ProjectType.DesktopCloud))
                 {
                     addressEditor.Text = _workingKnowledgeItem.Address.Resolve(true)?.ToString();
                 }
@@ -315,7 +313,7 @@ namespace ZenlaNia.Citavi.Shell
             else if (descriptor == KnowledgeItemPropertyDescriptor.CoreStatement)
             {
                 LocalizeFormText();
-                if (!_isNew && Project.ProjectType == ProjectType.CoCitavi)
+                if (!_isNew && Project.ProjectType == ProjectType.DesktopCloud)
                 {
                     coreStatementEditor.Text = _originalKnowledgeItem.CoreStatement;
                 }
@@ -346,7 +344,7 @@ namespace ZenlaNia.Citavi.Shell
             if (descriptor == KnowledgeItemPropertyDescriptor.Address)
             {
                 previewControl.ShowKnowledgeItemFilePreview(_originalKnowledgeItem);
-                if (_isNew || !(Project.ProjectType == ProjectType.CoCitavi))
+                if (_isNew || !(Project.ProjectType == ProjectType.DesktopCloud))
                 {
                     addressEditor.Text = _workingKnowledgeItem.Address.Resolve(true)?.ToString();
                 }

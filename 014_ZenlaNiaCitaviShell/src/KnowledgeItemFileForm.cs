@@ -218,7 +218,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			SavePreviewSettings();
 
-			if (Project.ProjectType == ProjectType.SingleReference)
+			if (Project.ProjectType == ProjectType.DesktopCloud)
 				DeleteTempFileCopy();
 
 			base.OnClosing(e);
@@ -247,7 +247,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			using var commonFileDialog = new CommonLocalFileDialog();
 
-			if (Project.ProjectType == ProjectType.SingleReference)
+			if (Project.ProjectType == ProjectType.DesktopCloud)
 			{
 				commonFileDialog.Style = CommonLocalFileDialogStyle.Custom;
 			}
@@ -588,7 +588,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		void SetFileCopyAddress(string path)
 		{
-			if (Project.ProjectType != ProjectType.SingleReference)
+			if (Project.ProjectType != ProjectType.DesktopCloud)
 			{
 				_fileCopyAddress = AttachmentNameUtility.ProposeLocalFilePath(_workingKnowledgeItem, Path.GetFileName(path), false);
 				return;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.Locations;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Search;
 using ZenlaNia.Citavi.WordAddIn.Interop;

@@ -1,9 +1,7 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Properties;
-using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;

@@ -1,7 +1,6 @@
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
-using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.Commands;

@@ -1,15 +1,12 @@
 using System;
 using ZenlaNia.Controls;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.Annotations;
 using ZenlaNia.Citavi.Citations;
 using System.Security.AccessControl;
-using ZenlaNia.Citavi.Shell.Localization;
 using System.Security.Cryptography;
 using ZenlaNia.Controls.Collections;
 using System.Drawing.Drawing2D;
 using System.ComponentModel.Design;
-using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.Shell.Controls;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win;

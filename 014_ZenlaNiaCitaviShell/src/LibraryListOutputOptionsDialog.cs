@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.Events;
 using ZenlaNia.Citavi.Metadata;
 using System.ComponentModel;
 using ZenlaNia.Citavi.Composition;

@@ -12,7 +12,6 @@ using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.IO;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -10,7 +10,6 @@ using OutlookStyleBand = Infragistics.Win.UltraWinExplorerBar.OutlookStyleBand;
 using OutlookStyleBandTabItem = Infragistics.Win.UltraWinExplorerBar.OutlookStyleBandTabItem;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
-using ZenlaNia.Citavi.Shell.Providers;
 
 namespace ZenlaNia.Citavi.Shell
 {

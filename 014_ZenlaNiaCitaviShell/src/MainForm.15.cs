@@ -7,7 +7,6 @@ using Microsoft.Web.WebView2.Core;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Collections;
-using ZenlaNia.Net.Http;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,27 +2,18 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using ZenlaNia.Net;
-using ZenlaNia.Net.Http;
 using ZenlaNia.Collections;
-using ZenlaNia.Controls.ToastControl;
-using ZenlaNia.Citavi.Shell.Controls.Tabs;
-using ZenlaNia.Diagnostics;
 using Infragistics.Win.UltraWinToolbars;
 using BarTool = Infragistics.Win.UltraWinToolbars.ButtonTool;
 using Infragistics.Win.UltraWinTabbedMdi;
 using ZenlaNia.WordProcessing;
-using ZenlaNia.Citavi.Shell.Controls.Panels;
-using ZenlaNia.Citavi.Shell.Helpers;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Logging;
 using ZenlaNia.Drawing;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Resources;
 using ZenlaNia.Controls;
-using ZenlaNia.AI;
 
-using ZenlaNia.Citavi.Shell.Providers;
-using ZenlaNia.Citavi.Shell.Commands;
 
 namespace ZenlaNia.Citavi.Shell
 {

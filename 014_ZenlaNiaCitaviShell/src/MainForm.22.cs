@@ -1,5 +1,4 @@
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.AI.Desktop;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Controls;

@@ -30,7 +30,6 @@ using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.WordProcessing;
 using ZenlaNia.Pdf;
-using ZenlaNia.AI.Desktop;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Logging;
 

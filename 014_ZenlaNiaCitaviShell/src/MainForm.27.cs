@@ -13,13 +13,9 @@ using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
-using ZenlaNia.Collections.Generic;
-using ZenlaNia.Search;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;
 using ZenlaNia.WordProcessing;
-using ZenlaNia.IO;
-using ZenlaNia.Citavi.Shell.Widgets;
 using Application = System.Windows.Forms.Application;
 using Button = System.Windows.Forms.Button;
 using Control = System.Windows.Forms.Control;
@@ -31,8 +27,6 @@ using ZenlaNia.Citavi.WordAddIn;
 using System.Windows.Interop;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using ZenlaNia.Citavi.Shell.Helpers;
-using ZenlaNia.AI.Desktop;
 using Microsoft.CodeAnalysis;
 
 namespace ZenlaNia.Citavi.Shell

@@ -7,7 +7,6 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using ZenlaNia.Citavi.Shell.Helpers;
 using ZenlaNia.Citavi.Shell.Presenters;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;

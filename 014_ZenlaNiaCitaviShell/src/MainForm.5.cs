@@ -1,10 +1,8 @@
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Collections.Specialized;
 using ZenlaNia.Controls;
 using System.Reflection;
 using System;

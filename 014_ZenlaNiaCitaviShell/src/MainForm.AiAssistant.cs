@@ -4,7 +4,6 @@ using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Net.Http;
 using ZenlaNia.Resources;
 using System;
 using System.Collections.Generic;

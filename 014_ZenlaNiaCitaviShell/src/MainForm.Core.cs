@@ -12,7 +12,6 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Generic;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using System;

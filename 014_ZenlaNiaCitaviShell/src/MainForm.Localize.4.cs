@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Controls;
 using ZenlaNia.Logging;
 using SR = ZenlaNia.Resources.Tools;

@@ -8,7 +8,6 @@ using Infragistics.Win.UltraWinToolTip;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.HelperClasses;
-using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;

@@ -2,7 +2,6 @@ using Infragistics.Win.UltraWinGrid;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Microsoft.WindowsAPICodePack.Taskbar;
 using Newtonsoft.Json;
-using ZenlaNia.AI.Desktop;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi;
@@ -14,14 +13,10 @@ using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Generic;
-using ZenlaNia.Collections.Specialized;
 using ZenlaNia.Epub;
-using ZenlaNia.Extensions;
 using ZenlaNia.Logging;
 using ZenlaNia.Pdf;
 using ZenlaNia.Resources;
-using ZenlaNia.Security.Cryptography;
 using ZenlaNia.WordProcessing;
 using System;
 using System.Collections.Generic;
@@ -763,7 +758,7 @@ namespace ZenlaNia.Citavi.Shell
 						// is tried.
 						bool result = await TryOpenProject(project);
 
-						if (result == false && project.Type == ProjectType.DesktopCloud && AccountUser.CurrentUser != null)
+						if (result == false && project.ProjectType == ProjectType.DesktopCloud && AccountUser.CurrentUser != null)
 						{
 							ReconnectAndOpenCloudProject(project.Key);
 						}

@@ -17,10 +17,7 @@ namespace ZenlaNia.Citavi.Shell
     using ZenlaNia.Citavi.Shell.Dialogs;
     using ZenlaNia.Citavi.Shell.Properties;
     using ZenlaNia.Collections;
-    using ZenlaNia.Collections.Specialized;
     using ZenlaNia.Controls;
-    using ZenlaNia.Data;
-    using ZenlaNia.Diagnostics;
     using System;
     using System.ComponentModel;
     using System.Data;

@@ -8,7 +8,6 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

@@ -147,7 +147,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <param name="e">The <see cref="T:System.EventArgs"/> instance containing the event data.</param>
 		private void categoriesEditor_Enter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.Categorization);
+			helpBox.ShowHelp(HelpContext.Categories);
 		}
 
 		/// <summary>
@@ -181,7 +181,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <param name="e">The <see cref="T:System.EventArgs"/> instance containing the event data.</param>
 		private void groupsEditor_Enter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.Group);
+			helpBox.ShowHelp(HelpContext.Groups);
 		}
 
 		/// <summary>
@@ -260,7 +260,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <param name="e">The <see cref="T:System.EventArgs"/> instance containing the event data.</param>
 		private void keywordsEditor_Enter(object sender, EventArgs e)
 		{
-			helpBox.ShowHelp(HelpContext.Keyword);
+			helpBox.ShowHelp(HelpContext.Keywords);
 		}
 
 		/// <summary>

@@ -193,7 +193,7 @@ namespace ZenlaNia.Citavi.Shell
 
         private void locationsSmartRepeater_Enter(object sender, EventArgs e)
         {
-            helpBox.ShowHelp(HelpContext.LocationsListInReferenceEditorTabTasks);
+            helpBox.ShowHelp(HelpContext.Locations);
         }
 
         private void locationsSmartRepeater_MouseUp(object sender, MouseEventArgs e)
@@ -290,7 +290,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void tasksSmartRepeater_Enter(object sender, EventArgs e)
         {
-            helpBox.ShowHelp(HelpContext.TasksListInReferenceEditor);
+            helpBox.ShowHelp(HelpContext.Tasks);
         }
 
         private void tasksSmartRepeater_MouseUp(object sender, MouseEventArgs e)

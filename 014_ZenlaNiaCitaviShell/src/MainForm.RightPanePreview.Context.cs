@@ -14,7 +14,6 @@ using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Collections.Generic;
 using Microsoft.WindowsAPICodePack.Shell;
 
 namespace ZenlaNia.Citavi.Shell

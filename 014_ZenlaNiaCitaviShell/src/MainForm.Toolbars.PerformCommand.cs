@@ -4,7 +4,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.Widgets;
 using ZenlaNia.Resources;
 using ZenlaNia.Shell;
 using System;

@@ -3,22 +3,17 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Composition;
-using ZenlaNia.Citavi.DataProviders;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.Shell.Controls;
-using ZenlaNia.Citavi.Shell.Localization;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinTabControl;
 using ZenlaNia.Citavi.Properties;
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Generic;
 using ZenlaNia.Controls.Collections;
 using ZenlaNia.Controls.Commands;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Drawing;
-using ZenlaNia.Net.Http;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -5,8 +5,6 @@ using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
 using ZenlaNia.Net;
-using ZenlaNia.Net.Http;
-using ZenlaNia.Search;
 using ZenlaNia.Security;
 using ZenlaNia.WordProcessing;
 using System;
@@ -17,7 +15,6 @@ using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Azure;
 using ZenlaNia.Citavi.Shell.Controls;
 using Infragistics.Win.UltraWinGrid;
 

@@ -1,6 +1,5 @@
 using Microsoft.Office.Interop.Word;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Net.Http;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Collections;
 using ZenlaNia.Citavi.Properties;

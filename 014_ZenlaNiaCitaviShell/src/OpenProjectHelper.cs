@@ -7,7 +7,6 @@ using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Data;
 using ZenlaNia.Logging;
 using ZenlaNia.Net;
 using ZenlaNia.ApplicationInsights;

@@ -1,8 +1,6 @@
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Extensions;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;

@@ -124,7 +124,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				var options = new SettingsImportExportOptions();
 				options.Bookstores = exportBookstoreCheckBox.Checked;
-				options.IsbnFavorites = exportRetrievalDefinitionIsbnCheckBox.Checked;
+				options.IsbnTransformerFavorites = exportRetrievalDefinitionIsbnCheckBox.Checked;
 				options.OpenUrl = exportOpenUrlCheckBox.Checked;
 				options.OrderByEMail = exportOrderByEMailCheckBox.Checked;
 
@@ -140,7 +140,7 @@ namespace ZenlaNia.Citavi.Shell
 					options.RetrievalDefinitionCredentialsRestrictToOrganistation = false;
 				}
 
-				options.TextTransformerFavorites = exportTagDefinitionCheckBox.Checked;
+				options.ImportTransformerFavorites = exportTagDefinitionCheckBox.Checked;
 				options.Username = exportUserNameCheckBox.Checked;
 				options.ProxyConfiguration = exportProxyConfigurationCheckBox.Checked;
 				options.LocationTransformerFavorites = this.exportTransformerLocationCheckBox.Checked;
@@ -232,37 +232,37 @@ namespace ZenlaNia.Citavi.Shell
 		private void Control_Enter(object sender, EventArgs e)
 		{
 			if (sender == exportBookstoreCheckBox)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_Bookstore);
+				helpBox.ShowHelp(HelpContext.OptionsExportBookstores);
 
 			else if (sender == exportOpenUrlCheckBox)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_OpenURL);
+				helpBox.ShowHelp(HelpContext.OptionsExportOpenUrl);
 
 			else if (sender == exportOrderByEMailCheckBox)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_OrderByEMail);
+				helpBox.ShowHelp(HelpContext.OptionsOrderByEMailAddress);
 
 			else if (sender == exportRetrievalDefinitionCheckBox
 				|| sender == exportRetrievalDefinitionWithCredentialsRadioButton
 				|| sender == exportRetrievalDefinitionWithoutCredentialsRadioButton
 				|| sender == exportRetrievalDefinitionWithCredentialsRestrictToOrganistationRadioButton)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_OnlineTransformers);
+				helpBox.ShowHelp(HelpContext.OptionsExportRetrievalDefinitions);
 
 			else if (sender == exportRetrievalDefinitionIsbnCheckBox)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_OnlineTransformersISBN);
+				helpBox.ShowHelp(HelpContext.OptionsExportRetrievalDefinitionsIsbn);
 
 			else if (sender == exportTagDefinitionCheckBox)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_TextTransformers);
+				helpBox.ShowHelp(HelpContext.OptionsExportTagDefinitions);
 
 			else if (sender == exportUserNameCheckBox)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_Username);
+				helpBox.ShowHelp(HelpContext.OptionsExportUserName);
 
 			else if (sender == exportProxyConfigurationCheckBox)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_ProxyConfiguration);
+				helpBox.ShowHelp(HelpContext.OptionsProxyConfiguration);
 
 			else if (sender == exportCitationStyleCheckBox)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_CitationStyles);
+				helpBox.ShowHelp(HelpContext.OptionsExportCitationStyle);
 
 			else if (sender == exportTransformerLocationCheckBox)
-				helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_LocationTransformers);
+				helpBox.ShowHelp(HelpContext.OptionsExportTransformerLocation);
 		}
 
 		private void expiryDateCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -281,37 +281,37 @@ namespace ZenlaNia.Citavi.Shell
 			if (node != null)
 			{
 				if (node.Key == "AutoCheckForLiveUpdate")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_AutoCheckForLiveUpdate);
+					helpBox.ShowHelp(HelpContext.OptionsImportAutoCheckForLiveUpdate);
 
 				else if (node.Key == "BookstoreFavorites")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_BookstoreFavorites);
+					helpBox.ShowHelp(HelpContext.OptionsImportBookstores);
 
 				else if (node.Key == "OpenUrl")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_OpenUrl);
+					helpBox.ShowHelp(HelpContext.OptionsImportOpenUrl);
 
 				else if (node.Key == "OrderByEMailAddress")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_OrderByEMailAddress);
+					helpBox.ShowHelp(HelpContext.OptionsOrderByEMailAddress);
 
 				else if (node.Key == "RetrievalDefinitionFavorites")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_RetrievalDefinitionFavorites);
+					helpBox.ShowHelp(HelpContext.OptionsImportRetrievalDefinitions);
 
 				else if (node.Key == "IsbnFavorites")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_IsbnFavorites);
+					helpBox.ShowHelp(HelpContext.OptionsImportRetrievalDefinitionsIsbn);
 
 				else if (node.Key == "TagDefinitionFavorites")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_TagDefinitionFavorites);
+					helpBox.ShowHelp(HelpContext.OptionsImportTagDefinitions);
 
 				else if (node.Key == "UserName")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_UserName);
+					helpBox.ShowHelp(HelpContext.OptionsImportUserName);
 
 				else if (node.Key == "ProxyConfiguration")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_ProxyConfiguration);
+					helpBox.ShowHelp(HelpContext.OptionsImportProxy);
 
 				else if (node.Key == "TransformerLocation")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_LocationTransformers);
+					helpBox.ShowHelp(HelpContext.OptionsImportTransformerLocation);
 
 				else if (node.Key == "CitationStyle")
-					helpBox.ShowHelp(HelpContext.OptionsWindowImportExportSelection_CitationStyles);
+					helpBox.ShowHelp(HelpContext.OptionsImportCitationStyle);
 			}
 		}
 
@@ -327,7 +327,7 @@ namespace ZenlaNia.Citavi.Shell
 						try
 						{
 							importTreeView.SuspendLayout();
-							helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_ImportSelection);
+							helpBox.ShowHelp(HelpContext.OptionsImportSelection);
 							//Load file
 							_settingsDoc = new XmlDocument();
 							_settingsDoc.Load(fileNameEditor.Text);
@@ -434,7 +434,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					else
 					{
-						helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_ExportSelection);
+						helpBox.ShowHelp(HelpContext.OptionsExportSelection);
 
 						_currentPage = 3;
 						if (CitaviEngine.License.Permission == LicensePermission.Demo)
@@ -453,7 +453,7 @@ namespace ZenlaNia.Citavi.Shell
 							options.Bookstores = importTreeView.Nodes["BookstoreFavorites"].CheckedState == CheckState.Checked ? true : false;
 						if (importTreeView.Nodes.Exists("IsbnFavorites"))
 						{
-							options.IsbnFavorites = importTreeView.Nodes["IsbnFavorites"].CheckedState == CheckState.Checked ? true : false;
+							options.IsbnTransformerFavorites = importTreeView.Nodes["IsbnFavorites"].CheckedState == CheckState.Checked ? true : false;
 							options.OnlineTransformerCredentials = true;
 						}
 						if (importTreeView.Nodes.Exists("OpenUrl"))
@@ -466,7 +466,7 @@ namespace ZenlaNia.Citavi.Shell
 							options.OnlineTransformerCredentials = true;
 						}
 						if (importTreeView.Nodes.Exists("TagDefinitionFavorites"))
-							options.TextTransformerFavorites = importTreeView.Nodes["TagDefinitionFavorites"].CheckedState == CheckState.Checked ? true : false;
+							options.ImportTransformerFavorites = importTreeView.Nodes["TagDefinitionFavorites"].CheckedState == CheckState.Checked ? true : false;
 						if (importTreeView.Nodes.Exists("UserName"))
 							options.Username = importTreeView.Nodes["UserName"].CheckedState == CheckState.Checked ? true : false;
 						if (importTreeView.Nodes.Exists("ProxyConfiguration"))
@@ -502,7 +502,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					if (CitaviEngine.License.Permission == LicensePermission.Full)
 					{
-						helpBox.ShowHelp(HelpContext.OptionsWindowImportExportTab_ExportCredentials);
+						helpBox.ShowHelp(HelpContext.OptionsExportOnlineCredentials);
 						this.exportRetrievalDefinitionWithCredentialsRestrictToOrganistationRadioButton.Enabled = true;
 						this.exportRetrievalDefinitionWithCredentialsRadioButton.Enabled = true;
 

@@ -18,6 +18,8 @@ using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
+using ScrollBounds = Infragistics.Win.UltraWinTree.ScrollBounds;
+using ShowExpansionIndicator = Infragistics.Win.UltraWinTree.ShowExpansionIndicator;
 
 namespace ZenlaNia.Citavi.Shell
 {
@@ -638,11 +640,11 @@ namespace ZenlaNia.Citavi.Shell
 			else if (node.Key == "OpenUrl")
 				helpBox.ShowHelp(HelpContext.OptionsOpenUrlBaseUrl);
 			else if (node.Key == "RetrievalDefinitionFavorites")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsRetrievalDefinition);
+				helpBox.ShowHelp(HelpContext.OptionsImportRetrievalDefinitions);
 			else if (node.Key == "IsbnFavorites")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsRetrievalDefinitionIsbn);
+				helpBox.ShowHelp(HelpContext.OptionsTransformerIsbn);
 			else if (node.Key == "TagDefinitionFavorites")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsTagDefinition);
+				helpBox.ShowHelp(HelpContext.OptionsImportTagDefinitions);
 			else if (node.Key == "UserName")
 				helpBox.ShowHelp(HelpContext.OptionsUserName);
 			else if (node.Key == "ProxyConfiguration")
@@ -650,7 +652,7 @@ namespace ZenlaNia.Citavi.Shell
 			else if (node.Key == "TransformerLocation")
 				helpBox.ShowHelp(HelpContext.OptionsTransformerLocation);
 			else if (node.Key == "CitationStyle")
-				helpBox.ShowHelp(HelpContext.CitaviOptionsCitationStyle);
+				helpBox.ShowHelp(HelpContext.OptionsImportCitationStyle);
 			else if (node.Key == "RSSFeeds")
 				helpBox.ShowHelp(HelpContext.OptionsRssFeeds);
 		}

@@ -11,10 +11,10 @@ using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;
-using ZenlaNia.Controls.ToolbarsManager;
 using ZenlaNia.Collections;
 using ZenlaNia.Resources;
 using ZenlaNia.ApplicationInsights;
+using ProgressBar = System.Windows.Forms.ProgressBar;
 
 namespace ZenlaNia.Citavi.Shell
 {

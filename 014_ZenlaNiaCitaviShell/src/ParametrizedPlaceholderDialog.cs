@@ -170,15 +170,15 @@ namespace ZenlaNia.Citavi.Shell
 				var value = RuleSetOverride.None;
 				if (bibCitCheckBox.Checked)
 				{
-					value = RuleSetOverride.Bibliography;
+					value = RuleSetOverride.Bibcit;
 				}
 				else if (footCitCheckBox.Checked)
 				{
-					value = RuleSetOverride.Footnote;
+					value = RuleSetOverride.Footcit;
 				}
 				else if (textCitCheckBox.Checked)
 				{
-					value = RuleSetOverride.Citation;
+					value = RuleSetOverride.Textcit;
 				}
 				return value;
 			}
@@ -186,13 +186,13 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				switch (value)
 				{
-					case RuleSetOverride.Bibliography:
+					case RuleSetOverride.Bibcit:
 					bibCitCheckBox.Checked = true;
 					break;
-					case RuleSetOverride.Footnote:
+					case RuleSetOverride.Footcit:
 					footCitCheckBox.Checked = true;
 					break;
-					case RuleSetOverride.Citation:
+					case RuleSetOverride.Textcit:
 					textCitCheckBox.Checked = true;
 					break;
 				}

@@ -579,7 +579,7 @@ namespace ZenlaNia.Citavi.Shell
 										var importFieldType = referenceProperty.ParseEnum<ImportFieldType>();
 										switch (importFieldType)
 										{
-											case ImportFieldType.Attachment:
+											case ImportFieldType.FileLink:
 												{
 													var text = pipeData.GetText();
 													var fileLink = Regex.Match(text, "^.+$", RegexOptions.Multiline).Value.Trim();
@@ -713,7 +713,7 @@ namespace ZenlaNia.Citavi.Shell
 												}
 												break;
 
-											case ImportFieldType.Quotation:
+											case ImportFieldType.QuotationText:
 												{
 													var text = pipeData.GetText();
 													KnowledgeItem quotation = null;

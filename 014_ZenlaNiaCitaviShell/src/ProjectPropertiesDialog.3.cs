@@ -23,7 +23,6 @@ using ZenlaNia.Azure.Shared;
 
 using ZenlaNia.Citavi.Shell.Properties;
 
-using ZenlaNia.Citavi.Styles;
 
 using ZenlaNia.Collections;
 

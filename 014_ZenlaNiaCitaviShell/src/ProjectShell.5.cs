@@ -248,7 +248,7 @@ namespace ZenlaNia.Citavi.Shell
                         knowledgeItem.Keywords.AddRange(inheritFromKnowledgeItem.Keywords);
 
                         knowledgeItem.PageRange = inheritFromKnowledgeItem.PageRange;
-                        knowledgeItem.CoreStatementUpdateType = UpdateType.Manually;
+                        knowledgeItem.CoreStatementUpdateType = UpdateType.Manual;
                         knowledgeItem.CoreStatement = $"{inheritFromKnowledgeItem.CoreStatement} ({Enums.QuotationType_Comment})";
                     }
                     break;
@@ -325,7 +325,7 @@ namespace ZenlaNia.Citavi.Shell
                         knowledgeItem.Groups.AddRange(inheritFromKnowledgeItem.Groups);
 
                         knowledgeItem.PageRange = inheritFromKnowledgeItem.PageRange;
-                        knowledgeItem.CoreStatementUpdateType = UpdateType.Manually;
+                        knowledgeItem.CoreStatementUpdateType = UpdateType.Manual;
                         knowledgeItem.CoreStatement = $"{inheritFromKnowledgeItem.CoreStatement} ({Enums.QuotationType_Comment})";
                     }
                     break;

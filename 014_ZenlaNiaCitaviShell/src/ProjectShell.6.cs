@@ -10,8 +10,6 @@ using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Drawing;
-using ZenlaNia.IO;
-using ZenlaNia.Net.Http;
 using ZenlaNia.Pdf;
 using ZenlaNia.Resources;
 using System;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;

@@ -16,7 +16,6 @@ namespace ZenlaNia.Citavi.Shell
     using ZenlaNia.Citavi.Metadata;
     using ZenlaNia.Citavi.Settings;
     using ZenlaNia.Citavi.Shell.Properties;
-    using ZenlaNia.Citavi.Versioning;
     using ZenlaNia.Controls;
     using ZenlaNia.Resources;
     using System;
@@ -24,6 +23,7 @@ namespace ZenlaNia.Citavi.Shell
     using System.Drawing;
     using System.Drawing.Design;
     using System.Windows.Forms;
+    using Resources = ZenlaNia.Citavi.Shell.Properties.Resources;
 
     public partial class PublicationAssistant : ProjectShellForm, IUIElementDrawFilter
     {

@@ -7,14 +7,11 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Citavi.WordAddIn;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.Interfaces;
-using ZenlaNia.Data;
 using ZenlaNia.Drawing;
-using ZenlaNia.Licensing;
 using ZenlaNia.Resources;
 using ZenlaNia.Citavi.Search;
 using System;
@@ -23,7 +20,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Citavi.Shell.Controls;
-using ZenlaNia.Citavi.Shell.Widgets;
 
 namespace ZenlaNia.Citavi.Shell
 {

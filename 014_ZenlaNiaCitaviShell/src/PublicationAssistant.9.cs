@@ -17,7 +17,6 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Citations;
 
-using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Citavi.Properties;
 using System.Linq.Expressions;
 using ZenlaNia.Logging;

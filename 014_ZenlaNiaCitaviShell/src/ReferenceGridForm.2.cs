@@ -14,7 +14,6 @@ using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;

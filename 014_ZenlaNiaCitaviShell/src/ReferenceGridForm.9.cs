@@ -6,7 +6,6 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Controls;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.AI;
 using System.Collections.Concurrent;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;

@@ -510,7 +510,7 @@ namespace ZenlaNia.Citavi.Shell
 				return;
 
 			if(radioButton.Checked)
-				helpBox.ShowHelp(HelpContext.SelectReferenceType, ReferenceType);
+				helpBox.ShowHelp(HelpContext.ReferenceTypeSelectionDialog, ReferenceType);
 		}
 
 		void radioButton_DoubleClick(object sender, EventArgs e)

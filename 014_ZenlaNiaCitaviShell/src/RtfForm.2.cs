@@ -9,7 +9,6 @@ using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Shell.Providers;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;

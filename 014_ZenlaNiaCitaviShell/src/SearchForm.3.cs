@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.Extensions;
-using ZenlaNia.Collections.Specialized;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using Label = ZenlaNia.Controls.Label;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Scripting;
 using ZenlaNia.Drawing;
-using ZenlaNia.Search;
 using ZenlaNia.Controls;
 using System.Drawing;
 using ZenlaNia.Citavi.Shell;

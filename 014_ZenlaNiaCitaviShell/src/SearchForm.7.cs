@@ -5,7 +5,6 @@ using ZenlaNia.Citavi.Search;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.Observers;
 using ZenlaNia.WordProcessing;
 using System.Collections.Concurrent;
 using System.Linq;

@@ -80,7 +80,7 @@ namespace ZenlaNia.Citavi.Shell
 
         public override void Localize()
         {
-            LocalizationSupport.LocalizeControls(this, titleLabel, previewLabel, okButton, cancelledButton, semiColonCheckBox, commaCheckBox, spaceCheckBox, otherCheckBox);
+            ZenlaNia.Controls.LocalizationSupport.LocalizeControls(this, titleLabel, previewLabel, okButton, cancelledButton, semiColonCheckBox, commaCheckBox, spaceCheckBox, otherCheckBox);
             base.Localize();
         }
 

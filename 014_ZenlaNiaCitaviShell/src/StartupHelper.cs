@@ -360,9 +360,9 @@ namespace ZenlaNia.Citavi.Shell
 				if (!Directory.Exists(ActivePathSet.UserDataFolderFullPath))
 				{
 					Log.Information(typeof(StartupHelper).Name, "UserDataFolder not found", "Folder \"{0}\" does not exist", ActivePathSet.UserDataFolderFullPath);
-					Log.Information(typeof(StartupHelper).Name, null, "Opening UserDataFolderDialog with parameter {0}", UserDataFolderState.InstallationSpecificUserDataFolderDoesNotExist);
+					Log.Information(typeof(StartupHelper).Name, null, "Opening UserDataFolderDialog with parameter {0}", UserDataFolderState.UserDataFolderForInstallationNotFound);
 
-					using (var userDataFolderPathDialog = new UserDataFolderPathDialog(UserDataFolderState.InstallationSpecificUserDataFolderDoesNotExist, ActivePathSet.UserDataFolderFullPath))
+					using (var userDataFolderPathDialog = new UserDataFolderPathDialog(UserDataFolderState.UserDataFolderForInstallationNotFound, ActivePathSet.UserDataFolderFullPath))
 					{
 						var dialogResult = userDataFolderPathDialog.ShowDialog();
 						Log.Verbose(typeof(StartupHelper).Name, null, "userDataFolderPathDialog.ShowDialog() returns {0}", dialogResult);

@@ -61,12 +61,12 @@ namespace ZenlaNia.Citavi.Shell
                         folderPathEditor.Text = _userDataFolderPath;
                         break;
 
-                    case UserDataFolderState.InstallationSpecificUserDataFolderDoesNotExist:
+                    case UserDataFolderState.UserDataFolderForInstallationNotFound:
                         descriptionEditor.Text = Enums.UserDataFolderState_InstallationSpecificUserDataFolderDoesNotExist;
                         folderPathEditor.Text = _userDataFolderPath;
                         break;
 
-                    case UserDataFolderState.InvalidUncDrive:
+                    case UserDataFolderState.IllegalUncPath:
                         descriptionEditor.Text = Strings.UserDataFolderSelection_InvalidUncDrive;
                         folderPathEditor.Text = _userDataFolderPath;
                         break;

@@ -1,5 +1,3 @@
-using ZenlaNia.Resources.Icons;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using System;

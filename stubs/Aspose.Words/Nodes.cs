@@ -1,4 +1,4 @@
-// Stands in for the document tree of Aspose.Words (Node, CompositeNode, Document, Section, Body,
+// Stands in for the document tree of Aspose.Words (Node, CompositeNode, Document, Section, PageSetup, PaperSize, Body,
 // Paragraph, Run, Footnote, fields, License): an in-memory tree that the DocumentBuilder fills and the
 // writers in Saving/ save. The stand-in has no licensing: License accepts a licence and unlocks nothing.
 using System;
@@ -266,6 +266,54 @@ namespace Aspose.Words
 		public double RightMargin { get; set; } = 90;
 		public double TopMargin { get; set; } = 72;
 		public double BottomMargin { get; set; } = 72;
+
+		/// <summary>Setting a paper size sets the page's width and height; reading it names the size that
+		/// matches the current width and height, or Custom.</summary>
+		public PaperSize PaperSize
+		{
+			get
+			{
+				foreach (var pair in PaperSizes)
+					if (Math.Abs(pair.Value.Width - PageWidth) < 0.5 && Math.Abs(pair.Value.Height - PageHeight) < 0.5)
+						return pair.Key;
+				return PaperSize.Custom;
+			}
+			set
+			{
+				if (!PaperSizes.TryGetValue(value, out var size))
+					return;
+				PageWidth = size.Width;
+				PageHeight = size.Height;
+			}
+		}
+
+		// Portrait width and height of each paper size in points.
+		static readonly Dictionary<PaperSize, (double Width, double Height)> PaperSizes = new Dictionary<PaperSize, (double Width, double Height)>
+		{
+			[PaperSize.Letter] = (612, 792),
+			[PaperSize.A4] = (ConvertUtil.MillimeterToPoint(210), ConvertUtil.MillimeterToPoint(297)),
+			[PaperSize.A3] = (ConvertUtil.MillimeterToPoint(297), ConvertUtil.MillimeterToPoint(420)),
+			[PaperSize.A5] = (ConvertUtil.MillimeterToPoint(148), ConvertUtil.MillimeterToPoint(210)),
+			[PaperSize.B4] = (ConvertUtil.MillimeterToPoint(257), ConvertUtil.MillimeterToPoint(364)),
+			[PaperSize.B5] = (ConvertUtil.MillimeterToPoint(182), ConvertUtil.MillimeterToPoint(257)),
+			[PaperSize.Executive] = (522, 756),
+			[PaperSize.Folio] = (612, 936),
+			[PaperSize.Ledger] = (1224, 792),
+			[PaperSize.Legal] = (612, 1008),
+			[PaperSize.EnvelopeDL] = (ConvertUtil.MillimeterToPoint(110), ConvertUtil.MillimeterToPoint(220)),
+			[PaperSize.Quarto] = (ConvertUtil.MillimeterToPoint(215), ConvertUtil.MillimeterToPoint(275)),
+			[PaperSize.Statement] = (396, 612),
+			[PaperSize.Tabloid] = (792, 1224),
+			[PaperSize.Paper10x14] = (720, 1008),
+			[PaperSize.Paper11x17] = (792, 1224),
+			[PaperSize.Number10Envelope] = (297, 684),
+		};
+	}
+
+	public enum PaperSize
+	{
+		A3, A4, A5, B4, B5, Executive, Folio, Ledger, Legal, Letter, EnvelopeDL, Quarto, Statement, Tabloid,
+		Paper10x14, Paper11x17, Number10Envelope, Custom
 	}
 
 	public class Body : CompositeNode

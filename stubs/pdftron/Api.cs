@@ -50,7 +50,7 @@ namespace pdftron.Filters
 
 namespace pdftron.SDF
 {
-	public class SDFDoc
+	public partial class SDFDoc
 	{
 		[Flags]
 		public enum SaveOptions { e_incremental = 1, e_remove_unused = 2, e_hex_strings = 4, e_omit_xref = 8, e_linearized = 16, e_compatibility = 32 }
@@ -109,6 +109,7 @@ namespace pdftron.PDF
 		public PDFDoc(byte[] buffer, int bufferSize) : this(buffer.Take(bufferSize).ToArray()) { }
 		public PDFDoc(Stream stream) : this(ReadAll(stream)) { }
 		PDFDoc(byte[] bytes) { File = new PdfFile(bytes); }
+		SDF.SDFDoc _sdfDoc;
 
 		static byte[] ReadAll(Stream stream)
 		{
@@ -120,16 +121,30 @@ namespace pdftron.PDF
 		/// <summary>True when the document is readable; the stand-in cannot decrypt encrypted documents.</summary>
 		public bool InitSecurityHandler() => !IsEncrypted();
 
+		/// <summary>True when the password opens the document (an unencrypted document opens with any).</summary>
+		public bool InitStdSecurityHandler(string password) => !IsEncrypted();
+
+		public SDF.SDFDoc GetSDFDoc() => _sdfDoc ?? (_sdfDoc = new SDF.SDFDoc(File));
+		public SDF.Obj GetTrailer() => File.TrailerObj;
+		public SDF.Obj GetRoot() => File.TrailerObj.FindObj("Root");
+		public SDF.Obj CreateIndirectDict() => GetSDFDoc().CreateIndirectDict();
+		public SDF.Obj CreateIndirectArray() => GetSDFDoc().CreateIndirectArray();
+		public SDF.Obj CreateIndirectStream(byte[] data, Filters.Filter filterChain = null) => GetSDFDoc().CreateIndirectStream(data, filterChain);
+
+		/// <summary>The first top-level item of the outline (invalid when the document has none).</summary>
+		public Bookmark GetFirstBookmark() => new Bookmark(GetRoot()?.FindObj("Outlines")?.FindObj("First"));
+
 		public int GetPageCount() => File.Pages.Count;
 		public Page GetPage(int pageNumber) => pageNumber >= 1 && pageNumber <= File.Pages.Count ? new Page(this, pageNumber) : null;
 		public PageIterator GetPageIterator() => new PageIterator(this, 1);
 		public PageIterator GetPageIterator(int pageNumber) => new PageIterator(this, pageNumber);
 		public PDFDocInfo GetDocInfo() => new PDFDocInfo(File);
 
-		/// <summary>Saves the document as it was read; the stand-in changes no content, so no option alters the bytes.</summary>
-		public void Save(string path, SDF.SDFDoc.SaveOptions flags) => System.IO.File.WriteAllBytes(path, File.Bytes);
-		public void Save(Stream stream, SDF.SDFDoc.SaveOptions flags) => stream.Write(File.Bytes, 0, File.Bytes.Length);
-		public byte[] Save(SDF.SDFDoc.SaveOptions flags) => (byte[])File.Bytes.Clone();
+		/// <summary>Saves the document: the bytes as read, with the changes made since appended as an incremental update
+		/// (whatever the options ask; the stand-in writes no full rewrite).</summary>
+		public void Save(string path, SDF.SDFDoc.SaveOptions flags) => System.IO.File.WriteAllBytes(path, Save(flags));
+		public void Save(Stream stream, SDF.SDFDoc.SaveOptions flags) { var bytes = Save(flags); stream.Write(bytes, 0, bytes.Length); }
+		public byte[] Save(SDF.SDFDoc.SaveOptions flags) => File.WriteIncrementalUpdate();
 
 		public void Lock() => _lock.EnterWriteLock();
 		public void Unlock() => _lock.ExitWriteLock();
@@ -172,9 +187,28 @@ namespace pdftron.PDF
 			return new Matrix2D(1, 0, 0, -1, -Math.Min(box.x1, box.x2), Math.Max(box.y1, box.y2));
 		}
 
-		List<int> Annots() => Regex.Matches(_doc.File.Inherited(ObjectNumber, @"/Annots\s*\[([^\]]*)\]") ?? string.Empty, @"(\d+)\s+\d+\s+R").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).ToList();
-		public int GetNumAnnots() => Annots().Count;
-		public Annot GetAnnot(int index) => new Annot(_doc.File.Dict(Annots()[index]));
+		public SDF.Obj GetSDFObj() => _doc.File.GetObj(ObjectNumber);
+		SDF.Obj Annots() { var annots = GetSDFObj().FindObj("Annots"); return annots != null && annots.IsArray() ? annots : null; }
+		public int GetNumAnnots() => Annots()?.Size() ?? 0;
+		public Annot GetAnnot(int index) => new Annot(Annots().GetAt(index));
+
+		/// <summary>Adds the annotation to the end of the page's annotations (and makes the page its /P).</summary>
+		public void AnnotPushBack(Annot annot)
+		{
+			var annots = Annots() ?? GetSDFObj().PutArray("Annots");
+			annots.PushBack(annot.GetSDFObj());
+			if (annot.GetSDFObj().FindObj("P") == null) annot.GetSDFObj().Put("P", GetSDFObj());
+		}
+
+		public void AnnotRemove(int index) => Annots()?.Erase(index);
+
+		public void AnnotRemove(Annot annot)
+		{
+			var annots = Annots();
+			for (int i = (annots?.Size() ?? 0) - 1; i >= 0; i--)
+				if (annots.GetAt(i) == annot.GetSDFObj()) annots.Erase(i);
+		}
+
 		internal PDFDoc Doc => _doc;
 	}
 
@@ -194,25 +228,67 @@ namespace pdftron.PDF
 		[Flags]
 		public enum Flag { e_invisible = 1, e_hidden = 2, e_print = 4, e_no_zoom = 8, e_no_rotate = 16, e_no_view = 32, e_read_only = 64, e_locked = 128 }
 
-		readonly string _dict;
-		internal Annot(string dict) { _dict = dict ?? string.Empty; }
+		readonly SDF.Obj _obj;
+		public Annot(SDF.Obj d) { _obj = d; }
+		public SDF.Obj GetSDFObj() => _obj;
 
 		public new Type GetType()
 		{
-			var m = Regex.Match(_dict, @"/Subtype\s*/(\w+)");
-			return m.Success && Enum.TryParse("e_" + m.Groups[1].Value, out Type type) ? type : Type.e_Unknown;
+			var subtype = _obj?.FindObj("Subtype")?.GetName();
+			return subtype != null && Enum.TryParse("e_" + subtype, out Type type) ? type : Type.e_Unknown;
 		}
 
-		public bool IsValid() => _dict.Length > 0;
+		public bool IsValid() => _obj != null && _obj.IsDict();
 		public bool IsMarkup() { var t = GetType(); return t != Type.e_Link && t != Type.e_Popup && t != Type.e_Unknown; }
-		public bool GetFlag(Flag flag) => ((Flag)(PdfFile.Int(_dict, "F") ?? 0)).HasFlag(flag);
-		public string GetContents() { var m = Regex.Match(_dict, @"/Contents\s*\(((?:\\.|[^\\)])*)\)"); return m.Success ? PdfFile.Unescape(m.Groups[1].Value) : string.Empty; }
+		public bool GetFlag(Flag flag) => ((Flag)(int)(_obj.FindObj("F")?.GetNumber() ?? 0)).HasFlag(flag);
+		public string GetContents() => _obj.FindObj("Contents")?.GetAsPDFText() ?? string.Empty;
+		public void SetContents(string contents) => _obj.PutString("Contents", contents);
+
+		/// <summary>The annotation's name (/NM), unique among the page's annotations.</summary>
+		public string GetUniqueID() => _obj.FindObj("NM")?.GetAsPDFText() ?? string.Empty;
+		public void SetUniqueID(string id) => _obj.PutString("NM", id);
 
 		public Rect GetRect()
 		{
-			var m = Regex.Match(_dict, @"/Rect\s*\[([^\]]*)\]");
-			var n = m.Success ? m.Groups[1].Value.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s => double.Parse(s, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
-			return n != null && n.Length == 4 ? new Rect(n[0], n[1], n[2], n[3]) : new Rect();
+			var n = Numbers("Rect");
+			return n.Length == 4 ? new Rect(n[0], n[1], n[2], n[3]) : new Rect();
+		}
+
+		public void SetRect(Rect rect) => _obj.PutRect("Rect", rect.x1, rect.y1, rect.x2, rect.y2);
+
+		/// <summary>The number of components of the colour (/C): 0 (transparent), 1 (gray), 3 (RGB) or 4 (CMYK).</summary>
+		public int GetColorCompNum() => Numbers("C").Length;
+
+		/// <summary>The colour (/C) as RGB components from 0 to 1; gray and CMYK are converted.</summary>
+		public ColorPt GetColorAsRGB()
+		{
+			var c = Numbers("C");
+			switch (c.Length)
+			{
+				case 1: return new ColorPt(c[0], c[0], c[0]);
+				case 3: return new ColorPt(c[0], c[1], c[2]);
+				case 4: return new ColorPt((1 - c[0]) * (1 - c[3]), (1 - c[1]) * (1 - c[3]), (1 - c[2]) * (1 - c[3]));
+				default: return new ColorPt(0, 0, 0);
+			}
+		}
+
+		/// <summary>Sets the colour (/C) from the first components of the colour; 0 components removes it (transparent).</summary>
+		public void SetColor(ColorPt color, int componentCount = 3)
+		{
+			if (componentCount <= 0) { _obj.Erase("C"); return; }
+			var array = SDF.Obj.NewArray(_obj.File);
+			for (int i = 0; i < componentCount; i++) array.PushBackNumber(color.Get(i));
+			_obj.Put("C", array);
+		}
+
+		/// <summary>Writes the normal appearance (/AP /N) from the annotation's properties; annotation types without a
+		/// generator here keep the appearance they have.</summary>
+		public virtual void RefreshAppearance() { }
+
+		internal double[] Numbers(string key)
+		{
+			var array = _obj?.FindObj(key);
+			return array != null && array.IsArray() ? Enumerable.Range(0, array.Size()).Select(i => array.GetAt(i).GetNumber()).ToArray() : new double[0];
 		}
 	}
 

@@ -1,5 +1,5 @@
 // Stands in for the PDF reading of the PDFNet SDK (pdftron): a small reader of the PDF file structure
-// (objects, object streams, page tree, boxes, document info, annotations, Flate streams) and of the
+// (objects, object streams, page tree, boxes, annotations, Flate streams; the object tree and the writing of changes are in Sdf.cs) and of the
 // text operators in page content. It renders nothing: glyph widths and font encodings beyond
 // single-byte text and ToUnicode-less two-byte text are not read, so text positions are estimates.
 using System;
@@ -13,12 +13,13 @@ using System.Text.RegularExpressions;
 
 namespace pdftron.PDF
 {
-	class PdfFile
+	partial class PdfFile
 	{
 		static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
 		internal readonly byte[] Bytes;
 		readonly Dictionary<int, string> _dicts = new Dictionary<int, string>();
 		readonly Dictionary<int, byte[]> _streams = new Dictionary<int, byte[]>();
+		readonly Dictionary<int, int> _generations = new Dictionary<int, int>();
 		internal readonly List<int> Pages = new List<int>();
 		internal readonly string Trailer;
 
@@ -28,28 +29,42 @@ namespace pdftron.PDF
 			var text = Latin1.GetString(bytes);
 			if (!text.StartsWith("%PDF", StringComparison.Ordinal) && text.IndexOf("%PDF", 0, Math.Min(text.Length, 1024), StringComparison.Ordinal) < 0)
 				throw new Common.PDFNetException("The file is not a PDF document.");
-			foreach (Match m in Regex.Matches(text, @"(\d+)\s+\d+\s+obj\b"))
+			foreach (Match m in Regex.Matches(text, @"(\d+)\s+(\d+)\s+obj\b"))
 			{
 				int start = m.Index + m.Length, end = text.IndexOf("endobj", start, StringComparison.Ordinal);
 				if (end < 0) end = text.Length;
 				var body = text.Substring(start, end - start);
 				int stream = body.IndexOf("stream", StringComparison.Ordinal);
 				int number = int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture);
+				_generations[number] = int.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture);
 				if (stream >= 0 && body.IndexOf("endstream", StringComparison.Ordinal) > stream)
 				{
 					int dataStart = stream + 6 + (body[stream + 6] == '\r' ? 2 : 1);
 					int dataEnd = body.LastIndexOf("endstream", StringComparison.Ordinal);
 					_dicts[number] = body.Substring(0, stream);
-					_streams[number] = Latin1.GetBytes(body.Substring(dataStart, Math.Max(0, dataEnd - dataStart)).TrimEnd('\r', '\n'));
+					int? length = Int(_dicts[number], "Length");
+					var data = body.Substring(dataStart, Math.Max(0, dataEnd - dataStart));
+					_streams[number] = Latin1.GetBytes(length <= data.Length && data.Substring(length.Value).Trim().Length == 0 ? data.Substring(0, length.Value) : data.TrimEnd('\r', '\n'));
 				}
 				else
 					_dicts[number] = body;
 			}
-			foreach (var number in _dicts.Keys.ToList())
-				if (Regex.IsMatch(_dicts[number], @"/Type\s*/ObjStm"))
-					ReadObjectStream(number);
 			int trailer = text.LastIndexOf("trailer", StringComparison.Ordinal);
-			Trailer = trailer >= 0 ? text.Substring(trailer) : _dicts.Values.LastOrDefault(d => Regex.IsMatch(d, @"/Type\s*/XRef")) ?? string.Empty;
+			var lastXref = Regex.Matches(text, @"startxref\s+(\d+)").Cast<Match>().LastOrDefault();
+			var xrefObject = lastXref != null && long.TryParse(lastXref.Groups[1].Value, out long offset) && offset < text.Length ? Regex.Match(text.Substring((int)offset, Math.Min(40, text.Length - (int)offset)), @"^\s*(\d+)\s+\d+\s+obj") : Match.Empty;
+			Trailer = xrefObject.Success ? Dict(int.Parse(xrefObject.Groups[1].Value, CultureInfo.InvariantCulture)) : trailer >= 0 ? text.Substring(trailer) : _dicts.Values.LastOrDefault(d => Regex.IsMatch(d, @"/Type\s*/XRef")) ?? string.Empty;
+			ReadStructure();
+		}
+
+		internal bool IsEncrypted => Regex.IsMatch(Trailer, @"/Encrypt\b");
+
+		/// <summary>Reads the object streams and the page tree (of an encrypted file, once it is decrypted).</summary>
+		void ReadStructure()
+		{
+			foreach (var number in _dicts.Keys.ToList())
+				if ((!IsEncrypted || _security != null) && Regex.IsMatch(_dicts[number], @"/Type\s*/ObjStm"))
+					ReadObjectStream(number);
+			Pages.Clear();
 			var root = Ref(Trailer, "Root");
 			var pagesRoot = root.HasValue ? Ref(Dict(root.Value), "Pages") : null;
 			if (pagesRoot.HasValue)
@@ -83,12 +98,13 @@ namespace pdftron.PDF
 				Pages.Add(number);
 		}
 
-		internal string Dict(int number) => _dicts.TryGetValue(number, out var dict) ? dict : string.Empty;
+		internal string Dict(int number) => _changed.Contains(number) ? GetObj(number).Serialize() : _dicts.TryGetValue(number, out var dict) ? dict : string.Empty;
 
 		/// <summary>The stream of an object, with FlateDecode undone.</summary>
 		internal byte[] Stream(int number)
 		{
-			if (!_streams.TryGetValue(number, out var data)) return new byte[0];
+			var data = _changed.Contains(number) ? GetObj(number).RawStream : _streams.TryGetValue(number, out var raw) ? raw : null;
+			if (data == null) return new byte[0];
 			if (!Regex.IsMatch(Dict(number), @"/FlateDecode")) return data;
 			try
 			{
@@ -128,13 +144,7 @@ namespace pdftron.PDF
 			return null;
 		}
 
-		internal string InfoString(string key)
-		{
-			var info = Ref(Trailer, "Info");
-			if (!info.HasValue) return string.Empty;
-			var m = Regex.Match(Dict(info.Value), "/" + key + @"\s*\(((?:\\.|[^\\)])*)\)");
-			return m.Success ? Unescape(m.Groups[1].Value) : string.Empty;
-		}
+		internal string InfoString(string key) => TrailerObj.FindObj("Info")?.FindObj(key)?.GetAsPDFText() ?? string.Empty;
 
 		internal static string Unescape(string s)
 		{

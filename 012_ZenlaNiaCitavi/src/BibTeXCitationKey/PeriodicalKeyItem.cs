@@ -96,7 +96,7 @@ namespace ZenlaNia.Citavi.BibTeXCitationKey
 				// UserAbbreviation2, one position lower than their names suggest.
 				if (PeriodicalFormatType == PeriodicalFormatType.None)
 					content = periodical.Name;
-				else if (PeriodicalFormatType == PeriodicalFormatType.StandardAbbreviation)
+				else if (PeriodicalFormatType == PeriodicalFormatType.Abbreviation1)
 					content = periodical.StandardAbbreviation;
 				else if (PeriodicalFormatType == PeriodicalFormatType.Abbreviation2)
 					content = periodical.UserAbbreviation1;
@@ -143,7 +143,7 @@ namespace ZenlaNia.Citavi.BibTeXCitationKey
 
 				if (PeriodicalFormatType == PeriodicalFormatType.None)
 					content = seriesTitle.Name;
-				else if (PeriodicalFormatType == PeriodicalFormatType.StandardAbbreviation)
+				else if (PeriodicalFormatType == PeriodicalFormatType.Abbreviation1)
 					content = seriesTitle.StandardAbbreviation;
 				else if (PeriodicalFormatType == PeriodicalFormatType.Abbreviation2)
 					content = seriesTitle.UserAbbreviation1;

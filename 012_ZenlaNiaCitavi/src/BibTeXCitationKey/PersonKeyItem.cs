@@ -333,7 +333,7 @@ public class PersonKeyItem : KeyItem, IEquatable<PersonKeyItem>
 				if( firstName.Length == 0 && lastName.Length == 0 )
 					textBetweenPersons = string.Empty;
 
-				if( personElement1.PersonNameFormatType == PersonNameFormatType.FirstNamesLastName )
+				if( personElement1.PersonNameFormatType == PersonNameFormatType.FirstNameLastName )
 					key += $"{firstName}{separatingString}{lastName}{textBetweenPersons}";
 				else
 					key += $"{lastName}{separatingString}{firstName}{textBetweenPersons}";
@@ -357,7 +357,7 @@ public class PersonKeyItem : KeyItem, IEquatable<PersonKeyItem>
 				if( string.IsNullOrEmpty( firstName ) && string.IsNullOrEmpty( lastName ) )
 					textBetweenPersons = string.Empty;
 
-				if( personElement2.PersonNameFormatType == PersonNameFormatType.FirstNamesLastName )
+				if( personElement2.PersonNameFormatType == PersonNameFormatType.FirstNameLastName )
 					key += $"{firstName}{separatingString}{lastName}{textBetweenPersons}";
 				else
 					key += $"{lastName}{separatingString}{firstName}{textBetweenPersons}";

@@ -97,7 +97,7 @@ namespace ZenlaNia.Citavi.Citations
 
 										// Before puts the block first; any other position appends
 										// it after all child results.
-										var index = grouping.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Before ? 0 : result.Results.Count;
+										var index = grouping.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Top ? 0 : result.Results.Count;
 
 										result.Results.Insert(index, ungroupedReferencesGroupingResult);
 									}
@@ -149,7 +149,7 @@ namespace ZenlaNia.Citavi.Citations
 										Level = nextLevel + 1
 									};
 
-									var index = grouping.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Before ? 0 : result.Results.Count;
+									var index = grouping.UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Top ? 0 : result.Results.Count;
 
 									result.Results.Insert(index, ungroupedReferencesGroupingResult);
 								}
@@ -747,7 +747,7 @@ namespace ZenlaNia.Citavi.Citations
 						return StringComparer.CurrentCulture.Compare(Caption, other.Caption) * factor;
 					}
 
-					if( _position.Value == UngroupedReferencesPosition.Before )
+					if( _position.Value == UngroupedReferencesPosition.Top )
 					{
 						return -1;
 					}
@@ -758,7 +758,7 @@ namespace ZenlaNia.Citavi.Citations
 				{
 					if( other._position.HasValue )
 					{
-						if( other._position.Value == UngroupedReferencesPosition.Before )
+						if( other._position.Value == UngroupedReferencesPosition.Top )
 						{
 							return 1;
 						}

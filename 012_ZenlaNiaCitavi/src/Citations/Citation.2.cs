@@ -279,9 +279,9 @@ namespace ZenlaNia.Citavi.Citations
 
             // A part without a component part reads from the reference itself. ParentReference
             // scope reads from the parent, and yields null when there is no parent.
-            ComponentPartScope referenceScope = desiredElement.ComponentPart != null ? desiredElement.ComponentPart.Scope : ComponentPartScope.Default;
+            ComponentPartScope referenceScope = desiredElement.ComponentPart != null ? desiredElement.ComponentPart.Scope : ComponentPartScope.Reference;
             IEnumerable<Person> participants = null;
-            if (referenceScope == ComponentPartScope.Default)
+            if (referenceScope == ComponentPartScope.Reference)
             {
                 // The "as" cast yields null when the property does not hold a person list.
                 participants = this.Reference.GetValue(desiredElement.PropertyId) as IList<Person>;
@@ -318,9 +318,9 @@ namespace ZenlaNia.Citavi.Citations
 
             if (desiredPersonFieldElement == null)
                 return null;
-            ComponentPartScope referenceScope = desiredPersonFieldElement.ComponentPart != null ? desiredPersonFieldElement.ComponentPart.Scope : ComponentPartScope.Default;
+            ComponentPartScope referenceScope = desiredPersonFieldElement.ComponentPart != null ? desiredPersonFieldElement.ComponentPart.Scope : ComponentPartScope.Reference;
             IEnumerable<Person> participants = null;
-            if (referenceScope == ComponentPartScope.Default)
+            if (referenceScope == ComponentPartScope.Reference)
             {
                 participants = this.Reference.GetValue(desiredPersonFieldElement.PropertyId) as IList<Person>;
             }
@@ -351,9 +351,9 @@ namespace ZenlaNia.Citavi.Citations
             var desiredPersonFieldElement = Template.PersonFieldElements.ElementAtOrDefault(referenceIndex + 1);
             if (desiredPersonFieldElement == null)
                 return null;
-            ComponentPartScope referenceScope = desiredPersonFieldElement.ComponentPart != null ? desiredPersonFieldElement.ComponentPart.Scope : ComponentPartScope.Default;
+            ComponentPartScope referenceScope = desiredPersonFieldElement.ComponentPart != null ? desiredPersonFieldElement.ComponentPart.Scope : ComponentPartScope.Reference;
             IEnumerable<Person> participants = null;
-            if (referenceScope == ComponentPartScope.Default)
+            if (referenceScope == ComponentPartScope.Reference)
             {
                 participants = this.Reference.GetValue(desiredPersonFieldElement.PropertyId) as IList<Person>;
             }
@@ -385,9 +385,9 @@ namespace ZenlaNia.Citavi.Citations
             if (!Template.PersonFieldElements.Contains(personFieldElement))
                 return null;
 
-            ComponentPartScope referenceScope = personFieldElement.ComponentPart != null ? personFieldElement.ComponentPart.Scope : ComponentPartScope.Default;
+            ComponentPartScope referenceScope = personFieldElement.ComponentPart != null ? personFieldElement.ComponentPart.Scope : ComponentPartScope.Reference;
             IEnumerable<Person> participants = null;
-            if (referenceScope == ComponentPartScope.Default)
+            if (referenceScope == ComponentPartScope.Reference)
             {
                 participants = this.Reference.GetValue(personFieldElement.PropertyId) as IList<Person>;
             }
@@ -425,9 +425,9 @@ namespace ZenlaNia.Citavi.Citations
             PersonFieldElement personFieldElement = Template.PersonFieldElements.Where(element => element.PropertyId == property.PropertyId).FirstOrDefault() as PersonFieldElement;
             if (personFieldElement == null)
                 return null;
-            ComponentPartScope referenceScope = personFieldElement.ComponentPart != null ? personFieldElement.ComponentPart.Scope : ComponentPartScope.Default;
+            ComponentPartScope referenceScope = personFieldElement.ComponentPart != null ? personFieldElement.ComponentPart.Scope : ComponentPartScope.Reference;
             IEnumerable<Person> participants = null;
-            if (referenceScope == ComponentPartScope.Default)
+            if (referenceScope == ComponentPartScope.Reference)
             {
                 participants = this.Reference.GetValue(personFieldElement.PropertyId) as IList<Person>;
             }
@@ -457,9 +457,9 @@ namespace ZenlaNia.Citavi.Citations
             if (personFieldElement == null)
                 return null;
 
-            ComponentPartScope referenceScope = personFieldElement.ComponentPart != null ? personFieldElement.ComponentPart.Scope : ComponentPartScope.Default;
+            ComponentPartScope referenceScope = personFieldElement.ComponentPart != null ? personFieldElement.ComponentPart.Scope : ComponentPartScope.Reference;
             IEnumerable<Person> participants = null;
-            if (referenceScope == ComponentPartScope.Default)
+            if (referenceScope == ComponentPartScope.Reference)
             {
                 participants = this.Reference.GetValue(personFieldElement.PropertyId) as IList<Person>;
             }
@@ -480,7 +480,7 @@ namespace ZenlaNia.Citavi.Citations
 
             Reference reference = null;
             // Any scope other than Default or ParentReference yields null.
-            if (componentPart.Scope == ComponentPartScope.Default)
+            if (componentPart.Scope == ComponentPartScope.Reference)
             {
                 reference = this.Reference;
             }

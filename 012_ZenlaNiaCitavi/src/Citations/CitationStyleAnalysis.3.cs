@@ -18,7 +18,7 @@ namespace ZenlaNia.Citavi.Citations
                 // Undefined marks a value that has not been computed yet. Once set, the cached
                 // result is returned on every later call, so changes made to the template
                 // afterwards are not seen by this property.
-                if (_bibliographyBookYearSucceedsAuthor != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyBookYearSucceedsAuthor != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyBookYearSucceedsAuthor;
 
                 // An absent or empty flattened list means there is no template to inspect.
@@ -80,7 +80,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyContributionInBookEditedTitleOfContributionUsesQuotationMarks != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyContributionInBookEditedTitleOfContributionUsesQuotationMarks != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyContributionInBookEditedTitleOfContributionUsesQuotationMarks;
 
                 if (BibliographyContributionInBookEditedFallbackTemplateFlattenedElementList == null || BibliographyContributionInBookEditedFallbackTemplateFlattenedElementList.Count() == 0 || BibliographyContributionInBookEditedTitleOfContributionFieldElement == null || BibliographyContributionInBookEditedTitleOfContributionFieldElement.ComponentPart == null)
@@ -137,7 +137,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyInternetDocumentOnlineAddressUsesPrefix != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyInternetDocumentOnlineAddressUsesPrefix != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyInternetDocumentOnlineAddressUsesPrefix;
 
                 if (BibliographyInternetDocumentFallbackTemplateFlattenedElementList == null || BibliographyInternetDocumentFallbackTemplateFlattenedElementList.Count() == 0 || BibliographyInternetDocumentOnlineAddressFieldElement == null)
@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyInternetDocumentUsesAccessDate != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyInternetDocumentUsesAccessDate != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyInternetDocumentUsesAccessDate;
 
                 if (BibliographyInternetDocumentFallbackTemplateFlattenedElementList == null || BibliographyInternetDocumentFallbackTemplateFlattenedElementList.Count() == 0)
@@ -207,7 +207,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticleIssueNumberUsesPrefix != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyJournalArticleIssueNumberUsesPrefix != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyJournalArticleIssueNumberUsesPrefix;
 
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null || BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0 || BibliographyJournalArticleIssueNumberFieldElement == null)
@@ -235,7 +235,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticlePageRangeUsesPrefix != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyJournalArticlePageRangeUsesPrefix != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyJournalArticlePageRangeUsesPrefix;
 
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null || BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0)
@@ -271,7 +271,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticlePeriodicalNameFontStyle != StyleFinderBasicFontStyle.Undefined)
+                if (_bibliographyJournalArticlePeriodicalNameFontStyle != StyleFinderBasicFontStyle.Unknown)
                     return _bibliographyJournalArticlePeriodicalNameFontStyle;
 
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null || BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0 || BibliographyJournalArticlePeriodicalFieldElement == null)
@@ -310,7 +310,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticlePeriodicalNameUsesAbbreviation != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyJournalArticlePeriodicalNameUsesAbbreviation != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyJournalArticlePeriodicalNameUsesAbbreviation;
 
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null || BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0 || BibliographyJournalArticlePeriodicalFieldElement == null)
@@ -336,7 +336,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticlePunctuationBeforeYear != StyleFinderPunctuationBefore.Undefined)
+                if (_bibliographyJournalArticlePunctuationBeforeYear != StyleFinderPunctuationBefore.Unknown)
                     return _bibliographyJournalArticlePunctuationBeforeYear;
 
                 // The template itself, its flattened list, the year field and that field's
@@ -412,7 +412,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticleTitleFontStyle != StyleFinderBasicFontStyle.Undefined)
+                if (_bibliographyJournalArticleTitleFontStyle != StyleFinderBasicFontStyle.Unknown)
                     return _bibliographyJournalArticleTitleFontStyle;
 
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null || BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0 || BibliographyJournalArticleTitleFieldElement == null)
@@ -449,7 +449,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticleTitleUsesQuotationMarks != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyJournalArticleTitleUsesQuotationMarks != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyJournalArticleTitleUsesQuotationMarks;
 
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null || BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0 || BibliographyJournalArticleTitleFieldElement == null || BibliographyJournalArticleTitleFieldElement.ComponentPart == null)
@@ -499,7 +499,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticleUsesIssueNumber != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyJournalArticleUsesIssueNumber != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyJournalArticleUsesIssueNumber;
 
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null || BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0)
@@ -526,7 +526,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticleUsesPeriodicalName != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyJournalArticleUsesPeriodicalName != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyJournalArticleUsesPeriodicalName;
 
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null || BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0)
@@ -553,7 +553,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
-                if (_bibliographyJournalArticleVolumeUsesPrefix != StyleFinderStyleUsesProperty.Undefined)
+                if (_bibliographyJournalArticleVolumeUsesPrefix != StyleFinderStyleUsesProperty.Unknown)
                     return _bibliographyJournalArticleVolumeUsesPrefix;
 
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null || BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0)

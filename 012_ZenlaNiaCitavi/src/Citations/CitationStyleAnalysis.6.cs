@@ -21,7 +21,7 @@ namespace ZenlaNia.Citavi.Citations
 		{
 			get
 			{
-				if (_shortCitationIndexInBibliographyBracketType != StyleFinderPunctuationBefore.NotDefined) return _shortCitationIndexInBibliographyBracketType;
+				if (_shortCitationIndexInBibliographyBracketType != StyleFinderPunctuationBefore.Unknown) return _shortCitationIndexInBibliographyBracketType;
 
 				// Without the field element or a non-empty component part, no source can be read,
 				// so the result is NotApplicable. The position is not set here; the position
@@ -54,7 +54,7 @@ namespace ZenlaNia.Citavi.Citations
 
 				// Any result other than NotDefined means this source decided the type, so the
 				// component part is recorded as the position.
-				if (_shortCitationIndexInBibliographyBracketType != StyleFinderPunctuationBefore.NotDefined)
+				if (_shortCitationIndexInBibliographyBracketType != StyleFinderPunctuationBefore.Unknown)
 				{
 					_shortCitationIndexInBibliographyBracketPosition = StyleFinderPropertyPosition.ComponentPart;
 					return _shortCitationIndexInBibliographyBracketType;
@@ -82,7 +82,7 @@ namespace ZenlaNia.Citavi.Citations
 
 				// The element's own before and after text decided the type, so the position is the
 				// element.
-				if (_shortCitationIndexInBibliographyBracketType != StyleFinderPunctuationBefore.NotDefined)
+				if (_shortCitationIndexInBibliographyBracketType != StyleFinderPunctuationBefore.Unknown)
 				{
 					_shortCitationIndexInBibliographyBracketPosition = StyleFinderPropertyPosition.Element;
 					return _shortCitationIndexInBibliographyBracketType;
@@ -113,7 +113,7 @@ namespace ZenlaNia.Citavi.Citations
 						&& !string.IsNullOrEmpty(textAfter))
 						_shortCitationIndexInBibliographyBracketType = StyleFinderPunctuationBefore.Other;
 
-					if (_shortCitationIndexInBibliographyBracketType != StyleFinderPunctuationBefore.NotDefined)
+					if (_shortCitationIndexInBibliographyBracketType != StyleFinderPunctuationBefore.Unknown)
 					{
 						_shortCitationIndexInBibliographyBracketPosition = StyleFinderPropertyPosition.Template;
 						return _shortCitationIndexInBibliographyBracketType;
@@ -138,7 +138,7 @@ namespace ZenlaNia.Citavi.Citations
 		{
 			get
 			{
-				if (_shortCitationIndexInBibliographyBracketPosition != StyleFinderPropertyPosition.NotDefined) return _shortCitationIndexInBibliographyBracketPosition;
+				if (_shortCitationIndexInBibliographyBracketPosition != StyleFinderPropertyPosition.Unknown) return _shortCitationIndexInBibliographyBracketPosition;
 
 				// This call runs the type analysis if it has not run yet. It can therefore assign
 				// the position field before the check below returns it.
@@ -155,7 +155,7 @@ namespace ZenlaNia.Citavi.Citations
 			{
 				// Cached after the first read. NotApplicable means the style has no short-citation
 				// fallback template.
-				if (_shortCitationIsInSquareBrackets != StyleFinderStyleUsesProperty.NotDefined) return _shortCitationIsInSquareBrackets;
+				if (_shortCitationIsInSquareBrackets != StyleFinderStyleUsesProperty.Unknown) return _shortCitationIsInSquareBrackets;
 
 				if (AnalyzedShortCitationFallbackTemplate is null)
 				{
@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.Citations
 			{
 				// Yes or No is only decided when a fallback template with at least one flattened
 				// element exists. Otherwise the result is NotApplicable.
-				if (_shortCitationUsesQuotationPageRange != StyleFinderStyleUsesProperty.NotDefined) return _shortCitationUsesQuotationPageRange;
+				if (_shortCitationUsesQuotationPageRange != StyleFinderStyleUsesProperty.Unknown) return _shortCitationUsesQuotationPageRange;
 
 				if (AnalyzedShortCitationFallbackTemplate is null
 					|| AnalyzedShortCitationFallbackTemplateFlattenedElementsList is null
@@ -205,7 +205,7 @@ namespace ZenlaNia.Citavi.Citations
 			{
 				// Cached after the first read. Without a year component part there is nothing to
 				// inspect, so the result is NotApplicable.
-				if (_shortCitationYearPunctuationBefore != StyleFinderPunctuationBefore.NotDefined) return _shortCitationYearPunctuationBefore;
+				if (_shortCitationYearPunctuationBefore != StyleFinderPunctuationBefore.Unknown) return _shortCitationYearPunctuationBefore;
 
 				if (AnalyzedShortCitationYearComponentPart is null)
 				{

@@ -274,7 +274,7 @@ namespace ZenlaNia.Citavi.Citations
                 // Every getter in this class caches its result in the backing field. NotAnalyzed
                 // is the field's default value and means "not computed yet". Any other value,
                 // including NotApplicable and Other, is returned unchanged on later reads.
-                if (_bibliographyBookAuthorsEnumeration != StyleFinderEnumeration.NotAnalyzed) return _bibliographyBookAuthorsEnumeration;
+                if (_bibliographyBookAuthorsEnumeration != StyleFinderEnumeration.Unknown) return _bibliographyBookAuthorsEnumeration;
 
                 // With no book fallback template elements, or no author person field in them, the
                 // book bibliography does not list authors, so the setting cannot apply. The
@@ -308,7 +308,7 @@ namespace ZenlaNia.Citavi.Citations
                 // The first name format depends only on the author person field. Unlike the
                 // enumeration and separator checks, it does not look at the flattened element
                 // list.
-                if (_bibliographyBookAuthorsFirstNameFormat != StyleFinderPersonFirstNameFormat.NotAnalyzed) return _bibliographyBookAuthorsFirstNameFormat;
+                if (_bibliographyBookAuthorsFirstNameFormat != StyleFinderPersonFirstNameFormat.Unknown) return _bibliographyBookAuthorsFirstNameFormat;
 
                 // Without an author person field there are no first names to format, so
                 // NotApplicable is stored and returned.
@@ -361,7 +361,7 @@ namespace ZenlaNia.Citavi.Citations
             {
                 #region Value retrieval
 
-                if (_bibliographyBookAuthorsLastAuthorSeparator != StyleFinderEnumerationSeparator.NotAnalyzed) return _bibliographyBookAuthorsLastAuthorSeparator;
+                if (_bibliographyBookAuthorsLastAuthorSeparator != StyleFinderEnumerationSeparator.Unknown) return _bibliographyBookAuthorsLastAuthorSeparator;
 
                 // These are the same preconditions as for the enumeration setting. A missing or
                 // empty element list, or a missing author field, makes the separator
@@ -448,7 +448,7 @@ namespace ZenlaNia.Citavi.Citations
                 // If no symbol and no localized word matched, the field is still NotAnalyzed. It
                 // is set to Other so later reads return the cached result instead of analyzing
                 // again.
-                if (_bibliographyBookAuthorsLastAuthorSeparator == StyleFinderEnumerationSeparator.NotAnalyzed) _bibliographyBookAuthorsLastAuthorSeparator = StyleFinderEnumerationSeparator.Other;
+                if (_bibliographyBookAuthorsLastAuthorSeparator == StyleFinderEnumerationSeparator.Unknown) _bibliographyBookAuthorsLastAuthorSeparator = StyleFinderEnumerationSeparator.Other;
 
                 return _bibliographyBookAuthorsLastAuthorSeparator;
 
@@ -464,7 +464,7 @@ namespace ZenlaNia.Citavi.Citations
             {
                 #region Value retrieval
 
-                if (_bibliographyBookAuthorsLastNameFontStyle != StyleFinderBasicFontStyle.NotAnalyzed) return _bibliographyBookAuthorsLastNameFontStyle;
+                if (_bibliographyBookAuthorsLastNameFontStyle != StyleFinderBasicFontStyle.Unknown) return _bibliographyBookAuthorsLastNameFontStyle;
 
                 // Without an author person field no last name is printed, so the font style is
                 // NotApplicable.
@@ -503,7 +503,7 @@ namespace ZenlaNia.Citavi.Citations
             {
                 #region Value retrieval
 
-                if (_bibliographyBookAuthorsNameOrder != StyleFinderPersonNameOrder.NotAnalyzed) return _bibliographyBookAuthorsNameOrder;
+                if (_bibliographyBookAuthorsNameOrder != StyleFinderPersonNameOrder.Unknown) return _bibliographyBookAuthorsNameOrder;
 
                 // Without an author person field there is no name order to report.
                 if (BibliographyBookAuthorsPersonFieldElement == null)

@@ -52,7 +52,7 @@ namespace ZenlaNia.Citavi.Citations
 			// remove single whitespace pieces, which joins the initials together. Example: pieces
 			// "Hans", " ", "Peter" give "H. P." when Abbreviated and "H.P." when
 			// AbbreviatedCompact.
-			if (nameFormat != NameFormat.Unabbreviated)
+			if (nameFormat != NameFormat.Full)
 			{
 				string[] splits = name.SeparateWordsKeepSeparator();
 				for (int i = 0; i < splits.Length; i++)
@@ -763,9 +763,9 @@ namespace ZenlaNia.Citavi.Citations
 			string title = organization.Title;
 
 			// If applyCondition is default, set it according to NameOrder 
-			if (textBeforeNameApplyCondition == TextBeforeAfterApplyCondition.Default)
+			if (textBeforeNameApplyCondition == TextBeforeAfterApplyCondition.Auto)
 			{
-				if (organizationNameOrder != OrganizationNameOrder.Default && organizationNameOrder == OrganizationNameOrder.AbbreviationName)
+				if (organizationNameOrder != OrganizationNameOrder.NameAbbreviation && organizationNameOrder == OrganizationNameOrder.AbbreviationName)
 				{
 					textBeforeNameApplyCondition = TextBeforeAfterApplyCondition.AllAttributesHaveData;
 				}
@@ -774,9 +774,9 @@ namespace ZenlaNia.Citavi.Citations
 					textBeforeNameApplyCondition = TextBeforeAfterApplyCondition.AttributeHasData;
 				}
 			}
-			if (textAfterNameApplyCondition == TextBeforeAfterApplyCondition.Default)
+			if (textAfterNameApplyCondition == TextBeforeAfterApplyCondition.Auto)
 			{
-				if (organizationNameOrder != OrganizationNameOrder.Default && organizationNameOrder == OrganizationNameOrder.AbbreviationName)
+				if (organizationNameOrder != OrganizationNameOrder.NameAbbreviation && organizationNameOrder == OrganizationNameOrder.AbbreviationName)
 				{
 					textAfterNameApplyCondition = TextBeforeAfterApplyCondition.AllAttributesHaveData;
 				}
@@ -785,9 +785,9 @@ namespace ZenlaNia.Citavi.Citations
 					textAfterNameApplyCondition = TextBeforeAfterApplyCondition.AttributeHasData;
 				}
 			}
-			if (textBeforeAbbreviationApplyCondition == TextBeforeAfterApplyCondition.Default)
+			if (textBeforeAbbreviationApplyCondition == TextBeforeAfterApplyCondition.Auto)
 			{
-				if (organizationNameOrder != OrganizationNameOrder.Default)
+				if (organizationNameOrder != OrganizationNameOrder.NameAbbreviation)
 				{
 					textBeforeAbbreviationApplyCondition = TextBeforeAfterApplyCondition.AttributeHasData;
 				}
@@ -796,9 +796,9 @@ namespace ZenlaNia.Citavi.Citations
 					textBeforeAbbreviationApplyCondition = TextBeforeAfterApplyCondition.AllAttributesHaveData;
 				}
 			}
-			if (textAfterAbbreviationApplyCondition == TextBeforeAfterApplyCondition.Default)
+			if (textAfterAbbreviationApplyCondition == TextBeforeAfterApplyCondition.Auto)
 			{
-				if (organizationNameOrder != OrganizationNameOrder.Default)
+				if (organizationNameOrder != OrganizationNameOrder.NameAbbreviation)
 				{
 					textAfterAbbreviationApplyCondition = TextBeforeAfterApplyCondition.AttributeHasData;
 				}
@@ -1594,7 +1594,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						bool checkEqualReference = previousFootnoteCitation.Reference != null && secondPreviousFootnoteCitation != null && secondPreviousFootnoteCitation.Reference != null && previousFootnoteCitation.Reference.Equals(secondPreviousFootnoteCitation.Reference);
 
-						bool checkEqualPersons = personsOfPreviousPublicationCitation != null && personsOfSecondPreviousPublicationCitation != null && personsOfPreviousPublicationCitation.Any() && personsOfSecondPreviousPublicationCitation.Any() && personsOfPreviousPublicationCitation.SequenceEqual(personsOfSecondPreviousPublicationCitation) && ((previousFootnoteCitation.RuleSetOverride == RuleSetOverride.UseTemplateTemplateSetting || previousFootnoteCitation.RuleSetOverride == RuleSetOverride.Footcit) && !previousFootnoteCitation.YearOnly && previousFootnoteCitation.Entry != null);
+						bool checkEqualPersons = personsOfPreviousPublicationCitation != null && personsOfSecondPreviousPublicationCitation != null && personsOfPreviousPublicationCitation.Any() && personsOfSecondPreviousPublicationCitation.Any() && personsOfPreviousPublicationCitation.SequenceEqual(personsOfSecondPreviousPublicationCitation) && ((previousFootnoteCitation.RuleSetOverride == RuleSetOverride.None || previousFootnoteCitation.RuleSetOverride == RuleSetOverride.Footcit) && !previousFootnoteCitation.YearOnly && previousFootnoteCitation.Entry != null);
 
 						if (!checkEqualReference && !checkEqualPersons)
 						{
@@ -1645,7 +1645,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						bool checkEqualReference = previousInTextCitation.Reference != null && secondPreviousInTextCitation != null && secondPreviousInTextCitation.Reference != null && previousInTextCitation.Reference.Equals(secondPreviousInTextCitation.Reference);
 
-						bool checkEqualPersons = personsOfPreviousPublicationCitation != null && personsOfSecondPreviousPublicationCitation != null && personsOfPreviousPublicationCitation.Any() && personsOfSecondPreviousPublicationCitation.Any() && personsOfPreviousPublicationCitation.SequenceEqual(personsOfSecondPreviousPublicationCitation) && ((previousInTextCitation.RuleSetOverride == RuleSetOverride.UseTemplateTemplateSetting || previousInTextCitation.RuleSetOverride == RuleSetOverride.Textcit) && !previousInTextCitation.YearOnly && previousInTextCitation.Entry != null);
+						bool checkEqualPersons = personsOfPreviousPublicationCitation != null && personsOfSecondPreviousPublicationCitation != null && personsOfPreviousPublicationCitation.Any() && personsOfSecondPreviousPublicationCitation.Any() && personsOfPreviousPublicationCitation.SequenceEqual(personsOfSecondPreviousPublicationCitation) && ((previousInTextCitation.RuleSetOverride == RuleSetOverride.None || previousInTextCitation.RuleSetOverride == RuleSetOverride.Textcit) && !previousInTextCitation.YearOnly && previousInTextCitation.Entry != null);
 
 						if (!checkEqualReference && !checkEqualPersons)
 						{

@@ -319,7 +319,7 @@ namespace ZenlaNia.Citavi.Citations
 				var firstBracketingType = _list.First().Template.BracketingType;
 
 				// NotSet is reported as None so callers test only one value for no bracketing.
-				if (firstBracketingType == TemplateBracketingType.NotSet || firstBracketingType == TemplateBracketingType.None)
+				if (firstBracketingType == TemplateBracketingType.Unknown || firstBracketingType == TemplateBracketingType.None)
 					return TemplateBracketingType.None;
 
 				var allBracketingTypesEqual = _list.All(item => item.Template.BracketingType == firstBracketingType);
@@ -359,7 +359,7 @@ namespace ZenlaNia.Citavi.Citations
 			{
 				switch (CommonBracketingType)
 				{
-					case TemplateBracketingType.NotSet:
+					case TemplateBracketingType.Unknown:
 					case TemplateBracketingType.None:
 					{
 						// An empty literal with no font style means nothing is written.
@@ -391,7 +391,7 @@ namespace ZenlaNia.Citavi.Citations
 			{
 				switch (CommonBracketingType)
 				{
-					case TemplateBracketingType.NotSet:
+					case TemplateBracketingType.Unknown:
 					case TemplateBracketingType.None:
 					{
 						return new LiteralTextUnit(string.Empty, null);

@@ -59,7 +59,7 @@ namespace ZenlaNia.Citavi.Citations
             // nor Footcit, or for year-only citations, or when the citation is not a repeat, or
             // when it has the same reference as the previous footnote. Repeats of the previous
             // footnote's reference are left to other conditions.
-            if (footnoteCitation.RuleSetOverride != RuleSetOverride.Default
+            if (footnoteCitation.RuleSetOverride != RuleSetOverride.None
                 && footnoteCitation.RuleSetOverride != RuleSetOverride.Footcit
                 || footnoteCitation.YearOnly
                 || footnoteCitation.IsRepeatingFootnote == false

@@ -47,7 +47,7 @@ namespace ZenlaNia.Citavi.Citations
 
             // Unlike the non-consecutive condition, only the Default override is accepted here.
             // Footcit gives false.
-            if (footnoteCitation.RuleSetOverride != RuleSetOverride.Default)
+            if (footnoteCitation.RuleSetOverride != RuleSetOverride.None)
                 return false;
 
             if (footnoteCitation.YearOnly)

@@ -46,7 +46,7 @@ namespace ZenlaNia.Citavi.Citations
               return false;
 
             // Only the Default rule set override qualifies. Year-only citations are excluded next.
-            if (footnoteCitation.RuleSetOverride != RuleSetOverride.Default)
+            if (footnoteCitation.RuleSetOverride != RuleSetOverride.None)
               return false;
 
             if (footnoteCitation.YearOnly)

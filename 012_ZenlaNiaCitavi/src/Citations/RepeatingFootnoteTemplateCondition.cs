@@ -54,7 +54,7 @@ namespace ZenlaNia.Citavi.Citations
 			if (footnoteCitation == null) return false;
 			// A placeholder forced to another rule set, or set to show the year only, does not use
 			// the repeat form even when it is a repeat.
-			if (((footnoteCitation.RuleSetOverride != RuleSetOverride.Undefined
+			if (((footnoteCitation.RuleSetOverride != RuleSetOverride.None
 				&& footnoteCitation.RuleSetOverride != RuleSetOverride.Footcit) || footnoteCitation.YearOnly || !footnoteCitation.IsRepeatingFootnote)) return false;
 
 			return true;

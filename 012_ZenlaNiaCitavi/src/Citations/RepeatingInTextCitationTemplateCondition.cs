@@ -64,7 +64,7 @@ namespace ZenlaNia.Citavi.Citations
 			if (inTextCitation == null) return false;
 			// A citation forced to another rule set, or set to show the year only, does not use
 			// the repeat form even when it is a repeat.
-			if (((inTextCitation.RuleSetOverride != RuleSetOverride.Undefined
+			if (((inTextCitation.RuleSetOverride != RuleSetOverride.None
 				&& inTextCitation.RuleSetOverride != RuleSetOverride.Textcit) || inTextCitation.YearOnly || !inTextCitation.IsRepeatingInTextCitation)) return false;
 
 			return true;

@@ -138,7 +138,7 @@ namespace ZenlaNia.Citavi.Citations
 			// have an entry; bibliography citations need no such check, and all other kinds fail.
 			if(placeholderCitation != null)
 			{
-				if (((placeholderCitation.RuleSetOverride != RuleSetOverride.Undefined
+				if (((placeholderCitation.RuleSetOverride != RuleSetOverride.None
 						&& !((placeholderCitation.CitationType == CitationType.Footnote && placeholderCitation.RuleSetOverride == RuleSetOverride.Footcit)
 						|| (placeholderCitation.CitationType == CitationType.InText && placeholderCitation.RuleSetOverride == RuleSetOverride.Textcit)))
 						|| placeholderCitation.YearOnly || placeholderCitation.Entry == null)) return false;

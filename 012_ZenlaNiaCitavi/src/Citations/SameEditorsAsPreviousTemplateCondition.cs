@@ -91,7 +91,7 @@ namespace ZenlaNia.Citavi.Citations
 				// fail.
 				if(placeholderCitation != null)
 				{
-					if (((placeholderCitation.RuleSetOverride != RuleSetOverride.Undefined
+					if (((placeholderCitation.RuleSetOverride != RuleSetOverride.None
 						&& !((placeholderCitation.CitationType == CitationType.Footnote && placeholderCitation.RuleSetOverride == RuleSetOverride.Footcit)
 						|| (placeholderCitation.CitationType == CitationType.InText && placeholderCitation.RuleSetOverride == RuleSetOverride.Textcit)))
 						|| placeholderCitation.YearOnly || placeholderCitation.Entry == null)) return false;

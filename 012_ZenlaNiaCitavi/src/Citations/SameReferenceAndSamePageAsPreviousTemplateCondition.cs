@@ -88,7 +88,7 @@ namespace ZenlaNia.Citavi.Citations
 
 			if (previousplaceholderCitation == null) return false;
 
-			if (((placeholderCitation.RuleSetOverride != RuleSetOverride.Undefined
+			if (((placeholderCitation.RuleSetOverride != RuleSetOverride.None
 			     && !((placeholderCitation.CitationType == CitationType.Footnote && placeholderCitation.RuleSetOverride == RuleSetOverride.Footcit)
 			         || (placeholderCitation.CitationType == CitationType.InText && placeholderCitation.RuleSetOverride == RuleSetOverride.Textcit)))
 			     || placeholderCitation.YearOnly)) return false;

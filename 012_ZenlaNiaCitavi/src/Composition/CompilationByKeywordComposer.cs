@@ -232,7 +232,7 @@ namespace ZenlaNia.Citavi.Composition
 			// Footnote modes collect placeholders while items are inserted, so the list must be
 			// new before composing. The same three modes are checked again after composing to
 			// format the collected entries.
-			if (KnowledgeItemComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.Footnotes
+			if (KnowledgeItemComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.FullFormatWithFootnotes
 				|| KnowledgeItemComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.FootnotesAndBibliography
 				|| KnowledgeItemComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.FootnotesAndIndexedBibliography)
 			{
@@ -299,7 +299,7 @@ namespace ZenlaNia.Citavi.Composition
 				ComposeCollection(builder);
 			}
 
-			if (KnowledgeItemComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.Footnotes
+			if (KnowledgeItemComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.FullFormatWithFootnotes
 				|| KnowledgeItemComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.FootnotesAndBibliography
 				|| KnowledgeItemComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.FootnotesAndIndexedBibliography)
 			{

@@ -225,7 +225,7 @@ public sealed class CompilationComposer : CitaviEntityCollectionComposer, ICompo
         }
 
         // Initialize the required lists with palceholder entries.
-        if (this.KnowledgeItemComposition.ReferenceHandling is KnowledgeItemCompositionReferenceHandling.Footnotes or KnowledgeItemCompositionReferenceHandling.Endnotes or KnowledgeItemCompositionReferenceHandling.InText)
+        if (this.KnowledgeItemComposition.ReferenceHandling is KnowledgeItemCompositionReferenceHandling.FullFormatWithFootnotes or KnowledgeItemCompositionReferenceHandling.Endnotes or KnowledgeItemCompositionReferenceHandling.FullFormatWithInTextCitations)
         {
             // Placeholder entries are collected while knowledge items are inserted and resolved
             // after the body, so the list must exist before any item is written.
@@ -292,7 +292,7 @@ public sealed class CompilationComposer : CitaviEntityCollectionComposer, ICompo
         }
 
         // Insert the endnotes if there are any knowledge items with text references.
-        if (this.KnowledgeItemComposition.ReferenceHandling is KnowledgeItemCompositionReferenceHandling.Footnotes or KnowledgeItemCompositionReferenceHandling.Endnotes or KnowledgeItemCompositionReferenceHandling.InText)
+        if (this.KnowledgeItemComposition.ReferenceHandling is KnowledgeItemCompositionReferenceHandling.FullFormatWithFootnotes or KnowledgeItemCompositionReferenceHandling.Endnotes or KnowledgeItemCompositionReferenceHandling.FullFormatWithInTextCitations)
         {
             builder.Writeln();
             builder.Font.ClearFormatting();

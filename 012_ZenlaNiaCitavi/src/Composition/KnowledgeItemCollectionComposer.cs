@@ -100,8 +100,8 @@ namespace ZenlaNia.Citavi.Composition
 			var builder = new DocumentBuilder(document);
 
 			var referenceHandling = KnowledgeItemComposition.ReferenceHandling;
-			if (referenceHandling == KnowledgeItemCompositionReferenceHandling.ShortFormat ||
-				referenceHandling == KnowledgeItemCompositionReferenceHandling.FullFormat ||
+			if (referenceHandling == KnowledgeItemCompositionReferenceHandling.InsertShortTitle ||
+				referenceHandling == KnowledgeItemCompositionReferenceHandling.FullFormatAuto ||
 				referenceHandling == KnowledgeItemCompositionReferenceHandling.FullFormatWithFootnotes)
 			{
 				// A fresh list collects citation placeholders while the items are inserted; they
@@ -123,8 +123,8 @@ namespace ZenlaNia.Citavi.Composition
 			referenceHandling = KnowledgeItemComposition.ReferenceHandling;
 			if
 			(
-				(referenceHandling == KnowledgeItemCompositionReferenceHandling.ShortFormat ||
-				 referenceHandling == KnowledgeItemCompositionReferenceHandling.FullFormat ||
+				(referenceHandling == KnowledgeItemCompositionReferenceHandling.InsertShortTitle ||
+				 referenceHandling == KnowledgeItemCompositionReferenceHandling.FullFormatAuto ||
 				 referenceHandling == KnowledgeItemCompositionReferenceHandling.FullFormatWithFootnotes) &&
 				KnowledgeItemComposition.AsposeWordsPlaceholderEntries.Any()
 			)
@@ -154,7 +154,7 @@ namespace ZenlaNia.Citavi.Composition
 			var isCoreStatementVisible = KnowledgeItemComposition is not null && KnowledgeItemComposition.IsRowVisible(KnowledgeItemPropertyDescriptor.CoreStatement);
 			var formatKnowledgeItemNumber = false;
 			var reference = KnowledgeItemComposition.ReferenceHandling;
-			if (reference == KnowledgeItemCompositionReferenceHandling.ShortFormat)
+			if (reference == KnowledgeItemCompositionReferenceHandling.InsertShortTitle)
 			{
 				var style = Collection.First().Project.ProjectUserSettings.CitationStyle.CitationSystem;
 				// In short format, items are numbered only for footnote-based citation systems;

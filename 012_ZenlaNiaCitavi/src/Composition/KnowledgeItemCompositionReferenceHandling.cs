@@ -28,5 +28,19 @@ namespace ZenlaNia.Citavi.Composition
 		Endnotes = 10,
 		FootnotesAndBibliography = 11,
 		FootnotesAndIndexedBibliography = 12,
+		Always = 13,
+		Bibliography = 14,
+		CitationKey = 15,
+		Collapse = 16,
+		Dynamic = 17,
+		Extract = 18,
+		ShortTitleFullReference = 19,
+		Single = 20,
+		/// <summary>
+		/// Preview, AllowAddPages and AllowPageChanges are single bits that the inplace editor combines.
+		/// </summary>
+		Preview = 0x100,
+		AllowAddPages = 0x200,
+		AllowPageChanges = 0x400,
 	}
 }

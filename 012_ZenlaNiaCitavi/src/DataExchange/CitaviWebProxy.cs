@@ -110,7 +110,7 @@ namespace ZenlaNia.Citavi.DataExchange
             }
           }
         }
-        else if (this.ProxyType == WebProxyType.WebProxy && !string.IsNullOrEmpty(this.Host) && !string.IsNullOrEmpty(this.Port))
+        else if (this.ProxyType == WebProxyType.CustomProxy && !string.IsNullOrEmpty(this.Host) && !string.IsNullOrEmpty(this.Port))
           System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy(this.Host, Convert.ToInt32(this.Port));
         else
         {

@@ -1061,7 +1061,7 @@ namespace ZenlaNia.Citavi.DataExchange
 						RecordDelimiterElementType elementType = (RecordDelimiterElementType)Enum.Parse(typeof(RecordDelimiterElementType), delimiter.Value);
 						switch (elementType)
 						{
-							case RecordDelimiterElementType.NewLine:
+							case RecordDelimiterElementType.AppendLine:
 								sb.AppendLine();
 								break;
 							case RecordDelimiterElementType.Count:

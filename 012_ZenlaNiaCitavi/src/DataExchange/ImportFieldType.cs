@@ -369,6 +369,18 @@ namespace ZenlaNia.Citavi.DataExchange
 
         UniformTitle = 224,
         Volume = 225,
-        Year = 226
+        Year = 226,
+
+        /// <summary>
+        /// Fields the import wizard and the field mapping editor offer (311 and up).
+        /// </summary>
+        AccessionNumber = 311,
+        ArticleAuthor = 312,
+        ArticlePages = 313,
+        EditorsConcatenated = 314,
+        EncyclopediaArticleAuthor = 315,
+        EncyclopediaArticleEditor = 316,
+        EncyclopediaAuthor = 317,
+        EncyclopediaEditor = 318
     }
 }

@@ -32,6 +32,11 @@ namespace ZenlaNia.Citavi.DataExchange
         SQLite,
 
         Xml,
-        Application
+        Application,
+        XA0,
+        Bibliography,
+        FixedLengthField,
+        RtfFileAttachment,
+        TextOnly
     };
 }

@@ -46,6 +46,13 @@ namespace ZenlaNia.Citavi.DataExchange
         StatuteOrRegulation,
         Thesis,
         Unknown,
-        UnpublishedWork
+        UnpublishedWork,
+        Any,
+        EncyclopediaArticle,
+        Ignore,
+        Newsletter,
+        Others,
+        Report,
+        SelectReferenceType
     }
 }

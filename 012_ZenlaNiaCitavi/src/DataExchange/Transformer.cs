@@ -299,7 +299,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			// type.
 			get
 			{
-				if (this._transformerType == TransformerType.Undefined)
+				if (this._transformerType == TransformerType.None)
 				{
 					// RecordLayout is read only when file import settings exist; a converter with
 					// file import settings must also have a record layout.

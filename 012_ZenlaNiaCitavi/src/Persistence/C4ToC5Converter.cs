@@ -122,7 +122,7 @@ internal static class C4ToC5Converter
 					// A clash with a file already in "Covers" yields a new unique name. Each
 					// rename is recorded so that Reference.CoverPath can be rewritten to match
 					// once the database is open.
-					var destinationPath = Path2.GetUniqueFilePath(coversFolder, file.Name, (FileInfo)null);
+					var destinationPath = Path2.GetUniqueFilePath(coversFolder, file.Name);
 					var destinationFileInfo = new FileInfo(destinationPath);
 
 					// The comparison ignores case, so a file that differs from its unique name

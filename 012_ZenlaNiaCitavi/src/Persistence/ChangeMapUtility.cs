@@ -192,10 +192,10 @@ namespace ZenlaNia.Citavi.Persistence
 
             var changedLibraries = changeMap.OfKeyType<Library>();
 
-            // Library changes are checked against the key named after Project.Priority.
+            // Library changes are checked against the key named after Library.Priority.
             return changedLibraries.Any(pair => pair.EntityChange.EntityState == EntityState.Added ||
                                                 pair.EntityChange.EntityState == EntityState.Deleted ||
-                                                (pair.EntityChange.EntityState == EntityState.Modified && pair.EntityChange.OriginalValuesMap.ContainsKey(nameof(Project.Priority))));
+                                                (pair.EntityChange.EntityState == EntityState.Modified && pair.EntityChange.OriginalValuesMap.ContainsKey(nameof(Library.Priority))));
         }
 
         public static bool IsCategoryHierarchyDirty(this IDictionary<object, EntityChange> changeMap)

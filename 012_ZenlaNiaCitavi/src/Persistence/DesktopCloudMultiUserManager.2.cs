@@ -392,20 +392,11 @@ namespace ZenlaNia.Citavi.Persistence
                 }
             }
 
-            // Finally sort the tree.
+            // Finally sort the tree and apply it: the base inserts, moves, renames and removes
+            // categories so the local tree matches the synced one (or, while the local hierarchy
+            // has unsaved edits, only adjusts the change map so the local state wins).
             SortCategories(root.Categories);
-            // The order of these steps matters: categories are inserted before items are moved
-            // into them, and moves happen before the reset and the covered-reference sync.
-            root.Sync(Project, Project);
-            // LET THE SYNCING BEGIIIIINNN.
-            UpdateRootItems(root);
-            InsertItems(root);
-            InsertCategories(root);
-            MoveItems(root);
-            MoveCategories(root);
-            ResetCategories(root);
-            SyncCoveredReferences(root, Project.Categories);
-            UpdateCategories(root);
+            UpdateCategoryHierarchy(allSyncCategories, root.Categories);
             // Save Categories to bridge them in OnSaveChanges after CategoryReferences where saved
             foreach (var syncCategory in allSyncCategories.Where(i => i.KnowledgeItemIds != null))
             {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Breeze.ContextProvider;
 using ZenlaNia.ApplicationInsights;
+using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Comparers;
 using static ZenlaNia.Citavi.Persistence.ChangeMapUtility;
 
@@ -30,7 +31,7 @@ namespace ZenlaNia.Citavi.Persistence
             {
                 // First throws when an entry has no CategoryId value, so every entry must carry
                 // one.
-                var categoryId = knowledgeItemCategoriesPropertyValuePair.Where(x => x.Name == nameof(KnowledgeItemCategory.CategoryId)).Select(x => (Guid)x.Value).First();
+                var categoryId = knowledgeItemCategoriesPropertyValuePair.Where(x => x.Property == CategoryPropertyDescriptor.Id).Select(x => x.Value.ToGuid()).First();
                 var category = Project.AllCategories.FindId(categoryId);
 
                 if (category is null)
@@ -51,9 +52,10 @@ namespace ZenlaNia.Citavi.Persistence
                 }
 
                 // Get the old remote knowledge item IDs from the categories "CategoryKnowledgeItemsPropertyValuesMap".
+                // The ids arrive as a ';'-joined string (UpdateCategoryHierarchy) or as a list.
                 var remoteKnowledgeItemIds = knowledgeItemCategoriesPropertyValuePair
-                    .Where(x => x.Name == nameof(Category.CategoryKnowledgeItems))
-                    .Select(x => (List<Guid>)x.Value)
+                    .Where(x => x.Property == CategoryPropertyDescriptor.KnowledgeItems)
+                    .Select(x => x.Value as List<Guid> ?? x.Value.ToGuids() ?? new List<Guid>())
                     .First();
 
                 // BEGIN HANDLING THE THINGS THAT COULD NOT BE HANDLED BY NORMAL MERGE-----------------------------------
@@ -171,7 +173,7 @@ namespace ZenlaNia.Citavi.Persistence
                     Project.PersistenceManager.LiveMap.Remove(knowledgeItemCategory);
 
                 // Update "_categoryKnowledgeItemsPropertyValuesMap" with "remoteKnowledgeItemIds".
-                knowledgeItemCategoriesPropertyValuePair.First(x => x.Name == nameof(Category.CategoryKnowledgeItems)).Value = remoteKnowledgeItemIds;
+                knowledgeItemCategoriesPropertyValuePair.First(x => x.Property == CategoryPropertyDescriptor.KnowledgeItems).Value = remoteKnowledgeItemIds;
 
                 // Now we can actually update the "CategoryKnowledgeItems" of the category.
                 category.UpdateMultiUserChanges(knowledgeItemCategoriesPropertyValuePair);

@@ -28,7 +28,7 @@ internal partial class DesktopCloudMultiUserManager : DesktopMultiUserManager
         {
             var keywordId = propertyValues
                 .Where(pair => pair.Property == KeywordPropertyDescriptor.Id)
-                .Select(pair => (Guid)pair.Value)
+                .Select(pair => pair.Value.ToGuid())
                 .First();
 
             var keyword = Project.Keywords.FindId(keywordId);
@@ -44,8 +44,8 @@ internal partial class DesktopCloudMultiUserManager : DesktopMultiUserManager
             }
 
             var remoteKnowledgeItemIds = propertyValues
-                .Where(pair => pair.Property == KeywordMultiUserPropertyDescriptors.KnowledgeItemIds)
-                .Select(pair => (List<Guid>)pair.Value)
+                .Where(pair => pair.Property == KeywordPropertyDescriptor.KnowledgeItems)
+                .Select(pair => pair.Value as List<Guid> ?? pair.Value.ToGuids() ?? new List<Guid>())
                 .First();
 
             foreach (var item in knowledgeItemsWithAddedKeywords.Where(item => !item.addedKeywords.Contains(keywordId)))
@@ -150,15 +150,15 @@ internal partial class DesktopCloudMultiUserManager : DesktopMultiUserManager
             // UpdateMultiUserChanges applies the merged list. ToList materialises the matches so
             // the map is not changed while it is being enumerated.
             lock (Project.PersistenceManager.LiveMapLockingObj)
-                foreach (var knowledgeItemKeyword in Project.PersistenceManager.LiveMap.OfKeyType<KnowledgeItemKeyword>().Where(pair => pair.Entity.Keyword == keyword).Select(pair => pair.Entity).ToList())
+                foreach (var knowledgeItemKeyword in Project.PersistenceManager.LiveMap.OfKeyType<KnowledgeItemKeyword>().Where(pair => pair.Entity.KeywordId == keyword.Id).Select(pair => pair.Entity).ToList())
                     Project.PersistenceManager.LiveMap.Remove(knowledgeItemKeyword);
 
-            foreach (var knowledgeItemKeyword in Project.PersistenceManager.ChangeMap.OfKeyType<KnowledgeItemKeyword>().Where(pair => pair.Entity.Keyword == keyword).Select(pair => pair.Entity).ToList())
+            foreach (var knowledgeItemKeyword in Project.PersistenceManager.ChangeMap.OfKeyType<KnowledgeItemKeyword>().Where(pair => pair.Entity.KeywordId == keyword.Id).Select(pair => pair.Entity).ToList())
                 _ = Project.PersistenceManager.ChangeMap.Remove(knowledgeItemKeyword);
 
             // The merged id list replaces the synced one, so local additions and removals survive
             // the update.
-            propertyValues.Where(pair => pair.Property == KeywordMultiUserPropertyDescriptors.KnowledgeItemIds).First().Value = remoteKnowledgeItemIds;
+            propertyValues.Where(pair => pair.Property == KeywordPropertyDescriptor.KnowledgeItems).First().Value = remoteKnowledgeItemIds;
             keyword.UpdateMultiUserChanges(propertyValues);
         }
 

@@ -42,74 +42,28 @@ namespace ZenlaNia.Citavi.Persistence
 					return JsonSerializer.Create(serializerSettings);
 				});
 
+		/// <summary>
+		/// A remote insert may carry an entity this client still holds as Added (its own insert,
+		/// stored remotely before the local save finished, or a restore). Such local Added entries
+		/// are reconciled with the remote row in both pending maps (see HandleInserts): local values
+		/// the entity wants to keep become a modification, everything else is dropped.
+		/// </summary>
 		private void CleanupInsertTokens<T>(IEnumerable<(Guid id, JToken token)> inserts,
 			Func<string, CitaviPropertyDescriptor<T>> propertyDescriptorExtractor,
 			Func<T, List<PropertyValuePair<T>>, IEnumerable<(PropertyValuePair<T>, bool)>> willUpdateMultiUserChanges)
 			where T : CitaviEntity
 		{
-			void CleanupDictionary(Dictionary<object, EntityChange> dict, string tableName)
+			var types = new EntityTypeChanges<T>
 			{
-				var entries =
-					from entryKvp in dict
-					let entityId = entryKvp.Key
-					let change = entryKvp.Value
-					let isEntity = entityId is Guid
-					let isTableName = entityId is string
-					where change.ChangeType == EntityChangeType.NewEntity
-					where isTableName ? (string)entityId == tableName : ((Guid)entityId).IsEmpty()
-					select (entryKvp, entityId, isEntity);
+				inserts = inserts.ToList(),
+				propertyDescriptorExtractor = willUpdateMultiUserChanges is null ? null : propertyDescriptorExtractor,
+				willUpdateMultiUserChanges = willUpdateMultiUserChanges is null
+					? null
+					: (entity, values) => willUpdateMultiUserChanges(entity, values).Select(item => (item.Item1, item.Item2))
+			};
 
-				// The query is materialized first because entries are removed from and re-added to
-				// the same dictionary inside the loop; enumerating it lazily would modify the
-				// dictionary during enumeration.
-				foreach (var (entryKvp, entityId, isEntity) in entries.ToList())
-				{
-					// Re-adding only happens for Guid keys that were actually removed; table-name
-					// entries are dropped without replacement.
-					if (dict.Remove(entryKvp.Key) && isEntity)
-					{
-						foreach (var (insertId, insertToken) in inserts)
-						{
-							var entityName = typeof(T).Name;
-							var clientToken = insertToken.SelectToken(entityName);
-
-							if (clientToken is null)
-								continue;
-
-							var properties = clientToken.Children<JProperty>();
-							var propertyValueMap = properties.Select(p => (p, descriptor: propertyDescriptorExtractor(p.Name)));
-							var changes = propertyValueMap.Select(t => (prop: new PropertyValuePair<T>(t.descriptor, t.p.Value.ToString()), t.p, t.descriptor));
-
-							foreach (var (propertyValue, property, propertyDescriptor) in changes)
-							{
-								// Each property is applied to a copy of the local entity and
-								// passed as a one-item list, so Single expects the callback to
-								// yield exactly one pair for it; any other count throws.
-								if (willUpdateMultiUserChanges(null, Project.GetEntity<T>(propertyValue.EntityId).With(e =>
-									{
-										EntityManager.SetPropertyValue(e, propertyValue, true, false);
-									}).Yield().ToList()).Single() is var (pValue, shouldUpdate) && shouldUpdate)
-								{
-									var location =
-										$@"{(propertyValue.PropertyDescriptor.IsListProperty ? "lists" : "values")} -> {propertyValue.PropertyName}";
-
-									Telemetry.TrackEvent("OnNameCreateCleanupRemovedInsertedEntityId",
-										("Message", "Name Entity id not removed"), ("lastSynced", Project.SyncInfo.DbLastSynced.ToString()), ("Location", location), ("projectId", Project.Guid.ToString()), ("name", pValue.PropertyValue));
-
-									// The key was removed above, so this Add cannot collide for
-									// the first property that needs an update, but a second
-									// qualifying property or insert token adds the same key again
-									// and Add throws.
-									dict.Add(entityId, EntityChange.CreateNewEntity(entityId, pValue.Value, pValue.PropertyValue, Project.Guid, Project[typeof(T)].Column.TableName));
-								}
-							}
-						}
-					}
-				}
-			}
-
-			CleanupDictionary(Project.PersistenceManager.ChangeMap, nameof(Project.PersistenceManager.ChangeMap));
-			CleanupDictionary(Project.PersistenceManager.LiveMap, nameof(Project.PersistenceManager.LiveMap));
+			HandleInserts(Project.PersistenceManager.ChangeMap, nameof(Project.PersistenceManager.ChangeMap), ref types);
+			HandleInserts(Project.PersistenceManager.LiveMap, nameof(Project.PersistenceManager.LiveMap), ref types);
 		}
 
 		private List<T> CleanupAndConvertInsertionTokens<T>(IEnumerable<(Guid id, JToken token)> inserts,
@@ -119,23 +73,17 @@ namespace ZenlaNia.Citavi.Persistence
 			Action<JToken> specialCasesHandler = null)
 			where T : CitaviEntity
 		{
-			IEnumerable<(Guid id, JToken token)> hits;
-			// Cleanup and reading the new-entity ids share the live map lock, so no other writer
-			// can change ChangeMap or LiveMap between the two steps.
+			List<(Guid id, JToken token)> hits;
+			// Cleanup and the look-up of the ids already in the project share the live map lock,
+			// so no other writer changes ChangeMap or LiveMap between the two steps.
 			lock (Project.PersistenceManager.LiveMapLockingObj)
 			{
 				CleanupInsertTokens(inserts, propertyDescriptorExtractor, willUpdateMultiUserChanges);
-				var establishedIds = Project.PersistenceManager.ChangeMap.Where(m => m.Key is Guid && m.Value.ChangeType == EntityChangeType.NewEntity).Select(m => (Guid)m.Key)
-					.Concat(Project.PersistenceManager.LiveMap.Where(m => m.Key is Guid && m.Value.ChangeType == EntityChangeType.NewEntity).Select(m => (Guid)m.Key));
-				// Only inserts whose id is still registered as a new entity in either map are
-				// converted; the join is evaluated lazily after the lock is released, against the
-				// maps as they are then.
-				hits = from ins in inserts
-					   join establishedId in establishedIds on ins.id equals establishedId
-					   select ins;
+
+				// An entity already in the project (the reconciled local insert) is not created a
+				// second time; only inserts unknown here are converted.
+				hits = inserts.Where(insert => findId(insert.id) is null).ToList();
 			}
-			// ToList forces the join and deserialization here, so the returned entities no longer
-			// depend on later map changes.
 			return hits.Select(t => CreateEntity<T>(t.token, specialCasesHandler)).ToList();
 		}
 
@@ -211,7 +159,7 @@ namespace ZenlaNia.Citavi.Persistence
 						specialActions.Value<string>().Split(';').Where(item => item.Equals("RefreshCategoriesHierarchy", StringComparison.Ordinal)).Any();
 				}
 
-				await ExecuteAsync(inserted, updated, deleted, changeset, refreshCategoriesHierarchy: requireRefreshOfCategoryHierarchy, false, cancellationToken);
+				await ExecuteAsync(inserted, updated, deleted, changeset, refreshCategoriesHierarchy: requireRefreshOfCategoryHierarchy, addDeletedToRecycleBin: false, cancellationToken);
 			}
 			finally
 			{
@@ -295,7 +243,7 @@ namespace ZenlaNia.Citavi.Persistence
 			var properties = from p in token.Children().Cast<JProperty>()
 							 let d = propertyDescriptorExtractor(p.Name)
 							 where d != null
-							 orderby (int)d.PropertyId
+							 orderby Convert.ToInt32(d.PropertyEnum)
 							 select (p, d);
 			foreach (var (child, propertyDescriptor) in properties)
 			{

@@ -468,7 +468,7 @@ namespace ZenlaNia.Citavi.Persistence
 						}
 						// This is reached only when the key is not in LiveMap, because every
 						// branch of the switch continues. So Add cannot hit a duplicate key.
-						liveMap.Add(pair.Key, pair.Value);
+						liveMap.TryAdd(pair.Key, pair.Value);
 					}
 				}
 				Project.PersistenceManager.ChangeMap.Clear();

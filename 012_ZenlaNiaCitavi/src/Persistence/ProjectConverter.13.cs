@@ -8,6 +8,12 @@ namespace ZenlaNia.Citavi.Persistence
 {
 	internal static partial class ProjectConverter
 	{
+		/// <summary>
+		/// The 5.1.8 -> 5.2 step of the C6 conversion chain (C6Converter); the last 5.x schema
+		/// generation (DBVersion "5.0" family) is turned into 5.2 by <see cref="From5_0_To5_2"/>.
+		/// </summary>
+		internal static Task Convert_518_To_52(string filePath) => From5_0_To5_2(filePath);
+
 		// DBVersion 5.0 to DBVersion 5.2
 		public static async Task From5_0_To5_2(string filePath)
 		{

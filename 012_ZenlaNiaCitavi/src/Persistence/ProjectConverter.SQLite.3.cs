@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Transactions;
 using ZenlaNia.ApplicationInsights;
@@ -28,7 +29,7 @@ namespace ZenlaNia.Citavi.Persistence
             {
                 using (var connection = await GarretraSQLiteConnection.CreateAndOpenAsync(filePath))
                 {
-                    await DatabaseTool.RepairDataInconsistencyAsync (filePath, connection);
+                    await DatabaseTool.RepairDataInconsistencyAsync(filePath, connection, CancellationToken.None);
                     using (var command = connection.CreateCommand())
                     {
                         // Writing the target version last means that, after a rollback, the
@@ -593,7 +594,7 @@ namespace ZenlaNia.Citavi.Persistence
             var valueToSet = settings.PropertyValues["DefaultLocations"];
 
             // Write back property to database
-            await SQLiteSettingsStore.WriteAsync(command, "ProjectUserSettings", new List<CitaviSettingsPropertyValue>() { valueToSet });
+            await SQLiteSettingsStore.WriteAsync(command, "ProjectUserSettings", new List<CitaviSettingsPropertyValue>() { valueToSet }, CancellationToken.None);
         }
 
         /// <summary>

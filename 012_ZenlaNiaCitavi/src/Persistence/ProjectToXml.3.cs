@@ -459,11 +459,11 @@ namespace ZenlaNia.Citavi.Persistence
 
                 if (settings.SaveReferenceContent)
                 {
-                    if (reference._valueData.Rating != DataContractRating.NoRating)
+                    if (reference._valueData.Rating != 0)
                     {
                         w.WriteStartElement("Rating");
                         // The rating goes out as the enum's integer value, so renumbering
-                        // DataContractRating changes the meaning of saved files. NoRating is left
+                        // the rating scale changes the meaning of saved files. No rating (0) is left
                         // out. Rating is gated by the content setting rather than by a setting of
                         // its own.
                         w.WriteValue((int)reference._valueData.Rating);
@@ -494,7 +494,7 @@ namespace ZenlaNia.Citavi.Persistence
                 }
                 // Automatic is left out, so a missing ShortTitleUpdateType element means
                 // Automatic.
-                if (reference._valueData.ShortTitleUpdateType != ReferenceShortTitleUpdateType.Automatic)
+                if (reference._valueData.ShortTitleUpdateType != UpdateType.Automatic)
                 {
                     w.WriteElementString("ShortTitleUpdateType", reference._valueData.ShortTitleUpdateType.ToString());
                 }
@@ -801,7 +801,7 @@ namespace ZenlaNia.Citavi.Persistence
                     w.WriteEndAttribute();
                 }
 
-                if (taskItem._valueData.Importance != ImportanceLevel.Estimates)
+                if (taskItem._valueData.Importance != TaskImportance.Middle)
                 {
                     w.WriteAttributeString("Importance", taskItem._valueData.Importance.ToString());
                 }

@@ -29,7 +29,7 @@ namespace ZenlaNia.Citavi.Persistence
 			if (w.Settings.ConformanceLevel != ConformanceLevel.Fragment)
 				w.WriteStartDocument();
 
-			w.WriteStartElement(nameof(CitaviExchangeData));
+			w.WriteStartElement("CitaviExchangeData");
 
 
 			// The version attribute is always written. Name, connection identifier and changeset

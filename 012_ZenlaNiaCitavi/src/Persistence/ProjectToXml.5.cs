@@ -510,7 +510,7 @@ public partial class ProjectToXml
                 w.WriteElementString("Notes", location._valueData.Notes);
             }
 
-            if(location._valueData.PreviewBehaviour != LocationPreviewBehaviour.Default)//Do not save the parameter if the defaut parameter should be used.
+            if(location._valueData.PreviewBehaviour != PreviewBehaviour.Auto)//Do not save the parameter if the defaut parameter should be used.
             {
                 w.WriteElementString("PreviewBehaviour", ((int) location._valueData.PreviewBehaviour).ToString());
             }

@@ -200,7 +200,7 @@ namespace ZenlaNia.Citavi.Persistence
                 if (!string.IsNullOrEmpty(ki._valueData.CoreStatement))
                     w.WriteElementString("CoreStatement", ki._valueData.CoreStatement);
                 // Manually is the default update type and is not written.
-                if (ki._valueData.CoreStatementUpdateType != UpdateType.Manually)
+                if (ki._valueData.CoreStatementUpdateType != UpdateType.Manual)
                     w.WriteElementString("CoreStatementUpdateType", ki._valueData.CoreStatementUpdateType.ToString());
                 if (!string.IsNullOrEmpty(ki._valueData.ImageDescription))
                     w.WriteElementString("ImageDescription", ki._valueData.ImageDescription);

@@ -45,11 +45,11 @@ namespace ZenlaNia.Citavi.Persistence
 					// Cloud progress comes back through a callback that is filtered by project
 					// key. It is unregistered as soon as the post task has been handed back, which
 					// can be before the server has finished.
-					Guid id = GenericSignalRCallbackFactory.Register<Dictionary<string, string>>("ConvertToUtc", i => progress.ReportSafe(i), i => (string)i == project.Key);
+					Guid id = GenericSignalRCallbackFactory.Register<Dictionary<string, string>>("ConvertToUtc", i => ReportCloudProgress(progress, i), i => (string)i == project.Key);
 
 					try
 					{
-						return project.DesktopProjectConfiguration.CloudProjectInfo.WebApiClient.PostToCitaviApiAsJsonAsync<Dictionary<string, string>>("ConvertToUtc", new Dictionary<string, string>() { { "ConnectionId", CitaviEngine.AblyClient.ConnectionId }, { "TimeZoneId", timeZoneId } });
+						return project.DesktopProjectConfiguration.CloudProjectInfo.WebApiClient.PostToCitaviApiAsJsonAsync("ConvertToUtc", new Dictionary<string, string>() { { "ConnectionId", CitaviEngine.AblyClient.ConnectionId }, { "TimeZoneId", timeZoneId } });
 					}
 					finally
 					{
@@ -174,6 +174,27 @@ namespace ZenlaNia.Citavi.Persistence
 					Telemetry.TrackException(e, ("DataSource", command?.Connection?.DataSource), ("CommandText", command?.CommandText), ("ProjectKey", project?.Key));
 					throw;
 				}
+			}
+		}
+
+		/// <summary>
+		/// The server reports progress as message properties, like the web jobs
+		/// (ProgressPercentage, ProgressText); missing or unreadable values are left out.
+		/// </summary>
+		private static void ReportCloudProgress(IProgress<PercentageAndTextProgressInfo> progress, IDictionary<string, string> properties)
+		{
+			if (progress is null || properties is null)
+				return;
+
+			properties.TryGetValue("ProgressText", out var text);
+			if (properties.TryGetValue("ProgressPercentage", out var percentageText) &&
+				int.TryParse(percentageText, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out var percentage))
+			{
+				progress.ReportSafe(text, percentage);
+			}
+			else if (!string.IsNullOrEmpty(text))
+			{
+				progress.ReportSafe(text);
 			}
 		}
 	}

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using ZenlaNia.ApplicationInsights;
+using ZenlaNia.Citavi.Persistence;
 
 #endregion
 

@@ -3,7 +3,6 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.Helpers;
 using ZenlaNia.Drawing;

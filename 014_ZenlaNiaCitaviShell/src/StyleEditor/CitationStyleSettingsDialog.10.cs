@@ -12,7 +12,6 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Citavi.WordAddIn;
 using ZenlaNia.Controls;
 using ZenlaNia.Logging;

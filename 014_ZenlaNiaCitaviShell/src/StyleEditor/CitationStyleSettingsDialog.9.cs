@@ -1,7 +1,6 @@
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTree;
-using ZenlaNia.Citavi.Shell.Commands;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;

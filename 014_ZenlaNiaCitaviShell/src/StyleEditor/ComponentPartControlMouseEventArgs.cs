@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Styles;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor
 {

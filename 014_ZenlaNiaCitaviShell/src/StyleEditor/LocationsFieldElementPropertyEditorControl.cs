@@ -10,6 +10,7 @@ using ZenlaNia.Controls.Helpers;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using Environment = ZenlaNia.Environment;
+using FontStyle = ZenlaNia.Drawing.FontStyle;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor
 {

@@ -1,6 +1,5 @@
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Settings;
-using ZenlaNia.Collections.Generic;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using System;

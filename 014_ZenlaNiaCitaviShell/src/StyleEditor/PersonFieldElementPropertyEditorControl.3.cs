@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi.Shell;
-using ZenlaNia.Citavi.Styles;
 using System.Windows.Forms;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor

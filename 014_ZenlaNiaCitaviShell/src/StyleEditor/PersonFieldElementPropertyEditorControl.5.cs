@@ -2,7 +2,6 @@ using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Citavi.Shell.Controls;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Controls;
 using System;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using ZenlaNia.Citavi.Styles;
 using System.ComponentModel;
 using System.Security;
 using System.Windows.Forms;

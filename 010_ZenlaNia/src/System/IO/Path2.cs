@@ -328,22 +328,18 @@ namespace System.IO
 		#region Files
 
 		/// <summary>
-		/// Reads the whole text of a file that another program may hold open; false when it cannot be read.
+		/// Whether the file can be opened for reading (another program may hold it open); the error when it cannot.
 		/// </summary>
-		public static bool TryRead(this FileInfo file, out string content)
+		public static bool TryRead(this FileInfo file, out Exception exception)
 		{
-			content = null;
+			exception = null;
 			try
 			{
-				using (var stream = file.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
-				using (var reader = new StreamReader(stream, true))
-				{
-					content = reader.ReadToEnd();
-					return true;
-				}
+				using (file.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)) return true;
 			}
-			catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
+			catch (Exception readException) when (readException is IOException || readException is UnauthorizedAccessException)
 			{
+				exception = readException;
 				return false;
 			}
 		}

@@ -268,7 +268,7 @@ namespace ZenlaNia.Azure
                             case SaveErrorCode.ProjectLocked:
                                 Telemetry.TrackTrace($"{requestMessage.RequestUri}: {nameof(SaveErrorCode.ProjectLocked)}", SeverityLevel.Information);
                                 throw new ProjectLockedException();
-                            case SaveErrorCode.None:
+                            case SaveErrorCode.Unknown:
                                 Telemetry.TrackTrace($"{requestMessage.RequestUri}: {result.StatusCode} - Content: {content}", SeverityLevel.Error);
                                 throw new CitaviWebApiException(result, content);
                             default:
@@ -313,7 +313,7 @@ namespace ZenlaNia.Azure
             catch (Exception exception) when (exception is HttpRequestException || exception is SocketException || exception is WebException)
             {
                 Telemetry.TrackException(exception, SeverityLevel.Information, ExceptionFlow.Continuable);
-                throw new NotConnectedToCloudException(exception);
+                throw new NotConnectedToCloudException(exception.Message, exception);
             }
         }
 

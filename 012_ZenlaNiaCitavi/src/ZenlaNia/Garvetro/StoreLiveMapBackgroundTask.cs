@@ -134,7 +134,7 @@ namespace ZenlaNia.Citavi
             var backupFolder = new DirectoryInfo(backupFolderPath);
             // Second resolution; GetUniqueFilePath handles two backups within the same second.
             var backupFile = projectKey + " " + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ChangeMapExtension;
-            var backupFilePath = backupFolder.GetUniqueFilePath(backupFile, null);
+            var backupFilePath = Path2.GetUniqueFilePath(backupFolder.FullName, backupFile, null);
 
             try
             {

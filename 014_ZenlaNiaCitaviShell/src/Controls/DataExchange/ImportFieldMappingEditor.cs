@@ -249,21 +249,21 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                             // Author is preferred, with CorporateAuthor as the fallback when the
                             // reference type offers no Author field.
                             case ImportFieldMappingTag.Authors:
-                                selectedItem = _availableImportFieldTypes.Where(fieldType => fieldType.ImportFieldType == ImportFieldType.Author).FirstOrDefault();
+                                selectedItem = _availableImportFieldTypes.Where(fieldType => fieldType.ImportFieldType == ImportFieldType.AuthorsFullName).FirstOrDefault();
 
                                 if (selectedItem == null)
                                 {
-                                    selectedItem = _availableImportFieldTypes.Where(fieldType => fieldType.ImportFieldType == ImportFieldType.CorporateAuthor).FirstOrDefault();
+                                    selectedItem = _availableImportFieldTypes.Where(fieldType => fieldType.ImportFieldType == ImportFieldType.Organizations).FirstOrDefault();
                                 }
 
                                 break;
                             // Editors use the reverse order, CorporateAuthor before Author.
                             case ImportFieldMappingTag.Editors:
-                                selectedItem = _availableImportFieldTypes.Where(fieldType => fieldType.ImportFieldType == ImportFieldType.CorporateAuthor).FirstOrDefault();
+                                selectedItem = _availableImportFieldTypes.Where(fieldType => fieldType.ImportFieldType == ImportFieldType.Organizations).FirstOrDefault();
 
                                 if (selectedItem == null)
                                 {
-                                    selectedItem = _availableImportFieldTypes.Where(fieldType => fieldType.ImportFieldType == ImportFieldType.Author).FirstOrDefault();
+                                    selectedItem = _availableImportFieldTypes.Where(fieldType => fieldType.ImportFieldType == ImportFieldType.AuthorsFullName).FirstOrDefault();
                                 }
 
                                 break;
@@ -375,7 +375,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                 case ImportFieldMappingTag.Doi:
                     return ImportFieldType.Doi;
                 case ImportFieldMappingTag.FilePath:
-                    return ImportFieldType.FilePath;
+                    return ImportFieldType.FileLink;
 
                 case ImportFieldMappingTag.Isbn:
                     return ImportFieldType.Isbn;
@@ -389,11 +389,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                 case ImportFieldMappingTag.OnlineAddress:
                     return ImportFieldType.OnlineAddress;
                 case ImportFieldMappingTag.Periodical:
-                    return ImportFieldType.Periodical;
+                    return ImportFieldType.PeriodicalName;
                 case ImportFieldMappingTag.PlaceOfPublication:
                     return ImportFieldType.PlaceOfPublication;
                 case ImportFieldMappingTag.Publisher:
-                    return ImportFieldType.Publisher;
+                    return ImportFieldType.Publishers;
 
                 case ImportFieldMappingTag.PubMedId:
                     return ImportFieldType.PubMedId;
@@ -437,11 +437,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
             OnImportFieldChanged(new PropertyChangedEventArgs(_activeField.FieldType.ToString()));
 
             bool isPersonField = _activeField.FieldType == ImportFieldType.ArticleAuthor
-                                 || _activeField.FieldType == ImportFieldType.Author
+                                 || _activeField.FieldType == ImportFieldType.AuthorsFullName
                                  || _activeField.FieldType == ImportFieldType.EncyclopediaAuthor
-                                 || _activeField.FieldType == ImportFieldType.CorporateAuthor
+                                 || _activeField.FieldType == ImportFieldType.Organizations
                                  || _activeField.FieldType == ImportFieldType.EditorsAbbreviation
-                                 || _activeField.FieldType == ImportFieldType.Editor
+                                 || _activeField.FieldType == ImportFieldType.EditorsFullName
                                  || _activeField.FieldType == ImportFieldType.EncyclopediaEditor
                                  || _activeField.FieldType == ImportFieldType.EncyclopediaArticleAuthor
                                  || _activeField.FieldType == ImportFieldType.EncyclopediaArticleEditor

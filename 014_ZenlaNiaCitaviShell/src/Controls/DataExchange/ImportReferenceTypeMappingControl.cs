@@ -55,7 +55,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                     {
                         if (editor.Text.Trim().Length > 0)
                         {
-                            ImportField field = new(ImportFieldType.ColumnReferenceType);
+                            ImportField field = new(ImportFieldType.ReferenceType);
                             field.Tag = tag;
                             // Semicolons become regex alternation and anchors require a
                             // whole-value match, so "Book;Monograph" becomes "^Book|Monograph$".

@@ -5,7 +5,6 @@ using ZenlaNia.Collections;
 using Infragistics.Win.UltraWinTree;
 using System.Windows.Forms;
 using ZenlaNia.Controls;
-using ZenlaNia.Extensions;
 using Infragistics.Win;
 using System.Drawing.Drawing2D;
 

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia;
-using ZenlaNia.AI.Desktop;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Composition;

@@ -35,7 +35,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 				if (moveRadioButton.Checked)
 					return AttachmentAction.Move;
 				else if (linkRadioButton.Checked)
-					return AttachmentAction.Link;
+					return AttachmentAction.None;
 				else return AttachmentAction.Copy;
 			}
 		}
@@ -139,7 +139,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 				case AttachmentAction.Move:
 					this.moveRadioButton.Checked = true;
 					break;
-				case AttachmentAction.Link:
+				case AttachmentAction.None:
 					this.linkRadioButton.Checked = true;
 					break;
 			}

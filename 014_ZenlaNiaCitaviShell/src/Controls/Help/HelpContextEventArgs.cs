@@ -1,4 +1,3 @@
-using ZenlaNia.Metadata.Serialization;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Help
 {

@@ -7,6 +7,8 @@ using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using Strings = ZenlaNia.Resources.ControlTexts;
+using LinkClickedEventArgs = Infragistics.Win.FormattedLinkLabel.LinkClickedEventArgs;
+using LinkClickedEventHandler = Infragistics.Win.FormattedLinkLabel.LinkClickedEventHandler;
 
 namespace ZenlaNia.Citavi.Shell.Controls.License
 {

@@ -11,7 +11,6 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Controls;
 using ZenlaNia.Logging;
 using ZenlaNia.Pdf;
-using ZenlaNia.Pdf.Annotations;
 using ZenlaNia.WordProcessing;
 using System.Drawing;
 using System.Windows.Forms;

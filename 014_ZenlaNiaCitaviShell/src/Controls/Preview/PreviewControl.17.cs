@@ -11,7 +11,6 @@ using ZenlaNia.Drawing;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabControl;
 using Word = Microsoft.Office.Interop.Word;
-using ZenlaNia.Citavi.Shell.Helpers;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Resources;
 using Microsoft.Web.WebView2.Core;

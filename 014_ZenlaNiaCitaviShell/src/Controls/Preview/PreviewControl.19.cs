@@ -1,9 +1,7 @@
 #region Using directives
 
-using ZenlaNia.AI.Desktop;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure.Shared;
-using ZenlaNia.Citavi.Factories;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
@@ -38,7 +36,6 @@ using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZenlaNia.Citavi.DataProviders;
 #endregion
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview

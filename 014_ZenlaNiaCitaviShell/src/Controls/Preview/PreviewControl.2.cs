@@ -7,7 +7,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Controls;
-using ZenlaNia.Diagnostics;
 using ZenlaNia.Epub;
 using ZenlaNia.Net;
 using ZenlaNia.Resources;

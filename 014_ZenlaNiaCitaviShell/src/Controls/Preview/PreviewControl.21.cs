@@ -5,6 +5,7 @@ using ZenlaNia.Controls;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using OptionSet = Infragistics.Win.UltraWinToolbars.OptionSet;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

@@ -1,7 +1,6 @@
 using PdfNet.Windows.Forms;
 using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using ZenlaNia.Citavi.Shell.Helpers;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;

@@ -16,7 +16,6 @@ using ZenlaNia.Collections;
 
 using ZenlaNia.Controls;
 
-using ZenlaNia.IO;
 
 using Properties = ZenlaNia.Citavi.Shell.Properties;
 

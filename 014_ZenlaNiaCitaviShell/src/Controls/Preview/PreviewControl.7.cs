@@ -3,7 +3,6 @@ using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Citations;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Shell.Controls.Tabs;
 using Infragistics.Win;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview

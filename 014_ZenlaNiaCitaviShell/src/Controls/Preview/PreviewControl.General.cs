@@ -1,6 +1,5 @@
 using System;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.IO;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
@@ -17,7 +16,6 @@ using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
 using ZenlaNia.Pdf;
 using ZenlaNia.Resources;
-using ZenlaNia.Xml;
 using System.Text.Json;
 using Infragistics.Win.UltraWinGrid;
 
@@ -248,7 +246,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 			// This toggles between only two modes. Any other stored value becomes ShortTitle.
 			Program.Settings.MainForm.KnowledgeOrganizerPreviewComposition.ReferenceHandling =
 				Program.Settings.MainForm.KnowledgeOrganizerPreviewComposition.ReferenceHandling == KnowledgeItemCompositionReferenceHandling.InsertShortTitle
-					? KnowledgeItemCompositionReferenceHandling.FullFormat : KnowledgeItemCompositionReferenceHandling.InsertShortTitle;
+					? KnowledgeItemCompositionReferenceHandling.FullFormatAuto : KnowledgeItemCompositionReferenceHandling.InsertShortTitle;
 		}
 
 		public void NewCommentOnQuotation()

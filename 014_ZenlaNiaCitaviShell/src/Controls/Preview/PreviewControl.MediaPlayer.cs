@@ -3,7 +3,6 @@ using System.Drawing;
 using ActiproSoftware.Win32.Input;
 using AxWMPLib;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.IO;
 using ZenlaNia.Controls;
 using Infragistics.Win.Misc;
 using ZenlaNia.Drawing;

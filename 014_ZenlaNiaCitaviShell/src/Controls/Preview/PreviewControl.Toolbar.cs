@@ -21,12 +21,10 @@ using NRtfTree.Core;
 using IdentityModel.Client;
 using Infragistics.Win.SpellChecker;
 using ContentType = ZenlaNia.Citavi.Controls.Wpf.ContentType;
-using ZenlaNia.Spelling;
 using Infragistics.Win.Misc;
 using NRtf.Core;
 using NRtf.Core.Layout;
 using System.Text.Json;
-using ZenlaNia.AI;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

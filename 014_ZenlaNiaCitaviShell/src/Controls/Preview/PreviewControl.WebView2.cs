@@ -3,10 +3,8 @@ using System.Web;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Shell.ViewData;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
-using ZenlaNia.Xml;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

@@ -10,15 +10,12 @@ using AxWMPLib;
 using Infragistics.Win.Misc;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
-using ZenlaNia.Citavi.Shell.ViewData;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
-using ZenlaNia.IO;
 using ZenlaNia.Logging;
 using ZenlaNia.Net;
 using ZenlaNia.Pdf;
 using ZenlaNia.Resources;
-using ZenlaNia.Xml;
 using ZenlaNia.ApplicationInsights;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZenlaNia.Citavi;
 using ZenlaNia.Collections;
-using ZenlaNia.Collections.Specialized;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Metadata;
 

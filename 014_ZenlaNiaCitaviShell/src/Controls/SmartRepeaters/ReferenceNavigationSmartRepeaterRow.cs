@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Styles;
 using ZenlaNia.Citavi.Citations;
 
 using Label = ZenlaNia.Controls.Label;

@@ -9,4 +9,8 @@ namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Postgres
 	public abstract class CreateNvivoSchemaBase : TextTemplateBase
 	{
 	}
+
+	public abstract class CreatePublicSchemaBase : TextTemplateBase
+	{
+	}
 }

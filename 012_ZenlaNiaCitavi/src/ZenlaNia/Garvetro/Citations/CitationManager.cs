@@ -363,7 +363,7 @@ namespace ZenlaNia.Citavi.Citations
             {
                 var doc = ComposePreviewDocument(references, options);
 
-                if (options.TextFormat == TextFormat.PlainText)
+                if (options.TextFormat == TextFormat.Text)
                     return doc.DocumentToPlainText();
 
                 return doc.DocumentToRtf();
@@ -641,7 +641,7 @@ namespace ZenlaNia.Citavi.Citations
 
             if (multipleCitation)
             {
-                var citationType = placeholder.StoryRangeType == StoryRangeType.Footnote ? CitationType.Footnote : CitationType.InTextCitation;
+                var citationType = placeholder.StoryRangeType == StoryRangeType.Footnote ? CitationType.Footnote : CitationType.InText;
                 var multipleCitation2 = new MultipleCitation(this, placeholderCitations, citationType, placeholder);
                 placeholderCitations.ForEach(item => item.MultipleCitation = multipleCitation2);
                 _multipleCitations.Add(multipleCitation2);
@@ -725,7 +725,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             var doc = ComposeFullPreviewDocument(ruleSetType, template, textUnitPostProcessor);
 
-            if (textFormat == TextFormat.PlainText)
+            if (textFormat == TextFormat.Text)
                 return doc.DocumentToPlainText();
 
             return doc.DocumentToRtf();

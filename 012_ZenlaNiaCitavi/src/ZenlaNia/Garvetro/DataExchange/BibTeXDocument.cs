@@ -44,7 +44,11 @@ namespace ZenlaNia.Citavi.DataExchange
         internal BibTeXDocument(IEnumerable<Reference> references, bool includeAttachments = true)
         {
             _bibTeX = new BibTeXHelper();
-            _keyAssistant = new BibTeXKeyAssistant(references);
+            // Keys follow the BibTeX key templates of the references' engine; the default
+            // templates apply when there is no project to ask.
+            var templates = references.Select(reference => reference.Project?.Engine?.Settings?.BibTeXCitationKey?.BibTeXKeyTemplates).FirstOrDefault(t => t != null)
+                ?? new KeyTemplateCollection(true);
+            _keyAssistant = new BibTeXKeyAssistant(references, templates);
             _references = references.ToList();
             IncludeAttachments = includeAttachments;
         }
@@ -241,7 +245,7 @@ namespace ZenlaNia.Citavi.DataExchange
                             && !((object) location.MirrorsReferenceOnlineAddress == ReferencePropertyDescriptor.PubMedId &&
                                  hasPubmedIdFieldInExportDefinition))
                         {
-                            text = _bibTeX.CreateBibTeXFieldText(importField, (string) location.Address, exportSettings);
+                            text = _bibTeX.CreateBibTeXFieldText(importField, (string) location.Address, exportSettings, exportSettings.UseLaTeXPackage);
                             content.Append(text);
                         }
                     }

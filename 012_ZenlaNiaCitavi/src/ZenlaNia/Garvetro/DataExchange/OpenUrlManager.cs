@@ -400,7 +400,7 @@ namespace ZenlaNia.Citavi.DataExchange
                             // PDF link, the generic fetcher below still runs on the same query.
                             if (EbscoHostClient.IsEbscoHostOrEbscoOpenUrlResolver(openUrlQuery))
                             {
-                                var link = await new EbscoHostClient().GetPdfLinkAsync(openUrlQuery, transformerManager);
+                                var link = await new EbscoHostClient().GetPdfLinkAsync(openUrlQuery, transformerManager, token);
                                 if (!String.IsNullOrEmpty(link))
                                 {
                                     results = new[] { new OpenUrlResolveResultInfo { URL = link, Query = openUrlQuery, Source = FullTextProvider.EBSCO, IsDirectPDFLink = true } };
@@ -429,7 +429,7 @@ namespace ZenlaNia.Citavi.DataExchange
                                     }
                                     if (EbscoHostClient.IsEbscoHostUrl(url))
                                     {
-                                        var link = await new EbscoHostClient().GetPdfLinkAsync(url, transformerManager);
+                                        var link = await new EbscoHostClient().GetPdfLinkAsync(url, transformerManager, token);
                                         if (!String.IsNullOrEmpty(link))
                                         {
                                             results = new[] { new OpenUrlResolveResultInfo { URL = link, Query = fetcher.Query, Source = FullTextProvider.EBSCO, IsDirectPDFLink = true } };

@@ -1,4 +1,3 @@
-using ZenlaNia.Data;
 
 
 namespace ZenlaNia.Citavi.DataExchange

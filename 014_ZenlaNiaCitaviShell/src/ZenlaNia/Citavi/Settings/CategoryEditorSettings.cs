@@ -1,5 +1,4 @@
 using ZenlaNia.Drawing;
-using ZenlaNia.Xml;
 using System;
 using System.Xml;
 using ZenlaNia.Citavi.Shell;

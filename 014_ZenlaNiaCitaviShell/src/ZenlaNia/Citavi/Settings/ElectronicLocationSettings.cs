@@ -117,7 +117,7 @@ namespace ZenlaNia.Citavi.Settings
 			}
 		}
 
-		[DataMember, DefaultValue(AttachmentNaming.ReferenceInformation)]
+		[DataMember, DefaultValue(AttachmentNaming.Rename)]
 		public AttachmentNaming AttachmentNaming
 		{
 			get => GetValue<AttachmentNaming>();
@@ -130,7 +130,7 @@ namespace ZenlaNia.Citavi.Settings
 			}
 		}
 
-		[DataMember, DefaultValue(AttachmentNaming.ReferenceInformation)]
+		[DataMember, DefaultValue(AttachmentNaming.Rename)]
 		public AttachmentNaming AttachmentNamingCloud
 		{
 			get => GetValue<AttachmentNaming>();

@@ -49,7 +49,7 @@ namespace ZenlaNia.Citavi.Settings
                 // An unset path falls back to "Custom Help" under the settings folder.
                 if (string.IsNullOrEmpty(_customHelpFolderPath))
                 {
-                    _customHelpFolderPath = Path.Combine(Program.Engine.EngineInfo.GetFolderPath(CitaviFolder.UserData, null), "Custom Help");
+                    _customHelpFolderPath = Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UserData, null), "Custom Help");
                     _customHelpFolderPathChecked = true;
                 }
                 else if (!_customHelpFolderPathChecked)
@@ -57,7 +57,7 @@ namespace ZenlaNia.Citavi.Settings
                     // A loaded path is checked for existence only once, on first read; if it is
                     // missing, the default replaces it.
                     if (!Directory.Exists(_customHelpFolderPath))
-                        _customHelpFolderPath = Path.Combine(Program.Engine.EngineInfo.GetFolderPath(CitaviFolder.UserData, null), "Custom Help");
+                        _customHelpFolderPath = Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.UserData, null), "Custom Help");
                     _customHelpFolderPathChecked = true;
                 }
 

@@ -414,7 +414,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 
 			var composer = new KnowledgeItemCollectionComposer(knowledgeItems) {KnowledgeItemComposition = knowledgeItemComposition, FormatTextAsLaTeX = true};
-			var extracts = composer.Compose(TextFormat.PlainText);
+			var extracts = composer.Compose(TextFormat.Text);
 			InsertText(extracts, EditorType);
 		}
 

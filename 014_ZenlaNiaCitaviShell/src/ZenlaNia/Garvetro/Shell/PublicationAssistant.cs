@@ -4,7 +4,6 @@ using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.Extensions;
 using ZenlaNia.Resources;
 using System;
 using System.Collections.Generic;

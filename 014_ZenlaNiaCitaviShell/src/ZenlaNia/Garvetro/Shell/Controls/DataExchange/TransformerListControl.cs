@@ -305,9 +305,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                         mainToolbarsManager.Tools["TransformerAddTransformer"].SharedProps.Caption = Resources.Strings.TransformerList_AddTransformer_Application;
                         break;
                     }
-                case TransformerFavoriteType.ImportDatabase:
-                case TransformerFavoriteType.ImportPdf:
-                case TransformerFavoriteType.ImportWeb:
+                case TransformerFavoriteType.Online:
+                case TransformerFavoriteType.Online_Isbn:
+                case TransformerFavoriteType.Online_Location:
                 case TransformerFavoriteType.FindAuto:
                     {
                         mainToolbarsManager.Tools["TransformerAddTransformer"].SharedProps.Caption = Resources.Strings.TransformerList_AddTransformer_Online;
@@ -360,18 +360,18 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                         mainToolbarsManager.Tools["NewTransformer"].SharedProps.Visible = false;
                         break;
                     }
-                case TransformerFavoriteType.ImportDatabase:
-                case TransformerFavoriteType.ImportPdf:
-                case TransformerFavoriteType.ImportWeb:
+                case TransformerFavoriteType.Online:
+                case TransformerFavoriteType.Online_Isbn:
+                case TransformerFavoriteType.Online_Location:
                     {
                         transformerTree.Override.NodeStyle = NodeStyle.CheckBox;
 
                         mainToolbarsManager.Tools["SelectAll"].SharedProps.Visible = true;
                         mainToolbarsManager.Tools["DeselectAll"].SharedProps.Visible = true;
-                        mainToolbarsManager.Tools["TransformerFindAuto"].SharedProps.Visible = (_transformerFavoriteType == TransformerFavoriteType.ImportDatabase);
+                        mainToolbarsManager.Tools["TransformerFindAuto"].SharedProps.Visible = (_transformerFavoriteType == TransformerFavoriteType.Online);
 
                         mainToolbarsManager.Tools["NewTransformer"].SharedProps.Visible = false;
-                        if (_transformerFavoriteType != TransformerFavoriteType.ImportDatabase)
+                        if (_transformerFavoriteType != TransformerFavoriteType.Online)
                         {
                             transformerTree.Override.NodeStyle = NodeStyle.Standard;
                             transformerTree.Location = new Point(transformerTree.Location.X + Control2.ScaleX(5), transformerTree.Location.Y);
@@ -503,9 +503,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 
                     case "TransformerAddTransformer":
 
-                        if (_transformerFavoriteType == TransformerFavoriteType.ImportDatabase ||
-                            _transformerFavoriteType == TransformerFavoriteType.ImportPdf ||
-                            _transformerFavoriteType == TransformerFavoriteType.ImportWeb)
+                        if (_transformerFavoriteType == TransformerFavoriteType.Online ||
+                            _transformerFavoriteType == TransformerFavoriteType.Online_Isbn ||
+                            _transformerFavoriteType == TransformerFavoriteType.Online_Location)
                         {
                             if (!Program.CanConnectToCitaviServer(this, Resources.Strings.ConnectionToGarvetroServerFailed_OnlineTransformer, true)) return;
                         }

@@ -21,7 +21,6 @@ using IdentityModel.Client;
 using Infragistics.Win.UltraWinStatusBar;
 using Microsoft.Office.Interop.Word;
 using ZenlaNia.Citavi.Metadata;
-using ZenlaNia.Citavi.Services;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
