@@ -48,6 +48,14 @@ namespace ZenlaNia.Azure
 	/// </summary>
 	public enum ProjectRoleType
 	{
+		/// <summary>
+		/// A contact listed in the project without being a member.
+		/// </summary>
+		ProjectContact = -20,
+		/// <summary>
+		/// Invited to the project, the invitation not yet confirmed.
+		/// </summary>
+		NotConfirmed = -10,
 		Reader = 0,
 		Author = 10,
 		Manager = 20,

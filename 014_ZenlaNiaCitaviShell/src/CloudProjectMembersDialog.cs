@@ -128,7 +128,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Members below Administrator see only the list, so the window title takes the list's
             // title text.
-            if (ProjectRoleType < ProjectRoleType.Administrator)
+            if (ProjectRoleType < ProjectRoleType.Manager)
                 Text = projectMembersTitleLabel.Text;
 
             if (KnownProject is not null)
@@ -176,7 +176,7 @@ namespace ZenlaNia.Citavi.Shell
             // minimum size and the form height, so the grid fills the freed space instead of
             // leaving a gap. The grid is undocked while the size changes and docked to Fill again
             // afterwards.
-            if (ProjectRoleType < ProjectRoleType.Administrator)
+            if (ProjectRoleType < ProjectRoleType.Manager)
             {
                 // MinimumSize is lowered before Height, otherwise the smaller height would be
                 // clamped back up by the old minimum.
@@ -243,8 +243,8 @@ namespace ZenlaNia.Citavi.Shell
         private bool ValidateProjectRole()
         {
             return Project is null ?
-                ProjectRoleType >= ProjectRoleType.Administrator :
-                Project.DesktopProjectConfiguration.ProjectRoleType >= ProjectRoleType.Administrator;
+                ProjectRoleType >= ProjectRoleType.Manager :
+                Project.DesktopProjectConfiguration.ProjectRoleType >= ProjectRoleType.Manager;
         }
 
         private async void changeProjectRoleButton_Click(object sender, EventArgs e)
@@ -257,7 +257,7 @@ namespace ZenlaNia.Citavi.Shell
                 if (!SelectedContacts.Any())
                     return;
 
-                var projectRole = ProjectRoleType.StandardUser;
+                var projectRole = ProjectRoleType.Author;
                 var firstSelectedProjectRoleType = SelectedContacts.Select(i => i.ProjectRoleType).First();
                 using (var dialog = new CloudChangeProjectRoleDialog(this))
                 {

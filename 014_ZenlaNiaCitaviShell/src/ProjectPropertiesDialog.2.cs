@@ -235,11 +235,11 @@ namespace ZenlaNia.Citavi.Shell
 			switch (Project.ProjectType)
 			{
 				case ProjectType.DesktopCloud:
-					if (Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.Administrator)
+					if (Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.Manager)
 						return false;
 					break;
 				case ProjectType.DesktopSqlServer:
-					if (Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.ProjectOwner)
+					if (Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.Owner)
 						return false;
 					break;
 			}

@@ -130,8 +130,8 @@ namespace ZenlaNia.Citavi.Shell
                 {
                     // Cloud projects need the project administrator role and SQL Server projects
                     // need the project manager role. Any other project type goes on to the prompt.
-                    case ProjectType.DesktopCloud when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.ProjectAdministrator:
-                    case ProjectType.DesktopSqlServer when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.ProjectManager:
+                    case ProjectType.DesktopCloud when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.Manager:
+                    case ProjectType.DesktopSqlServer when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.Manager:
                         return false;
                 }
 

@@ -118,11 +118,11 @@ namespace pdftron.PDF
 
 		public bool IsEncrypted() => Regex.IsMatch(File.Trailer, @"/Encrypt\b");
 
-		/// <summary>True when the document is readable; the stand-in cannot decrypt encrypted documents.</summary>
-		public bool InitSecurityHandler() => !IsEncrypted();
+		/// <summary>True when the document is readable: unencrypted, or encrypted with an empty user password.</summary>
+		public bool InitSecurityHandler() => File.Unlock(string.Empty);
 
-		/// <summary>True when the password opens the document (an unencrypted document opens with any).</summary>
-		public bool InitStdSecurityHandler(string password) => !IsEncrypted();
+		/// <summary>True when the password (user or owner) opens the document (an unencrypted document opens with any).</summary>
+		public bool InitStdSecurityHandler(string password) => File.Unlock(password);
 
 		public SDF.SDFDoc GetSDFDoc() => _sdfDoc ?? (_sdfDoc = new SDF.SDFDoc(File));
 		public SDF.Obj GetTrailer() => File.TrailerObj;

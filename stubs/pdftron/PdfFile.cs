@@ -82,7 +82,10 @@ namespace pdftron.PDF
 			{
 				int start = first + header[2 * i + 1], end = 2 * i + 3 < header.Length ? first + header[2 * i + 3] : data.Length;
 				if (!_dicts.ContainsKey(header[2 * i]) && start <= data.Length)
+				{
 					_dicts[header[2 * i]] = data.Substring(start, Math.Min(end, data.Length) - start);
+					_inObjectStream.Add(header[2 * i]);
+				}
 			}
 		}
 
@@ -105,6 +108,7 @@ namespace pdftron.PDF
 		{
 			var data = _changed.Contains(number) ? GetObj(number).RawStream : _streams.TryGetValue(number, out var raw) ? raw : null;
 			if (data == null) return new byte[0];
+			if (!_changed.Contains(number)) data = DecryptStream(number, data);
 			if (!Regex.IsMatch(Dict(number), @"/FlateDecode")) return data;
 			try
 			{

@@ -23,7 +23,7 @@ namespace pdftron.PDF
 			if (!IsEncrypted) return true;
 			var encrypt = TrailerObj.FindObj("Encrypt");
 			var id = TrailerObj.FindObj("ID");
-			var security = StandardSecurity.Open(encrypt, id != null && id.IsArray() && id.Size() > 0 ? Bytes(id.GetAt(0).Text) : new byte[0], password ?? string.Empty);
+			var security = StandardSecurity.Open(encrypt, id != null && id.IsArray() && id.Size() > 0 ? ToBytes(id.GetAt(0).Text) : new byte[0], password ?? string.Empty);
 			if (security == null) return false;
 			if (_security != null) return true;
 			_security = security;
@@ -34,14 +34,14 @@ namespace pdftron.PDF
 			return true;
 		}
 
-		static byte[] Bytes(string latin1) => latin1.Select(c => (byte)c).ToArray();
+		static byte[] ToBytes(string latin1) => latin1.Select(c => (byte)c).ToArray();
 		static string Chars(byte[] bytes) => new string(bytes.Select(b => (char)b).ToArray());
 
 		/// <summary>Whether the strings of the indirect object are encrypted in the file (those of the Encrypt dictionary
 		/// and of objects inside object streams are not).</summary>
 		internal bool HasEncryptedStrings(int number) => _security != null && number > 0 && number != _encryptNumber && !_inObjectStream.Contains(number);
 
-		internal string DecryptString(int number, string bytes) => HasEncryptedStrings(number) ? Chars(_security.Decrypt(Bytes(bytes), number, Generation(number), true)) : bytes;
+		internal string DecryptString(int number, string bytes) => HasEncryptedStrings(number) ? Chars(_security.Decrypt(ToBytes(bytes), number, Generation(number), true)) : bytes;
 
 		internal byte[] DecryptStream(int number, byte[] data)
 		{
@@ -55,7 +55,7 @@ namespace pdftron.PDF
 		internal int Generation(int number) => _generations.TryGetValue(number, out var generation) ? generation : 0;
 
 		/// <summary>How a changed object's strings and new streams are written: encrypted when the file is.</summary>
-		internal Func<string, string> StringEncryption(int number) => _security == null ? (Func<string, string>)null : text => Chars(_security.Encrypt(Bytes(text), number, Generation(number), true));
+		internal Func<string, string> StringEncryption(int number) => _security == null ? (Func<string, string>)null : text => Chars(_security.Encrypt(ToBytes(text), number, Generation(number), true));
 		internal byte[] EncryptStream(int number, byte[] data) => _security == null ? data : _security.Encrypt(data, number, Generation(number), false);
 	}
 

@@ -8,7 +8,10 @@ namespace ZenlaNia.Citavi.BackOffice
 		Disabled,
 		Deleted,
 		Internal,
-		NotFound
+		NotFound,
+		None,
+		NotCertified,
+		WaitingForApproval,
 	}
 
 	public enum CitationClass
@@ -23,7 +26,8 @@ namespace ZenlaNia.Citavi.BackOffice
 		ComponentPart,
 		CustomTemplateCondition,
 		CustomMacroCitationComparer,
-		BibliographyGroupingSet
+		BibliographyGroupingSet,
+		Sorting = CustomMacroCitationComparer,
 	}
 
 	public enum CitationSystem
@@ -82,7 +86,9 @@ namespace ZenlaNia.Citavi.BackOffice
 		SportsScience = 16384,
 		Theology = 32768,
 		VeterinaryMedicine = 65536,
-		All = 131072
+		All = 131072,
+		Other = 262144,
+		GlobalPatent = 524288,
 	}
 
 	public enum ControllerType
@@ -99,7 +105,9 @@ namespace ZenlaNia.Citavi.BackOffice
 		Hunter,
 		OnlineSearch,
 		OpenUrl,
-		Transformer
+		Transformer,
+		Live,
+		Shell,
 	}
 
 	/// <summary>
@@ -152,7 +160,8 @@ namespace ZenlaNia.Citavi.BackOffice
 		ProQuest = 8,
 		ThomsonReuters = 9,
 		Unknown = 10,
-		Library = 12
+		Library = 12,
+		Chadwyck = 13,
 	}
 
 	public enum OnlineSearchRecordFormat
@@ -198,7 +207,14 @@ namespace ZenlaNia.Citavi.BackOffice
 		Custom = 4,
 		CustomSortMacro = 5,
 		Other = 500,
-		NotApplicable = 1000
+		NotApplicable = 1000,
+		Citation = OrderOfAppearance,
+		/// <summary>
+		/// The style finder asks for author, year and title sorting one by one; the analysis knows them as one.
+		/// </summary>
+		Author = AuthorYearTitle,
+		Year = AuthorYearTitle,
+		Title = AuthorYearTitle,
 	}
 
 	public enum StyleFinderEnumeration
@@ -221,6 +237,8 @@ namespace ZenlaNia.Citavi.BackOffice
 		Other = 500,
 		NotApplicable = 1000,
 		NotAnalyzed = Unknown,
+		ForwardSlash = Slash,
+		NoSeparator = NotApplicable,
 	}
 
 	public enum StyleFinderPersonFirstNameFormat
@@ -246,6 +264,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		Other = 500,
 		NotApplicable = 1000,
 		NotAnalyzed = Unknown,
+		LastNameCommaFirstName = 5,
 	}
 
 	public enum StyleFinderPropertyPosition
@@ -309,6 +328,14 @@ namespace ZenlaNia.Citavi.BackOffice
 		FileImport = 8,
 		ApplicationImport = 16,
 		BibTeXExport = 32,
-		CommonExport = 64
+		CommonExport = 64,
+		/// <summary>
+		/// Other names the import wizard uses for the help text of an import transformer.
+		/// </summary>
+		Bibliography = FileImport,
+		TextFile = FileImport,
+		Transformer = FileImport,
+		Use = FileImport,
+		OnlineSearch = OnlineImport,
 	}
 }

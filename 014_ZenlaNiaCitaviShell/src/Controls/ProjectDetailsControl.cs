@@ -203,7 +203,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 		{
 			// Roles below Administrator, or no role at all, return before anything is written,
 			// including the engine settings save at the end.
-			if (!ProjectRoleType.HasValue || ProjectRoleType.Value < ZenlaNia.Azure.ProjectRoleType.Administrator)
+			if (!ProjectRoleType.HasValue || ProjectRoleType.Value < ZenlaNia.Azure.ProjectRoleType.Manager)
 				return;
 			var hasChanges = false;
 			switch (WorkingKnownProject.ProjectType)
@@ -451,7 +451,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 					sqlserverConnectionStringValueLabel.Text = string.Format(ZenlaNia.Resources.ControlTexts.ProjectDetailsControl_sqlserverConnectionStringValueLabel, builder.DataSource, builder.InitialCatalog, securityMode);
 					// Only members with the Administrator role or higher are listed as managers.
 					// The list box sorts them itself.
-					var members = ProjectMembers.Where(member => member.ProjectRoleType >= ZenlaNia.Azure.ProjectRoleType.Administrator);
+					var members = ProjectMembers.Where(member => member.ProjectRoleType >= ZenlaNia.Azure.ProjectRoleType.Manager);
 					sqlserverManagersListBox.Items.AddRange(members.ToArray());
 					mainTabControl.SelectedTab = mainTabControl.Tabs[2];
 					deleteProjectLabel.Visible = false;
@@ -471,11 +471,11 @@ namespace ZenlaNia.Citavi.Shell.Controls
 				button.FlatAppearance.BorderColor = Color.Black;
 				// A lifted comparison on a null role yields false, so the colour buttons are
 				// disabled when there is no role.
-				button.Enabled = ProjectRoleType >= ZenlaNia.Azure.ProjectRoleType.Administrator;
+				button.Enabled = ProjectRoleType >= ZenlaNia.Azure.ProjectRoleType.Manager;
 			}
 			// Text editors become read-only for the same roles that ApplyAsync ignores, so edits
 			// cannot appear to succeed.
-			if (!ProjectRoleType.HasValue || ProjectRoleType.Value < ZenlaNia.Azure.ProjectRoleType.Administrator)
+			if (!ProjectRoleType.HasValue || ProjectRoleType.Value < ZenlaNia.Azure.ProjectRoleType.Manager)
 			{
 				textEditors.ForEach(control =>
 				{

@@ -171,7 +171,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 
 
 					projectKey = KnownProject.ConnectionIdentifier;
-					ProjectRoleType = ZenlaNia.Azure.ProjectRoleType.Administrator;
+					ProjectRoleType = ZenlaNia.Azure.ProjectRoleType.Manager;
 
 					if (_knownProjectChanged)
 					{
