@@ -13,6 +13,17 @@ namespace ZenlaNia.Controls
 		public UltraToolbar Toolbar { get; }
 	}
 
+	/// <summary>Wraps a toolbars manager; subclasses hand out its toolbars as typed commandbars by id.</summary>
+	public class CommandbarManager
+	{
+		public CommandbarManager(UltraToolbarsManager toolbarsManager)
+		{
+			ToolbarsManager = toolbarsManager;
+		}
+
+		public UltraToolbarsManager ToolbarsManager { get; }
+	}
+
 	/// <summary>Wraps one drop-down menu of a toolbar.</summary>
 	public class CommandbarMenu
 	{

@@ -32,14 +32,29 @@ namespace ZenlaNia.Citavi
 			CloudSaveFaultedConnectionLost = 415,
 			WebApiRequestTooLarge = 416,
 
-			UnknownError = 999
+			UnknownError = 999,
+			CopyOrMoveAttachmentFailed = 417,
+			DownloadAttachmentFailed = 418,
+			DeleteAttachmentFailed = 419,
+			AttachDownloadInfoFailed = 420,
+			RemoveDownloadInfoFailed = 421,
+			DownloadPreConditionFailed = 422,
+			DownloadPreConditionFailedNoLicense = 423,
+			DownloadPreConditionFailedNoCloudStorage = 424,
+			DownloadPreConditionFailedNoClientUpdate = 425,
+			DownloadPreConditionFailedNoCloudStorageAccount = 426,
+			FileBeyondProjectLimitationException = 427,
+			UnsupportedMediaType = 428,
+			ProxyAuthenticationRequired = 429,
+			NotAcceptable = 430
 		}
 
 		public enum BackgroundTaskErrorSeverityLevel
 		{
 			Warning,
 			Error,
-			Critical
+			Critical,
+			ApplicationPopup
 		}
 		#endregion
 		private Exception _exception;

@@ -27,7 +27,8 @@ namespace ZenlaNia.Citavi
 			Received = 1,
 			ReceivedSent = 2,
 			ReceivedSentFromOtherInstance = 3,
-			SentFailed = 4
+			SentFailed = 4,
+			Scheduled = 5
 		}
 
 		public enum ChatMessageRenderingPosition
@@ -46,7 +47,8 @@ namespace ZenlaNia.Citavi
 			/// <summary>
 			/// Is a local message that notifies the user you chat with that the he/she is typing
 			/// </summary>
-			Typing = 1
+			Typing = 1,
+			SystemMessage = 2
 		}
 
 		#endregion Enums

@@ -187,6 +187,13 @@ namespace ZenlaNia.Citavi
         public CitaviDesktopEngineConfiguration(CitaviEngineType engineType) : this(engineType, null, null) { }
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="CitaviDesktopEngineConfiguration"/> class with its own user data folder.
+        /// </summary>
+        /// <param name="engineType">Type of the engine.</param>
+        /// <param name="userDataFolderPath">The user data folder path.</param>
+        public CitaviDesktopEngineConfiguration(CitaviEngineType engineType, string userDataFolderPath) : this(engineType, userDataFolderPath, null) { }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="CitaviDesktopEngineConfiguration"/> class.
         /// </summary>
         /// <param name="engineType">Type of the engine.</param>
@@ -199,7 +206,7 @@ namespace ZenlaNia.Citavi
             // Desktop needs no code. WordAddIn must pass the exact ordinal code string, and a null
             // code throws NullReferenceException instead of InvalidOperationException. Every other
             // engine type is rejected.
-            if (engineType == CitaviEngineType.Desktop)
+            if (engineType == CitaviEngineType.Desktop || engineType == CitaviEngineType.DbServerManager)
             {
                 // Do nothing
             }
@@ -695,6 +702,9 @@ namespace ZenlaNia.Citavi
 
                 case CitaviFolder.PreviewCache:
                     return Path.Combine(Path.GetTempPath(), "Cache", "Preview");
+
+                case CitaviFolder.Installation:
+                    return AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
             }
 
             // The parameter name given here does not match the method's parameter.

@@ -32,7 +32,7 @@ namespace ZenlaNia.Citavi
 	/// This is the core object for using Citavi's language independent classes.
 	/// It holds users, projects, settings (General and Style).
 	/// </summary>
-	public sealed class CitaviEngine : IDisposable, ISerializable
+	public sealed partial class CitaviEngine : IDisposable, ISerializable
 	{
 		#region Static constants
 

@@ -44,9 +44,7 @@ namespace ZenlaNia.Citavi
 		Text,
 		File,
 		Subheading,
-		ReferenceProperty,
-		DirectQuotation,
-		Quotation
+		ReferenceProperty
 	}
 
 	public enum KnownTaskName
@@ -112,7 +110,14 @@ namespace ZenlaNia.Citavi
 		Attaching = 2,
 		WaitingForServerTransaction = 4,
 		Attached = 8,
-		Error = 16
+		Error = 16,
+		CachingIsRecommended = 32,
+		RemoteCachingRecommended = 64,
+		ObsoleteWebCollection = 128,
+		PlannedForDeletion = 256,
+		NotAuthorized = 512,
+		Handled = 1024,
+		Processing = 2048
 	}
 
 	public enum LinkedResourceType
@@ -124,19 +129,12 @@ namespace ZenlaNia.Citavi
 		RelativeFileUri,
 		RemoteUri,
 		NotAnUri,
-		Doi,
-		EmbeddedImage,
-		EmbeddedPdf,
-		EmbeddedPdfPackage,
-		File,
-		FileRelativeToConfigurationDirectory,
-		FileRelativeToProjectDirectory,
-		LocalFile,
-		None,
-		PortableDocumentUri,
-		RelativeInternalPortableDocumentUri,
-		Web,
-		WebRelative
+		Download,
+		ExtractedTextOnly,
+		Googlebook,
+		Pdf,
+		ProjectCover,
+		RecognizedText
 	}
 
 	public enum LocationType
@@ -144,16 +142,8 @@ namespace ZenlaNia.Citavi
 		ElectronicAddress,
 		PrivateCollection,
 		Library,
-		Attachment,
-		AttachmentAddress,
-		ElectronicLocation,
-		File,
-		LocalComputer,
-		LocalFile,
-		Standard,
 		Text,
-		Uri,
-		Url
+		Inbox
 	}
 
 	public enum NumberStringCompareMode
@@ -229,8 +219,19 @@ namespace ZenlaNia.Citavi
 		Auto,
 		ShowEntryPage,
 		SkipEntryPage,
-		NotSpecified,
-		Undefined
+		ShowLoadButtonIfNecessary,
+		AlwaysNewProcess,
+		ForegroundFocusText,
+		ForegroundFocusTab,
+		KeepTabs,
+		AlwaysUseCacheOrReload,
+		Cached,
+		ContentOnly,
+		NoHistory,
+		PreferExternalFile,
+		PreferGlobal,
+		ShowFile,
+		ShowFullScreenForm
 	}
 
 	public enum ProgressStatus
@@ -242,7 +243,9 @@ namespace ZenlaNia.Citavi
 		Initializing,
 		Progress,
 		Start,
-		StatusChange
+		StatusChange,
+		CollectingData,
+		NoReferencesFound
 	}
 
 	public enum ProjectCategoriesChangeType
@@ -273,7 +276,8 @@ namespace ZenlaNia.Citavi
 		None,
 		Read,
 		Write,
-		Unknown
+		Unknown,
+		Locked
 	}
 
 	public enum ProjectLicensingType
@@ -326,7 +330,13 @@ namespace ZenlaNia.Citavi
 		ProjectVersion,
 		SavedSearches,
 		SearchMruQueries,
-		ShowCategoryClassification
+		ShowCategoryClassification,
+		AbbreviateCategoryLabels,
+		CategoryCaption,
+		CustomLabel1Name,
+		CustomLabel2Name,
+		CustomLabel3Name,
+		CustomLabel4Name
 	}
 
 	public enum ProjectType
@@ -337,7 +347,6 @@ namespace ZenlaNia.Citavi
 		WordAddIn,
 		Volatile,
 		BreezeCloud,
-		File,
 		WebApp,
 		WebCloud,
 		WebProject
@@ -383,7 +392,8 @@ namespace ZenlaNia.Citavi
 		None,
 		All,
 		Filter,
-		Selected
+		Selected,
+		AllReferencesInClipboard
 	}
 
 	public enum ReferenceTypeCoreFieldId
@@ -420,7 +430,9 @@ namespace ZenlaNia.Citavi
 		Title,
 		TitleSupplement,
 		Volume,
-		Year
+		Year,
+		DRMProtectionType,
+		Event
 	}
 
 	public enum ReferenceTypeId
@@ -572,7 +584,7 @@ namespace ZenlaNia.Citavi
 		Text,
 		Rtf,
 		Html,
-		PlainText = Text
+		None
 	}
 
 	/// <summary>
@@ -640,8 +652,7 @@ namespace ZenlaNia.Citavi
 	public enum UpdateType
 	{
 		Automatic,
-		Manual,
-		Manually = Manual
+		Manual
 	}
 
 	public enum UserDataFolderState
@@ -652,16 +663,14 @@ namespace ZenlaNia.Citavi
 		UnknownInstallation,
 		UserDataFolderForInstallationNotFound,
 		IllegalUncPath,
-		OK,
-		AllOK = OK,
-		InstallationSpecificUserDataFolderDoesNotExist = UserDataFolderForInstallationNotFound,
-		InvalidUncDrive = IllegalUncPath
+		OK
 	}
 
 	public enum UserSettingsSaveHandling
 	{
 		OnlyIfProjectIsDirty,
-		Always
+		Always,
+		NotSaved
 	}
 
 	internal enum XmlExportType

@@ -31,7 +31,7 @@ public static class DocumentExtensions
 					continue;
 
 				// Annotations that do not convert to a Markup are skipped.
-				if (ZenlaNia.Pdf.Convert.ToMarkup(a, page, i) is not Markup pdfAnnotation)
+				if (ZenlaNia.Pdf.MarkupConverter.ToMarkup(a, page, i) is not Markup pdfAnnotation)
 					continue;
 
 				// Every run makes new Guids, so enumerating twice yields different annotation ids.

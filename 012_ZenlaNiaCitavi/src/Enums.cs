@@ -59,7 +59,8 @@ namespace ZenlaNia.Citavi
 		Connected = 10,
 		HasRanToCompletion = 11,
 		TryCanceled = 12,
-		Unstarted = 13
+		/// <summary>Not started yet: the initial state.</summary>
+		Unstarted = WaitingForActivation
 	}
 
 	public enum BibliographyStyle
@@ -75,7 +76,9 @@ namespace ZenlaNia.Citavi
 		None = 0,
 		Waiting = 1,
 		Running = 2,
-		Available = 3
+		Available = 3,
+		Failure = 4,
+		RemoteUri = 5
 	}
 
 	public enum CategoryFilterBehavior
@@ -92,7 +95,8 @@ namespace ZenlaNia.Citavi
 		DesktopCloud = 3,
 		DesktopCloudVolatile = 4,
 		Standalone = 5,
-		WebClient = 6
+		WebClient = 6,
+		DbServerManager = 7
 	}
 
 	public enum CitaviEntityCloneOption
@@ -127,7 +131,8 @@ namespace ZenlaNia.Citavi
 		UserData = 19,
 		UserProofingTools = 20,
 		UserCustomProofingTools = 21,
-		UserSettings = 22
+		UserSettings = 22,
+		Installation = 23
 	}
 
 	public enum CitaviWebEnvironmentType
@@ -153,7 +158,9 @@ namespace ZenlaNia.Citavi
 	{
 		Disconnected = 0,
 		Connected = 1,
-		Offline = 2
+		Offline = 2,
+		Unknown = 3,
+		Unauthenticated = 4
 	}
 
 	/// <summary>
@@ -371,7 +378,8 @@ namespace ZenlaNia.Citavi
 		LicenseIdUsedMultipleTimes = 1,
 		ValidationFailed = 2,
 		PerSeatExceeded = 3,
-		LicensedFromAnotherDbServer = 4
+		LicensedFromAnotherDbServer = 4,
+		WrongLicense = 5
 	}
 
 	public enum DefaultTemplateMacroCodeType

@@ -40,6 +40,13 @@ namespace ZenlaNia.Citavi
 					System.Transactions.IsolationLevel.ReadCommitted;
 			}
 
+			// Mono implements no TransactionScopeAsyncFlowOption: its ambient transaction stays on
+			// the thread that opened the scope, and disposing the scope after an await that
+			// resumed elsewhere throws. There the scope only suppresses an ambient transaction, so
+			// the statements inside commit one by one.
+			if (IsMono)
+				return new TransactionScope(TransactionScopeOption.Suppress);
+
 			var options = new TransactionOptions
 			{
 				IsolationLevel = isolationLevel,
@@ -48,6 +55,8 @@ namespace ZenlaNia.Citavi
 
 			return new TransactionScope(scopeOption, options, TransactionScopeAsyncFlowOption.Enabled);
 		}
+
+		static readonly bool IsMono = System.Type.GetType("Mono.Runtime") != null;
 
 		#endregion
 	}

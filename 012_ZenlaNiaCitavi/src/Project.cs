@@ -29,7 +29,7 @@ using DiskFile = System.IO.File;
 namespace ZenlaNia.Citavi
 {
 	[DataContract]
-	public sealed class Project : ICategoryHierarchyParent, IDisposable
+	public sealed partial class Project : ICategoryHierarchyParent, IDisposable
 	{
 		#region Constants
 

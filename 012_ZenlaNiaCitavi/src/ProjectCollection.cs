@@ -255,6 +255,7 @@ namespace ZenlaNia.Citavi
 					break;
 
 				case CitaviEngineType.Desktop:
+				case CitaviEngineType.DbServerManager:
 					if (projectType != ProjectType.DesktopCloud && projectType != ProjectType.DesktopSQLite && projectType != ProjectType.DesktopSqlServer) throw new InvalidOperationException(StringUtility.FormatString("Cannot add a Project of type {0} to a CitaviEngine of type {1}", projectType, engineType));
 					break;
 

@@ -433,6 +433,11 @@ public sealed class TaskItem : CitaviEntity, IProjectEntity<TaskItem>, ICitaviEn
     #endregion
 
     /// <summary>
+    /// Sorts task items in their natural order (see <see cref="CompareTo(TaskItem)"/>).
+    /// </summary>
+    public static IComparer<TaskItem> TaskSorter { get; } = Comparer<TaskItem>.Default;
+
+    /// <summary>
     /// Ordering is due date, then importance, then name, then creation date; null sorts before any
     /// task.
     /// </summary>

@@ -338,7 +338,7 @@ namespace ZenlaNia.Citavi
 			var blobMetadata = new Dictionary<string, string>();
 			// Permissions are stored as their integer value, and as 0 when no PDF permissions were
 			// read.
-			blobMetadata.Add("DocumentPermissions", Convert.ToInt32(documentPermissions).ToString());
+			blobMetadata.Add("DocumentPermissions", System.Convert.ToInt32(documentPermissions).ToString());
 			// HINT: The uploaded blob properties are used to identify the attachment/filename, e. g. when downloading the attachment.
 			if (!string.IsNullOrEmpty(properties.ContentType))
 			{

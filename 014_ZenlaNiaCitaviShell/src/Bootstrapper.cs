@@ -398,7 +398,7 @@ namespace ZenlaNia.Citavi.Shell
         /// </summary>
         private static Task SetLicensesAsync() => Task.Run(() =>
         {
-            CitaviEngine.SetLicenses();
+            CitaviEngine.D214981FAE84AF489AA7BF3DC17F500();
             ZenlaNia.Controls.ImageViewer.Initalize();
         });
 

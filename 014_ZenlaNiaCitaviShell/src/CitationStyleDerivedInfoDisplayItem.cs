@@ -17,7 +17,7 @@ namespace ZenlaNia.Citavi.Shell
 		private bool _checked;
 		private bool _dirty;
 		private string _lastError;
-		private UpdateType _fileNameUpdateType = UpdateType.None;
+		private UpdateType _fileNameUpdateType = UpdateType.Manual;
 		#endregion
 
 		#region Constructors

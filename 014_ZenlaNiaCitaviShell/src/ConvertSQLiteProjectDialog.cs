@@ -83,9 +83,9 @@ namespace ZenlaNia.Citavi.Shell
             {
                 switch (ProjectType)
                 {
-                    case Shell.ProjectType.DesktopCloud:
+                    case Citavi.ProjectType.DesktopCloud:
                         return cloudProjectNameTextEditor.Text;
-                    case Shell.ProjectType.DesktopSQLite:
+                    case Citavi.ProjectType.DesktopSQLite:
                         return sqliteProjectNameTextEditor.Text;
                 }
                 return null;
@@ -136,8 +136,8 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (!AdminSettings.DisableCitaviAccount)
             {
-                _projectPanels.Add(Shell.ProjectType.DesktopCloud, cloudProjectPanel);
-                SelectProjectControl(Shell.ProjectType.DesktopCloud);
+                _projectPanels.Add(Citavi.ProjectType.DesktopCloud, cloudProjectPanel);
+                SelectProjectControl(Citavi.ProjectType.DesktopCloud);
             }
             else
             {
@@ -151,7 +151,7 @@ namespace ZenlaNia.Citavi.Shell
             // The cloud entry is added first when the account is allowed, so dictionary order
             // gives the arrow-key order cloud, then local; SelectNextProjectControl relies on that
             // order through ElementAt.
-            _projectPanels.Add(Shell.ProjectType.DesktopSQLite, sqliteProjectPanel);
+            _projectPanels.Add(Citavi.ProjectType.DesktopSQLite, sqliteProjectPanel);
           
             projectFolderToolTip.SetToolTip(sqliteProjectFolderValueLabel, FolderPath);
 
@@ -159,7 +159,7 @@ namespace ZenlaNia.Citavi.Shell
             // project becomes the default. Selecting before this Add would be ignored, because
             // SelectProjectControl returns for keys not yet in the dictionary.
             if (!ProjectType.HasValue)
-                SelectProjectControl(Shell.ProjectType.DesktopSQLite);
+                SelectProjectControl(Citavi.ProjectType.DesktopSQLite);
           
         }
 
@@ -212,10 +212,10 @@ namespace ZenlaNia.Citavi.Shell
             // choice.
             switch (ProjectType)
             {
-                case Shell.ProjectType.DesktopCloud:
+                case Citavi.ProjectType.DesktopCloud:
                     ActiveControl = cloudProjectNameTextEditor;
                     break;
-                case Shell.ProjectType.DesktopSQLite:
+                case Citavi.ProjectType.DesktopSQLite:
                     ActiveControl = sqliteProjectNameTextEditor;
                     break;
             }
@@ -230,10 +230,10 @@ namespace ZenlaNia.Citavi.Shell
         {
             switch (ProjectType)
             {
-                case Shell.ProjectType.DesktopCloud:
+                case Citavi.ProjectType.DesktopCloud:
                     okButton.Enabled = cloudProjectNameTextEditor.Text.Length > 0;
                     break;
-                case Shell.ProjectType.DesktopSQLite:
+                case Citavi.ProjectType.DesktopSQLite:
                     okButton.Enabled = sqliteProjectNameTextEditor.Text.Length > 0;
                     break;
             }

@@ -543,7 +543,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				if (TargetProjectShell != null)
 				{
-					if (TargetProjectShell.Project.DesktopProjectConfiguration.Permissions.LicensePermission != LicensePermission.Authorized)
+					if (TargetProjectShell.Project.DesktopProjectConfiguration.Permissions.LicensePermission != LicensePermission.Write)
 					{
 						using (CitaviMessageBox messageBox = new CitaviMessageBox(this))
 						{
@@ -664,7 +664,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					ClonePool.Reset();
 					var clonesWithResult = allReferences.CloneCollectionWithResults(TargetProjectShell.Project, options);
-					var clones = clonesWithResult.Item3.Where(item => item.Item3 == CloneResult.Create && item.Item2 is Reference).Select(item => item.Item2).Cast<Reference>().ToList();
+					var clones = clonesWithResult.Item3.Where(item => item.Item3 == CloneResult.Cloned && item.Item2 is Reference).Select(item => item.Item2).Cast<Reference>().ToList();
 
 					if ((TargetProjectShell.Project.Engine.Settings.BibTeXCitationKey.IsCitationKeyEnabled || TargetProjectShell.Project.Engine.Settings.BibTeXCitationKey.IsTeXEnabled) &&
 						clones.Any())
@@ -709,7 +709,7 @@ namespace ZenlaNia.Citavi.Shell
 					// to make sure we don't lose data on the way if something goes wrong
 					if (_moveReferences)
 					{
-						var referencesToDelete = clonesWithResult.Item3.Where(item => item.Item3 == CloneResult.Create && item.Item1 is Reference).Select(item => item.Item1).Cast<Reference>().ToList();
+						var referencesToDelete = clonesWithResult.Item3.Where(item => item.Item3 == CloneResult.Cloned && item.Item1 is Reference).Select(item => item.Item1).Cast<Reference>().ToList();
 						// remove duplicate parent references from the selection
 						var parentReferencesToKeep = referencesToDelete.Where(reference => reference.ParentReference != null).Select(child => child.ParentReference).Distinct().Where(parent => !referencesToDelete.Contains(parent) || parent.ChildReferences.Where(r => !referencesToDelete.Contains(r)).Any()).ToList();
 						referencesToDelete = referencesToDelete.Except(parentReferencesToKeep.Concat(parentReferencesToKeep.SelectMany(parent => parent.ChildReferences, (parent, child) => child))).ToList(); // Except() would be enough because parentReferencesToKeep only includes parents that will not be deleted; but we don't want to lose data in case that ever changes ... 
@@ -1111,7 +1111,7 @@ namespace ZenlaNia.Citavi.Shell
 						return MethodResult.NoSuccess;
 					}
 
-					if (_targetDesktopConfiguration.Permissions.LicensePermission != LicensePermission.Authorized)
+					if (_targetDesktopConfiguration.Permissions.LicensePermission != LicensePermission.Write)
 					{
 						//Collaboration project with flagged license
 						using (CitaviMessageBox messageBox = new CitaviMessageBox(this))

@@ -176,7 +176,7 @@ namespace ZenlaNia.Citavi.Shell
             using (var ofd = new OpenFileDialog())
             {
                 ofd.Filter = FileDialogFilters.Citavi;
-                ofd.InitialDirectory = Program.Engine.GetFolderPath(SpecialFolderId.CitaviProjects, null);
+                ofd.InitialDirectory = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
                 if (ofd.ShowDialog(this) != DialogResult.OK)
                     return;
 

@@ -372,7 +372,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.MinimizeBox = false;
 			this.Name = "CreateBibliographyDialog";
 			this.ShowInTaskbar = false;
-			this.StaticHelpContext = ZenlaNia.Controls.HelpContext.ProjectFindDialog;
+			this.StaticHelpContext = ZenlaNia.Citavi.HelpContext.CreateBibliographyGeneral;
 			this.Text = "Zusätzliche Angaben";
 			this.paddingPanel.ResumeLayout(false);
 			this.paddingPanel.PerformLayout();

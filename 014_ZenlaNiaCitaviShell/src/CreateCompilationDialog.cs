@@ -568,7 +568,7 @@ namespace ZenlaNia.Citavi.Shell
 			//
 			this.AcceptButton = okButton;
 			this.CancelButton = cancelledButton;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this, ZenlaNia.Citavi.Shell.Controls.Help.HelpContext.CreateCompilation);
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this, ZenlaNia.Citavi.HelpContext.CreateCompilationGeneral);
 			this.ClientSize = new System.Drawing.Size(794, 394);
 			this.Controls.Add(this.paddingPanel);
 			this.Controls.Add(this.helpBox);

@@ -7,6 +7,7 @@ using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
+using ZenlaNia.RegularExpressions;
 using ZenlaNia.Resources;
 using ZenlaNia.Security;
 using System;

@@ -118,10 +118,10 @@ namespace ZenlaNia.Citavi.Shell
             {
                 switch (ProjectType)
                 {
-                    case Shell.ProjectType.DesktopCloud:
+                    case Citavi.ProjectType.DesktopCloud:
                         return cloudProjectNameTextEditor.Text;
 
-                    case Shell.ProjectType.DesktopSQLite:
+                    case Citavi.ProjectType.DesktopSQLite:
                         return sqliteProjectNameTextEditor.Text;
                 }
 
@@ -163,10 +163,10 @@ namespace ZenlaNia.Citavi.Shell
 
                 if (isDbServerAdmin)
                 {
-                    _projectPanels.Add(Citavi.Shell.ProjectType.DesktopSqlServer, sqlServerProjectPanel);
+                    _projectPanels.Add(Citavi.ProjectType.DesktopSqlServer, sqlServerProjectPanel);
                     // ActiveControl is checked because this runs before Initialize; the server
                     // panel becomes the first selection only if nothing has taken focus yet.
-                    if (ActiveControl == null) SelectProjectControl(Citavi.Shell.ProjectType.DesktopSqlServer);
+                    if (ActiveControl == null) SelectProjectControl(Citavi.ProjectType.DesktopSqlServer);
                     Height += sqlServerProjectPanel.Height;
                     sqlServerProjectPanel.Show();
                 }
@@ -228,11 +228,11 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (!AdminSettings.DisableCitaviAccount)
             {
-                _projectPanels.Add(Citavi.Shell.ProjectType.DesktopCloud, cloudProjectPanel);
+                _projectPanels.Add(Citavi.ProjectType.DesktopCloud, cloudProjectPanel);
                 // A caller-supplied ProjectType is applied once at the end of Initialize, so the
                 // defaults here apply only when none was given. When several types are available
                 // the last registered one wins, until the server check below.
-                if (ProjectType == null) SelectProjectControl(Citavi.Shell.ProjectType.DesktopCloud);
+                if (ProjectType == null) SelectProjectControl(Citavi.ProjectType.DesktopCloud);
             }
             else
             {
@@ -242,9 +242,9 @@ namespace ZenlaNia.Citavi.Shell
             if (!AdminSettings.DisableNewLocalProjects)
             {
                 FolderPath = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects);
-                _projectPanels.Add(Citavi.Shell.ProjectType.DesktopSQLite, sqliteProjectPanel);
+                _projectPanels.Add(Citavi.ProjectType.DesktopSQLite, sqliteProjectPanel);
                 projectFolderToolTip.SetToolTip(sqliteProjectFolderValueLabel, FolderPath);
-                if (ProjectType == null) SelectProjectControl(Citavi.Shell.ProjectType.DesktopSQLite);
+                if (ProjectType == null) SelectProjectControl(Citavi.ProjectType.DesktopSQLite);
             }
             else
             {
@@ -256,7 +256,7 @@ namespace ZenlaNia.Citavi.Shell
                 // Selecting DesktopSqlServer last makes the server panel the default whenever it
                 // was registered, overriding the cloud or local default chosen above. When that
                 // panel is absent the call returns early and the earlier choice stands.
-                SelectProjectControl(Citavi.Shell.ProjectType.DesktopSqlServer);
+                SelectProjectControl(Citavi.ProjectType.DesktopSqlServer);
                 // No type is available, so the tab area is hidden and OK is disabled, leaving
                 // Cancel as the only way out.
                 if (_projectPanels.Count == 0)
@@ -314,10 +314,10 @@ namespace ZenlaNia.Citavi.Shell
             // before ProjectType is reassigned, because the switch reads the outgoing type.
             switch (ProjectType)
             {
-                case Shell.ProjectType.DesktopCloud:
+                case Citavi.ProjectType.DesktopCloud:
                     sqliteProjectNameTextEditor.Text = cloudProjectNameTextEditor.Text;
                     break;
-                case Shell.ProjectType.DesktopSQLite:
+                case Citavi.ProjectType.DesktopSQLite:
                     cloudProjectNameTextEditor.Text = sqliteProjectNameTextEditor.Text;
                     break;
             }
@@ -330,17 +330,17 @@ namespace ZenlaNia.Citavi.Shell
             // Tab keys are the ProjectType names as text, so renaming an enum member or a tab key
             // breaks this lookup.
             createProjectTabControl.Tabs[ProjectType.ToString()].Selected = true;
-            sqlServerProjectDescriptionLabel.Text = ProjectType == Shell.ProjectType.DesktopSqlServer
+            sqlServerProjectDescriptionLabel.Text = ProjectType == Citavi.ProjectType.DesktopSqlServer
                             ? ControlTexts.CreateProjectDialogEx_sqlServerProjectDescriptionLabel_Selected
                             : ControlTexts.CreateProjectDialogEx_sqlServerProjectDescriptionLabel;
 
             switch (ProjectType)
             {
-                case Shell.ProjectType.DesktopCloud:
+                case Citavi.ProjectType.DesktopCloud:
                     ActiveControl = cloudProjectNameTextEditor;
                     break;
 
-                case Shell.ProjectType.DesktopSQLite:
+                case Citavi.ProjectType.DesktopSQLite:
                     ActiveControl = sqliteProjectNameTextEditor;
                     break;
             }
@@ -350,15 +350,15 @@ namespace ZenlaNia.Citavi.Shell
         {
             switch (ProjectType)
             {
-                case Shell.ProjectType.DesktopCloud:
+                case Citavi.ProjectType.DesktopCloud:
                     // OK needs a non-empty name for cloud and local projects. A server project is
                     // set up in the external manager, so no name is required here.
                     okButton.Enabled = cloudProjectNameTextEditor.Text.Length > 0;
                     break;
-                case Shell.ProjectType.DesktopSQLite:
+                case Citavi.ProjectType.DesktopSQLite:
                     okButton.Enabled = sqliteProjectNameTextEditor.Text.Length > 0;
                     break;
-                case Shell.ProjectType.DesktopSqlServer:
+                case Citavi.ProjectType.DesktopSqlServer:
                     okButton.Enabled = true;
                     break;
             }
@@ -372,7 +372,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // For a server project the dialog only starts the manager with "-newproject" from the
             // application folder and still closes with OK; the project is not created here.
-            if (ProjectType == Shell.ProjectType.DesktopSqlServer)
+            if (ProjectType == Citavi.ProjectType.DesktopSqlServer)
             {
                 var path = Path.Combine(Application.StartupPath, "Citavi DBServer Manager.exe");
                 Process2.Start(path, "-newproject");

@@ -20,7 +20,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// Stays ShowDialogAndAsk when the dialog is cancelled, since only the option links change
 		/// it.
 		/// </summary>
-		private EditDerivedCitationStyleAction _dialogResultAction = EditDerivedCitationStyleAction.ShowDialogAndAsk;
+		private EditDerivedCitationStyleAction _dialogResultAction = EditDerivedCitationStyleAction.None;
 
 		#endregion
 		#region Constructors

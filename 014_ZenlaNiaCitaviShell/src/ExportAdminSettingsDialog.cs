@@ -134,7 +134,7 @@ namespace ZenlaNia.Citavi.Shell
             // organisation-restricted option preselected. Otherwise both credential options and
             // the expiry date are disabled, and export without credentials is forced, overriding
             // the designer's default choice.
-            if (CitaviEngine.License.Permission == ZenlaNia.Citavi.Licensing.LicensePermission.Organization)
+            if (CitaviEngine.License.Permission == ZenlaNia.Citavi.Licensing.LicensePermission.OnlineRequestCredentialExport)
             {
                 this.exportRetrievalDefinitionWithCredentialsRestrictToOrganisationRadioButton.Enabled = true;
                 this.exportRetrievalDefinitionWithCredentialsRadioButton.Enabled = true;
@@ -193,7 +193,7 @@ namespace ZenlaNia.Citavi.Shell
                 options.DisableProxyConfiguration = this.disableProxyConfigurationCheckBox.Checked;
                 options.IncludeProxyConfiguration = this.proxyConfigurationCheckBox.Checked;
 
-                Program.Engine.Settings.Admin.Export(options, filePath);
+                Program.Engine.Settings.Export(options, filePath);
 
                 MessageBox.Show(ZenlaNia.Resources.Strings.CitaviSettingsExportOK, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 
@@ -301,7 +301,7 @@ namespace ZenlaNia.Citavi.Shell
                 // The default style id is read only when citation styles are exported. It needs a
                 // current project with a citation style; otherwise the exception lands in the
                 // catch below.
-                if (options.CitationStyles) options.CitationStyleDefault = this.Project.ProjectSettings.CitationStyle.Id;
+                if (options.CitationStyles) options.CitationStyleDefault = this.Project.ProjectUserSettings.CitationStyle.Id;
                 options.LocationTransformerFavorites = this.exportLocationTransformerCheckBox.Checked;
 
                 // No expiry date is passed unless the box is ticked and the editor holds a value.

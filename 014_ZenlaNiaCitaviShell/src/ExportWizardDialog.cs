@@ -291,7 +291,7 @@ namespace ZenlaNia.Citavi.Shell
 
                         // An existing file in the transformer folder needs confirmation. "No" is
                         // the default button, and answering No keeps the user on this page.
-                        if (System.IO.File.Exists(System.IO.Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.TransformerFiles), _activeTransformer.FileName)))
+                        if (System.IO.File.Exists(System.IO.Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Mappings), _activeTransformer.FileName)))
                         {
                             if (MessageBox.Show(this, string.Format(Strings.TransformerOverride, _activeTransformer.Name), "Citavi", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.No)
                             {
@@ -314,7 +314,7 @@ namespace ZenlaNia.Citavi.Shell
                                 Program.Engine.TransformerManager.Remove(transformerToRemove);
                             }
                         }
-                        filePath = System.IO.Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.TransformerFiles), _activeTransformer.FileName);
+                        filePath = System.IO.Path.Combine(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Mappings), _activeTransformer.FileName);
                         // File.Create truncates a file that already exists. The transformer is
                         // registered and marked as a checked export favorite only after Save has
                         // written to the stream without an exception.

@@ -227,7 +227,7 @@ namespace ZenlaNia.Citavi.Shell
 				PerformCommand("FileAdd", null);
 			}
 
-			RefreshCitationStyleList(Project.ProjectSettings.CitationStyle);
+			RefreshCitationStyleList(Project.ProjectUserSettings.CitationStyle);
 		}
 
 		#endregion

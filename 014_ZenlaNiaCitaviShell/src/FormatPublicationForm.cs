@@ -114,7 +114,7 @@ namespace ZenlaNia.Citavi.Shell
             // The publication must exist before anything else in this method. Its style starts as
             // the project's citation style.
             _publication = new RawFileFormatPublication(Program.Engine);
-            _publication.CitationStyle = this.Project.ProjectSettings.CitationStyle;
+            _publication.CitationStyle = this.Project.ProjectUserSettings.CitationStyle;
 
             this.referenceGrid.DisplayLayout.Override.RowAppearance.BorderColor = KnownColors.DarkLineGray;
             this.referenceGrid.AllowCellActivation = true;
@@ -126,7 +126,7 @@ namespace ZenlaNia.Citavi.Shell
             // it.
             this.ObserveDisplayCollection(true);
 
-            this.helpBox.ShowHelp(ZenlaNia.Citavi.Shell.Controls.Help.HelpContext.FormatPublication);
+            this.helpBox.ShowHelp(ZenlaNia.Citavi.HelpContext.FormatPublication);
 
             this.ObserveProjectReferences(true);
             this.startTimer.Start();

@@ -215,7 +215,7 @@ public partial class ImportWizardDialog : ProjectShellForm
 					else
 					{
 						var detectedPersonNameSequence = new FileImportSupport().DetectPersonNameSequence(_activeTransformer, personNameParseSettingsPreviewTextEditor.Text);
-						personNameParseSettingsSequenceTextEditor.SelectedItem = detectedPersonNameSequence == 0 ? PersonNameSequence.Automatic : detectedPersonNameSequence;
+						personNameParseSettingsSequenceTextEditor.SelectedItem = detectedPersonNameSequence == 0 ? PersonNameSequence.None : detectedPersonNameSequence;
 					}
 
 					// The first person-name match is coloured red so the user can check the chosen

@@ -214,7 +214,7 @@ namespace ZenlaNia.Citavi.Shell
                         // Custom fields whose project compare type is Date are treated like date
                         // fields. Without a Project the custom field settings cannot be read, so
                         // the field falls through to the text panel.
-                        if (propertyDescriptor.IsCustomField && (this.Project != null && this.Project.ProjectSettings.CustomFields[propertyDescriptor].CompareType == CompareType.Date))
+                        if (propertyDescriptor.IsCustomField && (this.Project != null && this.Project.ProjectSettings.CustomFields[propertyDescriptor].CompareType == CompareType.DateTime))
                         {
                             // An item of a different kind is replaced by a DateKeyItem; the new
                             // item's TextBefore and TextAfter are not copied over here.

@@ -1428,7 +1428,7 @@ namespace ZenlaNia.Citavi.Shell
             this.Controls.Add(this._KeywordList_Toolbars_Dock_Area_Top);
             this.MinimumSize = new System.Drawing.Size(500, 300);
             this.Name = "KeywordList";
-            StaticHelpContext = ZenlaNia.Citavi.Shell.HelpContext.KeywordList;
+            StaticHelpContext = ZenlaNia.Citavi.HelpContext.KeywordList;
             this.Text = "Schlagwörter";
             ((System.ComponentModel.ISupportInitialize)(this.mainGrid)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.mainGridBindingSource)).EndInit();

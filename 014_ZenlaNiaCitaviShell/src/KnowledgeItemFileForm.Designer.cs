@@ -244,7 +244,7 @@ namespace ZenlaNia.Citavi.Shell
 			// 
 			this.pageRangeEditor.AllowContextMenu = false;
 			this.pageRangeEditor.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.pageRangeEditor, (global::ZenlaNia.Citavi.Shell.HelpContext)(318));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.pageRangeEditor, (global::ZenlaNia.Citavi.HelpContext)(318));
 			this.toolbarsManager.SetContextMenuUltra(this.pageRangeEditor, "PageRangeEditorContextMenu");
 			this.pageRangeEditor.Cursor = global::System.Windows.Forms.Cursors.IBeam;
 			this.pageRangeEditor.DetectLinks = true;
@@ -258,7 +258,7 @@ namespace ZenlaNia.Citavi.Shell
 			// 
 			this.coreStatementEditor.AllowContextMenu = false;
 			this.coreStatementEditor.Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.coreStatementEditor, (global::ZenlaNia.Citavi.Shell.HelpContext)(310));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.coreStatementEditor, (global::ZenlaNia.Citavi.HelpContext)(310));
 			this.toolbarsManager.SetContextMenuUltra(this.coreStatementEditor, "CoreStatementEditorContextMenu");
 			this.coreStatementEditor.EnterBehavior = ZenlaNia.Controls.TextEditorEnterBehavior.SuppressEnterAndTab;
 			this.coreStatementEditor.Location = new global::System.Drawing.Point(130, 30);
@@ -272,7 +272,7 @@ namespace ZenlaNia.Citavi.Shell
 			// categoriesLabel
 			// 
 			this.categoriesLabel.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.categoriesLabel, (global::ZenlaNia.Citavi.Shell.HelpContext)(311));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.categoriesLabel, (global::ZenlaNia.Citavi.HelpContext)(311));
 			this.categoriesLabel.Location = new global::System.Drawing.Point(0, 357);
 			this.categoriesLabel.Name = "categoriesLabel";
 			this.categoriesLabel.Size = new global::System.Drawing.Size(67, 15);
@@ -287,7 +287,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.categoriesEditor.AllowContextMenu = false;
 			this.categoriesEditor.AllowPaste = false;
 			this.categoriesEditor.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.categoriesEditor, (global::ZenlaNia.Citavi.Shell.HelpContext)(311));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.categoriesEditor, (global::ZenlaNia.Citavi.HelpContext)(311));
 			this.toolbarsManager.SetContextMenuUltra(this.categoriesEditor, "CategoriesEditorContextMenu");
 			this.categoriesEditor.Location = new global::System.Drawing.Point(130, 354);
 			this.categoriesEditor.Name = "categoriesEditor";
@@ -297,7 +297,7 @@ namespace ZenlaNia.Citavi.Shell
 			// pageRangeLabel
 			// 
 			this.pageRangeLabel.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.pageRangeLabel, (global::ZenlaNia.Citavi.Shell.HelpContext)(318));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.pageRangeLabel, (global::ZenlaNia.Citavi.HelpContext)(318));
 			this.pageRangeLabel.Location = new global::System.Drawing.Point(0, 276);
 			this.pageRangeLabel.Name = "pageRangeLabel";
 			this.pageRangeLabel.Size = new global::System.Drawing.Size(42, 15);
@@ -309,7 +309,7 @@ namespace ZenlaNia.Citavi.Shell
 			// 
 			// coreStatementLabel
 			// 
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.coreStatementLabel, (global::ZenlaNia.Citavi.Shell.HelpContext)(310));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.coreStatementLabel, (global::ZenlaNia.Citavi.HelpContext)(310));
 			this.coreStatementLabel.Location = new global::System.Drawing.Point(0, 33);
 			this.coreStatementLabel.Name = "coreStatementLabel";
 			this.coreStatementLabel.Size = new global::System.Drawing.Size(55, 15);
@@ -319,7 +319,7 @@ namespace ZenlaNia.Citavi.Shell
 			// previewLabel
 			// 
 			this.previewLabel.Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.previewLabel, (global::ZenlaNia.Citavi.Shell.HelpContext)(313));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.previewLabel, (global::ZenlaNia.Citavi.HelpContext)(313));
 			this.previewLabel.Location = new global::System.Drawing.Point(0, 79);
 			this.previewLabel.Name = "previewLabel";
 			this.previewLabel.Size = new global::System.Drawing.Size(59, 15);
@@ -431,7 +431,7 @@ namespace ZenlaNia.Citavi.Shell
 			// previewControl
 			// 
 			this.previewControl.AllowDrop = true;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.previewControl, (global::ZenlaNia.Citavi.Shell.HelpContext)(313));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.previewControl, (global::ZenlaNia.Citavi.HelpContext)(313));
 			this.previewControl.Dock = global::System.Windows.Forms.DockStyle.Fill;
 			this.previewControl.Location = new global::System.Drawing.Point(1, 1);
 			this.previewControl.Name = "previewControl";
@@ -459,7 +459,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.groupsEditor.AllowUndo = false;
 			this.groupsEditor.Anchor = ((global::System.Windows.Forms.AnchorStyles)(((global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left) 
 									| global::System.Windows.Forms.AnchorStyles.Right)));
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.groupsEditor, (global::ZenlaNia.Citavi.Shell.HelpContext)(315));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.groupsEditor, (global::ZenlaNia.Citavi.HelpContext)(315));
 			this.toolbarsManager.SetContextMenuUltra(this.groupsEditor, "GroupsEditorContextMenu");
 			this.groupsEditor.DropDownStyle = ZenlaNia.Controls.DropDownStyle.DropDownList;
 			this.groupsEditor.Location = new global::System.Drawing.Point(130, 374);
@@ -475,7 +475,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.keywordsEditor.AllowUndo = false;
 			this.keywordsEditor.Anchor = ((global::System.Windows.Forms.AnchorStyles)(((global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left) 
 									| global::System.Windows.Forms.AnchorStyles.Right)));
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.keywordsEditor, (global::ZenlaNia.Citavi.Shell.HelpContext)(316));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.keywordsEditor, (global::ZenlaNia.Citavi.HelpContext)(316));
 			this.toolbarsManager.SetContextMenuUltra(this.keywordsEditor, "KeywordsEditorContextMenu");
 			this.keywordsEditor.DropDownStyle = ZenlaNia.Controls.DropDownStyle.DropDownList;
 			this.keywordsEditor.Location = new global::System.Drawing.Point(130, 334);
@@ -488,7 +488,7 @@ namespace ZenlaNia.Citavi.Shell
 			// groupsLabel
 			// 
 			this.groupsLabel.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.groupsLabel, (global::ZenlaNia.Citavi.Shell.HelpContext)(315));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.groupsLabel, (global::ZenlaNia.Citavi.HelpContext)(315));
 			this.groupsLabel.Location = new global::System.Drawing.Point(-1, 377);
 			this.groupsLabel.Name = "groupsLabel";
 			this.groupsLabel.Size = new global::System.Drawing.Size(56, 15);
@@ -501,7 +501,7 @@ namespace ZenlaNia.Citavi.Shell
 			// keywordsLabel
 			// 
 			this.keywordsLabel.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.keywordsLabel, (global::ZenlaNia.Citavi.Shell.HelpContext)(316));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.keywordsLabel, (global::ZenlaNia.Citavi.HelpContext)(316));
 			this.keywordsLabel.Location = new global::System.Drawing.Point(0, 337);
 			this.keywordsLabel.Name = "keywordsLabel";
 			this.keywordsLabel.Size = new global::System.Drawing.Size(79, 15);
@@ -515,7 +515,7 @@ namespace ZenlaNia.Citavi.Shell
 			// 
 			this.imageDescriptionEditor.Anchor = ((global::System.Windows.Forms.AnchorStyles)(((global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left) 
 									| global::System.Windows.Forms.AnchorStyles.Right)));
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.imageDescriptionEditor, (global::ZenlaNia.Citavi.Shell.HelpContext)(314));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.imageDescriptionEditor, (global::ZenlaNia.Citavi.HelpContext)(314));
 			this.imageDescriptionEditor.Cursor = global::System.Windows.Forms.Cursors.IBeam;
 			this.imageDescriptionEditor.DetectLinks = true;
 			this.imageDescriptionEditor.EnterBehavior = ZenlaNia.Controls.TextEditorEnterBehavior.SuppressEnterAndTab;
@@ -531,7 +531,7 @@ namespace ZenlaNia.Citavi.Shell
 			// 
 			this.addressEditor.Anchor = ((global::System.Windows.Forms.AnchorStyles)(((global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left) 
 									| global::System.Windows.Forms.AnchorStyles.Right)));
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.addressEditor, (global::ZenlaNia.Citavi.Shell.HelpContext)(312));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.addressEditor, (global::ZenlaNia.Citavi.HelpContext)(312));
 			this.addressEditor.Location = new global::System.Drawing.Point(130, 304);
 			this.addressEditor.Margin = new global::System.Windows.Forms.Padding(0, 10, 0, 10);
 			this.addressEditor.Name = "addressEditor";
@@ -542,7 +542,7 @@ namespace ZenlaNia.Citavi.Shell
 			// addressLabel
 			// 
 			this.addressLabel.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.addressLabel, (global::ZenlaNia.Citavi.Shell.HelpContext)(312));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.addressLabel, (global::ZenlaNia.Citavi.HelpContext)(312));
 			this.addressLabel.Location = new global::System.Drawing.Point(0, 305);
 			this.addressLabel.Name = "addressLabel";
 			this.addressLabel.Size = new global::System.Drawing.Size(34, 15);
@@ -553,7 +553,7 @@ namespace ZenlaNia.Citavi.Shell
 			// imageDescriptionLabel
 			// 
 			this.imageDescriptionLabel.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
-			this.helpBox.SetCitaviHelpProvider_HelpContext(this.imageDescriptionLabel, (global::ZenlaNia.Citavi.Shell.HelpContext)(314));
+			this.helpBox.SetCitaviHelpProvider_HelpContext(this.imageDescriptionLabel, (global::ZenlaNia.Citavi.HelpContext)(314));
 			this.imageDescriptionLabel.Location = new global::System.Drawing.Point(0, 242);
 			this.imageDescriptionLabel.Name = "imageDescriptionLabel";
 			this.imageDescriptionLabel.Size = new global::System.Drawing.Size(82, 15);

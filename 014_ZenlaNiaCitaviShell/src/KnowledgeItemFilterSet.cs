@@ -115,7 +115,7 @@ public class KnowledgeItemFilterSet : IBindingCollectionFilter<KnowledgeItem>
         {
             return _filters.Any(filter => AsyncHelper.RunSync(async () => await filter.IsMatchAsync(knowledgeItem, requery)));
         }
-        else if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.InfoCategory)
+        else if (knowledgeItem.KnowledgeItemType == KnowledgeItemType.Subheading)
             return false;
         return _filters.All(filter => AsyncHelper.RunSync(async () => await filter.IsMatchAsync(knowledgeItem, requery)));
     }

@@ -535,7 +535,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.Controls.Add(this._LibraryList_Toolbars_Dock_Area_Top);
 			this.MinimumSize = new System.Drawing.Size(500, 300);
 			this.Name = "LibraryList";
-			this.StaticHelpContext = ((ZenlaNia.Citavi.Shell.HelpContext)(330));
+			this.StaticHelpContext = ((ZenlaNia.Citavi.HelpContext)(330));
 			this.Text = "Bibliotheken";
 			((System.ComponentModel.ISupportInitialize)(this.mainGrid)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.mainGridBindingSource)).EndInit();

@@ -6,6 +6,7 @@ using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Drawing;
+using ZenlaNia.RegularExpressions;
 using ZenlaNia.Resources;
 using System;
 using System.Collections.Generic;
@@ -50,7 +51,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (e.KeyCode == Keys.D && e.Modifiers == Keys.Control)
 			{
-				if (CitaviEngine.License.LicenseType != LicenseType.None && _activeTabIndex == 5)
+				if (CitaviEngine.License.LicenseType != LicenseType.Free && _activeTabIndex == 5)
 				{
 					this._activeTabIndex = 8;
 					InitializeTab();
@@ -82,7 +83,7 @@ namespace ZenlaNia.Citavi.Shell
 			this._minimizeRectangle = new Rectangle(ClientRectangle.Width - 28 - _wBorderWidth, 3 + _wBorderWidth, 12, 12);
 
 
-			if (CitaviEngine.License != null && CitaviEngine.License.LicenseType != LicenseType.None)
+			if (CitaviEngine.License != null && CitaviEngine.License.LicenseType != LicenseType.Free)
 				_activeTabIndex = 5;
 
 			InitializeTab();
@@ -269,7 +270,7 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 				case 4:
 					this.finishTextEditor.ShowDisabledStateAsGreyText = false;
-					this.finishTextEditor.Rtf = CitaviEngine.License.LicenseType == LicenseType.Professional ? Strings.LicenseDialog_Finish_Pro : Strings.LicenseDialog_Finish_Team;
+					this.finishTextEditor.Rtf = CitaviEngine.License.LicenseType == LicenseType.Pro ? Strings.LicenseDialog_Finish_Pro : Strings.LicenseDialog_Finish_Team;
 					this.finishTextEditor.ChangeFont(Environment.DefaultFont);
 					this.acceptButton.Visible = false;
 					this.backButton.Visible = false;
@@ -280,7 +281,7 @@ namespace ZenlaNia.Citavi.Shell
 						this.cancelButton.Text = ControlTexts.CloseButton;
 						var campus = false;
 
-						if (CitaviEngine.License.LicenseType == LicenseType.Professional)
+						if (CitaviEngine.License.LicenseType == LicenseType.Pro)
 						{
 							if (CitaviEngine.License.HasExpiryDate) //Only Campus and Onlinelicense have an expiry date.
 							{
@@ -431,7 +432,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				CitaviEngine.SetLicense(this.usernameTextEditor.Text, this.organizationTextEditor.Text, expiryDateTime, this.licenseKeyTextEditor.Text);
 
-				bool success = CitaviEngine.License.LicenseType != LicenseType.None;
+				bool success = CitaviEngine.License.LicenseType != LicenseType.Free;
 
 				if (!success && CitaviEngine.License.IsCitavi2Key)
 					MessageBox.Show(this, Strings.WrongLicenseKeyC2, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -468,7 +469,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					CitaviEngine.SetLicense(username, organization, expiryDate, key);
 
-					bool success = CitaviEngine.License.LicenseType != LicenseType.None;
+					bool success = CitaviEngine.License.LicenseType != LicenseType.Free;
 
 					if (!success && CitaviEngine.License.IsCitavi2Key)
 						MessageBox.Show(this, Strings.WrongLicenseKeyC2, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -230,7 +230,7 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         saveFileDialog.DefaultExt = Resources.FileDialogFilters.ExcelExtension;
                         saveFileDialog.Filter = Resources.FileDialogFilters.Excel;
-                        if (Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.StartUp))
+                        if (Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Installation))
                         {
                             saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                         }
@@ -296,7 +296,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 using (OpenFileDialog fileDialog = new OpenFileDialog())
                 {
-                    if (Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.StartUp))
+                    if (Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Installation))
                         fileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                     fileDialog.Multiselect = true;
                     fileDialog.Filter = Resources.FileDialogFilters.ReferenceIdentifierLookup;

@@ -3,6 +3,7 @@ using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;
+using ZenlaNia.Desktop.Services.AI;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

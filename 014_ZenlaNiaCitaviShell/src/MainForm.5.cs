@@ -12,6 +12,7 @@ using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using ZenlaNia.Citavi.Metadata;
 
 namespace ZenlaNia.Citavi.Shell
 {
@@ -407,7 +408,7 @@ namespace ZenlaNia.Citavi.Shell
                         // The citation key is read-only when its update type is Never. Both
                         // branches set the color and ReadOnly, so a reused editor never keeps the
                         // previous reference's state.
-                        if (_activeReference.CitationKeyUpdateType == UpdateType.Never)
+                        if (_activeReference.CitationKeyUpdateType == UpdateType.Manual)
                         {
                             pair.TextEditor.BackColor = ColorScheme.ReadOnly;
                             pair.TextEditor.ReadOnly = true;

@@ -4,6 +4,7 @@ using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
+using ZenlaNia.Desktop.Services.AI;
 using ZenlaNia.Resources;
 using System;
 using System.Collections.Generic;

@@ -14,6 +14,7 @@ using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Controls;
 using ZenlaNia.Desktop.Services;
+using ZenlaNia.Desktop.Services.AI;
 using ZenlaNia.Resources;
 using CheckBox = ZenlaNia.Controls.CheckBox;
 using Label = ZenlaNia.Controls.Label;

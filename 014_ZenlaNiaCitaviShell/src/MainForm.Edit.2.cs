@@ -24,6 +24,7 @@ using ZenlaNia.Controls.Helpers;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Desktop;
 using ZenlaNia.Desktop.Services;
+using ZenlaNia.Desktop.Services.AI;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using ZenlaNia.WordProcessing;

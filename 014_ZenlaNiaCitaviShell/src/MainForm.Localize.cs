@@ -27,7 +27,7 @@ namespace ZenlaNia.Citavi.Shell
             LocalizationSupport.LocalizeControls(this, new System.Windows.Forms.Control[] { referenceTypeLabelLabel, sourceEntityLinksTitleLabel, abstractLabel, addChildReferenceLabel, categoriesLabel, customizeOverviewLabel, evaluationLabel, groupsLabel, keywordsLabel, locationsLabel, entityLinksTitleLabel, parentReferenceLabel, targetEntityLinksTitleLabel, textLinksLabel, showMoreFieldsLabel, tableOfContentsLabel, tasksLabel, parentReferenceLocationsLabel, taskPlannerStandardSearchesTitleLabel, taskPlannerSavedSearchesTitleLabel, taskPlannerQuickSelectionHideDoneTasksCheckBox, taskPlannerCreatedByOnGroupLabel, taskPlannerCreatedByLabel, taskPlannerCreatedOnLabel, taskPlannerAssignedToGroupLabel, taskPlannerAssignedOnLabel, taskPlannerAssignedToLabel, taskPlannerModifiedByOnGroupLabel, taskPlannerModifiedByLabel, taskPlannerModifiedOnLabel, taskPlannerSaveSearchLinkLabel, taskPlannerAdvancedSelectionHideDoneTasksCheckBox, AiAssistant_FindPapersLabel, AiAssistant_NoResultsLabel, AiAssistant_RecordsCountTextLabel, AiAssistant_FindPapersAttributionLabel, AiAssistant_FindSearchButton, AiAssistant_FindSearchCheckBox, AiAssistant_MoreResultsButton, AiAssistant_SaveReferencesButton });
 
             // Update the statusbar panel
-            if (Project.ProjectType == ProjectType.LocalFolderProject)
+            if (Project.ProjectType == ProjectType.DesktopSQLite)
             {
                 statusBar.Panels["ModificationInfo"].Text = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite ? ControlTexts.MainForm_StatusBarPanel_ModificationInfo : ControlTexts.MainForm_StatusBarPanel_ModificationInfoReadOnly;
             }

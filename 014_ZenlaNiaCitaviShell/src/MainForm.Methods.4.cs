@@ -760,7 +760,7 @@ namespace ZenlaNia.Citavi.Shell
 
 						if (result == false && project.ProjectType == ProjectType.DesktopCloud && AccountUser.CurrentUser != null)
 						{
-							ReconnectAndOpenCloudProject(project.Key);
+							ReconnectAndOpenCloudProject(project.ConnectionIdentifier);
 						}
 					}
 					else if (tag is CloudProjectEntry entry)

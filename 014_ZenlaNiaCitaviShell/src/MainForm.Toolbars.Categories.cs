@@ -33,7 +33,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Without categories the filter cannot apply, so all references are shown and the
             // overlay is hidden.
-            if (!Project.ReferenceCategories.Any())
+            if (!Project.AllCategories.Any())
             {
                 if (_activeRibbon != null)
                     SetupDynamicRibbon();

@@ -163,14 +163,14 @@ namespace ZenlaNia.Citavi.Shell
 				// Only records that have the Containert core field get the volume or page suffix
 				// in brackets; other records show just their text. Item keys are record Ids, so
 				// handlers can find the chosen record from the key.
-				if (reference.HasCoreField(ReferenceTypeCoreFieldId.Containert))
+				if (reference.HasCoreField(ReferenceTypeCoreFieldId.ParentReference))
 				{
 					// A volume is shown only if the type has the Volume field and the value is not
 					// empty. Pages are added only if the start page text is not empty. Example:
 					// "Title [3, 12-20]", "Title [3]" or "Title [12-20]".
 					if (reference.HasCoreField(ReferenceTypeCoreFieldId.Volume) && !String.IsNullOrEmpty(reference.Volume))
 					{
-						if (reference.HasCoreField(ReferenceTypeCoreFieldId.Containert) && !string.IsNullOrEmpty(reference.PageRange.StartPage.ToString()))
+						if (reference.HasCoreField(ReferenceTypeCoreFieldId.ParentReference) && !string.IsNullOrEmpty(reference.PageRange.StartPage.ToString()))
 						{
 							childReferencesList.ListToolItems.Add(
 								reference.Id.ToString(),
@@ -291,7 +291,7 @@ namespace ZenlaNia.Citavi.Shell
 					// bracketed suffix.
 					if (reference.HasCoreField(ReferenceTypeCoreFieldId.Volume) && !String.IsNullOrEmpty(reference.Volume))
 					{
-						if (reference.HasCoreField(ReferenceTypeCoreFieldId.Containert) && !string.IsNullOrEmpty(reference.PageRange.StartPage.ToString()))
+						if (reference.HasCoreField(ReferenceTypeCoreFieldId.ParentReference) && !string.IsNullOrEmpty(reference.PageRange.StartPage.ToString()))
 						{
 							siblingReferencesList.ListToolItems.Add(
 								reference.Id.ToString(),
@@ -309,7 +309,7 @@ namespace ZenlaNia.Citavi.Shell
 							);
 						}
 					}
-					else if (reference.HasCoreField(ReferenceTypeCoreFieldId.Containert) && !string.IsNullOrEmpty(reference.PageRange.StartPage.ToString()))
+					else if (reference.HasCoreField(ReferenceTypeCoreFieldId.ParentReference) && !string.IsNullOrEmpty(reference.PageRange.StartPage.ToString()))
 					{
 						siblingReferencesList.ListToolItems.Add(
 							reference.Id.ToString(),

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Windows.Forms;
 using CitationStyle = ZenlaNia.Citavi.Citations.CitationStyle;
 using RadioButton = ZenlaNia.Controls.RadioButton;
+using ZenlaNia.Citavi.Metadata;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -129,7 +129,7 @@ namespace ZenlaNia.Citavi.Shell
 				options.OrderByEMail = exportOrderByEMailCheckBox.Checked;
 
 				options.OnlineTransformerFavorites = exportRetrievalDefinitionCheckBox.Checked;
-				if (CitaviEngine.License.Permission == LicensePermission.Full)
+				if (CitaviEngine.License.Permission == Licensing.LicensePermission.OnlineRequestCredentialExport)
 				{
 					options.OnlineTransformerCredentials = exportRetrievalDefinitionWithCredentialsRadioButton.Checked;
 					options.RetrievalDefinitionCredentialsRestrictToOrganistation = exportRetrievalDefinitionWithCredentialsRestrictToOrganistationRadioButton.Checked;
@@ -148,7 +148,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				if(options.CitationStyles)
 				{
-					options.CitationStyleDefault = Project.ProjectSettings.CitationStyle.Id;
+					options.CitationStyleDefault = Project.ProjectUserSettings.CitationStyle.Id;
 				}
 
 				if (this.expiryDateCheckBox.Enabled && this.expiryDateCheckBox.Checked && this.expiryDateTimeEditor.SelectedDateTime.HasValue)
@@ -388,7 +388,7 @@ namespace ZenlaNia.Citavi.Shell
 							}
 							if (_settingsDoc.SelectSingleNode("CitaviSettings/ProxyConfiguration") != null)
 							{
-								if (Program.Engine.Settings.Admin.DisableProxyConfiguration)
+								if (AdminSettings.DisableProxyConfiguration)
 								{
 									node = this.importTreeView.Nodes.Add("ProxyConfiguration", Resources.Strings.OptionsImportProxyConfigurationDisabledByAdmin);
 									node.Text = CommonStrings.OptionsImportExportDialog_exportProxyConfigurationCheckBox;
@@ -437,7 +437,7 @@ namespace ZenlaNia.Citavi.Shell
 						helpBox.ShowHelp(HelpContext.OptionsExportSelection);
 
 						_currentPage = 3;
-						if (CitaviEngine.License.Permission == LicensePermission.Demo)
+						if (CitaviEngine.License.Permission == Licensing.LicensePermission.Default)
 						{
 							this.nextButton.Appearance.Image = null;
 							this.nextButton.Text = Resources.ControlTexts.FinishButton;
@@ -484,7 +484,7 @@ namespace ZenlaNia.Citavi.Shell
 						//Apply changes
 
 						if(options.CitationStyleDefault != System.Guid.Empty)
-							Project.ProjectSettings.CitationStyle = Project.Engine.CitationStyleManager.GetCitationStyle(options.CitationStyleDefault);
+							Project.ProjectUserSettings.CitationStyle = Project.Engine.CitationStyleManager.GetCitationStyle(options.CitationStyleDefault);
 
 						MessageBox.Show(Resources.Strings.CitaviSettingsImportOK, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 						this.DialogResult = DialogResult.OK;
@@ -500,7 +500,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					this.nextButton.Enabled = true;
 
-					if (CitaviEngine.License.Permission == LicensePermission.Full)
+					if (CitaviEngine.License.Permission == Licensing.LicensePermission.OnlineRequestCredentialExport)
 					{
 						helpBox.ShowHelp(HelpContext.OptionsExportOnlineCredentials);
 						this.exportRetrievalDefinitionWithCredentialsRestrictToOrganistationRadioButton.Enabled = true;

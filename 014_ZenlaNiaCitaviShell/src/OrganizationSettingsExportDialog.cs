@@ -9,6 +9,7 @@ using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.Settings;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.Controls;
+using ControlTexts = ZenlaNia.Resources.ControlTexts;
 
 namespace ZenlaNia.Citavi.Shell;
 

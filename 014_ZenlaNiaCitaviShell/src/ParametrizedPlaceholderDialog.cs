@@ -331,7 +331,7 @@ namespace ZenlaNia.Citavi.Shell
 				if (_knowledgeItem.Reference != null)
 				{
 					this.pageRangeEditor.Text = _knowledgeItem.PageRange;
-					switch (_knowledgeItem.NumeralSystem)
+					switch (_knowledgeItem.PageRange.NumeralSystem)
 					{
 						case NumeralSystem.Arabic:
 							this.arabicRadioButton.Checked = true;
@@ -343,7 +343,7 @@ namespace ZenlaNia.Citavi.Shell
 							this.romanUpperCaseRadioButton.Checked = true;
 							break;
 					}
-					switch (_knowledgeItem.NumberingType)
+					switch (_knowledgeItem.PageRange.NumberingType)
 					{
 						case NumberingType.Page:
 							pageRadioButton.Checked = true;
@@ -1304,7 +1304,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.MinimizeBox = false;
 			this.Name = "ParametrizedPlaceholderDialog";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.StaticHelpContext = ZenlaNia.Citavi.Shell.HelpContext.ParametrizedPlaceholderDialog;
+			this.StaticHelpContext = ZenlaNia.Citavi.HelpContext.ParametrizedPlaceholderDialog;
 			this.Text = "Titel-Platzhalter mit Optionen kopieren/einfügen";
 			this.contentPanel.ResumeLayout(false);
 			this.contentPanel.PerformLayout();

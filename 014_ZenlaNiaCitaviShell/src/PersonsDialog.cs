@@ -261,7 +261,7 @@ namespace ZenlaNia.Citavi.Shell
                     case PersonRole.Editor:
                         _personDisplayItems = ConvertPersonCollectionToBindingList(_reference.Editors);
                         break;
-                    case PersonRole.People:
+                    case PersonRole.OthersInvolved:
                         _personDisplayItems = ConvertPersonCollectionToBindingList(_reference.OthersInvolved);
                         break;
                     case PersonRole.Translator:

@@ -185,7 +185,7 @@ namespace ZenlaNia.Citavi.Shell
 				// them.
 				_members = Project.Contacts.GetMembers();
 				createdByModifiedByReplaceByContactTextTextEditor.Text = string.Empty;
-				createdByModifiedByExstingTextEditor.ListItems = Project.Contacts.GetContributors(ContactInfoContributorType.Creator);
+				createdByModifiedByExstingTextEditor.ListItems = Project.Contacts.GetContributors(ContactInfoContributorType.CreatedBy);
 
 				// The first entry is selected only when the list has items, since setting index 0
 				// on an empty list would be out of range.

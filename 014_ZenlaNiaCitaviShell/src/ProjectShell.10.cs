@@ -152,7 +152,7 @@ namespace ZenlaNia.Citavi.Shell
 					if (Project.IsSaveFaulted && options?.RethrowExceptionsFromBackgroundTask == true)
 					{
 						// SingleOrDefault throws if more than one save task has this project id.
-						var saveBackgroundTask = CitaviEngine.BackgroundTasks.OfType<SaveProjectBackgroundTask>().SingleOrDefault(task => task.ProjectId == Project.Id);
+						var saveBackgroundTask = CitaviEngine.BackgroundTasks.OfType<SaveProjectBackgroundTask>().SingleOrDefault(task => task.Project == Project);
 						if (saveBackgroundTask?.Task.Exception?.InnerException is not null)
 						{
 							throw saveBackgroundTask.Task.Exception.InnerException;

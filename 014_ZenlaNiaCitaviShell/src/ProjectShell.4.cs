@@ -470,7 +470,7 @@ namespace ZenlaNia.Citavi.Shell
         /// <summary>
         /// New groups opened through this overload default to the category display type.
         /// </summary>
-        internal GroupForm ShowGroupForm(Group group) => ShowGroupForm(group, GroupDisplayType.Category);
+        internal GroupForm ShowGroupForm(Group group) => ShowGroupForm(group, GroupDisplayType.All);
         internal GroupForm ShowGroupForm(Group group, GroupDisplayType initialDisplayType)
         {
             //* Create new Group.

@@ -22,6 +22,7 @@ using Process = System.Diagnostics.Process;
 using ZenlaNia.Controls;
 using ZenlaNia.Net;
 using System.ComponentModel;
+using Strings = ZenlaNia.Resources.Strings;
 
 namespace ZenlaNia.Citavi.Shell
 {

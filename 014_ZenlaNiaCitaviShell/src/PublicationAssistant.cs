@@ -597,8 +597,8 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// Only these two settings change which toolbar commands are offered, so only they
 				// trigger a rebuild of the toolbar.
-				case nameof(GeneralSettings.IsTeXEnabled):
-				case nameof(GeneralSettings.PreferredTextEditor):
+				case nameof(BibTeXCitationKeySettings.IsTeXEnabled):
+				case nameof(PublicationAssistantSettings.PreferredTextEditor):
 					ConfigureToolbar();
 					break;
 			}

@@ -151,7 +151,7 @@ namespace ZenlaNia.Citavi.Shell
 				case RecycleBinEntityType.Reference:
 					title = ZenlaNia.Resources.Entities.Reference_ShortTitle;
 					break;
-				case RecycleBinEntityType.Quotation:
+				case RecycleBinEntityType.KnowledgeItem:
 					title = ZenlaNia.Resources.Entities.KnowledgeItem_CoreStatement;
 					break;
 				case RecycleBinEntityType.Location:
@@ -398,7 +398,7 @@ namespace ZenlaNia.Citavi.Shell
 			var newEntityType = (RecycleBinEntityType)Convert.ToInt32(button.Tag);
 
 			this.SetChecked(newEntityType == RecycleBinEntityType.Reference, this.referencesButton);
-			this.SetChecked(newEntityType == RecycleBinEntityType.Quotation, this.knowledgeItemsButton);
+			this.SetChecked(newEntityType == RecycleBinEntityType.KnowledgeItem, this.knowledgeItemsButton);
 			this.SetChecked(newEntityType == RecycleBinEntityType.Location, this.locationsButton);
 			this.SetChecked(newEntityType == RecycleBinEntityType.TaskItem, this.tasksButton);
 

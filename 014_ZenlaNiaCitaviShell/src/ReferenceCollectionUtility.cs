@@ -260,7 +260,7 @@ namespace ZenlaNia.Citavi.Shell
                 // Keys are joined with ", " and wrapped by the active LaTeX cite command; for keys
                 // a and b the command gets "a, b".
                 string referencesString = references.Select(r => r.BibTeXKey).ToString(", ");
-                str.Append(Program.Engine.Settings.BibTeXCitationKey.LaTeXCiteCommands.ActiveTeXCommand.Format(referencesString));
+                str.Append(((CiteCommand)Program.Engine.Settings.BibTeXCitationKey.LaTeXCiteCommands.ActiveTeXCommand).Format(referencesString));
                 Clipboard2.SetText(str.ToString());
             }
             catch (Exception exception)

@@ -153,7 +153,7 @@ namespace ZenlaNia.Citavi.Shell
 
                         // Only when the working directory is the user folder does the dialog start
                         // in My Documents; otherwise it keeps its own default folder.
-                        if (Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.User))
+                        if (Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Installation))
                         {
                             saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                         }
@@ -397,8 +397,8 @@ namespace ZenlaNia.Citavi.Shell
                             case nameof(ReferencePropertyDescriptor.AccessDate):
                             case nameof(ReferencePropertyDescriptor.CreatedOn):
                             case nameof(ReferencePropertyDescriptor.ModifiedOn):
-                            case nameof(ReferencePropertyDescriptor.GroupByAccessDate):
-                            case nameof(ReferencePropertyDescriptor.GroupByOriginalCheckedBy):
+                            case "GroupByAccessDate":
+                            case "GroupByOriginalCheckedBy":
                                 columnConfiguration.FormatInfo = Program.Engine.Settings.General.UICulture;
                                 columnConfiguration.Format     = Program.Engine.Settings.General.DateTimeFormat;
                                 break;

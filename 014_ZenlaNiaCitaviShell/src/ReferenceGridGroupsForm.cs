@@ -194,7 +194,7 @@ namespace ZenlaNia.Citavi.Shell
 						case nameof(Reference.CustomField9):
 						case nameof(Reference.Groups):
 						case nameof(Reference.Keywords):
-						case nameof(Reference.LastModifiedBy):
+						case nameof(Reference.ModifiedBy):
 						case nameof(Reference.Locations):
 						case nameof(Reference.Publishers):
 						case nameof(Reference.ReferenceType):
@@ -859,7 +859,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.MinimumSize = new System.Drawing.Size(780, 576);
 			this.Name = "ReferenceGridGroupsForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.StaticHelpContext = ZenlaNia.Controls.HelpContext.ReferenceGridFormConfigurationDialog;
+			this.StaticHelpContext = ZenlaNia.Citavi.HelpContext.ReferenceGridGroups;
 			this.Text = "Spalten";
 			this.contentPanel.ResumeLayout(false);
 			this.contentPanel.PerformLayout();

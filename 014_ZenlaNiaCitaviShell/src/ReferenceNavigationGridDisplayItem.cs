@@ -35,7 +35,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
 
                 var personList = Reference.AuthorsOrEditorsOrOrganizations;
-                var isEditor = Reference.AuthorsOrEditorsOrOrganizationsPersonRoleResolved == PersonRole.Edited;
+                var isEditor = Reference.AuthorsOrEditorsOrOrganizationsPersonRoleResolved == PersonRole.Editor;
 
                 if (personList is not null && personList.Any())
                 {

@@ -494,7 +494,7 @@ namespace ZenlaNia.Citavi.Shell
          this.MinimumSize = new System.Drawing.Size(788, 400);
          this.Name = "UltraGridColumnChooser";
          this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-         this.StaticHelpContext = ZenlaNia.Citavi.Shell.HelpContext.UltraGridColumnChooser;
+         this.StaticHelpContext = ZenlaNia.Citavi.HelpContext.ReferenceGridColumns;
          this.paddingPanel.ResumeLayout(false);
          this.contentPanel.ResumeLayout(false);
          this.contentPanel.PerformLayout();

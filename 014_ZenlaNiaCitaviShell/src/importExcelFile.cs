@@ -485,7 +485,7 @@ using Infragistics.Win.UltraWinEditors;
             this.Name = "importExcelFile";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.StaticHelpContext = ZenlaNia.Citavi.Shell.HelpContext.UpdateRowsFromExcel;
+            this.StaticHelpContext = ZenlaNia.Citavi.HelpContext.UpdateFromExcel;
             this.Text = "Update references form Excel file";
             ((System.ComponentModel.ISupportInitialize)(this.referencesMainGrid)).EndInit();
             this.panel1.ResumeLayout(false);

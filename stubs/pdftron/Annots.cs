@@ -55,6 +55,7 @@ namespace pdftron.PDF.Annots
 	public class Markup : Annot
 	{
 		public Markup(Obj d) : base(d) { }
+		public Markup(Annot annot) : base(annot.GetSDFObj()) { }
 
 		/// <summary>The author shown in the annotation's title bar (/T).</summary>
 		public string GetTitle() => GetSDFObj().FindObj("T")?.GetAsPDFText() ?? string.Empty;
@@ -68,6 +69,7 @@ namespace pdftron.PDF.Annots
 	public class TextMarkup : Markup
 	{
 		public TextMarkup(Obj d) : base(d) { }
+		public TextMarkup(Annot annot) : base(annot.GetSDFObj()) { }
 
 		public int GetQuadPointCount() => Numbers("QuadPoints").Length / 8;
 

@@ -1,6 +1,6 @@
 // Stands in for the PDFNet SDK classes the program calls (PDFNetLoader, PDFDoc, Page, PageIterator,
 // TextExtractor, TextSearch, Annot, PDFDraw, Rect, Matrix2D, PDFDocInfo, SDFDoc.SaveOptions, PDFNetException,
-// Filter, PDFViewWPF.PageViewMode), on top of the small reader in PdfFile.cs. The SDK's renderer is not
+// Filter, PDFViewWPF.PageViewMode), on top of the small reader in PdfFile.cs (objects and saving in Sdf.cs, passwords in Security.cs). The SDK's renderer is not
 // here: PDFDraw gives a blank page-sized bitmap. The stand-in has no licensing.
 using System;
 using System.Collections.Generic;

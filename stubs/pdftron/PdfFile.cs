@@ -52,7 +52,8 @@ namespace pdftron.PDF
 			int trailer = text.LastIndexOf("trailer", StringComparison.Ordinal);
 			var lastXref = Regex.Matches(text, @"startxref\s+(\d+)").Cast<Match>().LastOrDefault();
 			var xrefObject = lastXref != null && long.TryParse(lastXref.Groups[1].Value, out long offset) && offset < text.Length ? Regex.Match(text.Substring((int)offset, Math.Min(40, text.Length - (int)offset)), @"^\s*(\d+)\s+\d+\s+obj") : Match.Empty;
-			Trailer = xrefObject.Success ? Dict(int.Parse(xrefObject.Groups[1].Value, CultureInfo.InvariantCulture)) : trailer >= 0 ? text.Substring(trailer) : _dicts.Values.LastOrDefault(d => Regex.IsMatch(d, @"/Type\s*/XRef")) ?? string.Empty;
+			var xrefDict = xrefObject.Success ? Dict(int.Parse(xrefObject.Groups[1].Value, CultureInfo.InvariantCulture)) : string.Empty;
+			Trailer = Regex.IsMatch(xrefDict, @"/Type\s*/XRef") ? xrefDict : trailer >= 0 ? text.Substring(trailer) : _dicts.Values.LastOrDefault(d => Regex.IsMatch(d, @"/Type\s*/XRef")) ?? string.Empty;
 			ReadStructure();
 		}
 
@@ -106,9 +107,10 @@ namespace pdftron.PDF
 		/// <summary>The stream of an object, with FlateDecode undone.</summary>
 		internal byte[] Stream(int number)
 		{
-			var data = _changed.Contains(number) ? GetObj(number).RawStream : _streams.TryGetValue(number, out var raw) ? raw : null;
+			var changed = _changed.Contains(number) ? GetObj(number) : null;
+			var data = changed != null ? changed.RawStream : _streams.TryGetValue(number, out var raw) ? raw : null;
 			if (data == null) return new byte[0];
-			if (!_changed.Contains(number)) data = DecryptStream(number, data);
+			if (changed == null || changed.FromFile) data = DecryptStream(number, data);
 			if (!Regex.IsMatch(Dict(number), @"/FlateDecode")) return data;
 			try
 			{
@@ -130,7 +132,7 @@ namespace pdftron.PDF
 
 		internal static int? Int(string dict, string key)
 		{
-			var m = Regex.Match(dict, "/" + key + @"\s+(\d+)(?!\s+\d+\s+R)");
+			var m = Regex.Match(dict, "/" + key + @"\s+(\d+)(?![\d.]|\s+\d+\s+R)");
 			return m.Success ? int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) : (int?)null;
 		}
 

@@ -1,8 +1,6 @@
 using System;
 using System.Configuration;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using RightFindService;
 using Xunit;
@@ -16,15 +14,9 @@ namespace ZenlaNia.Tests.RightFind
 
 		public RightFindClientTests()
 		{
-			var listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-
-			var prefix = "http://127.0.0.1:" + port + "/restapi/v1/";
-			_server = new RightFindServer(prefix, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rightfind-data.json"));
+			// The address the client reads from the tests' RightFindApiUrl setting.
+			_server = new RightFindServer(ConfigurationManager.AppSettings["RightFindApiUrl"], Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rightfind-data.json"));
 			_server.Start();
-			ConfigurationManager.AppSettings["RightFindApiUrl"] = prefix;
 		}
 
 		[Fact]

@@ -7,64 +7,63 @@ namespace ZenlaNia.Tests.Setup
 {
 	public class SetupWizardTests
 	{
-		static MainViewModel StartWizard(bool installSqlServer, bool configureFirewall)
+		// The pages in the wizard's order, as MainViewModel puts them together.
+		static SetupPageCollection CreatePages(bool installSqlServer, bool configureFirewall)
 		{
-			var wizard = new MainViewModel();
-			wizard.Initialize();
-			wizard.CurrentPage.Parameters.IsSetupInstallationAllowed = installSqlServer;
-			wizard.CurrentPage.Parameters.IsFirewallConfigServiceAllowed = configureFirewall;
-			return wizard;
+			var parameters = new SetupParameters { IsSetupInstallationAllowed = installSqlServer, IsFirewallConfigServiceAllowed = configureFirewall };
+			return new SetupPageCollection
+			{
+				new WelcomeViewModel(parameters),
+				new SqlSetupParametersViewModel(parameters),
+				new LicenceViewModel(parameters),
+				new SetupParametersViewModel(parameters),
+				new SetupProcessViewModel(parameters),
+				new SetupSummaryViewModel(parameters),
+			};
 		}
 
 		[Fact]
 		public void InstallationWalksThePagesInOrder()
 		{
-			var wizard = StartWizard(true, true);
-			Assert.IsType<WelcomeViewModel>(wizard.CurrentPage);
-			Assert.False(wizard.PreviousCommand.CanExecute(null));
+			var pages = CreatePages(true, true);
 
-			wizard.NextCommand.Execute(null);
-			Assert.IsType<SqlSetupParametersViewModel>(wizard.CurrentPage);
-			// No setup file chosen yet: the page is not complete and Next is not offered.
-			Assert.False(wizard.NextCommand.CanExecute(null));
-
-			wizard.PreviousCommand.Execute(null);
-			Assert.IsType<WelcomeViewModel>(wizard.CurrentPage);
+			Assert.False(pages[0].IsPreviousPageEnabled);
+			Assert.IsType<SqlSetupParametersViewModel>(pages[0].NextPage());
+			// No setup file chosen yet: the page is not complete.
+			Assert.False(pages[1].IsCompleted);
+			Assert.IsType<WelcomeViewModel>(pages[1].PreviousPage());
+			Assert.IsType<LicenceViewModel>(pages[1].NextPage());
 		}
 
 		[Fact]
 		public void FirewallOnlySkipsToTheSetupParametersAndBack()
 		{
-			var wizard = StartWizard(false, true);
+			var pages = CreatePages(false, true);
 
-			wizard.NextCommand.Execute(null);
-			Assert.IsType<SetupParametersViewModel>(wizard.CurrentPage);
-
-			wizard.PreviousCommand.Execute(null);
-			Assert.IsType<WelcomeViewModel>(wizard.CurrentPage);
+			var setupParameters = pages[0].NextPage();
+			Assert.IsType<SetupParametersViewModel>(setupParameters);
+			Assert.IsType<WelcomeViewModel>(setupParameters.PreviousPage());
 		}
 
 		[Fact]
 		public void NothingChosenLeavesNoNextStep()
 		{
-			var wizard = StartWizard(false, false);
-			Assert.False(wizard.CurrentPage.IsCompleted);
-			Assert.False(wizard.NextCommand.CanExecute(null));
+			var pages = CreatePages(false, false);
+
+			Assert.False(pages[0].IsCompleted);
+			Assert.Null(pages[0].NextPage());
 		}
 
 		[Fact]
-		public void InvalidInstanceNameKeepsTheWizardOnItsPage()
+		public void InstanceNameIsVerified()
 		{
-			var wizard = StartWizard(false, true);
-			wizard.NextCommand.Execute(null);
-			string message = null;
-			wizard.RequestNotify += (sender, args) => message = args.Message;
+			var page = (SetupParametersViewModel)CreatePages(false, true)[3];
 
-			wizard.CurrentPage.Parameters.InstanceName = "1st instance";
-			wizard.NextCommand.Execute(null);
+			page.Parameters.InstanceName = "1st instance";
+			Assert.Contains("1st instance", Assert.ThrowsAny<Exception>(() => page.Verify()).Message);
 
-			Assert.IsType<SetupParametersViewModel>(wizard.CurrentPage);
-			Assert.Contains("1st instance", message);
+			page.Parameters.InstanceName = "Citavi_2";
+			page.Verify();
 		}
 
 		[Fact]

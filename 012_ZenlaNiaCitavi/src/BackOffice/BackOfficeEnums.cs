@@ -193,9 +193,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		Bold = 4,
 		Italics = 5,
 		Other = 500,
-		NotApplicable = 1000,
-		Undefined = Unknown,
-		NotAnalyzed = Unknown,
+		NotApplicable = 1000
 	}
 
 	public enum StyleFinderBibliographySorting
@@ -222,8 +220,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		Unknown = 0,
 		All = 1,
 		Abbreviated = 2,
-		NotApplicable = 1000,
-		NotAnalyzed = Unknown,
+		NotApplicable = 1000
 	}
 
 	public enum StyleFinderEnumerationSeparator
@@ -236,9 +233,8 @@ namespace ZenlaNia.Citavi.BackOffice
 		WordAnd = 100,
 		Other = 500,
 		NotApplicable = 1000,
-		NotAnalyzed = Unknown,
 		ForwardSlash = Slash,
-		NoSeparator = NotApplicable,
+		NoSeparator = NotApplicable
 	}
 
 	public enum StyleFinderPersonFirstNameFormat
@@ -250,8 +246,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		Compact = 4,
 		Full = 5,
 		Other = 500,
-		NotApplicable = 1000,
-		NotAnalyzed = Unknown,
+		NotApplicable = 1000
 	}
 
 	public enum StyleFinderPersonNameOrder
@@ -263,8 +258,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		LastNameOnly = 4,
 		Other = 500,
 		NotApplicable = 1000,
-		NotAnalyzed = Unknown,
-		LastNameCommaFirstName = 5,
+		LastNameCommaFirstName = 5
 	}
 
 	public enum StyleFinderPropertyPosition
@@ -274,8 +268,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		ComponentPart = 2,
 		Template = 3,
 		StyleSettings = 100,
-		NotApplicable = 1000,
-		NotDefined = Unknown,
+		NotApplicable = 1000
 	}
 
 	public enum StyleFinderPunctuationBefore
@@ -290,9 +283,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		InParenthesis = 101,
 		InDoubleQuotes = 102,
 		Other = 500,
-		NotApplicable = 1000,
-		Undefined = Unknown,
-		NotDefined = Unknown,
+		NotApplicable = 1000
 	}
 
 	public enum StyleFinderStyleUsesProperty
@@ -300,9 +291,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		Unknown = 0,
 		Yes = 1,
 		No = 2,
-		NotApplicable = 1000,
-		Undefined = Unknown,
-		NotDefined = Unknown,
+		NotApplicable = 1000
 	}
 
 	public enum TransformerAccess
@@ -321,7 +310,6 @@ namespace ZenlaNia.Citavi.BackOffice
 	{
 		None = 0,
 		/// <summary>Not yet worked out (same value as None).</summary>
-		Undefined = None,
 		FileExport = 1,
 		OnlineImport = 2,
 		OnlineExport = 4,
@@ -336,6 +324,6 @@ namespace ZenlaNia.Citavi.BackOffice
 		TextFile = FileImport,
 		Transformer = FileImport,
 		Use = FileImport,
-		OnlineSearch = OnlineImport,
+		OnlineSearch = OnlineImport
 	}
 }

@@ -5,15 +5,13 @@ namespace ZenlaNia.Citavi.BibTeXCitationKey
 		Abbreviation1,
 		Abbreviation2,
 		Abbreviation3,
-		None,
-		StandardAbbreviation = Abbreviation1,
+		None
 	}
 
 	public enum PersonNameFormatType
 	{
 		FirstNameLastName,
-		LastNameFirstName,
-		FirstNamesLastName = FirstNameLastName,
+		LastNameFirstName
 	}
 
 	public enum TextKeyFormatType

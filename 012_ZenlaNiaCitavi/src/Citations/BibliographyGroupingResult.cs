@@ -207,7 +207,7 @@ namespace ZenlaNia.Citavi.Citations
 						{
 							// This key carries a position and suppression flag, so it sorts before
 							// or after the named groups regardless of SortDirection.
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CreatedByAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CreatedByAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						// The emptiness test uses CreatedBy, but the caption comes from
@@ -222,7 +222,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CustomField1All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CustomField1All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, caption, grouping.SortDirection);
@@ -235,7 +235,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CustomField2All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CustomField2All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, caption, grouping.SortDirection);
@@ -248,7 +248,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CustomField3All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CustomField3All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, caption, grouping.SortDirection);
@@ -261,7 +261,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CustomField4All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CustomField4All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, caption, grouping.SortDirection);
@@ -274,7 +274,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CustomField5All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CustomField5All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, caption, grouping.SortDirection);
@@ -287,7 +287,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CustomField6All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CustomField6All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, caption, grouping.SortDirection);
@@ -300,7 +300,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CustomField7All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CustomField7All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, caption, grouping.SortDirection);
@@ -313,7 +313,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CustomField8All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CustomField8All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, caption, grouping.SortDirection);
@@ -326,7 +326,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CustomField9All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CustomField9All_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, caption, grouping.SortDirection);
@@ -339,7 +339,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(reference.ModifiedBy) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_ModifiedByAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_ModifiedByAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(null, reference.Modified.FullName, grouping.SortDirection);
@@ -352,7 +352,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( entity == null )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_PeriodicalAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_PeriodicalAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(entity, entity.FullName, grouping.SortDirection);
@@ -370,7 +370,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( entity == null )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_SeriesTitleAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_SeriesTitleAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						return new GroupingKey(entity, entity.FullName, grouping.SortDirection);
@@ -383,7 +383,7 @@ namespace ZenlaNia.Citavi.Citations
 
 						if( string.IsNullOrEmpty(caption) )
 						{
-							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_YearResolvedAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
+							return new GroupingKey(grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_YearResolvedAll_None : grouping.EmptyReferencesSettings.Caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection);
 						}
 
 						// Only whole years from 1583 to 2099 are taken as plain years, e.g. "1999"
@@ -424,7 +424,7 @@ namespace ZenlaNia.Citavi.Citations
 					}
 					else
 					{
-						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_PersonAll_None : grouping.EmptyReferencesSettings.Caption;
+						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_PersonAll_None : grouping.EmptyReferencesSettings.Caption;
 
 						return new[] { Tuple.Create(citation, new GroupingKey(caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection)) };
 					}
@@ -436,7 +436,7 @@ namespace ZenlaNia.Citavi.Citations
 					}
 					else
 					{
-						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_CategoryAll_None : grouping.EmptyReferencesSettings.Caption;
+						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_CategoryAll_None : grouping.EmptyReferencesSettings.Caption;
 
 						return new[] { Tuple.Create(citation, new GroupingKey(caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection)) };
 					}
@@ -448,7 +448,7 @@ namespace ZenlaNia.Citavi.Citations
 					}
 					else
 					{
-						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_GroupAll_None : grouping.EmptyReferencesSettings.Caption;
+						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_GroupAll_None : grouping.EmptyReferencesSettings.Caption;
 
 						return new[] { Tuple.Create(citation, new GroupingKey(caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection)) };
 					}
@@ -460,7 +460,7 @@ namespace ZenlaNia.Citavi.Citations
 					}
 					else
 					{
-						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_KeywordAll_None : grouping.EmptyReferencesSettings.Caption;
+						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_KeywordAll_None : grouping.EmptyReferencesSettings.Caption;
 
 						return new[] { Tuple.Create(citation, new GroupingKey(caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection)) };
 					}
@@ -472,7 +472,7 @@ namespace ZenlaNia.Citavi.Citations
 					}
 					else
 					{
-						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_PublisherAll_None : grouping.EmptyReferencesSettings.Caption;
+						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_PublisherAll_None : grouping.EmptyReferencesSettings.Caption;
 
 						return new[] { Tuple.Create(citation, new GroupingKey(caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection)) };
 					}
@@ -484,7 +484,7 @@ namespace ZenlaNia.Citavi.Citations
 					}
 					else
 					{
-						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.UseDefault ? ControlTexts.BibliographyGrouping_TaskAll_None : grouping.EmptyReferencesSettings.Caption;
+						var caption = grouping.EmptyReferencesSettings.CaptionType == EmptyReferencesCaptionType.Auto ? ControlTexts.BibliographyGrouping_TaskAll_None : grouping.EmptyReferencesSettings.Caption;
 
 						return new[] { Tuple.Create(citation, new GroupingKey(caption, grouping.EmptyReferencesSettings.Position, grouping.EmptyReferencesSettings.Suppress, grouping.SortDirection)) };
 					}

@@ -7,7 +7,6 @@ namespace ZenlaNia.Citavi.Citations
 	{
 		Bibliography,
 		Footnote,
-		InText,
-		InTextCitation = InText,
+		InText
 	}
 }

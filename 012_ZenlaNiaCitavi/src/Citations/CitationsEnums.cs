@@ -31,14 +31,14 @@ namespace ZenlaNia.Citavi.Citations
 		None,
 		StartTextInFootnotesForLiteralElements,
 		StartTextInFootnotesForAllElements,
-		Always
+		Always,
+		OnlyOnReferencesAndFootnotes = StartTextInFootnotesForLiteralElements
 	}
 
 	public enum BibliographyGroupingCaptionType
 	{
 		Auto,
-		Manual,
-		UseDefault = Auto,
+		Manual
 	}
 
 	public enum BibliographyGroupingMode

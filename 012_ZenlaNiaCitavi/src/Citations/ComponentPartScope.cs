@@ -7,7 +7,6 @@ namespace ZenlaNia.Citavi.Citations
 		/// reference.
 		/// </summary>
 		Reference,
-		ParentReference,
-		Default = Reference,
+		ParentReference
 	}
 }

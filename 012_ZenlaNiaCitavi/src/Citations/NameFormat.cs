@@ -19,6 +19,6 @@ namespace ZenlaNia.Citavi.Citations
 
 		//Doe,J.
 		Compact = 4,
-		Unabbreviated = Full,
+		Initials = Abbreviated
 	}
 }

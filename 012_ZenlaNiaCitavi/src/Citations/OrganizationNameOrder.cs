@@ -8,7 +8,6 @@ namespace ZenlaNia.Citavi.Citations
 		NameAbbreviation,
 		AbbreviationName,
 		NameOnly,
-		AbbreviationOnly,
-		Default = NameAbbreviation,
+		AbbreviationOnly
 	}
 }

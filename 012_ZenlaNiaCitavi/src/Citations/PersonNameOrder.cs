@@ -8,6 +8,14 @@ namespace ZenlaNia.Citavi.Citations
 		LastNameFirstName,
 		LastNameFirstNameCompact,
 		FirstNameLastName,
-		LastNameOnly
+		LastNameOnly,
+		/// <summary>
+		/// Any order (a filter value, no order to format with).
+		/// </summary>
+		Any,
+		/// <summary>
+		/// The order the style sorts persons by.
+		/// </summary>
+		SortOrder
 	}
 }

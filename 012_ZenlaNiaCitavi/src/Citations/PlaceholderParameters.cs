@@ -20,6 +20,24 @@ namespace ZenlaNia.Citavi.Citations
 
         public bool NoPar { get; set; }
 
+        /// <summary>
+        /// How the page range counts (pages, columns, paragraphs…); setting it updates PageRange.
+        /// </summary>
+        public NumberingType NumberingType
+        {
+            get { return PageRange.NumberingType; }
+            set { PageRange = PageRange.Update(value); }
+        }
+
+        /// <summary>
+        /// The numerals the page range is written in; setting it updates PageRange.
+        /// </summary>
+        public NumeralSystem NumeralSystem
+        {
+            get { return PageRange.NumeralSystem; }
+            set { PageRange = PageRange.Update(value); }
+        }
+
         public bool Option1 { get; set; }
         public bool Option2 { get; set; }
         public bool Option3 { get; set; }

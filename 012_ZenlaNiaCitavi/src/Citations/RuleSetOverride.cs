@@ -8,9 +8,6 @@ namespace ZenlaNia.Citavi.Citations
 		None,
 		Bibcit,
 		Textcit,
-		Footcit,
-		Undefined = None,
-		Default = None,
-		UseTemplateTemplateSetting = None,
+		Footcit
 	}
 }

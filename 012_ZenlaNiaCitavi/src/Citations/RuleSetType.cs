@@ -8,6 +8,12 @@ namespace ZenlaNia.Citavi.Citations
 	{
 		Bibliography = 1,
 		Footnote = 2,
-		InTextCitation = 4
+		InTextCitation = 4,
+		/// <summary>
+		/// Rule sets of actions, which no citation uses as its own.
+		/// </summary>
+		Actions = 8,
+		BibliographyItemStart = Bibliography,
+		Placeholder = InTextCitation
 	}
 }

@@ -8,6 +8,7 @@ namespace ZenlaNia.Citavi.Citations
 		Always,
 		AlwaysButOncePerRange,
 		Once,
-		OnceOnlyWhenAllReferencesAreOfSingleMainIndex
+		OnceOnlyWhenAllReferencesAreOfSingleMainIndex,
+		AllEntries = Always
 	}
 }

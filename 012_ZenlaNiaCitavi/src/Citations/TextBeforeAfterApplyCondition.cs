@@ -18,7 +18,6 @@ namespace ZenlaNia.Citavi.Citations
 		[Obsolete("Not used anymore", true)]
 		NoAttributeHasData,
 		Always,
-		Never,
-		Default = Auto,
+		Never
 	}
 }

@@ -6,7 +6,6 @@ namespace ZenlaNia.Citavi.Citations
 	public enum UngroupedReferencesPosition
 	{
 		Top,
-		Bottom,
-		Before = Top,
+		Bottom
 	}
 }

@@ -15,6 +15,8 @@ namespace ZenlaNia.Citavi.Composition
 		Pdf = 40,
 		Rtf = 30,
 		Text = 70,
-		Xps = 41
+		Xps = 41,
+		Word = Doc,
+		WordFlatXml = 22
 	}
 }

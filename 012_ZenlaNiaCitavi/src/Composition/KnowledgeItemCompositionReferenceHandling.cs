@@ -21,10 +21,6 @@ namespace ZenlaNia.Citavi.Composition
 		[Obsolete]
 		ReferencePlaceholder = 8,
 		OmitReference = 9,
-		FullFormat = FullFormatAuto,
-		Footnotes = FullFormatWithFootnotes,
-		InText = FullFormatWithInTextCitations,
-		ShortFormat = InsertShortTitle,
 		Endnotes = 10,
 		FootnotesAndBibliography = 11,
 		FootnotesAndIndexedBibliography = 12,
@@ -41,6 +37,6 @@ namespace ZenlaNia.Citavi.Composition
 		/// </summary>
 		Preview = 0x100,
 		AllowAddPages = 0x200,
-		AllowPageChanges = 0x400,
+		AllowPageChanges = 0x400
 	}
 }

@@ -9,5 +9,6 @@ namespace ZenlaNia.Citavi.DataExchange
 		Quotes = 1,
 		QuotesAndBraces = 2,
 		None = 3,
+		QuotesBraces = QuotesAndBraces
 	}
 }

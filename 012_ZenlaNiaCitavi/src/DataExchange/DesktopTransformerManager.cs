@@ -147,6 +147,13 @@ namespace ZenlaNia.Citavi.DataExchange
       _transformers.Add(transformer);
     }
 
+    public Transformer GetTransformer(Guid id) => GetById(id);
+
+    /// <summary>
+    /// The transformer a favourite names; null for no favourite or an unknown id.
+    /// </summary>
+    public Transformer GetTransformer(Settings.DataExchangeFavorite favorite) => favorite == null ? null : GetById(favorite.Id);
+
     public Transformer GetById(Guid id)
     {
       if (_repository != null)

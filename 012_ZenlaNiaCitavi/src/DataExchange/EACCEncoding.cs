@@ -39,7 +39,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			// hex strings per line.
 			if (!_eaccDic.Any())
 			{
-				string[] tableContents = Resources.EACCCharSet.Split('\n');
+				string[] tableContents = Properties.Resources.EACCCharSet.Split('\n');
 				foreach (string s in tableContents)
 				{
 					if (s.Trim().Length > 0)

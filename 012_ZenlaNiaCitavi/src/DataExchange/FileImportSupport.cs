@@ -22,6 +22,11 @@ namespace ZenlaNia.Citavi.DataExchange
 
 		private static string _defaultEncodedString;
 
+		/// <summary>
+		/// The WorldCat transformer, the ISBN lookup used when no favourite finds a title.
+		/// </summary>
+		public static readonly Guid WorldCatTransformerId = Transformer.WorldCatTransformerId;
+
 		#endregion Fields
 
 		#region Methods

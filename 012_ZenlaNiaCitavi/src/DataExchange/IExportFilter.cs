@@ -15,6 +15,7 @@ namespace ZenlaNia.Citavi.DataExchange
       IEnumerable<Reference> ExportReferences { get; set; }
       ReferenceSelection ReferenceSelection { get; set; }
 		Transformer Transformer { get; set; }
+      Task<Transformer> LoadTransformerAsync(DesktopTransformerManager transformerManager);
 	}
 
 	/// <summary>

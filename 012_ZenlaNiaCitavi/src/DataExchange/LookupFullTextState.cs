@@ -14,6 +14,8 @@ namespace ZenlaNia.Citavi.DataExchange
         NotFound,
         PDFFound = 4,
         URLFound = 3,
-        Progress = 5
+        Progress = 5,
+        AlreadyHasFile = 6,
+        Failure = 7
     }
 }

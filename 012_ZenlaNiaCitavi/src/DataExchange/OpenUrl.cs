@@ -31,6 +31,16 @@ namespace ZenlaNia.Citavi.DataExchange
 
     #region Properties
 
+    /// <summary>
+    /// The culture (e.g. "de-DE") of the resolver's library, by which resolver lists are grouped.
+    /// </summary>
+    public string Culture { get; set; }
+
+    /// <summary>
+    /// The resolver's name as shown in lists, e.g. the library's name.
+    /// </summary>
+    public string DisplayName { get; set; }
+
     public Guid Id { get; set; }
 
     /// <summary>

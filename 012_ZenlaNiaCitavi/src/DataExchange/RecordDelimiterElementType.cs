@@ -8,7 +8,6 @@ namespace ZenlaNia.Citavi.DataExchange
 	{
 		AppendLine,
 		Count,
-		Position,
-		NewLine = AppendLine,
+		Position
 	}
 }

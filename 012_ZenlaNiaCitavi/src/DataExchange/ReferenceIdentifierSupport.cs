@@ -17,6 +17,15 @@ namespace ZenlaNia.Citavi.DataExchange
 	/// </summary>
 	public class ReferenceIdentifierSupport
     {
+        #region Fields
+
+        /// <summary>
+        /// The identifier types a lookup can fetch a reference for (see FindReferenceAsync).
+        /// </summary>
+        public static readonly ReferenceIdentifierType RelevanteTypeForLookUp = ReferenceIdentifierType.All;
+
+        #endregion
+
         #region Constructors
 
         public ReferenceIdentifierSupport() : this(null) { }

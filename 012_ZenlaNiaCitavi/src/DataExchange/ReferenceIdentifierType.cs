@@ -18,6 +18,7 @@ namespace ZenlaNia.Citavi.DataExchange
         Arxiv = 1 << 3,
         Urn = 1 << 4,
         PmcId = 1 << 5,
-        All = Doi | Isbn | PubMedId | Arxiv | Urn | PmcId
+        All = Doi | Isbn | PubMedId | Arxiv | Urn | PmcId,
+        BibCode = 1 << 6
     }
 }

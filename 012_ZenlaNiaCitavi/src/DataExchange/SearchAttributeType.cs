@@ -141,6 +141,8 @@ namespace ZenlaNia.Citavi.DataExchange
 		TitleSpine,
 		TitleUniform,
 		UDCClassification,
-		Volume
+		Volume,
+		LibraryCatalogNumber = 124,
+		ArXivId = 125
 	}
 }

@@ -132,6 +132,11 @@ namespace ZenlaNia.Citavi.DataExchange
 		}
 
 		/// <summary>
+		/// The name as shown (and saved as "DisplayName").
+		/// </summary>
+		public string DisplayName => Name;
+
+		/// <summary>
 		/// Gets the field editing.
 		/// </summary>
 		/// <value>The field editing.</value>

@@ -15,6 +15,7 @@ namespace ZenlaNia.Citavi.DataExchange
         Text = 1 << 3,
         Online_Isbn = 1 << 4,
         Online_Location = 1 << 5,
-        Bibliography = 1 << 6
+        Bibliography = 1 << 6,
+        FindAuto = 1 << 7
     }
 }

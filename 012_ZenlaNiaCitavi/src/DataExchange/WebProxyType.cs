@@ -7,7 +7,6 @@ namespace ZenlaNia.Citavi.DataExchange
     {
         CustomProxy,
         NoProxy,
-        SystemWebProxy,
-        WebProxy = CustomProxy,
+        SystemWebProxy
     }
 }

@@ -81,7 +81,7 @@ public class BatchLicense : CitaviLicense
                      var cert = new X509Certificate2();
                      // The public key comes from the embedded certificate; files signed with any
                      // other key are skipped.
-                     cert.Import(Resources.CitaviLicense);
+                     cert.Import(Properties.Resources.CitaviLicense);
                      RSACryptoServiceProvider pubKey = (RSACryptoServiceProvider)cert.PublicKey.Key;
                      if (SecurityUtility.CheckSignature(doc, pubKey))
                      {

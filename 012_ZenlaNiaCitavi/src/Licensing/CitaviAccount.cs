@@ -24,7 +24,7 @@ using ZenlaNia.Net;
 
 namespace ZenlaNia.Citavi.Licensing
 {
-	public static class CitaviAccount
+	public static partial class CitaviAccount
     {
         #region Internal Variables
 
@@ -565,6 +565,7 @@ namespace ZenlaNia.Citavi.Licensing
 				SaveToCache();
             else
                 _deleteUserSettingsOnShutdown = true;
+            _lastSignInResult = CitaviAccountSignInState.Connected;
         }
 
 		public async static Task LogoutAsync()

@@ -237,7 +237,7 @@ namespace ZenlaNia.Citavi.Licensing
         public static DbServerLicense GetLicense(Stream xmlStream)
         {
             X509Certificate2 cert = new X509Certificate2();
-            cert.Import(Resources.CitaviLicense);
+            cert.Import(Properties.Resources.CitaviLicense);
 
             // The public key comes from the certificate embedded in the resources; only records
             // signed with the matching private key pass the check below.

@@ -12,7 +12,8 @@ namespace ZenlaNia.Citavi.Licensing
         Home,
         Academic,
         Business,
-        Campus
+        Campus,
+        Nonshared
     }
 
     public enum CitaviLicenseVersion

@@ -14,7 +14,7 @@ using ZenlaNia.Resources;
 
 using Environment = ZenlaNia.Environment;
 
-public class License
+public partial class License
 {
     public DbServerLicenseType DbServerLicenseType
     {

@@ -600,6 +600,10 @@ namespace ZenlaNia.Citavi.Metadata
 		public static readonly EntityLinkPropertyDescriptor Target = new EntityLinkPropertyDescriptor(EntityLinkPropertyId.Target);
 		public static readonly EntityLinkPropertyDescriptor TargetData = new EntityLinkPropertyDescriptor(EntityLinkPropertyId.TargetData);
 		public static readonly EntityLinkPropertyDescriptor RelationType = new EntityLinkPropertyDescriptor(EntityLinkPropertyId.RelationType);
+		/// <summary>
+		/// In a list of the links that point to an entity, the other (linking) entity: the link's source.
+		/// </summary>
+		public static readonly EntityLinkPropertyDescriptor PassiveEntity = Source;
 	}
 
 	#region ..SerializationHelper

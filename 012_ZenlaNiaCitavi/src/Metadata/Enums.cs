@@ -393,7 +393,9 @@ namespace ZenlaNia.Citavi.Metadata
         Name,
         Notes,
         Protected,
-        References
+        References,
+        UniqueKnowledgeItemCount,
+        ShowUniqueKnowledgeItemCount
     }
 
     internal enum KeywordTableFieldId
@@ -470,7 +472,9 @@ namespace ZenlaNia.Citavi.Metadata
         TextHtml,
         TextComplexity,
         TextRtf,
-        TextSourceTextFormat
+        TextSourceTextFormat,
+        IsQuotation,
+        TextSource = TextRtf
     }
 
     internal enum KnowledgeItemTableFieldId

@@ -383,7 +383,7 @@ namespace ZenlaNia.Citavi.Persistence
 					command.AddParameterWithValue("@Delete", DbOperation.Delete);
 					command.AddParameterWithValue("@Insert", DbOperation.Insert);
 					command.AddParameterWithValue("@Update", DbOperation.Update);
-					var categoryChangesetCount = Convert.ToInt32(await command.ExecuteScalarAsync(cancellationToken));
+					var categoryChangesetCount = System.Convert.ToInt32(await command.ExecuteScalarAsync(cancellationToken));
 					return categoryChangesetCount != 0;
 				}
 			}

@@ -226,7 +226,7 @@ namespace ZenlaNia.Citavi.Persistence
 						}
 						break;
 					case CloudProjectSubset.ReferenceBibliography:
-						var references = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id), subset, cancellationToken);
+						var references = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id, false), subset, cancellationToken);
 						if (references.Any())
 						{
 							Project.LoadBucket.AddEntities(references);
@@ -247,7 +247,7 @@ namespace ZenlaNia.Citavi.Persistence
 					case CloudProjectSubset.ReferenceQuotations:
 					case CloudProjectSubset.ReferenceReferrals:
 					case CloudProjectSubset.ReferenceShortTitle:
-						var references1 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id), subset, cancellationToken);
+						var references1 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id, false), subset, cancellationToken);
 						if (references1.Any())
 						{
 							Project.LoadBucket.AddEntities(references1);
@@ -258,10 +258,10 @@ namespace ZenlaNia.Citavi.Persistence
 					case CloudProjectSubset.ReferenceTitle:
 						// The second result set is read with the short title layout and its
 						// references are added together with the first set's.
-						var references2 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id), subset, cancellationToken);
+						var references2 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id, false), subset, cancellationToken);
 
 						await DataReader.NextResultAsync(cancellationToken);
-						var references3 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id), CloudProjectSubset.ReferenceShortTitle, cancellationToken);
+						var references3 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id, false), CloudProjectSubset.ReferenceShortTitle, cancellationToken);
 
 						if (references2.Any() || references3.Any())
 						{
@@ -333,17 +333,17 @@ namespace ZenlaNia.Citavi.Persistence
 					case CloudProjectSubset.ReferenceFullExportCommon:
 						// Four consecutive result sets share one layout and are merged into a
 						// single list before being added.
-						var referencesfull1 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id), subset, cancellationToken);
+						var referencesfull1 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id, false), subset, cancellationToken);
 						await DataReader.NextResultAsync(cancellationToken);
-						var referencesfull2 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id), subset, cancellationToken);
+						var referencesfull2 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id, false), subset, cancellationToken);
 						referencesfull1.AddRange(referencesfull2);
 
 						await DataReader.NextResultAsync(cancellationToken);
-						var referencesfull3 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id), subset, cancellationToken);
+						var referencesfull3 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id, false), subset, cancellationToken);
 						referencesfull1.AddRange(referencesfull3);
 
 						await DataReader.NextResultAsync(cancellationToken);
-						var referencesfull4 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id), subset, cancellationToken);
+						var referencesfull4 = await LoadEntitiesAsync<Reference>((p, id) => new Reference(p, id, false), subset, cancellationToken);
 						referencesfull1.AddRange(referencesfull4);
 
 						if (referencesfull1.Any())

@@ -1,8 +1,10 @@
 namespace ZenlaNia.Citavi.Serialization
 {
     /// <summary>
-    /// The purpose a serialization runs for. CitaviContractResolver and CitaviDataMemberAttribute
-    /// pick the data member rules of the first five; the others tag a run for the converters.
+    /// The purpose a serialization runs for. CitaviJsonConfig and CitaviContractResolver know the
+    /// first five; the names callers pass beside them are those five under the name of the job
+    /// (database columns, cloud, entity graphs, Word add-in). The last four are never passed, only
+    /// compared against.
     /// </summary>
     public enum CitaviSerializationContextType
     {
@@ -11,24 +13,34 @@ namespace ZenlaNia.Citavi.Serialization
         OnlineSearch,
         Database,
         WordAddIn,
-        Citavi,
-        ClipboardData,
-        Cloud,
-        CloudEntity,
-        CloudOffline,
-        Compact,
-        Csn,
-        Csv,
-        DatabaseEntity,
+
+        // Database columns
+        Persistence_Consistency = Database,
+        Reference_WriteToDb = Database,
+        DatabaseEntity = Database,
+        Csv = Database,
+
+        // Cloud
+        Cloud = DesktopCloud,
+        CloudEntity = DesktopCloud,
+        CloudOffline = DesktopCloud,
+        MultiUser = DesktopCloud,
+        Csn = DesktopCloud,
+
+        // Entity graphs
+        Compact = Entities,
+        SerializeEverything = Entities,
+        ProjectStorage = Entities,
+        ClipboardData = Entities,
+
+        // Word add-in
+        Wai = WordAddIn,
+        WordPlaceholder = WordAddIn,
+
+        // Compared against only
+        Citavi = 5,
         MetaDataDecode,
-        MultiUser,
-        Persistence_Consistency,
-        ProjectStorage,
-        Reference_WriteToDb,
         SaveOperation,
-        SerializeEverything,
-        UncProjectExport,
-        Wai,
-        WordPlaceholder
+        UncProjectExport
     }
 }

@@ -487,6 +487,7 @@ namespace ZenlaNia.Citavi.Settings
             {
                 case CitaviEngineType.Desktop:
                 case CitaviEngineType.DesktopCloud:
+                case CitaviEngineType.DbServerManager:
                     {
                         var fileName = settingsType.ToString() + "Settings.cus";
 

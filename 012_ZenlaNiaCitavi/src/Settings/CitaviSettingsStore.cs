@@ -41,11 +41,27 @@ namespace ZenlaNia.Citavi.Settings
       switch (IdentityType)
       {
         case IdentityType.Windows:
-          return WindowsIdentity.GetCurrent().User.Value;
+          return GetWindowsUserId();
         case IdentityType.Citavi:
           return CitaviAccount.ContactKey;
         default:
           throw new InvalidOperationException("Unknown/unhandled value of IdentityType was used for this SettingsStore.");
+      }
+    }
+    /// <summary>
+    /// The current Windows account's SID. Mono has no SIDs (WindowsIdentity.User throws
+    /// NotImplementedException); there the account name stands in, stable per user as well.
+    /// </summary>
+    internal static string GetWindowsUserId()
+    {
+      var identity = WindowsIdentity.GetCurrent();
+      try
+      {
+        return identity.User.Value;
+      }
+      catch (NotImplementedException)
+      {
+        return identity.Name;
       }
     }
     #endregion Protected Methods

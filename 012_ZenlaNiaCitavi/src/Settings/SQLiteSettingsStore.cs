@@ -475,7 +475,7 @@ namespace ZenlaNia.Citavi.Settings
             // before.
             command.Parameters.Clear();
 
-            var userId = WindowsIdentity.GetCurrent().User.Value;
+            var userId = GetWindowsUserId();
 
             // Unlike the instance writers, only custom properties with a null value are deleted
             // here. A non-custom property with a null value goes through INSERT OR REPLACE and is

@@ -76,7 +76,7 @@ namespace ZenlaNia.Citavi.Shell.Backup
 			var backupTask = new CreateProjectArchiveTask(project, new(backupFolder.FullName)
 			{
 				FileExtension = Resources.FileDialogFilters.CitaviBackupExtension,
-				AttachmentArchiveMode = AttachmentArchiveMode.NoAttachmentArchiving,
+				AttachmentArchiveMode = AttachmentArchiveMode.None,
 				ArchiveFileName = backupFileName,
 				NewProjectName = $"{RecoveredProjectNameAddition} {projectName}",
 			});

@@ -66,25 +66,25 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
     /// </summary>
     bool Accept()
     {
-      _citationStyle.InTextCitationRuleSet.GroupIndexInBibliography = groupIndexInBibliographyCheckBox.Checked;
+      _citationStyle.InTextCitationRuleSet.RangifyMainIndexInMultipleCitations = groupIndexInBibliographyCheckBox.Checked;
       // The same clamp as in Validated, applied again so the stored value never drops below 2 even
       // if that handler did not run.
       if (int.TryParse(groupIndexInBibliographyMinConsecutiveNumbersEditor.Text, out int minConsecutiveNumbers))
-        _citationStyle.InTextCitationRuleSet.GroupIndexInBibliographyMinConsecutiveNumbers = Math.Max(2, minConsecutiveNumbers);
+        _citationStyle.InTextCitationRuleSet.RangifyMainIndexMinConsecutiveNumbers = Math.Max(2, minConsecutiveNumbers);
       else
-        _citationStyle.InTextCitationRuleSet.GroupIndexInBibliographyMinConsecutiveNumbers = 3;
+        _citationStyle.InTextCitationRuleSet.RangifyMainIndexMinConsecutiveNumbers = 3;
       // The separator is stored as typed, including empty.
-      _citationStyle.InTextCitationRuleSet.GroupIndexInBibliographySeparator = groupIndexInBibliographySeparatorEditor.Text;
-      _citationStyle.InTextCitationRuleSet.MergeNonrecurringReferencesInMultipleCitations = mergeNonrecurringReferencesCheckBox.Checked;
+      _citationStyle.InTextCitationRuleSet.RangifyMainIndexRangeCharacters = groupIndexInBibliographySeparatorEditor.Text;
+      _citationStyle.InTextCitationRuleSet.MergeNonRecurringReferencesFromMultipleCitationsInCompositeBibliographyCitations = mergeNonrecurringReferencesCheckBox.Checked;
       return true;
     }//method
 
     void Initialize()
     {
-      groupIndexInBibliographyCheckBox.Checked = _citationStyle.InTextCitationRuleSet.GroupIndexInBibliography;
-      groupIndexInBibliographyMinConsecutiveNumbersEditor.Text = _citationStyle.InTextCitationRuleSet.GroupIndexInBibliographyMinConsecutiveNumbers.ToString();
-      groupIndexInBibliographySeparatorEditor.Text = _citationStyle.InTextCitationRuleSet.GroupIndexInBibliographySeparator;
-      mergeNonrecurringReferencesCheckBox.Checked = _citationStyle.InTextCitationRuleSet.MergeNonrecurringReferencesInMultipleCitations;
+      groupIndexInBibliographyCheckBox.Checked = _citationStyle.InTextCitationRuleSet.RangifyMainIndexInMultipleCitations;
+      groupIndexInBibliographyMinConsecutiveNumbersEditor.Text = _citationStyle.InTextCitationRuleSet.RangifyMainIndexMinConsecutiveNumbers.ToString();
+      groupIndexInBibliographySeparatorEditor.Text = _citationStyle.InTextCitationRuleSet.RangifyMainIndexRangeCharacters;
+      mergeNonrecurringReferencesCheckBox.Checked = _citationStyle.InTextCitationRuleSet.MergeNonRecurringReferencesFromMultipleCitationsInCompositeBibliographyCitations;
     }//method
 
     public override void Localize()

@@ -1599,7 +1599,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				// name, which switches the row to UserAction.
 				if (string.IsNullOrEmpty(typedFileName))
 				{
-					item.FileNameUpdateType = UpdateType.AutoFillTitle;
+					item.FileNameUpdateType = UpdateType.Automatic;
 					// Automatically convert title into a valid file name
 					var autoFileName = item.Name;
 					autoFileName = autoFileName.GetValidFileName();
@@ -1658,7 +1658,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			else if (column.Key == "Name")
 			{
 				// Auto Update FileName when Empty
-				if(item.FileNameUpdateType == UpdateType.AutoFillTitle)
+				if(item.FileNameUpdateType == UpdateType.Automatic)
 				{
 					// Automatically convert title into a valid file name
 					var autoFileName = item.Name;

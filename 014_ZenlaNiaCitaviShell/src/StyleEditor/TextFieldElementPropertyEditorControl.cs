@@ -7,6 +7,7 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using FontStyle = ZenlaNia.Drawing.FontStyle;
+using ZenlaNia.Citavi.Metadata;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor
 {

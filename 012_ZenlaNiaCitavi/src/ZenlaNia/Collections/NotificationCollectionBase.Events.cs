@@ -332,8 +332,11 @@ namespace ZenlaNia.Collections
 				return;
 
 			var removed = new List<CollectionChangeRecord<T>>();
+			var range = collection.Where(item => this.Items.Contains(item)).ToList();
+			if (range.Count > 0)
+				OnBeforeRemoveRange(range);
 
-			foreach (var item in collection.ToList())
+			foreach (var item in range)
 			{
 				var index = this.Items.IndexOf(item);
 				if (index < 0)
@@ -352,6 +355,8 @@ namespace ZenlaNia.Collections
 
 			foreach (var record in removed)
 				OnAfterRemove(record.Item);
+
+			OnAfterRemoveRange(range);
 		}
 
 		public void RemoveRange(IEnumerable<T> collection)

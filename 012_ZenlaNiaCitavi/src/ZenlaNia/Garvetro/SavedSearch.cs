@@ -67,6 +67,10 @@ namespace ZenlaNia.Citavi
 						case nameof( Query ):
 							_query = r.ReadElementContentAsString();
 							break;
+						case nameof( Id ):
+							if ( Guid.TryParse( r.ReadElementContentAsString(), out var id ) )
+								_id = id;
+							break;
 					}
 				}
 			}
@@ -116,6 +120,18 @@ namespace ZenlaNia.Citavi
 				_matchEquivalentCharacters = value;
 				OnPropertyChanged();
 			}
+		}
+
+		private Guid _id = Guid.NewGuid();
+
+		/// <summary>
+		/// Identifies the saved search: kept in the xml and in copies, so a copy of it can be recognised.
+		/// Searches saved without one get a new id when they are read.
+		/// </summary>
+		public Guid Id
+		{
+			get { return _id; }
+			set { _id = value; }
 		}
 
 		private string _name;
@@ -178,6 +194,10 @@ namespace ZenlaNia.Citavi
 					case nameof( Query ):
 						Query = r.ReadElementContentAsString();
 						break;
+					case nameof( Id ):
+						if ( Guid.TryParse( r.ReadElementContentAsString(), out var id ) )
+							_id = id;
+						break;
 				}
 			}
 		}
@@ -194,6 +214,7 @@ namespace ZenlaNia.Citavi
 			// or the values are lost on reload.
 			w.WriteElementString( nameof( Name ), _name );
 			w.WriteElementString( nameof( Query ), _query );
+			w.WriteElementString( nameof( Id ), _id.ToString() );
 			w.WriteEndElement();
 		}
 	}

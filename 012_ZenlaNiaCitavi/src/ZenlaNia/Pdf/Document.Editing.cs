@@ -1,52 +1,31 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Globalization;
-using System.IO;
 using System.Linq;
+using System.IO;
 using System.Text;
+using pdftron.PDF;
+using pdftron.PDF.Annots;
 using pdftron.SDF;
 using ZenlaNia.Pdf.Analysis;
+using Point = pdftron.PDF.Point;
 
 namespace ZenlaNia.Pdf
 {
 	/// <summary>
-	/// Reading and changing the document's object structure: trailer and catalog, removing
-	/// annotations, adding Citavi's highlights, writing metadata. Changes are kept in memory and
-	/// written by Save as an incremental update (the original file content stays unchanged in front).
+	/// Changing the document for an export or upload: removing annotations, adding Citavi's
+	/// highlights, writing metadata, making it smaller. The changes are written by Save.
 	/// </summary>
 	public partial class Document
 	{
-		#region Fields
-
-		PdfFileStructure _structure;
-
-		#endregion
-
-		#region Properties
-
-		PdfFileStructure Structure => _structure ?? (_structure = new PdfFileStructure(base.Save(SDFDoc.SaveOptions.e_compatibility)));
-
-		#endregion
-
 		#region Methods
-
-		/// <summary>
-		/// The trailer dictionary (Root, Info, ID…).
-		/// </summary>
-		public PdfObject GetTrailer() => Structure.Trailer;
-
-		/// <summary>
-		/// The document catalog.
-		/// </summary>
-		public PdfObject GetRoot() => Structure.Root ?? PdfObject.CreateDictionary();
 
 		/// <summary>
 		/// Removes the highlights Citavi wrote earlier (their id starts with "Citavi-").
 		/// </summary>
 		public void RemoveCitaviAnnots()
 		{
-			RemoveAnnots(annot => (annot.FindObj("NM")?.GetAsPDFText() ?? string.Empty).StartsWith("Citavi-", StringComparison.Ordinal));
+			RemoveAnnots(annot => (annot.GetUniqueID() ?? string.Empty).StartsWith("Citavi-", StringComparison.Ordinal));
 		}
 
 		/// <summary>
@@ -58,46 +37,37 @@ namespace ZenlaNia.Pdf
 				return;
 
 			var subtypes = new HashSet<string>(types.Select(type => type.ToString()), StringComparer.Ordinal);
-			RemoveAnnots(annot => subtypes.Contains(annot.FindObj("Subtype")?.GetName() ?? string.Empty));
+			RemoveAnnots(annot => subtypes.Contains(annot.GetSDFObj().FindObj("Subtype")?.GetName() ?? string.Empty));
 		}
 
-		void RemoveAnnots(Func<PdfObject, bool> predicate)
+		void RemoveAnnots(Func<Annot, bool> predicate)
 		{
-			if (IsEncrypted())
-				throw new InvalidOperationException("Annotations of an encrypted PDF are not changed.");
-
-			foreach (var pageNumber in Structure.GetPageNumbers())
+			for (var pageNumber = 1; pageNumber <= GetPageCount(); pageNumber++)
 			{
-				var page = Structure.GetObject(pageNumber);
-				var annots = page?.FindObj("Annots");
-				if (annots == null || !annots.IsArray())
+				var page = GetPage(pageNumber);
+				if (page == null || !page.IsValid())
 					continue;
 
-				var removed = annots.Items.RemoveAll(item =>
+				// From the end, so removing does not shift the annotations still to be looked at.
+				for (var index = page.GetNumAnnots() - 1; index >= 0; index--)
 				{
-					var annot = item.Kind == PdfObjectKind.Reference ? Structure.GetObject(item.ObjectNumber) : item;
-					return annot != null && annot.IsDict() && predicate(annot);
-				});
-
-				if (removed > 0)
-					annots.MarkChanged();
+					var annot = page.GetAnnot(index);
+					if (annot.IsValid() && predicate(annot))
+						page.AnnotRemove(index);
+				}
 			}
 		}
 
 		/// <summary>
 		/// Adds each markup as a highlight annotation on the pages its quads lie on (one highlight per
 		/// page), with its color, id and author. Quads have the page number in PageIndex (1 = first
-		/// page) and PDF page coordinates.
+		/// page; 0 is read as the first page) and PDF page coordinates.
 		/// </summary>
 		public void SetMarkups(IEnumerable<Markup> markups)
 		{
 			if (markups == null)
 				return;
 
-			if (IsEncrypted())
-				throw new InvalidOperationException("Annotations of an encrypted PDF are not changed.");
-
-			var pages = Structure.GetPageNumbers();
 			foreach (var markup in markups)
 			{
 				if (markup?.Quads == null)
@@ -109,97 +79,28 @@ namespace ZenlaNia.Pdf
 
 				foreach (var pageQuads in quads.GroupBy(quad => Math.Max(1, quad.PageIndex)))
 				{
-					if (pageQuads.Key > pages.Count)
+					var page = GetPage(pageQuads.Key);
+					if (page == null || !page.IsValid())
 						continue;
 
-					var pageNumber = pages[pageQuads.Key - 1];
-					var page = Structure.GetObject(pageNumber);
-					if (page == null)
-						continue;
+					var rect = new Rect(pageQuads.Min(quad => quad.MinX), pageQuads.Min(quad => quad.MinY), pageQuads.Max(quad => quad.MaxX), pageQuads.Max(quad => quad.MaxY));
+					var highlight = Highlight.Create(GetSDFDoc(), rect);
 
-					var annotReference = Structure.Add(CreateHighlight(markup, pageQuads.ToList(), pageNumber));
-					AddToPage(page, annotReference);
+					var index = 0;
+					foreach (var quad in pageQuads)
+						highlight.SetQuadPoint(index++, new QuadPoint(new Point(quad.MinX, quad.MinY), new Point(quad.MaxX, quad.MinY), new Point(quad.MaxX, quad.MaxY), new Point(quad.MinX, quad.MaxY)));
+
+					var color = markup.Color.IsEmpty ? Color.Yellow : markup.Color;
+					highlight.SetColor(new ColorPt(color.R / 255.0, color.G / 255.0, color.B / 255.0), 3);
+					if (!string.IsNullOrEmpty(markup.Id))
+						highlight.SetUniqueID(markup.Id);
+					if (!string.IsNullOrEmpty(markup.Author))
+						highlight.SetTitle(markup.Author);
+
+					highlight.RefreshAppearance();
+					page.AnnotPushBack(highlight);
 				}
 			}
-		}
-
-		void AddToPage(PdfObject page, PdfObject annotReference)
-		{
-			var annots = page.FindObj("Annots");
-			if (annots != null && annots.IsArray())
-			{
-				annots.Items.Add(annotReference);
-				annots.MarkChanged();
-			}
-			else
-			{
-				page.Put("Annots", PdfObject.CreateArray(new[] { annotReference }));
-			}
-		}
-
-		PdfObject CreateHighlight(Markup markup, List<Quad> quads, int pageObjectNumber)
-		{
-			var minX = quads.Min(quad => quad.MinX);
-			var minY = quads.Min(quad => quad.MinY);
-			var maxX = quads.Max(quad => quad.MaxX);
-			var maxY = quads.Max(quad => quad.MaxY);
-
-			// QuadPoints per quad: upper left, upper right, lower left, lower right.
-			var points = quads.SelectMany(quad => new[] { quad.MinX, quad.MaxY, quad.MaxX, quad.MaxY, quad.MinX, quad.MinY, quad.MaxX, quad.MinY }).Select(PdfObject.CreateNumber);
-
-			var color = markup.Color.IsEmpty ? Color.Yellow : markup.Color;
-			var rgb = new[] { color.R / 255.0, color.G / 255.0, color.B / 255.0 };
-
-			var annot = PdfObject.CreateDictionary();
-			annot.Put("Type", PdfObject.CreateName("Annot"));
-			annot.Put("Subtype", PdfObject.CreateName("Highlight"));
-			annot.Put("Rect", PdfObject.CreateArray(new[] { minX, minY, maxX, maxY }.Select(PdfObject.CreateNumber)));
-			annot.Put("QuadPoints", PdfObject.CreateArray(points));
-			annot.Put("C", PdfObject.CreateArray(rgb.Select(PdfObject.CreateNumber)));
-			annot.Put("F", PdfObject.CreateNumber(4));
-			annot.Put("P", PdfObject.CreateReference(pageObjectNumber));
-			annot.Put("M", PdfObject.CreateString(DateTime.UtcNow.ToString("'D:'yyyyMMddHHmmss'Z'", CultureInfo.InvariantCulture)));
-			if (!string.IsNullOrEmpty(markup.Id))
-				annot.Put("NM", PdfObject.CreateString(markup.Id));
-			if (!string.IsNullOrEmpty(markup.Author))
-				annot.Put("T", PdfObject.CreateString(markup.Author));
-
-			annot.Put("AP", CreateAppearance(quads, rgb, minX, minY, maxX, maxY));
-			return annot;
-		}
-
-		/// <summary>
-		/// The normal appearance: the quads filled in the color, multiplied with the page.
-		/// </summary>
-		PdfObject CreateAppearance(List<Quad> quads, double[] rgb, double minX, double minY, double maxX, double maxY)
-		{
-			string Number(double value) => value.ToString("0.####", CultureInfo.InvariantCulture);
-
-			var content = new StringBuilder("/GS0 gs ");
-			content.Append(string.Join(" ", rgb.Select(Number))).Append(" rg\n");
-			foreach (var quad in quads)
-				content.Append(Number(quad.MinX)).Append(' ').Append(Number(quad.MinY)).Append(' ').Append(Number(quad.MaxX - quad.MinX)).Append(' ').Append(Number(quad.MaxY - quad.MinY)).Append(" re\n");
-			content.Append("f\n");
-
-			var graphicsState = PdfObject.CreateDictionary();
-			graphicsState.Put("Type", PdfObject.CreateName("ExtGState"));
-			graphicsState.Put("BM", PdfObject.CreateName("Multiply"));
-
-			var extGStates = PdfObject.CreateDictionary();
-			extGStates.Put("GS0", graphicsState);
-			var resources = PdfObject.CreateDictionary();
-			resources.Put("ExtGState", extGStates);
-
-			var form = PdfObject.CreateDictionary();
-			form.Put("Type", PdfObject.CreateName("XObject"));
-			form.Put("Subtype", PdfObject.CreateName("Form"));
-			form.Put("BBox", PdfObject.CreateArray(new[] { minX, minY, maxX, maxY }.Select(PdfObject.CreateNumber)));
-			form.Put("Resources", resources);
-			form.StreamData = Encoding.ASCII.GetBytes(content.ToString());
-
-			var appearance = PdfObject.CreateDictionary();
-			appearance.Put("N", Structure.Add(form));
-			return appearance;
 		}
 
 		/// <summary>
@@ -211,40 +112,31 @@ namespace ZenlaNia.Pdf
 			if (metadata == null)
 				return;
 
-			if (IsEncrypted())
-				throw new InvalidOperationException("The metadata of an encrypted PDF is not changed.");
+			var xmp = CreateIndirectStream(new UTF8Encoding(false).GetBytes(metadata.ToXmp()));
+			xmp.PutName("Type", "Metadata");
+			xmp.PutName("Subtype", "XML");
+			GetRoot().Put("Metadata", xmp);
 
-			var xmp = PdfObject.CreateDictionary();
-			xmp.Put("Type", PdfObject.CreateName("Metadata"));
-			xmp.Put("Subtype", PdfObject.CreateName("XML"));
-			xmp.StreamData = new UTF8Encoding(false).GetBytes(metadata.ToXmp());
-			var root = Structure.Root;
-			if (root != null)
-				root.Put("Metadata", Structure.Add(xmp));
-
-			var info = PdfObject.CreateDictionary();
-			var oldInfo = Structure.Trailer.FindObj("Info");
-			if (oldInfo != null && oldInfo.IsDict())
+			var trailer = GetTrailer();
+			var info = trailer.FindObj("Info");
+			if (info == null || !info.IsDict())
 			{
-				foreach (var entry in oldInfo.Entries)
-					info.Entries.Add(entry);
+				info = CreateIndirectDict();
+				trailer.Put("Info", info);
 			}
 
 			if (!string.IsNullOrEmpty(metadata.Title))
-				info.Put("Title", PdfObject.CreateString(metadata.Title));
+				info.PutText("Title", metadata.Title);
 			if (metadata.Authors.Count > 0)
-				info.Put("Author", PdfObject.CreateString(string.Join("; ", metadata.Authors)));
+				info.PutText("Author", string.Join("; ", metadata.Authors));
 			if (metadata.Keywords.Count > 0)
-				info.Put("Keywords", PdfObject.CreateString(string.Join("; ", metadata.Keywords)));
+				info.PutText("Keywords", string.Join("; ", metadata.Keywords));
 			if (!string.IsNullOrEmpty(metadata.Subject))
-				info.Put("Subject", PdfObject.CreateString(metadata.Subject));
-			info.Put("ModDate", PdfObject.CreateString(DateTime.UtcNow.ToString("'D:'yyyyMMddHHmmss'Z'", CultureInfo.InvariantCulture)));
-
-			Structure.InfoOverride = Structure.Add(info);
+				info.PutText("Subject", metadata.Subject);
 		}
 
 		/// <summary>
-		/// Makes the next Save write the document anew, smaller: objects no longer used are left
+		/// Makes the next Save write the document anew and smaller: objects no longer used are left
 		/// out and streams stored uncompressed are compressed. Encrypted documents stay as they are.
 		/// </summary>
 		public void Optimize(OptimizerSettings settings)
@@ -255,20 +147,17 @@ namespace ZenlaNia.Pdf
 			_optimizerSettings = settings ?? new OptimizerSettings();
 		}
 
-		OptimizerSettings _optimizerSettings;
-
 		/// <summary>
-		/// The document's bytes with the changes made here: written anew after Optimize or with
-		/// e_remove_unused, else as an incremental update (or unchanged when nothing was changed).
-		/// Linearization is not done.
+		/// The document's bytes with the changes made: written anew (see <see cref="Optimize"/>) after
+		/// Optimize or with e_remove_unused, else as the PDF library writes them.
 		/// </summary>
 		public new byte[] Save(SDFDoc.SaveOptions flags)
 		{
 			var removeUnused = (flags & SDFDoc.SaveOptions.e_remove_unused) == SDFDoc.SaveOptions.e_remove_unused && !IsEncrypted();
-			if (_optimizerSettings != null || removeUnused)
-				return Structure.WriteFullRewrite(_optimizerSettings?.CompressStreams ?? false);
+			if (_optimizerSettings == null && !removeUnused)
+				return base.Save(flags);
 
-			return _structure != null && _structure.HasChanges ? _structure.WriteIncrementalUpdate() : base.Save(flags);
+			return new PdfFileStructure(base.Save(flags)).WriteFullRewrite(_optimizerSettings?.CompressStreams ?? false);
 		}
 
 		public new void Save(Stream stream, SDFDoc.SaveOptions flags)
@@ -279,8 +168,14 @@ namespace ZenlaNia.Pdf
 
 		public new void Save(string path, SDFDoc.SaveOptions flags)
 		{
-			File.WriteAllBytes(path, Save(flags));
+			System.IO.File.WriteAllBytes(path, Save(flags));
 		}
+
+		#endregion
+
+		#region Fields
+
+		OptimizerSettings _optimizerSettings;
 
 		#endregion
 	}

@@ -40,11 +40,10 @@ namespace ZenlaNia.Pdf
 		#region Methods
 
 		/// <summary>
-		/// Opens the document for reading. An encrypted document opens only through its security
-		/// handler; the PDF library here reads unencrypted documents only, so for an encrypted
-		/// one this returns false, with or without <paramref name="password"/>.
+		/// Opens the document for reading: an encrypted document through its standard security
+		/// handler with <paramref name="password"/>. False when it does not open.
 		/// </summary>
-		public bool Enable(string password = null) => InitSecurityHandler();
+		public bool Enable(string password = null) => string.IsNullOrEmpty(password) ? InitSecurityHandler() : InitStdSecurityHandler(password);
 
 		public static bool IsPasswordValid(string path, string password)
 		{
@@ -90,12 +89,17 @@ namespace ZenlaNia.Pdf
 		public Metadata GetMetadata() => Metadata.Read(GetDocInfo(), Save(SDFDoc.SaveOptions.e_compatibility));
 
 		/// <summary>
-		/// The table of contents: on the first of the document's first ten pages that has a
-		/// "Contents" heading (or a translation of it), the lines after that heading; empty when
-		/// there is none.
+		/// The table of contents: the document's outline (bookmarks), one title a line, indented by
+		/// level; without an outline, on the first of the first ten pages that has a "Contents"
+		/// heading (or a translation of it), the lines after that heading; empty when there is none.
 		/// </summary>
 		public string GetTableOfContentAsPlainText()
 		{
+			var outline = new StringBuilder();
+			AppendOutline(outline, GetFirstBookmark(), 0);
+			if (outline.Length > 0)
+				return outline.ToString().TrimEnd();
+
 			var pageCount = Math.Min(GetPageCount(), 10);
 			for (int pageNumber = 1; pageNumber <= pageCount; pageNumber++)
 			{
@@ -122,6 +126,20 @@ namespace ZenlaNia.Pdf
 				}
 			}
 			return string.Empty;
+		}
+
+		static void AppendOutline(StringBuilder outline, Bookmark bookmark, int level)
+		{
+			// The depth limit guards against outlines that point back to themselves.
+			for (var count = 0; bookmark != null && bookmark.IsValid() && level < 20 && count < 10000; bookmark = bookmark.GetNext(), count++)
+			{
+				var title = bookmark.GetTitle()?.Trim();
+				if (!string.IsNullOrEmpty(title))
+					outline.Append(new string('\t', level)).AppendLine(title);
+
+				if (bookmark.HasChildren())
+					AppendOutline(outline, bookmark.GetFirstChild(), level + 1);
+			}
 		}
 
 		#endregion

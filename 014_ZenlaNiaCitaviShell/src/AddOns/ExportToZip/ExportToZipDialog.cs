@@ -364,7 +364,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
             // The sorted descriptors are ordered by their saved SortIndex, so the first sort key
             // comes first. Descriptors with NotSorted are left out.
             var sortedColumns = columnDescriptorSource
-                .Where(item => item.SortIndicator is not ColumnSortIndicator.NotSorted)
+                .Where(item => item.SortIndicator is not ColumnSortIndicator.None)
                 .OrderBy(item => item.SortIndex);
 
             if (sortedColumns.Any())

@@ -70,7 +70,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
                     // The hand cursor signals clickability, so it appears only for projects with
                     // resolved Write permission, the same rule OnMouseDown enforces.
-                    if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.ReadWrite)) return Cursors.Default;
+                    if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Citavi.ProjectPermissionResolved.ReadWrite)) return Cursors.Default;
 
                     return KnownCursors.Hand;
                 }
@@ -142,7 +142,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 var reference = row.GetSourceItem<Reference, ReferenceNavigationGridDisplayItem>();
                 if (reference == null) return eatMessage;
 
-                if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.ReadWrite))
+                if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Citavi.ProjectPermissionResolved.ReadWrite))
                     return eatMessage;
 
                 if (!(this.Control.TopLevelControl is MainForm mainForm))
@@ -150,7 +150,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
                 // Only reachable file locations of attachment, PDF, Word or text type can be
                 // previewed.
-                var locations = reference.Locations.Where(item => item.Address.LinkedResourceStatus != Metadata.LinkedResourceStatus.LocationNotFound && item.LocationType == Metadata.LocationType.UseAsFileLocation && (item.Address.LinkedResourceType == Metadata.LinkedResourceType.Attachment || item.Address.LinkedResourceType == Metadata.LinkedResourceType.Pdf || item.Address.LinkedResourceType == Metadata.LinkedResourceType.WordDocument || item.Address.LinkedResourceType == Metadata.LinkedResourceType.Txt)).ToList();
+                var locations = reference.Locations.Where(item => item.Address.LinkedResourceStatus != Citavi.LinkedResourceStatus.LocationNotFound && item.LocationType == Metadata.LocationType.UseAsFileLocation && (item.Address.LinkedResourceType == Citavi.LinkedResourceType.Attachment || item.Address.LinkedResourceType == Citavi.LinkedResourceType.Pdf || item.Address.LinkedResourceType == Citavi.LinkedResourceType.WordDocument || item.Address.LinkedResourceType == Citavi.LinkedResourceType.Txt)).ToList();
                 if (!locations.Any())
                     return eatMessage;
 

@@ -52,7 +52,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 var reference = row.GetSourceItem<Reference, ReferenceTableDisplayItem>();
                 if (reference == null) return Cursors.Default;
 
-                return reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.ReadWrite ? KnownCursors.Hand : Cursors.Default;
+                return reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Citavi.ProjectPermissionResolved.ReadWrite ? KnownCursors.Hand : Cursors.Default;
             }
            
         }
@@ -99,7 +99,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 var reference = row.GetSourceItem<Reference, ReferenceTableDisplayItem>();
                 if (reference == null) return eatMessage;
 
-                if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Metadata.ProjectPermissionResolved.ReadWrite))
+                if (!(reference.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == Citavi.ProjectPermissionResolved.ReadWrite))
                     return eatMessage;
 
                 // The model property is written directly, and the cell shows the new state when

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Controls;
+using ZenlaNia.RegularExpressions;
 
 namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 {

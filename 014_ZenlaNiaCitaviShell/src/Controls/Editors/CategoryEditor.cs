@@ -839,7 +839,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 				_isPerformingExternalCall = true;
 				if (TopLevelControl is ProjectShellForm activeProjectForm)
 				{
-					var configuration = await activeProjectForm.ProjectShell.GetDesktopConfigurationForListImport(activeProjectForm, ProjectType.CitaviProject);
+					var configuration = await activeProjectForm.ProjectShell.GetDesktopConfigurationForListImport(activeProjectForm, ProjectType.DesktopSQLite);
 					if (configuration != null)
 					{
 						try
@@ -1023,7 +1023,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 					dialog.Filter = FileDialogFilters.Word;
 					// When the working directory is the Word templates folder, the dialog opens in
 					// the user's documents instead.
-					if (System.Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.WordTemplates))
+					if (System.Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Installation))
 					{
 						dialog.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 					}
@@ -1068,7 +1068,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 				using (var dialog = new OpenFileDialog())
 				{
 					dialog.Filter = FileDialogFilters.Writer;
-					if (System.Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.WordTemplates))
+					if (System.Environment.CurrentDirectory == Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Installation))
 					{
 						dialog.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 					}

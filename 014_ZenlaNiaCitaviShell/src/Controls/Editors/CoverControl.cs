@@ -165,7 +165,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                     {
                         case LinkedResourceStatus.Attaching:
                             BackgroundTask attachingTask = _reference.CoverPath.GetAttachingTask();
-                            if (attachingTask.Status == BackgroundTaskStatus.Waiting)
+                            if (attachingTask.Status == BackgroundTaskStatus.Pending)
                                 coverLabel.Text = Strings.LinkedResource_Waiting;
                             else
                                 coverLabel.Text = Strings.LinkedResource_Cover_Attaching;

@@ -3,6 +3,7 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
+using ZenlaNia.RegularExpressions;
 using ZenlaNia.Citavi.Metadata;
 using Infragistics.Win.UltraWinExplorerBar;
 

@@ -126,9 +126,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 		{
 			// OnFolderNameChanged dereferences these folders, so they must be set before the first
 			// folder change.
-			this._citaviFilesFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.Attachments));
-			this._citaviCoversFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.Covers));
-			this._recycleBinFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.RecycleBin));
+			this._citaviFilesFolder = new DirectoryInfo(this.DialogOwner.Project.Addresses.GetFolderPath(CitaviFolder.Attachments));
+			this._citaviCoversFolder = new DirectoryInfo(this.DialogOwner.Project.Addresses.GetFolderPath(CitaviFolder.Covers));
+			this._recycleBinFolder = new DirectoryInfo(this.DialogOwner.Project.Addresses.GetFolderPath(CitaviFolder.RecycleBin));
 			this.Localize();
 
 			switch (Program.Settings.ElectronicLocations.AttachmentAction)

@@ -385,7 +385,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                         break;
 
                     default:
-                        quotation.CoreStatementUpdateType = UpdateType.AutomaticAndManual;
+                        quotation.CoreStatementUpdateType = UpdateType.Automatic;
 
                         plainText = RtfUtility.RtfToPlainText(rtf);
                         quotation.CoreStatement = ShortTitleHelper.Shorten(plainText, 8);

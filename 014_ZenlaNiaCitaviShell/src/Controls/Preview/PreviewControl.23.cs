@@ -11,6 +11,7 @@ using System.Net.Http;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using ZenlaNia.Citavi.Metadata;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

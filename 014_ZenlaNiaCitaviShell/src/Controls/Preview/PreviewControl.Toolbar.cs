@@ -302,7 +302,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 								NewReferenceTask();
 								break;
 							case "NewReferenceTaskDiscuss":
-								NewReferenceTask(KnownTaskName.DiscussWithOtherPeople, true);
+								NewReferenceTask(KnownTaskName.Discuss, true);
 								break;
 							case "NewReferenceTaskGoThroughBibliography":
 								NewReferenceTask(KnownTaskName.GoThroughBibliography);

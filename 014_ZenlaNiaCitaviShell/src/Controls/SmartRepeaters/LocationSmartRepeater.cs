@@ -356,7 +356,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 
 			_backgroundTask.Progress.ProgressChanged += Progress_ProgressChanged;
 
-			if (_backgroundTask.Status == BackgroundTaskStatus.Waiting)
+			if (_backgroundTask.Status == BackgroundTaskStatus.Pending)
 			{
 				_progressBar.Text = Strings.LinkedResource_Waiting;
 			}

@@ -211,7 +211,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
             {
                 switch (ListItem.RelationType)
                 {
-                    case EntityLinkRelationType.StronglyNegative:
+                    case EntityLinkRelationType.Negative:
                         IconBox.Image = Properties.Resources.EntityLinkRelationTypeNegative;
                         break;
 
@@ -223,7 +223,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                         IconBox.Image = Properties.Resources.EntityLinkRelationTypeSomewhatPositive;
                         break;
 
-                    case EntityLinkRelationType.StronglyPositive:
+                    case EntityLinkRelationType.Positive:
                         IconBox.Image = Properties.Resources.EntityLinkRelationTypePositive;
                         break;
 

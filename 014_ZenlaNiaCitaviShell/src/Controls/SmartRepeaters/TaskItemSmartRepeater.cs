@@ -696,11 +696,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
         {
             switch ((int)this.ListItem.Importance)
             {
-                case ((int)TaskImportance.None):
+                case ((int)TaskImportance.Middle):
                     this.ListItem.Importance = TaskImportance.High;
                     break;
                 case ((int)TaskImportance.Low):
-                    this.ListItem.Importance = TaskImportance.None;
+                    this.ListItem.Importance = TaskImportance.Middle;
                     break;
                 case ((int)TaskImportance.High):
                     this.ListItem.Importance = TaskImportance.Low;

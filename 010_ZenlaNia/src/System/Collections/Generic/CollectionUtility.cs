@@ -66,6 +66,40 @@ namespace System.Collections.Generic
 		/// </summary>
 		public static IEnumerable<T> TraverseHierarchy<T>(this T item, Func<T, bool> hasChildren, Func<T, IEnumerable<T>> children) => TraverseHierarchy(new[] { item }, hasChildren, children);
 
+		/// <summary>
+		/// The collection in the tree below <paramref name="roots"/> that holds <paramref name="item"/> (the roots themselves
+		/// for a top-level item); null when the item is nowhere in the tree.
+		/// </summary>
+		public static IEnumerable<T> FindParentCollectionInHierarchy<T>(this IEnumerable<T> roots, T item, Func<T, bool> hasChildren, Func<T, IEnumerable<T>> children)
+		{
+			if (roots == null) return null;
+			var comparer = EqualityComparer<T>.Default;
+			if (roots.Any(candidate => comparer.Equals(candidate, item))) return roots;
+			foreach (var node in roots.Where(hasChildren))
+			{
+				var found = FindParentCollectionInHierarchy(children(node), item, hasChildren, children);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The node whose children hold <paramref name="item"/>; default for a top-level item or one not in the tree.
+		/// </summary>
+		public static T FindParentInHierarchy<T>(this IEnumerable<T> roots, T item, Func<T, bool> hasChildren, Func<T, IEnumerable<T>> children)
+		{
+			if (roots == null) return default(T);
+			var comparer = EqualityComparer<T>.Default;
+			foreach (var node in roots.Where(hasChildren))
+			{
+				var nodeChildren = children(node);
+				if (nodeChildren != null && nodeChildren.Any(candidate => comparer.Equals(candidate, item))) return node;
+				var found = FindParentInHierarchy(nodeChildren, item, hasChildren, children);
+				if (!comparer.Equals(found, default(T))) return found;
+			}
+			return default(T);
+		}
+
 		public static List<T> FindAll<T>(this IEnumerable<T> items, Predicate<T> match) => items.Where(item => match(item)).ToList();
 
 		public static List<TOutput> ConvertAll<TInput, TOutput>(IEnumerable<TInput> items, Converter<TInput, TOutput> converter) => items.Select(item => converter(item)).ToList();

@@ -46,5 +46,11 @@ namespace ZenlaNia.Citavi.Search {
     public TokenType FoundToken { get => this._foundToken; }
     public ParserError ParserError { get => this._parserError; }
     public string UnknownFieldName { get => this._unknownFieldName; }
+
+    /// <summary>
+    /// Where the faulty token starts and ends in the query text (both 0 when no token is at fault).
+    /// </summary>
+    public int Start { get; internal set; }
+    public int End { get; internal set; }
   }
 }

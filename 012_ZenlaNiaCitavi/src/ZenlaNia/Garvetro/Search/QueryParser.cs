@@ -238,7 +238,7 @@ namespace ZenlaNia.Citavi.Search {
 
       var token = this._tokens.Pop();
       if (expectedType != token.TokenType) {
-        throw new ParserException(string.Concat("Error: Unexpected Token:", token.TokenType, ", expected:", expectedType), expectedType, token.TokenType);
+        throw new ParserException(string.Concat("Error: Unexpected Token:", token.TokenType, ", expected:", expectedType), expectedType, token.TokenType) { Start = token.Start, End = token.End };
       }
 
       return token;

@@ -61,7 +61,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             // Paths compare case-insensitively, so any entry for the same file is dropped and the
             // path ends up once, at index 0.
-            _knownProjects.RemoveAll(knownProject => knownProject.ConnectionIdentifier.Equals(project.ProjectInfo.ConnectionIdentifier, StringComparison.OrdinalIgnoreCase));
+            _knownProjects.RemoveAll(knownProject => knownProject.ConnectionIdentifier.Equals(project.DesktopProjectConfiguration.ConnectionIdentifier, StringComparison.OrdinalIgnoreCase));
             _knownProjects.Insert(0, new KnownProject(project));
         }
 

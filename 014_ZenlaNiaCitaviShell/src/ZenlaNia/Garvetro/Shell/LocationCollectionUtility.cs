@@ -231,7 +231,7 @@ namespace ZenlaNia.Citavi.Shell
                             // name, so the attributes must be loaded first.
                             location.Address.FetchAttributes();
 
-                            var fileName = AttachmentNameUtility.ProposeFileName(location.Reference, FileNameTrimType.NoTrim);
+                            var fileName = AttachmentNameUtility.ProposeFileName(location.Reference, FileNameTrimType.None);
                             var extension = Path.GetExtension(location.Address.Properties.FileName);
 
                             // If no name can be proposed from the reference, the server's current
@@ -284,7 +284,7 @@ namespace ZenlaNia.Citavi.Shell
                                 continue;
                             }
 
-                            var fileName = AttachmentNameUtility.ProposeFileName(location.Reference, FileNameTrimType.NoTrim);
+                            var fileName = AttachmentNameUtility.ProposeFileName(location.Reference, FileNameTrimType.None);
                             var fileNameWithExtension = string.IsNullOrEmpty(fileName) ? file.Name : Path2.AddExtension(Path2.GetValidFileName(fileName), file.Extension);
 
                             // The proposed name already matches, so the file is left alone and

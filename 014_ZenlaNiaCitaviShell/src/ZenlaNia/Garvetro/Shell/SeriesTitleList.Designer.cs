@@ -533,7 +533,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.Controls.Add(this._SeriesTitleList_Toolbars_Dock_Area_Top);
 			this.MinimumSize = new System.Drawing.Size(500, 300);
 			this.Name = "SeriesTitleList";
-			this.StaticHelpContext = ZenlaNia.Citavi.Shell.HelpContext.SeriesTitleList;
+			this.StaticHelpContext = ZenlaNia.Citavi.HelpContext.SeriesTitleList;
 			this.Text = "Schlagwörter";
 			((System.ComponentModel.ISupportInitialize)(this.toolbarsManager)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.mainGrid)).EndInit();

@@ -237,7 +237,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                     if (i.Id.ToString() == "eeefd3a0-be77-4683-8bc2-ed302660d75f")
                         continue;
 
-                    var folder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Transformers);
+                    var folder = Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Mappings);
                     var transformer = Program.Engine.TransformerManager.GetById(i.Id);
 
                     // Prüfen, ob Dateiname befüllt ist

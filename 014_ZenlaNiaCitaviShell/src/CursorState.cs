@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace ZenlaNia.Controls
+namespace ZenlaNia.Citavi.Shell
 {
 	/// <summary>
 	/// Shows a cursor while the object lives (in a using block) and the previous cursor again when it is

@@ -1,0 +1,39 @@
+using ZenlaNia.Collections;
+using ZenlaNia.Controls;
+
+namespace ZenlaNia.Citavi.Shell
+{
+  /// <summary>
+  /// Collection of series title rows; every source change reaches the grid.
+  /// </summary>
+  internal class SeriesTitleListDisplayCollection : BindingCollectionWrapper<SeriesTitle, SeriesTitleListDisplayItem>
+  {
+    public SeriesTitleListDisplayCollection(UltraGrid ultraGrid, NotificationCollection<SeriesTitle> collection) : base(ultraGrid, collection)
+    {
+    }
+
+    #region Methods
+
+    /// <summary>
+    /// Items are disposed first so that the collections they own are released before the base
+    /// collection tears down.
+    /// </summary>
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing)
+      {
+        foreach (var item in this)
+          item.Dispose();
+      }
+
+      base.Dispose(disposing);
+    }
+
+    protected override bool ShouldIgnoreSourceCollectionChange(CollectionChangedEventArgs<SeriesTitle> e)
+    {
+      return false;
+    }
+
+    #endregion
+  }
+}
