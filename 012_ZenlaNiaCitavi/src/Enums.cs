@@ -291,10 +291,7 @@ namespace ZenlaNia.Citavi
 		TaskItemNavigation = 108,
 		TaskItemFullDesktop = 109,
 		UserProject = 110,
-		ReferenceFullExportCommon = 111,
-		CoreWithRecordTypeContent = 112,
-		Details = 113,
-		Reference = 114
+		ReferenceFullExportCommon = 111
 	}
 
 	public enum ColumnSortIndicator

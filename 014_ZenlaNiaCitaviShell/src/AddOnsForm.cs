@@ -62,7 +62,7 @@ namespace ZenlaNia.Citavi.Shell
                     var onlineAddOnControl = new AddOnControl(addOn, false);
                     // These controls are created after the designer layout has run, so they are
                     // scaled here to match the form.
-                    onlineAddOnControl.Scale(Control.AutoScaleSize);
+                    onlineAddOnControl.Scale(Control2.AutoScaleSize);
 
                     onlineAddOnControl.Dock = DockStyle.Top;
                     onlineAddOnControl.Selected += OnlineAddOnControl_Selected;
@@ -72,7 +72,7 @@ namespace ZenlaNia.Citavi.Shell
                     // Installed AddOns
                     var installedAddOnControl = new AddOnControl(addOn, true);
 
-                    installedAddOnControl.Scale(Control.AutoScaleSize);
+                    installedAddOnControl.Scale(Control2.AutoScaleSize);
 
                     installedAddOnControl.Dock = DockStyle.Top;
                     installedAddOnControl.Selected += InstalledAddOnControl_Selected;

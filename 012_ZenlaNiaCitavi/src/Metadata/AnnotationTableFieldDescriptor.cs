@@ -226,8 +226,8 @@ namespace ZenlaNia.Citavi.Metadata
         {
             switch (subset)
             {
-                case CloudProjectSubset.CoreWithRecordTypeContent:
-                case CloudProjectSubset.Details:
+                case CloudProjectSubset.AnnotationFull:
+                case CloudProjectSubset.AnnotationCloudDbXml:
                     foreach (var tableFieldDescriptor in GetTableFieldDescriptors(true))
                     {
                         if (!tableFieldDescriptor.IsVirtual)

@@ -142,18 +142,19 @@ namespace ZenlaNia.Citavi.Metadata
 		}
 
 		/// <summary>
-		/// Reference subsets always include creation and modification info and ignore the flag;
-		/// category subsets honour the flag and drop virtual fields. Any other subset throws.
+		/// The loading subsets (Category, CategoryWithoutHierarchy) always include creation and
+		/// modification info and ignore the flag; CategoryCloudDbXml honours the flag and drops
+		/// virtual fields. Any other subset throws.
 		/// </summary>
 		public static IEnumerable<CategoryTableFieldDescriptor> GetTableFieldDescriptors(CloudProjectSubset subset, bool includeModificationInfo = false)
 		{
 			switch(subset)
 			{
 				case
-				CloudProjectSubset.Reference
+				CloudProjectSubset.Category
 				:
 				case
-				CloudProjectSubset.ReferenceCloudDbXml
+				CloudProjectSubset.CategoryWithoutHierarchy
 				:
 					foreach(var descriptor in GetTableFieldDescriptors(includeModificationInfo: true))
 					{

@@ -208,8 +208,8 @@ namespace ZenlaNia.Citavi.Metadata
                     yield return ImportGroupType;
                     yield return Source;
                     break;
-                case CloudProjectSubset.Details:
-                case CloudProjectSubset.CoreWithRecordTypeContent:
+                case CloudProjectSubset.ImportGroupFull:
+                case CloudProjectSubset.ImportGroupCloudDbXml:
                     foreach (ImportGroupTableFieldDescriptor tableFieldDescriptor in ImportGroupTableFieldDescriptor.GetTableFieldDescriptors(true))
                         yield return tableFieldDescriptor;
                     break;
