@@ -91,6 +91,11 @@ namespace ZenlaNia.Citavi.Persistence
 			// the following sibling.
 			while (r.ReadToElement())
 			{
+				// ReadToElement hands out the element the loop starts on (the root) first and
+				// enters it on the next call.
+				if (r.Name.Equals("CitaviExchangeData", StringComparison.Ordinal))
+					continue;
+
 				// Settings elements may appear anywhere among the tables and do not move the table
 				// enumerator.
 				if (r.Name.Equals("ProjectSettings", StringComparison.Ordinal))
