@@ -26,7 +26,7 @@ namespace ZenlaNia.Citavi
 
 		#region Constructors
 
-		internal KeywordKnowledgeItemCollection(Keyword parent) : base(isReadOnly: false, allowDuplicates: false, notifyItemChanges: true, allowMove: true, project: parent.Project)
+		internal KeywordKnowledgeItemCollection(Keyword parent) : base(isReadOnly: false, allowDuplicates: false, notifyItemChanges: false, allowMove: true, project: parent.Project)
 		{
 			Parent = parent;
 		}

@@ -218,7 +218,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 					case TableDescriptorId.Reference:
 						using(var subtreeReader = r.ReadSubtree())
-							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new Reference(_project, id), subtreeReader, tableName, ReferenceTableFieldDescriptor.GetTableFieldDescriptors(true)).ToList());
+							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new Reference(_project, id, false), subtreeReader, tableName, ReferenceTableFieldDescriptor.GetTableFieldDescriptors(true)).ToList());
 						break;
 
 					case TableDescriptorId.ReferenceAuthor:
