@@ -352,13 +352,17 @@ namespace ZenlaNia.Citavi
 		WebProject
 	}
 
+	/// <summary>
+	/// The program version an XML export must stay readable for. ProjectToXml compares the values
+	/// (for example below Citavi51 there are no groups), so they follow the versions.
+	/// </summary>
 	public enum ProjectXmlExportCompatibility
 	{
-		Citavi4,
-		Citavi5,
-		Citavi6,
-		Citavi45,
-		Citavi51
+		Citavi4 = 40,
+		Citavi45 = 45,
+		Citavi5 = 50,
+		Citavi51 = 51,
+		Citavi6 = 60
 	}
 
 	public enum QuotationType

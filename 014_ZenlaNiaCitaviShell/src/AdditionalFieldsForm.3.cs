@@ -1,5 +1,3 @@
-using ZenlaNia.Citavi.Controls;
-using ZenlaNia.Citavi.Icons;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Properties;
 using ZenlaNia.Collections;

@@ -15,13 +15,13 @@ namespace ZenlaNia.Citavi.Shell
 
 		private Panel contentPanel;
 		private IContainer components;
-		private Controls.Button okButton;
-		private Controls.Label defaultAttachmentsFolderPathLabel;
+		private ZenlaNia.Controls.Button okButton;
+		private ZenlaNia.Controls.Label defaultAttachmentsFolderPathLabel;
 		private TextEditor defaultAttachmentsFolderPathEditor;
-		private Controls.Label attachmentsFolderPathLabel;
+		private ZenlaNia.Controls.Label attachmentsFolderPathLabel;
 		private TextEditor attachmentsFolderPathEditor;
 		private TextEditor messageEditor;
-		private Controls.Label showInExplorerLabel;
+		private ZenlaNia.Controls.Label showInExplorerLabel;
 		private System.Windows.Forms.Timer startTimer;
 		#endregion
 

@@ -9,7 +9,6 @@ using Infragistics.Win.FormattedLinkLabel;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 using ZenlaNia.Azure;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
 using ZenlaNia.Citavi.Shell.Properties;

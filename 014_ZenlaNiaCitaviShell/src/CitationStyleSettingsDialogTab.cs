@@ -7,7 +7,6 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.Controls.Collections;
 using ZenlaNia.Citavi.Shell.Controls;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.WordProcessing;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;

@@ -1,6 +1,5 @@
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
-using ZenlaNia.Citavi.Shell.Presenters;
 using ZenlaNia.Citavi.Shell.Properties;
 
 using ZenlaNia.Controls;

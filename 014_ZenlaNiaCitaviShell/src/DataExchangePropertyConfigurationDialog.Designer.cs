@@ -9,12 +9,12 @@ namespace ZenlaNia.Citavi.Shell
     {
         #region Private Fields
 
-        private Controls.Button deleteButton;
-        private Controls.Button renameButton;
-        private Controls.Button closeButton;
-        private Controls.UltraGrid mainGrid;
+        private ZenlaNia.Controls.Button deleteButton;
+        private ZenlaNia.Controls.Button renameButton;
+        private ZenlaNia.Controls.Button closeButton;
+        private ZenlaNia.Controls.UltraGrid mainGrid;
         private ZenlaNia.Citavi.BackOffice.TransformerType _dataExchangePropertyType;
-        private Controls.ToolbarsManager toolbarsManager;
+        private ZenlaNia.Controls.ToolbarsManager toolbarsManager;
         private Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea _AdditionalFieldsForm_Toolbars_Dock_Area_Left;
         private Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea _AdditionalFieldsForm_Toolbars_Dock_Area_Right;
         private Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea _AdditionalFieldsForm_Toolbars_Dock_Area_Top;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using ZenlaNia.Citavi.BibTeXCitationKey;
 using ZenlaNia.Controls;
 using Button = ZenlaNia.Controls.Button;
+using RadioButton = System.Windows.Forms.RadioButton;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;

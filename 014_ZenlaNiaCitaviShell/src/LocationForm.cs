@@ -12,9 +12,9 @@ namespace ZenlaNia.Citavi.Shell
 {
     public class LocationForm : ZenlaNia.Citavi.Shell.ProjectShellForm, ZenlaNia.Citavi.Shell.ICitaviEntityDataForm
     {
-        private static ZenlaNia.Citavi.Shell.NumberStringComparer _callNumberComparer = new ZenlaNia.Citavi.Shell.NumberStringComparer()
+        private static ZenlaNia.Citavi.NumberStringComparer _callNumberComparer = new ZenlaNia.Citavi.NumberStringComparer()
         {
-            CompareMode = ZenlaNia.Citavi.Shell.NumberStringCompareMode.PadBothAndLexicographicCompare,
+            CompareMode = ZenlaNia.Citavi.NumberStringCompareMode.PadBothAndLexicographicCompare,
             UseAbsoluteNumbersOnly = true
         };
         private bool _loaded;

@@ -14,7 +14,6 @@ using Infragistics.Win.UltraWinStatusBar;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Controls.Help;

@@ -1,6 +1,5 @@
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Azure;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Logging;

@@ -1,7 +1,6 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Citavi.Metadata;
@@ -10,7 +9,6 @@ using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Logging;
 using ZenlaNia.Resources;
-using ZenlaNia.Shell;
 using System;
 using System.Management;
 using System.Net.Http;

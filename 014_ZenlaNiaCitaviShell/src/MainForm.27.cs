@@ -25,7 +25,6 @@ using Cursors = System.Windows.Forms.Cursors;
 using ZenlaNia.Citavi.WordAddIn;
 #endif
 using System.Windows.Interop;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using Microsoft.CodeAnalysis;
 

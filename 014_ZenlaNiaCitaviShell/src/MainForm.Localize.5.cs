@@ -1,6 +1,5 @@
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Resources;
 using ZenlaNia.Security;
 using System;

@@ -11,7 +11,6 @@ namespace ZenlaNia.Citavi.Shell
     using Infragistics.Win.UltraWinEditors;
     using Newtonsoft.Json;
     using ZenlaNia.Azure;
-    using ZenlaNia.Citavi.Controls.Wpf;
     using ZenlaNia.Citavi.Shell.Controls;
     using ZenlaNia.Citavi.Shell.Controls.Preview;
     using ZenlaNia.Citavi.Shell.Dialogs;

@@ -1,6 +1,5 @@
 using Infragistics.Win.UltraWinGrid;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Collections;

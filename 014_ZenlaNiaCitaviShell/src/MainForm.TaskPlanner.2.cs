@@ -7,7 +7,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinToolTip;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;

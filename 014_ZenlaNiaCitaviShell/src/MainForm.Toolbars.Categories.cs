@@ -1,5 +1,4 @@
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Shell;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,6 @@
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Licensing;
 using ZenlaNia.Citavi.Metadata;

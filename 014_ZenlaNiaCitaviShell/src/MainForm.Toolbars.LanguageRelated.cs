@@ -2,7 +2,6 @@ using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi.Properties;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Licensing;
-using ZenlaNia.Shell;
 using System;
 using System.Globalization;
 using System.Windows.Forms;

@@ -1,6 +1,5 @@
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Controls;
-using ZenlaNia.Shell;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,5 @@
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Controls;
-using ZenlaNia.Shell;
 using System;
 using System.Linq;
 

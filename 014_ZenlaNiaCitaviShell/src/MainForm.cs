@@ -35,7 +35,6 @@ using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Citavi.Shell.Dialogs;
-using ZenlaNia.Citavi.Shell.Presenters;
 using ZenlaNia.Constants;
 using ZenlaNia.Controls;
 using ZenlaNia.Controls.WordProcessor;

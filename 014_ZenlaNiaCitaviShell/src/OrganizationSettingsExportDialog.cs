@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.Settings;
 using Microsoft.WindowsAPICodePack.Dialogs;

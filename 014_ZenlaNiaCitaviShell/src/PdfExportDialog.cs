@@ -1,7 +1,6 @@
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Controls;

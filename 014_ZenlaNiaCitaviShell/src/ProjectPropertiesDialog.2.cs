@@ -3,7 +3,6 @@ using Microsoft.Data.ConnectionUI;
 using Microsoft.Data.SqlClient;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Persistence;
 using Infragistics.Win.UltraWinTabbedMdi;
 using ZenlaNia.ApplicationInsights;

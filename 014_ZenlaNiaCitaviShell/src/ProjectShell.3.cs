@@ -8,7 +8,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Data.SqlClient;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Controls;
 using ZenlaNia.Pdf;

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi.BackOffice;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Search;

@@ -30,7 +30,7 @@ namespace ZenlaNia.Citavi.Shell
     /// <summary>   A project shell. </summary>
     ///-------------------------------------------------------------------------------------------------
 
-    public sealed partial class ProjectShell : IDisposable
+    public sealed partial class ProjectShell : System.IDisposable
     {
         #region Methods
 

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using ZenlaNia.Citavi.DataExchange;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Controls;
 using Control = System.Windows.Forms.Control;
 using ZenlaNia.Collections;
 using ZenlaNia.Desktop;

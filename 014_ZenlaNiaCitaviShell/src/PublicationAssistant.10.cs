@@ -13,7 +13,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Collections;
@@ -23,7 +22,6 @@ using ZenlaNia.Pdf;
 using ZenlaNia.WordProcessing;
 using Enumerable = System.Linq.Enumerable;
 using FontStyle = ZenlaNia.Drawing.FontStyle;
-using ZenlaNia.Shell;
 using Infragistics.Win.UltraWinGrid.DocumentExport;
 using Infragistics.Win.UltraWinTree;
 

@@ -8,7 +8,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinTree;
 using Microsoft.Office.Interop.Word;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.WordAddIn.Interop;

@@ -6,7 +6,6 @@ using System.Data;
 using System.Windows.Forms;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Drawing;
 using Infragistics.Win.UltraWinToolbars;

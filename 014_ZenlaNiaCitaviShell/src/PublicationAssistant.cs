@@ -10,7 +10,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.Controls;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Composition;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;

@@ -4,7 +4,6 @@ using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Dialogs;

@@ -8,7 +8,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinStatusBar;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Controls;
 using ColumnHeader = Infragistics.Win.UltraWinGrid.ColumnHeader;

@@ -45,7 +45,7 @@ namespace ZenlaNia.Citavi.Persistence
 						Project.LoadBucket.AddEntities(await LoadEntitiesAsync<Annotation>((p, id) => new Annotation(p, id), subset, cancellationToken));
 						break;
 					case CloudProjectSubset.Category:
-						Project.LoadBucket.AddEntities(await LoadEntitiesAsync<Category>((p, id) => new Category(p, id), subset, cancellationToken));
+						Project.LoadBucket.AddEntities(await LoadEntitiesAsync<Category>((p, id) => new Category(p, id, false), subset, cancellationToken));
 
 						// The category hierarchy follows the categories as a separate result set;
 						// its first column may be null, hence the null check below.
@@ -59,7 +59,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 						break;
 					case CloudProjectSubset.CategoryWithoutHierarchy:
-						var categories = await LoadEntitiesAsync<Category>((p, id) => new Category(p, id), subset, cancellationToken);
+						var categories = await LoadEntitiesAsync<Category>((p, id) => new Category(p, id, false), subset, cancellationToken);
 						if (categories.Any())
 						{
 							Project.LoadBucket.AddEntities(categories);
@@ -104,7 +104,7 @@ namespace ZenlaNia.Citavi.Persistence
 					case CloudProjectSubset.KeywordCloudDbXml:
 					case CloudProjectSubset.KeywordFull:
 					case CloudProjectSubset.KeywordReferencesKnowledgeItems:
-						var keywords = await LoadEntitiesAsync<Keyword>((p, id) => new Keyword(p, id), subset, cancellationToken);
+						var keywords = await LoadEntitiesAsync<Keyword>((p, id) => new Keyword(p, id, false), subset, cancellationToken);
 						if (keywords.Any())
 						{
 							Project.LoadBucket.AddEntities(keywords);
@@ -117,7 +117,7 @@ namespace ZenlaNia.Citavi.Persistence
 					case CloudProjectSubset.KnowledgeItemFullWeb:
 					case CloudProjectSubset.KnowledgeItemIdAndStaticIds:
 					case CloudProjectSubset.KnowledgeItemQuotation:
-						var knowledgeItems = await LoadEntitiesAsync<KnowledgeItem>((p, id) => new KnowledgeItem(p, id), subset, cancellationToken);
+						var knowledgeItems = await LoadEntitiesAsync<KnowledgeItem>((p, id) => new KnowledgeItem(p, id, false), subset, cancellationToken);
 						if (knowledgeItems.Any())
 						{
 							Project.LoadBucket.AddEntities(knowledgeItems);
@@ -170,7 +170,7 @@ namespace ZenlaNia.Citavi.Persistence
 					case CloudProjectSubset.LocationFullSQLite:
 					case CloudProjectSubset.LocationFullWeb:
 					case CloudProjectSubset.LocationWithAnnotations:
-						var locations = await LoadEntitiesAsync<Location>((p, id) => new Location(p, id), subset, cancellationToken);
+						var locations = await LoadEntitiesAsync<Location>((p, id) => new Location(p, id, false), subset, cancellationToken);
 						if (locations.Any())
 						{
 							Project.LoadBucket.AddEntities(locations);
@@ -188,7 +188,7 @@ namespace ZenlaNia.Citavi.Persistence
 						// This advance does not pass the cancellation token, unlike the other
 						// advances.
 						await DataReader.NextResultAsync();
-						var locations1 = await LoadEntitiesAsync<Location>((p, id) => new Location(p, id), subset, cancellationToken);
+						var locations1 = await LoadEntitiesAsync<Location>((p, id) => new Location(p, id, false), subset, cancellationToken);
 						if (locations1.Any())
 						{
 							Project.LoadBucket.AddEntities(locations1);

@@ -136,7 +136,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 					case TableDescriptorId.Category:
 						using(var subtreeReader = r.ReadSubtree())
-							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new Category(_project, id), subtreeReader, tableName, CategoryTableFieldDescriptor.GetTableFieldDescriptors(true)).ToList());
+							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new Category(_project, id, false), subtreeReader, tableName, CategoryTableFieldDescriptor.GetTableFieldDescriptors(true)).ToList());
 						break;
 
 					case TableDescriptorId.CategoryCategory:
@@ -166,12 +166,12 @@ namespace ZenlaNia.Citavi.Persistence
 
 					case TableDescriptorId.Keyword:
 						using(var subtreeReader = r.ReadSubtree())
-							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new Keyword(_project, id), subtreeReader, tableName, KeywordTableFieldDescriptor.GetTableFieldDescriptors(true)).ToList());
+							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new Keyword(_project, id, false), subtreeReader, tableName, KeywordTableFieldDescriptor.GetTableFieldDescriptors(true)).ToList());
 						break;
 
 					case TableDescriptorId.KnowledgeItem:
 						using(var subtreeReader = r.ReadSubtree())
-							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new KnowledgeItem(_project, id), subtreeReader, tableName, KnowledgeItemTableFieldDescriptor.GetTableFieldDescriptors(true)).ToList());
+							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new KnowledgeItem(_project, id, false), subtreeReader, tableName, KnowledgeItemTableFieldDescriptor.GetTableFieldDescriptors(true)).ToList());
 						break;
 
 					case TableDescriptorId.KnowledgeItemCategory:
@@ -198,7 +198,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 					case TableDescriptorId.Location:
 						using(var subtreeReader = r.ReadSubtree())
-							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new Location(_project, id), subtreeReader, tableName, LocationTableFieldDescriptor.GetTableFieldDescriptors(true, false)).ToList());
+							_project.LoadBucket.AddEntities(EnumerateEntitiesSubtree(id => new Location(_project, id, false), subtreeReader, tableName, LocationTableFieldDescriptor.GetTableFieldDescriptors(true, false)).ToList());
 						break;
 
 					case TableDescriptorId.Periodical:

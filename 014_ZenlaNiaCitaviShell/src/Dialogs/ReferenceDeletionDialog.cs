@@ -10,7 +10,6 @@ using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
-using ZenlaNia.Citavi.Shell.Presenters;
 using ZenlaNia.Controls;
 using SWPPDF = ZenlaNia.Pdf;
 using Strings = ZenlaNia.Resources.Strings;

@@ -9,7 +9,6 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.WordAddIn;

@@ -92,7 +92,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 if (node.CheckedState == CheckState.Unchecked)
                     continue;
 
-                concentrationArea |= StringUtility.ParseEnum<ConcentrationArea>(node.Key);
+                concentrationArea |= System.StringUtility.ParseEnum<ConcentrationArea>(node.Key);
             }
 
             // If no flag is set, Other is stored so the style always carries at least one area.

@@ -1,7 +1,6 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using Infragistics.Win;

@@ -49,7 +49,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		/// Defaults to the General tab. UpdateUICore overwrites it only when the settings object
 		/// has ShowSpecificTab set, and OnShown reads it only during the first show.
 		/// </summary>
-		CitationStyleSettingsDialogTab _initialTabPage = CitationStyleSettingsDialogTab.General;
+		CitationStyleSettingsDialogTab _initialTabPage = CitationStyleSettingsDialogTab.Classification;
 		bool _userIsNavigating;
 		List<Infragistics.Win.UltraWinEditors.UltraCheckEditor> _navigationButtons;
 		bool _userIsNavigating2;
@@ -484,7 +484,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					// General positions the inner line panel directly under the classification
 					// button. The other tabs go through MakeNavigationButtonContentVisible
 					// instead.
-					case CitationStyleSettingsDialogTab.General:
+					case CitationStyleSettingsDialogTab.Classification:
 						navigationInnerLinePanel.Left=classificationNavigationButton.Left;
 						mainTabControl.SelectedTab=classificationTabPageControl.Tab;
 						break;
@@ -492,11 +492,11 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						MakeNavigationButtonContentVisible(bibliographyNavigationButton);
 						mainTabControl.SelectedTab=bibliographyTabPageControl.Tab;
 						break;
-					case CitationStyleSettingsDialogTab.MultipleCitations:
+					case CitationStyleSettingsDialogTab.MultipleReferences:
 						MakeNavigationButtonContentVisible(multipleReferencesNavigationButton);
 						mainTabControl.SelectedTab=multipleCitationsTabPageControl.Tab;
 						break;
-					case CitationStyleSettingsDialogTab.AmbiguityResolving:
+					case CitationStyleSettingsDialogTab.AmbiguousReferences:
 						MakeNavigationButtonContentVisible(ambiguousReferencesNavigationButton);
 						mainTabControl.SelectedTab=ambiguousReferencesTabPageControl.Tab;
 						break;
@@ -526,7 +526,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			// Nothing is filled until the base reports Initialized. In that case only the events
 			// flag is toggled.
-			if(Initialized)
+			if(IsHandleCreated)
 			{
 				// The tree is emptied first, so calling this method again does not add the
 				// concentration areas a second time.
@@ -536,81 +536,75 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				hangingIndentationEditor.Maximum=1000;
 				spacingAfterEditor.Maximum=1000;
 
-				if(Info!=null)
+				if(_citationStyle!=null)
 				{
 					// Only a GeneralCitationStyleSettings is handled. Any other Info type, or a
 					// null Info, leaves every control as it was.
-					if(Info is ZenlaNia.Citavi.Citations.Forms.GeneralCitationStyleSettings generalCitationStyleSettings)
 					{
-						_citationStyle=generalCitationStyleSettings.CitationStyle;
 
 						// Without ShowSpecificTab the previous _initialTabPage stays in place,
 						// which is General unless an earlier call changed it.
-						if(generalCitationStyleSettings.ShowSpecificTab)
-						{
-							_initialTabPage=generalCitationStyleSettings.SelectedTab;
-						}
 
-						titleLabel.Text=_citationStyle.Title;
+						titleLabel.Text=_citationStyle.Name;
 
 						#region General
 
 						// classification
-						citationSystemEditor.Text=_citationStyle.CitationSystem;
+						citationSystemEditor.Text=_citationStyle.CitationSystem.ToString();
 						// Culture is dereferenced without a null check, so the style must always
 						// carry a culture here.
 						cultureEditor.Text=_citationStyle.Culture.ToString();
 						// Only the container is checked for null. The ConcentrationArea list
 						// inside it is enumerated directly.
-						if(_citationStyle.ConcentrationAreas!=null)
+						if(_citationStyle.ConcentrationArea!=0)
 						{
-							foreach(string area in _citationStyle.ConcentrationAreas.ConcentrationArea)
+							foreach(string area in _citationStyle.ConcentrationArea.ToString().Split(','))
 							{
-								concentrationAreaTree.Add(area);
+								concentrationAreaTree.Nodes.Add(area.Trim());
 							}
 						}
 
 						// technical information
-						lastSavedWithCitaviVersionEditor.Text=_citationStyle.LastSavedWithCitaviVersion??Translation.Unknown;
-						idEditor.Text=_citationStyle.Id??Translation.Unknown;
-						savedSchemaVersionEditor.Text=_citationStyle.SchemaVersion??Translation.Unknown;
-						contentVersionEditor.Text=_citationStyle.CitaviVersion??Translation.Unknown;
-						uptodateSchemaVersionEditor.Text=_citationStyle.SchemaVersion??Translation.Unknown;
+						lastSavedWithCitaviVersionEditor.Text=_citationStyle.CitaviVersion.ToStringSafe();
+						idEditor.Text=_citationStyle.Id.ToString();
+						savedSchemaVersionEditor.Text=_citationStyle.SavedSchemaVersion.ToStringSafe();
+						contentVersionEditor.Text=_citationStyle.ContentVersion.ToString();
+						uptodateSchemaVersionEditor.Text=_citationStyle.SchemaVersion.ToStringSafe();
 
-						internalNameEditor.Text=_citationStyle.InternalName??Translation.Unknown;
-						filePathEditor.Text=_citationStyle.Filename??Translation.Unknown;
+						internalNameEditor.Text=_citationStyle.Name;
+						filePathEditor.Text=_citationStyle.FileName;
 						
 						// detailled technical info
-						masterIdEditor.Text = _citationStyle.MasterId ?? Translation.Unknown;
-						derivedCheckBox.Checked = _citationStyle.Derived;
+						masterIdEditor.Text = _citationStyle.MasterId.ToString();
+						derivedCheckBox.Checked = _citationStyle.MasterId.HasValue;
 						// A missing Author object unchecks the built-in box and shows "unknown". A
 						// present author is handled by its Type below.
-						if(_citationStyle.Author!=null)
+						if(_citationStyle.CreatedBy!=null)
 						{
-							var author = _citationStyle.Author.GetPrimaryPersonsAsString();
+							var author = _citationStyle.CreatedBy;
 							// Only the Person and BuiltIn types are handled. Any other type leaves
 							// the built-in box and the created-by text as earlier calls set them.
-							switch(_citationStyle.Author.Type)
+							switch(_citationStyle.BuiltIn)
 							{
-								case CitationStyleTypes.Person:
+								case false:
 									builtInCheckBox.Checked = false;
 									// The text is assembled in a fixed order: the translated
 									// created-by text, a space and colon-space, the author string,
 									// a space, the translated "on", a space, and the local short
 									// date and time of Author.When.
-									createdByOnEditor.Text = Translation.CreatedBy + WordConstants.Space + WordConstants.ColonSpace + author + WordConstants.Space + Translation.On + WordConstants.Space + _citationStyle.Author.When.ToLocalTimeShortDateTimeString();
+									createdByOnEditor.Text = GetCreationOrModificationText(author, _citationStyle.CreatedOn);
 									break;
-								case CitationStyleTypes.BuiltIn:
+								case true:
 									builtInCheckBox.Checked = true;
 									// A built-in style whose author string counts as neutral shows
 									// only a dash instead of a created-by line.
-									if(Citations.Helper.BibliographyStyleHasNeutralAuthorString(author))
+									if(string.IsNullOrWhiteSpace(author))
 									{
-										createdByOnEditor.Text = WordConstants.Dash;
+										createdByOnEditor.Text = "-";
 									}
 									else
 									{
-										createdByOnEditor.Text = Translation.CreatedBy + WordConstants.Space + WordConstants.ColonSpace + author + WordConstants.Space + Translation.On + WordConstants.Space + _citationStyle.Author.When.ToLocalTimeShortDateTimeString();
+										createdByOnEditor.Text = GetCreationOrModificationText(author, _citationStyle.CreatedOn);
 									}
 									break;
 							}
@@ -618,53 +612,53 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						else
 						{
 							builtInCheckBox.Checked = false;
-							createdByOnEditor.Text = Translation.Unknown;
+							createdByOnEditor.Text = GetCreationOrModificationText(null, _citationStyle.CreatedOn);
 						}
 
-						if(_citationStyle.Modification!=null)
+						if(_citationStyle.ModifiedBy!=null)
 						{
-							var modifier = _citationStyle.Modification.GetPrimaryPersonsAsString();
+							var modifier = _citationStyle.ModifiedBy;
 							// Same shape as the author block. Built-in modifications show a dash,
 							// and any other type leaves the previous text unchanged.
-							switch(_citationStyle.Modification.Type)
+							switch(_citationStyle.BuiltIn)
 							{
-								case CitationStyleTypes.Person:
-									modifiedByOnEditor.Text = Translation.ModifiedBy + WordConstants.Space + WordConstants.ColonSpace + modifier + WordConstants.Space + Translation.On + WordConstants.Space + _citationStyle.Modification.When.ToLocalTimeShortDateTimeString();
+								case false:
+									modifiedByOnEditor.Text = GetCreationOrModificationText(modifier, _citationStyle.ModifiedOn);
 									break;
-								case CitationStyleTypes.BuiltIn:
-									modifiedByOnEditor.Text = WordConstants.Dash;
+								case true:
+									modifiedByOnEditor.Text = "-";
 									break;
 							}
 						}
 						else
 						{
-							modifiedByOnEditor.Text = Translation.Unknown;
+							modifiedByOnEditor.Text = GetCreationOrModificationText(null, _citationStyle.ModifiedOn);
 						}
 
 						// Shows the translated no-data text when the Keywords container is null.
 						// If the container is present, Keyword itself is called without a check.
-						keywordsEditor.Text = _citationStyle.Keywords != null ? _citationStyle.Keywords.Keyword.ToString() : Translation.General_NoData;
+						keywordsEditor.Text = _citationStyle.Keywords ?? Resources.Strings.NA;
 
-						abbreviationsEditor.Text = _citationStyle.Abbreviations != null ? _citationStyle.Abbreviations.Abbreviation.ToString() : Translation.General_NoData;
+						abbreviationsEditor.Text = _citationStyle.Abbreviations ?? Resources.Strings.NA;
 
-						filePathEditor.Text=_citationStyle.Filename!=null ? _citationStyle.Filename : Translation.General_NoData;
+						filePathEditor.Text=_citationStyle.FileName ?? Resources.Strings.NA;
 
 						#endregion
 
 						#region Bibliography
 
 						// original
-						suppressBibliographyCheckBox.Checked=_citationStyle.SuppressBibliography;
+						suppressBibliographyCheckBox.Checked=_citationStyle.BibliographyRuleSet.SuppressBibliography;
 						// The checkbox is derived rather than stored. It is checked exactly when
 						// the heading is neither null nor empty.
-						insertBibliographyHeadingCheckBox.Checked=!string.IsNullOrEmpty(_citationStyle.BibliographyHeading);
-						bibliographyHeadingEditor.Text=_citationStyle.BibliographyHeading??string.Empty;
+						insertBibliographyHeadingCheckBox.Checked=!string.IsNullOrEmpty(_citationStyle.BibliographyRuleSet.BibliographyHeading);
+						bibliographyHeadingEditor.Text=_citationStyle.BibliographyRuleSet.BibliographyHeading??string.Empty;
 						// The cast to int drops any fractional part of the paragraph spacing
 						// before it reaches the numeric editor.
-						spacingAfterEditor.Value=(int)_citationStyle.BibliographyParagraphSpacing;
+						spacingAfterEditor.Value=_citationStyle.BibliographyRuleSet.SpacingAfter;
 
 						// general
-						if(_citationStyle.DisplayAdditionalTemplateOptions==true)
+						if(_citationStyle.AmbiguityResolvingShowAdditionalTemplateOptions)
 						{
 							// Height 0 collapses the panel while additional template options are
 							// shown. Height 45 in the else branch gives it its visible size.
@@ -687,7 +681,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 						// A missing value becomes the Trilean default. Only an explicit True
 						// checks the box.
-						autoDotAfterReferencesAtEndOfFootnotesCheckBox.Checked= _citationStyle.AutoDotAfterReferencesAtEndOfFootnotes.GetValueOrDefault() == Trilean.True;
+						autoDotAfterReferencesAtEndOfFootnotesCheckBox.Checked= _citationStyle.FootnoteRuleSet.AutoDotAfterReferencesAtEndOfFootnotes;
 
 						// sort format
 						bibliographySortOptionOrderOfAppearanceRadioButton.Checked=false;
@@ -705,30 +699,30 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 						// Cases match exact flag combinations. A value carrying any extra or
 						// different flag bits falls to the default.
-						switch(_citationStyle.SortOrder)
+						switch(_citationStyle.BibliographyRuleSet.SortOption)
 						{
-							case CitationStyleSortOrder.ApparanceOrder:
+							case CitationStyleSortOption.OrderOfAppearance:
 								bibliographySortOptionOrderOfAppearanceRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.AuthorYearTitle:
+							case CitationStyleSortOption.AuthorThenYearAscendingThenTitle:
 								bibliographySortOptionAuthorYearAscendingTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.AuthorYearTitle | CitationStyleSortOrder.Descending:
+							case CitationStyleSortOption.AuthorThenYearDescendingThenTitle:
 								bibliographySortOptionAuthorYearDescendingTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.FirstAuthorYearTitle:
+							case CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle:
 								bibliographySortOptionFirstAuthorYearAscendingTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.FirstAuthorYearTitle | CitationStyleSortOrder.Descending:
+							case CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle:
 								bibliographySortOptionFirstAuthorYearDescendingTitleRadioButton.Checked=true;
 								break;
 							// The APA option is recognised only as AuthorYearTitle together with
 							// ApaMultipleCitations, with no other flags.
-							case CitationStyleSortOrder.AuthorYearTitle|CitationStyleSortOrder.ApaMultipleCitations:
+							case CitationStyleSortOption.APA:
 								bibliographySortOptionAPARadioButton.Checked=true;
 								break;
 							// Any unrecognised sort value is shown as order of appearance.
@@ -756,15 +750,15 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						}
 
 						// list format
-						switch(_citationStyle.BibliographyListFormat)
+						switch(_citationStyle.BibliographyRuleSet.ListFormat)
 						{
-							case CitationStyleBibliographyListFormat.None:
+							case CitationStyleListFormat.None:
 								listFormatNoneRadioButton.Checked=true;
 								break;
-							case CitationStyleBibliographyListFormat.Ordered:
+							case CitationStyleListFormat.OrderedList:
 								listFormatOrderedListRadioButton.Checked=true;
 								break;
-							case CitationStyleBibliographyListFormat.Unordered:
+							case CitationStyleListFormat.UnorderedList:
 								listFormatUnorderedListRadioButton.Checked=true;
 								break;
 						}
@@ -777,7 +771,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 						// The hanging indent is assigned after the maximum was raised above, so
 						// values up to 1000 are accepted.
-						hangingIndentationEditor.Value=_citationStyle.BibliographyHangingIndent;
+						hangingIndentationEditor.TwipsValue=_citationStyle.BibliographyRuleSet.HangingIndentation;
 
 						#endregion
 
@@ -785,137 +779,137 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 						// The display label and the editor get the same leading text, so the
 						// preview matches the editable value.
-						mainIndexLeadingTextDisplayLabel.Text =_citationStyle.BibliographyInformationLeadingText;
-						mainIndexLeadingTextEditor.Text = _citationStyle.BibliographyInformationLeadingText;
-						mainIndexLeadingTextFontStyleEditor.Text=_citationStyle.BibliographyInformationLeadingTextFontStyle.ToString();
+						mainIndexLeadingTextDisplayLabel.Text =_citationStyle.BibliographyRuleSet.MainIndexLeadingText;
+						mainIndexLeadingTextEditor.Text = _citationStyle.BibliographyRuleSet.MainIndexLeadingText;
+						mainIndexLeadingTextFontStyleEditor.Text=_citationStyle.BibliographyRuleSet.MainIndexLeadingTextFontStyle.ToString();
 
 						mainIndexMinimumLengthEditor.Value=0;
-						mainIndexMinimumLengthEditor.Value= _citationStyle.BibliographyInformationMinimumLength;
-						mainIndexFillMinimumLengthWithEditor.Text=_citationStyle.BibliographyInformationFillMinimumLengthWith.ToString();
+						mainIndexMinimumLengthEditor.Value= _citationStyle.BibliographyRuleSet.MainIndexMinimumLength;
+						mainIndexFillMinimumLengthWithEditor.Text=_citationStyle.BibliographyRuleSet.MainIndexFillMinimumLengthWith.ToString();
 
 						// Falls back to the default main index numeral system when MainIndex, its
 						// Format or the numeral system is null.
-						mainIndexNumberNumeralSystemEditor.Text = (_citationStyle.MainIndex?.Format?.NumeralSystem ?? CitationStyle.CitationStyleFormatDefaults.defaultMainIndexNumeralSystem).ToString();
+						mainIndexNumberNumeralSystemEditor.Text = _citationStyle.BibliographyRuleSet.MainIndexNumeralSystem.ToString();
 						// Uses the default main index font style when any link of the chain is
 						// null.
-						mainIndexNumberFontStyleEditor.Text = _citationStyle.MainIndex?.Format?.FontStyle?.ToString()??CitationStyle.CitationStyleFontStyleDefaults.defaultMainIndexFontStyle.ToString();
+						mainIndexNumberFontStyleEditor.Text = _citationStyle.BibliographyRuleSet.MainIndexFontStyle.ToString();
 
-						mainIndexSegregatingTextDisplayLabel.Text =_citationStyle.BibliographyInformationSegregatingText;
-						mainIndexSegregatingTextEditor.Text = _citationStyle.BibliographyInformationSegregatingText;
+						mainIndexSegregatingTextDisplayLabel.Text =_citationStyle.BibliographyRuleSet.MainIndexSegregatingText;
+						mainIndexSegregatingTextEditor.Text = _citationStyle.BibliographyRuleSet.MainIndexSegregatingText;
 
-						mainIndexTrailingTextDisplayLabel.Text =_citationStyle.BibliographyInformationTrailingText;
-						mainIndexTrailingTextEditor.Text = _citationStyle.BibliographyInformationTrailingText;
-						mainIndexTrailingTextFontStyleEditor.Text=_citationStyle.BibliographyInformationTrailingTextFontStyle.ToString();
+						mainIndexTrailingTextDisplayLabel.Text =_citationStyle.BibliographyRuleSet.MainIndexTrailingText;
+						mainIndexTrailingTextEditor.Text = _citationStyle.BibliographyRuleSet.MainIndexTrailingText;
+						mainIndexTrailingTextFontStyleEditor.Text=_citationStyle.BibliographyRuleSet.MainIndexTrailingTextFontStyle.ToString();
 
 						// Index separator for such situations like "1-2, 4-5" or in the footnotes "C.S. Lewis 1990a; 1990b; 1990c; 2001a; 2001b; 2001c"
 						multipleEntrySeparatorEditor.TextBox.TextAlign=HorizontalAlignment.Center;
-						multipleEntrySeparatorEditor.Text=_citationStyle.MultipleEntrySeparator;
+						multipleEntrySeparatorEditor.Text=_citationStyle.BibliographyRuleSet.MultipleEntrySeparator;
 						// Fixed width of 113 for the separator text box. The footnote, in-text and
 						// index separator editors use the same width.
 						multipleEntrySeparatorEditor.TextBox.Width=113;
-						multipleEntrySeparatorFontStyleEditor.Text=_citationStyle.MultipleEntrySeparatorFontStyle.ToString();
+						multipleEntrySeparatorFontStyleEditor.Text=_citationStyle.BibliographyRuleSet.MultipleEntrySeparatorFontStyle.ToString();
 						multipleEntrySeparatorFontStyleEditor.TextBox.TextAlign=HorizontalAlignment.Center;
-						multipleEntrySeparatorDisplayLabel.Text=_citationStyle.MultipleEntrySeparator;
+						multipleEntrySeparatorDisplayLabel.Text=_citationStyle.BibliographyRuleSet.MultipleEntrySeparator;
 						// The display label's font is built from the font-style markup, so the
 						// preview shows the separator in its configured style.
-						multipleEntrySeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.MultipleEntrySeparatorFontStyle.ToString());
+						multipleEntrySeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.BibliographyRuleSet.MultipleEntrySeparatorFontStyle.ToString());
 
-						multipleEntrySeparatorReplacesFinalCharacterCheckBox.Checked=_citationStyle.MultipleEntrySeparatorReplacesFinalCharacter;
-						finalCharacterEditor.Text=_citationStyle.FinalCharacter;
-						finalCharacterDisplayLabel.Text=_citationStyle.FinalCharacter;
+						multipleEntrySeparatorReplacesFinalCharacterCheckBox.Checked=_citationStyle.BibliographyRuleSet.MultipleEntrySeparatorReplacesFinalCharacter;
+						finalCharacterEditor.Text=_citationStyle.BibliographyRuleSet.FinalCharacter;
+						finalCharacterDisplayLabel.Text=_citationStyle.BibliographyRuleSet.FinalCharacter;
 
 						footnotesMultipleEntrySeparatorEditor.TextBox.TextAlign=HorizontalAlignment.Center;
-						footnotesMultipleEntrySeparatorEditor.Text=_citationStyle.MultipleEntrySeparator;
+						footnotesMultipleEntrySeparatorEditor.Text=_citationStyle.FootnoteRuleSet.MultipleEntrySeparator;
 						footnotesMultipleEntrySeparatorEditor.TextBox.Width=113;
-						footnotesMultipleEntrySeparatorFontStyleEditor.Text=_citationStyle.MultipleEntrySeparatorFontStyle.ToString();
+						footnotesMultipleEntrySeparatorFontStyleEditor.Text=_citationStyle.FootnoteRuleSet.MultipleEntrySeparatorFontStyle.ToString();
 						footnotesMultipleEntrySeparatorFontStyleEditor.TextBox.TextAlign=HorizontalAlignment.Center;
-						footnotesMultipleEntrySeparatorDisplayLabel.Text=_citationStyle.MultipleEntrySeparator;
-						footnotesMultipleEntrySeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.MultipleEntrySeparatorFontStyle.ToString());						
+						footnotesMultipleEntrySeparatorDisplayLabel.Text=_citationStyle.FootnoteRuleSet.MultipleEntrySeparator;
+						footnotesMultipleEntrySeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.FootnoteRuleSet.MultipleEntrySeparatorFontStyle.ToString());						
 
 						inTextCitationsMultipleEntrySeparatorEditor.TextBox.TextAlign=HorizontalAlignment.Center;
-						inTextCitationsMultipleEntrySeparatorEditor.Text=_citationStyle.MultipleEntrySeparator;
+						inTextCitationsMultipleEntrySeparatorEditor.Text=_citationStyle.InTextCitationRuleSet.MultipleEntrySeparator;
 						inTextCitationsMultipleEntrySeparatorEditor.TextBox.Width=113;
-						inTextCitationsMultipleEntrySeparatorFontStyleEditor.Text=_citationStyle.MultipleEntrySeparatorFontStyle.ToString();
+						inTextCitationsMultipleEntrySeparatorFontStyleEditor.Text=_citationStyle.InTextCitationRuleSet.MultipleEntrySeparatorFontStyle.ToString();
 						inTextCitationsMultipleEntrySeparatorFontStyleEditor.TextBox.TextAlign=HorizontalAlignment.Center;
-						inTextCitationsMultipleEntrySeparatorDisplayLabel.Text=_citationStyle.MultipleEntrySeparator;
-						inTextCitationsMultipleEntrySeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.MultipleEntrySeparatorFontStyle.ToString());						
+						inTextCitationsMultipleEntrySeparatorDisplayLabel.Text=_citationStyle.InTextCitationRuleSet.MultipleEntrySeparator;
+						inTextCitationsMultipleEntrySeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.InTextCitationRuleSet.MultipleEntrySeparatorFontStyle.ToString());						
 
 						// Index separator within multiple citations
-						if(_citationStyle.MultipleEntryMainIndexSeparator!=null)
+						if(_citationStyle.InTextCitationRuleSet.MultipleEntryMainIndexSeparator!=null)
 						{
-							multipleEntryMainIndexSeparatorEditor.Text=_citationStyle.MultipleEntryMainIndexSeparator.ToString();
+							multipleEntryMainIndexSeparatorEditor.Text=_citationStyle.InTextCitationRuleSet.MultipleEntryMainIndexSeparator.ToString();
 							multipleEntryMainIndexSeparatorEditor.TextBox.Width=113;
-							multipleEntryMainIndexSeparatorFontStyleEditor.Text=_citationStyle.MultipleEntryMainIndexSeparatorFontStyle.ToString();
+							multipleEntryMainIndexSeparatorFontStyleEditor.Text=_citationStyle.InTextCitationRuleSet.MultipleEntryMainIndexSeparatorFontStyle.ToString();
 							multipleEntryMainIndexSeparatorEditor.TextBox.TextAlign=HorizontalAlignment.Center;
 							multipleEntryMainIndexSeparatorFontStyleEditor.TextBox.TextAlign=HorizontalAlignment.Center;
-							multipleEntryMainIndexSeparatorDisplayLabel.Text=_citationStyle.MultipleEntryMainIndexSeparator.ToString();
-							multipleEntryMainIndexSeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.MultipleEntryMainIndexSeparatorFontStyle.ToString());
+							multipleEntryMainIndexSeparatorDisplayLabel.Text=_citationStyle.InTextCitationRuleSet.MultipleEntryMainIndexSeparator.ToString();
+							multipleEntryMainIndexSeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.InTextCitationRuleSet.MultipleEntryMainIndexSeparatorFontStyle.ToString());
 						}
 
 						// Same rule as for the main index separator. A null sub index separator
 						// leaves its three controls unchanged.
-						if(_citationStyle.MultipleEntrySubIndexSeparator!=null)
+						if(_citationStyle.InTextCitationRuleSet.MultipleEntrySubIndexSeparator!=null)
 						{
-							multipleEntrySubIndexSeparatorEditor.Text=_citationStyle.MultipleEntrySubIndexSeparator.ToString();
+							multipleEntrySubIndexSeparatorEditor.Text=_citationStyle.InTextCitationRuleSet.MultipleEntrySubIndexSeparator.ToString();
 							multipleEntrySubIndexSeparatorEditor.TextBox.Width=113;
-							multipleEntrySubIndexSeparatorFontStyleEditor.Text=_citationStyle.MultipleEntrySubIndexSeparatorFontStyle.ToString();
+							multipleEntrySubIndexSeparatorFontStyleEditor.Text=_citationStyle.InTextCitationRuleSet.MultipleEntrySubIndexSeparatorFontStyle.ToString();
 							multipleEntrySubIndexSeparatorEditor.TextBox.TextAlign=HorizontalAlignment.Center;
 							multipleEntrySubIndexSeparatorFontStyleEditor.TextBox.TextAlign=HorizontalAlignment.Center;
-							multipleEntrySubIndexSeparatorDisplayLabel.Text=_citationStyle.MultipleEntrySubIndexSeparator.ToString();
-							multipleEntrySubIndexSeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.MultipleEntrySubIndexSeparatorFontStyle.ToString());
+							multipleEntrySubIndexSeparatorDisplayLabel.Text=_citationStyle.InTextCitationRuleSet.MultipleEntrySubIndexSeparator.ToString();
+							multipleEntrySubIndexSeparatorDisplayLabel.Font=GetFontFromMarkup(_citationStyle.InTextCitationRuleSet.MultipleEntrySubIndexSeparatorFontStyle.ToString());
 						}
 
 						// Subindex Format
-						subIndexLeadingTextDisplayLabel.Text= _citationStyle.SubIndex?.Format?.LeadingText ?? CitationStyle.CitationStyleFormatDefaults.defaultSubIndexLeadingText;
-						subIndexLeadingTextDisplayLabel.Font= GetFontFromMarkup(_citationStyle.SubIndex?.Format?.LeadingTextFontStyle.ToString() ?? CitationStyle.CitationStyleFontStyleDefaults.defaultSubIndexLeadingTextFontStyle.ToString());
-						subIndexNumeralSystemEditor.Text=_citationStyle.SubIndex?.Format?.NumeralSystem.ToString()??CitationStyle.CitationStyleFormatDefaults.defaultSubIndexNumeralSystem.ToString();
-						subIndexTextAfterRepeatedMainIndexDisplayLabel.Text= _citationStyle.SubIndex?.Format?.TextAfterRepeatedMainIndex ?? CitationStyle.CitationStyleFormatDefaults.defaultSubIndexTextAfterRepeatedMainIndex;
-						subIndexTextAfterRepeatedMainIndexDisplayLabel.Font=GetFontFromMarkup(_citationStyle.SubIndex?.Format?.TextAfterRepeatedMainIndexFontStyle.ToString() ?? CitationStyle.CitationStyleFontStyleDefaults.defaultSubIndexTextAfterRepeatedMainIndexFontStyle.ToString());
-						subIndexNumeralFontStyleEditor.Text=_citationStyle.SubIndex?.Format?.NumeralFontStyle.ToString()??CitationStyle.CitationStyleFontStyleDefaults.defaultSubIndexNumeralFontStyle.ToString(); ;
-						subIndexTrailingTextDisplayLabel.Text=_citationStyle.SubIndex?.Format?.TrailingText??CitationStyle.CitationStyleFormatDefaults.defaultSubIndexTrailingText;
-						subIndexTrailingTextDisplayLabel.Font=GetFontFromMarkup(_citationStyle.SubIndex?.Format?.TrailingTextFontStyle.ToString() ?? CitationStyle.CitationStyleFontStyleDefaults.defaultSubIndexTrailingTextFontStyle.ToString());
+						subIndexLeadingTextDisplayLabel.Text= _citationStyle.BibliographyRuleSet.SubIndexLeadingText;
+						subIndexLeadingTextDisplayLabel.Font= GetFontFromMarkup(_citationStyle.BibliographyRuleSet.SubIndexLeadingTextFontStyle.ToString());
+						subIndexNumeralSystemEditor.Text=_citationStyle.BibliographyRuleSet.SubIndexNumeralSystem.ToString();
+						subIndexTextAfterRepeatedMainIndexDisplayLabel.Text= _citationStyle.BibliographyRuleSet.SubIndexTextAfterRepeatedMainIndex;
+						subIndexTextAfterRepeatedMainIndexDisplayLabel.Font=GetFontFromMarkup(_citationStyle.BibliographyRuleSet.SubIndexTextAfterRepeatedMainIndexFontStyle.ToString());
+						subIndexNumeralFontStyleEditor.Text=_citationStyle.BibliographyRuleSet.SubIndexFontStyle.ToString(); ;
+						subIndexTrailingTextDisplayLabel.Text=_citationStyle.BibliographyRuleSet.SubIndexTrailingText;
+						subIndexTrailingTextDisplayLabel.Font=GetFontFromMarkup(_citationStyle.BibliographyRuleSet.SubIndexTrailingTextFontStyle.ToString());
 
-						subIndexLeadingTextEditor.Text= _citationStyle.SubIndex?.Format?.LeadingText ?? CitationStyle.CitationStyleFormatDefaults.defaultSubIndexLeadingText;
-						subIndexLeadingTextFontStyleEditor.Text= _citationStyle.SubIndex?.Format?.LeadingTextFontStyle.ToString() ?? CitationStyle.CitationStyleFontStyleDefaults.defaultSubIndexLeadingTextFontStyle.ToString();
-						subIndexHasRepeatedMainIndexCheckBox.Checked=_citationStyle.SubIndex?.Format?.HasRepeatedMainIndex??false;
-						subIndexRepeatedMainIndexFontStyleEditor.Text=_citationStyle.SubIndex?.Format?.RepeatedMainIndexFontStyle.ToString()??CitationStyle.CitationStyleFontStyleDefaults.defaultSubIndexRepeatedMainIndexFontStyle.ToString();
+						subIndexLeadingTextEditor.Text= _citationStyle.BibliographyRuleSet.SubIndexLeadingText;
+						subIndexLeadingTextFontStyleEditor.Text= _citationStyle.BibliographyRuleSet.SubIndexLeadingTextFontStyle.ToString();
+						subIndexHasRepeatedMainIndexCheckBox.Checked=_citationStyle.BibliographyRuleSet.SubIndexHasRepeatedMainIndex;
+						subIndexRepeatedMainIndexFontStyleEditor.Text=_citationStyle.BibliographyRuleSet.SubIndexRepeatedMainIndexFontStyle.ToString();
 						// This overwrites the numeral system text assigned a few lines above, so
 						// this assignment decides what the editor shows.
-						subIndexNumeralSystemEditor.Text=_citationStyle.SubIndex?.Format?.NumeralSystem!=null ? _citationStyle.SubIndex?.Format?.NumeralSystem.ToString() : CitationStyle.CitationStyleFormatDefaults.defaultSubIndexNumeralSystem.ToString();
+						subIndexNumeralSystemEditor.Text=_citationStyle.BibliographyRuleSet.SubIndexNumeralSystem.ToString();
 						// This overwrites the numeral font style text assigned above in the same
 						// way.
-						subIndexNumeralFontStyleEditor.Text=_citationStyle.SubIndex?.Format?.NumeralFontStyle!=null ? _citationStyle.SubIndex?.Format?.NumeralFontStyle.ToString() : CitationStyle.CitationStyleFontStyleDefaults.defaultSubIndexNumeralFontStyle.ToString();
-						subIndexTextAfterRepeatedMainIndexEditor.Text=_citationStyle.SubIndex?.Format?.TextAfterRepeatedMainIndex!=null ? _citationStyle.SubIndex?.Format?.TextAfterRepeatedMainIndex : CitationStyle.CitationStyleFormatDefaults.defaultSubIndexTextAfterRepeatedMainIndex;
-						subIndexTextAfterRepeatedMainIndexFontStyleEditor.Text=_citationStyle.SubIndex?.Format?.TextAfterRepeatedMainIndexFontStyle!=null ? _citationStyle.SubIndex?.Format?.TextAfterRepeatedMainIndexFontStyle.ToString() : CitationStyle.CitationStyleFontStyleDefaults.defaultSubIndexTextAfterRepeatedMainIndexFontStyle.ToString();
+						subIndexNumeralFontStyleEditor.Text=_citationStyle.BibliographyRuleSet.SubIndexFontStyle.ToString();
+						subIndexTextAfterRepeatedMainIndexEditor.Text=_citationStyle.BibliographyRuleSet.SubIndexTextAfterRepeatedMainIndex;
+						subIndexTextAfterRepeatedMainIndexFontStyleEditor.Text=_citationStyle.BibliographyRuleSet.SubIndexTextAfterRepeatedMainIndexFontStyle.ToString();
 						// The trailing text editor falls back to an empty string. The trailing
 						// text display label above falls back to defaultSubIndexTrailingText
 						// instead.
-						subIndexTrailingTextEditor.Text=_citationStyle.SubIndex?.Format?.TrailingText!=null ? _citationStyle.SubIndex?.Format?.TrailingText : "";
-						subIndexTrailingTextFontStyleEditor.Text=_citationStyle.SubIndex?.Format?.TrailingTextFontStyle!=null ? _citationStyle.SubIndex?.Format?.TrailingTextFontStyle.ToString() : CitationStyle.CitationStyleFontStyleDefaults.defaultSubIndexTrailingTextFontStyle.ToString();
+						subIndexTrailingTextEditor.Text=_citationStyle.BibliographyRuleSet.SubIndexTrailingText;
+						subIndexTrailingTextFontStyleEditor.Text=_citationStyle.BibliographyRuleSet.SubIndexTrailingTextFontStyle.ToString();
 
 						#endregion
 
 						#region Multiple Citations
 
 						// range index numbers in bibliography 
-						rangifyMainIndexNumbersInMultipleCitationCheckBox.Checked=_citationStyle.RangifyMainIndexNumbersInMultipleCitation;
+						rangifyMainIndexNumbersInMultipleCitationCheckBox.Checked=_citationStyle.InTextCitationRuleSet.RangifyMainIndexInMultipleCitations;
 						// The minimum count is written as text into the numeric editor rather than
 						// through Value.
-						rangifyMainIndexNumbersMinConsecutiveNumbersEditor.Text=_citationStyle.RangifyMainIndexNumbersMinConsecutiveNumbers.ToString();
-						rangifyMainIndexNumbersRangeCharactersEditor.Text=_citationStyle.RangifyMainIndexNumbersRangeCharacters;
+						rangifyMainIndexNumbersMinConsecutiveNumbersEditor.Text=_citationStyle.InTextCitationRuleSet.RangifyMainIndexMinConsecutiveNumbers.ToString();
+						rangifyMainIndexNumbersRangeCharactersEditor.Text=_citationStyle.InTextCitationRuleSet.RangifyMainIndexRangeCharacters;
 						// Padded with one space on each side. For example, range characters "-"
 						// show as " - " in the display label.
-						rangifyMainIndexNumbersRangeCharactersDisplayLabel.Text=" " + _citationStyle.RangifyMainIndexNumbersRangeCharacters + " ";
-						rangifyMainIndexNumbersRangeCharactersFontStyleEditor.Text=_citationStyle.RangifyMainIndexNumbersRangeCharactersFontStyle.ToString();
+						rangifyMainIndexNumbersRangeCharactersDisplayLabel.Text=" " + _citationStyle.InTextCitationRuleSet.RangifyMainIndexRangeCharacters + " ";
+						rangifyMainIndexNumbersRangeCharactersFontStyleEditor.Text=_citationStyle.InTextCitationRuleSet.RangifyMainIndexRangeCharactersFontStyle.ToString();
 						// A fixed sample string; it does not change with the configured range
 						// characters.
 						rangifyMainIndexNumbersExampleLabel.Text="1-2, 4-5";
 
-						rangifySubIndexNumbersInMultipleCitationCheckBox.Checked=_citationStyle.RangifySubIndexNumbersInMultipleCitation;
-						rangifySubIndexNumbersMinConsecutiveNumbersEditor.Text=_citationStyle.RangifySubIndexNumbersMinConsecutiveNumbers.ToString();
-						rangifySubIndexNumbersRangeCharactersEditor.Text=_citationStyle.RangifySubIndexNumbersRangeCharacters;
-						rangifySubIndexNumbersRangeCharactersDisplayLabel.Text=" " + _citationStyle.RangifySubIndexNumbersRangeCharacters + " ";
-						rangifySubIndexNumbersRangeCharactersFontStyleEditor.Text=_citationStyle.RangifySubIndexNumbersRangeCharactersFontStyle.ToString();
+						rangifySubIndexNumbersInMultipleCitationCheckBox.Checked=_citationStyle.InTextCitationRuleSet.RangifySubIndexInMultipleCitations;
+						rangifySubIndexNumbersMinConsecutiveNumbersEditor.Text=_citationStyle.InTextCitationRuleSet.RangifySubIndexMinConsecutiveNumbers.ToString();
+						rangifySubIndexNumbersRangeCharactersEditor.Text=_citationStyle.InTextCitationRuleSet.RangifySubIndexRangeCharacters;
+						rangifySubIndexNumbersRangeCharactersDisplayLabel.Text=" " + _citationStyle.InTextCitationRuleSet.RangifySubIndexRangeCharacters + " ";
+						rangifySubIndexNumbersRangeCharactersFontStyleEditor.Text=_citationStyle.InTextCitationRuleSet.RangifySubIndexRangeCharactersFontStyle.ToString();
 
 						rangifySubIndexNumbersExampleLabel.Text="1a-b, 3a-c";
 						// Placed 16 pixels to the right of the minimum-consecutive-numbers label,
@@ -923,17 +917,17 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						rangifySubIndexNumbersExampleLabel.Left=rangifySubIndexNumbersMinConsecutiveNumbersLabel.Right+16;
 
 						// include parent references
-						autoIncludeParentReferencesCheckBox.Checked=_citationStyle.AutoIncludeParentReferencesInMultipleCitation;
-						autoIncludeParentReferencesOnlyIfQuotingMultipleChildrenCheckBox.Checked=_citationStyle.AutoIncludeParentReferencesInMultipleCitationOnlyIfMultipleChildrenAreQuoted;
+						autoIncludeParentReferencesCheckBox.Checked=_citationStyle.BibliographyRuleSet.AutoIncludeParentReferences;
+						autoIncludeParentReferencesOnlyIfQuotingMultipleChildrenCheckBox.Checked=_citationStyle.BibliographyRuleSet.AutoIncludeParentReferencesOnlyIfQuotingMultipleChildren;
 
 						// remove spaces above naming redundant index numbers of a reference in multiple citations from footnote
 						optionMergeAllReferencesFromMultipleCitationsCheckBox.Checked=
-							_citationStyle.OptionMergeAllReferencesFromMultipleCitations;
+							_citationStyle.InTextCitationRuleSet.MergeAllReferencesFromMultipleCitationsInCompositeBibliographyCitations;
 						optionMergeNonRecurringReferencesFromMultipleCitationsCheckBox.Checked=
-							_citationStyle.OptionMergeNonRecurringReferencesFromMultipleCitations;
+							_citationStyle.InTextCitationRuleSet.MergeNonRecurringReferencesFromMultipleCitationsInCompositeBibliographyCitations;
 
 						// merge references in multiple citations separated by final character into one reference or addres each in a separate citation
-						mergeReferencesFromMultipleCitationsInCompositeCitationCheckBox.Checked=_citationStyle.MergeReferencesFromMultipleCitationsInCompositeCitation==Trilean.True;
+						mergeReferencesFromMultipleCitationsInCompositeCitationCheckBox.Checked=_citationStyle.InTextCitationRuleSet.MergeAllReferencesFromMultipleCitationsInCompositeBibliographyCitations||_citationStyle.InTextCitationRuleSet.MergeNonRecurringReferencesFromMultipleCitationsInCompositeBibliographyCitations;
 
 						// sort options footnotes
 						footnoteSortOptionIndexInBibliographyRadioButton.Checked=false;
@@ -948,25 +942,25 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						// The footnote switch handles IndexInBibliography but has no
 						// order-of-appearance case. That value and any unknown one both end up on
 						// the default branch.
-						switch(_citationStyle.FootnoteSortOrder)
+						switch(_citationStyle.FootnoteRuleSet.SortOption)
 						{
-							case CitationStyleSortOrder.IndexInBibliography:
+							case CitationStyleSortOption.IndexInBibliography:
 								footnoteSortOptionIndexInBibliographyRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.AuthorYearTitle:
+							case CitationStyleSortOption.AuthorThenYearAscendingThenTitle:
 								footnoteSortOptionAuthorThenYearAscendingThenTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.AuthorYearTitle|CitationStyleSortOrder.Descending:
+							case CitationStyleSortOption.AuthorThenYearDescendingThenTitle:
 								footnoteSortOptionAuthorThenYearDescendingThenTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.FirstAuthorYearTitle:
+							case CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle:
 								footnoteSortOptionFirstAuthorOnlyThenYearAscendingThenTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.FirstAuthorYearTitle|CitationStyleSortOrder.Descending:
+							case CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle:
 								footnoteSortOptionFirstAuthorOnlyThenYearDescendingThenTitleRadioButton.Checked=true;
 								break;
 
@@ -977,13 +971,13 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 						// FootnotesMultipleEntryConsecutiveAuthorsGroupBox is read without a null
 						// check, so the style must always provide it.
-						footnotesMultipleEntryConsecutiveAuthorsOmitNameCheckBox.Checked=_citationStyle.FootnotesMultipleEntryConsecutiveAuthorsGroupBox.OmitNameCheckBox;
+						footnotesMultipleEntryConsecutiveAuthorsOmitNameCheckBox.Checked=_citationStyle.FootnoteRuleSet.MultipleEntryConsecutiveAuthorsOmitName;
 						// The separator editor and its display label receive the same text.
-						footnotesMultipleEntryConsecutiveAuthorsSeparatorEditor.Text=_citationStyle.FootnotesMultipleEntryConsecutiveAuthorsGroupBox.SeparatorTextBox;
-						footnotesMultipleEntryConsecutiveAuthorsSeparatorDisplayLabel.Text=_citationStyle.FootnotesMultipleEntryConsecutiveAuthorsGroupBox.SeparatorTextBox;
-						footnotesMultipleEntryConsecutiveAuthorsSeparatorFontStyleEditor.Text=_citationStyle.FootnotesMultipleEntryConsecutiveAuthorsGroupBox.FontStyle.ToString();
+						footnotesMultipleEntryConsecutiveAuthorsSeparatorEditor.Text=_citationStyle.FootnoteRuleSet.MultipleEntryConsecutiveAuthorsSeparator;
+						footnotesMultipleEntryConsecutiveAuthorsSeparatorDisplayLabel.Text=_citationStyle.FootnoteRuleSet.MultipleEntryConsecutiveAuthorsSeparator;
+						footnotesMultipleEntryConsecutiveAuthorsSeparatorFontStyleEditor.Text=_citationStyle.FootnoteRuleSet.MultipleEntryConsecutiveAuthorsSeparatorFontStyle.ToString();
 
-						footnotesUseSameReferenceAsPreviousConditionsForMultipleCitationsCheckBox.Checked=_citationStyle.FootnotesUseSameReferenceAsPreviousConditionsForMultipleCitations;
+						footnotesUseSameReferenceAsPreviousConditionsForMultipleCitationsCheckBox.Checked=_citationStyle.FootnoteRuleSet.UseSameReferenceAsPreviousConditionsForMultipleCitations;
 
 						// sort options in-text
 						inTextSortOptionIndexInBibliographyRadioButton.Checked=false;
@@ -997,25 +991,25 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 						// The cases mirror the footnote switch: exact flag combinations, with
 						// order of appearance for everything else.
-						switch(_citationStyle.InTextCitationsSortOrder)
+						switch(_citationStyle.InTextCitationRuleSet.SortOption)
 						{
-							case CitationStyleSortOrder.IndexInBibliography:
+							case CitationStyleSortOption.IndexInBibliography:
 								inTextSortOptionIndexInBibliographyRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.AuthorYearTitle:
+							case CitationStyleSortOption.AuthorThenYearAscendingThenTitle:
 								inTextSortOptionAuthorThenYearAscendingThenTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.AuthorYearTitle|CitationStyleSortOrder.Descending:
+							case CitationStyleSortOption.AuthorThenYearDescendingThenTitle:
 								inTextSortOptionAuthorThenYearDescendingThenTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.FirstAuthorYearTitle:
+							case CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle:
 								inTextSortOptionFirstAuthorThenYearAscendingThenTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.FirstAuthorYearTitle|CitationStyleSortOrder.Descending:
+							case CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle:
 								inTextSortOptionFirstAuthorThenYearDescendingThenTitleRadioButton.Checked=true;
 								break;
 
@@ -1029,12 +1023,12 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 						// InTextCitationsMultipleEntryConsecutiveAuthorsGroupBox is dereferenced
 						// directly, so it must not be null here.
-						inTextCitationsMultipleEntryConsecutiveAuthorsOmitNameCheckBox.Checked=_citationStyle.InTextCitationsMultipleEntryConsecutiveAuthorsGroupBox.OmitNameCheckBox;
-						inTextCitationsMultipleEntryConsecutiveAuthorsSeparatorEditor.Text=_citationStyle.InTextCitationsMultipleEntryConsecutiveAuthorsGroupBox.SeparatorTextBox;
-						inTextCitationsMultipleEntryConsecutiveAuthorsSeparatorDisplayLabel.Text=_citationStyle.InTextCitationsMultipleEntryConsecutiveAuthorsGroupBox.SeparatorTextBox;
-						inTextCitationsMultipleEntryConsecutiveAuthorsSeparatorFontStyleEditor.Text=_citationStyle.InTextCitationsMultipleEntryConsecutiveAuthorsGroupBox.FontStyle.ToString();
+						inTextCitationsMultipleEntryConsecutiveAuthorsOmitNameCheckBox.Checked=_citationStyle.InTextCitationRuleSet.MultipleEntryConsecutiveAuthorsOmitName;
+						inTextCitationsMultipleEntryConsecutiveAuthorsSeparatorEditor.Text=_citationStyle.InTextCitationRuleSet.MultipleEntryConsecutiveAuthorsSeparator;
+						inTextCitationsMultipleEntryConsecutiveAuthorsSeparatorDisplayLabel.Text=_citationStyle.InTextCitationRuleSet.MultipleEntryConsecutiveAuthorsSeparator;
+						inTextCitationsMultipleEntryConsecutiveAuthorsSeparatorFontStyleEditor.Text=_citationStyle.InTextCitationRuleSet.MultipleEntryConsecutiveAuthorsSeparatorFontStyle.ToString();
 
-						inTextCitationsUseSameReferenceAsPreviousConditionsForMultipleCitationsCheckBox.Checked=_citationStyle.InTextCitationsUseSameReferenceAsPreviousConditionsForMultipleCitations;
+						inTextCitationsUseSameReferenceAsPreviousConditionsForMultipleCitationsCheckBox.Checked=_citationStyle.InTextCitationRuleSet.UseSameReferenceAsPreviousConditionsForMultipleCitations;
 
 						// Compositie Citation Sort Tree
 						compositeCitationSortOptionOrderOfAppearanceRadioButton.Checked=false;
@@ -1047,25 +1041,25 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						compositeCitationSortOptionCustomSortMacroRadioButton.Checked=false;
 						// The composite switch has no APA case. AuthorYearTitle combined with
 						// ApaMultipleCitations therefore shows as order of appearance.
-						switch(_citationStyle.CompositeCitationSortOrder)
+						switch(_citationStyle.BibliographyRuleSet.CompositeCitationSortOption)
 						{
-							case CitationStyleSortOrder.ApparanceOrder:
+							case CitationStyleSortOption.OrderOfAppearance:
 								compositeCitationSortOptionOrderOfAppearanceRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.AuthorYearTitle:
+							case CitationStyleSortOption.AuthorThenYearAscendingThenTitle:
 								compositeCitationSortOptionAuthorYearAscendingTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.AuthorYearTitle|CitationStyleSortOrder.Descending:
+							case CitationStyleSortOption.AuthorThenYearDescendingThenTitle:
 								compositeCitationSortOptionAuthorYearDescendingTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.FirstAuthorYearTitle:
+							case CitationStyleSortOption.FirstAuthorOnlyThenYearAscendingThenTitle:
 								compositeCitationSortOptionFirstAuthorYearAscendingTitleRadioButton.Checked=true;
 								break;
 
-							case CitationStyleSortOrder.FirstAuthorYearTitle|CitationStyleSortOrder.Descending:
+							case CitationStyleSortOption.FirstAuthorOnlyThenYearDescendingThenTitle:
 								compositeCitationSortOptionFirstAuthorYearDescendingTitleRadioButton.Checked=true;
 								break;
 
@@ -1079,48 +1073,48 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						#region Quotation Affixes
 
 						// standard suffixes
-						standardSuffixInTextIndirectQuotationEditor.Text=_citationStyle.StandardSuffixInTextIndirectQuotation??String.Empty;
-						standardSuffixInTextDirectQuotationEditor.Text=_citationStyle.StandardSuffixInTextDirectQuotation??String.Empty;
-						standardSuffixInTextSummaryEditor.Text=_citationStyle.StandardSuffixInTextSummary??String.Empty;
-						standardSuffixInTextCommentEditor.Text=_citationStyle.StandardSuffixInTextComment??String.Empty;
-						standardSuffixInTextQuickReferenceEditor.Text = _citationStyle.StandardSuffixInTextQuickReference ?? String.Empty;
-						standardSuffixFootnoteIndirectQuotationEditor.Text=_citationStyle.StandardSuffixFootnoteIndirectQuotation??String.Empty;
-						standardSuffixFootnoteDirectQuotationEditor.Text=_citationStyle.StandardSuffixFootnoteDirectQuotation??String.Empty;
-						standardSuffixFootnoteSummaryEditor.Text=_citationStyle.StandardSuffixFootnoteSummary??String.Empty;
-						standardSuffixFootnoteCommentEditor.Text=_citationStyle.StandardSuffixFootnoteComment??String.Empty;
-						standardSuffixFootnoteQuickReferenceEditor.Text = _citationStyle.StandardSuffixFootnoteQuickReference ?? String.Empty;
+						standardSuffixInTextIndirectQuotationEditor.Text=_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.IndirectQuotation)??String.Empty;
+						standardSuffixInTextDirectQuotationEditor.Text=_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.DirectQuotation)??String.Empty;
+						standardSuffixInTextSummaryEditor.Text=_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.Summary)??String.Empty;
+						standardSuffixInTextCommentEditor.Text=_citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.Comment)??String.Empty;
+						standardSuffixInTextQuickReferenceEditor.Text = _citationStyle.InTextCitationRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.QuickReference) ?? String.Empty;
+						standardSuffixFootnoteIndirectQuotationEditor.Text=_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.IndirectQuotation)??String.Empty;
+						standardSuffixFootnoteDirectQuotationEditor.Text=_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.DirectQuotation)??String.Empty;
+						standardSuffixFootnoteSummaryEditor.Text=_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.Summary)??String.Empty;
+						standardSuffixFootnoteCommentEditor.Text=_citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.Comment)??String.Empty;
+						standardSuffixFootnoteQuickReferenceEditor.Text = _citationStyle.FootnoteRuleSet.StandardSuffixForQuotationType.GetValueOrDefault(QuotationType.QuickReference) ?? String.Empty;
 
 						// standard prefixes
-						standardPrefixInTextIndirectQuotationEditor.Text=_citationStyle.StandardPrefixInTextIndirectQuotation??String.Empty;
-						standardPrefixInTextDirectQuotationEditor.Text=_citationStyle.StandardPrefixInTextDirectQuotation??String.Empty;
-						standardPrefixInTextSummaryEditor.Text=_citationStyle.StandardPrefixInTextSummary??String.Empty;
-						standardPrefixInTextCommentEditor.Text=_citationStyle.StandardPrefixInTextComment??String.Empty;
-						standardPrefixInTextQuickReferenceEditor.Text = _citationStyle.StandardPrefixInTextQuickReference ?? String.Empty;
-						standardPrefixFootnoteIndirectQuotationEditor.Text=_citationStyle.StandardPrefixFootnoteIndirectQuotation??String.Empty;
-						standardPrefixFootnoteDirectQuotationEditor.Text=_citationStyle.StandardPrefixFootnoteDirectQuotation??String.Empty;
-						standardPrefixFootnoteSummaryEditor.Text=_citationStyle.StandardPrefixFootnoteSummary??String.Empty;
-						standardPrefixFootnoteCommentEditor.Text=_citationStyle.StandardPrefixFootnoteComment??String.Empty;
-						standardPrefixFootnoteQuickReferenceEditor.Text = _citationStyle.StandardPrefixFootnoteQuickReference ?? String.Empty;
+						standardPrefixInTextIndirectQuotationEditor.Text=_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.IndirectQuotation)??String.Empty;
+						standardPrefixInTextDirectQuotationEditor.Text=_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.DirectQuotation)??String.Empty;
+						standardPrefixInTextSummaryEditor.Text=_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.Summary)??String.Empty;
+						standardPrefixInTextCommentEditor.Text=_citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.Comment)??String.Empty;
+						standardPrefixInTextQuickReferenceEditor.Text = _citationStyle.InTextCitationRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.QuickReference) ?? String.Empty;
+						standardPrefixFootnoteIndirectQuotationEditor.Text=_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.IndirectQuotation)??String.Empty;
+						standardPrefixFootnoteDirectQuotationEditor.Text=_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.DirectQuotation)??String.Empty;
+						standardPrefixFootnoteSummaryEditor.Text=_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.Summary)??String.Empty;
+						standardPrefixFootnoteCommentEditor.Text=_citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.Comment)??String.Empty;
+						standardPrefixFootnoteQuickReferenceEditor.Text = _citationStyle.FootnoteRuleSet.StandardPrefixForQuotationType.GetValueOrDefault(QuotationType.QuickReference) ?? String.Empty;
 
 						#endregion
 
 						#region Ambiguous References
 
 						// one list for preferences
-						addPersonsUntilCitationIsUniqueCheckBox.Checked=_citationStyle.AmbiguityResolvingAddPersonUntilCitationIsUnique;
-						addLetterAfterYearCheckBox.Checked=_citationStyle.AmbiguityResolvingAddLetterAfterYear;
-						addFirstNamesCheckBox.Checked=_citationStyle.AmbiguityResolvingMayAddFirstNames;
+						addPersonsUntilCitationIsUniqueCheckBox.Checked=_citationStyle.AmbiguityResolving.HasFlag(AmbiguityResolving.AddPersonsUntilCitationIsUnique);
+						addLetterAfterYearCheckBox.Checked=_citationStyle.AmbiguityResolving.HasFlag(AmbiguityResolving.AddLetterAfterYear);
+						addFirstNamesCheckBox.Checked=_citationStyle.AmbiguityResolving.HasFlag(AmbiguityResolving.AddFirstNames);
 
 						// and one template for each type on additional information!
 						// first names
 						ambiguityResolvingAddFirstNamesFirstNameFormatEditor.Text=_citationStyle.AmbiguityResolvingAddFirstNamesFirstNameFormat.ToString();
-						ambiguityResolvingAddFirstNamesPersonNameOrderEditor.Text=_citationStyle.AmbiguityResolvingAddFirstNamesPersonNameOrder.ToString();
+						ambiguityResolvingAddFirstNamesPersonNameOrderEditor.Text=_citationStyle.AmbiguityResolvingAddFirstNamesNameOrder.ToString();
 						ambiguityResolvingAddFirstNamesMiddleNameFormatEditor.Text=_citationStyle.AmbiguityResolvingAddFirstNamesMiddleNameFormat.ToString();
 						ambiguityResolvingAddFirstNamesMiddleNameUsageEditor.Text=_citationStyle.AmbiguityResolvingAddFirstNamesMiddleNameUsage.ToString();
 						ambiguityResolvingAddFirstNamesFontStyleEditor.Text=_citationStyle.AmbiguityResolvingAddFirstNamesFontStyle.ToString();
 
 						// identifying letter
-						appendIdentifyingLetterToEditor.Text=_citationStyle.AmbiguityResolvingAppendIdentifyingLetterTo.ToString();
+						appendIdentifyingLetterToEditor.Text=_citationStyle.AppendIdentifyingLetterTo.ToString();
 
 						#endregion
 
@@ -1128,31 +1122,74 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 						// The help text is copied without a null fallback, unlike the affix
 						// editors.
-						helpContextEditor.Text=_citationStyle.HelpContextString;
+						helpContextEditor.Text=_citationStyle.HelpContext;
 
 						// The proxies are taken from the style only once. Later calls reuse the
 						// first instance even if a different style was loaded.
 						if(_replacementProxies==null)
-							_replacementProxies=_citationStyle;
+							_replacementProxies=ReplacementProxyCollection.Parse(_citationStyle.Replacements, UICulture);
 
 						autoFirstLetterCapitalizationEditor.Text=_citationStyle.AutoFirstLetterCapitalization.ToString();
 
 						// Each checkbox reflects whether the named replacement is set. The second
 						// argument passes false for every rule.
-						ellipsisDotByEllipsisCheckBox.Checked=_replacementProxies.IsSet(ReplacementRegexCreator.ReplaceEllipsisDotByEllipsis, false);
-						threeDotsByEllipsisCheckBox.Checked=_replacementProxies.IsSet(ReplacementRegexCreator.ReplaceThreeDotsByEllipsis, false);
-						manyDotsByDotCheckBox.Checked=_replacementProxies.IsSet(ReplacementRegexCreator.ReplaceManyDotsByDot, false);
-						manySpacesBySpaceCheckBox.Checked=_replacementProxies.IsSet(ReplacementRegexCreator.ReplaceManySpacesBySpace, false);
-						emptyParenthesesCheckBox.Checked=_replacementProxies.IsSet(ReplacementRegexCreator.ReplaceEmptyParenthesesByWhitespace, false);
-						emptyBracketsCheckBox.Checked=_replacementProxies.IsSet(ReplacementRegexCreator.ReplaceEmptyBracketsByWhitespace, false);
-						exlamationMarkDotByExclamationMarkCheckBox.Checked=_replacementProxies.IsSet(ReplacementRegexCreator.ReplaceExclamationMarkDotByExclamationMark, false);
-						questionMarkDotByQuestionMarkCheckBox.Checked=_replacementProxies.IsSet(ReplacementRegexCreator.ReplaceQuestionMarkDotByQuestionMark, false);
+						ellipsisDotByEllipsisCheckBox.Checked=_replacementProxies.Find(ReplacementProxy.BuiltInReplacement.EllipsisDotByEllipsis)!=null;
+						threeDotsByEllipsisCheckBox.Checked=_replacementProxies.Find(ReplacementProxy.BuiltInReplacement.ThreeDotsByEllipsis)!=null;
+						manyDotsByDotCheckBox.Checked=_replacementProxies.Find(ReplacementProxy.BuiltInReplacement.ManyDotsByDot)!=null;
+						manySpacesBySpaceCheckBox.Checked=_replacementProxies.Find(ReplacementProxy.BuiltInReplacement.ManySpacesBySpace)!=null;
+						emptyParenthesesCheckBox.Checked=_replacementProxies.Find(ReplacementProxy.BuiltInReplacement.EmptyParentheses)!=null;
+						emptyBracketsCheckBox.Checked=_replacementProxies.Find(ReplacementProxy.BuiltInReplacement.EmptyBrackets)!=null;
+						exlamationMarkDotByExclamationMarkCheckBox.Checked=_replacementProxies.Find(ReplacementProxy.BuiltInReplacement.ExclamationMarkDotByExclamationMark)!=null;
+						questionMarkDotByQuestionMarkCheckBox.Checked=_replacementProxies.Find(ReplacementProxy.BuiltInReplacement.QuestionMarkDotByQuestionMark)!=null;
 						#endregion
 					}
 				}
 			}
 			// Events count as live again only after every control has been filled.
 			_eventsSuspended=false;
+		}
+
+		#endregion
+
+		#region Private
+
+		/// <summary>
+		/// Checks the navigation button and moves the inner line panel under it, as the General
+		/// tab does for the classification button.
+		/// </summary>
+		void MakeNavigationButtonContentVisible(Infragistics.Win.UltraWinEditors.UltraCheckEditor navigationButton)
+		{
+			navigationButton.Visible=true;
+			navigationButton.Checked=true;
+			navigationInnerLinePanel.Left=navigationButton.Left;
+			navigationInnerLinePanel.Width=navigationButton.Width;
+		}
+
+		/// <summary>
+		/// The dialog font in the style named by a font style's text (e.g. "Bold, Italic"), so a
+		/// display label shows its text as the citation style will.
+		/// </summary>
+		Font GetFontFromMarkup(string fontStyleText)
+		{
+			var style=System.Drawing.FontStyle.Regular;
+			if(Enum.TryParse(fontStyleText, out ZenlaNia.Drawing.FontStyle fontStyle))
+			{
+				if(fontStyle.HasFlag(ZenlaNia.Drawing.FontStyle.Bold)) style|=System.Drawing.FontStyle.Bold;
+				if(fontStyle.HasFlag(ZenlaNia.Drawing.FontStyle.Italic)) style|=System.Drawing.FontStyle.Italic;
+				if(fontStyle.HasFlag(ZenlaNia.Drawing.FontStyle.Underline)) style|=System.Drawing.FontStyle.Underline;
+				if(fontStyle.HasFlag(ZenlaNia.Drawing.FontStyle.StrikeThrough)) style|=System.Drawing.FontStyle.Strikeout;
+			}
+			return new Font(Font, style);
+		}
+
+		/// <summary>
+		/// Collapses the template option panel while the additional template options are shown,
+		/// as UpdateUICore does when it fills the check box.
+		/// </summary>
+		void showAdditionalTemplateOptionsForAmbiguityResolvingCheckBox_CheckedChanged(object sender, EventArgs e)
+		{
+			if(_eventsSuspended) return;
+			showTemplateOptionAlwaysUseThisForAmbiguityResolvingPanel.Height=showAdditionalTemplateOptionsForAmbiguityResolvingCheckBox.Checked ? 0 : 45;
 		}
 
 		#endregion

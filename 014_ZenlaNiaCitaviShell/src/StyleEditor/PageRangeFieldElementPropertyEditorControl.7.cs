@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using ZenlaNia.Controls;
-using ZenlaNia.Citavi.Controls;
 
 using Infragistics.Win.Misc;
 

@@ -8,7 +8,6 @@ using Label = ZenlaNia.Controls.Label;
 
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Drawing;
@@ -1767,7 +1766,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				try
 				{
 					this.BeginUpdate();
-					this._activeTemplateUseCase = (TemplateUseCase)((TabEventArgs)e).Tab.Tag;
+					this._activeTemplateUseCase = (TemplateUseCase)e.Tab.Tag;
 					this._citationStyle.LastTemplateUseCase = this._activeTemplateUseCase.Key;
 					RefreshToolbox();
 					RefreshParentToolbox();
@@ -2708,8 +2707,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					var part = Random.Next(1, 497);
 					var randomEndRange = Random.Next(part, part + 4);
 					randomPageRange = new PageRange();
-					randomPageRange.StartPage.Update(part.ToString());
-					randomPageRange.EndPage.Update(randomEndRange.ToString());
+					randomPageRange = randomPageRange.Update(part + "-" + randomEndRange);
 
 					// Save reference and assigned random quotation page range.
 					_previewQuotationPageRangeDictionary.Add(reference, randomPageRange);

@@ -213,7 +213,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			// mainStyleEditorControl
 			// 
 			this.mainStyleEditorControl.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.mainStyleEditorControl.LastCitationStyleSettingsInitialTabPage = ZenlaNia.Citavi.Shell.StyleEditor.CitationStyleSettingsDialogTab.HelpText;
+			this.mainStyleEditorControl.LastCitationStyleSettingsInitialTabPage = ZenlaNia.Citavi.Shell.CitationStyleSettingsDialogTab.HelpText;
 			this.mainStyleEditorControl.Location = new System.Drawing.Point(0, 0);
 			this.mainStyleEditorControl.LookupProject = null;
 			this.mainStyleEditorControl.MinimumSize = new System.Drawing.Size(600, 400);

@@ -683,7 +683,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         protected override void UpdateToolbars()
         {
             var style = mainStyleEditorControl.CitationStyle;
-            var control = this.ActiveControlResolved();
+            var control = this.ActiveControlResolved;
 
             bool controlCase = false;
 
@@ -845,7 +845,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         }
                         break;
                     case "DuplicateComponentPart":
-                        var activeControl = this.ActiveControlResolved();
+                        var activeControl = this.ActiveControlResolved;
                         {
                             try
                             {
@@ -929,7 +929,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         // Dispatch order is text editor, then template panel, then a component
                         // part control, which acts through its template panel. Other controls do
                         // nothing.
-                        var control = this.ActiveControlResolved();
+                        var control = this.ActiveControlResolved;
                         {
                             if (control is ITextEditor textEditor)
                             {
@@ -955,7 +955,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
                     case "Cut":
                         // Same dispatch order as Copy.
-                        var control1 = this.ActiveControlResolved();
+                        var control1 = this.ActiveControlResolved;
                         {
                             if (control1 is ITextEditor textEditor)
                             {
@@ -980,7 +980,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         break;
 
                     case "Delete":
-                        var control2 = this.ActiveControlResolved();
+                        var control2 = this.ActiveControlResolved;
                         {
                             if (control2 is ZenlaNia.Controls.ExplorerBar explorerBar)
                             {
@@ -1115,7 +1115,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
                     case "Paste":
                         // Same dispatch order as Copy.
-                        var control3 = this.ActiveControlResolved();
+                        var control3 = this.ActiveControlResolved;
                         {
                             if (control3 is ITextEditor textEditor)
                             {
@@ -1141,7 +1141,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
                     case "Redo":
                         {
-                            var textEditor = this.ActiveControlResolved() as ITextEditor;
+                            var textEditor = this.ActiveControlResolved as ITextEditor;
                             if (textEditor == null) return;
                             textEditor.Redo();
                         }
@@ -1149,7 +1149,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
                     case "SelectAll":
                         {
-                            var textEditor = this.ActiveControlResolved() as ITextEditor;
+                            var textEditor = this.ActiveControlResolved as ITextEditor;
                             if (textEditor == null) return;
                             textEditor.SelectAll();
                         }
@@ -1215,7 +1215,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
                     case "Undo":
                         {
-                            var textEditor = this.ActiveControlResolved() as ITextEditor;
+                            var textEditor = this.ActiveControlResolved as ITextEditor;
                             if (textEditor == null) return;
                             textEditor.Undo();
                         }

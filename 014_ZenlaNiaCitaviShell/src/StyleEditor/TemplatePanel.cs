@@ -435,12 +435,12 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 if (!this.Inherited)
                 {
                     BackColor = this.TemplateUseCasePanel.StyleEditor.ColorScheme.Light;
-                    BorderStyle = BorderStyle.FixedSingle;
+                    BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
                 }
                 else
                 {
                     BackColor = Color.LightGray;
-                    BorderStyle = BorderStyle.None;
+                    BorderStyle = System.Windows.Forms.BorderStyle.None;
                 }
                 AllowDrop = true;
                 this._nameLabel = new Label();

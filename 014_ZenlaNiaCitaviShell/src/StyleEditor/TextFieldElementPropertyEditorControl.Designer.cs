@@ -8,11 +8,11 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		#region Fields
 
 		private TableLayoutPanel mainTableLayoutPanel;
-		private Controls.CheckBox requiredCheckBox;
+		private ZenlaNia.Controls.CheckBox requiredCheckBox;
 		private Panel stylePanel;
-		private Controls.TextEditor fontStyleEditor;
-		private Controls.Label fontStyleLabel;
-		private Controls.FormattedLinkLabel importantHintLabel;
+		private ZenlaNia.Controls.TextEditor fontStyleEditor;
+		private ZenlaNia.Controls.Label fontStyleLabel;
+		private ZenlaNia.Controls.FormattedLinkLabel importantHintLabel;
 		#endregion Fields 
 
 		#region InitializeComponent
@@ -25,11 +25,11 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TextFieldElementPropertyEditorControl));
             Infragistics.Win.Appearance appearance4 = new Infragistics.Win.Appearance();
             mainTableLayoutPanel = new TableLayoutPanel();
-            importantHintLabel = new Controls.FormattedLinkLabel();
+            importantHintLabel = new ZenlaNia.Controls.FormattedLinkLabel();
             stylePanel = new Panel();
-            fontStyleEditor = new Controls.TextEditor();
-            fontStyleLabel = new Controls.Label();
-            requiredCheckBox = new Controls.CheckBox();
+            fontStyleEditor = new ZenlaNia.Controls.TextEditor();
+            fontStyleLabel = new ZenlaNia.Controls.Label();
+            requiredCheckBox = new ZenlaNia.Controls.CheckBox();
             mainTableLayoutPanel.SuspendLayout();
             stylePanel.SuspendLayout();
             SuspendLayout();
@@ -99,8 +99,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             fontStyleEditor.SelectionMode = ZenlaNia.Controls.SelectionMode.One;
             fontStyleEditor.Size = new System.Drawing.Size(220, 21);
             fontStyleEditor.TabIndex = 8;
-            fontStyleEditor.CloseDropDownCustomForm += new Controls.DropDownCustomFormClosingEventHandler(fontStyleEditor_CloseCustomDropDownForm);
-            fontStyleEditor.InitializeDropDownCustomForm += new Controls.DropDownCustomFormInitializingEventHandler(fontStyleEditor_InitializeCustomDropDownForm);
+            fontStyleEditor.CloseDropDownCustomForm += new ZenlaNia.Controls.DropDownCustomFormClosingEventHandler(fontStyleEditor_CloseCustomDropDownForm);
+            fontStyleEditor.InitializeDropDownCustomForm += new ZenlaNia.Controls.DropDownCustomFormInitializingEventHandler(fontStyleEditor_InitializeCustomDropDownForm);
             // 
             // fontStyleLabel
             // 

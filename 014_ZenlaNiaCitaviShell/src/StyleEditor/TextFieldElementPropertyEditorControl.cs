@@ -215,7 +215,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 		private void fontStyleEditor_InitializeCustomDropDownForm(object sender, ZenlaNia.Controls.DropDownCustomFormInitializingEventArgs e)
 		{
-			Controls.TextEditor editor = (Controls.TextEditor)sender;
+			ZenlaNia.Controls.TextEditor editor = (ZenlaNia.Controls.TextEditor)sender;
 			e.DropDownCustomForm = new FontStyleDropDownForm((FontStyle)editor.SelectedItem);
 			e.DropDownCustomForm.ColorScheme = ColorSchemes.Default;
 		}
@@ -225,7 +225,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			// A cancelled drop-down leaves the selection unchanged.
 			if (e.DropDownCustomForm.DialogResult == DialogResult.OK)
 			{
-				Controls.TextEditor editor = (Controls.TextEditor)sender;
+				ZenlaNia.Controls.TextEditor editor = (ZenlaNia.Controls.TextEditor)sender;
 				FontStyle fontStyle = ((FontStyleDropDownForm)e.DropDownCustomForm).FontStyle;
 				editor.SelectedItem = fontStyle;
 				// The editor is read-only, so its text is set here to the style's localized name.

@@ -438,8 +438,9 @@ namespace ZenlaNia.Collections
 		}
 
 		/// <summary>
-		/// Fills the collection with the given items at once, in place of its content, and
-		/// announces it as one Reset.
+		/// Fills the collection with the given items at once, in place of its content (loading),
+		/// and announces it as one Initialize change; the reset hooks do not run, so loading
+		/// tracks no modification.
 		/// </summary>
 		public void InitializeBulk(IEnumerable<T> items)
 		{
@@ -458,8 +459,7 @@ namespace ZenlaNia.Collections
 				SortItems(_comparer, 0, this.Items.Count);
 
 			OnAfterInitializeBulk();
-			OnCollectionChanged(CollectionChangedEventArgs<T>.Reset());
-			OnAfterReset();
+			OnCollectionChanged(new CollectionChangedEventArgs<T>(CollectionChangeType.Initialize, this.Items.ToList()));
 		}
 
 		#endregion

@@ -15,7 +15,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinToolTip;
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Logging;

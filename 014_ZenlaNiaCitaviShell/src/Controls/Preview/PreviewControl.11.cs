@@ -5,7 +5,6 @@ using System.Web;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using ZenlaNia.Citavi.Shell.Presenters;
 using System.Diagnostics.CodeAnalysis;
 using ZenlaNia.Drawing;
 using ZenlaNia.Pdf;

@@ -6,7 +6,6 @@ using ZenlaNia;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Composition;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Controls;
 using ZenlaNia.Logging;

@@ -6,7 +6,6 @@ using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure.Shared;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;

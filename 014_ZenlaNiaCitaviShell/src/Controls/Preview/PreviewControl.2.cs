@@ -5,7 +5,6 @@ using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Controls;
 using ZenlaNia.Epub;
 using ZenlaNia.Net;

@@ -2,7 +2,6 @@ using Microsoft.Web.WebView2.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Controls;
 using ZenlaNia.Epub;

@@ -1,10 +1,8 @@
 using PdfNet.Windows.Forms;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
-using ZenlaNia.Shell;
 using System;
 using System.Linq;
 using System.Net.Http;

@@ -8,7 +8,6 @@ using Infragistics.Win.UltraWinStatusBar;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;

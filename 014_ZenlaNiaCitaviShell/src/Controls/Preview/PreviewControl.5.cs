@@ -10,7 +10,6 @@ using Infragistics.Win.UltraWinToolbars;
 using Microsoft.WindowsAPICodePack.Shell;
 
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.Controls.Wpf;
 
 using ZenlaNia.Collections;
 

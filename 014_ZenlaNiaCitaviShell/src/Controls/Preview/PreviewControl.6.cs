@@ -1,5 +1,4 @@
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.HelperClasses;
 using ZenlaNia.Controls;
 using System;

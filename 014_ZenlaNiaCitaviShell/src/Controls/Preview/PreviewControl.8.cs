@@ -1,5 +1,4 @@
 using ZenlaNia.Citavi;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Controls;

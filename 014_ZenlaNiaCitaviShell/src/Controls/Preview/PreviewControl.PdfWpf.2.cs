@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using MessageBox = System.Windows.Forms.MessageBox;

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
-using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.WordAddIn.Interop;

@@ -11,7 +11,6 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Resources;
 using System.Threading.Tasks;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Controls.Wpf;
 using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;

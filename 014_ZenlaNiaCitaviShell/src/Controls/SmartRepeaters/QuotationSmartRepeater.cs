@@ -3,7 +3,6 @@ using System.ComponentModel;
 using ZenlaNia.Collections;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Composition;
-using ZenlaNia.Citavi.Controls;
 
 namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 {

@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Controls.WordProcessor;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
-using ZenlaNia.Citavi.Controls;
 
 namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 {

@@ -2,7 +2,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinStatusBar;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.ApplicationInsights;
-using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;

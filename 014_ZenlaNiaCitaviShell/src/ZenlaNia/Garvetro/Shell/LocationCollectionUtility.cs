@@ -1,6 +1,5 @@
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Shell.Controls.Preview;
-using ZenlaNia.Citavi.Shell.Presenters;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.Citavi.Settings;
 using System;
