@@ -21,5 +21,24 @@ namespace ZenlaNia.Controls
 				thread.CurrentUICulture = currentUICulture;
 			}
 		}
+
+		/// <summary>Sets the texts of the form's registered toolbars in the given culture.</summary>
+		protected void LocalizeToolbars(CultureInfo culture)
+		{
+			var thread = Thread.CurrentThread;
+			var currentUICulture = thread.CurrentUICulture;
+			if (culture != null) thread.CurrentUICulture = culture;
+			try
+			{
+				foreach (var toolbarsManager in _toolbarsManagers)
+				{
+					LocalizationSupport.LocalizeToolbar(this, toolbarsManager);
+				}
+			}
+			finally
+			{
+				thread.CurrentUICulture = currentUICulture;
+			}
+		}
 	}
 }

@@ -13,5 +13,13 @@ namespace System
 			if (value == null || value is DBNull) return string.Empty;
 			return value.ToString() ?? string.Empty;
 		}
+
+		/// <summary>
+		/// The object as <typeparamref name="T"/>, null when it is none.
+		/// </summary>
+		public static T As<T>(this object value) where T : class
+		{
+			return value as T;
+		}
 	}
 }

@@ -31,6 +31,9 @@ namespace System
 		public static void ReportSafe(this IProgress<PercentageAndTextProgressInfo> progress, string text, int percentage, Enum status, object tag = null) =>
 			progress.ReportSafe(new PercentageAndTextProgressInfo { Text = text, Percentage = Clamp(percentage), Status = status, Tag = tag });
 
+		public static void ReportSafe(this IProgress<PercentageAndTextProgressInfo> progress, string text, int percentage, object tag) =>
+			progress.ReportSafe(new PercentageAndTextProgressInfo { Text = text, Percentage = Clamp(percentage), Tag = tag });
+
 		public static void ReportSafe(this IProgress<PercentageAndTextProgressInfo> progress, long done, long total) => progress.ReportSafe(total <= 0 ? 0 : (int)(done * 100 / total));
 
 		public static void ReportSafe(this IProgress<int> progress, long done, long total) => progress.ReportSafe(total <= 0 ? 0 : Clamp((int)(done * 100 / total)));

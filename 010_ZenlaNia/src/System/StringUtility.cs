@@ -440,6 +440,22 @@ namespace System
 
 		#region Split and join
 
+		/// <summary>
+		/// The number of characters from <paramref name="start"/> up to <paramref name="end"/> (exclusive; -1 = the end of the string) that fulfil the predicate.
+		/// </summary>
+		public static int Count(this string value, Func<char, bool> predicate, int start = 0, int end = -1)
+		{
+			if (string.IsNullOrEmpty(value)) return 0;
+			start = Math.Max(0, start);
+			end = end < 0 ? value.Length : Math.Min(value.Length, end);
+			var count = 0;
+			for (var i = start; i < end; i++)
+			{
+				if (predicate(value[i])) count++;
+			}
+			return count;
+		}
+
 		public static string Join(IEnumerable<string> values) => Join(values, string.Empty);
 
 		public static string Join(IEnumerable<string> values, string separator) => values == null ? string.Empty : string.Join(separator ?? string.Empty, values.Where(v => !string.IsNullOrEmpty(v)));

@@ -118,10 +118,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             var rangeCharacters = rangifyMainIndexNumbersRangeCharactersEditor.Text;
 
             rangifyMainIndexNumbersExampleLabel.Text = leadingText +
-                                                       mainIndexes
-                                                           .Rangify(minConsecutiveNumbers)
+                                                       string.Join(separator, Citations.IndexInBibliographyRange.Rangify(mainIndexes,
+                                                           minConsecutiveNumbers)
                                                            .Select(r => r.ToString(rangeCharacters))
-                                                           .Join(separator) +
+                                                           ) +
                                                        trailingText;
         }
 
@@ -175,10 +175,10 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             var rangeCharacters = rangifySubIndexNumbersRangeCharactersEditor.Text;
 
             rangifySubIndexNumbersExampleLabel.Text = leadingText +
-                                                      subIndexes
-                                                          .Rangify(minConsecutiveNumbers)
+                                                      string.Join(separator, Citations.IndexInBibliographyRange.Rangify(subIndexes,
+                                                          minConsecutiveNumbers)
                                                           .Select(r => r.ToString(rangeCharacters))
-                                                          .Join(separator) +
+                                                          ) +
                                                       trailingText;
         }
 
@@ -271,7 +271,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         var node = new Infragistics.Win.UltraWinTree.UltraTreeNode();
                         // Nodes show the sort descriptors in the UI culture and in stored order,
                         // so the tree order matches the sort priority.
-                        node.Text = item.ToString(UICulture);
+                        node.Text = item.PropertyDescriptor.GetNameLocalized(culture: UICulture) + " " + item.SortDirection;
                         control.Nodes.Add(node);
                     }
                 }
@@ -549,7 +549,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             if (cleanedEntries == null || cleanedEntries.Count() == 0)
                 return;
 
-            entryBox.Text = cleanedEntries.Join("; ");
+            entryBox.Text = string.Join("; ", cleanedEntries);
 
             return;
         }

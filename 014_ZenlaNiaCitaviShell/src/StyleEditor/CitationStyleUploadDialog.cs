@@ -244,7 +244,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         else
                         {
                             // Save citation style file after successful upload
-                            _citationStyle.Save(saveRegistry: true);
+                            _citationStyle.Save();
 
                             // Both sides are refreshed so the new content version shows and
                             // differences are highlighted again.

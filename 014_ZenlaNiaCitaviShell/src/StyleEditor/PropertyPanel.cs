@@ -108,6 +108,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				yield return new CitationStylePropertyEditorControl(styleEditorControl);
 				yield return new TemplatePropertyEditorControl(styleEditorControl);
 				yield return new ComponentPartPropertyEditorControl2(styleEditorControl);
+				yield return new PreviewPropertyEditorControl(styleEditorControl);
 			}
 			else if (editorParent is ComponentPartEditorControl componentPartEditorControl)
 			{
@@ -119,6 +120,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				yield return new NumericFieldElementPropertyEditorControl(componentPartEditorControl);
 				yield return new PageRangeFieldElementPropertyEditorControl(componentPartEditorControl);
 				yield return new PersonFieldElementPropertyEditorControl(componentPartEditorControl);
+				yield return new IndexInBibliographyFieldElementPropertyEditorControl(componentPartEditorControl);
+				yield return new PlaceOfPublicationFieldElementPropertyEditorControl(componentPartEditorControl);
 				yield return new SeriesTitleFieldElementPropertyEditorControl(componentPartEditorControl);
 				yield return new TextFieldElementPropertyEditorControl(componentPartEditorControl);
 			}

@@ -1376,7 +1376,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
                                     // The copy gets a new Id, and its name and ModifiedBy come
                                     // from the chosen file and the current user.
-                                    citationStyle = citationStyle.Clone(cloneId: true, generateNewId: true);
+                                    citationStyle = citationStyle.Clone();
                                     citationStyle.Name = Path.GetFileNameWithoutExtension(saveFileDialog.FileName);
                                     citationStyle.ModifiedBy = Program.Engine.Settings.General.UserName;
 

@@ -35,7 +35,7 @@ namespace System.IO
 		/// <summary>
 		/// The name with <paramref name="extension"/> ("pdf" or ".pdf") appended unless it ends with it already.
 		/// </summary>
-		public static string AddExtension(string fileName, string extension)
+		public static string AddExtension(this string fileName, string extension)
 		{
 			if (string.IsNullOrEmpty(extension)) return fileName;
 			if (!extension.StartsWith(".", StringComparison.Ordinal)) extension = "." + extension;
@@ -71,6 +71,16 @@ namespace System.IO
 		}
 
 		public static string GetUniqueFilePath(this DirectoryInfo folder, string fileName) => GetUniqueFilePath(folder.FullName, fileName);
+
+		/// <summary>
+		/// A path in <paramref name="folder"/> like <paramref name="fileName"/> that no file or folder takes, <paramref name="ignoredFile"/> apart (a file that may keep its own name).
+		/// </summary>
+		public static string GetUniqueFilePath(this DirectoryInfo folder, string fileName, FileInfo ignoredFile)
+		{
+			var path = Path.Combine(folder.FullName, fileName);
+			if (ignoredFile != null && string.Equals(Path.GetFullPath(path), ignoredFile.FullName, StringComparison.OrdinalIgnoreCase)) return path;
+			return GetUniqueFilePath(folder.FullName, fileName);
+		}
 
 		/// <summary>
 		/// Creates an empty file with a name like <paramref name="fileName"/> that is free in <paramref name="directory"/>, and gives its path.

@@ -35,7 +35,23 @@ namespace System.Xml
 		{
 			var state = States.GetOrCreateValue(reader);
 
-			if (reader.ReadState == System.Xml.ReadState.Initial && !reader.Read()) return false;
+			if (reader.ReadState == System.Xml.ReadState.Initial)
+			{
+				// A new reader: its first element (the root, or the top of a subtree) is handed out first.
+				if (!reader.Read()) return false;
+			}
+			else if (state.StartDepth < 0 && reader.NodeType == XmlNodeType.Element)
+			{
+				// The loop starts on an element: that element is the parent, its children are handed out.
+				state.StartDepth = reader.Depth;
+				state.FirstNode = state.LastNode = NodeKey(reader);
+				if (reader.IsEmptyElement)
+				{
+					reader.Read();
+					States.Remove(reader);
+					return false;
+				}
+			}
 
 			if (reader.NodeType == XmlNodeType.Element && state.LastNode != null && Equals(NodeKey(reader), state.LastNode))
 			{

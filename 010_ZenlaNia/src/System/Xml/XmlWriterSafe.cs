@@ -58,6 +58,17 @@ namespace System.Xml
 		}
 
 		/// <summary>
+		/// An id as text in the form the XML import reads ("D", lower case); <see cref="XmlWriter.WriteValue(object)"/> has no conversion for it.
+		/// </summary>
+		public void WriteValue(Guid value) => WriteString(value.ToString("D"));
+
+		public override void WriteValue(object value)
+		{
+			if (value is Guid guid) WriteValue(guid);
+			else _inner.WriteValue(value);
+		}
+
+		/// <summary>
 		/// Writes an element whose text is <paramref name="value"/> in XML form (invariant culture, dates round-trip).
 		/// </summary>
 		public void WriteElementValue(string localName, object value)

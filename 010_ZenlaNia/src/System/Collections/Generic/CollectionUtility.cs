@@ -34,6 +34,18 @@ namespace System.Collections.Generic
 		public static int IndexOf<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key) => dictionary.Keys.IndexOf(key);
 
 		/// <summary>
+		/// The first item that matches; default when none does.
+		/// </summary>
+		public static T Find<T>(this IEnumerable<T> items, Predicate<T> match)
+		{
+			foreach (var item in items)
+			{
+				if (match(item)) return item;
+			}
+			return default(T);
+		}
+
+		/// <summary>
 		/// The position of the first item that matches; -1 when none does.
 		/// </summary>
 		public static int FindFirstIndex<T>(this IEnumerable<T> items, Func<T, bool> match)
@@ -207,13 +219,15 @@ namespace System.Collections.Generic
 		/// <summary>
 		/// The first item of each key, in the items' order.
 		/// </summary>
-		public static IEnumerable<T> Distinct<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IEqualityComparer<TKey> comparer = null)
+		public static List<T> Distinct<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IEqualityComparer<TKey> comparer = null)
 		{
 			var seen = new HashSet<TKey>(comparer ?? EqualityComparer<TKey>.Default);
+			var result = new List<T>();
 			foreach (var item in source)
 			{
-				if (seen.Add(keySelector(item))) yield return item;
+				if (seen.Add(keySelector(item))) result.Add(item);
 			}
+			return result;
 		}
 
 		/// <summary>
