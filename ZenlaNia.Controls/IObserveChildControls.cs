@@ -6,5 +6,7 @@ namespace ZenlaNia.Controls
 	/// </summary>
 	public interface IObserveChildControls
 	{
+		/// <summary>True while the form is to follow the child controls.</summary>
+		bool ObserveChildControls { get; }
 	}
 }

@@ -14,14 +14,19 @@ namespace ZenlaNia.Controls
 	/// </summary>
 	public static class LocalizationSupport
 	{
-		public static void LocalizeControls(this Control owner, params Control[] controls)
+		public static void LocalizeControls(this Control owner, params Control[] controls) => LocalizeControls(owner, null, controls);
+
+		/// <summary>
+		/// As above, for the given culture instead of the current UI culture.
+		/// </summary>
+		public static void LocalizeControls(this Control owner, CultureInfo culture, params Control[] controls)
 		{
 			var resources = GetResources(owner);
 			if (resources == null) return;
 			foreach (var control in controls)
 			{
 				if (control == null || string.IsNullOrEmpty(control.Name)) continue;
-				var text = GetString(resources, control.Name + ".Text");
+				var text = GetString(resources, control.Name + ".Text", culture);
 				if (text != null) control.Text = text;
 			}
 		}
@@ -53,11 +58,11 @@ namespace ZenlaNia.Controls
 			return type.Assembly.GetManifestResourceInfo(type.FullName + ".resources") == null ? null : new ComponentResourceManager(type);
 		}
 
-		static string GetString(ResourceManager resources, string name)
+		static string GetString(ResourceManager resources, string name, CultureInfo culture = null)
 		{
 			try
 			{
-				return resources.GetString(name, CultureInfo.CurrentUICulture);
+				return resources.GetString(name, culture ?? CultureInfo.CurrentUICulture);
 			}
 			catch (MissingManifestResourceException)
 			{

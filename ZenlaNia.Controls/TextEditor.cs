@@ -308,7 +308,7 @@ namespace ZenlaNia.Controls
 		}
 
 		[Browsable(false)]
-		public bool ContainsCursor
+		public virtual bool ContainsCursor
 		{
 			get { return IsHandleCreated && Visible && RectangleToScreen(ClientRectangle).Contains(Cursor.Position); }
 		}

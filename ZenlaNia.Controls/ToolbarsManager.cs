@@ -29,9 +29,10 @@ namespace ZenlaNia.Controls
 		/// <summary>Word-processor commands that the formatting tools of the text forms stand for.</summary>
 		public enum StandardCommands
 		{
-			BOLD = 1, ITALIC, UNDERLINE, DOUBLEUNDERLINE, ALLCAPS, SMALLCAPS, HIDDEN,
-			PARALEFT, PARACENTER, PARARIGHT, PARAJUSTIFY, INCREASEINDENT, DECREASEINDENT, LISTBULLET, LISTNUM,
-			SHOWGRIDLINES, SHOWHIDDENTEXT, SHOWPARAGRAPHS, SHOWRULER
+			// The same numbers the text forms give WordProcessorControl.Command directly.
+			BOLD = 648, ITALIC = 650, UNDERLINE = 649, DOUBLEUNDERLINE = 688, ALLCAPS = 774, SMALLCAPS = 775, HIDDEN = 687,
+			PARALEFT = 772, PARACENTER = 657, PARARIGHT = 658, PARAJUSTIFY = 663, INCREASEINDENT = 659, DECREASEINDENT = 785, LISTBULLET = 747, LISTNUM = 748,
+			SHOWGRIDLINES = 699, SHOWHIDDENTEXT = 686, SHOWPARAGRAPHS = 692, SHOWRULER = 680
 		}
 
 		/// <summary>Name under which the user's changes to the toolbars are remembered.</summary>

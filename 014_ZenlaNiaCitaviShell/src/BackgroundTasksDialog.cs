@@ -115,7 +115,7 @@ namespace ZenlaNia.Citavi.Shell
       }
     }
 
-    void BackgroundTasksUltraGridMouseEnterElement(object sender, UIElementEventArgs e)
+    void BackgroundTasksUltraGridMouseEnterElement(object sender, Infragistics.Win.UIElementEventArgs e)
     {
       var row = e.Element.GetContext(typeof(UltraGridRow)) as UltraGridRow;
 

@@ -18,7 +18,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZenlaNia.Pdf;
-using static ZenlaNia.Citavi.Shell.Controls.WaitCircle;
 using Infragistics.Win.UltraWinTree;
 using Button = ZenlaNia.Controls.Button;
 using Label = ZenlaNia.Controls.Label;

@@ -233,7 +233,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             switch (id)
             {
-                case KnowledgeItemTextFormControlId.WordProcessor:
+                case KnowledgeItemTextFormControlId.TextEditor:
                     return wordProcessor;
                 default:
                     return null;

@@ -1413,7 +1413,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             switch (id)
             {
-                case ZenlaNia.Citavi.Shell.LocationFormCommandbarId.Standard:
+                case ZenlaNia.Citavi.Shell.LocationFormCommandbarId.Toolbar:
                     return new ZenlaNia.Citavi.Shell.LocationFormCommandbar(toolbarsManager.Toolbars["Standard"]);
             }
 

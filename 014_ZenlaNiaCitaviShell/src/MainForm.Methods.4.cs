@@ -341,7 +341,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// grid a generic command acts on. Because the method is async void, an exception after an
 		/// await does not reach the caller.
 		/// </summary>
-		protected override async void PerformCommand(string key, ToolBase tool, ListToolItem listToolItem, object tag)
+		protected override async void PerformCommand(string key, Infragistics.Win.UltraWinToolbars.ToolBase tool, Infragistics.Win.UltraWinToolbars.ListToolItem listToolItem, object tag)
 		{
 
 
@@ -1344,7 +1344,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// Maps a tool's toolbar manager to a toolbar value. A null tool, and any manager not
 		/// listed, map to Any, so switch statements that use the result ignore them.
 		/// </summary>
-		private MainFormToolbar GetToolbarsManager(ToolBase tool)
+		private MainFormToolbar GetToolbarsManager(Infragistics.Win.UltraWinToolbars.ToolBase tool)
 		{
 			if (tool == null) return MainFormToolbar.Any;
 			if (tool.ToolbarsManager == MainTBM) return MainFormToolbar.Main;

@@ -49,6 +49,8 @@ namespace ZenlaNia.Citavi.Shell
 		[STAThread]
 		public static void Main()
 		{
+			// The desktop services the engine asks for (data protection, user principals…), as the other programs register them.
+			DesktopServices.RegisterDefaultDIServices();
 			DesktopTelemetryClient.Initialize();
 
 			Application.EnableVisualStyles();

@@ -13,7 +13,7 @@ namespace ZenlaNia.Citavi.Shell
 	public sealed partial class ProjectShell : IDisposable
 	{
 		// IMPORTANT: This method can not return null.
-		public async Task<SaveProjectResult> SaveAsync(Form dialogOwner, SaveType saveType, ProjectShellSaveOptions options)
+		internal async Task<SaveProjectResult> SaveAsync(Form dialogOwner, SaveType saveType, ProjectShellSaveOptions options)
 		{
 			if (options == null)
 				options = ProjectShellSaveOptions.Default;

@@ -9,7 +9,7 @@ namespace ZenlaNia.Citavi.Shell
     /// Grid condition that matches a cell only when its row wraps a task with no reference, so
     /// project-wide tasks can be styled apart from reference tasks.
     /// </summary>
-    internal class TaskPlannerProjectTaskCondition : ICondition
+    internal class TaskPlannerProjectTaskCondition : ICondition, ICloneable
     {
         #region Events
 

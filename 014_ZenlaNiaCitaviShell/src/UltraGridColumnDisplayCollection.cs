@@ -27,7 +27,7 @@ namespace ZenlaNia.Citavi.Shell
 		protected override bool ShouldIgnoreSourceCollectionChange(CollectionChangedEventArgs<UltraGridColumn> e) => false;
 	}
 
-	internal class UltraGridColumnDisplayItem : IBindingCollectionWrapperItem<UltraGridColumn>
+	internal class UltraGridColumnDisplayItem : IBindingCollectionWrapperItem<UltraGridColumn>, IDisplayItem<UltraGridColumn>
 	{
 		public UltraGridColumnDisplayItem()
 		{

@@ -325,6 +325,7 @@ namespace Infragistics.Win.UltraWinEditors
 	{
 		private readonly ValueList valueList = new ValueList();
 		private int checkedIndex = -1;
+		private GlyphInfoBase glyphInfo;
 
 		public UltraOptionSet()
 		{
@@ -338,6 +339,13 @@ namespace Infragistics.Win.UltraWinEditors
 		public int ItemSpacingHorizontal { get; set; }
 		public bool UseAppStyling { get; set; } = true;
 		public event EventHandler ValueChanged;
+
+		/// <summary>The glyph the option buttons are drawn with.</summary>
+		public GlyphInfoBase GlyphInfo
+		{
+			get { return glyphInfo; }
+			set { glyphInfo = value; Rebuild(); }
+		}
 
 		public int CheckedIndex
 		{
@@ -372,7 +380,7 @@ namespace Infragistics.Win.UltraWinEditors
 			for (int i = 0; i < Items.Count; i++)
 			{
 				int index = i;
-				var radio = new RadioButton { Text = Items[i].DisplayText, AutoSize = true, Checked = i == checkedIndex, Margin = new Padding(3, ItemSpacingVertical / 2, 3, ItemSpacingVertical / 2) };
+				var radio = new RadioButton { Text = Items[i].DisplayText, AutoSize = true, Checked = i == checkedIndex, Margin = new Padding(3, ItemSpacingVertical / 2, 3, ItemSpacingVertical / 2), FlatStyle = glyphInfo?.FlatStyle ?? FlatStyle.Standard };
 				radio.CheckedChanged += (s, e) => { if (radio.Checked) CheckedIndex = index; };
 				Controls.Add(radio);
 			}

@@ -30,6 +30,13 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public Appearance ActiveAppearance { get; set; } = new Appearance();
 		public Appearance CheckedAppearance { get; set; } = new Appearance();
 		public Appearance ItemAreaAppearance { get; set; } = new Appearance();
+		public Appearance SelectedHeaderAppearance { get; set; } = new Appearance();
+		public Appearance HeaderHotTrackAppearance { get; set; } = new Appearance();
+		public Appearance NavigationOverflowButtonAppearance { get; set; } = new Appearance();
+		public Appearance NavigationOverflowButtonSelectedAppearance { get; set; } = new Appearance();
+		public Appearance NavigationOverflowButtonHotTrackAppearance { get; set; } = new Appearance();
+		public Appearance NavigationPaneCollapsedGroupAreaAppearance { get; set; } = new Appearance();
+		public Appearance NavigationPaneCollapsedGroupAreaHotTrackAppearance { get; set; } = new Appearance();
 	}
 
 	public class GroupSettings
@@ -54,9 +61,8 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public Appearance Appearance { get => AppearancesSmall.Appearance; set => AppearancesSmall.Appearance = value; }
 		public Appearance HotTrackAppearance { get => AppearancesSmall.HotTrackAppearance; set => AppearancesSmall.HotTrackAppearance = value; }
 		public ItemStyle Style { get; set; }
-		public DefaultableBoolean AllowDragMove { get; set; }
-		public DefaultableBoolean AllowDragCopy { get; set; }
-		public ItemDragStyle DragStyle { get; set; }
+		public ItemDragStyle AllowDragMove { get; set; }
+		public ItemDragStyle AllowDragCopy { get; set; }
 		public DefaultableBoolean ShowToolTips { get; set; }
 	}
 
@@ -81,7 +87,21 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public bool Enabled { get; set; } = true;
 		public string ToolTipText { get; set; }
 		public int Index => Group == null ? -1 : Group.Items.IndexOf(this);
-		public bool Active => ExplorerBar != null && ExplorerBar.ActiveItem == this;
+		/// <summary>Whether the item is the explorer bar's active item; setting it makes it so.</summary>
+		public bool Active
+		{
+			get { return ExplorerBar != null && ExplorerBar.ActiveItem == this; }
+			set
+			{
+				if (ExplorerBar == null)
+					return;
+				if (value)
+					ExplorerBar.ActiveItem = this;
+				else if (ExplorerBar.ActiveItem == this)
+					ExplorerBar.ActiveItem = null;
+			}
+		}
+
 		public bool Selected { get; set; }
 
 		/// <summary>Check state of a state-button item; ItemCheckStateChanged follows a change.</summary>
@@ -97,7 +117,10 @@ namespace Infragistics.Win.UltraWinExplorerBar
 			}
 		}
 
-		public void EnsureItemInView() => Group?.EnsureGroupInView();
+		public void EnsureItemInView() => EnsureItemInView(false);
+
+		/// <summary>Scrolls the explorer bar so that the item shows, its group opened first; scrollToTop puts it at the top of the area.</summary>
+		public void EnsureItemInView(bool scrollToTop) => ExplorerBar?.ScrollTo(this, scrollToTop);
 	}
 
 	public class UltraExplorerBarItemsCollection : KeyedSubObjectsCollectionBase<UltraExplorerBarItem>
@@ -154,7 +177,20 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public bool Enabled { get; set; } = true;
 		public string ToolTipText { get; set; }
 		public int Index => ExplorerBar == null ? -1 : ExplorerBar.Groups.IndexOf(this);
-		public bool Selected => ExplorerBar != null && ExplorerBar.SelectedGroup == this;
+		/// <summary>Whether the group is the explorer bar's selected group; setting it selects the group.</summary>
+		public bool Selected
+		{
+			get { return ExplorerBar != null && ExplorerBar.SelectedGroup == this; }
+			set
+			{
+				if (ExplorerBar == null)
+					return;
+				if (value)
+					ExplorerBar.SelectedGroup = this;
+				else if (ExplorerBar.SelectedGroup == this)
+					ExplorerBar.SelectedGroup = null;
+			}
+		}
 		public bool Active => ExplorerBar != null && ExplorerBar.ActiveGroup == this;
 
 		public bool Expanded
@@ -389,6 +425,8 @@ namespace Infragistics.Win.UltraWinExplorerBar
 
 		public UltraExplorerBarItem ItemFromPoint(Point clientPoint, bool ignoreItemAreas) => ItemFromPoint(clientPoint);
 
+		public UltraExplorerBarItem ItemFromPoint(int x, int y) => ItemFromPoint(new Point(x, y));
+
 		internal bool RaiseGroupExpanding(UltraExplorerBarGroup group, bool expand)
 		{
 			var args = new CancelableGroupEventArgs(group);
@@ -411,6 +449,29 @@ namespace Infragistics.Win.UltraWinExplorerBar
 			Control header;
 			if (headers.TryGetValue(group, out header))
 				area.ScrollControlIntoView(header);
+		}
+
+		/// <summary>Opens the item's group and scrolls its control into view, to the top of the area when asked.</summary>
+		internal void ScrollTo(UltraExplorerBarItem item, bool toTop)
+		{
+			var group = item.Group;
+			if (group == null)
+				return;
+			if (SingleGroupOpen)
+				SelectedGroup = group;
+			else
+				group.Expanded = true;
+			Control control;
+			if (!itemControls.TryGetValue(item, out control))
+			{
+				Rebuild();
+				if (!itemControls.TryGetValue(item, out control))
+					return;
+			}
+			if (toTop)
+				area.AutoScrollPosition = new Point(-area.AutoScrollPosition.X, control.Top - area.AutoScrollPosition.Y);
+			else
+				area.ScrollControlIntoView(control);
 		}
 
 		public void BeginUpdate() => updateCount++;

@@ -457,6 +457,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			(Tools[popupMenuToolKey] as PopupMenuTool)?.ShowPopup(screenPoint, null);
 		}
 
+		public void ShowPopup(string popupMenuToolKey, Control owner, Point screenPoint)
+		{
+			(Tools[popupMenuToolKey] as PopupMenuTool)?.ShowPopup(screenPoint, owner);
+		}
+
 		internal ContextMenuStrip BuildContextMenu(PopupMenuTool popup)
 		{
 			var strip = new ContextMenuStrip();
@@ -702,6 +707,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 			item.Tag = tool;
 			tool.ShownItem = item;
+			item.MouseEnter += (s, e) => tool.RaiseAfterToolActivate();
 			Apply(tool, item, inMenu);
 			var shared = tool.SharedProps;
 			EventHandler handler = (s, e) => Apply(tool, item, inMenu);

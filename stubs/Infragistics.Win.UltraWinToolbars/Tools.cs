@@ -201,12 +201,26 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected virtual void OnClicking() { }
 
+		/// <summary>Raised when the tool where it is shown becomes the hot tool (the mouse enters it).</summary>
+		public event ToolEventHandler AfterToolActivate;
+
+		/// <summary>Raises AfterToolActivate on this tool and on its root tool.</summary>
+		internal void RaiseAfterToolActivate()
+		{
+			var args = new ToolEventArgs(this);
+			AfterToolActivate?.Invoke(this, args);
+			var root = RootTool;
+			if (root != this)
+				root.AfterToolActivate?.Invoke(root, args);
+		}
+
 		public virtual object Clone() => Clone(false);
 
 		public virtual ToolBase Clone(bool cloneNewInstance)
 		{
 			var clone = (ToolBase)MemberwiseClone();
 			clone.OwnerObject = null;
+			clone.AfterToolActivate = null;
 			clone.ParentCollection = null;
 			clone.instanceProps = null;
 			return clone;

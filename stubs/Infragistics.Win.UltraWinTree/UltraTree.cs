@@ -77,7 +77,7 @@ namespace Infragistics.Win.UltraWinTree
 		public Image ExpansionIndicatorImageCollapsed { get; set; }
 		public Image ExpansionIndicatorImageExpandedHotTracked { get; set; }
 		public Image ExpansionIndicatorImageCollapsedHotTracked { get; set; }
-		public Padding ExpansionIndicatorPadding { get; set; }
+		public int ExpansionIndicatorPadding { get; set; }
 		public Color NodeConnectorColor { get { return view.LineColor; } set { view.LineColor = value; } }
 		public NodeConnectorStyle NodeConnectorStyle { get; set; }
 		public Color ImageTransparentColor { get; set; }

@@ -22,26 +22,26 @@ namespace Infragistics.Win
 	{
 		private readonly UIElement element;
 		private readonly Graphics graphics;
-		private AppearanceData appearanceData;
+		/// <summary>The element's resolved look; a draw filter may change it or pass it on by reference.</summary>
+		public AppearanceData AppearanceData;
 
 		public UIElementDrawParams(UIElement element, Graphics graphics)
 		{
 			this.element = element;
 			this.graphics = graphics;
-			appearanceData = new AppearanceData();
-			element?.ResolveAppearance(ref appearanceData);
+			AppearanceData = new AppearanceData();
+			element?.ResolveAppearance(ref AppearanceData);
 		}
 
 		public UIElement Element => element;
 		public Graphics Graphics => graphics;
-		public AppearanceData AppearanceData => appearanceData;
 		public Rectangle InvalidRect => element == null ? Rectangle.Empty : element.Rect;
 
-		public Font Font => appearanceData.FontData != null ? appearanceData.FontData.CreateFont(element?.Control?.Font) : (element?.Control?.Font ?? Control.DefaultFont);
+		public Font Font => AppearanceData.FontData != null ? AppearanceData.FontData.CreateFont(element?.Control?.Font) : (element?.Control?.Font ?? Control.DefaultFont);
 
-		public Brush BackBrush => new SolidBrush(appearanceData.BackColor.IsEmpty ? (element?.Control?.BackColor ?? SystemColors.Window) : appearanceData.BackColor);
+		public Brush BackBrush => new SolidBrush(AppearanceData.BackColor.IsEmpty ? (element?.Control?.BackColor ?? SystemColors.Window) : AppearanceData.BackColor);
 
-		public Brush TextBrush => new SolidBrush(appearanceData.ForeColor.IsEmpty ? (element?.Control?.ForeColor ?? SystemColors.ControlText) : appearanceData.ForeColor);
+		public Brush TextBrush => new SolidBrush(AppearanceData.ForeColor.IsEmpty ? (element?.Control?.ForeColor ?? SystemColors.ControlText) : AppearanceData.ForeColor);
 
 		public void DrawBackColor(Rectangle rect)
 		{
@@ -49,11 +49,24 @@ namespace Infragistics.Win
 				graphics.FillRectangle(brush, rect);
 		}
 
+		/// <summary>Fills rect with the given look's back colour (a gradient to BackColor2 when it has one), clipped to clipRect.</summary>
+		public void DrawBackColor(ref AppearanceData appearance, Rectangle rect, Rectangle clipRect, bool fillWithBackColor)
+		{
+			if (!fillWithBackColor || rect.Width <= 0 || rect.Height <= 0)
+				return;
+			var back = appearance.BackColor.IsEmpty ? (element?.Control?.BackColor ?? SystemColors.Window) : appearance.BackColor;
+			var state = graphics.Save();
+			graphics.SetClip(clipRect, System.Drawing.Drawing2D.CombineMode.Intersect);
+			using (Brush brush = appearance.BackColor2.IsEmpty ? (Brush)new SolidBrush(back) : new System.Drawing.Drawing2D.LinearGradientBrush(rect, back, appearance.BackColor2, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+				graphics.FillRectangle(brush, rect);
+			graphics.Restore(state);
+		}
+
 		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides, Rectangle rect)
 		{
 			if (borderStyle == UIElementBorderStyle.None)
 				return;
-			using (var pen = new Pen(appearanceData.BorderColor.IsEmpty ? SystemColors.ControlDark : appearanceData.BorderColor))
+			using (var pen = new Pen(AppearanceData.BorderColor.IsEmpty ? SystemColors.ControlDark : AppearanceData.BorderColor))
 			{
 				if ((sides & Border3DSide.Top) != 0) graphics.DrawLine(pen, rect.Left, rect.Top, rect.Right - 1, rect.Top);
 				if ((sides & Border3DSide.Bottom) != 0) graphics.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
@@ -81,6 +94,8 @@ namespace Infragistics.Win
 			using (var brush = TextBrush)
 			using (var format = new StringFormat { Trimming = StringTrimming.EllipsisCharacter })
 			{
+				format.Alignment = AppearanceData.TextHAlign == HAlign.Center ? StringAlignment.Center : AppearanceData.TextHAlign == HAlign.Right ? StringAlignment.Far : StringAlignment.Near;
+				format.LineAlignment = AppearanceData.TextVAlign == VAlign.Middle ? StringAlignment.Center : AppearanceData.TextVAlign == VAlign.Bottom ? StringAlignment.Far : StringAlignment.Near;
 				if (!wrap)
 					format.FormatFlags |= StringFormatFlags.NoWrap;
 				if (vertical)
@@ -96,11 +111,16 @@ namespace Infragistics.Win
 			ControlPaint.DrawScrollButton(graphics, rect, direction, state == UIElementButtonState.Disabled ? ButtonState.Inactive : state == UIElementButtonState.Pressed ? ButtonState.Pushed : ButtonState.Flat);
 		}
 
-		/// <summary>Glyph of a standard radio button: its size in the current look.</summary>
-		public struct StandardRadioButtonGlyphInfo
-		{
-			public Size GlyphSize;
-		}
+		/// <summary>The glyph of a standard (system-drawn) radio button.</summary>
+		public static GlyphInfoBase StandardRadioButtonGlyphInfo { get; } = new GlyphInfoBase(FlatStyle.Standard);
+	}
+
+	/// <summary>How a check or radio glyph is drawn: the WinForms button style that draws it.</summary>
+	public class GlyphInfoBase
+	{
+		public GlyphInfoBase(FlatStyle flatStyle) { FlatStyle = flatStyle; }
+
+		public FlatStyle FlatStyle { get; }
 	}
 
 	/// <summary>Wraps image attributes passed on to image drawing.</summary>

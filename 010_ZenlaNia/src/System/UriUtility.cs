@@ -102,8 +102,9 @@ namespace System
 
 		/// <summary>
 		/// The local path of a file address; the original text of any other address; null for null.
+		/// Not an extension, so that files with 'using static System.UriUtility' can call it by its name; the extension is <see cref="UriExtensions.GetLocalPathSafe"/>.
 		/// </summary>
-		public static string GetLocalPathSafe(this Uri uri)
+		public static string GetLocalPathSafe(Uri uri)
 		{
 			if (uri == null) return null;
 			try

@@ -24,8 +24,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		#region Variables
 
 		/// <summary>
-		/// Taken from the GeneralCitationStyleSettings passed in as Info each time UpdateUICore
-		/// runs. Every control value below is read from it.
+		/// The style given to the constructor. Every control value UpdateUICore fills is read
+		/// from it.
 		/// </summary>
 		CitationStyle _citationStyle;
 
@@ -46,8 +46,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		/// </summary>
 		ReplacementProxyCollection _replacementProxies = null;
 		/// <summary>
-		/// Defaults to the General tab. UpdateUICore overwrites it only when the settings object
-		/// has ShowSpecificTab set, and OnShown reads it only during the first show.
+		/// Defaults to the classification tab; the constructor may give another one. OnShown reads
+		/// it only during the first show.
 		/// </summary>
 		CitationStyleSettingsDialogTab _initialTabPage = CitationStyleSettingsDialogTab.Classification;
 		bool _userIsNavigating;
@@ -524,7 +524,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			// method.
 			_eventsSuspended = true;
 
-			// Nothing is filled until the base reports Initialized. In that case only the events
+			// Nothing is filled until the form's handle exists. Before that only the events
 			// flag is toggled.
 			if(IsHandleCreated)
 			{
@@ -538,13 +538,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 				if(_citationStyle!=null)
 				{
-					// Only a GeneralCitationStyleSettings is handled. Any other Info type, or a
-					// null Info, leaves every control as it was.
+					// Without a style (the constructor gives it) every control stays as it was.
 					{
-
-						// Without ShowSpecificTab the previous _initialTabPage stays in place,
-						// which is General unless an earlier call changed it.
-
 						titleLabel.Text=_citationStyle.Name;
 
 						#region General

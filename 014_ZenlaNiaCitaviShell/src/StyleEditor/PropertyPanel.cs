@@ -45,7 +45,6 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					foreach (var editor in CreateEditors(value))
 					{
 						var control = (Control)editor;
-						control.Dock = DockStyle.Top;
 						control.Visible = false;
 						Controls.Add(control);
 					}
@@ -121,6 +120,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				yield return new PageRangeFieldElementPropertyEditorControl(componentPartEditorControl);
 				yield return new PersonFieldElementPropertyEditorControl(componentPartEditorControl);
 				yield return new IndexInBibliographyFieldElementPropertyEditorControl(componentPartEditorControl);
+				yield return new PeriodicalFieldElementPropertyEditorControl(componentPartEditorControl);
 				yield return new PlaceOfPublicationFieldElementPropertyEditorControl(componentPartEditorControl);
 				yield return new SeriesTitleFieldElementPropertyEditorControl(componentPartEditorControl);
 				yield return new TextFieldElementPropertyEditorControl(componentPartEditorControl);

@@ -54,6 +54,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					conditionsListBox.Items.Add(prefix + ": " + condition.GetNameLocalizedForReferenceType(referenceType, parentReferenceType, culture),
 						template?.Conditions != null && template.Conditions.Contains(condition));
 				}
+				okButton.Enabled = conditionsListBox.CheckedIndices.Count > 0;
 			}
 		}
 

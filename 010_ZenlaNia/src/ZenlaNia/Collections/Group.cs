@@ -59,6 +59,11 @@ namespace ZenlaNia.Collections
 		/// </summary>
 		public static IEnumerable<Group<T>> Group<T>(this IEnumerable<T> items, IList<GroupDescriptor<T>> descriptors) => Group(items, descriptors, 0);
 
+		/// <summary>
+		/// The groups of one property's values (a single level).
+		/// </summary>
+		public static IEnumerable<Group<T>> Group<T>(this IEnumerable<T> items, PropertyDescriptor<T> property) => Group(items, new[] { new GroupDescriptor<T>(property) }, 0);
+
 		static List<Group<T>> Group<T>(IEnumerable<T> items, IList<GroupDescriptor<T>> descriptors, int level)
 		{
 			var groups = new List<Group<T>>();

@@ -71,17 +71,32 @@ namespace ZenlaNia.Epub
 		#region Open
 
 		/// <summary>
-		/// Reads the book at <paramref name="path"/>. Throws <see cref="InvalidDataException"/> when the file is no EPUB.
+		/// Reads the book at <paramref name="path"/>. Throws <see cref="InvalidEpubException"/> when the file is no readable EPUB,
+		/// <see cref="DRMViolationException"/> when its content is encrypted (DRM; font obfuscation does not count).
 		/// </summary>
 		public static Document Open(string path)
+		{
+			try
+			{
+				return OpenCore(path);
+			}
+			catch (Exception exception) when (exception is InvalidDataException || exception is XmlException)
+			{
+				throw new InvalidEpubException("The file is no readable EPUB: " + path, exception);
+			}
+		}
+
+		static Document OpenCore(string path)
 		{
 			var document = new Document();
 			using (var archive = ZipFile.OpenRead(path))
 			{
-				var container = LoadXml(archive, "META-INF/container.xml") ?? throw new InvalidDataException("The file has no EPUB container: " + path);
+				CheckEncryption(archive);
+
+				var container = LoadXml(archive, "META-INF/container.xml") ?? throw new InvalidEpubException("The file has no EPUB container: " + path);
 				var packagePath = container.Descendants().FirstOrDefault(e => e.Name.LocalName == "rootfile")?.Attribute("full-path")?.Value
-					?? throw new InvalidDataException("The EPUB container names no package.");
-				var package = LoadXml(archive, packagePath) ?? throw new InvalidDataException("The EPUB package is missing: " + packagePath);
+					?? throw new InvalidEpubException("The EPUB container names no package.");
+				var package = LoadXml(archive, packagePath) ?? throw new InvalidEpubException("The EPUB package is missing: " + packagePath);
 				var packageFolder = GetFolder(packagePath);
 
 				var manifest = package.Descendants().Where(e => e.Name.LocalName == "item")
@@ -107,6 +122,27 @@ namespace ZenlaNia.Epub
 		}
 
 		public static Task<Document> OpenAsync(string path) => Task.Run(() => Open(path));
+
+		/// <summary>
+		/// Font obfuscation algorithms (IDPF, Adobe); any other encryption of an entry is DRM.
+		/// </summary>
+		static readonly string[] FontObfuscationAlgorithms = { "http://www.idpf.org/2008/embedding", "http://ns.adobe.com/pdf/enc#RC" };
+
+		static void CheckEncryption(ZipArchive archive)
+		{
+			if (archive.GetEntry("META-INF/rights.xml") != null) throw new DRMViolationException("The EPUB is protected by DRM (META-INF/rights.xml).");
+
+			var encryption = LoadXml(archive, "META-INF/encryption.xml");
+			if (encryption == null) return;
+			foreach (var encryptedData in encryption.Descendants().Where(e => e.Name.LocalName == "EncryptedData"))
+			{
+				var algorithm = (string)encryptedData.Descendants().FirstOrDefault(e => e.Name.LocalName == "EncryptionMethod")?.Attribute("Algorithm");
+				if (!FontObfuscationAlgorithms.Contains(algorithm, StringComparer.Ordinal))
+				{
+					throw new DRMViolationException("The EPUB content is encrypted (" + algorithm + ").");
+				}
+			}
+		}
 
 		void ReadNcx(XDocument ncx)
 		{

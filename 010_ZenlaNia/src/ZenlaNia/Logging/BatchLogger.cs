@@ -84,6 +84,14 @@ namespace ZenlaNia.Logging
 			}
 		}
 
+		public bool HasWarnings
+		{
+			get
+			{
+				lock (_lock) return _entries.Any(entry => entry.Level == EntryLevel.Warning);
+			}
+		}
+
 		#endregion
 
 		#region Log

@@ -403,7 +403,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 			SmartRepeater.OnRetryButtonClicked(this);
 		}
 
-		private void Progress_ProgressChanged(object sender, PercentageAndTextProgressInfo e)
+		private void Progress_ProgressChanged(object sender, System.Threading.Tasks.PercentageAndTextProgressInfo e)
 		{
 			// Progress is reported from the task's thread, so the update is marshalled to the UI
 			// thread and this method runs again there.

@@ -46,6 +46,18 @@ namespace System.Collections.Generic
 		}
 
 		/// <summary>
+		/// Whether any item matches (<see cref="List{T}.Exists"/> for any sequence, e.g. a <see cref="System.ComponentModel.BindingList{T}"/>).
+		/// </summary>
+		public static bool Exists<T>(this IEnumerable<T> items, Predicate<T> match)
+		{
+			foreach (var item in items)
+			{
+				if (match(item)) return true;
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// The position of the first item that matches; -1 when none does.
 		/// </summary>
 		public static int FindFirstIndex<T>(this IEnumerable<T> items, Func<T, bool> match)
@@ -114,7 +126,7 @@ namespace System.Collections.Generic
 
 		public static List<T> FindAll<T>(this IEnumerable<T> items, Predicate<T> match) => items.Where(item => match(item)).ToList();
 
-		public static List<TOutput> ConvertAll<TInput, TOutput>(IEnumerable<TInput> items, Converter<TInput, TOutput> converter) => items.Select(item => converter(item)).ToList();
+		public static List<TOutput> ConvertAll<TInput, TOutput>(this IEnumerable<TInput> items, Converter<TInput, TOutput> converter) => items.Select(item => converter(item)).ToList();
 
 		public static IEnumerable<T> Except<T>(IEnumerable<T> items, IEnumerable<T> excluded) => Enumerable.Except(items, excluded);
 

@@ -89,7 +89,7 @@ namespace ZenlaNia.Citavi.Shell
 			UpdateConvertProjectsSelectioButtons(convert);
 		}
 
-		private void ConvertProjects_ProgressChanged(object sender, PercentageAndTextProgressInfo e)
+		private void ConvertProjects_ProgressChanged(object sender, System.Threading.Tasks.PercentageAndTextProgressInfo e)
 		{
 			if (InvokeRequired)
 			{
