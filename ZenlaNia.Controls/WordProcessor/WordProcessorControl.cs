@@ -69,33 +69,28 @@ namespace ZenlaNia.Controls.WordProcessor
 		/// <param name="permission">The project permission: the text can be edited only when it is ReadWrite.</param>
 		public void SetRtf(string rtf, ZenlaNia.WordProcessing.ComplexityLevel complexity, Enum sourceFormat, Enum permission)
 		{
-			_loading++;
-			try
-			{
-				if (!string.IsNullOrEmpty(rtf) && rtf.TrimStart().StartsWith(@"{\rtf", StringComparison.Ordinal)) Rtf = rtf;
-				else Text = rtf ?? string.Empty;
-				Complexity = complexity;
-				ApplyPermission(permission);
-				Dirty = false;
-				Select(0, 0);
-			}
-			finally
-			{
-				_loading--;
-			}
-			OnUpdateToolbar();
+			LoadContent(rtf, complexity);
+			ApplyPermission(permission);
 		}
 
 		/// <summary>Loads plain <paramref name="text"/> without reporting a change.</summary>
 		public void SetText(string text, Enum permission)
 		{
+			LoadContent(text, ZenlaNia.WordProcessing.ComplexityLevel.None);
+			ApplyPermission(permission);
+		}
+
+		/// <summary>Puts RTF or plain text into the editor as unchanged content.</summary>
+		internal void LoadContent(string content, ZenlaNia.WordProcessing.ComplexityLevel complexity)
+		{
 			_loading++;
 			try
 			{
-				Text = text ?? string.Empty;
-				Complexity = ZenlaNia.WordProcessing.ComplexityLevel.None;
-				ApplyPermission(permission);
+				if (!string.IsNullOrEmpty(content) && content.TrimStart().StartsWith(@"{\rtf", StringComparison.Ordinal)) Rtf = content;
+				else Text = content ?? string.Empty;
+				Complexity = complexity;
 				Dirty = false;
+				Select(0, 0);
 			}
 			finally
 			{

@@ -54,8 +54,7 @@ namespace ZenlaNia.Controls.WordProcessor
 			get { return Editor.Rtf; }
 			set
 			{
-				if (string.IsNullOrEmpty(value)) Editor.SetText(string.Empty, null);
-				else Editor.Rtf = value;
+				Editor.LoadContent(value, value == null || value.Length == 0 ? ZenlaNia.WordProcessing.ComplexityLevel.None : Editor.Complexity);
 			}
 		}
 

@@ -316,7 +316,7 @@ namespace Infragistics.Win.Misc
 		public UltraDesktopAlert(IContainer container) : this() { container?.Add(this); }
 
 		public int AutoCloseDelay { get; set; } = 5000;
-		public bool AutoClose { get; set; } = true;
+		public DefaultableBoolean AutoClose { get; set; } = DefaultableBoolean.Default;
 		public Appearance Appearance { get; set; } = new Appearance();
 		public Appearance CaptionAppearance { get; set; } = new Appearance();
 		public Appearance TextAppearance { get; set; } = new Appearance();
@@ -351,7 +351,7 @@ namespace Infragistics.Win.Misc
 				System.Media.SystemSounds.Hand.Play();
 			else if (info.Sound == SoundEvents.Question)
 				System.Media.SystemSounds.Question.Play();
-			if (AutoClose && AutoCloseDelay > 0)
+			if (AutoClose != DefaultableBoolean.False && AutoCloseDelay > 0)
 			{
 				var timer = new Timer { Interval = AutoCloseDelay };
 				timer.Tick += (s, e) => { timer.Dispose(); if (!form.IsDisposed) form.Close(); };

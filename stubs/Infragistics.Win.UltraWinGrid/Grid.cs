@@ -185,7 +185,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public event InitializeGroupByRowEventHandler InitializeGroupByRow;
 		public event AfterSelectChangeEventHandler AfterSelectChange;
 		public event BeforeSelectChangeEventHandler BeforeSelectChange;
-		public event CancelableRowEventHandler BeforeRowActivate;
+		public event RowEventHandler BeforeRowActivate;
 		public event EventHandler AfterRowActivate;
 		public event EventHandler AfterCellActivate;
 		public event CancelEventHandler BeforeCellDeactivate;
@@ -986,10 +986,8 @@ namespace Infragistics.Win.UltraWinGrid
 				return;
 			if (row != null)
 			{
-				var args = new CancelableRowEventArgs(row);
+				var args = new RowEventArgs(row);
 				Raise(GridEventIds.BeforeRowActivate, () => BeforeRowActivate?.Invoke(this, args));
-				if (args.Cancel)
-					return;
 			}
 			activeRow = row;
 			if (activeCell != null && activeCell.Row != row)

@@ -14,7 +14,6 @@ using ZenlaNia.Pdf;
 using ZenlaNia.Resources;
 using System.Net.Http;
 using ZenlaNia.Citavi.Shell.AddOns.Zotero;
-using ZenlaNia.AI.Desktop;
 
 namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 {

@@ -521,9 +521,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 
 					KnowledgeItemTextPanel.Controls.Add(_knowlegeItemTextEditor);
 
-					// The RTF default font size is converted from points to logical units before
+					// The RTF default font size is converted from points to twips before
 					// being passed on, negated, as the font height.
-					var size = Convert.ToInt32(MeasurementUnit.Points.ConvertValue(Environment.DefaultFontForRtf.SizeInPoints, MeasurementUnitType.Logical));
+					var size = Convert.ToInt32(MeasurementUnit.Points.ConvertValue(Environment.DefaultFontForRtf.SizeInPoints, MeasurementUnitType.Twips));
 					_knowlegeItemTextEditor.SetTerDefaultFont(Environment.DefaultFontForRtf.Name, -size, 0, Color.Black, Program.Settings.ProofingTools.DefaultSpellCheckCulture, false);
 
 					ObserveControl(_knowlegeItemTextEditor, true);

@@ -8,9 +8,9 @@ namespace ZenlaNia.Citavi.Shell
     {
         public static void ResetDefaultFont(this WordProcessorControl wordProcessor)
         {
-            // Converts the default RTF font size from points to screen pixels, rounded to a whole
+            // Converts the default RTF font size from points to twips, rounded to a whole
             // number.
-            var sizeInPoints = Convert.ToInt32(MeasurementUnit.Points.ConvertValue(ZenlaNia.Environment.DefaultFontForRtf.SizeInPoints, MeasurementUnitType.ScreenPixels));
+            var sizeInPoints = Convert.ToInt32(MeasurementUnit.Points.ConvertValue(ZenlaNia.Environment.DefaultFontForRtf.SizeInPoints, MeasurementUnitType.Twips));
             // Applies the default RTF typeface at that size, in black, with the configured
             // spell-check culture.
             wordProcessor.SetTerDefaultFont(ZenlaNia.Environment.DefaultFontForRtf.Name, -sizeInPoints, 0,System.Drawing.Color.Black, Program.Settings.ProofingTools.DefaultSpellCheckCulture, false);
