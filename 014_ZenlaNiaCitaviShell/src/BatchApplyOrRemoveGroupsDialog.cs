@@ -123,7 +123,7 @@ namespace ZenlaNia.Citavi.Shell
                 {
                     Project.Groups.SuspendNotification();
                     Project.Groups.AutoSort = true;
-                    Project.Groups.ResumeNotification(notifyItems: false, notifyReset: false);
+                    Project.Groups.ResumeNotification(refreshUi: false, raiseCollectionChanged: false);
                 }
                 // Apply mode binds the project's own group collection, so a group created through
                 // New appears in the grid.

@@ -198,7 +198,7 @@ namespace ZenlaNia.Citavi.Shell {
             this.MinimizeBox = false;
             this.Name = "CustomizeOverviewForm";
             this.ShowInTaskbar = false;
-            this.StaticHelpContext = ZenlaNia.Citavi.Shell.Presenters.HelpContext.WindowBibliographyComposition;
+            this.StaticHelpContext = ZenlaNia.Citavi.HelpContext.CustomizeOverview;
             this.Text = "Übersicht anpassen";
             this.paddingPanel.ResumeLayout(false);
             this.paddingPanel.PerformLayout();

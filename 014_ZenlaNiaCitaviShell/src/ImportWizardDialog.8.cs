@@ -5,7 +5,6 @@ using ZenlaNia.Drawing;
 using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using System.Management;
-using static ZenlaNia.Citavi.Constants;
 using Strings = ZenlaNia.Resources.Strings;
 using Infragistics.Win.UltraWinGrid;
 using System.Collections.Generic;

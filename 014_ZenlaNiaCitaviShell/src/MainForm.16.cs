@@ -324,23 +324,23 @@ namespace ZenlaNia.Citavi.Shell
                     // Only one of CitationKey, BibTeXKey and YearAndReferenceType carries the 5
                     // pixel bottom inset, in that order of preference, so the last visible row of
                     // the navigation grid cell gets the spacing.
-                    referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.BibTeXKey)].Hidden = !Program.Engine.Settings.BibTeXCitationKey.IsTeXEnabled;
-                    if (!referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.CitationKey)].Hidden)
+                    referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.BibTeXKey)].Hidden = !Program.Engine.Settings.BibTeXCitationKey.IsTeXEnabled;
+                    if (!referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.CitationKey)].Hidden)
                     {
                         // Wir haben noch den CitationKey, also nehmen wir den
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.BibTeXKey)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.CitationKey)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.BibTeXKey)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.CitationKey)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
                     }
-                    else if (!referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.BibTeXKey)].Hidden)
+                    else if (!referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.BibTeXKey)].Hidden)
                     {
                         // Es gibt keinen CitationKey, also nehmen wir den BibTeXCitationKey (falls vorhanden)
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.BibTeXKey)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.BibTeXKey)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
                     }
                     else
                     {
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
                     } 
 
                     // Overview
@@ -371,23 +371,23 @@ namespace ZenlaNia.Citavi.Shell
 
                     break;
                 case "IsCitationKeyEnabled":
-                    referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.CitationKey)].Hidden = !Program.Engine.Settings.BibTeXCitationKey.IsCitationKeyEnabled;
-                    if (!referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.CitationKey)].Hidden)
+                    referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.CitationKey)].Hidden = !Program.Engine.Settings.BibTeXCitationKey.IsCitationKeyEnabled;
+                    if (!referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.CitationKey)].Hidden)
                     {
                         // Wir haben noch den CitationKey, also nehmen wir den
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.BibTeXKey)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.CitationKey)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.BibTeXKey)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.CitationKey)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
                     }
-                    else if (!referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.BibTeXKey)].Hidden)
+                    else if (!referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.BibTeXKey)].Hidden)
                     {
                         // Es gibt keinen CitationKey, also nehmen wir den BibTeXCitationKey (falls vorhanden)
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.BibTeXKey)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = 0;
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.BibTeXKey)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
                     }
                     else
                     {
-                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceCompositionElement.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
+                        referenceEditorNavigationGrid.DisplayLayout.Bands[0].Columns[nameof(ReferenceNavigationGridDisplayItem.YearAndReferenceType)].RowLayoutColumnInfo.CellInsets.Bottom = Control2.ScaleY(5);
                     }
 
                     // Overview

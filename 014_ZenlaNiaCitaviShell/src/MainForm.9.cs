@@ -48,7 +48,7 @@ namespace ZenlaNia.Citavi.Shell
             // no-category view itself are ignored, since they have no categories to clear.
             if (dropTargetNode != null && dropTargetNode.Key.Equals("NoCategory", StringComparison.Ordinal) && !dragDropBag.SourceIsKnowledgeItemsWithNoCategory)
             {
-                var knowl = dragDropBag.KnowledgeItems.Where(KnowledgeItemFilter.ExcludeSubheadingsFilter);
+                var knowl = dragDropBag.KnowledgeItems.Where(ZenlaNia.Citavi.Settings.KnowledgeItemFilter.ExcludeSubheadingsFilter);
                 if (knowl.Any())
                 {
                     e.Effect = DragDropEffects.Move;
@@ -133,7 +133,7 @@ namespace ZenlaNia.Citavi.Shell
             // on drop.
             if (dropTargetNode != null && dropTargetNode.Index != 0 && !dragDropBag.SourceIsKnowledgeItemsWithNoCategory)
             {
-                var knowl = dragDropBag.KnowledgeItems.Where(KnowledgeItemFilter.ExcludeSubheadingsFilter);
+                var knowl = dragDropBag.KnowledgeItems.Where(ZenlaNia.Citavi.Settings.KnowledgeItemFilter.ExcludeSubheadingsFilter);
                 if (knowl.Any())
                 {
                     e.Effect = DragDropEffects.Move;

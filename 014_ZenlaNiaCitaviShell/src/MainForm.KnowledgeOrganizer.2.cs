@@ -413,7 +413,7 @@ public partial class MainForm : ProjectShellForm
                 !dragDropBag.SourceIsKnowledgeItemsWithNoGroup)
             {
                 // Subheadings are left out, and a drag made only of subheadings is refused.
-                var items = dragDropBag.KnowledgeItems.Where(KnowledgeItemFilter.ExcludeSubheadingsFilter);
+                var items = dragDropBag.KnowledgeItems.Where(ZenlaNia.Citavi.Settings.KnowledgeItemFilter.ExcludeSubheadingsFilter);
                 if (items.Any())
                 {
                     e.Effect = DragDropEffects.Move;
@@ -470,7 +470,7 @@ public partial class MainForm : ProjectShellForm
             if (row != null && row.VisibleIndex != 0 && //Anything except the first row
                 !dragDropBag.SourceIsKnowledgeItemsWithNoGroup)
             {
-                var items = dragDropBag.KnowledgeItems.Where(KnowledgeItemFilter.ExcludeSubheadingsFilter);
+                var items = dragDropBag.KnowledgeItems.Where(ZenlaNia.Citavi.Settings.KnowledgeItemFilter.ExcludeSubheadingsFilter);
                 if (items.Any())
                 {
                     e.Effect = DragDropEffects.Move;

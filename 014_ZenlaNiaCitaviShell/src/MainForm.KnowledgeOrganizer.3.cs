@@ -74,7 +74,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (row == null || row.VisibleIndex == 0 || bag.SourceIsKnowledgeItemsWithNoKeyword) goto drop_not_allowed;
 			// Subheadings never lose keywords here; if only subheadings were dragged the drop is
 			// refused.
-			var knowledgeItems = bag.KnowledgeItems.Where(KnowledgeItemFilter.ExcludeSubheadingsFilter);
+			var knowledgeItems = bag.KnowledgeItems.Where(ZenlaNia.Citavi.Settings.KnowledgeItemFilter.ExcludeSubheadingsFilter);
 			if (knowledgeItems.Any() == false) goto drop_not_allowed;
 			e.Effect = DragDropEffects.Move;
 			// The user must confirm removing all keywords; Cancel is the default button, and any
@@ -114,7 +114,7 @@ namespace ZenlaNia.Citavi.Shell
 			var p = knowledgeOrganizerKeywordsTopGrid.PointToClient(new Point(e.X, e.Y));
 			var row = knowledgeOrganizerKeywordsTopGrid.GetRowFromPoint(p);
 			if (row == null || row.VisibleIndex == 0 || bag.SourceIsKnowledgeItemsWithNoKeyword) goto drop_not_allowed;
-			var knowledgeItems = bag.KnowledgeItems.Where(KnowledgeItemFilter.ExcludeSubheadingsFilter);
+			var knowledgeItems = bag.KnowledgeItems.Where(ZenlaNia.Citavi.Settings.KnowledgeItemFilter.ExcludeSubheadingsFilter);
 			if (knowledgeItems.Any() == false) goto drop_not_allowed;
 			e.Effect = DragDropEffects.Move;
 			return;

@@ -60,7 +60,7 @@ namespace ZenlaNia.Citavi.Shell
 			cancelButton = new Button();
 			buttonsPanel = new Panel();
 
-			checkedListBox.BorderStyle = BorderStyle.None;
+			checkedListBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			checkedListBox.CheckOnClick = true;
 			checkedListBox.Dock = DockStyle.Fill;
 			checkedListBox.IntegralHeight = false;
@@ -215,7 +215,7 @@ namespace ZenlaNia.Citavi.Shell
 			foreach (var library in libraries)
 			{
 				var name = library?.FullName;
-				AddValue(library, name ?? Strings.WithoutLocation, checkedNames != null && checkedNames.Contains(name));
+				AddValue(library, name ?? Strings.DefaultSearches_ReferencesWithoutLocations, checkedNames != null && checkedNames.Contains(name));
 			}
 		}
 	}

@@ -8,7 +8,7 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
 namespace ZenlaNia.Citavi.Search
 {
-	public static class QueryEngine
+	public static partial class QueryEngine
 	{
 		/// <summary>
 		/// The value is captured as the rest of the text after an operator such as "&gt;", "&lt;="

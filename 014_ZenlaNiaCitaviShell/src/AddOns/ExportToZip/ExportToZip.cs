@@ -10,7 +10,6 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell;
-using ZenlaNia.Citavi.Shell.Presenters;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;

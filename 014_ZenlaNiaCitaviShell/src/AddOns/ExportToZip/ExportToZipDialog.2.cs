@@ -5,7 +5,6 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Controls;
 using ZenlaNia.Citavi.Shell.ExportFormats;
 using ZenlaNia.Citavi.Shell.GeneratorFormats;
-using ZenlaNia.Citavi.Shell.Presenters;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Controls;
 using System;

@@ -823,7 +823,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 			if (_showKnowledgeItemCount)
 			{
 				if (!category.KnowledgeItems.Any()) return category.FullName;
-				return string.Format("{0} ({1})", category.FullName, category.KnowledgeItems.Count(KnowledgeItemFilter.ExcludeSubheadingsFilter));
+				return string.Format("{0} ({1})", category.FullName, category.KnowledgeItems.Count(ZenlaNia.Citavi.Settings.KnowledgeItemFilter.ExcludeSubheadingsFilter));
 			}
 			return category.FullName;
 		}

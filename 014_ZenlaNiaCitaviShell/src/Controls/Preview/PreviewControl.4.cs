@@ -376,7 +376,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                                     // At least one selected item must pass the subheading filter.
                                     // A selection of only subheadings, or no selection, disables
                                     // the command.
-                                    return knowledgeItemsSmartRepeater.SelectedItems.Any(item => KnowledgeItemFilter.ExcludeSubheadingsFilter(item));
+                                    return knowledgeItemsSmartRepeater.SelectedItems.Any(item => ZenlaNia.Citavi.Settings.KnowledgeItemFilter.ExcludeSubheadingsFilter(item));
                                 }
                                 return false;
                             default:
@@ -428,7 +428,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                                 {
                                     foreach (var item in knowledgeItemsSmartRepeater.SelectedItems)
                                     {
-                                        if (KnowledgeItemFilter.ExcludeSubheadingsFilter(item))
+                                        if (ZenlaNia.Citavi.Settings.KnowledgeItemFilter.ExcludeSubheadingsFilter(item))
                                             count++;
 
                                         if (count > 1)

@@ -25,7 +25,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             // get all links related to quotationtype with knowledgeitem as source, annotation as target and with the same location as the new annotation...
             var entityLinkList = _pdfViewControl.Location.Project.EntityLinks.ToList()
                 .Where(entityLink =>
-                        entityLink.Indication.Equals(RelationIndication.PdfKnowledgeItem, StringComparison.OrdinalIgnoreCase) &&
+                        entityLink.Indication.Equals(EntityLink.PdfKnowledgeItemIndication, StringComparison.OrdinalIgnoreCase) &&
                         entityLink.Source is KnowledgeItem &&
                         entityLink.Target is Annotation &&
                         ((((KnowledgeItem)entityLink.Source).QuotationType == quotationtype && ((KnowledgeItem)entityLink.Source).Relevance == relevance) ||
@@ -231,18 +231,18 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             if (annotation == null) return Task.CompletedTask;
             // Lookup order: knowledge item, then task, then abstract, then table of contents. The
             // first link found wins.
-            EntityLink link = annotation.EntityLinks.Where(l => l.Source != null && l.Source is KnowledgeItem && l.Indication.Equals(RelationIndication.PdfKnowledgeItem)).FirstOrDefault();
+            EntityLink link = annotation.EntityLinks.Where(l => l.Source != null && l.Source is KnowledgeItem && l.Indication.Equals(EntityLink.PdfKnowledgeItemIndication)).FirstOrDefault();
             if (link == null)
             {
-                link = annotation.EntityLinks.Where(l => l.Source != null && l.Source is TaskItem && l.Indication.Equals(RelationIndication.PdfTaskItem)).FirstOrDefault();
+                link = annotation.EntityLinks.Where(l => l.Source != null && l.Source is TaskItem && l.Indication.Equals(EntityLink.PdfTaskItemIndication)).FirstOrDefault();
             }
             if (link == null)
             {
-                link = annotation.EntityLinks.Where(l => l.Source != null && l.Source is Reference && l.Indication.Equals(RelationIndication.PdfAbstract)).FirstOrDefault();
+                link = annotation.EntityLinks.Where(l => l.Source != null && l.Source is Reference && l.Indication.Equals(EntityLink.PdfAbstractIndication)).FirstOrDefault();
             }
             if (link == null)
             {
-                link = annotation.EntityLinks.Where(l => l.Source != null && l.Source is Reference && l.Indication.Equals(RelationIndication.PdfTableOfContents)).FirstOrDefault();
+                link = annotation.EntityLinks.Where(l => l.Source != null && l.Source is Reference && l.Indication.Equals(EntityLink.PdfTableOfContentsIndication)).FirstOrDefault();
             }
             // An annotation without a recognised link has nothing to show.
             if (link == null)
@@ -266,7 +266,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             {
                 // Same link kinds as ShowAnnotationAsync, but here the first matching link in
                 // collection order is taken, with no precedence.
-                var link = (sender as Annotation).EntityLinks.Where(l => (l.Source is KnowledgeItem && l.Indication.Equals(RelationIndication.PdfKnowledgeItem)) || (l.Source is Reference && (l.Indication.Equals(RelationIndication.PdfAbstract, StringComparison.Ordinal) || l.Indication.Equals(RelationIndication.PdfTableOfContents, StringComparison.Ordinal))) || (l.Source is TaskItem && l.Indication.Equals(RelationIndication.PdfTaskItem))).FirstOrDefault();
+                var link = (sender as Annotation).EntityLinks.Where(l => (l.Source is KnowledgeItem && l.Indication.Equals(EntityLink.PdfKnowledgeItemIndication)) || (l.Source is Reference && (l.Indication.Equals(EntityLink.PdfAbstractIndication, StringComparison.Ordinal) || l.Indication.Equals(EntityLink.PdfTableOfContentsIndication, StringComparison.Ordinal))) || (l.Source is TaskItem && l.Indication.Equals(EntityLink.PdfTaskItemIndication))).FirstOrDefault();
                 if (link == null)
                     return;
                 switch (link.Source)
@@ -277,10 +277,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     case Reference reference:
                         switch (link.Indication)
                         {
-                            case RelationIndication.PdfAbstract:
+                            case EntityLink.PdfAbstractIndication:
                                 mainForm.ProjectShell.ShowAbstractForm(reference);
                                 break;
-                            case RelationIndication.PdfTableOfContents:
+                            case EntityLink.PdfTableOfContentsIndication:
                                 mainForm.ProjectShell.ShowTableOfContentsForm(reference);
                                 break;
                         }
@@ -317,10 +317,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 {
                     messageBox.Description = Strings.DeletePdfLink;
                     var pdfLinksCount_byEntityLink = args.EntityLinks.Where(link =>
-                    link.Indication.Equals(RelationIndication.PdfKnowledgeItem, StringComparison.Ordinal) ||
-                    link.Indication.Equals(RelationIndication.PdfAbstract, StringComparison.Ordinal) ||
-                    link.Indication.Equals(RelationIndication.PdfTableOfContents, StringComparison.Ordinal) ||
-                    link.Indication.Equals(RelationIndication.PdfTaskItem)).Count();
+                    link.Indication.Equals(EntityLink.PdfKnowledgeItemIndication, StringComparison.Ordinal) ||
+                    link.Indication.Equals(EntityLink.PdfAbstractIndication, StringComparison.Ordinal) ||
+                    link.Indication.Equals(EntityLink.PdfTableOfContentsIndication, StringComparison.Ordinal) ||
+                    link.Indication.Equals(EntityLink.PdfTaskItemIndication)).Count();
                     var option_EntityLink = Strings.DeletePdfLink_EntityLink.FormatSmart(pdfLinksCount_byEntityLink);
                     var option_SourceItem = Strings.DeletePdfLink_SourceItems.FormatSmart(pdfLinksCount_byEntityLink);
                     messageBox.AddRadioButton(option_EntityLink, selected: true);
@@ -355,7 +355,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                             case KnowledgeItem knowledgeItem:
                                 switch (link.Indication)
                                 {
-                                    case RelationIndication.PdfKnowledgeItem:
+                                    case EntityLink.PdfKnowledgeItemIndication:
                                         knowledgeItem.Reference.Quotations.Remove(knowledgeItem);
                                         break;
                                 }
@@ -363,13 +363,13 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                             case Reference reference:
                                 switch (link.Indication)
                                 {
-                                    case RelationIndication.PdfAbstract:
+                                    case EntityLink.PdfAbstractIndication:
                                         // Clearing the text alone would leave the link in place,
                                         // so the link is removed explicitly.
                                         reference.Abstract.Text = string.Empty;
                                         Project.EntityLinks.Remove(link);
                                         break;
-                                    case RelationIndication.PdfTableOfContents:
+                                    case EntityLink.PdfTableOfContentsIndication:
                                         reference.TableOfContents.Text = string.Empty;
                                         Project.EntityLinks.Remove(link);
                                         break;
@@ -378,7 +378,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                             case TaskItem taskItem:
                                 switch (link.Indication)
                                 {
-                                    case RelationIndication.PdfTaskItem:
+                                    case EntityLink.PdfTaskItemIndication:
                                         taskItem.Reference.Tasks.Remove(taskItem);
                                         break;
                                 }
