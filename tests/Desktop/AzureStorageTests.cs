@@ -44,7 +44,7 @@ namespace ZenlaNia.Tests.Desktop
 
 			for (var i = 0; i < 5; i++)
 			{
-				await table.AddEntityAsync(new TableEntity("user", "key" + i) { { "Value", "v" + i } });
+				await table.UpsertEntityAsync(new TableEntity("user", "key" + i) { { "Value", "v" + i } });
 			}
 
 			var all = await table.ExecuteQueryAsync<TableEntity>("PartitionKey eq 'user'");
