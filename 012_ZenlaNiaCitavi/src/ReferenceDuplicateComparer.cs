@@ -19,7 +19,7 @@ namespace ZenlaNia.Citavi
 		/// </summary>
 		private static double _tolerance = 0.95; // Levenshtein distance tolerance. Percentage between 0 and 1, where 1 means 100%= identical strings.
 
-		public ReferenceDuplicateComparer(IList<Reference> chacheReferences)
+		public ReferenceDuplicateComparer(IList<Reference> chacheReferences = null)
 		{
 			if (chacheReferences == null || !chacheReferences.Any())
 				_duplicateInfoCache = new Dictionary<Reference, ReferenceDuplicateInfo>();

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Shell.Controls;
@@ -70,7 +71,7 @@ namespace ZenlaNia.Citavi.Shell
 							// Matching runs before conversion, so both the RTF and the plain text
 							// come from the matched document.
 							AsposeWordsUtility.MatchToWord(rtcDocument, wordApp);
-							return format == DataFormats.Rtf ? RtfUtility.ToRtf(rtcDocument) : rtcDocument.ToTxt(); // Return RTF if the format is rich text, otherwise return plain text
+							return format == DataFormats.Rtf ? RtfUtility.ToRtf(rtcDocument) : rtcDocument.DocumentToPlainText(); // Return RTF if the format is rich text, otherwise return plain text
 						}
 
 					default:

@@ -62,7 +62,7 @@ namespace ZenlaNia.Citavi.Shell
                             CitaviAccount.OpenWebApplicationAsync(true);
                             break;
                         case CitaviAccountSignInState.VerificationError:
-                            message = Strings.CitaviAccount_SignInFaild_VerificationError_Text.FormatString(Program.Engine.Settings.General.UILanguage.ISOLanguageName);
+                            message = Strings.CitaviAccount_SignInFaild_VerificationError_Text.FormatString(Program.Engine.Settings.General.UICulture.TwoLetterISOLanguageName);
                             break;
                     }
                 }

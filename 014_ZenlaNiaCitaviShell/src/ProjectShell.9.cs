@@ -1,3 +1,4 @@
+using System.Linq;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Citations;

@@ -219,7 +219,7 @@ namespace ZenlaNia.Citavi.Shell
                         KnowledgeItem knowledgeItem = item as KnowledgeItem;
                         if (knowledgeItem == null)
                         {
-                            label.Text = propertyHits[i].Property.GetNameLocalized().AppendColon();
+                            label.Text = propertyHits[i].Property.GetNameLocalized(false).AppendColon();
                         }
                         else
                         {
@@ -244,7 +244,7 @@ namespace ZenlaNia.Citavi.Shell
                                 // position 0.
                                 label.Text = (Resources.Entities.Location + " " +
                                              (reference.Locations.IndexOf(locationForHit) + 1) + " - " +
-                                             propertyHits[i].Property.GetNameLocalized()).AppendColon();
+                                             propertyHits[i].Property.GetNameLocalized(false)).AppendColon();
                             }
                             else
                             {
@@ -263,13 +263,13 @@ namespace ZenlaNia.Citavi.Shell
                                     {
                                         label.Text =
                                             (Resources.Strings.ReferenceTask_Singular + " " + (reference.Tasks.IndexOf(referenceTask) + 1) +
-                                            " - " + propertyHits[i].Property.GetNameLocalized()).AppendColon();
+                                            " - " + propertyHits[i].Property.GetNameLocalized(false)).AppendColon();
                                     }
                                     else
                                     {
                                         // This branch is the only one that adds no colon to the
                                         // label text.
-                                        label.Text = propertyHits[i].Property.GetNameLocalized();
+                                        label.Text = propertyHits[i].Property.GetNameLocalized(false);
                                     }
                                 }
                             }

@@ -60,7 +60,7 @@ namespace ZenlaNia.Citavi.Shell
                 // The result group chosen before the query is stored first, so the view can
                 // restore it after the results are rebuilt; it is only set when nothing is pending
                 // yet, and defaults to References when the tree has no active node.
-                result = await Program.Engine.ExecuteAsync(query);
+                result = await QueryEngine.CollectAsync(_searchList, query, GetQuerySettings());
             }
             catch (ParserException ex)
             {

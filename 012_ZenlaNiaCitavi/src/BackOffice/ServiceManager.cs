@@ -21,7 +21,7 @@ using ZenlaNia.Citavi.Licensing;
 
 namespace ZenlaNia.Citavi.BackOffice
 {
-	public class ServiceManager
+	public partial class ServiceManager
 	{
 		//fields
 

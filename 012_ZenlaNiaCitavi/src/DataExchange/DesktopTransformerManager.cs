@@ -17,7 +17,7 @@ namespace ZenlaNia.Citavi.DataExchange
   /// built-in definitions and ones downloaded on demand. When a repository is injected, lookups by
   /// id go to it and nothing is loaded locally.
   /// </summary>
-  public class DesktopTransformerManager : ITransformerRepository
+  public partial class DesktopTransformerManager : ITransformerRepository
   {
     #region Fields
     private static Transformer _copyOrMoveToProjectTransformer;

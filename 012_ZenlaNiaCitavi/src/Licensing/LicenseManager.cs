@@ -19,7 +19,7 @@ namespace ZenlaNia.Citavi.Licensing
 	/// Collects licences in background tasks and derives each project's licence permission from
 	/// them. The offline expiry values in the registry are guarded by lockObj.
 	/// </summary>
-	public class LicenseManager
+	public partial class LicenseManager
 	{
 		#region Constants
 

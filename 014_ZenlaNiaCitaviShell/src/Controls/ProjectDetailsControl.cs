@@ -209,7 +209,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 			switch (WorkingKnownProject.ProjectType)
 			{
 				case ProjectType.DesktopSQLite:
-					var settings = new ProjectSettings(null, new CitaviSettingsProvider(new SQLiteSettingsStore(WorkingKnownProject.ConnectionString)));
+					var settings = new ProjectSettings(null, new CitaviSettingsProvider(new SQLiteSettingsStore(WorkingKnownProject.ConnectionString, CitaviSettingsType.Project + "Settings")));
 
 					if (WorkingKnownProject.Description != OriginalKnownProject.Description)
 					{
@@ -232,7 +232,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 					}
 					if (hasChanges)
 					{
-						await ZenlaNia.Citavi.Settings.CitaviSettingsExtensions.SaveAsync(settings);
+						await settings.SaveAsync();
 					}
 					break;
 				case ProjectType.DesktopCloud:
@@ -324,7 +324,7 @@ namespace ZenlaNia.Citavi.Shell.Controls
 					}
 					if (hasChanges)
 					{
-						await ZenlaNia.Citavi.Settings.CitaviSettingsExtensions.SaveAsync(settings);
+						await settings.SaveAsync();
 					}
 					break;
 			}

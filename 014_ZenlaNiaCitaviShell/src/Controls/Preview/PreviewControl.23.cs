@@ -20,8 +20,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
         /// <summary>
         /// Jumps the PDF preview to the passage linked to a knowledge item, caching a remote file
-        /// first when needed. Quotations use the passage link, notes the page link, anything else
-        /// the diagram link.
+        /// first when needed. The link is the knowledge item's PDF annotation link.
         /// </summary>
         public async Task GoToAnnotation(KnowledgeItem knowledgeItem, Form owner)
         {
@@ -34,13 +33,13 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     case ReferencePropertyId.Quotations:
                         // First() throws if the item has no link of the expected kind, so callers
                         // must pass only items that carry an annotation.
-                        link = Project.EntityLinks.Where(l => l.TargetEntityId == knowledgeItem.Id && l.LinkKind == EntityLinkKind.AnnotatedPassage).First();
+                        link = Project.EntityLinks.Where(l => l.Source == knowledgeItem && l.Indication == EntityLink.PdfKnowledgeItemIndication).First();
                         break;
                     case ReferencePropertyId.Notes:
-                        link = Project.EntityLinks.Where(l => l.TargetEntityId == knowledgeItem.Id && l.LinkKind == EntityLinkKind.AnnotatedPage).First();
+                        link = Project.EntityLinks.Where(l => l.Source == knowledgeItem && l.Indication == EntityLink.PdfKnowledgeItemIndication).First();
                         break;
                     default:
-                        link = Project.EntityLinks.Where(l => l.TargetEntityId == knowledgeItem.Id && l.LinkKind == EntityLinkKind.AnnotatedDiagram).First();
+                        link = Project.EntityLinks.Where(l => l.Source == knowledgeItem && l.Indication == EntityLink.PdfKnowledgeItemIndication).First();
                         break;
                 }
 
@@ -80,13 +79,13 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         }
 
         /// <summary>
-        /// Same flow as for knowledge items, but tasks always use the page link.
+        /// Same flow as for knowledge items, through the task's PDF annotation link.
         /// </summary>
         public async Task GoToAnnotation(TaskItem taskItem, Form owner)
         {
             if (_pdfViewControl != null)
             {
-                var link = Project.EntityLinks.Where(l => l.TargetEntityId == taskItem.Id && l.LinkKind == EntityLinkKind.AnnotatedPage).First();
+                var link = Project.EntityLinks.Where(l => l.Source == taskItem && l.Indication == EntityLink.PdfTaskItemIndication).First();
 
                 var annotation = (Annotation)link.Target;
 

@@ -148,7 +148,7 @@ namespace ZenlaNia.Citavi.Settings
                 foreach (KnownProject knownProject in _knownProjects)
                 {
                     // search for open project files
-                    ProjectShell shell = Program.ProjectShells.Find(item => item.Project.FilePath?.Equals(knownProject.FilePath, StringComparison.OrdinalIgnoreCase));
+                    ProjectShell shell = Program.ProjectShells.Find(item => string.Equals(item.Project.FilePath, knownProject.ConnectionIdentifier, StringComparison.OrdinalIgnoreCase));
                     if (shell != null)
                     {
                         // learn color schema identifier from the open project file
