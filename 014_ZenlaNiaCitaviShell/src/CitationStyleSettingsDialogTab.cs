@@ -1,17 +1,14 @@
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Controls.Commands;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinTree;
-using ZenlaNia.Controls.Collections;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.WordProcessing;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Shared;
 using Infragistics.Win.UltraWinEditors;

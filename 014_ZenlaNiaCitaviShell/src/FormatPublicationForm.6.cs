@@ -16,7 +16,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ZenlaNia.Controls.Dialogs;
 using ZenlaNia.WordProcessing;
 using ZenlaNia.Collections;
 

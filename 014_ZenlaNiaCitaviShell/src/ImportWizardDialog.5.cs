@@ -6,7 +6,6 @@ using ZenlaNia.Citavi.Shell.Controls.DataExchange;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Collections;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using System;

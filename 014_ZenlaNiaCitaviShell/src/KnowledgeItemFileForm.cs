@@ -9,7 +9,6 @@ using Infragistics.Win.UltraWinToolbars;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Commands;
 using ZenlaNia.Drawing;
 using ZenlaNia.Logging;
 using ZenlaNia.Resources;

@@ -3,7 +3,6 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Controls.Editors;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Commands;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Drawing;
 using ZenlaNia.WordProcessing;

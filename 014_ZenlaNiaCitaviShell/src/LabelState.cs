@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using ZenlaNia.Citavi.Citations;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
-using ZenlaNia.Controls.Collections;
 using System.Drawing.Drawing2D;
 using System.ComponentModel.Design;
 using ZenlaNia.Citavi.Shell.Controls;

@@ -38,7 +38,6 @@ using static ZenlaNia.Citavi.ReferenceDocumentFactory;
 using System.Net.Http;
 using System.Web;
 using System.Threading.Tasks;
-using ZenlaNia.Controls.Interfaces;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ICSharpCode.SharpZipLib.BZip2;

@@ -23,7 +23,6 @@ using ZenlaNia.Drawing;
 using Task = System.Threading.Tasks.Task;
 using System.Diagnostics;
 using System.Configuration;
-using ZenlaNia.Windows.Forms;
 
 namespace ZenlaNia.Citavi.Shell
 {

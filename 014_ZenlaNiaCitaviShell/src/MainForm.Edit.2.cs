@@ -19,7 +19,6 @@ using ZenlaNia.Citavi.Shell.Controls.Preview;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
 using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Dialogs;
 using ZenlaNia.Controls.Helpers;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Desktop;

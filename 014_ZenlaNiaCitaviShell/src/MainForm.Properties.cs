@@ -24,7 +24,6 @@ namespace ZenlaNia.Citavi.Shell
     using System.Linq;
     using System.Windows.Forms;
     using System.Windows.Input;
-    using ZenlaNia.Controls.Dialogs;
     using Infragistics.Win;
     using ZenlaNia.Controls.WordProcessor;
     using System.IO.Compression;

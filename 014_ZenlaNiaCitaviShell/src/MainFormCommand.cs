@@ -10,8 +10,6 @@ using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinTabControl;
 using ZenlaNia.Citavi.Properties;
 using ZenlaNia.Collections;
-using ZenlaNia.Controls.Collections;
-using ZenlaNia.Controls.Commands;
 using ZenlaNia.Controls.WordProcessor;
 using ZenlaNia.Drawing;
 

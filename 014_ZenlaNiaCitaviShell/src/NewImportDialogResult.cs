@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using ZenlaNia.Controls;
 using Infragistics.Win.UltraWinGrid;
 using ZenlaNia.Drawing;
-using ZenlaNia.Windows.Forms;
 
 namespace ZenlaNia.Citavi.Shell
 {

@@ -12,7 +12,6 @@ using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Forms;
 using ZenlaNia.Logging;
 using Control = System.Windows.Forms.Control;
 using Font = System.Drawing.Font;

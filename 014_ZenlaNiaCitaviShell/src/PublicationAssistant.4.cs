@@ -10,7 +10,6 @@ using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Citavi.WordAddIn;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Interfaces;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using ZenlaNia.Citavi.Search;

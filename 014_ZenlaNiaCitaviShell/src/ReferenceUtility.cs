@@ -8,7 +8,6 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Forms;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using System;

@@ -12,7 +12,6 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
-using ZenlaNia.Controls.Forms;
 using ZenlaNia.Controls.WordProcessor;
 using TextComplexMu = ZenlaNia.WordProcessing;
 

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using ZenlaNia.Citavi.Citations;
-using ZenlaNia.Controls.Interfaces;
 using Infragistics.Win.Misc;
 
 namespace ZenlaNia.Citavi.Shell.StyleEditor

@@ -1,9 +1,0 @@
-namespace ZenlaNia.Controls.Dialogs
-{
-	/// <summary>
-	/// Namespace of the program's controls that forms import; the types they use from it live in ZenlaNia.Controls.
-	/// </summary>
-	internal static class NamespaceDoc
-	{
-	}
-}
