@@ -15,6 +15,12 @@ namespace ZenlaNia.Controls
 		{
 			SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
 		}
+
+		/// <summary>A horizontal position or width scaled to the screen's DPI.</summary>
+		public int ScalePositionValueX(int value) => value.ScaleX();
+
+		/// <summary>A vertical position or height scaled to the screen's DPI.</summary>
+		public int ScalePositionValueY(int value) => value.ScaleY();
 	}
 
 	/// <summary>

@@ -87,6 +87,19 @@ namespace ZenlaNia.Controls
 			InnerList.RemoveAt(index);
 		}
 
+		/// <summary>Removes every helper that matches; returns how many were removed.</summary>
+		public int RemoveAll(Predicate<ComboBoxHelper> match)
+		{
+			int count = 0;
+			for (int i = InnerList.Count - 1; i >= 0; i--)
+			{
+				if (!match((ComboBoxHelper)InnerList[i])) continue;
+				InnerList.RemoveAt(i);
+				count++;
+			}
+			return count;
+		}
+
 		public void Sort()
 		{
 			InnerList.Sort(new ComboBoxHelperComparer());

@@ -10,5 +10,11 @@ namespace ZenlaNia.Controls
 		{
 			return collection.Add(comboBoxHelper.Value, comboBoxHelper.Text);
 		}
+
+		/// <summary>Inserts an item with the helper's value and text at <paramref name="index"/>.</summary>
+		public static ComboBoxHelper Insert(this ComboBoxHelperCollection collection, int index, ComboBoxHelper comboBoxHelper)
+		{
+			return collection.Insert(index, comboBoxHelper.Value, comboBoxHelper.Text);
+		}
 	}
 }

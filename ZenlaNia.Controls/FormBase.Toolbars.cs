@@ -88,7 +88,8 @@ namespace ZenlaNia.Controls
 			return _toolbarsManagers.SelectMany(manager => manager.Tools.Cast<ToolBase>()).Select(tool => tool.Key).Where(key => !string.IsNullOrEmpty(key)).Distinct().ToList().AsReadOnly();
 		}
 
-		void ICanPerformCommand.PerformCommand(string key, object tag)
+		/// <summary>Runs the command of the tool with the given key, as a click on it would.</summary>
+		public void PerformCommand(string key, object tag = null)
 		{
 			var tool = _toolbarsManagers.SelectMany(manager => manager.Tools.Cast<ToolBase>()).FirstOrDefault(t => t.Key == key);
 			RunCommand(key, tool, null, tag);

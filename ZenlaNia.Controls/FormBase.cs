@@ -85,6 +85,13 @@ namespace ZenlaNia.Controls
 			Opacity = next;
 		}
 
+		/// <summary>Stops a running <see cref="Fade"/> and sets the opacity to <paramref name="opacity"/> at once.</summary>
+		public void CancelFading(decimal opacity)
+		{
+			_fadeTimer?.Stop();
+			Opacity = (double)Math.Max(0, Math.Min(1, opacity));
+		}
+
 		/// <summary>Runs the action on the form's thread; nothing happens once the form is disposed.</summary>
 		public void InvokeSafe(Action action)
 		{
@@ -215,6 +222,20 @@ namespace ZenlaNia.Controls
 		/// <summary>Fine adjustments a form makes after scaling. The base does nothing.</summary>
 		protected virtual void PolishScaling()
 		{
+		}
+
+		/// <summary>
+		/// Evens out text editors after scaling: the single-line ones among <paramref name="textEditors"/> get the
+		/// height of the tallest of them, so editors placed side by side or in a column line up.
+		/// </summary>
+		protected void PolishScaling(System.Collections.Generic.List<TextEditor> textEditors)
+		{
+			var height = 0;
+			foreach (var editor in textEditors)
+				if (editor != null && !editor.Multiline) height = Math.Max(height, editor.Height);
+
+			foreach (var editor in textEditors)
+				if (editor != null && !editor.Multiline) editor.Height = height;
 		}
 
 		/// <summary>

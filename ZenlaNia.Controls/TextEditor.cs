@@ -452,10 +452,13 @@ namespace ZenlaNia.Controls
 		}
 
 		/// <summary>Index of the last <paramref name="value"/> in <paramref name="text"/> before the caret, or -1.</summary>
-		public int PreviousIndexOf(string text, char value)
+		public int PreviousIndexOf(string text, char value) => PreviousIndexOf(text, value, SelectionStart);
+
+		/// <summary>Index of the last <paramref name="value"/> in <paramref name="text"/> before <paramref name="position"/>, or -1.</summary>
+		public int PreviousIndexOf(string text, char value, int position)
 		{
 			if (string.IsNullOrEmpty(text)) return -1;
-			var start = Math.Min(SelectionStart, text.Length) - 1;
+			var start = Math.Min(position, text.Length) - 1;
 			return start < 0 ? -1 : text.LastIndexOf(value, start);
 		}
 
@@ -486,16 +489,20 @@ namespace ZenlaNia.Controls
 		public void InsertThumbnail(string imageFile, int maxWidth)
 		{
 			using (var image = Image.FromFile(imageFile))
+				InsertThumbnail(image, maxWidth);
+		}
+
+		/// <summary>Inserts the image at the caret, scaled down to at most <paramref name="maxWidth"/> pixels wide.</summary>
+		public void InsertThumbnail(Image image, int maxWidth)
+		{
+			var width = Math.Min(maxWidth, image.Width);
+			var height = Math.Max(1, image.Height * width / Math.Max(1, image.Width));
+			using (var thumbnail = new Bitmap(image, width, height))
 			{
-				var width = Math.Min(maxWidth, image.Width);
-				var height = Math.Max(1, image.Height * width / Math.Max(1, image.Width));
-				using (var thumbnail = new Bitmap(image, width, height))
-				{
-					var data = Clipboard.GetDataObject();
-					Clipboard.SetImage(thumbnail);
-					base.Paste();
-					if (data != null) Clipboard.SetDataObject(data);
-				}
+				var data = Clipboard.GetDataObject();
+				Clipboard.SetImage(thumbnail);
+				base.Paste();
+				if (data != null) Clipboard.SetDataObject(data);
 			}
 		}
 

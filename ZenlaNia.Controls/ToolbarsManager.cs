@@ -83,6 +83,15 @@ namespace ZenlaNia.Controls
 			ToolbarSettings.PressedAppearance.BackColor = colorScheme.Dark;
 		}
 
+		/// <summary>Colours one toolbar and its tools with the scheme; nothing happens without a toolbar.</summary>
+		public static void ChangeColorScheme(UltraToolbar toolbar, ColorScheme colorScheme)
+		{
+			if (toolbar == null || colorScheme == null) return;
+			toolbar.Settings.DockedAppearance.BackColor = colorScheme.Light;
+			toolbar.Settings.HotTrackAppearance.BackColor = colorScheme.Middle;
+			toolbar.Settings.PressedAppearance.BackColor = colorScheme.Dark;
+		}
+
 		/// <summary>Drops the colour scheme: the toolbars take the system colours.</summary>
 		public void ApplyNeutralAppearance()
 		{

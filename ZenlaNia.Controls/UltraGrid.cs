@@ -103,10 +103,28 @@ namespace ZenlaNia.Controls
 			UltraGridUtility.ActivateAndSelectRowWithListObject(this, listObject);
 		}
 
+		/// <summary>Activates and selects the row whose display item stands for <paramref name="sourceItem"/>.</summary>
+		public void ActivateAndSelectRowWithListObject<TSource, TDisplayItem>(TSource sourceItem) where TDisplayItem : class, IDisplayItem<TSource>
+		{
+			UltraGridUtility.ActivateAndSelectRowWithListObject<TSource, TDisplayItem>(this, sourceItem);
+		}
+
 		/// <summary>The source item behind the active row.</summary>
 		public TSource GetSourceItem<TSource, TDisplayItem>() where TDisplayItem : class, IDisplayItem<TSource>
 		{
 			return UltraGridUtility.GetSourceItem<TSource, TDisplayItem>(ActiveRow);
+		}
+
+		/// <summary>The source item behind the row.</summary>
+		public TSource GetSourceItem<TSource, TDisplayItem>(UltraGridRow row) where TDisplayItem : class, IDisplayItem<TSource>
+		{
+			return UltraGridUtility.GetSourceItem<TSource, TDisplayItem>(row);
+		}
+
+		/// <summary>The source items behind the rows, in row order.</summary>
+		public List<TSource> GetSourceItems<TSource, TDisplayItem>(System.Collections.IEnumerable rows) where TDisplayItem : class, IDisplayItem<TSource>
+		{
+			return UltraGridUtility.GetSourceItems<TSource, TDisplayItem>(rows);
 		}
 
 		/// <summary>The source items behind the selected rows, in selection order.</summary>
@@ -222,7 +240,7 @@ namespace ZenlaNia.Controls
 		}
 
 		/// <summary>The row whose display item stands for <paramref name="sourceItem"/>, or null.</summary>
-		public static UltraGridRow GetRowWithListObject<TSource, TDisplayItem>(RowsCollection rows, TSource sourceItem) where TDisplayItem : class, IDisplayItem<TSource>
+		public static UltraGridRow GetRowWithListObject<TSource, TDisplayItem>(this RowsCollection rows, TSource sourceItem) where TDisplayItem : class, IDisplayItem<TSource>
 		{
 			if (rows == null || sourceItem == null) return null;
 			return rows.GetAllNonGroupByRows().FirstOrDefault(row => row.ListObject is TDisplayItem item && Equals(item.SourceItem, sourceItem));
@@ -260,6 +278,13 @@ namespace ZenlaNia.Controls
 		public static List<UltraGridRow> GetVisibleChildDataRowsRecursively(RowsCollection rows)
 		{
 			return rows == null ? new List<UltraGridRow>() : rows.GetAllNonGroupByRows().Where(row => !row.Hidden).ToList();
+		}
+
+		/// <summary>The visible data rows of a group row; a data row stands for itself.</summary>
+		public static List<UltraGridRow> GetVisibleChildDataRowsRecursively(UltraGridRow row)
+		{
+			if (row is UltraGridGroupByRow groupByRow) return GetVisibleChildDataRowsRecursively(groupByRow.Rows);
+			return row == null ? new List<UltraGridRow>() : new List<UltraGridRow> { row };
 		}
 	}
 

@@ -4650,6 +4650,51 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Choose the settings to export for the members of your organization..
+        /// </summary>
+        public static string OrganizationSettingsExportDialog_adminDescriptionLabel {
+            get {
+                return ResourceManager.GetString("OrganizationSettingsExportDialog_adminDescriptionLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export organization settings.
+        /// </summary>
+        public static string OrganizationSettingsExportDialog_adminTitleLabel {
+            get {
+                return ResourceManager.GetString("OrganizationSettingsExportDialog_adminTitleLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save the organization settings on the database server.
+        /// </summary>
+        public static string OrganizationSettingsExportDialog_newOrganisationSettingLinkLabel {
+            get {
+                return ResourceManager.GetString("OrganizationSettingsExportDialog_newOrganisationSettingLinkLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Settings updated on: {0}.
+        /// </summary>
+        public static string OrganizationSettingsExportDialog_settingsUpdatedOnLabel {
+            get {
+                return ResourceManager.GetString("OrganizationSettingsExportDialog_settingsUpdatedOnLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Update the organization settings on the database server.
+        /// </summary>
+        public static string OrganizationSettingsExportDialog_updateOrganisationSettingLinkLabel {
+            get {
+                return ResourceManager.GetString("OrganizationSettingsExportDialog_updateOrganisationSettingLinkLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to No update availabled.
         /// </summary>
         public static string OrganizationSettingsImportDialog_NoUpdateAvailabled {
@@ -5955,6 +6000,15 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Copy to clipboard.
+        /// </summary>
+        public static string SupportInformationDialog_copyButton {
+            get {
+                return ResourceManager.GetString("SupportInformationDialog_copyButton", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Current.
         /// </summary>
         public static string TaskDueDateDropDownForm_currentRadioButton {
@@ -6113,6 +6167,123 @@ namespace ZenlaNia.Resources {
         public static string TransformerFavoriteDialogEx_countLabel {
             get {
                 return ResourceManager.GetString("TransformerFavoriteDialogEx_countLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The proxy server requires a user name and password.
+        /// </summary>
+        public static string ProxyConfigurationDialog_authenticationCheckBox {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog_authenticationCheckBox", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Use this proxy server:.
+        /// </summary>
+        public static string ProxyConfigurationDialog_customProxyRadioButton {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog_customProxyRadioButton", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Address:.
+        /// </summary>
+        public static string ProxyConfigurationDialog_hostLabel {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog_hostLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No proxy.
+        /// </summary>
+        public static string ProxyConfigurationDialog_noProxyRadioButton {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog_noProxyRadioButton", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Password:.
+        /// </summary>
+        public static string ProxyConfigurationDialog_passwordLabel {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog_passwordLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Port:.
+        /// </summary>
+        public static string ProxyConfigurationDialog_portLabel {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog_portLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Use the system proxy settings.
+        /// </summary>
+        public static string ProxyConfigurationDialog_systemProxyRadioButton {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog_systemProxyRadioButton", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to User name:.
+        /// </summary>
+        public static string ProxyConfigurationDialog_userNameLabel {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog_userNameLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Found:.
+        /// </summary>
+        public static string TransformerFavoriteDialogEx_availableLabel {
+            get {
+                return ResourceManager.GetString("TransformerFavoriteDialogEx_availableLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name:.
+        /// </summary>
+        public static string TransformerFavoriteDialogEx_criteriaLabel {
+            get {
+                return ResourceManager.GetString("TransformerFavoriteDialogEx_criteriaLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Country:.
+        /// </summary>
+        public static string TransformerFavoriteDialogEx_cultureLabel {
+            get {
+                return ResourceManager.GetString("TransformerFavoriteDialogEx_cultureLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No results were found for these criteria..
+        /// </summary>
+        public static string TransformerFavoriteDialogEx_nothingFoundLabel {
+            get {
+                return ResourceManager.GetString("TransformerFavoriteDialogEx_nothingFoundLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Search:.
+        /// </summary>
+        public static string TransformerFavoriteDialogEx_searchLabel {
+            get {
+                return ResourceManager.GetString("TransformerFavoriteDialogEx_searchLabel", resourceCulture);
             }
         }
         

@@ -303,6 +303,15 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Proxy configuration.
+        /// </summary>
+        public static string ProxyConfigurationDialog {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to DOI.
         /// </summary>
         public static string ReferenceIdentifierDownloadOptionsDialog_Doi {
@@ -353,6 +362,15 @@ namespace ZenlaNia.Resources {
         public static string StartForm {
             get {
                 return ResourceManager.GetString("StartForm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Support information.
+        /// </summary>
+        public static string SupportInformationDialog {
+            get {
+                return ResourceManager.GetString("SupportInformationDialog", resourceCulture);
             }
         }
     }

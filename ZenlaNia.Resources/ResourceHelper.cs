@@ -46,6 +46,31 @@ namespace ZenlaNia.Resources
 			return nameBuilder.ToString().Substring(2);
 		}
 
+		/// <summary>
+		/// Like <see cref="GetEnumName(Enum)"/>, but a flags value leaves out the members whose values are in <paramref name="ignoreValues"/>.
+		/// </summary>
+		public static string GetEnumName(this Enum e, System.Collections.Generic.List<int> ignoreValues)
+		{
+			var enumType = e.GetType();
+			if (ignoreValues == null || enumType.GetCustomAttributes(typeof(FlagsAttribute), false).Length == 0)
+			{
+				return GetEnumName(e);
+			}
+
+			var value = Convert.ToInt64(e);
+			var names = new System.Collections.Generic.List<string>();
+			foreach (Enum enumValue in Enum.GetValues(enumType))
+			{
+				var flag = Convert.ToInt64(enumValue);
+				if (!ignoreValues.Contains((int)flag) && (flag == 0 ? value == 0 : (value & flag) == flag))
+				{
+					names.Add(GetEnumName(enumType, enumValue.ToString()));
+				}
+			}
+
+			return string.Join(", ", names);
+		}
+
 		public static string GetEnumName(Type enumType, string value)
 		{
 			return GetEnumName(enumType, value, null);

@@ -132,6 +132,24 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to You have been given access to the team project {0}. Project file: {1} E-mail address: {2} Password: {3} Role: {4}.
+        /// </summary>
+        public static string AccountNotification_Body {
+            get {
+                return ResourceManager.GetString("AccountNotification_Body", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your access to the team project {0}.
+        /// </summary>
+        public static string AccountNotification_Subject {
+            get {
+                return ResourceManager.GetString("AccountNotification_Subject", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Add abstract from windows preview failed.
         /// </summary>
         public static string AddAbstractFromWindowsPreviewFailed {
@@ -821,6 +839,15 @@ namespace ZenlaNia.Resources {
         public static string BackgroundTask_ErrorMessageFileSizeExceeded {
             get {
                 return ResourceManager.GetString("BackgroundTask_ErrorMessageFileSizeExceeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The backup could not be created because of an unknown error..
+        /// </summary>
+        public static string Backup_UnknownError {
+            get {
+                return ResourceManager.GetString("Backup_UnknownError", resourceCulture);
             }
         }
         
@@ -3600,6 +3627,24 @@ namespace ZenlaNia.Resources {
         public static string DuplicateLibraryInfoCancel {
             get {
                 return ResourceManager.GetString("DuplicateLibraryInfoCancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The project already contains the periodical {0}. Change the entry so that it differs..
+        /// </summary>
+        public static string DuplicatePeriodicalInfo {
+            get {
+                return ResourceManager.GetString("DuplicatePeriodicalInfo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The project already contains the person {0}. Change the entry so that it differs..
+        /// </summary>
+        public static string DuplicatePersonInfo {
+            get {
+                return ResourceManager.GetString("DuplicatePersonInfo", resourceCulture);
             }
         }
         
@@ -9580,6 +9625,15 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Enter the address of the proxy server and a port number from 1 to 65535.
+        /// </summary>
+        public static string ProxyConfigurationDialog_HostOrPortMissing {
+            get {
+                return ResourceManager.GetString("ProxyConfigurationDialog_HostOrPortMissing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Question tracing activated send session ID.
         /// </summary>
         public static string QuestionTracingActivatedSendSessionId {
@@ -9648,6 +9702,33 @@ namespace ZenlaNia.Resources {
         public static string RecycleBinContainsUnsavedEntitiesCaption {
             get {
                 return ResourceManager.GetString("RecycleBinContainsUnsavedEntitiesCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to References without attachment file.
+        /// </summary>
+        public static string ReferenceEditorFilter_NoAttachmentFile {
+            get {
+                return ResourceManager.GetString("ReferenceEditorFilter_NoAttachmentFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to References without quotations.
+        /// </summary>
+        public static string ReferenceEditorFilter_NoQuotations {
+            get {
+                return ResourceManager.GetString("ReferenceEditorFilter_NoQuotations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to So many items at once are not kept in the recycle bin and cannot be restored later. Delete them anyway?.
+        /// </summary>
+        public static string RecycleBinCapacityExceededText {
+            get {
+                return ResourceManager.GetString("RecycleBinCapacityExceededText", resourceCulture);
             }
         }
         
@@ -12127,6 +12208,29 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Storing the project cache.
+        /// </summary>
+        public static string StoringProjectCache {
+            get {
+                return ResourceManager.GetString("StoringProjectCache", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Program version: {0}
+        ///Operating system: {1}
+        ///.NET runtime: {2}
+        ///User interface language: {3}
+        ///Program folder: {4}
+        ///User data folder: {5}.
+        /// </summary>
+        public static string SupportInformationDialog_Text {
+            get {
+                return ResourceManager.GetString("SupportInformationDialog_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Synchronizing text.
         /// </summary>
         public static string SynchronizingText {
@@ -12699,6 +12803,60 @@ namespace ZenlaNia.Resources {
         public static string UsersOnline {
             get {
                 return ResourceManager.GetString("UsersOnline", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Some background tasks of this project have failed. Their work may be lost if you close the project now..
+        /// </summary>
+        public static string WarningBackgroundTasksFaultedCloseProject_Description {
+            get {
+                return ResourceManager.GetString("WarningBackgroundTasksFaultedCloseProject_Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Don't close the project and show the list of background tasks.
+        /// </summary>
+        public static string WarningBackgroundTasksFaultedCloseProject_DontCloseAndShowList {
+            get {
+                return ResourceManager.GetString("WarningBackgroundTasksFaultedCloseProject_DontCloseAndShowList", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Close the project anyway.
+        /// </summary>
+        public static string WarningBackgroundTasksFaultedCloseProject_ForceClose {
+            get {
+                return ResourceManager.GetString("WarningBackgroundTasksFaultedCloseProject_ForceClose", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Background tasks of this project are still running. Their work may be lost if you close the project now..
+        /// </summary>
+        public static string WarningBackgroundTasksRunningCloseProject_Description {
+            get {
+                return ResourceManager.GetString("WarningBackgroundTasksRunningCloseProject_Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Don't close the project and show the list of background tasks.
+        /// </summary>
+        public static string WarningBackgroundTasksRunningCloseProject_DontCloseAndShowList {
+            get {
+                return ResourceManager.GetString("WarningBackgroundTasksRunningCloseProject_DontCloseAndShowList", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Close the project anyway and cancel the background tasks.
+        /// </summary>
+        public static string WarningBackgroundTasksRunningCloseProject_ForceClose {
+            get {
+                return ResourceManager.GetString("WarningBackgroundTasksRunningCloseProject_ForceClose", resourceCulture);
             }
         }
         

@@ -4964,5 +4964,68 @@ namespace ZenlaNia.Resources {
                 return ResourceManager.GetString("UnorderedListDialog_segregatingTextLabel", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Component parts.
+        /// </summary>
+        public static string BackOfficeCitationStyleElementsDialog_Title_ComponentPart {
+            get {
+                return ResourceManager.GetString("BackOfficeCitationStyleElementsDialog_Title_ComponentPart", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom citation comparers.
+        /// </summary>
+        public static string BackOfficeCitationStyleElementsDialog_Title_CustomMacroCitationComparer {
+            get {
+                return ResourceManager.GetString("BackOfficeCitationStyleElementsDialog_Title_CustomMacroCitationComparer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Apply.
+        /// </summary>
+        public static string BackOfficeCitationStyleElementsDialog_applyButton {
+            get {
+                return ResourceManager.GetString("BackOfficeCitationStyleElementsDialog_applyButton", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom template conditions.
+        /// </summary>
+        public static string BackOfficeCitationStyleElementsDialog_Title_CustomTemplateCondition {
+            get {
+                return ResourceManager.GetString("BackOfficeCitationStyleElementsDialog_Title_CustomTemplateCondition", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Component parts from the server.
+        /// </summary>
+        public static string BackOfficeCitationStyleElementsDialog_FormText_ComponentPart {
+            get {
+                return ResourceManager.GetString("BackOfficeCitationStyleElementsDialog_FormText_ComponentPart", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom citation comparers from the server.
+        /// </summary>
+        public static string BackOfficeCitationStyleElementsDialog_FormText_CustomMacroCitationComparer {
+            get {
+                return ResourceManager.GetString("BackOfficeCitationStyleElementsDialog_FormText_CustomMacroCitationComparer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom template conditions from the server.
+        /// </summary>
+        public static string BackOfficeCitationStyleElementsDialog_FormText_CustomTemplateCondition {
+            get {
+                return ResourceManager.GetString("BackOfficeCitationStyleElementsDialog_FormText_CustomTemplateCondition", resourceCulture);
+            }
+        }
     }
 }

@@ -2373,6 +2373,24 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Close.
+        /// </summary>
+        public static string PrintForm_Close {
+            get {
+                return ResourceManager.GetString("PrintForm_Close", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Print....
+        /// </summary>
+        public static string PrintForm_Print {
+            get {
+                return ResourceManager.GetString("PrintForm_Print", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Project mru list empty.
         /// </summary>
         public static string ProjectMruListEmpty {

@@ -42,6 +42,17 @@ namespace ZenlaNia.Citavi
 
 		#endregion
 
+		#region Setup
+
+		CitaviSetup _citaviSetup;
+
+		/// <summary>
+		/// Starts the installer to change, repair or copy this installation.
+		/// </summary>
+		public CitaviSetup CitaviSetup => _citaviSetup ?? (_citaviSetup = new CitaviSetup(this));
+
+		#endregion
+
 		#region Static methods
 
 		/// <summary>

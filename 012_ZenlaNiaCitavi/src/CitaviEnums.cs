@@ -150,7 +150,15 @@ namespace ZenlaNia.Citavi
 	{
 		ByNumbersIfFullStringIsNumeric,
 		ByNumbersExtractedFromString,
-		ByTextAndNumbersSegmentwise
+		ByTextAndNumbersSegmentwise,
+		/// <summary>
+		/// Digit runs are compared by length first, then character by character ("A9" before "A10").
+		/// </summary>
+		NumberStringLength,
+		/// <summary>
+		/// Digit runs in both values are padded with leading zeros to one length, then the values are compared as text.
+		/// </summary>
+		PadBothAndLexicographicCompare
 	}
 
 	public enum OptimizeForSlowDatabaseAccess
@@ -200,7 +208,8 @@ namespace ZenlaNia.Citavi
 		KeepAsFullName,
 		FirstnameLastname,
 		LastnameFirstnameWithComma,
-		LastnameFirstnameWithoutComma
+		LastnameFirstnameWithoutComma,
+		FirstNameLastNameMixed
 	}
 
 	public enum PersonRole
@@ -349,7 +358,11 @@ namespace ZenlaNia.Citavi
 		BreezeCloud,
 		WebApp,
 		WebCloud,
-		WebProject
+		WebProject,
+		OrganizateLittera,
+		Lite,
+		/// <summary>A project opened for review only.</summary>
+		Review
 	}
 
 	/// <summary>
@@ -373,7 +386,10 @@ namespace ZenlaNia.Citavi
 		Summary,
 		Comment,
 		Highlight,
-		QuickReference
+		QuickReference,
+		Passage,
+		DirectQuotationImage,
+		Nugget
 	}
 
 	public enum RecycleBinEntityType

@@ -248,7 +248,7 @@ namespace ZenlaNia.Citavi
             }
         }
 
-        internal bool WasUtcWhenLoaded { get; set; }
+        public bool WasUtcWhenLoaded { get; set; }
 
         #endregion Properties
 

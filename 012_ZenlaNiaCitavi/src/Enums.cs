@@ -104,7 +104,11 @@ namespace ZenlaNia.Citavi
 		CreateNewId = 0,
 		RetainOriginalId = 1,
 		KeepCreationAndModificationInfo = 2,
-		RecycleBin = 3
+		RecycleBin = 3,
+		/// <summary>No option chosen: the default, entities get new ids.</summary>
+		Empty = CreateNewId,
+		/// <summary>Entities are read as copies with new ids.</summary>
+		Entities = CreateNewId
 	}
 
 	public enum CitaviFolder

@@ -234,12 +234,12 @@ namespace ZenlaNia.Citavi
 
         public string UriString { get; private set; }
 
-        internal void SetUriStringInternal(string value)
+        public void SetUriStringInternal(string value)
         {
             UriString = value;
         }
 
-        internal void SetLinkedResourceTypeInternal(LinkedResourceType value)
+        public void SetLinkedResourceTypeInternal(LinkedResourceType value)
         {
             LinkedResourceType = value;
         }

@@ -17,6 +17,7 @@ namespace ZenlaNia.Citavi
 		static readonly Regex _signedNumberRegex = new Regex(@"-?\d+(?:[.,]\d+)?", RegexOptions.Compiled);
 		static readonly Regex _numberRegex = new Regex(@"\d+(?:[.,]\d+)?", RegexOptions.Compiled);
 		static readonly Regex _segmentRegex = new Regex(@"\d+|\D+", RegexOptions.Compiled);
+		static readonly Regex _digitRunRegex = new Regex(@"\d+", RegexOptions.Compiled);
 		static readonly Regex _romanRegex = new Regex(@"^(?=[MDCLXVI])M{0,4}(CM|CD|D?C{0,3})(XC|XL|L?X{0,3})(IX|IV|V?I{0,3})$", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
 		#endregion
@@ -57,6 +58,11 @@ namespace ZenlaNia.Citavi
 
 				case NumberStringCompareMode.ByTextAndNumbersSegmentwise:
 					result = CompareSegmentwise(x, y);
+					break;
+
+				case NumberStringCompareMode.NumberStringLength:
+				case NumberStringCompareMode.PadBothAndLexicographicCompare:
+					result = ComparePadded(x, y);
 					break;
 
 				default:
@@ -118,6 +124,15 @@ namespace ZenlaNia.Citavi
 		}
 
 		static int CompareText(string x, string y) => string.Compare(x, y, StringComparison.CurrentCultureIgnoreCase);
+
+		static int ComparePadded(string x, string y)
+		{
+			int width = 0;
+			foreach (Match match in _digitRunRegex.Matches(x + " " + y))
+				width = Math.Max(width, match.Length);
+
+			return CompareText(_digitRunRegex.Replace(x, m => m.Value.PadLeft(width, '0')), _digitRunRegex.Replace(y, m => m.Value.PadLeft(width, '0')));
+		}
 
 		decimal? ExtractNumber(string value)
 		{

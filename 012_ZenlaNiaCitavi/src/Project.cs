@@ -1125,6 +1125,15 @@ namespace ZenlaNia.Citavi
 			get { return PersistenceManager.UpdateLocalRepository; }
 		}
 
+		/// <summary>
+		/// Raised when the cloud reports a changeset newer than the one loaded locally.
+		/// </summary>
+		public event EventHandler UpdateLocalRepositoryReceived
+		{
+			add { PersistenceManager.UpdateLocalRepositoryReceived += value; }
+			remove { PersistenceManager.UpdateLocalRepositoryReceived -= value; }
+		}
+
 		public DateTime ModifiedOn { get; set; }
 
 		#endregion Properties

@@ -143,6 +143,11 @@ public sealed class TaskItem : CitaviEntity, IProjectEntity<TaskItem>, ICitaviEn
 
     #region Properties
 
+    /// <summary>
+    /// The address of the PDF that the task is linked to through its PDF annotation, or null for a task without one.
+    /// </summary>
+    public LinkedResource Address => (Project?.EntityLinks.FirstOrDefault(link => link.Source == this && link.Indication == EntityLink.PdfTaskItemIndication)?.Target as Annotation)?.Location?.Address;
+
     public DateTime AssignedOn
     {
         get

@@ -118,7 +118,7 @@ namespace ZenlaNia.Citavi.Shell
 				return
 					string.IsNullOrEmpty(_role) ?
 					string.Empty                :
-					ZenlaNia.Citavi.Role.GetNameLocalizedFromUniformRoleName(_role);
+					TeamRole.GetNameLocalizedFromUniformRoleName(_role);
 			}
 			set
 			{
@@ -128,7 +128,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// The field holds the uniform role name. The getter turns it back into the
 				// localized name for display.
-				_role = ZenlaNia.Citavi.Role.GetUniformRoleNameFromNameLocalized(value);
+				_role = TeamRole.GetUniformRoleNameFromNameLocalized(value);
 				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Role)));
 			}
 		}
@@ -152,12 +152,12 @@ namespace ZenlaNia.Citavi.Shell
 
 		internal ProjectCreationAccount GetProjectCreationAccount()
 		{
-			return new ProjectCreationAccount(_email, _password, ProjectCreationRole.GetRoleByName(_role));
+			return new ProjectCreationAccount(_email, _password, TeamRole.GetRoleByName(_role));
 		}
 
-		internal Role GetRole(Project project)
+		internal TeamRole GetRole(Project project)
 		{
-			return project.ProjectInfo.Team.Roles.FindKey(_role);
+			return TeamRole.GetRoleByName(_role);
 		}
 
 		#endregion

@@ -471,7 +471,10 @@ namespace ZenlaNia.Citavi.Shell
 
 		public void AddExportToZip()
 		{
-			var addon = new ZenlaNia.Citavi.Shell.AddOns.ExportToZip.Addon();
+			// The add-on is its own assembly in the AddOns folder (it references this program); ScanPrivateAddOns may have loaded it already.
+			var path = Path.Combine(PrivateAddOnsFolder.FullName, "ZenlaNia.Citavi.Shell.AddOns.ExportToZip.dll");
+			var addon = File.Exists(path) ? AddOnLoader.LoadBinary(path) : null;
+			if (addon == null || AddOnsInternal.Any(a => a.Id == addon.Id)) return;
 			AddOnsInternal.Add(addon);
 
 			if (!Settings.AddOnData.ContainsKey(addon.Id))

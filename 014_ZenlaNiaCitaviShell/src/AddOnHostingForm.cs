@@ -35,6 +35,7 @@ namespace ZenlaNia.Citavi.Shell
 		RtfForm,
 		SeriesTitleForm,
 		SeriesTitleList,
-		TaskItemForm
+		TaskItemForm,
+		FormatPublicationForm
 	}
 }

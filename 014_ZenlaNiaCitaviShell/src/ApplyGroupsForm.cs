@@ -353,7 +353,7 @@ namespace ZenlaNia.Citavi.Shell
                         goToEditor.Focus();
                         break;
                     case "New":
-                        ProjectShell.ShowGroupForm();
+                        ProjectShell.ShowGroupForm(null);
                         break;
                     case "RemoveGroup":
                         RemoveGroups();

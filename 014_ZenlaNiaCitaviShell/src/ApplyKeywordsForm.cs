@@ -351,7 +351,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					case "SelectAll":
 
-						var control = GetActiveControlResolved();
+						var control = ControlUtility.GetActiveControlResolved(this);
 
 						if (control == allKeywordsGrid)
 						{

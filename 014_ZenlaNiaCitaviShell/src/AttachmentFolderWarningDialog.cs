@@ -53,7 +53,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				switch (key)
 				{
-					case nameof(Global.MainWindowCommandKeys.FixAttachmentsFolderPath):
+					case "FixAttachmentsFolderPath":
 
 						DialogResult = DialogResult.OK;
 						ProjectShell.ShowProjectProperties(DialogOwner, ProjectPropertiesDialogTabPage.Paths);
@@ -105,13 +105,13 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			components = new Container();
 			contentPanel = new Panel();
-			showInExplorerLabel = new Controls.Label();
-			defaultAttachmentsFolderPathLabel = new Controls.Label();
+			showInExplorerLabel = new ZenlaNia.Controls.Label();
+			defaultAttachmentsFolderPathLabel = new ZenlaNia.Controls.Label();
 			defaultAttachmentsFolderPathEditor = new TextEditor();
-			attachmentsFolderPathLabel = new Controls.Label();
+			attachmentsFolderPathLabel = new ZenlaNia.Controls.Label();
 			attachmentsFolderPathEditor = new TextEditor();
 			messageEditor = new TextEditor();
-			okButton = new Controls.Button();
+			okButton = new ZenlaNia.Controls.Button();
 			startTimer = new System.Windows.Forms.Timer(components);
 			contentPanel.SuspendLayout();
 			SuspendLayout();
@@ -191,14 +191,14 @@ namespace ZenlaNia.Citavi.Shell
 			messageEditor.AllowCut = false;
 			messageEditor.AllowPaste = false;
 			messageEditor.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			messageEditor.BorderStyle = Controls.BorderStyle.None;
+			messageEditor.BorderStyle = ZenlaNia.Controls.BorderStyle.None;
 			messageEditor.Cursor = Cursors.Arrow;
 			messageEditor.DetectHiddenLinks = true;
 			messageEditor.Location = new Point(0, 0);
 			messageEditor.Multiline = true;
 			messageEditor.Name = "messageEditor";
 			messageEditor.ReadOnly = true;
-			messageEditor.SelectionMode = Controls.SelectionMode.Disabled;
+			messageEditor.SelectionMode = ZenlaNia.Controls.SelectionMode.Disabled;
 			messageEditor.Size = new Size(585, 150);
 			messageEditor.TabIndex = 0;
 			// 

@@ -62,7 +62,7 @@ namespace ZenlaNia.Citavi.Shell
             if (_remoteChangesetHandler == null)
             {
                 _remoteChangesetHandler = new EventHandler(OnRemoteChangesetReceived);
-                _project.PersistenceManager.UpdateLocalRepositoryReceived += _remoteChangesetHandler;
+                _project.UpdateLocalRepositoryReceived += _remoteChangesetHandler;
                 VerboseLog("AutoSaveManager started - listening to UpdateLocalRepositoryReceived");
                 // A remote changeset may have arrived before the subscription, so a pending sync
                 // pull is queued right away.
@@ -102,7 +102,7 @@ namespace ZenlaNia.Citavi.Shell
 
             if (_remoteChangesetHandler != null)
             {
-                _project.PersistenceManager.UpdateLocalRepositoryReceived -= _remoteChangesetHandler;
+                _project.UpdateLocalRepositoryReceived -= _remoteChangesetHandler;
                 _remoteChangesetHandler = null;
                 VerboseLog("AutoSaveManager stopped - unsubscribed from UpdateLocalRepositoryReceived");
             }
@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.Shell
         private void RetrySyncIfStillBehind()
         {
             if (_isPaused || !_isEnabled) return;
-            if (!_project.PersistenceManager.UpdateLocalRepository) return;
+            if (!_project.UpdateLocalRepository) return;
             VerboseLog("Remote changeset still pending - re-enqueueing sync pull");
             _saveQueue.EnqueueSave(ExecuteSaveAsync);
             StateChanged?.Invoke(this, new AutoSaveStateChangedEventArgs(AutoSaveState.Debouncing));

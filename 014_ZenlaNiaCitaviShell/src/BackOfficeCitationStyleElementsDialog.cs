@@ -244,20 +244,20 @@ namespace ZenlaNia.Citavi.Shell
                 switch (this.Type)
                 {
                     case CitationStyleElementType.ComponentPart:
-                        titleLabel.Text = StyleEditor.BackOfficeCitationStyleElementsDialog_Title_ComponentPart;
+                        titleLabel.Text = ZenlaNia.Resources.StyleEditor.BackOfficeCitationStyleElementsDialog_Title_ComponentPart;
                         break;
                     case CitationStyleElementType.CustomMacroCitationComparer:
-                        titleLabel.Text = StyleEditor.BackOfficeCitationStyleElementsDialog_Title_CustomMacroCitationComparer;
-                        addButton.Text = StyleEditor.BackOfficeCitationStyleElementsDialog_applyButton;
+                        titleLabel.Text = ZenlaNia.Resources.StyleEditor.BackOfficeCitationStyleElementsDialog_Title_CustomMacroCitationComparer;
+                        addButton.Text = ZenlaNia.Resources.StyleEditor.BackOfficeCitationStyleElementsDialog_applyButton;
                         break;
                     case CitationStyleElementType.CustomTemplateCondition:
-                        titleLabel.Text = StyleEditor.BackOfficeCitationStyleElementsDialog_Title_CustomTemplateCondition;
+                        titleLabel.Text = ZenlaNia.Resources.StyleEditor.BackOfficeCitationStyleElementsDialog_Title_CustomTemplateCondition;
                         break;
                     // A grouping set never gets here, because it is handled by the branch above.
                     default: throw new NotImplementedException();
                 }
 
-                languageLabel.Text = StyleEditor.BackofficeCitationStyleElementsDialog_cultureLabel;
+                languageLabel.Text = ControlTexts.BackOfficeCitationStyleElementsDialog_languageLabel;
             }
 
 			LocalizeFormText();
@@ -268,13 +268,13 @@ namespace ZenlaNia.Citavi.Shell
 			switch (this.Type)
 			{
 				case CitationStyleElementType.ComponentPart:
-					this.Text = StyleEditor.BackOfficeCitationStyleElementsDialog_FormText_ComponentPart;
+					this.Text = ZenlaNia.Resources.StyleEditor.BackOfficeCitationStyleElementsDialog_FormText_ComponentPart;
 					break;
 				case CitationStyleElementType.CustomMacroCitationComparer:
-					this.Text = StyleEditor.BackOfficeCitationStyleElementsDialog_FormText_CustomMacroCitationComparer;
+					this.Text = ZenlaNia.Resources.StyleEditor.BackOfficeCitationStyleElementsDialog_FormText_CustomMacroCitationComparer;
 					break;
 				case CitationStyleElementType.CustomTemplateCondition:
-					this.Text = StyleEditor.BackOfficeCitationStyleElementsDialog_FormText_CustomTemplateCondition;
+					this.Text = ZenlaNia.Resources.StyleEditor.BackOfficeCitationStyleElementsDialog_FormText_CustomTemplateCondition;
 					break;
                 case CitationStyleElementType.BibliographyGroupingSet:
                     this.Text = FormTexts.BackOfficeCitationStyleElementsDialog_BibliographyGroupingSet;

@@ -450,15 +450,15 @@ namespace ZenlaNia.Citavi.Shell
 			this.UpdateVisibility();
 		}
 
-		private void BackgroundTasksCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+		private void BackgroundTasksCollectionChanged(object sender, ZenlaNia.Collections.CollectionChangedEventArgs<BackgroundTask> e)
 		{
-			switch (e.Action)
+			switch (e.ChangeType)
 			{
-				case System.Collections.Specialized.NotifyCollectionChangedAction.Remove:
+				case ZenlaNia.Collections.CollectionChangeType.Remove:
 					// Notifications are suspended so that a multi-item removal refreshes the grid
 					// once instead of once per item.
 					this._sourceCollection.SuspendNotification();
-					foreach (BackgroundTask item in e.OldItems)
+					foreach (BackgroundTask item in e.Items)
 					{
 						if (this._sourceCollection.Contains(item))
 						{

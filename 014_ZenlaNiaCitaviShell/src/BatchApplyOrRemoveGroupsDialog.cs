@@ -150,7 +150,7 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         // Only forms showing the reference workspace get their grid and preview
                         // paused. Other forms keep receiving changes live.
-                        if(mainForm.ActiveWorkspace != MainFormWorkspace.Reference)
+                        if(mainForm.ActiveWorkspace != MainFormWorkspace.ReferenceEditor)
                         {
                             continue;
                         }
@@ -180,7 +180,7 @@ namespace ZenlaNia.Citavi.Shell
                 {
                     // Only forms on the Quotations tab of the reference workspace have their
                     // repeater paused.
-                    quotationSmartReapters = ProjectShell.MainForms.Where(mainForm => mainForm.ActiveWorkspace == MainFormWorkspace.Reference && mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations)
+                    quotationSmartReapters = ProjectShell.MainForms.Where(mainForm => mainForm.ActiveWorkspace == MainFormWorkspace.ReferenceEditor && mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations)
                         .Select(mainForm => mainForm.quotationSmartRepeater).ToList();
 
                     foreach(var quotationSmartReapter in quotationSmartReapters)
@@ -194,7 +194,7 @@ namespace ZenlaNia.Citavi.Shell
                 var groups = allGroupsGrid.Selected.Rows.GetSourceItems<Group>();
 
                 GenericProgressDialog.RunAction(this,
-                    delegate
+                    delegate ()
                     {
                         if(_action == BatchApplyAction.Remove)
                         {

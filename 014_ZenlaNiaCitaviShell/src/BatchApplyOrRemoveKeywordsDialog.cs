@@ -115,7 +115,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					foreach (var mainForm in ProjectShell.MainForms)
 					{
-						if (mainForm.ActiveWorkspace != MainFormWorkspaces.ReferenceEditor)
+						if (mainForm.ActiveWorkspace != MainFormWorkspace.ReferenceEditor)
 							continue;
 
 						smartRepeatersBindingSuspensions.Add(Tuple.Create(mainForm, mainForm.ReferenceEditorNavigationGrid.IsUpdating, mainForm.ReferenceEditorNavigationGrid.EventManager.AllEventsEnabled, mainForm.PreviewControl.EventsSuspended));
@@ -132,7 +132,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				if (_taggableEntities.Where(entity => entity is KnowledgeItem).Any())
 				{
-					quotationSmartRepeaters = ProjectShell.MainForms.Where(mainForm => mainForm.ActiveWorkspace == MainFormWorkspaces.ReferenceEditor && mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations).Select(mainForm => mainForm.quotationSmartRepeater).ToList();
+					quotationSmartRepeaters = ProjectShell.MainForms.Where(mainForm => mainForm.ActiveWorkspace == MainFormWorkspace.ReferenceEditor && mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations).Select(mainForm => mainForm.quotationSmartRepeater).ToList();
 
 					foreach (var quotationSmartRepeater in quotationSmartRepeaters)
 					{
@@ -173,7 +173,7 @@ namespace ZenlaNia.Citavi.Shell
 						tuple.Item1.PreviewControl.EventsSuspended = false;
 
 					if (!tuple.Item4)
-						tuple.Item1.RefreshPreview(permitAsync: false, prefetch: true);
+						tuple.Item1.RefreshPreview();
 				}
 
 				if (quotationSmartRepeaters != null)

@@ -166,7 +166,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                foreach (var mainForm in ProjectShell.MainForms)
                {
-                  if(mainForm.ActiveWorkspace != Workspace.ReferenceEditor)
+                  if(mainForm.ActiveWorkspace != MainFormWorkspace.ReferenceEditor)
                   {
                      continue;
                   }
@@ -208,7 +208,7 @@ namespace ZenlaNia.Citavi.Shell
             if(_categorizableEntities.Where(entity => entity is KnowledgeItem).Any())
             {
                quotationSmartRepeaterList = ProjectShell.MainForms
-                  .Where(mainForm => mainForm.ActiveWorkspace == Workspace.ReferenceEditor 
+                  .Where(mainForm => mainForm.ActiveWorkspace == MainFormWorkspace.ReferenceEditor 
                                   && mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations)
                   .Select(mainForm => mainForm.quotationSmartRepeater)
                   .ToList();

@@ -488,7 +488,7 @@ namespace ZenlaNia.Citavi.Shell
 					case "AddGrouping":
 						{
 							if (!ValidateGroupingSetFromServer()) return;
-							BibliographyGrouping addedGrouping = ProjectShell.ShowBibliographyGroupingForm(this);
+							BibliographyGrouping addedGrouping = ProjectShell.ShowBibliographyGroupingForm(this, null);
 							if (addedGrouping == null) return;
 
 							// With no selection, or with the set's ungrouped editor selected, the

@@ -213,7 +213,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 progress.ReportSafe(60);
                 Telemetry.TrackTrace("CreateDesktopEngineAsync");
-                Program.Engine = await CitaviEngine.CreateDesktopEngineAsync(desktopEngineConfiguration);
+                Program.Engine = await CitaviEngine.CreateDesktopEngineAsync(desktopEngineConfiguration, CancellationToken.None);
                 // The UI culture is set right after the engine loads its settings, before any form
                 // is constructed, so all forms use the configured language.
                 System.Threading.Thread.CurrentThread.CurrentUICulture = Program.Engine.Settings.General.UICulture;

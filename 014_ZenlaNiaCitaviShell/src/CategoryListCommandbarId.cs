@@ -5,6 +5,6 @@ namespace ZenlaNia.Citavi.Shell
 	/// </summary>
 	public enum CategoryListCommandbarId
 	{
-		Toolbar
+		Standard
 	}
 }

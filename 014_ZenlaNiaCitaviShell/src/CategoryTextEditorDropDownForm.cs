@@ -102,7 +102,7 @@ namespace ZenlaNia.Citavi.Shell
 
         #region Constructors
 
-        internal CategoryTextEditorDropDownForm() { }
+        internal CategoryTextEditorDropDownForm() : base(null) { }
         internal CategoryTextEditorDropDownForm(CitaviCategoryTextEditor editor) : base(editor?.FindForm())
         {
             DropDownHost = editor;

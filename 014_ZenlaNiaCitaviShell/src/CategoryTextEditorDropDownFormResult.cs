@@ -130,11 +130,11 @@ namespace ZenlaNia.Citavi.Shell
 			{ 
 				if (NewCategoryNumber == CategoryHierarchyParent.Categories.Count + 1)
 				{
-					Info = string.IsNullOrEmpty(NewCategoryName) ? CategoryTextEditorDropDownFormResultInfo.AddCategoryWithHierarchy : CategoryTextEditorDropDownFormResultInfo.AddSubcategory;
+					Info = string.IsNullOrEmpty(NewCategoryName) ? CategoryTextEditorDropDownFormResultInfo.AddCategoryNameMissing : CategoryTextEditorDropDownFormResultInfo.AddCategory;
 				}
 				else
 				{
-					Info = string.IsNullOrEmpty(NewCategoryName) ? CategoryTextEditorDropDownFormResultInfo.InsertCategoryWithHierarchy : CategoryTextEditorDropDownFormResultInfo.InsertSubcategory;
+					Info = string.IsNullOrEmpty(NewCategoryName) ? CategoryTextEditorDropDownFormResultInfo.InsertCategoryNameMissing : CategoryTextEditorDropDownFormResultInfo.InsertCategory;
 				}
 			}
 		}

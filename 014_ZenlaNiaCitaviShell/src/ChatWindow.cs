@@ -218,14 +218,14 @@ namespace ZenlaNia.Citavi.Shell
 			UpdateUserList();
 		}
 
-		private void UserInfos_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+		private void UserInfos_CollectionChanged(object sender, CollectionChangedEventArgs<DesktopCloudUserInfo> e)
 		{
-			switch (e.Action)
+			switch (e.ChangeType)
 			{
-				case System.Collections.Specialized.NotifyCollectionChangedAction.Add:
+				case CollectionChangeType.Add:
 					UpdateUserList();
 
-					foreach (DesktopCloudUserInfo item in e.NewItems)
+					foreach (DesktopCloudUserInfo item in e.Items)
 					{
 						// The current user's own join or leave produces no info line.
 						if(item.ContactKey == CitaviAccount.ContactKey)
@@ -236,10 +236,10 @@ namespace ZenlaNia.Citavi.Shell
 
 					break;
 
-				case System.Collections.Specialized.NotifyCollectionChangedAction.Remove:
+				case CollectionChangeType.Remove:
 					UpdateUserList();
 
-					foreach (DesktopCloudUserInfo item in e.OldItems)
+					foreach (DesktopCloudUserInfo item in e.Items)
 					{
 						if(item.ContactKey == CitaviAccount.ContactKey)
 							continue;

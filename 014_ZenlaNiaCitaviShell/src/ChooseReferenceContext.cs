@@ -17,6 +17,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// <summary>
 		/// Explicit 6 leaves 5 unassigned; keep it if stored values depend on it.
 		/// </summary>
-		AssignTaskToReference = 6
+		AssignTaskToReference = 6,
+		AssignReferenceToPlaceholder
 	}
 }

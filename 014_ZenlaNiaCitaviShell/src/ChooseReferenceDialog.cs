@@ -115,8 +115,8 @@ namespace ZenlaNia.Citavi.Shell
 
 			// Up and Down are toolbar shortcuts so the arrow keys move through the grid even while
 			// the search box has focus.
-			toolbarsManager.Tools["Down"].SharedProps.Shortcut = Shortcut.Down;
-			toolbarsManager.Tools["Up"].SharedProps.Shortcut = Shortcut.Up;
+			toolbarsManager.Tools["Down"].SharedProps.Shortcut = (Shortcut)Keys.Down;
+			toolbarsManager.Tools["Up"].SharedProps.Shortcut = (Shortcut)Keys.Up;
 
 
 			shortTitleGrid.DisplayLayout.Appearance.BorderColor = KnownColors.LineGray;

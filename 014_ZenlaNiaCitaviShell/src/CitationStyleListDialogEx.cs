@@ -214,7 +214,7 @@ namespace ZenlaNia.Citavi.Shell
                     return Tuple.Create<bool, CitationStyle>(false, null);
 
                 //Clone known CitationStyle
-                var copiedCitationStyle = styleToCopy.Clone(copyWorkingClone: true, makeNew: true);
+                var copiedCitationStyle = styleToCopy.Clone(resetBuiltInToFalse: true, changeId: true);
                 // The copy, not the built-in style, is named, saved and registered.
                 copiedCitationStyle.Name = citationStyleName;
                 copiedCitationStyle.ModifiedBy = Program.Engine.Settings.General.UserName;

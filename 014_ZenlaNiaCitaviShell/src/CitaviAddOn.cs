@@ -133,7 +133,7 @@ namespace ZenlaNia.Citavi.Shell
             get { return _expirationDate.HasValue ? _expirationDate < DateTime.Now : false; }
         }
 
-        public sealed override AddOnHostingForm HostingForm { get => Enum.TryParse<AddOnHostingForm>(typeof(T).Name, true, out AddOnHostingForm result) ? result : AddOnHostingForm.NotSpecified; }
+        public sealed override AddOnHostingForm HostingForm { get => Enum.TryParse<AddOnHostingForm>(typeof(T).Name, true, out AddOnHostingForm result) ? result : AddOnHostingForm.None; }
 
         #endregion
 

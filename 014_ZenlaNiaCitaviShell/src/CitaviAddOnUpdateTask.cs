@@ -59,7 +59,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 foreach (var update in addons)
                 {
-                    var addon = await AddOnEngine.ServiceManager.GetByIdAsync(update.Id, CancellationToken);
+                    var addon = await AddOnEngine.ServiceManager.GetByIdAsync<AddOnInfo>(update.Id, CancellationToken);
 
                     if (addon is null)
                     {

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
+using ZenlaNia.Citavi.Serialization;
 using System.Windows.Forms;
 
 namespace ZenlaNia.Citavi.Shell

@@ -1,3 +1,4 @@
+using System;
 using ZenlaNia.Controls;
 using System.Windows.Forms;
 

@@ -1,5 +1,6 @@
 using Infragistics.Win.UltraWinGrid;
 using Newtonsoft.Json.Linq;
+using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Citavi.Shell;
@@ -308,7 +309,7 @@ namespace ZenlaNia.Citavi.Shell
                 // Deferred query: entries that fail address validation, trimmed, empties dropped,
                 // and "ß" replaced by "ss" for the warning text only.
                 var invalid = emails
-                    .Where(email => !email.IsValidEmailAddress())
+                    .Where(email => !email.IsValidEmail())
                     .Select(email => new { email, em = email.Trim() })
                     .Where(entry => !string.IsNullOrEmpty(entry.em))
                     .Select(entry => entry.em.Replace("ß", "ss"));

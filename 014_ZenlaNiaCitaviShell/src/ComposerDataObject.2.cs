@@ -41,9 +41,9 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				switch (format)
 				{
-					case DataFormats.Rtf:
-					case DataFormats.Text:
-					case DataFormats.UnicodeText:
+					case "Rich Text Format":
+					case "Text":
+					case "UnicodeText":
 						// The composer is stored under a format whose name contains "Composer";
 						// the first such format is taken as the original data.
 						string innerFormat = GetFormats(false).Find(item => item.Contains("Composer")); // Find the value that was originally submitted
@@ -98,9 +98,9 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				switch (format)
 				{
-					case DataFormats.Rtf:
-					case DataFormats.UnicodeText:
-					case DataFormats.Text: return true;
+					case "Rich Text Format":
+					case "UnicodeText":
+					case "Text": return true;
 					default:
 						if (!string.IsNullOrEmpty(_collectedTypeName) && string.CompareOrdinal(format, _collectedTypeName + "Collection") == 0)
 							return true;

@@ -699,7 +699,7 @@ namespace ZenlaNia.Citavi.Shell
 							if (TargetProjectShell.Project.References.Any(reference => !addedReferences.Contains(reference)))
 							{
 								// set a filter
-								ReferenceFilter filter = new ReferenceFilter(addedReferences, _moveReferences ? ReferenceFilterTypeInternal.References_MoveToProject : ReferenceFilterTypeInternal.References_CopyToProject);
+								ReferenceFilter filter = new ReferenceFilter(addedReferences, _moveReferences ? ReferenceFilterTypeInternal.MovedReferences : ReferenceFilterTypeInternal.CopiedReferences);
 								TargetProjectShell.PrimaryMainForm.ReferenceEditorFilterSet.Filters.ReplaceBy(new List<ReferenceFilter> { filter });
 							}
 						}
@@ -1049,7 +1049,7 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						OpenProjectHelper helper = new OpenProjectHelper(this);
 
-						await helper.OpenProjectConfigurationAsync(selectedKnownProject.ConnectionString, openForm: false);
+						await helper.OpenProjectConfigurationAsync(selectedKnownProject.ConnectionString);
 						if (helper.DesktopProjectConfiguration == null)
 							return MethodResult.NoSuccess;
 
@@ -1077,14 +1077,14 @@ namespace ZenlaNia.Citavi.Shell
 							case ProjectType.DesktopSqlServer:
 								if (!await helper.DesktopProjectConfiguration.IsReadyToOpenAsync())
 								{
-									CitaviMessageBox2.Show(this, helper.DesktopProjectConfiguration.ErrorMessage, ProductName, MessageBoxIcon.Information);
+									CitaviMessageBox2.Show(this, helper.DesktopProjectConfiguration.ErrorMessage, ProductName, MessageBoxIcon.Information, true);
 									return MethodResult.NoSuccess;
 								}
 								break;
 							case ProjectType.DesktopCloud:
 								try
 								{
-									await helper.DesktopProjectConfiguration.CloudProjectInfo.InitializeAsync();
+									await helper.DesktopProjectConfiguration.CloudProjectInfo.InitializeAsync(default);
 								}
 								catch (NotConnectedToCloudException)
 								{

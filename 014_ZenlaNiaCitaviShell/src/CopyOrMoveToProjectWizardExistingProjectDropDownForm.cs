@@ -4,6 +4,7 @@ using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using ZenlaNia.Resources;
 
@@ -162,8 +163,8 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void InitializeKnownProjectList()
 		{
-			var items = Program.Settings.Recent.GetKnownProjects();
-			items.RemoveAll(item => item.FilePath == (DialogOwner as ProjectShellForm).Project.FilePath); // Remove own project
+			var items = Program.Engine.Settings.General.KnownProjects.Where(item => item.ProjectType == ProjectType.DesktopSQLite).ToList();
+			items.RemoveAll(item => item.ConnectionString == (DialogOwner as ProjectShellForm).Project.FilePath); // Remove own project
 			existingProjectsGrid.DataSource = items;
 		}
 
@@ -180,12 +181,12 @@ namespace ZenlaNia.Citavi.Shell
                 if (ofd.ShowDialog(this) != DialogResult.OK)
                     return;
 
-                Program.Settings.Recent.AddKnownProject(ofd.FileName);
+                Program.Engine.Settings.General.KnownProjects.Insert(0, ProjectType.DesktopSQLite, ofd.FileName);
                 InitializeKnownProjectList();
 
                 foreach (UltraGridRow row in existingProjectsGrid.Rows)
                 {
-                    if (row.Cells["FilePath"].Value.ToString() != ofd.FileName)
+                    if (row.Cells["ConnectionString"].Value.ToString() != ofd.FileName)
                         continue;
                     existingProjectsGrid.ActiveRow = row;
                     DialogResult = DialogResult.OK;
@@ -224,7 +225,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void existingProjectsGrid_InitializeRow(object sender, InitializeRowEventArgs e)
 		{
-			e.Row.Cells["Name"].ToolTipText = e.Row.Cells["FilePath"].Value.ToString();
+			e.Row.Cells["Name"].ToolTipText = e.Row.Cells["ConnectionString"].Value.ToString();
 		}
 
 		#endregion

@@ -52,7 +52,7 @@ namespace ZenlaNia.Citavi.Shell
 
         protected override void OnLoad(EventArgs e)
         {
-            toolbarsManager.Tools["MoveDown"].SharedProps.Shortcut = Shortcut.CtrlDown;
+            toolbarsManager.Tools["MoveDown"].SharedProps.Shortcut = (Shortcut)(Keys.Control | Keys.Down);
             toolbarsManager.Tools["MoveUp"].SharedProps.Shortcut = Shortcut.CtrlU;
             // The Reset tool is created in the designer but hidden in this dialog.
             toolbarsManager.Tools["Reset"].SharedProps.Visible = false;

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Button = ZenlaNia.Controls.Button;
@@ -286,7 +287,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// && binds tighter than ||. The result is null for a new solo project or whenever
 				// protection is off. In conversion mode the hidden solo radio button is ignored.
-				return soloProjectRadioButton.Checked && ProjectToConvert == null || !protectTeamProjectRadioButton.Checked ? null : new ProjectCreationAccount(currentUserEMailEditor.Text, currentUserPasswordEditor.Text, ProjectCreationRole.ProjectLeader);
+				return soloProjectRadioButton.Checked && ProjectToConvert == null || !protectTeamProjectRadioButton.Checked ? null : new ProjectCreationAccount(currentUserEMailEditor.Text, currentUserPasswordEditor.Text, TeamRole.ProjectLeader);
 			}
 		}
 
@@ -309,7 +310,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private void BrowseForFolder()
 		{
-			using (var dialog = new FolderBrowserDialogEx())
+			using (var dialog = new FolderBrowserDialog())
 			{
 				dialog.SelectedPath = folderEditor.Text;
 				dialog.Description = Strings.CreateProjectDialog_FolderBrowserDialogDescription;
@@ -486,14 +487,14 @@ namespace ZenlaNia.Citavi.Shell
 							// GetValueOrDefault(true) treats an unknown database state as too new
 							// or as needing conversion, so such files are rejected rather than
 							// imported.
-							if (!project.FileExists || project.HasInvalidMacFilePath || !project.Database.IsOK || project.Database.IsNewerThanSupportedVersion.GetValueOrDefault(true))
+							if (!project.FileExists || project.HasInvalidMacFilePath || !project.Database.Success || project.Database.IsNewerThanSupportedVersion.GetValueOrDefault(true))
 							{
 								System.Windows.Forms.MessageBox.Show(this, project.ErrorMessage, ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
 								return;
 							}
 
 
-							if (project.Database.NeedsConversionToLastC2Version.GetValueOrDefault(true) || project.Database.NeedsConversionFromC2ToC3.GetValueOrDefault(true))
+							if (project.Database.NeedsConversionToLastC3Version.GetValueOrDefault(true) || project.Database.NeedsConversionFromC3ToC5.GetValueOrDefault(true))
 							{
 								System.Windows.Forms.MessageBox.Show(this, Strings.ImportAccounts_IsCitavi2Project, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 								return;
@@ -513,13 +514,13 @@ namespace ZenlaNia.Citavi.Shell
 
 							#region Show the login dialog for protected projects
 
-							if (project.Database.NeedsLogin)
+							if (!project.Team.IsLoggedIn)
 							{
-								using (var loginDialog = new LoginDialog(project))
+								using (var loginDialog = new LoginDialog(this))
 								{
 									loginDialog.ColorScheme = this.ColorScheme;
 
-									if (loginDialog.ShowDialog(this) != DialogResult.OK)
+									if (loginDialog.ShowDialog(this) != DialogResult.OK || !project.Team.Login(loginDialog.UserName, loginDialog.Password))
 										return;
 								}
 							}
@@ -822,7 +823,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// shell count is checked again after closing, to choose between the start form and the
 		/// active shell for opening the result.
 		/// </summary>
-		private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		private async void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 			this.detailsProgressBar.Visible = false;
 			this.progressDetailsTitleLabel.Visible = false;
@@ -857,10 +858,10 @@ namespace ZenlaNia.Citavi.Shell
 							Program.ShowStartFormAfterLastProjectShellQuit = true;
 
 						var shellToClose = ProjectShell.GetShell(this.ProjectToConvert);
-						shellToClose.Close();
+						await shellToClose.CloseAsync();
 
 						if (Program.ProjectShells.Count == 0)
-							Program.StartForm.OpenProject(projectInfo.FilePath);
+							Program.OpenProject(Program.StartForm, projectInfo.FilePath, null, false);
 						else
 							Program.OpenProject(Program.ActiveProjectShell.PrimaryMainForm, projectInfo.FilePath, null, false);
 					}
@@ -884,10 +885,10 @@ namespace ZenlaNia.Citavi.Shell
 							Program.ShowStartFormAfterLastProjectShellQuit = true;
 
 						var shellToClose = ProjectShell.GetShell(this.ProjectToConvert);
-						shellToClose.Close();
+						await shellToClose.CloseAsync();
 
 						if (Program.ProjectShells.Count == 0)
-							Program.StartForm.OpenProject(projectInfo.FilePath);
+							Program.OpenProject(Program.StartForm, projectInfo.FilePath, null, false);
 						else
 							Program.OpenProject(Program.ActiveProjectShell.PrimaryMainForm, projectInfo.FilePath, null, false);
 					}
@@ -994,7 +995,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// are raised through that pump, so the handler returns only after the conversion has
 		/// finished.
 		/// </summary>
-		private void mainTabControl_SelectedTabChanged(object sender, Infragistics.Win.UltraWinTabControl.SelectedTabChangedEventArgs e)
+		private async void mainTabControl_SelectedTabChanged(object sender, Infragistics.Win.UltraWinTabControl.SelectedTabChangedEventArgs e)
 		{
 			switch (e.Tab.Key)
 			{
@@ -1019,7 +1020,7 @@ namespace ZenlaNia.Citavi.Shell
 						var projectShell = ProjectShell.GetShell(this.ProjectToConvert);
 
 						//Save the project before converting it
-						var saveProjectResult = projectShell.Save(this, true, true, true);
+						var saveProjectResult = await projectShell.SaveAsync(this, SaveType.Manual);
 
 						if (!saveProjectResult.Success)
 						{

@@ -114,7 +114,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		public override void Localize()
 		{
-			LocalizeControls(this, cancelledButton, okButton);
+			LocalizationSupport.LocalizeControls(this, cancelledButton, okButton);
 			base.Localize();
 		}
 		#endregion

@@ -440,7 +440,7 @@ namespace ZenlaNia.Citavi.Shell
         /// saving the profile.
         /// </summary>
         private bool _showSaveDataExchangePropertyPage = true;
-        private ImportReferenceType _activeReferenceType = null;
+        private ImportReferenceType _activeReferenceType;
         private ComboBoxHelperCollection _bibTeXReferenceTypes = new ComboBoxHelperCollection();
         private SortedDictionary<string, ImportReferenceType> _refTypes = new SortedDictionary<string, ImportReferenceType>();
         private IContainer components = null;

@@ -305,9 +305,9 @@ namespace ZenlaNia.Citavi.Shell
             ComboBoxHelper selectedCitationStyleHelper = null;
 
             // Display Favorite Citation Styles
-            foreach(CitationStyleInformation cs in Program.Engine.CitationStyleManager.FavoriteCitationStyles)
+            foreach(KnownCitationStyle cs in Program.Engine.CitationStyleManager.KnownCitationStyles)
             {
-                var helper = citationStyleHelper.Add(cs, cs.DisplayName);
+                var helper = citationStyleHelper.Add(cs, cs.Name);
                 if(cs.Id == selectedCitationStyle.Id)
                     selectedCitationStyleHelper = helper;
             }

@@ -478,11 +478,11 @@ namespace ZenlaNia.Citavi.Shell
 
                     #region CitationStyleList
                     case "CitationStyleList":
-                        Project.ProjectSettings.ChangeCitationStyle(((CitationStyleInformation)listToolItem.Tag).Id);
+                        Project.ProjectUserSettings.CitationStyle = Program.Engine.CitationStyleManager.Get(((KnownCitationStyle)listToolItem.Tag).Id);
                         // Assigning only when the item differs avoids another selection change in
                         // the editor when it already shows this style.
-                        if (citationStyleEditor.SelectedItem != (CitationStyleInformation)listToolItem.Tag)
-                            citationStyleEditor.SelectedItem = (CitationStyleInformation)listToolItem.Tag;
+                        if (citationStyleEditor.SelectedItem != (KnownCitationStyle)listToolItem.Tag)
+                            citationStyleEditor.SelectedItem = (KnownCitationStyle)listToolItem.Tag;
                         break;
                     #endregion
 
@@ -572,9 +572,9 @@ namespace ZenlaNia.Citavi.Shell
 
             if (_publication.CitationStyle != null && citationStyleEditor.SelectedItem != null)
             {
-                var citationStyleInformation = (CitationStyleInformation)citationStyleEditor.SelectedItem;
-                // citationStyleInformation is passed by ref, so GetCitationStyle may replace it.
-                ChangeCitationStyle(Program.Engine.CitationStyleManager.GetCitationStyle(ref citationStyleInformation));
+                var citationStyleInformation = (KnownCitationStyle)citationStyleEditor.SelectedItem;
+                // The style is loaded from the chosen known-style entry.
+                ChangeCitationStyle(Program.Engine.CitationStyleManager.Get(citationStyleInformation));
             }
         }
 
@@ -691,7 +691,7 @@ namespace ZenlaNia.Citavi.Shell
         private void documentBackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             var worker = (BackgroundWorker)sender;
-            ((RawFileFormatCitationDocument)e.Argument).FindPlaceholders(Project.References.ConvertAll(item => (IReference)item), worker);
+            ((RawFileFormatCitationDocument)e.Argument).FindPlaceholders(Project.References.ConvertAll(item => (Reference)item), worker);
 
             // Setting e.Cancel makes RunWorkerCompleted report the scan as cancelled instead of
             // finished.

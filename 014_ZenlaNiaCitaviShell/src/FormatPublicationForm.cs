@@ -61,7 +61,7 @@ namespace ZenlaNia.Citavi.Shell
                 // The project's Reference list is converted to the IReference list that
                 // RefreshReferenceMatches takes.
                 _publication.RefreshReferenceMatches(
-                    CollectionUtility.ConvertAll<Reference, IReference>(this.Project.References, item => item));
+                    CollectionUtility.ConvertAll<Reference, Reference>(this.Project.References, item => item));
 
                 this.RefreshCitationManagerAsync();
                 this.UpdateTree();
@@ -632,11 +632,11 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (start)
             {
-                _publication.CitationStyle.ChangeComplete += new EventHandler(this.CitationStyle_ChangeComplete);
+                _publication.CitationStyle.ChangeComplete += this.CitationStyle_ChangeComplete;
             }
             else
             {
-                _publication.CitationStyle.ChangeComplete -= new EventHandler(this.CitationStyle_ChangeComplete);
+                _publication.CitationStyle.ChangeComplete -= this.CitationStyle_ChangeComplete;
             }
         }
         #endregion

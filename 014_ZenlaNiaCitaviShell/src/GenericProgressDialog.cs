@@ -1543,7 +1543,7 @@ namespace ZenlaNia.Citavi.Shell
         /// <summary>
         /// Spinner only, no cancel button; taskFunc must not expect a token.
         /// </summary>
-        public static Task RunTask(Form owner, Func<Task> taskFunc, string formText, int? visibilityDelay)
+        public static Task RunTask(Form owner, Func<Task> taskFunc, string formText, int? visibilityDelay = null)
         {
             using var d = new GenericProgressDialog(owner);
 
@@ -1603,6 +1603,11 @@ namespace ZenlaNia.Citavi.Shell
         public static Task RunTask(Form owner, Func<CancellationToken, Task> taskFunc)
         {
             return RunTask(owner, taskFunc, formText: null, visibilityDelay: null, tokenSource: new CancellationTokenSource());
+        }
+
+        public static Task RunTask(Form owner, Func<CancellationToken, Task> taskFunc, string formText, CancellationTokenSource cancellationTokenSource)
+        {
+            return RunTask(owner, taskFunc, formText, visibilityDelay: null, tokenSource: cancellationTokenSource);
         }
 
         /// <summary>

@@ -98,7 +98,7 @@ namespace ZenlaNia.Citavi.Shell
     private async Task<List<Reference>> CollectResultsAsync(IEnumerable<Reference> references, Query query, CancellationToken cancellationToken)
     {
       var settings = QueryEngine.GetDefaultSettings(Program.Engine);
-      var matches = await QueryEngine.CollectAsync(references, query, settings, cancellationToken: cancellationToken);
+      var matches = await QueryEngine.CollectAsync(references, query, settings, null, cancellationToken);
       // Each match's weight is computed once here, so the sort comparison only looks up stored
       // values.
       var weightDictionary = new Dictionary<Reference, int>(matches.Count);
@@ -424,7 +424,7 @@ namespace ZenlaNia.Citavi.Shell
         }
         // An empty filter set means the whole project is searched; otherwise only the references
         // that pass the current filter are searched.
-        var references = DialogOwner.ReferenceEditorFilterSet.IsEmpty ? DialogOwner.Project.References : DialogOwner.GetFilteredReferences();
+        IEnumerable<Reference> references = DialogOwner.ReferenceEditorFilterSet.IsEmpty ? DialogOwner.Project.References : DialogOwner.GetFilteredReferences();
         var query = Query.Create(VirtualSearchFieldType.AllReferences, _lastFilter);
         _runningQuery = CollectResultsAsync(references, query, _cts.Token);
 

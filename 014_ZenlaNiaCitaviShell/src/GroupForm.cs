@@ -334,7 +334,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		                using (var dlg = new MergeItemsDialog(this))
 		                {
-		                    dlg.MergeGroups(_originalGroup);
+		                    dlg.MergeGroups(_originalGroup, null);
 		                    if (dlg.ShowDialog(this) == DialogResult.OK)
 		                    {
 		                        source = dlg.Source as Group;

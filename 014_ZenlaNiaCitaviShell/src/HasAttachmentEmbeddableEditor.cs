@@ -17,7 +17,7 @@ namespace ZenlaNia.Citavi.Shell
         /// Scaled once, when the type is first used, so a change of display scaling at run time
         /// does not resize the cell.
         /// </summary>
-        private static readonly Size IDEAL_SIZE = new Size(Controls.Control2.ScaleX(20), Controls.Control2.ScaleY(20));
+        private static readonly Size IDEAL_SIZE = new Size(ZenlaNia.Controls.Control2.ScaleX(20), ZenlaNia.Controls.Control2.ScaleY(20));
 
         #endregion
 

@@ -178,7 +178,7 @@ namespace ZenlaNia.Citavi.Shell
                 location = LocationCollectionUtility.GetDefaultFileLocation(locations);
             if (location == null)
                 return cancel;
-            topLevelControl.ShowLocationPreview(location);
+            topLevelControl.ShowLocationPreview(location, PreviewBehaviour.ShowFile);
             // Returns true so the click is consumed once a preview is opened.
             return true;
 

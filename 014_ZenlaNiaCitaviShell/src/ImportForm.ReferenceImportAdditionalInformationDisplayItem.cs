@@ -54,7 +54,7 @@ namespace ZenlaNia.Citavi.Shell
       {
         // Formatting the abstract needs a citation style, so a project without one takes the
         // active project's style before the value is read.
-        if (Info.Property.PropertyId == (PropertyId)ReferencePropertyId.Abstract)
+        if (Info.Property.PropertyId == ReferencePropertyId.Abstract)
         {
           if (((CitaviEntity)Info.Reference).Project.ProjectUserSettings.CitationStyleId == Guid.Empty)
           {

@@ -96,7 +96,7 @@ namespace ZenlaNia.Citavi.Shell
         // when the reference has a value for them.
         if (_additionalInformation == null)
         {
-          _additionalInformation = new NotificationCollection<ReferenceImportAdditionalInformation>(false, true);
+          _additionalInformation = new NotificationCollection<ReferenceImportAdditionalInformation>(false, true, false, true);
           _additionalInformation.Add(new ReferenceImportAdditionalInformation(Reference, ReferencePropertyDescriptor.FormattedReference));
           if (Reference.Periodical != null)
             _additionalInformation.Add(new ReferenceImportAdditionalInformation(Reference, ReferencePropertyDescriptor.Periodical));

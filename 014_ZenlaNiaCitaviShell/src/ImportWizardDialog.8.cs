@@ -53,7 +53,8 @@ public partial class ImportWizardDialog : ProjectShellForm
 		Online = 2,
 		PdfDocuments = 5,
 		Bibliograhy = 4,
-		NVivo = 6
+		NVivo = 6,
+		LocatorPiped = 7
 	}
 
 	private static SortedDictionary<string, EncodingInfo> _encodingDic = new SortedDictionary<string, EncodingInfo>();

@@ -45,7 +45,7 @@ namespace ZenlaNia.Citavi.Shell
         /// is cleared for a pasted bibliography, no earlier page remains.
         /// </summary>
         private readonly List<int> _history = new List<int> { 0 };
-        private readonly BackgroundWorker _pdfImportBackgroundWorker = new BackgroundWorker();
+        private BackgroundWorker _pdfImportBackgroundWorker = new BackgroundWorker();
         private bool _isDirectImport = false;
         private bool _pdfFilesGridIsInit = false;
         /// <summary>
@@ -269,7 +269,7 @@ namespace ZenlaNia.Citavi.Shell
                     // Loading the transformer awaits before any page is chosen, so the tab
                     // selection below depends on what this call returns and runs only after it
                     // completes.
-                    _activeTransformer = await _dataExchangeProperty.LoadTransformerAsync(ZenlaNia.Citavi.Program.Engine.TransformerManager);
+                    _activeTransformer = await _dataExchangeProperty.LoadTransformerAsync(Program.Engine.TransformerManager);
                     if (_dataExchangeProperty.Transformer != null)
                     {
                         // An encoding of "?" means the transformer leaves the encoding open; the

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Controls;
@@ -276,7 +277,7 @@ namespace ZenlaNia.Citavi.Shell
 			inputTextEditor.SelectedText = text;
 		}
 
-		public DialogResult ShowDialog(Form owner, InputBoxValidateEventHandler onClosingValidateEventHandler, InputBoxValidateEventHandler onUpdateGuiValidateEventHandler)
+		public DialogResult ShowDialog(Form owner, InputBoxValidateEventHandler onClosingValidateEventHandler, InputBoxValidateEventHandler onUpdateGuiValidateEventHandler = null)
 		{
 			_inputBoxValidateEventHandler = onClosingValidateEventHandler;
 			_onUpdateGUIValidateEventHandler = onUpdateGuiValidateEventHandler;

@@ -198,7 +198,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Only items from the "ReferenceType" popup are handled here. Their Tag was set to the
 			// ReferenceType when the menu was built.
-			if (e.Tool.Owner is PopupMenuTool && e.Tool.Owner.Key == "ReferenceType")
+			if (e.Tool.Owner is PopupMenuTool ownerMenu && ownerMenu.Key == "ReferenceType")
 			{
 				// The type is recorded before its row is added, so the next popup shows it
 				// disabled.
@@ -228,7 +228,7 @@ namespace ZenlaNia.Citavi.Shell
 					e.Handled = true;
 					if (helpBox != null)
 					{
-						helpBox.PerformCommand("Info");
+						helpBox.PerformCommand("Info", null);
 					}
 				}
 				else if (e.Control && e.Shift)
@@ -236,7 +236,7 @@ namespace ZenlaNia.Citavi.Shell
 					e.Handled = true;
 					if (helpBox != null)
 					{
-						helpBox.PerformCommand("Edit");
+						helpBox.PerformCommand("Edit", null);
 					}
 				}
 			}
@@ -294,7 +294,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 
             // Blocks the UI thread until the settings are saved.
-            System.Threading.Tasks.AsyncHelper.RunSync(() => Program.Engine.Settings.BibTeXCitationKey.SaveAsync(true, System.Threading.CancellationToken.None));
+            global::System.AsyncHelper.RunSync(() => Program.Engine.Settings.BibTeXCitationKey.SaveAsync(true, System.Threading.CancellationToken.None));
 		}
 
 		private void Export()

@@ -463,7 +463,7 @@ namespace ZenlaNia.Citavi.Shell
                 e.Handled = true;
                 if (this.helpBox != null)
                 {
-                    this.helpBox.PerformCommand("Info");
+                    this.helpBox.PerformCommand("Info", null);
                 }
             }
             else if (e.Control && e.Shift)
@@ -471,7 +471,7 @@ namespace ZenlaNia.Citavi.Shell
                 e.Handled = true;
                 if (this.helpBox != null)
                 {
-                    this.helpBox.PerformCommand("Edit");
+                    this.helpBox.PerformCommand("Edit", null);
                 }
             }
             base.OnKeyDown(e);

@@ -466,7 +466,7 @@ namespace ZenlaNia.Citavi.Shell
 
                     case "New":
                         if (!toolbarsManager.Tools["New"].SharedProps.Enabled) return;
-                        ProjectShell.ShowKeywordForm();
+                        ProjectShell.ShowKeywordForm(null);
                         break;
 
                     case "Paste":

@@ -86,7 +86,7 @@ namespace ZenlaNia.Citavi.Shell
       var keywordList = (DialogOwner as KeywordList);
       // Selected keywords are fetched again at click time, so changes made while the dialog was
       // open still count.
-      var keywords = !allItemsRadioButton.Checked ? keywordList.GetSelectedKeywords() : Project.Keywords;
+      System.Collections.Generic.IList<Keyword> keywords = !allItemsRadioButton.Checked ? keywordList.GetSelectedKeywords() : Project.Keywords;
       // A cloned composition keeps this output independent of later changes to the saved settings.
       var keywordCollectionComposer = new KeywordCollectionComposer(Program.Engine, keywords) { KeywordComposition = Program.Settings.Output.KeywordComposition.Clone() };
       // The helper is scoped to the single Output call and disposed afterwards.

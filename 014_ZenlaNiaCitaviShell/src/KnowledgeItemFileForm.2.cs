@@ -74,20 +74,20 @@ namespace ZenlaNia.Citavi.Shell
 
             if (_workingKnowledgeItem == null)
             {
-                ObserveOriginalKnowledgeItem(observe: true);
+                ObserveOriginalKnowledgeItem(start: true);
                 // Observers are attached differently depending on whether a working copy already
                 // exists. With no working copy this is the first run: start watching the original
                 // item, project groups and project keywords. On a later run, detach the handlers
                 // that hang on the old working copy first, because they are re-attached further
                 // down. Without this they would fire twice or keep the discarded copy alive.
-                ObserveProjectGroups(observe: true);
-                ObserveProjectKeywords(observe: true);
+                ObserveProjectGroups(start: true);
+                ObserveProjectKeywords(start: true);
             }
             else
             {
-                ObserveWorkingKnowledgeItem(observe: false);
-                ObserveProjectReferences(observe: false);
-                ObserveProjectThoughts(observe: false);
+                ObserveWorkingKnowledgeItem(start: false);
+                ObserveProjectReferences(start: false);
+                ObserveProjectThoughts(start: false);
             }
 
             // The clone pool is cleared so the new working copy is built fresh and shares no
@@ -98,7 +98,7 @@ namespace ZenlaNia.Citavi.Shell
             ? _originalKnowledgeItem.Clone(Project, CitaviEntityCloneOptions.CreateWorkingCopy)
             : _originalKnowledgeItem.Clone(_originalKnowledgeItem.Reference, CitaviEntityCloneOptions.CreateWorkingCopy);
 
-            ObserveWorkingKnowledgeItem(observe: true);
+            ObserveWorkingKnowledgeItem(start: true);
 
             if (_originalKnowledgeItem.Reference == null)
             {
@@ -125,7 +125,7 @@ namespace ZenlaNia.Citavi.Shell
                 imageDescriptionLabel.Top = imageDescriptionEditor.Top + Control2.ScaleY(3);
                 previewControlPanel.Height += offset + pageRangeEditor.Height;
 
-                ObserveProjectThoughts(observe: true);
+                ObserveProjectThoughts(start: true);
             }
             else
             {
@@ -152,7 +152,7 @@ namespace ZenlaNia.Citavi.Shell
                 referenceLabel.Text = _originalKnowledgeItem.Reference.ToString();
                 pageRangeEditor.Text = _workingKnowledgeItem.PageRange.ToString();
                 RefreshPageRangeLabel();
-                ObserveProjectReferences(observe: true);
+                ObserveProjectReferences(start: true);
             }
             // The chain button is shown only to editors, for an existing quotation that has a
             // "PdfKnowledgeItem" link from this item.
@@ -169,7 +169,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 // Resolve may return null. In that case the editor is cleared and its label set to
                 // normal style.
-                SetAddressEditor(_workingKnowledgeItem.Address.Resolve(showException: true)?.ToString() ?? null);
+                SetAddressEditor(_workingKnowledgeItem.Address.Resolve()?.ToString() ?? null);
             }
 
             categoriesEditor.CategorizableEntity = _workingKnowledgeItem;
@@ -233,13 +233,13 @@ namespace ZenlaNia.Citavi.Shell
                     // clone. The working copy keeps serving the form.
                     _isNew = false;
 
-                    ObserveOriginalKnowledgeItem(observe: false);
+                    ObserveOriginalKnowledgeItem(start: false);
                     ClonePool.Reset();
                     _originalKnowledgeItem = _workingKnowledgeItem.Reference == null
                     ? _workingKnowledgeItem.Clone(Project, CitaviEntityCloneOptions.CreateWorkingCopy)
                     : _workingKnowledgeItem.Clone(_originalKnowledgeItem.Reference, CitaviEntityCloneOptions.CreateWorkingCopy);
 
-                    ObserveOriginalKnowledgeItem(observe: true);
+                    ObserveOriginalKnowledgeItem(start: true);
 
                     switch (_inheritType)
                     {

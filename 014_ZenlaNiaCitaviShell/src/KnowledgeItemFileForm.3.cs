@@ -577,7 +577,7 @@ namespace ZenlaNia.Citavi.Shell
       {
         // In a folder project an address change only refreshes the preview; the working copy's
         // address is left as it is.
-        if (knowledgeItemPropertyDescriptor.PropertyEnum == KnowledgeItemPropertyId.Address && Project.ProjectType == ProjectType.DesktopCloud)
+        if (knowledgeItemPropertyDescriptor.PropertyId == KnowledgeItemPropertyId.Address && Project.ProjectType == ProjectType.DesktopCloud)
         {
           previewControl.ShowKnowledgeItemFilePreview(_originalKnowledgeItem);
         }

@@ -163,7 +163,7 @@ namespace ZenlaNia.Citavi.Shell
 				try
 				{
 					var mainForm = ProjectShell.PrimaryMainForm;
-					if (mainForm.ActiveWorkspace == MainFormWorkspaces.Content
+					if (mainForm.ActiveWorkspace == MainFormWorkspace.ReferenceEditor
 						&& mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations)
 					{
 						mainForm.quotationSmartRepeater.SelectAndActivate(_originalKnowledgeItem);

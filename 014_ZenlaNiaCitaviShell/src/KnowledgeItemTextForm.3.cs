@@ -288,7 +288,7 @@ public partial class KnowledgeItemTextForm : ProjectShellForm, ICitaviEntityData
             if (_workingKnowledgeItem is not null)
                 _workingKnowledgeItem.TextRtf = wordProcessor.Editor.Rtf;
 
-            if (!Save(clicked: true))
+            if (!Save(showWarnings: true))
             {
                 autoSaveTimer.Start();
                 return;
@@ -375,7 +375,7 @@ public partial class KnowledgeItemTextForm : ProjectShellForm, ICitaviEntityData
 
             // If Save fails, the editor stays open. The finally block still restores the flag, so
             // a later click can try again.
-            if (!Save(clicked: true)) return;
+            if (!Save(showWarnings: true)) return;
 
             Close();
         }

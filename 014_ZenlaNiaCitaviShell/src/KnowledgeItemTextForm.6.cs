@@ -19,7 +19,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// Copies the values from the working item to the original item. New items are added to the project or to their reference.
 		/// </summary>
 		/// <returns>True if sucsessfull otherwise false.</returns>
-		public bool Save(bool showWarnings)
+		public bool Save(bool showWarnings = true)
 		{
 			// Unchanged existing items count as saved, so callers that close or switch after a
 			// true result carry on without writing anything.
@@ -101,7 +101,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// Only text quotations remember the focused field. Keywords take precedence over
 				// categories, and categories over groups, when several lists changed.
-				if (_originalKnowledgeItem.QuotationType == QuotationType.Text)
+				if (_originalKnowledgeItem.KnowledgeItemType == KnowledgeItemType.Text)
 				{
 					// Remember Focused Field
 					if (Enumerable.SequenceEqual(_workingKnowledgeItem.Keywords, _originalKnowledgeItem.Keywords) == false)
@@ -318,7 +318,7 @@ namespace ZenlaNia.Citavi.Shell
 				// start in the core statement.
 				if (InplaceEditorParent == null || InplaceEditorParent.InitiallyFocusedFieldProperty == null)
 				{
-					if (_isNew == false && _originalKnowledgeItem.QuotationType == QuotationType.Text)
+					if (_isNew == false && _originalKnowledgeItem.KnowledgeItemType == KnowledgeItemType.Text)
 					{
 						switch (Program.Settings.General.KnowledgeItemInitiallyFocusedField)
 						{

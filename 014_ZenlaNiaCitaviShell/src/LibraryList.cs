@@ -508,7 +508,7 @@ namespace ZenlaNia.Citavi.Shell
 							this.Cursor = Cursors.WaitCursor;
 
 							var data = CitaviClipboard.GetEntityCollection<Library>();
-							this.Project.Libraries.AddRange(data.Entities.ToList());
+							this.Project.Libraries.AddRange(data.EntityCollection.ToList());
 						}
 						catch (Exception ex)
 						{

@@ -149,7 +149,7 @@ namespace ZenlaNia.Citavi.Shell
             InitializeComponent();
         }
 
-        internal LocationForm(ZenlaNia.Citavi.Shell.ProjectShellForm dialogOwner, System.Collections.Generic.IList<ZenlaNia.Citavi.Reference> references, ZenlaNia.Citavi.LocationType locationType) : this(dialogOwner.ProjectShell, new ZenlaNia.Citavi.Location(references[0], locationType, null, ""))
+        internal LocationForm(ZenlaNia.Citavi.Shell.ProjectShellForm dialogOwner, System.Collections.Generic.IList<ZenlaNia.Citavi.Reference> references, ZenlaNia.Citavi.LocationType locationType) : this(dialogOwner.ProjectShell, new ZenlaNia.Citavi.Location(references[0], locationType, (string)null, ""))
         {
             _references = references;
         }

@@ -348,7 +348,7 @@ namespace ZenlaNia.Citavi.Shell
 
                             if (tempLocation == null)
                             {
-                                tempLocation = new Location(item.Reference, LocationType.Library, null, "");
+                                tempLocation = new Location(item.Reference, LocationType.Library, (string)null, "");
                                 insert_dummy = true;
                             }
                             tempLocation.CallNumber = Strings.LookupLocations_DummyLocationCallNumber;

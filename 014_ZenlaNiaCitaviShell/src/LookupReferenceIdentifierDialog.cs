@@ -148,11 +148,11 @@ namespace ZenlaNia.Citavi.Shell
                     catch (Exception exception) { Telemetry.TrackException(exception); }
                 }
 
-                var referenceIdentifierList = _referenceIdentifierSupport.FindIdentifier(inputValue, acceptedIdentifiers: ReferenceIdentifierSupport.RelevanteTypeForLookUp, allowSeveral: false, allowMultipleFormatsForOneIdentifier: true, fromClipboard);
+                var referenceIdentifierList = KeepFirstIdentifier(_referenceIdentifierSupport.FindIdentifier(inputValue, ReferenceIdentifierSupport.RelevanteTypeForLookUp, isLargeText: fromClipboard), allowMultipleFormatsForOneIdentifier: true);
                 if (!referenceIdentifierList.Any())
                 {
                     // add possible pubmedId
-                    referenceIdentifierList = _referenceIdentifierSupport.FindIdentifier("pmid: " + inputValue, ReferenceIdentifierType.PubMedId, allowSeveral: false, allowMultipleFormatsForOneIdentifier: false, false);
+                    referenceIdentifierList = KeepFirstIdentifier(_referenceIdentifierSupport.FindIdentifier("pmid: " + inputValue, ReferenceIdentifierType.PubMedId), allowMultipleFormatsForOneIdentifier: false);
                 }
                 // remove ISBN10 failed
                 referenceIdentifierList.RemoveAll(item => item.Type == ReferenceIdentifierType.Isbn && item.ISBNCheckFailed);
@@ -170,6 +170,15 @@ namespace ZenlaNia.Citavi.Shell
             {
                 this.Cursor = Cursors.Default;
             }
+        }
+
+        /// <summary>
+        /// Keeps the first identifier found and, if wanted, the other spelling found for that same identifier (a DOI
+        /// also found without its trailing period).
+        /// </summary>
+        private static List<ReferenceIdentifier> KeepFirstIdentifier(List<ReferenceIdentifier> identifiers, bool allowMultipleFormatsForOneIdentifier)
+        {
+            return identifiers.Where((item, index) => index == 0 || allowMultipleFormatsForOneIdentifier && index == 1 && item.Type == identifiers[0].Type && identifiers[0].Value.StartsWith(item.Value, StringComparison.Ordinal)).ToList();
         }
 
         private void AddItems(List<ReferenceIdentifier> referenceIdentifierList)
@@ -549,10 +558,10 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (e.KeyCode == Keys.Return && this.addToListButton.Enabled)
             {
-                var items = _referenceIdentifierSupport.FindIdentifier(this.isbnTextEditor.Text, allowSeveral:false, allowMultipleFormatsForOneIdentifier:false);
+                var items = KeepFirstIdentifier(_referenceIdentifierSupport.FindIdentifier(this.isbnTextEditor.Text, ReferenceIdentifierSupport.RelevanteTypeForLookUp), allowMultipleFormatsForOneIdentifier: false);
                 if (items.Any() == false)
                 {
-                    items = _referenceIdentifierSupport.FindIdentifier("pmid: " + this.isbnTextEditor.Text, ReferenceIdentifierType.PubMedId, allowSeveral: false, allowMultipleFormatsForOneIdentifier: false);
+                    items = KeepFirstIdentifier(_referenceIdentifierSupport.FindIdentifier("pmid: " + this.isbnTextEditor.Text, ReferenceIdentifierType.PubMedId), allowMultipleFormatsForOneIdentifier: false);
                 }
                 else if (items.Count == 2)
                     items.RemoveAt(1);

@@ -8,6 +8,11 @@ namespace ZenlaNia.Citavi.Shell
 		Default,
 		CustomMacroCitationComparer,
 		CustomTemplateCondition,
-		ComponentPartFilter
+		ComponentPartFilter,
+		Editor,
+		Standalone,
+		Solution,
+		IntelliPromptMethod,
+		WordAddInMethod
 	}
 }

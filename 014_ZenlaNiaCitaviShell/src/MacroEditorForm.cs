@@ -339,7 +339,7 @@ namespace ZenlaNia.Citavi.Shell
                         break;
                 }
 
-                base.PerformCommand(key, tool, listToolItem);
+                base.PerformCommand(key, tool, listToolItem, tag);
             }
             catch (System.Exception ex)
             {

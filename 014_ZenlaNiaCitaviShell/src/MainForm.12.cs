@@ -253,7 +253,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					if (locationContext is null || locationContext.Item is null)
 					{
-						ProjectShell.ShowLocationForm(this, e.Row.ListItem);
+						ProjectShell.ShowLocationForm(this, e.Row.ListItem, LocationType.ElectronicAddress);
 					}
 					else
 					{

@@ -32,7 +32,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		string findPapersTextEditorTemp = "";
 		private RecommendationsPaperRequest recommendationsPaperRequest = null;
-		private HelperClasses.RecommendationsApiResponse recommendationsApiResponse = null;
+		private Citavi.HelperClasses.RecommendationsApiResponse recommendationsApiResponse = null;
 		private bool recommendationEntry = false;
 		/// <summary>
 		/// Set while an AI assistant selection is being handled, so events it raises can tell that

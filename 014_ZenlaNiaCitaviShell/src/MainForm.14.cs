@@ -336,7 +336,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 		}
 
-		private void UserInfos_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+		private void UserInfos_CollectionChanged(object sender, ZenlaNia.Collections.CollectionChangedEventArgs<DesktopCloudUserInfo> e)
 		{
 			UpdateCloudUserInfo(false);
 			UpdateChatStateImage();
@@ -362,7 +362,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				var progressBarTool = (Infragistics.Win.UltraWinToolbars.ProgressBarTool)MainTBM.Tools["UpdateDownloadProgress"];
 				progressBarTool.Value = e.Percent;
-				if (e.Percent == 100 && e.State == UpdateInfoState.Downloaded)
+				if (e.Percent == 100 && e.State is UpdateInfoState.Downloaded)
 				{
 					UpdateCitaviUpdateState();
 				}
@@ -374,7 +374,7 @@ namespace ZenlaNia.Citavi.Shell
 		internal void UpdateInfo_OnDownloadProgress(object sender, UpdateDownloadProgress e)
 		{
 		    if (this.IsDisposed || this.Disposing) return;
-		    this.SafeInvoke(() => InvokeUpdateDownloadProgressBar(e));
+		    this.SafeInvoke(this, () => InvokeUpdateDownloadProgressBar(e));
 		}
 		private void desktopAlert_DesktopAlertLinkClicked(object sender, Infragistics.Win.Misc.DesktopAlertLinkClickedEventArgs e)
 		{
@@ -429,7 +429,12 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				switch ((DesktopAlertContext)e.WindowInfo.Data)
 				{
-					case DesktopAlertContext.LazyParsingEmptyCollections:
+					case DesktopAlertContext.LazyUpdateOfReferencesWithNoCategory:
+					case DesktopAlertContext.LazyUpdateOfReferencesWithNoKeyword:
+					case DesktopAlertContext.LazyUpdateOfReferencesWithNoGroup:
+					case DesktopAlertContext.LazyUpdateOfKnowledgeItemsWithNoCategory:
+					case DesktopAlertContext.LazyUpdateOfKnowledgeItemsWithNoKeyword:
+					case DesktopAlertContext.LazyUpdateOfKnowledgeItemsWithNoGroup:
                         // Turns off this warning for later runs.
                         Program.Settings.Warnings.LazyUpdateOfNoCategoriesOrNoKeywordsNode = false;
                         break;

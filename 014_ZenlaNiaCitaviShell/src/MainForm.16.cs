@@ -211,7 +211,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 // When the UTC conversion returns true, the rest of the startup checks are skipped
                 // for this showing.
-                if (await ProjectShell.StartConvertToUtcAsync(this)) return;
+                if (await ProjectShell.StartConvertToUtcAsync(this, showManualInstructions: true)) return;
 
                 #region Restore
 
@@ -272,10 +272,10 @@ namespace ZenlaNia.Citavi.Shell
                 if (AppLifetime.IsShuttingDown) return; 
                 #endregion
 
-                await CheckForUserInfoMismatch();
+                await AddAsProjectUserAsync();
                 if (AppLifetime.IsShuttingDown) return;
 
-                await CheckForNotExtractedFullTextsAsync(ShutdownToken);
+                await FetchFullTextExtractionResultsAsync(ShutdownToken);
             }
 
 

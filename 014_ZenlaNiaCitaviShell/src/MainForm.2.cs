@@ -34,7 +34,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ZenlaNia.Pdf;
-using static ZenlaNia.Citavi.ReferenceDocumentFactory;
 using System.Net.Http;
 using System.Web;
 using System.Threading.Tasks;
@@ -229,7 +228,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             switch (id)
             {
-                case MainFormPreviewCommandbarId.Browser:
+                case MainFormPreviewCommandbarId.Toolbar:
                     // Only the browser toolbar is mapped; any other id returns null.
                     return new MainFormPreviewCommandbar(PreviewControl.toolbarsManager.Toolbars["Browser"]);
             }
@@ -437,7 +436,7 @@ namespace ZenlaNia.Citavi.Shell
                     // The query box is cleared for recommendations. That raises TextChanged, which
                     // disables the search and "more results" buttons.
                     AiAssistant_FindPapersTextEditor.Text = "";
-                    await GenericProgressDialog.RunTask(this, async () => recommendationsApiResponse = await FetchRecomendationResultAsync(), Strings.AiSearchPaperProgressMessage);
+                    await GenericProgressDialog.RunTask(this, async () => recommendationsApiResponse = await FetchRecomendationResultAsync(), Strings.AiSearchPaperProgressMessage, null);
                     // A null result means the fetch already reported its error, so nothing more is
                     // shown here.
                     if (recommendationsApiResponse == null) return;

@@ -9,6 +9,7 @@ using Infragistics.Win.UltraWinTabbedMdi;
 using ZenlaNia.WordProcessing;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Logging;
+using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Drawing;
 using ZenlaNia.Citavi.Shell.Controls;
 using ZenlaNia.Resources;

@@ -74,7 +74,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			try
 			{
-				await ExecuteSearchAsync(forceOnlineSearch: false, forceIdentifierSearch: true);
+				await ExecuteSearchAsync(isNewSearch: true);
 			}
 			catch (Exception ex)
 			{

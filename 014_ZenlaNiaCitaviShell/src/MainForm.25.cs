@@ -36,7 +36,7 @@ namespace ZenlaNia.Citavi.Shell
                 var message = string.Empty;
                 // A Conflict state always shows the cannot-connect text, adding a retry hint for
                 // connection or authentication errors, whether or not showLoginMessage is set.
-                if (state is CloudConnectivityState.Conflict)
+                if (state is CloudConnectivityState.Unauthenticated)
                 {
                     message = $"{Strings.Ably_Notification_CannotConnect}{Environment.NewLine}" +
                         $"{Strings.PermissionDialog_UnableToConnectToCitaviAccountMessage}";
@@ -69,7 +69,7 @@ namespace ZenlaNia.Citavi.Shell
                 // An empty message means nothing to report, for example after opening the web
                 // application.
                 if (!string.IsNullOrEmpty(message))
-                    MessageBox.Show(message, ((Form)CitaviForms.MainForm).ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 
             // Offline after the attempt still counts as success.

@@ -163,18 +163,18 @@ namespace ZenlaNia.Citavi.Shell
             listViewCloudUsers.SmallImageList.Images.RemoveByKey(user.ContactKey);
         }
 
-        private void UserInfos_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        private void UserInfos_CollectionChanged(object sender, CollectionChangedEventArgs<DesktopCloudUserInfo> e)
         {
-            switch (e.Action)
+            switch (e.ChangeType)
             {
-                case NotifyCollectionChangedAction.Add:
-                    foreach (DesktopCloudUserInfo info in e.NewItems)
+                case CollectionChangeType.Add:
+                    foreach (DesktopCloudUserInfo info in e.Items)
                     {
                         AddUser(info);
                     }
                     break;
-                case NotifyCollectionChangedAction.Remove:
-                    foreach (DesktopCloudUserInfo info in e.OldItems)
+                case CollectionChangeType.Remove:
+                    foreach (DesktopCloudUserInfo info in e.Items)
                     {
                         RemoveUser(info);
                     }

@@ -392,7 +392,7 @@ namespace ZenlaNia.Citavi.Shell
                             break;
                         default:
                             pair.TextEditor.AllowContextMenu = true;
-                            MainTBM.SetContextMenuUltra(pair.TextEditor);
+                            MainTBM.SetContextMenuUltra(pair.TextEditor, null);
                             break;
                     }
                 }
@@ -401,7 +401,7 @@ namespace ZenlaNia.Citavi.Shell
                     // For a reused pair only the label is refreshed here, because it can depend on
                     // the active reference. The editor settings made when the property was
                     // assigned are kept.
-                    pair.Label.Text = _additionalFieldsProperties[i].GetNameLocalized(_activeReference).AppendColon();
+                    pair.Label.Text = ZenlaNia.Resources.ResourceHelper.AppendColon(_additionalFieldsProperties[i].GetNameLocalized(_activeReference));
 
                     if (pair.Property == ReferencePropertyDescriptor.CitationKey)
                     {

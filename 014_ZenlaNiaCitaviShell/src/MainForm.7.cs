@@ -153,14 +153,14 @@ namespace ZenlaNia.Citavi.Shell
 			RefreshPreview();
 		}
 
-		private void ExecuteSearchIfRecommendationEntry()
+		private async void ExecuteSearchIfRecommendationEntry()
 		{
 			if (!recommendationEntry)
 			{
 				return;
 			}
 
-			ExecuteAiAssistantSearch();
+			await ResetAndExecuteSearchAsync(true);
 
 			// The flag is reset only after the search has run, so each recommendation entry
 			// triggers exactly one search and later switches to this workspace do not repeat it.
@@ -281,7 +281,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// The preview is refreshed without a pop-up, because restoring the state on a
 			// workspace switch is not a new user selection.
-			RefreshPreview(false, showPopUp: false);
+			RefreshPreview(false, focusIfFullScreen: false);
 			RefreshRightPanePreviewTools();
 		}
 	}

@@ -162,7 +162,7 @@ namespace ZenlaNia.Citavi.Shell
 		}
 		private void taskPlannerGrid_BeforeColPosChanged(object sender, BeforeColPosChangedEventArgs e)
 		{
-			if (e.ColumnPosChangedType != PosChangedType.Moved)
+			if (e.ColumnPosChangedType != ColumnPosChangedType.Moved)
 				return;
 
 			var nameHeader = taskPlannerGrid.DisplayLayout.Bands[0].Columns["Name"].Header;
@@ -478,7 +478,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Changes made while a category range is being removed, while events are suspended, or
 			// while another filter tab is active do not touch the filter.
-			if ((_removingCategoryRange || EventsSuspended || ActiveKnowledgeOrganizerFilterTab != KnowledgeOrganizerFilterTab.Category))
+			if ((_removingCategoryRange || EventsSuspended || ActiveKnowledgeOrganizerFilterTab != KnowledgeOrganizerFilterTab.Categories))
 				return;
 
 			switch (e.ChangeType)
@@ -497,14 +497,14 @@ namespace ZenlaNia.Citavi.Shell
 						break;
 					}
 					_knowledgeOrganizerFilterSet.Filters.ReplaceBy(
-						new KnowledgeItemFilter(selectedCategory)
+						new[] { new KnowledgeItemFilter(selectedCategory) }
 						);
 					break;
 			}
 		}
 		private void knowledgeOrganizerCategoriesTopTree_AfterSelect(object sender, SelectEventArgs e)
 		{
-			if (EventsSuspended || (ActiveKnowledgeOrganizerFilterTab != KnowledgeOrganizerFilterTab.Category))
+			if (EventsSuspended || (ActiveKnowledgeOrganizerFilterTab != KnowledgeOrganizerFilterTab.Categories))
 				return;
 
 			// Only a single selection of the All or NoCategory node changes the filter. All clears
@@ -516,7 +516,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				else if (knowledgeOrganizerCategoriesTopTree.SelectedNodes[0].Key.Equals("NoCategory"))
 					_knowledgeOrganizerFilterSet.Filters.ReplaceBy(
-						new KnowledgeItemFilter(KnowledgeItemFilterType.KnowledgeItemsWithNoCategory)
+						new[] { new KnowledgeItemFilter(KnowledgeItemFilterType.KnowledgeItemsWithNoCategory) }
 						);
 			}
 		}

@@ -639,7 +639,7 @@ namespace ZenlaNia.Citavi.Shell
               referencesNeedingSaveLocalCopy = await GenericProgressDialog.RunFunc(this, cancellationToken =>
               {
                 return CacheAiPaperSearchAttachments(selectedReferences, entryCopyFile, cancellationToken);
-              }, Strings.LookupFullText_Downloading, cancellationTokenSource: cancellationTokenSource);
+              }, Strings.LookupFullText_Downloading, null, cancellationTokenSource);
             }
           }
 

@@ -555,7 +555,7 @@ namespace ZenlaNia.Citavi.Shell
 
       // Resize locations
 
-      if (ActiveWorkspace != MainFormWorkspace.Start || ActiveReferenceEditorTabPage != MainFormReferencesTabPage.Reference || referenceTabSplitContainer.Height < 100) return;
+      if (ActiveWorkspace != MainFormWorkspace.ReferenceEditor || ActiveReferenceEditorTabPage != MainFormReferencesTabPage.Reference || referenceTabSplitContainer.Height < 100) return;
 
       if (dataSource == null) dataSource = uriLocationsSmartRepeater.DataSource;
 

@@ -527,9 +527,9 @@ namespace ZenlaNia.Citavi.Shell
                 {
                     // Shift creates a quotation. With no Shift, a highlighting is created.
                     if (shift)
-                        NewQuotation(KnowledgeItemType.Text, noReferenceSelectionNeeded: false);
+                        NewQuotation(KnowledgeItemType.Text);
                     else
-                        NewQuotation(KnowledgeItemType.Text, noReferenceSelectionNeeded: false);
+                        NewQuotation(KnowledgeItemType.Text);
                 }
                 // A new if chain starts here, so for the quotation or knowledge grid controls the
                 // else branch below is also reached, but it matches none of its controls.

@@ -221,7 +221,7 @@ namespace ZenlaNia.Citavi.Shell {
             // Pending refreshes are applied only for the reference workspace, and only when a tab
             // is actually being left.
             if (IsProjectInitialized == false || referenceEditorTabControl.SelectedTab is null) return;
-            if (ActiveWorkspace != MainFormWorkspace.Reference) return;
+            if (ActiveWorkspace != MainFormWorkspace.ReferenceEditor) return;
 
             try {
                 // Set the Cursor to a "Wait" cursor
@@ -561,7 +561,7 @@ namespace ZenlaNia.Citavi.Shell {
 
                         // For a PDF preview, the current entry point is saved before the form is
                         // hidden.
-                        if (this.PreviewControl?.ActivePreviewType == Controls.Preview.PreviewType.Pdf) {
+                        if (this.PreviewControl?.ActivePreviewType == ZenlaNia.Citavi.Shell.Controls.Preview.PreviewType.Pdf) {
                             // Try to save the current entry point
                             PreviewControl.PdfViewControl?.SaveEntryPoint();
                         }
@@ -597,7 +597,7 @@ namespace ZenlaNia.Citavi.Shell {
             Initialize();
 
             base.OnLoad(e);
-            Icon = ColorSchemeUtility.GetIcon(ColorScheme.Identifier, isFullScreenFormIcon: false);
+            Icon = ColorSchemeUtility.GetIcon(ColorScheme.Identifier, false);
             
             // The toolbar and the heading use the default font family at 10.5 points, set after
             // base.OnLoad.

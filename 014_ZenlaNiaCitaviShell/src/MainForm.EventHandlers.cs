@@ -63,7 +63,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					// Only the records of this one collection change are checked. The title lookup
 					// runs when the first added online address is linked to a resource.
-					var collRecords = citaviPropertyChanged?.CollectionChangedTrigger.Records.Select( record => record.Item as Location );
+					var collRecords = citaviPropertyChanged?.CollectionChangedTrigger.Records.Cast<CollectionChangeRecord<Location>>().Select( record => record.Item );
 					var onlineAddressRecs = collRecords?.Where( location => location.LocationType == LocationType.ElectronicAddress );
 					if ( onlineAddressRecs?.Any() == true )
 					{
@@ -418,7 +418,7 @@ namespace ZenlaNia.Citavi.Shell
 				// reference, so removing one of several links keeps the button visible.
 				if( citaviPropertyChanged?.CollectionChangedTrigger != null && citaviPropertyChanged.CollectionChangedTrigger.HasRecords )
 				{
-					var entityLink = citaviPropertyChanged.CollectionChangedTrigger.Records.First().Item as EntityLink;
+					var entityLink = citaviPropertyChanged.CollectionChangedTrigger.Records.OfType<CollectionChangeRecord<EntityLink>>().FirstOrDefault()?.Item;
 					if( entityLink != null && entityLink.Source == _activeReference )
 					{
 						switch( entityLink.Indication )
@@ -631,13 +631,13 @@ namespace ZenlaNia.Citavi.Shell
 					// tasks that already hold the value are skipped, so no extra change events are
 					// raised for them.
 					if( ActiveWorkspace == MainFormWorkspace.ReferenceEditor && ActiveReferenceEditorTabPage == MainFormReferencesTabPage.TasksAndLocations &&
-					    citaviPropertyChanged?.CollectionChangedTrigger is not null && citaviPropertyChanged.CollectionChangedTrigger.HasRecords && citaviPropertyChanged.CollectionChangedTrigger.Records.First().Trigger != null )
+					    citaviPropertyChanged?.CollectionChangedTrigger is not null && citaviPropertyChanged.CollectionChangedTrigger.HasRecords && citaviPropertyChanged.CollectionChangedTrigger.Records.OfType<CollectionChangeRecord<TaskItem>>().FirstOrDefault()?.Trigger != null )
 					{
-						var propertyChangedArgs = citaviPropertyChanged.CollectionChangedTrigger.Records.First().Trigger;
+						var propertyChangedArgs = citaviPropertyChanged.CollectionChangedTrigger.Records.Cast<CollectionChangeRecord<TaskItem>>().First().Trigger;
 
 						if( propertyChangedArgs.Property == TaskItemPropertyDescriptor.Importance && tasksSmartRepeater.SelectedItems.Count > 1)
 						{
-							var tagetImportance = citaviPropertyChanged.CollectionChangedTrigger.Records.First().Item as TaskItem;
+							var tagetImportance = citaviPropertyChanged.CollectionChangedTrigger.Records.Cast<CollectionChangeRecord<TaskItem>>().First().Item as TaskItem;
 							foreach ( TaskItem selectedItem in tasksSmartRepeater.SelectedItems )
 							{
 								if(selectedItem == tagetImportance || selectedItem.Importance == tagetImportance.Importance)
@@ -648,7 +648,7 @@ namespace ZenlaNia.Citavi.Shell
 						}
 						else if ( propertyChangedArgs.Property == TaskItemPropertyDescriptor.State && tasksSmartRepeater.SelectedItems.Count > 1)
 						{
-							var tagetState = citaviPropertyChanged.CollectionChangedTrigger.Records.First().Item as TaskItem;
+							var tagetState = citaviPropertyChanged.CollectionChangedTrigger.Records.Cast<CollectionChangeRecord<TaskItem>>().First().Item as TaskItem;
 							foreach ( TaskItem selectedItem in tasksSmartRepeater.SelectedItems )
 							{
 								if(selectedItem == tagetState || selectedItem.State == tagetState.State)

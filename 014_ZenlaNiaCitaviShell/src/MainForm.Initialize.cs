@@ -147,7 +147,7 @@ namespace ZenlaNia.Citavi.Shell
                     evaluationEditor.Editor.ReadOnlyMode = true;
                     textLinksEditor.ReadOnly = true;
                     // Rows in the navigation grid cannot be deleted in read-only mode.
-                    referenceEditorNavigationGrid.DisplayLayout.Override.AllowDelete = DefaultableBoolean.False;
+                    referenceEditorNavigationGrid.DisplayLayout.Override.AllowDelete = Infragistics.Win.DefaultableBoolean.False;
                     overviewSmartRepeater.Enabled = false;
                 }
                 // Observation of the project entity collections starts only after the read-only

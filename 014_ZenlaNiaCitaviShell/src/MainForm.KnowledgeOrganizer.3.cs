@@ -100,7 +100,7 @@ namespace ZenlaNia.Citavi.Shell
 				knowledgeOrganizerGrid.EventManager.AllEventsEnabled = eventManagerAllEventsEnabled;
 				if (!isUpdating) knowledgeOrganizerGrid.EndUpdate();
 				if (!hasPreviewEventsSuspended) PreviewControl.EventsSuspended = false;
-				if (!hasPreviewEventsSuspended) RefreshPreview(refreshHtml: false, refreshVisualization: true);
+				if (!hasPreviewEventsSuspended) RefreshPreview(false, true);
 			}
 			return;
 			drop_not_allowed: e.Effect = DragDropEffects.None;
@@ -279,7 +279,7 @@ namespace ZenlaNia.Citavi.Shell
 						knowledgeOrganizerGrid.EventManager.AllEventsEnabled = allEventsEnabled;
 					}
 					// Only the keyword branch refreshes the preview visualization after the move.
-					RefreshPreview(refreshHtml: false, refreshVisualization: true);
+					RefreshPreview(false, true);
 					break;
 			}
 			return;

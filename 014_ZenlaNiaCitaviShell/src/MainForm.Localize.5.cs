@@ -160,7 +160,7 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         // One person is shown by full name. Two or more are shown as a formatted
                         // count, for example "2" substituted into CriteriaCount.
-                        taskPlannerAssignedToEditor.Text = ActiveTaskPlannerFilter.AssignedToCriteria.Count == 1 ? ActiveTaskPlannerFilter.AssignedToCriteria[0].FullName : String.Format(Strings.CriteriaCount, ActiveTaskPlannerFilter.AssignedToCriteria.Count);
+                        taskPlannerAssignedToEditor.Text = ActiveTaskPlannerFilter.AssignedToCriteria.Count == 1 ? Project.Contacts.Get(ActiveTaskPlannerFilter.AssignedToCriteria[0]).FullName : String.Format(Strings.CriteriaCount, ActiveTaskPlannerFilter.AssignedToCriteria.Count);
                     }
                 }
 
@@ -201,7 +201,7 @@ namespace ZenlaNia.Citavi.Shell
                     }
                     else
                     {
-                        taskPlannerCreatedByEditor.Text = ActiveTaskPlannerFilter.CreatedByCriteria.Count == 1 ? ActiveTaskPlannerFilter.CreatedByCriteria[0].FullName : String.Format(Strings.CriteriaCount, ActiveTaskPlannerFilter.CreatedByCriteria.Count);
+                        taskPlannerCreatedByEditor.Text = ActiveTaskPlannerFilter.CreatedByCriteria.Count == 1 ? Project.Contacts.Get(ActiveTaskPlannerFilter.CreatedByCriteria[0]).FullName : String.Format(Strings.CriteriaCount, ActiveTaskPlannerFilter.CreatedByCriteria.Count);
                     }
                 }
 
@@ -294,7 +294,7 @@ namespace ZenlaNia.Citavi.Shell
                     }
                     else
                     {
-                        taskPlannerModifiedByEditor.Text = ActiveTaskPlannerFilter.ModifiedByCriteria.Count == 1 ? ActiveTaskPlannerFilter.ModifiedByCriteria[0].FullName : String.Format(Strings.CriteriaCount, ActiveTaskPlannerFilter.ModifiedByCriteria.Count);
+                        taskPlannerModifiedByEditor.Text = ActiveTaskPlannerFilter.ModifiedByCriteria.Count == 1 ? Project.Contacts.Get(ActiveTaskPlannerFilter.ModifiedByCriteria[0]).FullName : String.Format(Strings.CriteriaCount, ActiveTaskPlannerFilter.ModifiedByCriteria.Count);
                     }
                 }
 

@@ -64,7 +64,7 @@ namespace ZenlaNia.Citavi.Shell
 							{
 								// The structure tab prints the whole compilation, so the captions
 								// say compilation rather than by keyword.
-								case KnowledgeOrganizerFilterTab.Structure:
+								case KnowledgeOrganizerFilterTab.Categories:
 									{
 										// Localize the Main Menu-Item [Print Compilation]
 										var printMenu = MainTBM.Toolbars["KnowledgeOrganizer"].Tools["PrintMenu"] as PopupMenuTool;
@@ -88,8 +88,7 @@ namespace ZenlaNia.Citavi.Shell
 									}
 								// Both keyword tabs print per keyword and share one set of
 								// captions.
-								case KnowledgeOrganizerFilterTab.SuggestedKeywords:
-								case KnowledgeOrganizerFilterTab.AvailableKeywords:
+								case KnowledgeOrganizerFilterTab.Keywords:
 									{
 										// Localize the Main Menu-Item [Print Compilation]
 										var printMenu = MainTBM.Toolbars["KnowledgeOrganizer"].Tools["PrintMenu"] as PopupMenuTool;

@@ -352,7 +352,7 @@ namespace ZenlaNia.Citavi.Shell
 				case "SubmitChanges":
 
 					// Check active control.
-					if (ActiveControl == referenceEditorNavigationGrid || this.ReferenceEditorIsMinimized)
+					if (ActiveControl == referenceEditorNavigationGrid || this.IsCenterPaneCollapsed)
 					{
 						OpenCollapsePaneOrPopup(ViewPart.ReferenceEditor, _referenceEditorExplorerBarExpandablePane);
                         ReferenceEditorSelectedReferenceDataRow.Workflow.Execute(MetadataDataRowWorkflowActions.SaveChanges);
@@ -374,23 +374,23 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						// With a grid focused, duplication is allowed. Copies reached only through
 						// the toolbar fall back to user options alone.
-						referenceEditorNavigationGrid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowDuplication | ClipboardCopyOptions.AllowUserOptions);
+						Copy(referenceEditorNavigationGrid);
 					}
-					else if (ActiveControl == referenceEditorSourceEntityLinksGrid)
+					else if (ActiveControl == sourceEntityLinksSmartRepeater)
 					{
-						referenceEditorSourceEntityLinksGrid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowDuplication | ClipboardCopyOptions.AllowUserOptions);
+						Copy(sourceEntityLinksSmartRepeater);
 					}
-					else if (ActiveControl == referenceEditorTargetEntityLinksGrid)
+					else if (ActiveControl == targetEntityLinksSmartRepeater)
 					{
-						referenceEditorTargetEntityLinksGrid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowDuplication | ClipboardCopyOptions.AllowUserOptions);
+						Copy(targetEntityLinksSmartRepeater);
 					}
-					else if (ActiveControl == _referenceEditorQuotationGridComponent.Grid)
+					else if (ActiveControl == quotationSmartRepeater)
 					{
-						_referenceEditorQuotationGridComponent.Grid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowDuplication | ClipboardCopyOptions.AllowUserOptions);
+						Copy(quotationSmartRepeater);
 					}
-					else if (ActiveControl == _referenceEditorUriLocationGridComponent.Grid)
+					else if (ActiveControl == uriLocationsSmartRepeater)
 					{
-						_referenceEditorUriLocationGridComponent.Grid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowDuplication | ClipboardCopyOptions.AllowUserOptions);
+						Copy(uriLocationsSmartRepeater);
 					}
 					else if (_isPreviewFullScreenFormOpen)
 					{
@@ -401,23 +401,23 @@ namespace ZenlaNia.Citavi.Shell
 						switch (GetToolbarsManager(tool))
 						{
 							case MainFormToolbar.ReferenceEditorNavigation:
-								referenceEditorNavigationGrid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowUserOptions);
+								Copy(referenceEditorNavigationGrid);
 								break;
 
 							case MainFormToolbar.ReferenceEditorTargetEntityLinks:
-								referenceEditorTargetEntityLinksGrid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowUserOptions);
+								Copy(targetEntityLinksSmartRepeater);
 								break;
 
 							case MainFormToolbar.ReferenceEditorSourceEntityLinks:
-								referenceEditorSourceEntityLinksGrid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowUserOptions);
+								Copy(sourceEntityLinksSmartRepeater);
 								break;
 
 							case MainFormToolbar.ReferenceEditorQuotations:
-								_referenceEditorQuotationGridComponent.Grid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowUserOptions);
+								Copy(quotationSmartRepeater);
 								break;
 
 							case MainFormToolbar.ReferenceEditorUriLocations:
-								_referenceEditorUriLocationGridComponent.Grid.TryCopySelectedRowsToClipboard(ClipboardCopyOptions.AllowUserOptions);
+								Copy(uriLocationsSmartRepeater);
 								break;
 						}
 					}
@@ -431,31 +431,31 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						// Pasting into a grid is allowed only when no filter criteria are set on
 						// that grid.
-						if (_referenceEditorFilterSet.CurrentFilterCriteria.Count == 0)
+						if (_referenceEditorFilterSet.IsEmpty)
 						{
-							referenceEditorNavigationGrid.TryPasteRowsFromClipboard();
+							await PasteAsync(referenceEditorNavigationGrid);
 						}
 					}
-					else if (ActiveControl == referenceEditorSourceEntityLinksGrid)
+					else if (ActiveControl == sourceEntityLinksSmartRepeater)
 					{
-						referenceEditorSourceEntityLinksGrid.TryPasteRowsFromClipboard();
+						await PasteAsync(sourceEntityLinksSmartRepeater);
 					}
-					else if (ActiveControl == referenceEditorTargetEntityLinksGrid)
+					else if (ActiveControl == targetEntityLinksSmartRepeater)
 					{
-						referenceEditorTargetEntityLinksGrid.TryPasteRowsFromClipboard();
+						await PasteAsync(targetEntityLinksSmartRepeater);
 					}
-					else if (ActiveControl == _referenceEditorQuotationGridComponent.Grid)
+					else if (ActiveControl == quotationSmartRepeater)
 					{
-						if (_referenceEditorQuotationGridComponent.FilterSet.CurrentFilterCriteria.Count == 0)
+						if (_referenceEditorQuotationsFilterSet.IsEmpty)
 						{
-							_referenceEditorQuotationGridComponent.Grid.TryPasteRowsFromClipboard();
+							await PasteAsync(quotationSmartRepeater);
 						}
 					}
-					else if (ActiveControl == _referenceEditorUriLocationGridComponent.Grid)
+					else if (ActiveControl == uriLocationsSmartRepeater)
 					{
-						if (_referenceEditorUriLocationGridComponent.FilterSet.CurrentFilterCriteria.Count == 0)
+						if (uriLocationsSmartRepeater.DataSource != null)
 						{
-							_referenceEditorUriLocationGridComponent.Grid.TryPasteRowsFromClipboard();
+							await PasteAsync(uriLocationsSmartRepeater);
 						}
 					}
 					else if (_isPreviewFullScreenFormOpen)
@@ -467,22 +467,22 @@ namespace ZenlaNia.Citavi.Shell
 						switch (GetToolbarsManager(tool))
 						{
 							case MainFormToolbar.ReferenceEditorNavigation:
-								if (_referenceEditorFilterSet.CurrentFilterCriteria.Count == 0)
+								if (_referenceEditorFilterSet.IsEmpty)
 								{
-									referenceEditorNavigationGrid.TryPasteRowsFromClipboard();
+									await PasteAsync(referenceEditorNavigationGrid);
 								}
 								break;
 
 							case MainFormToolbar.ReferenceEditorTargetEntityLinks:
-								referenceEditorSourceEntityLinksGrid.TryPasteRowsFromClipboard();
+								await PasteAsync(sourceEntityLinksSmartRepeater);
 								break;
 
 							case MainFormToolbar.ReferenceEditorQuotations:
-								_referenceEditorQuotationGridComponent.Grid.TryPasteRowsFromClipboard();
+								await PasteAsync(quotationSmartRepeater);
 								break;
 
 							case MainFormToolbar.ReferenceEditorUriLocations:
-								_referenceEditorUriLocationGridComponent.Grid.TryPasteRowsFromClipboard();
+								await PasteAsync(uriLocationsSmartRepeater);
 								break;
 						}
 					}
@@ -507,7 +507,7 @@ namespace ZenlaNia.Citavi.Shell
 						{
 							try
 							{
-								TrackCommandExecution(key);
+								Telemetry.TrackEvent(key);
 								// The sound plays only when the merge reports success.
 								if (ExecuteMergeReferences(SelectedReferences))
 								{
@@ -516,7 +516,7 @@ namespace ZenlaNia.Citavi.Shell
 							}
 							catch (Exception ex)
 							{
-								CitaviMessageBox.Show(Strings.MsgBxMergeReferences_General, Resources.Shared.Global.Caption_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+								MessageBox.Show(this, Strings.MsgBxMergeReferences_General, Resources.Shared.Global.Caption_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
 								Telemetry.TrackExceptionImportant(ex, ExceptionFlow.Unexpected);
 							}
 							finally
@@ -544,7 +544,7 @@ namespace ZenlaNia.Citavi.Shell
 							// Clearing first means the selection is exactly the grid's rows, with
 							// nothing left over from before.
 							this.referenceEditorNavigationGrid.Selected.Rows.Clear();
-							this.referenceEditorNavigationGrid.SetSelectedRows(allowMultiSelect: true);
+							SelectAll(referenceEditorNavigationGrid);
 
 						}
 					}
@@ -596,7 +596,7 @@ namespace ZenlaNia.Citavi.Shell
 							}
 							catch
 							{
-								CitaviMessageBox.Show(Strings.MsgBxShowInFolder_Failed, Resources.Shared.Global.Caption_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+								MessageBox.Show(this, Strings.MsgBxShowInFolder_Failed, Resources.Shared.Global.Caption_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
 							}
 						}
 						else
@@ -678,7 +678,7 @@ namespace ZenlaNia.Citavi.Shell
 						case KnowledgeOrganizerFilterTab.Categories:
 							_knowledgeOrganizerCategoriesComponent.Selected = null;
 							break;
-						case KnowledgeOrganizerFilterTab.Tags:
+						case KnowledgeOrganizerFilterTab.Keywords:
 							_knowledgeOrganizerKeywordsComponent.Selected = null;
 							break;
 					}
@@ -720,7 +720,7 @@ namespace ZenlaNia.Citavi.Shell
 								Project.AllKnowledgeItems.Where(k => k.IsMarkedForDelete), Dragging.KnowledgeItemTypes.Category, false);
 							break;
 
-						case KnowledgeOrganizerFilterTab.Tags:
+						case KnowledgeOrganizerFilterTab.Keywords:
 							DeleteKnowledgeItemsWithConfirmation("DeleteFilteredKnowledgeItemsInProject", "DeleteFilteredKnowledgeItemsInProject_Text",
 							Project.AllKnowledgeItems.Where(k => k.IsMarkedForDelete), Dragging.KnowledgeItemTypes.Keyword, false);
 							break;
@@ -810,7 +810,7 @@ namespace ZenlaNia.Citavi.Shell
 				case "NewProject":
 					// Messages are held back while the new project is created. The finally block
 					// re-enables them even if creation fails.
-					ReadyForMessages = false;
+					Program.SuspendUserInteraction();
 					Telemetry.TrackEvent(
 						"NewProject",
 						new Dictionary<string, string>
@@ -820,21 +820,21 @@ namespace ZenlaNia.Citavi.Shell
 					try
 					{
 						{
-							await Citavi.Model.NewProject();
+							await new OpenProjectHelper(this).AddProjectAsync();
 						}
 					}
 					catch (Exception ex)
 					{
-						ShowException(ex);
+						MessageBox.Show(this, ex.Message, Resources.Shared.Global.Caption_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 					finally
 					{
-						ReadyForMessages = true;
+						Program.ResumeUserInteraction();
 					}
 					break;
 
 				case "OpenCloudProject":
-					await OpenCloudProject();
+					await Program.OpenProjectAsync(this, ProjectType.DesktopCloud, CancellationToken.None);
 					break;
 
 				case "SaveDatabaseAs":
@@ -842,7 +842,7 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 
 				case "LeaveProject":
-					await Citavi.CloseProjectAsync();
+					await ProjectShell.CloseAsync();
 					break;
 
 				case "DownloadPdfFiles":
@@ -892,12 +892,12 @@ namespace ZenlaNia.Citavi.Shell
 				#region MenuItem_Edit
 
 				case "Undo":
-						await UndoAsync();
+						Undo();
 						break;
 
 
 				case "Redo":
-						await RedoAsync();
+						Redo();
 						break;
 
 				case "DeleteKeywords":
@@ -909,7 +909,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					else
 					{
-						CitaviMessageBox.Show(Strings.MsgBxCannotDeleteKeyword, Resources.Shared.Global.Caption_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+						MessageBox.Show(this, Strings.MsgBxCannotDeleteKeyword, Resources.Shared.Global.Caption_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					}
 					break;
 
@@ -925,7 +925,7 @@ namespace ZenlaNia.Citavi.Shell
 							}
 							else
 							{
-								CitaviMessageBox.Show(Strings.MsgBxCannotDeleteCategory, Resources.Shared.Global.Caption_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+								MessageBox.Show(this, Strings.MsgBxCannotDeleteCategory, Resources.Shared.Global.Caption_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 							}
 
 							break;
@@ -936,7 +936,7 @@ namespace ZenlaNia.Citavi.Shell
 
 						case MainFormToolbar.KnowledgeOrganizerExplorerBar:
 						case MainFormToolbar.KnowledgeOrganizerKnowledgeItems:
-							var logicalGroup = knowledgeOrganizerGrid.GetSourceItems<KnowledgeItem, KnowledgeOrganizerDisplayItem>(true);
+							var logicalGroup = GetSelectedKnowledgeItems();
 							{
 								using (new CursorState(CursorState.Wait, true))
 								{
@@ -988,13 +988,13 @@ namespace ZenlaNia.Citavi.Shell
 							break;
 
 						case MainFormToolbar.ReferenceEditorLocations:
-							DeleteSelectedLocations();
+							Delete(locationsSmartRepeater);
 							break;
 
 						case MainFormToolbar.ReferenceEditorQuotations:
 							if (SelectedReferenceEditorQuotations.Length != 0)
 							{
-								SelectedReferenceEditorQuotations.DeleteFromProject();
+								Delete(quotationSmartRepeater);
 							}
 							break;
 
@@ -1006,11 +1006,11 @@ namespace ZenlaNia.Citavi.Shell
 							// association on delete.
 							if (SelectedReferenceEditorTaskItems.Length < 1)
 							{
-								CitaviMessageBox.Show(Strings.MsgBxNoTaskItemSelectedForDelete, Resources.Shared.Global.Caption_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+								MessageBox.Show(this, Strings.MsgBxNoTaskItemSelectedForDelete, Resources.Shared.Global.Caption_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 							}
 							else if (SelectedReferenceEditorTaskItems.Length > 1)
 							{
-								DeleteSelectedTaskItems();
+								Delete(tasksSmartRepeater);
 							}
 							else
 							{
@@ -1026,11 +1026,11 @@ namespace ZenlaNia.Citavi.Shell
 
 									if (selectedTaskItem != null)
 									{
-										DeleteSelectedTaskItems();
+										Delete(tasksSmartRepeater);
 									}
 									else
 									{
-										CitaviMessageBox.Show(Strings.MsgBxNoTaskItemSelectedForDelete, Resources.Shared.Global.Caption_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+										MessageBox.Show(this, Strings.MsgBxNoTaskItemSelectedForDelete, Resources.Shared.Global.Caption_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 									}
 								}
 							}
@@ -1039,7 +1039,7 @@ namespace ZenlaNia.Citavi.Shell
 						case MainFormToolbar.ReferenceEditorUriLocations:
 							if (SelectedReferenceEditorUriLocations.Length != 0)
 							{
-								SelectedReferenceEditorUriLocations.DeleteFromProject();
+								Delete(uriLocationsSmartRepeater);
 							}
 							break;
 
@@ -1086,19 +1086,19 @@ namespace ZenlaNia.Citavi.Shell
 					switch (GetToolbarsManager(tool))
 					{
 						case MainFormToolbar.ReferenceEditorNavigation:
-							SelectedReferences.CopyToClipboard();
+							SelectedReferences.CopyToClipboard(this);
 							break;
 
 						case MainFormToolbar.ReferenceEditorLocations:
-							SelectedReferenceEditorLocations.CopyToClipboardAsLocation();
+							Copy(locationsSmartRepeater);
 							break;
 
 						case MainFormToolbar.ReferenceEditorQuotations:
-							SelectedReferenceEditorQuotations.CopyToClipboard();
+							Copy(quotationSmartRepeater);
 							break;
 
 						case MainFormToolbar.ReferenceEditorUriLocations:
-							SelectedReferenceEditorUriLocations.CopyToClipboard();
+							Copy(uriLocationsSmartRepeater);
 							break;
 					}
 					break;
@@ -1150,11 +1150,11 @@ namespace ZenlaNia.Citavi.Shell
 							break;
 
 						case MainFormToolbar.ReferenceEditorSourceEntityLinks:
-							new OpenEntityLinkDetailsWindowCommand(SelectedReferenceEditorSourceEntityLinks).Execute();
+							if (SelectedReferenceEditorSourceEntityLinks.Length != 0) ProjectShell.ShowEntityLinkForm(SelectedReferenceEditorSourceEntityLinks[0]);
 							break;
 
 						case MainFormToolbar.ReferenceEditorTargetEntityLinks:
-							new OpenEntityLinkDetailsWindowCommand(SelectedReferenceEditorTargetEntityLinks).Execute();
+							if (SelectedReferenceEditorTargetEntityLinks.Length != 0) ProjectShell.ShowEntityLinkForm(SelectedReferenceEditorTargetEntityLinks[0]);
 							break;
 
 						case MainFormToolbar.ReferenceEditorLocations:
@@ -1205,7 +1205,7 @@ namespace ZenlaNia.Citavi.Shell
 				#region MenuItem_Tools
 
 				case "CitaviOptions":
-					ShowCitaviOptions();
+					ProjectShell.ShowOptionsDialog(this);
 					break;
 
 				#endregion
@@ -1306,7 +1306,7 @@ namespace ZenlaNia.Citavi.Shell
 					// Pending changes to the reference are checked before the location details
 					// window opens.
 					await CheckReferenceChangedAsync();
-					SelectedReferenceDetailsForm.OpenReferenceLocationDetailsWindow(SelectedReferenceEditorLocations);
+					OpenReferenceLocationDetailsWindow(SelectedReferenceEditorLocations);
 					break;
 
 				case "EditReferenceQuotation":

@@ -257,7 +257,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 // The preview can show quotations while another tab is active, so it is refreshed
                 // separately here.
-                if (PreviewControl.ActivePreviewType == Controls.Preview.PreviewType.ReferenceQuotations && ActiveReferenceEditorTabPage != MainFormReferencesTabPage.Quotations)
+                if (PreviewControl.ActivePreviewType == ZenlaNia.Citavi.Shell.Controls.Preview.PreviewType.ReferenceQuotations && ActiveReferenceEditorTabPage != MainFormReferencesTabPage.Quotations)
                 {
                     RefreshQuotations();
                 }

@@ -90,9 +90,9 @@ namespace ZenlaNia.Citavi.Shell
                         ReferenceEditorExplorerBarTBM.Toolbars["ImportGroup"].Visible = false;
                         // The shared go-to editor can be hosted by only one GoTo tool at a time,
                         // so the other two tools are cleared before it is attached to this one.
-                        ReferenceEditorExplorerBarTBM.Tools["GoToGroup"].Control = null;
-                        ReferenceEditorExplorerBarTBM.Tools["GoToKeyword"].Control = null;
-                        ReferenceEditorExplorerBarTBM.Tools["GoTo"].Control = referenceEditorFilterTabGoToEditor;
+                        ((ControlContainerTool)ReferenceEditorExplorerBarTBM.Tools["GoToGroup"]).Control = null;
+                        ((ControlContainerTool)ReferenceEditorExplorerBarTBM.Tools["GoToKeyword"]).Control = null;
+                        ((ControlContainerTool)ReferenceEditorExplorerBarTBM.Tools["GoTo"]).Control = referenceEditorFilterTabGoToEditor;
 
                         if (EventsSuspended)
                             return;
@@ -135,9 +135,9 @@ namespace ZenlaNia.Citavi.Shell
                             // The go-to editor is moved to the group GoTo tool. This happens
                             // inside the update block, unlike the categories case, where it
                             // happens after the block.
-                            ReferenceEditorExplorerBarTBM.Tools["GoTo"].Control = null;
-                            ReferenceEditorExplorerBarTBM.Tools["GoToKeyword"].Control = null;
-                            ReferenceEditorExplorerBarTBM.Tools["GoToGroup"].Control = referenceEditorFilterTabGoToEditor;
+                            ((ControlContainerTool)ReferenceEditorExplorerBarTBM.Tools["GoTo"]).Control = null;
+                            ((ControlContainerTool)ReferenceEditorExplorerBarTBM.Tools["GoToKeyword"]).Control = null;
+                            ((ControlContainerTool)ReferenceEditorExplorerBarTBM.Tools["GoToGroup"]).Control = referenceEditorFilterTabGoToEditor;
 
                             var activeToolbarAppearance = ReferenceEditorNavigationTopTBM.Tools["ShowReferenceEditorGroups"].SharedProps.AppearancesSmall.AppearanceOnToolbar;
                             activeToolbarAppearance.BackGradientStyle = GradientStyle.Vertical;
@@ -255,9 +255,9 @@ namespace ZenlaNia.Citavi.Shell
 
                             // The go-to editor is moved to the keyword GoTo tool, after the other
                             // two tools are cleared.
-                            ReferenceEditorExplorerBarTBM.Tools["GoTo"].Control = null;
-                            ReferenceEditorExplorerBarTBM.Tools["GoToGroup"].Control = null;
-                            ReferenceEditorExplorerBarTBM.Tools["GoToKeyword"].Control = referenceEditorFilterTabGoToEditor;
+                            ((ControlContainerTool)ReferenceEditorExplorerBarTBM.Tools["GoTo"]).Control = null;
+                            ((ControlContainerTool)ReferenceEditorExplorerBarTBM.Tools["GoToGroup"]).Control = null;
+                            ((ControlContainerTool)ReferenceEditorExplorerBarTBM.Tools["GoToKeyword"]).Control = referenceEditorFilterTabGoToEditor;
 
 
                             var activeToolbarAppearance = ReferenceEditorNavigationTopTBM.Tools["ShowReferenceEditorKeywords"].SharedProps.AppearancesSmall.AppearanceOnToolbar;

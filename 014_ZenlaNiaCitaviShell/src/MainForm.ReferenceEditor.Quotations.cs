@@ -118,10 +118,10 @@ namespace ZenlaNia.Citavi.Shell
 					resultMainForm = this;
 
 					// Image quotations skip switching tabs and selecting in the list.
-					if (knowledgeItem.QuotationType != QuotationType.Image)
+					if (knowledgeItem.KnowledgeItemType != KnowledgeItemType.File)
 					{
 						//Set MainForm UI properties
-						SetUIProperties(MainFormWorkspace.Library, RightPaneTab.Preview, knowledgeItem.Reference, activeReferenceEditorTabPage);
+						SetUIProperties(MainFormWorkspace.ReferenceEditor, RightPaneTab.Preview, knowledgeItem.Reference, activeReferenceEditorTabPage);
 					}
 
 					//Ensure update UI (important for SelectKnowledgeItemInListView)
@@ -131,7 +131,7 @@ namespace ZenlaNia.Citavi.Shell
 					await resultMainForm.PreviewControl.ShowPdfLinkAsync(resultMainForm, knowledgeItem);
 
 					//Ensure Selection in list view
-					if (ensureVisibleAndSelect && knowledgeItem.QuotationType != QuotationType.Image)
+					if (ensureVisibleAndSelect && knowledgeItem.KnowledgeItemType != KnowledgeItemType.File)
 					{
 						//Select and Activate (#2754)
 						if (quotationSmartRepeater.DataSource.Contains(knowledgeItem))
@@ -154,7 +154,7 @@ namespace ZenlaNia.Citavi.Shell
 			else //PDF link doesn't exist yet --> create it
 			{
 				//Check whether new knowledgeitemlink can be created and create it
-				if (_previewControl != null && _previewControl.IsPdfWpfViewerInitialized && ActiveRightPaneTab == RightPaneTab.Preview && PreviewControl.ActivePreviewType == Controls.Preview.PreviewType.Pdf)
+				if (_previewControl != null && _previewControl.IsPdfWpfViewerInitialized && ActiveRightPaneTab == RightPaneTab.Preview && PreviewControl.ActivePreviewType == Shell.Controls.Preview.PreviewType.Pdf)
 				{
 					var selectedContentType = PreviewControl.PdfViewControl.GetSelectedContentType();
 					switch (selectedContentType)

@@ -190,7 +190,7 @@ public partial class MainForm : ZenlaNia.Citavi.Shell.ProjectShellForm, ISupport
         else
         {
             if (!_referenceEditorCategoryEditor_DragDrop_PreviewEventsSuspended)
-                RefreshPreview(preventFileRefresh: false);
+                RefreshPreview();
         }
     }
 
@@ -255,7 +255,7 @@ public partial class MainForm : ZenlaNia.Citavi.Shell.ProjectShellForm, ISupport
         // Selection changes are ignored during a bulk category removal or while events are
         // suspended, and also when the Categories tab is not the active filter tab, so other tabs
         // keep their filters.
-        if (_removingCategoryRange || EventsSuspended || ActiveReferenceEditorFilterTab != ReferenceEditorFilterTab.ReferenceEditorFilterCategories)
+        if (_removingCategoryRange || EventsSuspended || ActiveReferenceEditorFilterTab != ReferenceEditorFilterTab.Categories)
             return;
 
         switch (e.ChangeType)
@@ -285,7 +285,7 @@ public partial class MainForm : ZenlaNia.Citavi.Shell.ProjectShellForm, ISupport
 
     private void referenceEditorCategoriesTopTree_AfterSelect(object sender, SelectEventArgs e)
     {
-        if (EventsSuspended || ActiveReferenceEditorFilterTab != ReferenceEditorFilterTab.ReferenceEditorFilterCategories)
+        if (EventsSuspended || ActiveReferenceEditorFilterTab != ReferenceEditorFilterTab.Categories)
             return;
 
         if (referenceEditorCategoriesTopTree.SelectedNodes.Count == 1)
@@ -366,7 +366,7 @@ public partial class MainForm : ZenlaNia.Citavi.Shell.ProjectShellForm, ISupport
                 // The preview is refreshed only when this handler suspended it itself; if the
                 // caller had already suspended preview events, refreshing is left to whoever
                 // resumes them.
-                if (!previewEventsSuspended) RefreshPreview(preventFileRefresh: false);
+                if (!previewEventsSuspended) RefreshPreview();
             }
         }
         else
@@ -473,13 +473,13 @@ public partial class MainForm : ZenlaNia.Citavi.Shell.ProjectShellForm, ISupport
                                 case PreviewType.ImageViewerEntryPage:
                                 case PreviewType.MediaPlayerEntryPage:
                                 case PreviewType.WindowsPreviewEntryPage:
-                                    RefreshPreview(renderSelectedLocation: true, preventFileRefresh: true);
+                                    RefreshPreview(forceLocationPreview: true);
                                     break;
                             }
                         }
                         else
                         {
-                            RefreshPreview(renderSelectedLocation: true, preventFileRefresh: true);
+                            RefreshPreview(forceLocationPreview: true);
                         }
                     }
 

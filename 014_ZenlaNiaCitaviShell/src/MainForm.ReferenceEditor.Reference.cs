@@ -515,7 +515,7 @@ namespace ZenlaNia.Citavi.Shell
                             // Runs the async completion synchronously on the progress dialog's
                             // worker; force and the ignored file date make it run even for
                             // existing data.
-                            return AsyncHelper.RunSync(() => _activeReference.CompleteTitleDataAsync(force: true, ignoreNewerFileModificationDateTime: true));
+                            return AsyncHelper.RunSync(() => _activeReference.CompleteTitleDataAsync(overrideData: true));
                         }
 
                         // Cancelling the dialog is expected and is ignored. Other failures are
@@ -540,7 +540,7 @@ namespace ZenlaNia.Citavi.Shell
                 case CollectionChangeType.Change:
                     // On a change, the preview is reloaded only in the editor workspace with the
                     // preview tab open and a location shown.
-                    if (e.HasRecords && ActiveWorkspace == MainFormWorkspace.Editor && ActiveRightPaneTab == RightPaneTab.Preview
+                    if (e.HasRecords && ActiveWorkspace == MainFormWorkspace.ReferenceEditor && ActiveRightPaneTab == RightPaneTab.Preview
                         && PreviewControl.ActiveLocation is not null)
                     {
                         var record = e.Records.FirstOrDefault(r => r.Item == PreviewControl.ActiveLocation);

@@ -414,7 +414,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
             }
 
-            ProjectShell.ShowLocationForm(this, reference: reference, locationType: LocationType.Library);
+            ProjectShell.ShowLocationForm(this, parentReference: reference, locationType: LocationType.Library);
         }
 
         /// <summary>
@@ -459,11 +459,11 @@ namespace ZenlaNia.Citavi.Shell
 				// otherwise; multi-select is still requested.
 				if (Project.ProjectType == ProjectType.DesktopCloud)
 				{
-					openFileDialog.Style = addAsLocalCloudProjectLink ? CommonLocalFileDialogStyle.OpenSingleFile : CommonLocalFileDialogStyle.SaveFile;
+					openFileDialog.Style = addAsLocalCloudProjectLink ? CommonLocalFileDialogStyle.CloudLocalLink : CommonLocalFileDialogStyle.CloudLocalResource;
 				}
 				openFileDialog.InitialDirectory = Program.Settings.InitialDirectories.GetInitialDirectory(ZenlaNia.Citavi.Settings.InitialDirectoryContext.LocalFile);
 				openFileDialog.MultiSelect = true;
-				if (openFileDialog.ShowDialog(this) != CommonFileDialogResult.Ok) return;
+				if (openFileDialog.ShowDialog(this) != Microsoft.WindowsAPICodePack.Dialogs.CommonFileDialogResult.Ok) return;
 				// The folder of the first chosen file becomes the next start folder for local-file
 				// dialogs.
 				Program.Settings.InitialDirectories.SetInitialDirectoryContext(ZenlaNia.Citavi.Settings.InitialDirectoryContext.LocalFile, System.IO.Path.GetDirectoryName(openFileDialog.FileNames.First()));
@@ -549,7 +549,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
             }
 
-            ProjectShell.ShowLocationForm(this, reference: reference, locationType: LocationType.PrivateCollection);
+            ProjectShell.ShowLocationForm(this, parentReference: reference, locationType: LocationType.PrivateCollection);
         }
 
         /// <summary>
@@ -576,7 +576,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
             }
 
-            ProjectShell.ShowLocationForm(this, reference: reference, locationType: LocationType.ElectronicAddress);
+            ProjectShell.ShowLocationForm(this, parentReference: reference, locationType: LocationType.ElectronicAddress);
         }
 
         /// <summary>

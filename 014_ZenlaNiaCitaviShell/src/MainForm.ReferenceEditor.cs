@@ -700,7 +700,7 @@ namespace ZenlaNia.Citavi.Shell
 
             PreviewControl.Style = Shell.Controls.Preview.PreviewControlStyle.MainFormPreview;
             if (_activeReference != null)
-                RefreshPreview(scrollToTop: false, forceScrollToTop: false);
+                RefreshPreview();
 
             // Focus the reference editor navigation grid
             if (!referenceEditorNavigationGrid.ContainsFocus && !referenceEditorTabControl.ContainsFocus && !helpBox.ContainsFocus)

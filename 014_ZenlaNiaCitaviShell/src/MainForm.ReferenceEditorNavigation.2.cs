@@ -323,7 +323,7 @@ namespace ZenlaNia.Citavi.Shell
 
 						if (!previewEventsSuspended)
 						{
-							RefreshPreview(false, suspendRefreshOnSelection: true);
+							RefreshPreview(false, true);
 						}
 					}
 
@@ -361,7 +361,7 @@ namespace ZenlaNia.Citavi.Shell
 				// Quotation repeaters in every main window of this project that are showing the
 				// Quotations tab get their refresh suspended, so each group addition does not
 				// redraw them. The finally block resumes every one.
-				var quotationSmartRepeaters = ProjectShell.GetShell(Project).MainForms.Where(mainForm => mainForm.ActiveWorkspace == MainFormWorkspace.References && mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations).Select(mainForm => mainForm.quotationSmartRepeater).ToList();
+				var quotationSmartRepeaters = ProjectShell.GetShell(Project).MainForms.Where(mainForm => mainForm.ActiveWorkspace == MainFormWorkspace.ReferenceEditor && mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations).Select(mainForm => mainForm.quotationSmartRepeater).ToList();
 
 				try
 				{
@@ -555,7 +555,7 @@ namespace ZenlaNia.Citavi.Shell
 				// caller that had suspended it keeps control of it.
 				if (!previewEventsSuspended)
 				{
-					RefreshPreview(false, suspendRefreshOnSelection: true);
+					RefreshPreview(false, true);
 				}
 			}
 		}

@@ -467,7 +467,7 @@ namespace ZenlaNia.Citavi.Shell
                 // is restored, so the refresh reflects the final filter state.
                 _referenceEditorDisplayCollection.RefreshFilter();
                 // checkFilterTimer is false because the filter has just been applied, not edited.
-                UpdateReferenceEditorFilterBar(checkFilterTimer: false);
+                UpdateReferenceEditorFilterBar();
                 // With no visible rows there is nothing to activate, and GetRowAtVisibleIndex(0)
                 // would have no row to return.
                 if (referenceEditorNavigationGrid.Rows.VisibleRowCount != 0)

@@ -239,7 +239,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
             }
 
-            PreviewControl.ShowReferenceContentPreview(_aiPaperSearchActiveReference, ignoreIsBoundProperty: true);
+            PreviewControl.ShowReferenceContentPreview(_aiPaperSearchActiveReference);
         }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace ZenlaNia.Citavi.Shell
             IsRightPaneCollapsed = false;
             ActiveRightPaneTab = RightPaneTab.Preview;
             PreviewControl.Style = PreviewControlStyle.AiAssistantPreview;
-            PreviewControl.ShowLocationPreview(location, previewBehaviour, focusIfMaximized: true);
+            PreviewControl.ShowLocationPreview(location, previewBehaviour, focusIfFullScreen: true);
         }
         #endregion
         #endregion

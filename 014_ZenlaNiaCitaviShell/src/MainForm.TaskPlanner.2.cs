@@ -192,8 +192,8 @@ partial class MainForm
 							if (!taskPlannerGridCellActivationAllowed)
 							{
 								DateTimeEditor dateTimeEditor = new();
-								dateTimeEditor.DropDownButtonDisplayStyle = ButtonDisplayStyle.Always;
-								column.Editor = dateTimeEditor;
+								dateTimeEditor.DropDownButtonDisplayStyle = Infragistics.Win.UltraWinEditors.ButtonDisplayStyle.Always;
+								column.EditorComponent = dateTimeEditor;
 							}
 							break;
 						case "HasPdfTaskItemLink":

@@ -50,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell
                     try
                     {
                         var manager = new Persistence.FullTextManager(Project);
-                        await GenericProgressDialog.RunTask(this, manager.ExtractAsync, failedLocations, true, Strings.FullText_ExtractNotExtractedLocations);
+                        await GenericProgressDialog.RunTask(this, manager.ExtractAsync, failedLocations, true, Strings.FullText_ExtractNotExtractedLocations, null, null);
                     }
                     catch (OperationCanceledException)
                     {

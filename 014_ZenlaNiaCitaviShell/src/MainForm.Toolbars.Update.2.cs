@@ -30,12 +30,12 @@ namespace ZenlaNia.Citavi.Shell
 			// Both NotAvailable and the enum's default value count as "no update": the else branch
 			// hides the info tool and re-enables the manual live-update command unless the admin
 			// setting disables auto checks.
-			if (Program.CitaviUpdate.State != Desktop.UpdateInfoState.NotAvailable
-				&& Program.CitaviUpdate.State != default(Desktop.UpdateInfoState))
+			if (Program.CitaviUpdate.State != UpdateInfoState.NotAvailable
+				&& Program.CitaviUpdate.State != default(UpdateInfoState))
 			{
 				switch (Program.CitaviUpdate.State)
 				{
-					case Desktop.UpdateInfoState.Available:
+					case UpdateInfoState.Available:
 						// The progress tool is given its width while still hidden, so it already
 						// has that width when a later Downloading state makes it visible.
 						MainTBM.Tools["UpdateDownloadProgress"].SharedProps.Width = 100;
@@ -47,7 +47,7 @@ namespace ZenlaNia.Citavi.Shell
 							.SharedProps.Visible = false;
 						break;
 
-					case Desktop.UpdateInfoState.Downloading:
+					case UpdateInfoState.Downloading:
 						// Layout is suspended only on the first Downloading call, when the
 						// progress tool is about to appear. Later calls during the same download
 						// change no visibility and skip the suspend/resume pair, so each
@@ -77,10 +77,10 @@ namespace ZenlaNia.Citavi.Shell
 
 						break;
 
-					case Desktop.UpdateInfoState.Downloaded:
+					case UpdateInfoState.Downloaded:
 					// Downloaded and Install share one branch: the info tool is reused with the
 					// install caption and the progress bar is hidden.
-					case Desktop.UpdateInfoState.Install:
+					case UpdateInfoState.Install:
 						MainTBM.Tools["HelpLiveUpdate"]
 							.SharedProps.Enabled = false;
 
@@ -200,7 +200,7 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						childReferencesList.ListToolItems.Add(
 							reference.Id.ToString(),
-							reference.ToToolbarString()
+							reference.ToString().ToToolbarString()
 						);
 					}
 				}
@@ -208,7 +208,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					childReferencesList.ListToolItems.Add(
 						reference.Id.ToString(),
-						reference.ToToolbarString()
+						reference.ToString().ToToolbarString()
 					);
 				}
 			}
@@ -321,7 +321,7 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						siblingReferencesList.ListToolItems.Add(
 							reference.Id.ToString(),
-							reference.ToToolbarString()
+							reference.ToString().ToToolbarString()
 						);
 					}
 				}

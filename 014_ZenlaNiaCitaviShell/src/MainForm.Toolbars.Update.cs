@@ -2013,8 +2013,8 @@ namespace ZenlaNia.Citavi.Shell
                             {
                                 case MainFormWorkspace.ReferenceEditor:
                                     {
-                                        MainFormToolbar command = toolbar;
-                                        switch (command)
+                                        MainFormToolbar toolbarCommand = toolbar;
+                                        switch (toolbarCommand)
                                         {
                                             default:
                                                 {

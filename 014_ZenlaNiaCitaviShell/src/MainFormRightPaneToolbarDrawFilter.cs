@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell
 				if (tool == null) return 0;
 				// Only the ShowPreview button gets the arrow, and only while the Preview tab is
 				// active.
-				if (tool.Key.Equals("ShowPreview", System.StringComparison.Ordinal) && MainForm.ActiveRightPaneTab == TabPageId.Preview)
+				if (tool.Key.Equals("ShowPreview", System.StringComparison.Ordinal) && MainForm.ActiveRightPaneTab == RightPaneTab.Preview)
 					return DrawPhase.AfterDrawElement;
 			}
 			else if (drawParams.Element is PopupToolUIElement)

@@ -13,6 +13,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Shell.Controls;
@@ -22,6 +23,21 @@ namespace ZenlaNia.Citavi.Shell
 {
   public partial class MainForm : ProjectShellForm, ISupportReferenceSelection
   {
+    /// <summary>
+    /// The list or grid that HandlePasteCommand pastes into.
+    /// </summary>
+    private Control _activeControl;
+
+    /// <summary>
+    /// Pastes the clipboard entities into <paramref name="target"/>.
+    /// </summary>
+    private Task PasteAsync(Control target)
+    {
+      _activeControl = target;
+      HandlePasteCommand();
+      return Task.CompletedTask;
+    }
+
     /// <summary>
     /// Pastes the clipboard entities into whatever the active control shows: the reference grid,
     /// the quotation, location or task lists of the active reference, the knowledge organizer, or
@@ -65,7 +81,7 @@ namespace ZenlaNia.Citavi.Shell
         if (!references.Any())
           return;
 
-        var isCut = referencesToCopyToReferenceDetail.WasCopiedFromCut;
+        var isCut = referencesToCopyToReferenceDetail.IsCut;
         // A cut into the same project would be a move onto itself, so it is refused. For another
         // project, the user must confirm the cut warnings first.
         if (isCut && (isPastedFromSameProject || !DisplayCutWarnings(sourceProject)))
@@ -152,7 +168,7 @@ namespace ZenlaNia.Citavi.Shell
         if (!knowledgeItems.Any())
           return;
 
-        var isCut = quotationsToCopyToReferenceDetail.WasCopiedFromCut;
+        var isCut = quotationsToCopyToReferenceDetail.IsCut;
         // A cut back onto the same reference is refused. Only the first item's reference is
         // compared. The cut warning is only shown when the source is another project.
         if (isCut && (knowledgeItems.First().Reference.Id == ActiveReference.Id || sourceProject.Key != Project.Key && !DisplayCutWarnings(sourceProject)))
@@ -203,7 +219,7 @@ namespace ZenlaNia.Citavi.Shell
         if (!locations.Any())
           return;
 
-        var isCut = locationsToCopyToReferenceDetail.WasCopiedFromCut;
+        var isCut = locationsToCopyToReferenceDetail.IsCut;
         // Same rule as for quotations: no cut onto the same reference, and a confirmation when
         // cutting from another project.
         if (isCut && (locations.First().Reference.Id == ActiveReference.Id || sourceProject.Key != Project.Key && !DisplayCutWarnings(sourceProject)))
@@ -251,7 +267,7 @@ namespace ZenlaNia.Citavi.Shell
         if (!taskItems.Any())
           return;
 
-        var isCut = tasksToCopyToReferenceDetail.WasCopiedFromCut;
+        var isCut = tasksToCopyToReferenceDetail.IsCut;
         // Same cut rule as for quotations and locations.
         if (isCut && (taskItems.First().Reference.Id == ActiveReference.Id || sourceProject.Key != Project.Key && !DisplayCutWarnings(sourceProject)))
           return;
@@ -297,7 +313,7 @@ namespace ZenlaNia.Citavi.Shell
         if (!knowledgeItems.Any())
           return;
 
-        var isCut = knowledgeItemsToCopyToKnowledgeOrganizer.WasCopiedFromCut;
+        var isCut = knowledgeItemsToCopyToKnowledgeOrganizer.IsCut;
         // In the knowledge organizer a cut within the same project is refused outright.
         if (isCut && (sourceProject.Key == Project.Key || !DisplayCutWarnings(sourceProject)))
           return;
@@ -435,7 +451,7 @@ namespace ZenlaNia.Citavi.Shell
         if (!taskItems.Any())
           return;
 
-        var isCut = taskitemsToCopy.WasCopiedFromCut;
+        var isCut = taskitemsToCopy.IsCut;
         if (isCut && (sourceProject.Key == Project.Key || !DisplayCutWarnings(sourceProject)))
           return;
 

@@ -113,12 +113,12 @@ namespace ZenlaNia.Citavi.Shell
       Reset(typeof(Group), group1, group2);
     }
 
-    public void MergeKeywords(Keyword keyword1, Keyword keyword2)
+    public void MergeKeywords(Keyword keyword1, Keyword keyword2 = null)
     {
       Reset(typeof(Keyword), keyword1, keyword2);
     }
 
-    public void MergeLibraries(Library library1, Library library2)
+    public void MergeLibraries(Library library1, Library library2 = null)
     {
       Reset(typeof(Library), library1, library2);
     }
@@ -133,7 +133,7 @@ namespace ZenlaNia.Citavi.Shell
       Reset(typeof(Person), person1, person2);
     }
 
-    public void MergePublishers(Publisher publisher1, Publisher publisher2)
+    public void MergePublishers(Publisher publisher1, Publisher publisher2 = null)
     {
       Reset(typeof(Publisher), publisher1, publisher2);
     }
@@ -150,12 +150,12 @@ namespace ZenlaNia.Citavi.Shell
       if (firstItemEditor.SelectedItem == null)
         firstItemRadioButton.Text = firstItemLabel.Text.ToToolbarString().Trim(':');
       else
-        firstItemRadioButton.Text = firstItemEditor.SelectedItem.ToToolbarString();
+        firstItemRadioButton.Text = firstItemEditor.SelectedItem.ToString().ToToolbarString();
 
       if (secondItemEditor.SelectedItem == null)
         secondItemRadioButton.Text = secondItemLabel.Text.ToToolbarString().Trim(':');
       else
-        secondItemRadioButton.Text = secondItemEditor.SelectedItem.ToToolbarString();
+        secondItemRadioButton.Text = secondItemEditor.SelectedItem.ToString().ToToolbarString();
 
       // With a missing item, or the same entity chosen twice, there is nothing to merge. Both
       // radio buttons are unchecked so that Target becomes null and UpdateGui disables OK.

@@ -88,7 +88,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             var loginUrl = UrlBuilder.Combine(new string[] { UrlConstants.Authority, "identity", "connect", "authorize" });
 
-            var oauth = new Thinktecture.IdentityModel.Client.OAuth2Client(new Uri(loginUrl));
+            var oauth = new RequestUrl(loginUrl);
             var opt = new Dictionary<string, string>();
             opt.Add("Language", System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName);
             if (string.IsNullOrEmpty(State))
@@ -97,7 +97,7 @@ namespace ZenlaNia.Citavi.Shell
             }
             // The state names the pipe, so the callback can find the server of this login; the
             // second GUID is the nonce.
-            var url = oauth.CreateAuthorizeUrl("YOUR_CLIENT_ID", "id_token token", "openid webapi profile", RedirectUri, State, Guid.NewGuid().ToString(), null, null, null, opt);
+            var url = oauth.CreateAuthorizeUrl("YOUR_CLIENT_ID", "id_token token", "openid webapi profile", RedirectUri, State, Guid.NewGuid().ToString(), extra: new Parameters(opt));
 
             Process.Start(url);
 

@@ -116,7 +116,7 @@ namespace ZenlaNia.Citavi.Shell
                 else
                     filter.Query = SearchTermCollection.CreateHttpDummySearchTermQuery(_transformer);
 
-                await filter.FetchAsync();
+                await filter.FetchAsync(System.Threading.CancellationToken.None);
 
                 return true;
             }

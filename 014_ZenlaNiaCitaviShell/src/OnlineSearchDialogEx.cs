@@ -933,7 +933,7 @@ namespace ZenlaNia.Citavi.Shell
 									if (_activeDataExchangeProperty.Id == Guid.Empty) _activeDataExchangeProperty.Id = Guid.NewGuid();
 
 									return true;
-								}));
+								}), null);
 							}
 
 							if (result == DialogResult.OK)
@@ -994,7 +994,7 @@ namespace ZenlaNia.Citavi.Shell
 									if (dataExchangeProperty.Id == Guid.Empty) dataExchangeProperty.Id = Guid.NewGuid();
 
 									return true;
-								}));								
+								}), null);								
 							}
 
 							if (result == DialogResult.OK)
@@ -1440,7 +1440,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Settings are saved in the background and not awaited, so closing does not wait for
 			// the save.
-			ZenlaNia.Citavi.Program.Engine.Settings.SaveAsync();
+			Program.Engine.Settings.SaveAsync();
 			base.OnClosing(e);
 		}
 

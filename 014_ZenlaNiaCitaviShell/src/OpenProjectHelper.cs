@@ -73,7 +73,7 @@ namespace ZenlaNia.Citavi.Shell
                         }
 
                         // The connectionString value will contain the valid path to the new SQLite file
-                        options.ConnectionString = Program.Engine.Projects.CreateProjectFolders(projectFolder,  createProjectDialog.ProjectName, shouldCreateCopyLocalFolder: false);
+                        options.ConnectionString = Program.Engine.Projects.CreateProjectFolders(projectFolder,  createProjectDialog.ProjectName);
                     }
                     else showShareCloudProjectDialog = createProjectDialog.ShowShareCloudProjectDialog;
                 }
@@ -407,7 +407,7 @@ namespace ZenlaNia.Citavi.Shell
                 // whichever way the project was chosen.
                 if (!hasLicense)
                 {
-                    CitaviMessageBox.Show(DialogOwner, Resources.Strings.YouNeedALicenseToOpenProjects, DialogOwner.ProductName, MessageBoxIcon.Hand);
+                    CitaviMessageBox.Show(DialogOwner, Resources.Strings.YouNeedALicenseToOpenProjects, DialogOwner.ProductName, MessageBoxIcon.Hand, true);
                 }
             }
             catch (CitaviWebApiException cwae)
@@ -440,7 +440,7 @@ namespace ZenlaNia.Citavi.Shell
             await OpenProjectViaDesktopProjectConfigurationAsync(DesktopProjectConfiguration, cancellationToken);
         }
 
-        internal async Task OpenProjectViaDesktopProjectConfigurationAsync(DesktopProjectConfiguration configuration, CancellationToken cancellationToken)
+        internal async Task OpenProjectViaDesktopProjectConfigurationAsync(DesktopProjectConfiguration configuration, CancellationToken cancellationToken = default)
         {
             if(configuration == null) throw new ArgumentNullException(nameof(configuration));
             // The configuration is stored before dispatch, because the type-specific openers read
@@ -548,11 +548,11 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         if (CitaviAccount.HasCachedToken())
                         {
-                            if (!await CitaviAccount.CreatePrincipalFromCacheAsync())
+                            if (!await CitaviAccount.CreatePrincipalFromCacheAsync(default))
                             {
                                 // A cached token that cannot produce a principal is revoked so it
                                 // is not tried again next time.
-                                await CitaviAccount.RevokeCachedTokenAsync();
+                                await CitaviAccount.RevokeCachedTokenAsync(default);
                             }
                             else
                             {
@@ -589,7 +589,6 @@ namespace ZenlaNia.Citavi.Shell
                         else
                             return;
                     break;
-                case ProjectType.None:
                 default:
                     throw new ProjectTypeNotImplementedException();
             }
@@ -629,7 +628,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (!await DesktopProjectConfiguration.IsReadyToOpenAsync())
             {
-                CitaviMessageBox2.Show(DialogOwner, DesktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Hand);
+                CitaviMessageBox2.Show(DialogOwner, DesktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Hand, true);
                 return;
             }
 
@@ -658,7 +657,7 @@ namespace ZenlaNia.Citavi.Shell
             // would count as missing.
             if (!CitaviEngine.LicenseManager.Licenses.AnyValidLicense && !CitaviEngine.LicenseManager.CheckOfflineExpiryDate())
             {
-                CitaviMessageBox2.Show(DialogOwner, Resources.Strings.ProjectPermissions_License_None, DialogOwner.ProductName, MessageBoxIcon.Warning);
+                CitaviMessageBox2.Show(DialogOwner, Resources.Strings.ProjectPermissions_License_None, DialogOwner.ProductName, MessageBoxIcon.Warning, true);
                 return;
             }
 
@@ -738,7 +737,7 @@ namespace ZenlaNia.Citavi.Shell
                         // exception text.
                         if (!string.IsNullOrEmpty(DesktopProjectConfiguration.ErrorMessage))
                         {
-                            CitaviMessageBox2.Show(DialogOwner, DesktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Hand);
+                            CitaviMessageBox2.Show(DialogOwner, DesktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Hand, true);
                         }
                         else
                         {
@@ -802,7 +801,7 @@ namespace ZenlaNia.Citavi.Shell
                     }
                 }
 
-                CitaviMessageBox2.Show(DialogOwner, DesktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Hand);
+                CitaviMessageBox2.Show(DialogOwner, DesktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Hand, true);
                 return;
             }
 
@@ -974,7 +973,7 @@ namespace ZenlaNia.Citavi.Shell
 
             if (desktopProjectConfiguration.SQLiteProjectInfo.HasInvalidMacFilePath)
             {
-                CitaviMessageBox2.Show(DialogOwner, desktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Warning);
+                CitaviMessageBox2.Show(DialogOwner, desktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Warning, true);
                 return;
             }
 
@@ -1024,7 +1023,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 if (!repaired)
                 {
-                    CitaviMessageBox2.Show(DialogOwner, desktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Hand);
+                    CitaviMessageBox2.Show(DialogOwner, desktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Hand, true);
                     return;
                 }
             }
@@ -1033,7 +1032,7 @@ namespace ZenlaNia.Citavi.Shell
             // rather than opened.
             if (desktopProjectConfiguration.SQLiteProjectInfo.IsNewerThanSupportedVersion.GetValueOrDefault(true))
             {
-                CitaviMessageBox2.Show(DialogOwner, desktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Warning);
+                CitaviMessageBox2.Show(DialogOwner, desktopProjectConfiguration.ErrorMessage, DialogOwner.ProductName, MessageBoxIcon.Warning, true);
                 return;
             }
 

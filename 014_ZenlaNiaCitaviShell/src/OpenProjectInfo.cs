@@ -17,7 +17,7 @@ namespace ZenlaNia.Citavi.Shell
 
         public Project Project { get; set; }
 
-        public ProjectInfo ProjectInfo { get; set; }
+        public SQLiteProjectInfo ProjectInfo { get; set; }
 
         public string C3ProjectFilePath { get; set; }
 

@@ -432,7 +432,7 @@ namespace ZenlaNia.Citavi.Shell
       {
          // Initialization runs behind a progress dialog and must finish before the OpenUrl info is
          // applied.
-         await GenericProgressDialog.RunTask(this, InitializeAsync);
+         await GenericProgressDialog.RunTask(this, GetOpenUrlInfoAsync);
 
          // This needs to be done before calling the base class
          // because the base class makes this dialog visible.

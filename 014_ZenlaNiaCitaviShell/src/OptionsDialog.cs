@@ -442,7 +442,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					if (this.helpBox != null)
 					{
-						this.helpBox.PerformCommand("Info");
+						this.helpBox.PerformCommand("Info", null);
 					}
 					return true;
 				}
@@ -450,7 +450,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					if (this.helpBox != null)
 					{
-						this.helpBox.PerformCommand("Edit");
+						this.helpBox.PerformCommand("Edit", null);
 					}
 					return true;
 				}
@@ -481,7 +481,7 @@ namespace ZenlaNia.Citavi.Shell
 						e.Handled = true;
 						if (this.helpBox != null)
 						{
-							this.helpBox.PerformCommand("Info");
+							this.helpBox.PerformCommand("Info", null);
 						}
 					}
 					else if (e.Control && e.Shift)
@@ -489,7 +489,7 @@ namespace ZenlaNia.Citavi.Shell
 						e.Handled = true;
 						if (this.helpBox != null)
 						{
-							this.helpBox.PerformCommand("Edit");
+							this.helpBox.PerformCommand("Edit", null);
 						}
 					}
 					break;

@@ -75,7 +75,7 @@ namespace ZenlaNia.Citavi.Shell
 			var url = UrlBuilder.Combine(UrlConstants.Authority, "api", "DeleteOrganizationSetting", $"?settingsKey={setting.Key}");
 			var msg = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, new Uri(url));
 
-			var response = await ZenlaNia.Azure.CitaviWebApiClient.SendToCitaviApiAsync(CitaviAccount.WebApiClient, msg, token, useAccessTokenCache: true);
+			var response = await ZenlaNia.Azure.CitaviWebApiClient.SendToCitaviApiAsync(CitaviAccount.WebApiClient, msg, token);
 		}
 
 		private async Task<IEnumerable<OrganizationSetting>> GetOrganizationSettingsAsync()
@@ -492,12 +492,12 @@ namespace ZenlaNia.Citavi.Shell
 						if (e.Control && !e.Shift)
 						{
 							e.Handled = true;
-							helpBox?.PerformCommand("Info");
+							helpBox?.PerformCommand("Info", null);
 						}
 						else if (e.Control && e.Shift)
 						{
 							e.Handled = true;
-							helpBox?.PerformCommand("Edit");
+							helpBox?.PerformCommand("Edit", null);
 						}
 						break;
 				}

@@ -97,12 +97,12 @@ public class OrganizationSettingsExportDialog : FormBase
                 if (e.Control && !e.Shift)
                 {
                     e.Handled = true;
-                    helpBox?.PerformCommand("Info");
+                    helpBox?.PerformCommand("Info", null);
                 }
                 else if (e.Control && e.Shift)
                 {
                     e.Handled = true;
-                    helpBox?.PerformCommand("Edit");
+                    helpBox?.PerformCommand("Edit", null);
                 }
                 break;
         }

@@ -83,7 +83,7 @@ namespace ZenlaNia.Citavi.Shell
 				// The account query runs only after every pending license task has completed.
 				await CitaviEngine.LicenseManager.WhenAllLicenseTasks;
 
-				var organizationSettings = await CitaviAccount.GetOrganizationSettingsAsync();
+				var organizationSettings = await CitaviAccount.GetOrganizationSettingsAsync(System.Threading.CancellationToken.None);
 
 				return organizationSettings;
 			}

@@ -1,6 +1,7 @@
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.Settings;
 using ZenlaNia.Controls;
@@ -516,7 +517,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (this.DialogOwner is not MainForm mainForm) return;
 
-			mainForm.PreviewControl.ShowLocationPreview(_activeLocation, PreviewBehaviour.NoHistory, ignoreResetPdfPage: true);
+			mainForm.PreviewControl.ShowLocationPreview(_activeLocation, PreviewBehaviour.NoHistory);
 		}
 
 		private void SetDefaultSettings()

@@ -79,7 +79,7 @@ namespace ZenlaNia.Citavi.Shell
 			var periodicalList = DialogOwner as PeriodicalList;
 			// The selection is read again here, so journals marked while the dialog was open are
 			// included.
-			var periodicals = allItemsRadioButton.Checked ? Project.Periodicals : periodicalList.GetSelectedPeriodicals();
+			var periodicals = allItemsRadioButton.Checked ? (System.Collections.Generic.IList<Periodical>)Project.Periodicals : periodicalList.GetSelectedPeriodicals();
 			var pcc = new PeriodicalCollectionComposer(Program.Engine, periodicals);
 
 			// The composer gets a clone, so it keeps the row visibility set above even if the

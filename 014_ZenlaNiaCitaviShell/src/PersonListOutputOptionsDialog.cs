@@ -86,7 +86,7 @@ namespace ZenlaNia.Citavi.Shell
       var personList = (DialogOwner as PersonList);
       // The selection is read again at click time rather than from OnLoad, so it reflects the list
       // as it is now.
-      var persons = !allItemsRadioButton.Checked ? personList.GetSelectedPersons() : Project.Persons;
+      var persons = !allItemsRadioButton.Checked ? personList.GetSelectedPersons() : (System.Collections.Generic.IList<Person>)Project.Persons;
       // The composer gets a clone, so later edits to the saved settings do not alter this run's
       // composition.
       var personCollectionComposer = new PersonCollectionComposer(Program.Engine, persons) { PersonComposition = Program.Settings.Output.PersonComposition.Clone() };

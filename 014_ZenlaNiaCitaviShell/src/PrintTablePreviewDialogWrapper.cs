@@ -29,6 +29,26 @@ namespace ZenlaNia.Citavi.Shell
 
 
 		/// <summary>
+		/// Shows the print preview of the rows of <paramref name="grid"/>. The dialog is kept and made anew
+		/// when the UI language has changed since it was made.
+		/// </summary>
+		internal static void ShowPreview(Form owner, UltraGrid grid)
+		{
+			var language = System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
+			if (_dialog == null || _dialog.IsDisposed || language != _lastTwoLetterISOLanguageName)
+			{
+				_dialog?.Dispose();
+				_dialog = new UltraPrintPreviewDialog();
+				_dialog.Printing += _dialog_Printing;
+				_lastTwoLetterISOLanguageName = language;
+			}
+			_document?.Dispose();
+			_document = new UltraGridPrintDocument { Grid = grid, DocumentName = owner.Text };
+			_dialog.Document = _document;
+			_dialog.ShowDialog(owner);
+		}
+
+		/// <summary>
 		/// Two-letter ISO language name, starting at "en".
 		/// </summary>
 		private static string _lastTwoLetterISOLanguageName = "en";

@@ -119,6 +119,11 @@ namespace ZenlaNia.Citavi.Shell
 
 		public static bool ShowStartFormAfterLastProjectShellQuit { get; set; }
 
+		/// <summary>
+		/// Checks the spelling of the text editors.
+		/// </summary>
+		public static SpellEngine SpellEngine { get; } = new SpellEngine();
+
 		public static StartForm StartForm { get; internal set; }
 		#endregion
 

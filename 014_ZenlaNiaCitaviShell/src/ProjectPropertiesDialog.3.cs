@@ -175,7 +175,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Only roles at or above Administrator may rewrite creators; lower roles see the panel
 			// disabled and the lists are never loaded.
-			if (Project.DesktopProjectConfiguration.ProjectRoleType < CitaviProjectRoleType.Manager)
+			if (Project.DesktopProjectConfiguration.ProjectRoleType < ZenlaNia.Azure.ProjectRoleType.Manager)
 			{
 				createdByModifiedByPanel.Enabled = false;
 			}

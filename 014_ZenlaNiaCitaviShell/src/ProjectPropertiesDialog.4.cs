@@ -62,7 +62,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			PerformCommand("ConvertPaths");
 		}
-		private async void ConvertToUtcButtonClick(object sender, EventArgs e) => await ProjectShell.StartConvertToUtcAsync(this, showCommandTitle: false, showResultMessage: true);
+		private async void ConvertToUtcButtonClick(object sender, EventArgs e) => await ProjectShell.StartConvertToUtcAsync(this, showManualInstructions: false, ignoreTimespan: true);
 
 		private void correctRelativePathsButton_Click(object sender, EventArgs e)
 		{
@@ -224,7 +224,7 @@ namespace ZenlaNia.Citavi.Shell
 								{
 									if (Project.ProjectType == ProjectType.DesktopCloud)
 									{
-										await UpdateProjectSizeAsync();
+										await UpdateProjectSizeAsync(false);
 										projectSizeLabel.Visible = projectSizeLabel2.Visible = true;
 									}
 
@@ -295,7 +295,7 @@ namespace ZenlaNia.Citavi.Shell
 						// The refresh link is handled here rather than opened. Any other link
 						// opens the web page and lets the label open it as well.
 						e.OpenLink = false;
-						await UpdateProjectSizeAsync();
+						await UpdateProjectSizeAsync(true);
 						break;
 					}
 				default:

@@ -13,7 +13,7 @@ namespace ZenlaNia.Citavi.Shell
 	public sealed partial class ProjectShell : IDisposable
 	{
 		// IMPORTANT: This method can not return null.
-		internal async Task<SaveProjectResult> SaveAsync(Form dialogOwner, SaveType saveType, ProjectShellSaveOptions options)
+		internal async Task<SaveProjectResult> SaveAsync(Form dialogOwner, SaveType saveType, ProjectShellSaveOptions options = null)
 		{
 			if (options == null)
 				options = ProjectShellSaveOptions.Default;
@@ -66,7 +66,7 @@ namespace ZenlaNia.Citavi.Shell
 							if (options?.AwaitSaving ?? false)
 							{
 								await
-									Project.SaveAsync(new()
+									Project.SaveAsync(new DesktopDatabaseSaveOptions()
 									{
 										ForceMultiUserUpdate = true,
 										RetryIfFaulted = true,
@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell
 							{
 								// This save is not awaited, so the method returns before it
 								// finishes.
-								Project.SaveAsync(new()
+								Project.SaveAsync(new DesktopDatabaseSaveOptions()
 								{
 									ForceMultiUserUpdate = true,
 									Tag = options,

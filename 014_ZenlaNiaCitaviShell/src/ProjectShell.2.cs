@@ -150,11 +150,7 @@ namespace ZenlaNia.Citavi.Shell
                         {
                             await GenericProgressDialog.RunTask(dialogOwner, async (progress, cancellationToken) =>
                             {
-                                using (var backgroundTask = new ConvertToUtcBackgroundTask(Project.ProjectType, Project.IdentityToken))
-                                {
-                                    backgroundTask.PercentageAndTextProgress += (s, e) => progress.ReportSafe(e.Text, e.Percentage);
-                                    await backgroundTask.RunTask(Program.Engine);
-                                }
+                                await Project.ConvertToUtcAsync(Project, progress, cancellationToken);
                             });
 
                             if (Project.DesktopProjectConfiguration != null)
@@ -469,7 +465,7 @@ namespace ZenlaNia.Citavi.Shell
             }
         }
 
-        public static async Task<ProjectShell> LoadProjectAndCreateShellAsync(Form dialogOwner, Func<IProgress<PercentageAndTextProgressInfo>, CancellationToken, Task<Project>> loadingTask, CancellationToken cancellationToken, int maxLoadingTaskProgressPercentage = 78)
+        public static async Task<ProjectShell> LoadProjectAndCreateShellAsync(Form dialogOwner, Func<IProgress<PercentageAndTextProgressInfo>, CancellationToken, Task<Project>> loadingTask, CancellationToken cancellationToken = default, int maxLoadingTaskProgressPercentage = 78)
         {
             ProjectShell projectShell = null;
             try
@@ -564,7 +560,7 @@ namespace ZenlaNia.Citavi.Shell
             return projectShell;
         }
 
-        public void ObserveForm(Form value, bool start)
+        public void ObserveForm(Form value, bool start = true)
         {
             if (start)
             {

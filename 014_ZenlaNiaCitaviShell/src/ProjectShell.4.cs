@@ -159,7 +159,7 @@ namespace ZenlaNia.Citavi.Shell
                 try
                 {     
                    
-                    var parentForm = Program.StartForm;
+                    Form parentForm = Program.StartForm;
 
                     ProjectShell projectShell = null;
                     if (Program.ActiveProjectShell != null && Program.ActiveProjectShell.PrimaryMainForm != null)

@@ -471,7 +471,7 @@ namespace ZenlaNia.Citavi.Shell
             }
 
             // Null is passed as the address, so the user enters it in the location form.
-            var location = new Location(parentReference, locationType, null, string.Empty);
+            var location = new Location(parentReference, locationType, (LinkedResource)null, string.Empty);
 
             return ShowLocationForm(dialogOwner, location, true);
         }

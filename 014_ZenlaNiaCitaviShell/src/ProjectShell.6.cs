@@ -182,7 +182,7 @@ namespace ZenlaNia.Citavi.Shell
 			}
 		}
 
-		public MainForm ShowPreviewFullScreenForm(Location location, PreviewControl source, PreviewFullScreenOptions options)
+		public MainForm ShowPreviewFullScreenForm(Location location, PreviewControl source = null, PreviewFullScreenOptions options = null)
 		{
 			if (location == null)
 				throw new ArgumentNullException(nameof(location));

@@ -398,7 +398,7 @@ public sealed partial class ProjectShell : IDisposable
 	private async void AutoSaveTimer_Tick(object sender, EventArgs e)
 	{
 		// Skip autosave, if main form is modal and has a parent
-		if (MainForms.OfType<MainForm>().Any(form => form.Modal && form.Owner != null && StringHelper.Equals(form.Owner.GetType().Name, "Workspace")))
+		if (MainForms.OfType<MainForm>().Any(form => form.Modal && form.Owner != null && string.Equals(form.Owner.GetType().Name, "Workspace")))
 			return;
 
 		// Preview full-screen and modal forms are skipped as save owners. The form may be null if

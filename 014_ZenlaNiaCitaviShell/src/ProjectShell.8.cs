@@ -38,7 +38,7 @@ namespace ZenlaNia.Citavi.Shell
                 else
                 {
                     // Sonst speichern wir Projekt.
-                    await this.SaveAsync(this._primaryMainForm, ProjectShell.SaveType.Auto);
+                    await this.SaveAsync(this._primaryMainForm, SaveType.Auto);
 
                     // Falls beim Speichern ein Fehler auftrat, dann zeigen wir diesen im Interface an.
                     var t = this._project.SaveTask;

@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Azure;
 using ZenlaNia.Citavi.Citations;
@@ -316,12 +319,12 @@ namespace ZenlaNia.Citavi.Shell
                         {
                             await GenericProgressDialog.RunAction(_primaryMainForm, () =>
                                     Task.WaitAll(StoreLiveMapBackgroundTask.StartIfNeededAsync(Project, true))
-                                , Strings.StoringProjectCache
+                                , Strings.StoringProjectCache, null
                             );
                         }
                         else
                         {
-                            await GenericProgressDialog.RunTask(_primaryMainForm, () => LocalProjectCache.SaveAsync(Project), Strings.StoringProjectCache);
+                            await GenericProgressDialog.RunTask(_primaryMainForm, () => LocalProjectCache.SaveAsync(Project), Strings.StoringProjectCache, null);
                         }
 
                         _primaryMainForm?.SaveSettings();

@@ -658,7 +658,8 @@ namespace ZenlaNia.Citavi.Shell
 
                 // The copy keeps the master id and the management info of the source style. Only
                 // the name and the ModifiedBy user are changed before saving.
-                copiedCitationStyle = currentCitationStyle.Clone(keepMasterId: true, cloneManagementInfo: true);
+                copiedCitationStyle = currentCitationStyle.Clone(resetBuiltInToFalse: true, changeId: true);
+                copiedCitationStyle.MasterId = currentCitationStyle.MasterId;
                 copiedCitationStyle.Name = citationStyleName;
                 copiedCitationStyle.ModifiedBy = Program.Engine.Settings.General.UserName;
                 copiedCitationStyle.Save(saveFileName);
@@ -820,7 +821,7 @@ namespace ZenlaNia.Citavi.Shell
                                     // Unlike the user copy above, this copy is cut off from its
                                     // master and takes its name from the chosen file name without
                                     // extension.
-                                    var copiedCitationStyle = currentCitationStyle.Clone(keepMasterId: false, cloneManagementInfo: true);
+                                    var copiedCitationStyle = currentCitationStyle.Clone(resetBuiltInToFalse: true, changeId: true);
                                     copiedCitationStyle.MasterId = null;
                                     copiedCitationStyle.Name = Path.GetFileNameWithoutExtension(nameOfCopy);
                                     copiedCitationStyle.ModifiedBy = Program.Engine.Settings.General.UserName;
@@ -1211,7 +1212,7 @@ namespace ZenlaNia.Citavi.Shell
                     {
                         var exportDataExchange = exportDataExchangeProperty as IExportDataExchangeProperty;
 
-                        var listToolItem = savedExportDataExchangeProertyList.ListToolItems.Add(ToolbarsManagerStringUtility.ToToolbarString(exportDataExchangeProperty.Id), exportDataExchangeProperty.Name);
+                        var listToolItem = savedExportDataExchangeProertyList.ListToolItems.Add(ToolbarsManagerStringUtility.ToToolbarString(exportDataExchangeProperty.Id.ToString()), exportDataExchangeProperty.Name);
                         listToolItem.Tag = exportDataExchangeProperty;
 
                         var enabled = false;
@@ -1345,7 +1346,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 // The list is cleared before the await, so while the refresh runs the menu is
                 // empty.
-                await Project.Engine.CitationStyleManager.RefreshAsync(cancellationToken, cleanUp: false);
+                await Project.Engine.CitationStyleManager.RefreshAsync(cancellationToken, reset: false);
 
                 foreach (var citationStyleInformation in Project.Engine.CitationStyleManager.KnownCitationStyles)
                 {

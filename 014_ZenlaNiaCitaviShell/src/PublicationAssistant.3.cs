@@ -151,9 +151,9 @@ namespace ZenlaNia.Citavi.Shell
 						case QuotationType.Summary:
 							node.LeftImages.Add(_scaledQuotationSummaryIcon.Value);
 							break;
-						// Header text quotations share the empty icon with unknown types, so the
+						// Image quotations share the empty icon with unknown types, so the
 						// column stays aligned.
-						case QuotationType.Header:
+						case QuotationType.DirectQuotationImage:
 						default:
 							node.LeftImages.Add(_scaledEmptyIcon.Value);
 							break;
@@ -163,8 +163,8 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					switch (knowledgeItem.QuotationType)
 					{
-						// For file items only the Header quotation type has its own icon.
-						case QuotationType.Header:
+						// For file items only the image quotation type has its own icon.
+						case QuotationType.DirectQuotationImage:
 							node.LeftImages.Add(_scaledQuotationFileIcon.Value);
 							break;
 						default:

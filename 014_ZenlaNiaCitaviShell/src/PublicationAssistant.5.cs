@@ -76,6 +76,7 @@ namespace ZenlaNia.Citavi.Shell
                         return;
                     }
 
+                    int cachedStartIndex;
                     switch (knowledgeItem.KnowledgeItemType)
                     {
                         case KnowledgeItemType.File:
@@ -83,7 +84,7 @@ namespace ZenlaNia.Citavi.Shell
                             {
                                 case LinkedResourceType.Empty:
                                     knowledgePreviewEditor.Select(knowledgePreviewEditor.TextLength, 0);
-                                    var cachedStartIndex = knowledgePreviewEditor.SelectionStart;
+                                    cachedStartIndex = knowledgePreviewEditor.SelectionStart;
                                     knowledgePreviewEditor.AppendText(string.Format(ControlTexts.PublicationAssistantPreview_knowledgeItemHasNoFile, knowledgeItem.ToString()));
 
                                     // The span from cachedStartIndex to the new end covers exactly

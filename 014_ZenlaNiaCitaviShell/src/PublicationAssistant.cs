@@ -243,7 +243,7 @@ namespace ZenlaNia.Citavi.Shell
 				// knowledge work. In those cases the assistant opens on the Knowledge tab;
 				// otherwise it opens on References and tries to select the reference active in the
 				// main form.
-				if ((ProjectShell.PrimaryMainForm.ActiveWorkspace == MainFormWorkspace.References && ProjectShell.PrimaryMainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations) || ProjectShell.PrimaryMainForm.ActiveWorkspace == MainFormWorkspace.KnowledgeOrganizer)
+				if ((ProjectShell.PrimaryMainForm.ActiveWorkspace == MainFormWorkspace.ReferenceEditor && ProjectShell.PrimaryMainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations) || ProjectShell.PrimaryMainForm.ActiveWorkspace == MainFormWorkspace.KnowledgeOrganizer)
 				{
 					Workspace = PublicationAssistantWorkspace.Knowledge;
 					// The tab keys are the enum names, so Workspace.ToString() must match the tab

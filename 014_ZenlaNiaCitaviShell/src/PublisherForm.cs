@@ -333,7 +333,7 @@ namespace ZenlaNia.Citavi.Shell
 						case 0:
 							return false;
 						case 1:
-							ProjectShell.ShowPublisherList(selectedPublisher: existingPublisher);
+							ProjectShell.ShowPublisherList(activeListItem: existingPublisher);
 							existingPublisher.Merge(_originalPublisher);
 							return false;
 					}
@@ -493,7 +493,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			switch (id)
 			{
-				case PublisherFormCommandbarId.Standard:
+				case PublisherFormCommandbarId.Toolbar:
 					return new PublisherFormCommandbar(toolbarsManager.Toolbars["Standard"]);
 			}
 			return null;

@@ -928,7 +928,7 @@ namespace ZenlaNia.Citavi.Shell
 						// The helper travels under its full type name so that
 						// GetDataPresent(typeof(CitaviEntityDragDropHelper)) in DragOver and
 						// DragDrop finds it.
-						mainGrid.DoDragDrop(bitmap, cursorOffset, DragDropEffects.Move, new KeyValuePair<string, object>(typeof(CitaviEntityDragDropHelper).FullName, helper));
+						DragSourceHelper.DoDragDrop(mainGrid, bitmap, cursorOffset, DragDropEffects.Move, new KeyValuePair<string, object>(typeof(CitaviEntityDragDropHelper).FullName, helper));
 					}
 				}
 				else

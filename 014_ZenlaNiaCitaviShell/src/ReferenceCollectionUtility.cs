@@ -11,6 +11,7 @@ using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell;
+using ZenlaNia.Citavi.Shell.Dialogs;
 using ZenlaNia.Citavi.WordAddIn;
 using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Collections;
@@ -209,7 +210,7 @@ namespace ZenlaNia.Citavi.Shell
             if (references == null || !references.Any())
                 return;
 
-            CitaviEntityCollectionComposer composer;
+            ReferenceCollectionComposer composer;
             // Without a composition, a plain bibliography without header is copied; with one, an
             // annotated bibliography is used.
             if (bibliographyComposition == null)

@@ -219,8 +219,8 @@ namespace ZenlaNia.Citavi.Shell
       ((UltraGridBase)allColumnsGrid).DisplayLayout.BandsSerializer.Add(ultraGridBand);
       ((UltraGridBase)allColumnsGrid).DisplayLayout.BorderStyle = Infragistics.Win.UIElementBorderStyle.Solid;
       ((UltraGridBase)allColumnsGrid).DisplayLayout.CaptionVisible = Infragistics.Win.DefaultableBoolean.False;
-      ((SpecialBoxBase)((UltraGridBase)allColumnsGrid).DisplayLayout.GroupByBox).Hidden = true;
-      ((SpecialBoxBase)((UltraGridBase)allColumnsGrid).DisplayLayout.GroupByBox).Prompt = "Drag a column header here to group by that column.";
+      ((UltraGridBase)allColumnsGrid).DisplayLayout.GroupByBox.Hidden = true;
+      ((UltraGridBase)allColumnsGrid).DisplayLayout.GroupByBox.Prompt = "Drag a column header here to group by that column.";
       ((UltraGridBase)allColumnsGrid).DisplayLayout.MaxBandDepth = 1;
       ((UltraGridBase)allColumnsGrid).DisplayLayout.MaxRowScrollRegions = 1;
       ((UltraGridBase)allColumnsGrid).DisplayLayout.Override.AllowAddNew = Infragistics.Win.UltraWinGrid.AllowAddNew.No;
@@ -274,8 +274,8 @@ namespace ZenlaNia.Citavi.Shell
       {
         ultraToolbar
       });
-      ((ToolbarSettingsBase)((UltraToolbarsManager)toolbarsManagerAll).ToolbarSettings).PaddingBottom = 5;
-      ((SettingsBase)((UltraToolbarsManager)toolbarsManagerAll).ToolbarSettings).ToolDisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.TextOnlyAlways;
+      ((UltraToolbarsManager)toolbarsManagerAll).ToolbarSettings.PaddingBottom = 5;
+      ((UltraToolbarsManager)toolbarsManagerAll).ToolbarSettings.ToolDisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.TextOnlyAlways;
       controlContainerTool2.CanSetWidth = true;
       controlContainerTool2.ControlName = "goToEditor";
       ((ToolPropsBase)((ToolBase)controlContainerTool2).SharedPropsInternal).Caption = "GoTo";
@@ -355,8 +355,8 @@ namespace ZenlaNia.Citavi.Shell
       ultraGridBand2.ColHeadersVisible = false;
       ((UltraGridBase)selectedColumnsGrid).DisplayLayout.BandsSerializer.Add(ultraGridBand2);
       ((UltraGridBase)selectedColumnsGrid).DisplayLayout.BorderStyle = Infragistics.Win.UIElementBorderStyle.Solid;
-      ((SpecialBoxBase)((UltraGridBase)selectedColumnsGrid).DisplayLayout.GroupByBox).Hidden = true;
-      ((SpecialBoxBase)((UltraGridBase)selectedColumnsGrid).DisplayLayout.GroupByBox).Prompt = "Drag a column header here to group by that column.";
+      ((UltraGridBase)selectedColumnsGrid).DisplayLayout.GroupByBox.Hidden = true;
+      ((UltraGridBase)selectedColumnsGrid).DisplayLayout.GroupByBox.Prompt = "Drag a column header here to group by that column.";
       ((UltraGridBase)selectedColumnsGrid).DisplayLayout.MaxBandDepth = 1;
       ((UltraGridBase)selectedColumnsGrid).DisplayLayout.MaxRowScrollRegions = 1;
       ((UltraGridBase)selectedColumnsGrid).DisplayLayout.Override.AllowAddNew = Infragistics.Win.UltraWinGrid.AllowAddNew.No;

@@ -171,7 +171,7 @@ namespace ZenlaNia.Citavi.Shell
 						int numOfRows = dsSingleSheets.Tables[0].Rows.Count;
 						
 						var progressStep = (double)TotalPercToUpdate / numOfRows;
-						var currentProgress = excelFile.ProgressGetValue();
+						double currentProgress = excelFile.ProgressGetValue();
 						DataTable dtReport = new DataTable();
 						
 						DataTable dtReportReadOnly = new DataTable();

@@ -296,7 +296,7 @@ public sealed partial class ReferenceGridForm : ISupportReferenceSelection
 
 			columnDescriptor.IsGroupByColumn = sortedColumn.IsGroupByColumn;
 			columnDescriptor.SortIndex = index++;
-			columnDescriptor.SortIndicator = sortedColumn.SortIndicator;
+			columnDescriptor.SortIndicator = (ColumnSortIndicator)sortedColumn.SortIndicator;
 		}
 	}
 

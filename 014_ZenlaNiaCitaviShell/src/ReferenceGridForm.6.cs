@@ -295,7 +295,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// Notifications resume silently, followed by one reset, so listeners refresh once
 				// after all filters are inverted. This happens even when an exception is rethrown.
-				_parentMainForm.ReferenceEditorFilterSet.Filters.ResumeNotification(raiseListChangedEvents: false, raiseReset: false);
+				_parentMainForm.ReferenceEditorFilterSet.Filters.ResumeNotification(refreshUi: false, raiseCollectionChanged: false);
 				_parentMainForm.ReferenceEditorFilterSet.Filters.RaiseReset();
 			}
 		}

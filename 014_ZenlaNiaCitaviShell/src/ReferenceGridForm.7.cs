@@ -484,7 +484,7 @@ namespace ZenlaNia.Citavi.Shell
 					ProjectShell.ShowPublisherList();
 					return true;
 				case ShowReferenceTypeSelectionDialogKey:
-					ProjectShell.ShowReferenceTypeSelectionDialog(this, null);
+					ProjectShell.ShowReferenceTypeSelectionDialog(this, (Reference)null);
 					return true;
 				case "ShowSeriesTitleList":
 					ProjectShell.ShowSeriesTitleList();
@@ -614,7 +614,7 @@ namespace ZenlaNia.Citavi.Shell
 		private void mainGrid_BeforeColPosChanged(object sender, BeforeColPosChangedEventArgs e)
 		{
 			// Only drag moves are checked. Other position changes pass through.
-			if (e.ColumnPosChangedType != PosChangedType.Moved)
+			if (e.ColumnPosChangedType != ColumnPosChangedType.Moved)
 				return;
 
 			// Each visible mark column and ID holds a leading slot. With all four visible the

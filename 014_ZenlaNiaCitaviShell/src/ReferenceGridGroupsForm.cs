@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				switch (selectedColumn.Key)
 				{
-					case nameof(Reference.HasAttachment):
+					case "HasAttachment":
 						caption = Strings.HasAttachment_True;
 						break;
 
@@ -1009,7 +1009,7 @@ namespace ZenlaNia.Citavi.Shell
 							switch (b.Result)
 							{
 								case 0:
-									foreach (var u in _allColumns)
+									foreach (ReferenceGridColumnDisplayItem u in _allColumns)
 									{
 										if (u.UltraGridColumn.Key == nameof(Reference.YearResolved))
 										{

@@ -2,6 +2,7 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using ZenlaNia.WordProcessing;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace ZenlaNia.Citavi.Shell

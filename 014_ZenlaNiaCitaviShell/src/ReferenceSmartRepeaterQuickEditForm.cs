@@ -76,7 +76,7 @@ namespace ZenlaNia.Citavi.Shell
 					// A screenshot is possible only when the owner is a MainForm showing the
 					// References workspace with an expanded Preview tab. PerformCommand checks the
 					// same conditions again before taking the shot.
-					if ((DialogOwner as MainForm) is MainForm mainForm && mainForm.ActiveWorkspace == WorkspaceType.References && mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.IsRightPaneCollapsed == false)
+					if ((DialogOwner as MainForm) is MainForm mainForm && mainForm.ActiveWorkspace == MainFormWorkspace.ReferenceEditor && mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.IsRightPaneCollapsed == false)
 					{
 						toolbar.Tools["AddCoverFromPreviewScreenshot"].SharedProps.Enabled = mainForm.PreviewControl.CanTakeScreenshot;
 					}
@@ -926,7 +926,7 @@ namespace ZenlaNia.Citavi.Shell
 					case "AddCoverFromPreviewScreenshot":
 						// The preview conditions are checked again, because they may have changed
 						// since the menu was opened.
-						if (!((DialogOwner as MainForm) is MainForm mainForm && mainForm.ActiveWorkspace == WorkspaceType.References && mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.IsRightPaneCollapsed == false && mainForm.PreviewControl.CanTakeScreenshot)) return;
+						if (!((DialogOwner as MainForm) is MainForm mainForm && mainForm.ActiveWorkspace == MainFormWorkspace.ReferenceEditor && mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.IsRightPaneCollapsed == false && mainForm.PreviewControl.CanTakeScreenshot)) return;
 
 						var bitmap2 = mainForm.PreviewControl.TakeScreenshot();
 						try

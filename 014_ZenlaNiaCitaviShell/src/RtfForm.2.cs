@@ -44,18 +44,18 @@ namespace ZenlaNia.Citavi.Shell
 			#region Format
 
 			toolbarsManager.Tools["FormatBold"].SharedProps.Shortcut =
-				(Shortcut)System.Enum.Parse(typeof (Shortcut), Settings.Shortcut_FormatBold);
+				(Shortcut)System.Enum.Parse(typeof(Shortcut), ZenlaNia.Resources.Settings.Shortcut_FormatBold);
 
 			// Each shortcut is parsed by name from the settings. A name that is not a Shortcut
 			// member makes Enum.Parse throw, and LocalizeToolbars stops at that point.
 			toolbarsManager.Tools["FormatItalic"].SharedProps.Shortcut =
-				(Shortcut)System.Enum.Parse(typeof (Shortcut), Settings.Shortcut_FormatItalic);
+				(Shortcut)System.Enum.Parse(typeof(Shortcut), ZenlaNia.Resources.Settings.Shortcut_FormatItalic);
 
 			toolbarsManager.Tools["FormatUnderline"].SharedProps.Shortcut =
-				(Shortcut)System.Enum.Parse(typeof (Shortcut), Settings.Shortcut_FormatUnderline);
+				(Shortcut)System.Enum.Parse(typeof(Shortcut), ZenlaNia.Resources.Settings.Shortcut_FormatUnderline);
 			#endregion
 
-			toolbarsManager.Tools["Save"].SharedProps.Shortcut = (Shortcut)System.Enum.Parse(typeof(Shortcut), Settings.Shortcut_Save);
+			toolbarsManager.Tools["Save"].SharedProps.Shortcut = (Shortcut)System.Enum.Parse(typeof(Shortcut), ZenlaNia.Resources.Settings.Shortcut_Save);
 		}
 
 		#endregion

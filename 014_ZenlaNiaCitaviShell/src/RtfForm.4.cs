@@ -826,7 +826,7 @@ namespace ZenlaNia.Citavi.Shell
                                     // Only the first record of the link change is checked. The
                                     // button is shown again only if a matching PDF link still
                                     // exists, so removing a link hides it.
-                                    var entityLink = trigger.Records.First().Item as EntityLink;
+                                    var entityLink = (trigger.Records[0] as CollectionChangeRecord<EntityLink>)?.Item;
                                     if (entityLink != null && entityLink.Source == _reference)
                                     {
                                         switch (_property.PropertyId)

@@ -43,7 +43,7 @@ namespace ZenlaNia.Citavi.Shell
       {
          switch (id)
          {
-            case RtfFormControlId.Value:
+            case RtfFormControlId.TextEditor:
                return wordProcessor.Editor;
          }
          return null;

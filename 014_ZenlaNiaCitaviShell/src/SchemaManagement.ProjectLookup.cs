@@ -27,7 +27,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			get
 			{
-				return _property.GetNameLocalized(DummyItemForNameLocalized, false);
+				return _property is ZenlaNia.Citavi.Metadata.CitaviPropertyDescriptor<T> citaviProperty ? citaviProperty.GetNameLocalized(DummyItemForNameLocalized, false) : _property.GetNameLocalized(false);
 			}
 		}
 	}

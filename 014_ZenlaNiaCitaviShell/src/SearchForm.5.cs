@@ -14,6 +14,7 @@ using ZenlaNia.Citavi.Search;
 using ZenlaNia.Collections;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
+using ZenlaNia.Resources;
 using Button = ZenlaNia.Controls.Button;
 using Label = ZenlaNia.Controls.Label;
 using TextEditor = ZenlaNia.Controls.TextEditor;
@@ -223,7 +224,7 @@ namespace ZenlaNia.Citavi.Shell
                         }
                         else
                         {
-                            label.Text = propertyHits[i].Property.GetNameLocalized(knowledgeItem).AppendColon();
+                            label.Text = propertyHits[i].Property.GetNameLocalized(knowledgeItem, false).AppendColon();
                         }
                     }
                     else
@@ -231,7 +232,7 @@ namespace ZenlaNia.Citavi.Shell
                         Reference referenceForHit = propertyHits[i].Item as Reference;
                         if (referenceForHit != null)
                         {
-                            label.Text = propertyHits[i].Property.GetNameLocalized(reference).AppendColon();
+                            label.Text = propertyHits[i].Property.GetNameLocalized(reference, false).AppendColon();
                         }
                         else
                         {
@@ -254,7 +255,7 @@ namespace ZenlaNia.Citavi.Shell
                                     label.Text = (Resources.Strings.Quotation_Singular +
                                                  " " +
                                                  (reference.QuotationsFiltered.IndexOf(quotationForHit) + 1) + " - " +
-                                                 propertyHits[i].Property.GetNameLocalized(quotationForHit)).AppendColon();
+                                                 propertyHits[i].Property.GetNameLocalized(quotationForHit, false)).AppendColon();
                                 }
                                 else
                                 {
@@ -283,7 +284,7 @@ namespace ZenlaNia.Citavi.Shell
                     label.Size = new Size(109, 17);
                     label.Style = LabelStyle.Bold;
 
-                    ObservePreviewControl(label);
+                    ObservePreviewControl(label, true);
                     // Sizes are in unscaled units and are scaled after being set, so the same
                     // numbers work at every display scaling.
                     label.Scale(Control2.AutoScaleSize);
@@ -362,7 +363,7 @@ namespace ZenlaNia.Citavi.Shell
 
                             pictureBox.Image = image;
 
-                            ObservePreviewControl(pictureBox);
+                            ObservePreviewControl(pictureBox, true);
                             pictureBox.Scale(Control2.AutoScaleSize);
                             previewPanel.Controls.Add(pictureBox);
                             previewControls.Add(pictureBox);
@@ -387,7 +388,7 @@ namespace ZenlaNia.Citavi.Shell
                         button.Location = new Point(110, 20);
                         button.Size = new Size(100, 23);
                         button.Text = Resources.ControlTexts.SearchForm_showFullTextHitInPreviewButton;
-                        ObservePreviewControl(button);
+                        ObservePreviewControl(button, true);
                         button.Scale(Control2.AutoScaleSize);
                         previewPanel.Controls.Add(button);
                         previewControls.Add(button);
@@ -402,7 +403,7 @@ namespace ZenlaNia.Citavi.Shell
                         button.Location = new Point(220, 20);
                         button.Size = new Size(200, 23);
                         button.Text = Resources.ControlTexts.SearchForm_showFullTextHitInFullScreenButton;
-                        ObservePreviewControl(button);
+                        ObservePreviewControl(button, true);
                         button.Scale(Control2.AutoScaleSize);
                         previewPanel.Controls.Add(button);
                         previewControls.Add(button);
@@ -423,7 +424,7 @@ namespace ZenlaNia.Citavi.Shell
                         textEditor.BackColor = ColorScheme.ReadOnly;
                         textEditor.DetectLinks = true;
 
-                        ObservePreviewControl(textEditor);
+                        ObservePreviewControl(textEditor, true);
                         textEditor.Scale(Control2.AutoScaleSize);
                         previewPanel.Controls.Add(textEditor);
                         previewControls.Add(textEditor);

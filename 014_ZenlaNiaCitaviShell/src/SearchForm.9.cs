@@ -215,11 +215,11 @@ namespace ZenlaNia.Citavi.Shell
 						Reference clickedReference = displayItem.CitaviEntity as Reference ?? displayItem.Reference;
 						// The form closes only when the references were actually handed to the
 						// main window.
-						if (await this.SetReferencesAsProjectShell(onlyFulltexts: false, clickedReference))
+						if (await this.SetReferencesAsProjectShell(selectedOnly: false, clickedReference))
 							this.Close();
 						break;
 					case SearchResultGroupType.KnowledgeItems:
-						if (this.SetKnowledgeItemsAsProjectShell(onlyDirectCitations: false))
+						if (this.SetKnowledgeItemsAsProjectShell(selectedOnly: false))
 							this.Close();
 						break;
 					default:
@@ -227,7 +227,7 @@ namespace ZenlaNia.Citavi.Shell
 						// deleted items only produce a message.
 						if (this.Project.Contains(displayItem.CitaviEntity))
 						{
-							this.ProjectShell.ShowCitaviEntity(displayItem.CitaviEntity, null, parent: (ProjectShellForm)this);
+							this.ProjectShell.ShowCitaviEntity(displayItem.CitaviEntity, null, 0, 0, this);
 						}
 						else
 						{
@@ -243,7 +243,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (e.Button == MouseButtons.Right)
 			{
 				UltraGrid resultItemsGrid = (UltraGrid)sender;
-				if (resultItemsGrid.GetRowFromPoint(e.X, e.Y) is UltraGridRow row)
+				if (resultItemsGrid.GetRowFromPoint(e.Location) is UltraGridRow row)
 				{
 					// A right-click on an unselected row makes it the only selected and active row
 					// before MouseUp opens the context menu. A right-click on an already selected
@@ -593,7 +593,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					if (Project.Contains(tag.CitaviEntity))
 					{
-						ProjectShell.ShowCitaviEntity(tag.CitaviEntity, tag.Property, parent: (ProjectShellForm)this);
+						ProjectShell.ShowCitaviEntity(tag.CitaviEntity, tag.Property, 0, 0, this);
 					}
 					else
 					{
@@ -735,7 +735,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private async void selectionButton_Click(object sender, EventArgs e)
 		{
-			if (await this.SetReferencesAsProjectShell(onlyFulltexts: false, clickedReference: null))
+			if (await this.SetReferencesAsProjectShell(selectedOnly: false, targetActive: null))
 				this.Close();
 		}
 

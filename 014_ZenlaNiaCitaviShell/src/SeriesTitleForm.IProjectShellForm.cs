@@ -21,7 +21,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             switch (id)
             {
-                case SeriesTitleFormCommandbarId.Main:
+                case SeriesTitleFormCommandbarId.Toolbar:
                     // A new wrapper is made on each call around the same toolbar.
                     return new SeriesTitleFormCommandbar(toolbarsManager.Toolbars["Standard"]);
             }

@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell
 
             var dialogOwner = DialogOwner as SeriesTitleList;
 
-            var seriesTitles = !allItemsRadioButton.Checked ? dialogOwner.GetSelectedSeriesTitles() : this.Project.SeriesTitles;
+            var seriesTitles = !allItemsRadioButton.Checked ? (System.Collections.Generic.IList<SeriesTitle>)dialogOwner.GetSelectedSeriesTitles() : this.Project.SeriesTitles;
             var composer = new SeriesTitleCollectionComposer(Program.Engine, seriesTitles)
             {
                 SeriesTitleComposition = Program.Settings.Output.SeriesTitleComposition.Clone()

@@ -221,7 +221,7 @@ namespace ZenlaNia.Citavi.Shell
                 // The counter is incremented before the repair runs, so a failed attempt still
                 // counts and blocks a second corruption repair through the inconsistency path.
                 CorruptionRepairCounter++;
-                var repairResult = await GenericProgressDialog.RunFunc<string, string, ProjectRepairResult>(DialogOwner, DatabaseTool.RepairCorruptDatabaseFile, desktopProjectConfiguration.ConnectionString, repairedFilePathDesired, FormTexts.GenericProgressDialog_RepairProject);
+                var repairResult = await GenericProgressDialog.RunFunc<string, string, ProjectRepairResult>(DialogOwner, DatabaseTool.RepairCorruptDatabaseFile, desktopProjectConfiguration.ConnectionString, repairedFilePathDesired, FormTexts.GenericProgressDialog_RepairProject, null);
 
                 // A result without a repaired file path is treated the same as a failed repair.
                 if (repairResult is null || string.IsNullOrEmpty(repairResult.RepairedFilePath))

@@ -153,7 +153,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				Log.Error(ex, null, "Error on creating the UserDataFolder", ex.Message);
 				Log.Information(typeof(StartupHelper).Name, "Opening UserDataFolderPathDialog with parameter \"CannotCreateDefaultFolder\"");
-				using (var userDataFolderPathDialog = new UserDataFolderPathDialog(UserDataFolderState.CannotCreateDefaultFolder))
+				using (var userDataFolderPathDialog = new UserDataFolderPathDialog(UserDataFolderState.CannotCreateDefaultFolder, userDataFolder.FullName))
 				{
 					var dialogResult = userDataFolderPathDialog.ShowDialog();
 					Log.Verbose(typeof(StartupHelper).Name, null, "userDataFolderPathDialog.ShowDialog() returns {0}", dialogResult);
@@ -332,7 +332,7 @@ namespace ZenlaNia.Citavi.Shell
 					Log.Information(typeof(StartupHelper).Name, null, "ActivePathSet.UserDataFolderFullPath is null or empty", "Assuming unknown installation");
 					Log.Information(typeof(StartupHelper).Name, null, "Opening UserDataFolderDialog with parameter {0}", UserDataFolderState.UnknownInstallation);
 
-					using (var userDataFolderPathDialog = new UserDataFolderPathDialog(UserDataFolderState.UnknownInstallation))
+					using (var userDataFolderPathDialog = new UserDataFolderPathDialog(UserDataFolderState.UnknownInstallation, null))
 					{
 						var dialogResult = userDataFolderPathDialog.ShowDialog();
 						Log.Verbose(typeof(StartupHelper).Name, null, "userDataFolderPathDialog.ShowDialog() returns {0}", dialogResult);

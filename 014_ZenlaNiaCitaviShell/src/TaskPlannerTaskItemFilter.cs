@@ -38,6 +38,12 @@ namespace ZenlaNia.Citavi.Shell
 		public List<string> ReferenceTaskNameCriteria { get; private set; } = new List<string>();
 
 		public bool HasReferenceTaskNameCriteria => ReferenceTaskNameCriteria.Count > 0;
+		public bool HasAssignedToCriteria => AssignedToCriteria.Count > 0;
+		public bool HasCreatedByCriteria => CreatedByCriteria.Count > 0;
+		public bool HasModifiedByCriteria => ModifiedByCriteria.Count > 0;
+		public bool HasImportanceCriteria => ImportanceCriteria.Count > 0;
+		public bool HasStateCriteria => StateCriteria.Count > 0;
+		public bool HasLibraryNameCriteria => LibraryNameCriteria.Count > 0;
 
 		/// <summary>Tasks assigned on or after this day.</summary>
 		public DateTime? AssignedOnLimit { get; set; }

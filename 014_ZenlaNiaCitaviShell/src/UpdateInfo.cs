@@ -157,17 +157,17 @@ namespace ZenlaNia.Citavi.Shell
                 var allAvailableUpdates = await s.GetAsync<System.Collections.Generic.IEnumerable<CitaviSetupInfo>>("Get", System.Threading.CancellationToken.None,
                         new CitaviSetupInfoQuery
                         {
-                            SetupType = updateChannel.GetValueOrDefault(CitaviBuild.DefaultSetupType),
+                            SetupType = updateChannel.GetValueOrDefault(ZenlaNia.Environment.Build),
                         });
 
                 if (allAvailableUpdates == null) return;
 
                 foreach (var item in allAvailableUpdates)
                 {
-                    Telemetry.TrackTrace("Update avaliable", properties: ("item", item));
+                    Telemetry.TrackTrace("Update avaliable", properties: ("item", (object)item));
                 }
 
-                var availableUpdates = allAvailableUpdates.Where(item => item.SetupTypeInt >= (int)(updateChannel ?? CitaviBuild.DefaultSetupType));
+                var availableUpdates = allAvailableUpdates.Where(item => item.SetupTypeInt >= (int)(updateChannel ?? ZenlaNia.Environment.Build));
 
                 if (availableUpdates.Count() == 0) return;
 

@@ -966,7 +966,7 @@ namespace ZenlaNia.Citavi.Shell
             this.ceipNextButton.Size = new System.Drawing.Size(100, 23);
             this.ceipNextButton.TabIndex = 13;
             this.ceipNextButton.Text = "Next";
-            this.ceipNextButton.Click += new System.EventHandler(this.ceipNextButton_Click);
+            this.ceipNextButton.Click += new System.EventHandler(this.BtnNext_Click);
             this.ceipPanel.Controls.Add(this.ceipYesPanel);
             this.ceipPanel.Controls.Add(this.ceipNoPanel);
             this.ceipPanel.Controls.Add(this.ceipTitle2Label);

@@ -23,7 +23,7 @@ namespace ZenlaNia.Citavi.Shell
 	{
         public string FolderPath { get; private set; }
 
-        private readonly List<Tuple<ProjectType, KnownProject>> _convertJobs = new List<Tuple<ProjectType, KnownProject>>();
+        private List<Tuple<ProjectType, KnownProject>> _convertJobs = new List<Tuple<ProjectType, KnownProject>>();
         private readonly Progress<PercentageAndTextProgressInfo> _convertProgress = new Progress<PercentageAndTextProgressInfo>();
         private Font _fontBold;
         private Font _fontNormal;

@@ -66,9 +66,9 @@ namespace ZenlaNia.Controls.WordProcessor
 			set { Editor.Dirty = value; }
 		}
 
-		public void SetRtf(string rtf, ZenlaNia.WordProcessing.ComplexityLevel complexity, Enum sourceFormat, Enum permission)
+		public void SetRtf(string rtf, ZenlaNia.WordProcessing.ComplexityLevel textComplexity, Enum textSourceTextFormat, Enum editMode)
 		{
-			Editor.SetRtf(rtf, complexity, sourceFormat, permission);
+			Editor.SetRtf(rtf, textComplexity, textSourceTextFormat, editMode);
 		}
 
 		public void SetText(string text, Enum permission)

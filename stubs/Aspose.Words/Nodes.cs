@@ -355,6 +355,15 @@ namespace Aspose.Words
 		}
 
 		public override NodeType NodeType => NodeType.Run;
+
+		/// <summary>A copy of the run, text and formatting, not yet in the tree.</summary>
+		public Node Clone(bool isCloneChildren)
+		{
+			var run = new Run(Document, Text);
+			run.Font.CopyFrom(Font);
+			return run;
+		}
+
 		public string Text { get; set; }
 		public Font Font { get; }
 		public override string GetText() => Text ?? string.Empty;

@@ -228,6 +228,7 @@ namespace Aspose.Words
 			if (font.AllCaps) _body.Append(@"\caps");
 			if (font.Hidden) _body.Append(@"\v");
 			if (!font.Color.IsEmpty) _body.Append(@"\cf").Append(Index(_colors, font.Color) + 1);
+			if (!font.HighlightColor.IsEmpty) _body.Append(@"\highlight").Append(Index(_colors, font.HighlightColor) + 1);
 			_body.Append(' ').Append(Escape(text)).Append('}');
 		}
 

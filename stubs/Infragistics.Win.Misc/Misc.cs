@@ -112,6 +112,13 @@ namespace Infragistics.Win.Misc
 		public UIElementBorderStyle BorderStyleOuter { get; set; }
 		public Size ImageSize { get; set; }
 
+		/// <summary>Space around the text: Width to the left and right, Height above and below.</summary>
+		public new Size Padding
+		{
+			get { return new Size(base.Padding.Left, base.Padding.Top); }
+			set { base.Padding = new Padding(value.Width, value.Height, value.Width, value.Height); }
+		}
+
 		private void Apply()
 		{
 			appearance.ApplyTo(this);

@@ -482,6 +482,14 @@ namespace Infragistics.Win.UltraWinExplorerBar
 				Rebuild();
 		}
 
+		/// <summary>Ends one BeginUpdate; the control is invalidated only when <paramref name="invalidate"/> is set.</summary>
+		public void EndUpdate(bool invalidate)
+		{
+			EndUpdate();
+			if (invalidate)
+				Invalidate();
+		}
+
 		internal void Dirty()
 		{
 			if (updateCount > 0 || dirtyPosted || !IsHandleCreated || IsDisposed)

@@ -57,6 +57,7 @@ namespace Infragistics.Win.UltraWinGrid
 	public enum RowSelectorNumberStyle { Default = 0, None, RowIndex, VisibleIndex, ListIndex }
 	public enum InvalidValueBehavior { Default = 0, RevertValue, RevertValueAndRetainFocus, RetainValueAndFocus }
 	public enum MultiCellOperation { Copy = 0, Cut, Delete, Paste, Undo, Redo, SetCellValue }
+	public enum ExcludeFromColumnChooser { Default = 0, True, False }
 
 	/// <summary>Actions PerformAction carries out on the grid.</summary>
 	public enum UltraGridAction

@@ -265,7 +265,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public LabelPosition RowLayoutLabelPosition { get; set; }
 		public bool UseRowLayout { get; set; }
 		public string ScrollTipField { get; set; }
-		public DefaultableBoolean ExcludeFromColumnChooser { get; set; }
+		public ExcludeFromColumnChooser ExcludeFromColumnChooser { get; set; }
 		public bool CardView { get; set; }
 
 		/// <summary>Visible columns in their header order.</summary>

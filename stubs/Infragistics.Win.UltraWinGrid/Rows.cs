@@ -748,7 +748,13 @@ namespace Infragistics.Win.UltraWinGrid
 			if (!Silent) grid.OnSelectionChangedByCode();
 		}
 
-		public void AddRange(UltraGridRow[] rows, bool ensureRowsInView, bool fireSelectionChangeEvent) => AddRange(rows);
+		/// <summary>Adds the rows, after clearing the selection unless <paramref name="preserveSelection"/>; the last row becomes active if asked.</summary>
+		public void AddRange(UltraGridRow[] rows, bool preserveSelection, bool setLastItemActive)
+		{
+			if (!preserveSelection) Clear();
+			AddRange(rows);
+			if (setLastItemActive && rows.Length > 0) rows[rows.Length - 1].Activate();
+		}
 
 		/// <summary>Puts the selected rows in display order.</summary>
 		public void Sort()

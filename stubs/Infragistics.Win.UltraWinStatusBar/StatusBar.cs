@@ -54,7 +54,7 @@ namespace Infragistics.Win.UltraWinStatusBar
 		public ProgressBarInfo ProgressBarInfo { get; } = new ProgressBarInfo();
 		public string ToolTipText { get; set; }
 		public bool Enabled { get; set; } = true;
-		public int Padding { get; set; }
+		public Size Padding { get; set; }
 
 		private bool isChecked;
 

@@ -370,6 +370,14 @@ namespace Infragistics.Win.UltraWinTabControl
 				LayoutTabs();
 		}
 
+		/// <summary>Ends one BeginUpdate; the control is invalidated only when <paramref name="invalidate"/> is set.</summary>
+		public void EndUpdate(bool invalidate)
+		{
+			EndUpdate();
+			if (invalidate)
+				Invalidate();
+		}
+
 		public override void EndInit()
 		{
 			base.EndInit();

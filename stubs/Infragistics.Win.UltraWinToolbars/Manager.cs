@@ -375,9 +375,12 @@ namespace Infragistics.Win.UltraWinToolbars
 		#region Update and init
 		public void BeginUpdate() => updateCount++;
 
-		public void EndUpdate()
+		public void EndUpdate() => EndUpdate(true);
+
+		/// <summary>Ends one BeginUpdate; the toolbars are redrawn when the last one ends and <paramref name="refreshUI"/> is set.</summary>
+		public void EndUpdate(bool refreshUI)
 		{
-			if (updateCount > 0 && --updateCount == 0)
+			if (updateCount > 0 && --updateCount == 0 && refreshUI)
 				RefreshUI();
 		}
 

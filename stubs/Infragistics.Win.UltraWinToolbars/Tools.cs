@@ -315,7 +315,15 @@ namespace Infragistics.Win.UltraWinToolbars
 	}
 
 	/// <summary>A tool that opens a menu of tools.</summary>
-	public class PopupMenuTool : ToolBase
+	/// <summary>Base of the tools that drop down something: a menu or a control.</summary>
+	public abstract class PopupToolBase : ToolBase
+	{
+		protected PopupToolBase(string key) : base(key) { }
+
+		public DropDownArrowStyle DropDownArrowStyle { get; set; }
+	}
+
+	public class PopupMenuTool : PopupToolBase
 	{
 		private readonly ToolsCollection tools;
 
@@ -327,7 +335,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>Tools of the menu; instances show the menu of their root tool.</summary>
 		public ToolsCollection Tools => RootTool is PopupMenuTool && RootTool != this ? ((PopupMenuTool)RootTool).tools : tools;
 
-		public DropDownArrowStyle DropDownArrowStyle { get; set; }
 		public bool AllowTearOff { get; set; }
 		public PopupStyle PopupStyle { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
@@ -340,6 +347,23 @@ namespace Infragistics.Win.UltraWinToolbars
 		public void ShowPopup(Point screenPoint) => ShowPopup(screenPoint, null);
 
 		public void ShowPopup(Control owner) => ShowPopup(Control.MousePosition, owner);
+
+		/// <summary>Opens the menu at <paramref name="screenPoint"/>, on the side of it that <paramref name="position"/> names, clear of <paramref name="exclusionRect"/>.</summary>
+		public void ShowPopup(Point screenPoint, Rectangle exclusionRect, DropDownPosition position)
+		{
+			var menu = ToolbarsManager?.BuildContextMenu(this);
+			if (menu == null || menu.Items.Count == 0)
+				return;
+			IsOpen = true;
+			menu.Closed += (s, e) => IsOpen = false;
+			switch (position)
+			{
+				case DropDownPosition.RightOfOrigin: menu.Show(new Point(System.Math.Max(screenPoint.X, exclusionRect.Right), screenPoint.Y), ToolStripDropDownDirection.BelowRight); break;
+				case DropDownPosition.LeftOfOrigin: menu.Show(new Point(System.Math.Min(screenPoint.X, exclusionRect.Left), screenPoint.Y), ToolStripDropDownDirection.BelowLeft); break;
+				case DropDownPosition.AboveOrigin: menu.Show(new Point(screenPoint.X, System.Math.Min(screenPoint.Y, exclusionRect.Top)), ToolStripDropDownDirection.AboveRight); break;
+				default: menu.Show(new Point(screenPoint.X, System.Math.Max(screenPoint.Y, exclusionRect.Bottom)), ToolStripDropDownDirection.BelowRight); break;
+			}
+		}
 
 		public void ShowPopup(Point screenPoint, Control owner)
 		{
@@ -538,7 +562,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	}
 
 	/// <summary>A tool that drops down a control (a filter editor, a picker) instead of a menu.</summary>
-	public class PopupControlContainerTool : ToolBase
+	public class PopupControlContainerTool : PopupToolBase
 	{
 		private Control control;
 
@@ -557,7 +581,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public string ControlName { get; set; }
 
-		public DropDownArrowStyle DropDownArrowStyle { get; set; }
 
 		public bool IsOpen => ShownDropDown != null && !ShownDropDown.IsDisposed && ShownDropDown.Visible;
 

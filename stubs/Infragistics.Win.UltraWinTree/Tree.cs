@@ -342,6 +342,15 @@ namespace Infragistics.Win.UltraWinTree
 	{
 		public void AddRange(UltraTreeNode[] nodes) => base.AddRange(nodes);
 
+		/// <summary>Adds the nodes to the selection; with clearExistingSelection they replace it.</summary>
+		public void AddRange(IEnumerable<UltraTreeNode> nodes, bool clearExistingSelection)
+		{
+			var added = nodes.ToList();
+			if (clearExistingSelection)
+				Clear();
+			base.AddRange(added);
+		}
+
 		/// <summary>Puts the nodes in the order they are shown.</summary>
 		public void SortByPosition()
 		{

@@ -82,7 +82,7 @@ namespace Infragistics.Win.UltraWinTree
 		public NodeConnectorStyle NodeConnectorStyle { get; set; }
 		public Color ImageTransparentColor { get; set; }
 		public ImageList ImageList { get; set; }
-		public Padding ImagePadding { get; set; }
+		public int ImagePadding { get; set; }
 		public bool AllowAutoDragScrolling { get; set; } = true;
 		public int AutoDragExpandDelay { get; set; }
 		public ViewStyle ViewStyle { get; set; }
@@ -308,6 +308,9 @@ namespace Infragistics.Win.UltraWinTree
 		}
 
 		public void RefreshSort() => Dirty();
+
+		/// <summary>Sorts the nodes again (the view is built sorted, so this redraws it, recursive or not).</summary>
+		public void RefreshSort(TreeNodesCollection nodes, bool recursive) => Dirty();
 
 		protected override void OnHandleCreated(EventArgs e)
 		{

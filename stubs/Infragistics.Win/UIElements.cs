@@ -62,17 +62,24 @@ namespace Infragistics.Win
 			graphics.Restore(state);
 		}
 
-		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides, Rectangle rect)
+		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides, Rectangle rect) =>
+			DrawBorders(borderStyle, sides, AppearanceData.BorderColor.IsEmpty ? SystemColors.ControlDark : AppearanceData.BorderColor, rect, rect);
+
+		/// <summary>Draws the given sides of rect in borderColor, clipped to clipRect.</summary>
+		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides, Color borderColor, Rectangle rect, Rectangle clipRect)
 		{
 			if (borderStyle == UIElementBorderStyle.None)
 				return;
-			using (var pen = new Pen(AppearanceData.BorderColor.IsEmpty ? SystemColors.ControlDark : AppearanceData.BorderColor))
+			var state = graphics.Save();
+			graphics.SetClip(clipRect, System.Drawing.Drawing2D.CombineMode.Intersect);
+			using (var pen = new Pen(borderColor))
 			{
 				if ((sides & Border3DSide.Top) != 0) graphics.DrawLine(pen, rect.Left, rect.Top, rect.Right - 1, rect.Top);
 				if ((sides & Border3DSide.Bottom) != 0) graphics.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 				if ((sides & Border3DSide.Left) != 0) graphics.DrawLine(pen, rect.Left, rect.Top, rect.Left, rect.Bottom - 1);
 				if ((sides & Border3DSide.Right) != 0) graphics.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 			}
+			graphics.Restore(state);
 		}
 
 		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides) => DrawBorders(borderStyle, sides, element.Rect);
@@ -110,6 +117,10 @@ namespace Infragistics.Win
 			var rect = new Rectangle(center.X - 5, center.Y - 5, 10, 10);
 			ControlPaint.DrawScrollButton(graphics, rect, direction, state == UIElementButtonState.Disabled ? ButtonState.Inactive : state == UIElementButtonState.Pressed ? ButtonState.Pushed : ButtonState.Flat);
 		}
+
+		/// <summary>Draws the arrow centred in a rectangle.</summary>
+		public void DrawArrowIndicator(ScrollButton direction, Rectangle rect, UIElementButtonState state) =>
+			DrawArrowIndicator(direction, new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2), state);
 
 		/// <summary>The glyph of a standard (system-drawn) radio button.</summary>
 		public static GlyphInfoBase StandardRadioButtonGlyphInfo { get; } = new GlyphInfoBase(FlatStyle.Standard);

@@ -122,6 +122,18 @@ namespace Infragistics.Win.UltraWinToolTip
 				tip.Show(info.ToolTipText ?? string.Empty, control, tip.AutoPopDelay);
 		}
 
+		/// <summary>Shows the control's tool tip at a screen point; with autoHide it closes after AutoPopDelay.</summary>
+		public void ShowToolTip(Control control, bool autoHide, Point location)
+		{
+			UltraToolTipInfo info;
+			if (!infos.TryGetValue(control, out info) || info.Enabled == DefaultableBoolean.False)
+				return;
+			if (autoHide)
+				tip.Show(info.ToolTipText ?? string.Empty, control, control.PointToClient(location), tip.AutoPopDelay);
+			else
+				tip.Show(info.ToolTipText ?? string.Empty, control, control.PointToClient(location));
+		}
+
 		public void HideToolTip()
 		{
 			foreach (var control in infos.Keys)

@@ -129,6 +129,9 @@ namespace ZenlaNia.Drawing
 		public static Color MarkupDuplicates => GetColor(KnownColorIdentifier.MarkupDuplicates);
 		public static Color MarkupStatusBarWarning => GetColor(KnownColorIdentifier.MarkupStatusBarWarning);
 		public static Color ProjectorMode => GetColor(KnownColorIdentifier.ProjectorMode);
+
+		/// <summary>Whether the program draws for a projector (the high-contrast setting of the user interface).</summary>
+		public static bool IsProjectorMode { get; set; }
 		public static Color MenuIconBackground => GetColor(KnownColorIdentifier.MenuIconBackground);
 		public static Color MenuIconPressed => GetColor(KnownColorIdentifier.MenuIconPressed);
 		public static Color ZenlaNiaLighterGreen => GetColor(KnownColorIdentifier.ZenlaNiaLighterGreen);

@@ -12,6 +12,12 @@ namespace ZenlaNia.Citavi.BackOffice
 			return GetByIdAsync<T>(id, CancellationToken.None);
 		}
 
+		/// <summary>Calls <paramref name="method"/> of the controller, with <paramref name="args"/> as its query string.</summary>
+		public Task<T> GetAsync<T>(string method, string args = null)
+		{
+			return GetAsync<T>(method, CancellationToken.None, args);
+		}
+
 		public Task<IEnumerable<T>> RunQueryAsync<T>(ServiceInfoQuery query)
 		{
 			return RunQueryAsync<T>(query, CancellationToken.None);

@@ -16,7 +16,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		/// Inverse of ConvertVersionToInteger. Zero means no version and yields 1.0.0.0. For
 		/// example, 502003004 gives 5.2.3.4.
 		/// </summary>
-		public static System.Version ConvertIntegerToVersion(int versionInt)
+		public static System.Version ConvertIntegerToVersion(this int versionInt)
 		{
 			if (versionInt == 0)
 				return new System.Version("1.0.0.0");

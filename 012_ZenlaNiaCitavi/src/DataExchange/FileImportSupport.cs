@@ -31,7 +31,7 @@ namespace ZenlaNia.Citavi.DataExchange
 
 		#region Methods
 
-		public async Task<ImportFileFormatResult> DetectTaggedFileFormatAsync(ITransformerRepository transformers, string fileName, bool detectPersonNameSequence)
+		public async Task<ImportFileFormatResult> DetectTaggedFileFormatAsync(ITransformerRepository transformers, string fileName, bool detectPersonNameSequence = true)
 		{
 			var result = new ImportFileFormatResult { FileName = fileName };
 			try

@@ -213,6 +213,9 @@ namespace ZenlaNia.Citavi.Persistence
 		/// keeps the text in the cloud; otherwise a DbServer project with full-text search keeps
 		/// it in its Location table.
 		/// </summary>
+		public Task<IEnumerable<FullTextExtraction>> ExtractAsync(IEnumerable<Location> locations, bool cloudExtraction, IProgress<int> progress, CancellationToken cancellationToken) =>
+			ExtractAsync(locations, cloudExtraction, progress == null ? null : new Progress<FullTextExtractionProgress>(info => progress.Report(info.Percentage)), cancellationToken);
+
 		public async Task<IEnumerable<FullTextExtraction>> ExtractAsync(IEnumerable<Location> locations, bool cloudExtraction, IProgress<FullTextExtractionProgress> progress, CancellationToken cancellationToken)
 		{
 			var list = locations?.ToList() ?? new List<Location>();

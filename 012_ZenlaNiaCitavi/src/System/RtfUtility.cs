@@ -641,10 +641,15 @@ namespace System
 		}
 
 		/// <summary>
+		/// The rich text without its formatting: the rich text of its plain text. Text that is not rich text is returned as it is.
+		/// </summary>
+		public static string StripRtf(this string rtf) => IsRtf(rtf) ? DocumentToRtf(PlainTextToDocument(RtfToPlainText(rtf))) : rtf;
+
+		/// <summary>
 		/// Appends the second rich text to the first, separated by <paramref name="separator"/>
 		/// (a new paragraph when null). Either may be plain text.
 		/// </summary>
-		public static string MergeRtf(string rtf, string rtfToAppend, string separator = null)
+		public static string MergeRtf(this string rtf, string rtfToAppend, string separator = null)
 		{
 			if (!HasRtfContent(rtf))
 				return IsRtf(rtfToAppend) || string.IsNullOrEmpty(rtfToAppend) ? rtfToAppend : DocumentToRtf(PlainTextToDocument(rtfToAppend));

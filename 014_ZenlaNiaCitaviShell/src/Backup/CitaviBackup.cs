@@ -148,7 +148,7 @@ namespace ZenlaNia.Citavi.Shell.Backup
 
 				progress?.Report(new() { Text = progressText, Percentage = 20 });
 				projectToXml = new ProjectToXml(Project);
-				projectToXml.Write(backupXmlTempFilePath);
+				projectToXml.Write(backupXmlTempFilePath, CancellationToken.None);
 				progress?.Report(new() { Text = progressText, Percentage = 50 });
 
 				Telemetry.TrackTrace("ProjectToXml End", SeverityLevel.Verbose, new("backupXmlTempFilePath", backupXmlTempFilePath));
@@ -362,7 +362,7 @@ namespace ZenlaNia.Citavi.Shell.Backup
 			// The project is saved before its settings, so both the content and the color scheme
 			// are persisted.
 			await project.SaveAsync(CancellationToken.None);
-			await project.ProjectSettings.SaveAsync(saveToFile: true, CancellationToken.None);
+			await project.ProjectSettings.SaveAsync(true, CancellationToken.None);
 
 			progress?.Report(new() { Text = progressText, Percentage = 100 });
 

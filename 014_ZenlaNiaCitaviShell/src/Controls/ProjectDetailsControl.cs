@@ -358,12 +358,12 @@ namespace ZenlaNia.Citavi.Shell.Controls
 			if (ProjectRoleType == ZenlaNia.Azure.ProjectRoleType.Owner)
 			{
 				Telemetry.TrackTrace("Delete cloud project: " + cs.Key);
-				await Program.Engine.Projects.DeleteCloudProjectAsync(cs.Key);
+				await Program.Engine.Projects.DeleteCloudProjectAsync(cs.Key, null);
 			}
 			else
 			{
 				Telemetry.TrackTrace("Leave cloud project: " + cs.Key);
-				await Program.Engine.Projects.LeaveCloudProjectAsync(cs.Key);
+				await Program.Engine.Projects.LeaveCloudProjectAsync(cs.Key, null);
 			}
 		}
 

@@ -301,7 +301,7 @@ namespace ZenlaNia.Collections
 				OnAfterInsertAfterChangeNotification(record.Index, record.Item);
 		}
 
-		internal void AddItem(T item, bool performChecks)
+		protected internal void AddItem(T item, bool performChecks)
 		{
 			var index = AddNextItemAtIndex < 0 || AddNextItemAtIndex > this.Items.Count ? this.Items.Count : AddNextItemAtIndex;
 			InsertItem(index, item, performChecks);

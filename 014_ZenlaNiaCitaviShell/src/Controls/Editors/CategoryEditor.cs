@@ -1959,7 +1959,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 					return;
 				}
 				e.Effect = DragDropEffects.Copy;
-				var quotationsRepeater = ProjectShell.GetShell(Project).MainForms.Where(mainForm => mainForm.ActiveWorkspace == WorkspaceType.ReferenceEditor && mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations).Select(mainForm => mainForm.quotationSmartRepeater).ToList();
+				var quotationsRepeater = ProjectShell.GetShell(Project).MainForms.Where(mainForm => mainForm.ActiveWorkspace == MainFormWorkspace.ReferenceEditor && mainForm.ActiveReferenceEditorTabPage == MainFormReferencesTabPage.Quotations).Select(mainForm => mainForm.quotationSmartRepeater).ToList();
 				// Quotation views showing in reference editors pause refreshing while categories
 				// are added, and are resumed in finally.
 				try

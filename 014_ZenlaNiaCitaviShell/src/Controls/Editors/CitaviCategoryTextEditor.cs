@@ -728,7 +728,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                 case ProjectCategoriesChangeType.AllCategoriesCollectionChanged:
                     // Of the event changes, only Changed (for example a rename) changes the text.
                     // Other event change types are ignored.
-                    if (e.CollectionChangedEventArgs.ChangeType != CollectionChangeType.Changed) return;
+                    if (e.CollectionChangedEventArgs.ChangeType != ZenlaNia.Collections.CollectionChangeType.Changed) return;
                     else RefreshText();
                     break;
                 case ProjectCategoriesChangeType.CollectionInHierarchyChanged:

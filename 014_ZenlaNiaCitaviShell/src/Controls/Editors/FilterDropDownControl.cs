@@ -177,7 +177,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 					// Categories are not ordered here. NotificationCollection with AutoSort
 					// handles the order instead.
 					_filterCategories = collectFromKnowledgeItems.SelectMany(kn => kn.Categories).Distinct();
-					_categoryDisplayCollection = new CategoryDisplayCollection(mainGrid);
+					_categoryDisplayCollection = new CategoryDisplayCollection(mainGrid, null);
 					ObserveCategoryDisplayCollection(true);
 					_categoryDisplayCollection.SourceCollection = new NotificationCollection<Category>(_filterCategories) { AutoSort = true };
 					mainGrid.DataSource = _categoryDisplayCollection;
@@ -237,7 +237,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 			{
 				case GoToType.Category:
 					_filterCategories = _collectFromReferences.SelectMany(reference => reference.Categories).Distinct();
-					_categoryDisplayCollection = new CategoryDisplayCollection(mainGrid);
+					_categoryDisplayCollection = new CategoryDisplayCollection(mainGrid, null);
 					ObserveCategoryDisplayCollection(true);
 					_categoryDisplayCollection.SourceCollection = new NotificationCollection<Category>(_filterCategories) { AutoSort = true };
 					mainGrid.DataSource = _categoryDisplayCollection;
@@ -741,7 +741,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 						case GoToType.Category:
 							if (_categoryDisplayCollection == null)
 							{
-								_categoryDisplayCollection = new CategoryDisplayCollection(mainGrid);
+								_categoryDisplayCollection = new CategoryDisplayCollection(mainGrid, null);
 								ObserveCategoryDisplayCollection(true);
 								// The result of CollectResultsAsync for categories is a
 								// List<Category>, and the cast relies on that.

@@ -72,13 +72,13 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
         {
             if (start)
             {
-                _person.PropertyChanged += person_PropertyChanged;
+                _person.LegacyPropertyChanged += person_PropertyChanged;
                 return;
             }
-            _person.PropertyChanged -= person_PropertyChanged;
+            _person.LegacyPropertyChanged -= person_PropertyChanged;
         }
 
-        void person_PropertyChanged(Person sender, Collections.PropertyChangedEventArgs<Person> e)
+        void person_PropertyChanged(object sender, Collections.PropertyChangedEventArgs<Person> e)
         {
             // A reset refreshes all five editors; otherwise only the editor of the named property
             // changes, and an event with neither is ignored.

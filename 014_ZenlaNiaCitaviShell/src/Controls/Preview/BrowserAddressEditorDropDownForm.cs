@@ -54,7 +54,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 			}
 
 			var uri = mainListBox.Items[e.Index] as Uri;
-			var eAddress = new ElectronicAddressUri(Project, uri.ToString());
+			var eAddress = new LinkedResource(uri.ToString());
 
 			//This draws the label
 			e.Graphics.DrawString(eAddress.GetLabel(), e.Font, KnownBrushes.FontGray, e.Bounds.Left, e.Bounds.Top);
@@ -64,20 +64,18 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
 			// File and project-file addresses show only their file name. Every other kind,
 			// including unknown ones, shows the full URI.
-			switch (eAddress.AddressInfo)
+			switch (eAddress.LinkedResourceType)
 			{
 				default:
-				case ElectronicAddressInfo.Uri:
-				case ElectronicAddressInfo.LocalUri:
-					location = eAddress.AbsoluteUri.ToString();
+					location = uri.ToString();
 					break;
-				case ElectronicAddressInfo.FileUri:
-				case ElectronicAddressInfo.ProjectFileUri:
-					location = Path.GetFileName(eAddress.AbsoluteUri.LocalPath);
+				case LinkedResourceType.AbsoluteFileUri:
+				case LinkedResourceType.RelativeFileUri:
+				case LinkedResourceType.AttachmentFile:
+					location = Path.GetFileName(uri.LocalPath);
 					break;
-				case ElectronicAddressInfo.InternetUri:
-				case ElectronicAddressInfo.FtpUri:
-					location = eAddress.AbsoluteUri.ToString(UriFormatStyle.Default);
+				case LinkedResourceType.RemoteUri:
+					location = uri.ToString(UriFormatStyle.Default);
 					break;
 				
 			}

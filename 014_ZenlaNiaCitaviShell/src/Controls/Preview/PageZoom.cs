@@ -6,6 +6,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
     public enum PageZoom
     {
         FitHeight,
-        FitWidth
+        FitWidth,
+        /// <summary>
+        /// The whole page fits the viewer: the same as FitHeight.
+        /// </summary>
+        FitPage = FitHeight
     }
 }

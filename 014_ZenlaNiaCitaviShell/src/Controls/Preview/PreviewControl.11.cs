@@ -32,7 +32,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                         toolbarsManager.Enabled = false;
                     }
                     break;
-                case PreviewControlStyle.MainFormForm:
+                case PreviewControlStyle.MainFormPreview:
                 case PreviewControlStyle.ExternalForm:
                 case PreviewControlStyle.MainFormSmartRepeater:
                     {

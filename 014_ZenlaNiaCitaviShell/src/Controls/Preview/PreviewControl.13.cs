@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             // Check whether the use has write permissions.
             var hasWritePermissions = this.HasWritePermissions;
 
-            switch (e.Tool.Key)
+            switch (Enum.TryParse(e.Tool.Key, out PreviewCommand command) ? command : (PreviewCommand?)null)
             {
                 #region CitationPlaceholderMenu
                 case PreviewCommand.CitationPlaceholderMenu:
@@ -383,7 +383,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     try
                     {
                         // Remove quotes and parse
-                        var cleaned = result.Trim('"');
+                        var cleaned = result.Trim(new[] { '"' });
 
                         // Extract count
                         if (cleaned.Contains("\"count\":"))

@@ -388,7 +388,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
             if (status != GdPictureStatus.OK)
             {
-                ShowError(null);
+                ShowError();
                 return;
             }
 

@@ -302,6 +302,137 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
     }
 
     /// <summary>
+    /// Shows the local file of the active URI in the viewer that fits its type. A cached copy of a remote file was asked
+    /// for by the user, so it skips the entry pages.
+    /// </summary>
+    void ShowFile(PreviewBehaviour previewBehaviour = PreviewBehaviour.Auto)
+    {
+      if (!System.IO.File.Exists(_activeUri.GetLocalPathSafe()))
+      {
+        ShowFileNotFound();
+        return;
+      }
+
+      if (previewBehaviour == PreviewBehaviour.Cached)
+        previewBehaviour = PreviewBehaviour.SkipEntryPage;
+
+      switch (EvaluatePreviewType(_activeUri))
+      {
+        case PreviewType.Pdf:
+          ShowPdfWpf();
+          break;
+        case PreviewType.Epub:
+          ShowEpub();
+          break;
+        case PreviewType.TextFile:
+          ShowTextFile();
+          break;
+        case PreviewType.ImageViewer:
+          ShowImage(previewBehaviour);
+          break;
+        case PreviewType.MediaPlayer:
+          ShowMediaPlayer(previewBehaviour);
+          break;
+        case PreviewType.Browser:
+          PrepareBrowser();
+          ActivePreviewType = PreviewType.Browser;
+          _webView2Browser.CoreWebView2?.Navigate(_activeUri.AbsoluteUri);
+          break;
+        default:
+          ShowWindowsPreview(previewBehaviour);
+          break;
+      }
+    }
+
+    /// <summary>
+    /// The preview type for a URI: files by their extension, web addresses by their extension or else by the content
+    /// type the server reports (a HEAD request, retried, with a time limit); pages and unreachable servers go to the
+    /// browser. The last result is reused for the same URI for a short time, because navigation asks repeatedly.
+    /// </summary>
+    PreviewType EvaluatePreviewType(Uri uri)
+    {
+      if (uri == null)
+        return PreviewType.Unknown;
+
+      var uriString = uri.ToString();
+      if (uriString == _lastEvaluatedUri && (DateTime.Now - _lastEvaluatedTime).TotalSeconds < PreviewTypeCacheExpirationSeconds)
+        return _lastEvaluatedType;
+
+      PreviewType previewType;
+      string extension;
+      try
+      {
+        extension = System.IO.Path.GetExtension(uri.IsFile ? uri.GetLocalPathSafe() : uri.AbsolutePath).ToLowerInvariant();
+      }
+      catch (ArgumentException)
+      {
+        // A web path may hold characters a file path may not; it then has no usable extension.
+        extension = string.Empty;
+      }
+
+      if (uri.IsFile)
+        previewType = GetPreviewTypeFromExtension(extension) ?? PreviewType.WindowsPreview;
+      else if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps && uri.Scheme != Uri.UriSchemeFtp)
+        previewType = PreviewType.Unknown;
+      else
+        previewType = GetPreviewTypeFromExtension(extension) ?? GetPreviewTypeFromContentType(uri);
+
+      _lastEvaluatedUri = uriString;
+      _lastEvaluatedType = previewType;
+      _lastEvaluatedTime = DateTime.Now;
+      return previewType;
+    }
+
+    static PreviewType? GetPreviewTypeFromExtension(string extension)
+    {
+      if (extension == ExtensionPdf) return PreviewType.Pdf;
+      if (extension == ExtensionEpub) return PreviewType.Epub;
+      if (extension == ExtensionTxt) return PreviewType.TextFile;
+      if (BrowserExtensions.Contains(extension)) return PreviewType.Browser;
+      if (ImageExtensions.Contains(extension)) return PreviewType.ImageViewer;
+      if (MediaExtensions.Contains(extension)) return PreviewType.MediaPlayer;
+      return null;
+    }
+
+    static PreviewType GetPreviewTypeFromContentType(Uri uri)
+    {
+      if (uri.Scheme == Uri.UriSchemeFtp)
+        return PreviewType.Browser;
+
+      for (var attempt = 0; attempt <= PreviewTypeMaxRetries; attempt++)
+      {
+        try
+        {
+          var request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri);
+          request.Method = "HEAD";
+          request.AllowAutoRedirect = true;
+          request.MaximumAutomaticRedirections = PreviewTypeMaxRedirections;
+          request.Timeout = PreviewTypeTimeoutMilliseconds;
+
+          using (var response = (System.Net.HttpWebResponse)request.GetResponse())
+          {
+            var contentType = (response.ContentType ?? string.Empty).Split(';')[0].Trim().ToLowerInvariant();
+            if (contentType == "application/pdf") return PreviewType.Pdf;
+            if (contentType == "application/epub+zip") return PreviewType.Epub;
+            if (contentType == "text/plain") return PreviewType.TextFile;
+            if (contentType.StartsWith("image/", StringComparison.Ordinal)) return PreviewType.ImageViewer;
+            if (contentType.StartsWith("audio/", StringComparison.Ordinal) || contentType.StartsWith("video/", StringComparison.Ordinal)) return PreviewType.MediaPlayer;
+            return PreviewType.Browser;
+          }
+        }
+        catch (System.Net.WebException exception) when (exception.Status == System.Net.WebExceptionStatus.Timeout || exception.Status == System.Net.WebExceptionStatus.ConnectFailure)
+        {
+          // Transient failures are tried again; after the last attempt the page is left to the browser.
+        }
+        catch (System.Net.WebException)
+        {
+          break;
+        }
+      }
+      return PreviewType.Browser;
+    }
+
+    /// <summary>
     /// Skipping the entry page saves Preview as the location's behaviour, so later visits go
     /// straight to the preview. Files open in the preview and anything else in the browser.
     /// </summary>
@@ -408,7 +539,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
           case QuotationType.DirectQuotation:
           {
             if (isRtf)
-              knowledgeItem.TextRtf = RTFUtility.StripRtf(copiedText);
+              knowledgeItem.TextRtf = RtfUtility.StripRtf(copiedText);
             else
               knowledgeItem.Text = copiedText;
 
@@ -563,7 +694,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
       {
         // A local PDF copy can be saved only with write permissions, in the extended style, and
         // when the file comes from the preview cache.
-        toolbarsManager.Tools["SaveLocalPdfCopy"].SharedProps.Visible = HasWritePermissions && _style == PreviewControlStyle.ExtendedEntryPageAndPreview && PreviewFileCache.IsCacheFile(_activeUri);
+        toolbarsManager.Tools["SaveLocalPdfCopy"].SharedProps.Visible = HasWritePermissions && _style == PreviewControlStyle.MainFormPreview && PreviewFileCache.IsCacheFile(_activeUri);
         ActivePreviewType = PreviewType.WindowsPreview;
       }
     }

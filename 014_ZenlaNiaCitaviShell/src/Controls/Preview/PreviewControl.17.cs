@@ -2,6 +2,7 @@ using ZenlaNia.Citavi.Metadata;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZenlaNia.Citavi.Shell.Controls.SmartRepeaters;
@@ -27,7 +28,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
             var htmlBody = await ExtractHtmlContent("document.getElementsByTagName('body')[0].innerHTML");
             var pdfGenerationStatus = new PdfGenerationStatus();
-            if (_style != PreviewControlStyle.Edit || string.IsNullOrEmpty(htmlBody) || !HasWritePermissions)
+            if (_style != PreviewControlStyle.MainFormPreview || string.IsNullOrEmpty(htmlBody) || !HasWritePermissions)
             {
                 toolbarsManager.Tools["browserSaveLocalCopyAsPdfLabel"].SharedProps.Visible = true;
                 browserSaveLocalCopyAsPdfProgressBar.Style = ProgressBarStyle.Blocks;
@@ -148,6 +149,60 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             if (!string.IsNullOrEmpty(filePath))
             {
                 _activeReference.Locations.Add(LocationType.ElectronicAddress, filePath, "");
+            }
+        }
+
+        /// <summary>
+        /// Keeps a local copy of a remote file in the attachments folder and adds it as a new location of the reference.
+        /// Without a reference, the file shown is saved (a web page as PDF); with one, each of its remote file locations,
+        /// downloading those that are not cached yet.
+        /// </summary>
+        public async void SaveLocalCopy(Reference reference = null)
+        {
+            if (reference == null)
+            {
+                if (_activeReference == null || _addressOwner == null) return;
+
+                if (ActivePreviewType == PreviewType.Browser || ActivePreviewType == PreviewType.Epub || ActivePreviewType == PreviewType.TextFile)
+                {
+                    SaveHtmlAsLocalPdf();
+                    return;
+                }
+
+                await SaveLocalCopyAsync(_activeReference, _addressOwner.Address);
+                return;
+            }
+
+            foreach (var location in reference.Locations.Where(item => item.Address.LinkedResourceType == LinkedResourceType.RemoteUri || item.Address.LinkedResourceType == LinkedResourceType.AttachmentRemote).ToList())
+            {
+                await SaveLocalCopyAsync(reference, location.Address);
+            }
+        }
+
+        private async Task SaveLocalCopyAsync(Reference reference, LinkedResource address)
+        {
+            try
+            {
+                address.RefreshCachingStatus();
+                if (address.CachingStatus != CachingStatus.Available)
+                {
+                    await address.CacheAsync();
+                    address.RefreshCachingStatus();
+                }
+
+                // A file the preview downloaded itself (relayed addresses) is in the preview cache instead.
+                var cacheFilePath = address.CacheFilePath;
+                if (string.IsNullOrEmpty(cacheFilePath) && address.Resolve(true) is Uri sourceUri)
+                    cacheFilePath = PreviewFileCache.FindCacheFileForSource(sourceUri)?.LocalPath;
+                if (string.IsNullOrEmpty(cacheFilePath) || !File.Exists(cacheFilePath)) return;
+
+                // The engine copies the file into the attachments folder, named by the attachment options.
+                reference.Locations.Add(cacheFilePath, AttachmentAction.Copy);
+            }
+            catch (Exception exception)
+            {
+                Telemetry.TrackException(exception);
+                MessageBox.Show(TopLevelControl, exception.Message, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 
@@ -357,7 +412,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
             Uri uri = _webView2Browser.Source;
 
-            if (_style != PreviewControlStyle.Edit || uri.IsFile || uri.Scheme.Equals("about", StringComparison.Ordinal) || !HasWritePermissions)
+            if (_style != PreviewControlStyle.MainFormPreview || uri.IsFile || uri.Scheme.Equals("about", StringComparison.Ordinal) || !HasWritePermissions)
             {
                 bool showLocalCopyAsPdfToolbar = false;
                 if (_activeUri != null)

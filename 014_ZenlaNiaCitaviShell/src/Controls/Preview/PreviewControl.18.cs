@@ -474,6 +474,29 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 OnAddressCached(completedAddress);
         }
         /// <summary>
+        /// After the download, the cached copy is shown in place of the download page, unless the preview has moved on
+        /// to another address meanwhile.
+        /// </summary>
+        private void OnAddressCached(LinkedResource address)
+        {
+            if (IsDisposed || _addressOwner == null || !ReferenceEquals(_addressOwner.Address, address))
+                return;
+
+            address.RefreshCachingStatus();
+            var uri = address.Resolve();
+            if (uri == null)
+            {
+                ShowLocationHasInvalidAddress();
+                return;
+            }
+
+            ActiveUri = uri;
+            if (uri.IsFile)
+                ShowFile(PreviewBehaviour.Cached);
+            else
+                Browse(true);
+        }
+        /// <summary>
         /// A task counts as ours if it is the observed task, or if it caches the same linked
         /// resource as the current address. The second case covers a task that started while _task
         /// was null.

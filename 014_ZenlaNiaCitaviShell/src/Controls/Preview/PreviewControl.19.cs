@@ -133,7 +133,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     {
                         case PreviewControlStyle.KnowledgeItemFileForm:
                         case PreviewControlStyle.KnowledgeItemPreviewSmartRepeater:
-                            this.Browse(queueForDownload: false);
+                            this.Browse();
                             break;
                         case PreviewControlStyle.MainFormPreview:
                         case PreviewControlStyle.QuotationSmartRepeater:
@@ -179,7 +179,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             else
             {
                 this.StopObservation();
-                this.ShowKnowledgeItems(knowledgeItems, referenceEditorOverview: false);
+                this.ShowKnowledgeItems(knowledgeItems, false);
             }
         }
 
@@ -492,7 +492,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 }
                 else if (previewBehaviour == PreviewBehaviour.SkipEntryPage)
                 {
-                    this.Browse(queueForDownload: false);
+                    this.Browse();
                 }
                 else
                 {
@@ -523,8 +523,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     owner,
                     Strings.CouldNotAttachFileBecauseFileIsProbablyNotInOcrFormat,
                     this.ProductName,
-                    MessageBoxButtons.OK,
-                    MessageBoxIcon.Warning
+                    MessageBoxIcon.Warning,
+                    true
                 );
             }
             else
@@ -533,7 +533,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 {
                     // While the file is still attaching, only a LinkedPage change is raised on the
                     // paragraph. No PDF is opened.
-                    knowledgeItem.Paragraph.NotifyPropertyChanged(nameof(knowledgeItem.LinkedPage));
+                    knowledgeItem.NotifyAddressChanged();
                     return;
                 }
                 else if (address.Resolve() == null && address.LinkedResourceType != LinkedResourceType.AttachmentRemote)
@@ -544,8 +544,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                             owner,
                             Strings.DeleteLinkedItemFromKnowledgeItem,
                             this.ProductName,
-                            MessageBoxButtons.OKCancel,
-                            MessageBoxIcon.Asterisk) == DialogResult.OK)
+                            MessageBoxIcon.Asterisk,
+                            false) == DialogResult.OK)
                         knowledgeItem.Address = string.Empty;
                     return;
                 }
@@ -561,6 +561,38 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 return;
 
             await this.ShowPdfLinkCoreAsync(owner, taskItem, taskItem.Address).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Shows the PDF passage linked to a knowledge item or task. A file that is only remote is cached first, under a
+        /// progress dialog. Without a PDF link, a knowledge item shows its file.
+        /// </summary>
+        private async Task ShowPdfLinkCoreAsync(AnyForm owner, ICitaviEntity entity, LinkedResource address)
+        {
+            if (LinkedResource.IsNullOrEmpty(address)) return;
+
+            address.RefreshCachingStatus();
+            if ((address.LinkedResourceType == LinkedResourceType.AttachmentRemote || address.LinkedResourceType == LinkedResourceType.RemoteUri) && address.CachingStatus != CachingStatus.Available)
+            {
+                var task = await address.StartCacheAsync();
+                if (task != null) await GenericProgressDialog.RunTask(owner, task);
+            }
+
+            var hasPdfLink = this.Project.EntityLinks.Any(link => link.Source == entity &&
+                (link.Indication == EntityLink.PdfKnowledgeItemIndication || link.Indication == EntityLink.PdfTaskItemIndication));
+
+            switch (entity)
+            {
+                case KnowledgeItem knowledgeItem when hasPdfLink:
+                    await this.GoToAnnotation(knowledgeItem, owner);
+                    break;
+                case TaskItem taskItem when hasPdfLink:
+                    await this.GoToAnnotation(taskItem, owner);
+                    break;
+                case KnowledgeItem knowledgeItem:
+                    this.ShowKnowledgeItemFilePreview(knowledgeItem);
+                    break;
+            }
         }
 
         public void ShowReferenceContentPreview(Reference reference, bool abstractOnly = false)
@@ -620,7 +652,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             else
             {
                 this.StopObservation();
-                this.ShowKnowledgeItems(knowledgeItems, referenceEditorOverview: true);
+                this.ShowKnowledgeItems(knowledgeItems, true);
             }
         }
 
@@ -668,6 +700,24 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 this.statusBar.BeginUpdate();
 
                 this.statusBar.Panels["Progress"].Visible = true;
+            }
+            finally
+            {
+                this.statusBar.EndUpdate();
+                this.statusBar.Refresh();
+            }
+        }
+
+        private void HideProgressBar()
+        {
+            // Like ShowProgressBar, this returns early when the panel is already hidden.
+            if (!this.statusBar.Panels["Progress"].Visible) return;
+
+            try
+            {
+                this.statusBar.BeginUpdate();
+
+                this.statusBar.Panels["Progress"].Visible = false;
             }
             finally
             {
@@ -772,6 +822,42 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 // controls form a column that moves down as the wrapped control grows taller.
                 dependentControls[i].PushedControl.Top = dependentControls[i - 1].PushedControl.Bottom + Control2.ScaleY(dependentControls[1].BottomToTopDistance);
             }
+        }
+
+        /// <summary>
+        /// Fills the editor with the template, its {0} replaced by the value, and sets the value in bold.
+        /// </summary>
+        private void FormatStringBold(TextEditor textEditor, string template, string value)
+        {
+            value = value ?? string.Empty;
+            textEditor.ResetText();
+            textEditor.Text = string.Format(template, value);
+
+            var start = template.IndexOf("{0}", StringComparison.Ordinal);
+            if (start == -1 || value.Length == 0) return;
+
+            textEditor.Select(start, value.Length);
+            textEditor.SelectionFont = new System.Drawing.Font(textEditor.Font, System.Drawing.FontStyle.Bold);
+            textEditor.Select(0, 0);
+        }
+
+        /// <summary>
+        /// Greys out every part of the editor's text that stands in round brackets, brackets included.
+        /// </summary>
+        private void FormatBracketsFontGray(TextEditor textEditor)
+        {
+            var text = textEditor.Text;
+            var start = text.IndexOf('(');
+            while (start != -1)
+            {
+                var end = text.IndexOf(')', start);
+                if (end == -1) break;
+
+                textEditor.Select(start, end - start + 1);
+                textEditor.SelectionColor = ZenlaNia.Drawing.KnownColors.FontGray;
+                start = text.IndexOf('(', end);
+            }
+            textEditor.Select(0, 0);
         }
 
         public void Zoom(int value)

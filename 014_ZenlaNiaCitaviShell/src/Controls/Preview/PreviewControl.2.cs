@@ -15,6 +15,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Windows.Forms;
+using ZenlaNia.Citavi.Controls.Wpf;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview;
 
@@ -438,7 +439,7 @@ public partial class PreviewControl : CitaviUserControl, IObserveChildControls
 
 					// Store in cache without CitaviLink flag and don't remove the fallback file
 					var cacheUri = new Uri(cacheFilePath);
-					PreviewFileCache.Put(_activeUri, cacheUri, isCitaviLink: false, removeFallbackFile: false);
+					PreviewFileCache.Put(_activeUri, cacheUri);
 					ActiveUri = cacheUri;
 					filePath = cacheFilePath;
 				}
@@ -632,7 +633,7 @@ public partial class PreviewControl : CitaviUserControl, IObserveChildControls
 
 	#region Annotations
 
-	private void CreateColoredHighlight(QuotationType quotationType, short relevance)
+	private void CreateColoredHighlight(QuotationType quotationType, short relevance = 0)
 	{
 		if (_pdfViewControl is null)
 			return;

@@ -190,7 +190,7 @@ public partial class PreviewControl:CitaviUserControl, IObserveChildControls
 	/// Opens the ToU dialog if consent is required.
 	/// Returns true if AI interactions may proceed.
 	/// </summary>
-	private async Task<bool> EnsureAiToUConsentAsync()
+	private async Task<bool> EnsureAiTermsAcceptedForCurrentLicenseAsync()
 	{
 		// 1. Account license
 		var accountLicense = CitaviEngine.LicenseManager?.Licenses.OfType<AccountLicense>().FirstOrDefault(lic => lic.IsValid);

@@ -1,5 +1,6 @@
 using PdfNet.Windows.Forms;
 using ZenlaNia.Citavi.Shell.Dialogs;
+using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
@@ -66,9 +67,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
                 // The location is reloaded only when it differs or the preview is not showing a
                 // PDF, which avoids reloading a document that is already open.
-                if (_activeLocation != annotation.Location || ActivePreviewType != Enumerations.PreviewType.Pdf)
+                if (_activeLocation != annotation.Location || ActivePreviewType != PreviewType.Pdf)
                 {
-                    ShowLocationPreview(annotation.Location, Enumerations.PreviewBehaviour.Disabled);
+                    ShowLocationPreview(annotation.Location, PreviewBehaviour.SkipEntryPage);
                 }
 
 
@@ -102,9 +103,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     }
                 }
 
-                if (_activeLocation != annotation.Location || ActivePreviewType != Enumerations.PreviewType.Pdf)
+                if (_activeLocation != annotation.Location || ActivePreviewType != PreviewType.Pdf)
                 {
-                    ShowLocationPreview(annotation.Location, Enumerations.PreviewBehaviour.Disabled);
+                    ShowLocationPreview(annotation.Location, PreviewBehaviour.SkipEntryPage);
                 }
 
 

@@ -719,5 +719,13 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         }
         #endregion
 
+        /// <summary>
+        /// Assigns the colour only when it differs, so a frequent refresh does not repaint the control.
+        /// </summary>
+        private static void SetBackColorIfDifferent(System.Windows.Forms.Control control, System.Drawing.Color color)
+        {
+            if (control.BackColor != color)
+                control.BackColor = color;
+        }
     }
 }

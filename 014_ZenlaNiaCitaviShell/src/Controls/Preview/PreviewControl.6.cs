@@ -2,6 +2,7 @@ using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi.Shell.HelperClasses;
 using ZenlaNia.Controls;
 using System;
+using ZenlaNia.Citavi.Controls.Wpf;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {

@@ -18,7 +18,7 @@ public partial class PreviewControl : CitaviUserControl, IObserveChildControls
     {
       switch (_style)
       {
-        case PreviewControlStyle.Full:
+        case PreviewControlStyle.MainFormPreview:
         case PreviewControlStyle.Readonly:
         case PreviewControlStyle.Preview:
           #region PreviewControlStyle.Full
@@ -96,7 +96,7 @@ public partial class PreviewControl : CitaviUserControl, IObserveChildControls
     {
       switch (_style)
       {
-        case PreviewControlStyle.Full:
+        case PreviewControlStyle.MainFormPreview:
         case PreviewControlStyle.Readonly:
         case PreviewControlStyle.Preview:
           #region PreviewControlStyle.Full
@@ -165,7 +165,7 @@ public partial class PreviewControl : CitaviUserControl, IObserveChildControls
     {
       switch (_style)
       {
-        case PreviewControlStyle.Full:
+        case PreviewControlStyle.MainFormPreview:
           {
             // TopLevelControl is null while the control is not parented to a form, and the cast
             // yields null when the top-level form is not a MainForm; both cases fall through to
@@ -234,6 +234,55 @@ public partial class PreviewControl : CitaviUserControl, IObserveChildControls
             toolbarsManager.Tools["ShowFullScreenReferenceInPrimaryMainForm"].SharedProps.Enabled = false;
             toolbarsManager.Tools["SpringLabel"].SharedProps.Visible = false;
           }
+          break;
+      }
+    }
+
+    /// <summary>
+    /// Shows the active location in a full screen window, in a new one when asked; a PDF keeps its page view.
+    /// </summary>
+    private void ShowInFullScreenMode(bool newWindow = false)
+    {
+      if (_activeLocation == null || !(TopLevelControl is ProjectShellForm projectShellForm))
+        return;
+
+      var options = new PreviewFullScreenOptions
+      {
+        NewWindow = newWindow,
+        PageViewMode = ActivePreviewType == PreviewType.Pdf ? _pdfViewControl?.PageViewMode : null
+      };
+      projectShellForm.ProjectShell.ShowPreviewFullScreenForm(_activeLocation, this, options);
+    }
+
+    /// <summary>
+    /// From a full screen window, selects the reference shown in the primary main form and brings that form forward.
+    /// </summary>
+    private void ShowFullScreenReferenceInPrimaryMainForm()
+    {
+      if (_activeReference == null || !(TopLevelControl is MainForm mainForm))
+        return;
+
+      var primaryMainForm = mainForm.ProjectShell.PrimaryMainForm;
+      primaryMainForm.ActiveReference = _activeReference;
+      Program.ActivateForm(primaryMainForm);
+    }
+
+    /// <summary>
+    /// Captions that depend on what is shown: browser, e-book and text views save a PDF print of the page, the other
+    /// viewers a copy of the file.
+    /// </summary>
+    private void LocalizeDependOnPreviewType()
+    {
+      switch (_activePreviewType)
+      {
+        case PreviewType.Browser:
+        case PreviewType.Epub:
+        case PreviewType.TextFile:
+          toolbarsManager.Tools["browserSaveLocalCopyAsPdfLabel"].SharedProps.Caption = ZenlaNia.Resources.ControlTexts.PreviewControl_browserSaveLocalCopyAsPdf;
+          toolbarsManager.Tools["browserSaveLocalCopyAsPdfWaitLabel"].SharedProps.Caption = ZenlaNia.Resources.ControlTexts.PreviewControl_browserSaveLocalCopyAsPdf_Wait;
+          break;
+        default:
+          toolbarsManager.Tools["SaveLocalPdfCopy"].SharedProps.Caption = ZenlaNia.Resources.ControlTexts.PreviewControl_saveLocalCopy;
           break;
       }
     }

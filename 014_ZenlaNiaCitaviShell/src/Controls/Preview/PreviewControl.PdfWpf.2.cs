@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZenlaNia.ApplicationInsights;
+using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Controls;
 using ZenlaNia.Resources;
 using MessageBox = System.Windows.Forms.MessageBox;
@@ -81,15 +82,15 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             return plaintext;
         }
 
-        private Content GetPdfContentInfo(int maxWordCount, bool quadsOnly = false, params ContentType[] acceptedContentSourceTypes)
+        private Content GetPdfContentInfo(int maxWordCount, bool quadsOnly = false, params ContentType[] contentTypes)
         {
             if (_pdfViewControl == null)
                 return null;
             var sourceType = _pdfViewControl.GetSelectedContentType();
             // A null list accepts any content type. Otherwise a selection of another type yields
             // null.
-            if (acceptedContentSourceTypes != null)
-                if (!acceptedContentSourceTypes.Contains(sourceType))
+            if (contentTypes != null)
+                if (!contentTypes.Contains(sourceType))
                     return null;
             return _pdfViewControl.GetSelectedContentFromType(sourceType, maxWordCount, quadsOnly: quadsOnly);
         }
@@ -113,6 +114,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 }
             }
         }
+        private int ShowMessageBox(string description, string[] customButtonCaptionArray, out bool @checked) => ShowMessageBox(description, 0, out @checked, customButtonCaptionArray);
+
         private int ShowMessageBox(string description, int selectedIndex, out bool dontShowAgainMessageBox, params string[] options)
         {
             using (var messageBox = new CitaviMessageBox(FindForm()))
@@ -169,7 +172,25 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             }
         }
 
-        private void UpdatePdfViewer()
+        /// <summary>
+        /// Opens the form for a new task of the active reference, named after <paramref name="taskName"/> when given. A
+        /// selection in the PDF becomes the task's annotation, so the task links back to the passage. With
+        /// <paramref name="focusAssignedTo"/> the form opens on the assignee (a discussion needs a partner).
+        /// </summary>
+        private void NewReferenceTask(KnownTaskName? taskName = null, bool focusAssignedTo = false)
+        {
+            if (_activeReference == null || !(TopLevelControl is ProjectShellForm projectShellForm))
+                return;
+
+            var taskItem = taskName.HasValue ? new TaskItem(_activeReference, taskName.Value) : new TaskItem(_activeReference);
+            var content = ActivePreviewType == PreviewType.Pdf ? GetPdfContentInfo(-1, true, null) : null;
+
+            var form = projectShellForm.ProjectShell.ShowTaskItemForm(projectShellForm, taskItem, content?.Annotation, content?.Sources ?? Enumerable.Empty<Annotation>());
+            if (focusAssignedTo)
+                form.GetControlForProperty(ZenlaNia.Citavi.Metadata.TaskItemPropertyDescriptor.AssignedTo)?.Focus();
+        }
+
+        public void OnApplicationIdle()
         {
             // Nothing to update before a viewer exists.
             if (_pdfViewControl == null) return;
@@ -323,7 +344,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     link.Indication.Equals(EntityLink.PdfTaskItemIndication)).Count();
                     var option_EntityLink = Strings.DeletePdfLink_EntityLink.FormatSmart(pdfLinksCount_byEntityLink);
                     var option_SourceItem = Strings.DeletePdfLink_SourceItems.FormatSmart(pdfLinksCount_byEntityLink);
-                    messageBox.AddRadioButton(option_EntityLink, selected: true);
+                    messageBox.AddRadioButton(option_EntityLink, true);
                     messageBox.AddRadioButton(option_SourceItem);
                     messageBox.CancelledButton.Visible = true;
                     if (messageBox.ShowDialog(parentForm) != DialogResult.OK)
@@ -405,7 +426,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         {
             // Auto-export runs only for writable projects that are not of the ProjectReading type
             // and have the setting enabled.
-            if (Project != null && !Project.IsDisposed && Project.ProjectSettings.AutoExportPdfAnnotations && (CurrentProjectType != ProjectType.ProjectReading) && HasWritePermissions)
+            if (Project != null && !Project.IsDisposed && Project.ProjectSettings.AutoExportPdfAnnotations && (CurrentProjectType != ProjectType.DesktopCloud) && HasWritePermissions)
             {
                 var pdfViewControl = sender as PdfViewControl;
                 // Skipped while the password prompt is active or when the document has not
@@ -487,10 +508,42 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             pdfPageNumberEditor.SelectionCharOffset = -1;
         }
 
+        private void PdfWpfViewer_SearchExecuted(object sender, EventArgs e)
+        {
+            // The search just run is kept in the main form, so a document opened later repeats it.
+            var mainForm = GetParentMainForm();
+            if (mainForm != null && sender is PdfSearchInfo searchInfo)
+                mainForm.LastPdfSearch = searchInfo;
+        }
+
+        private void PdfWpfViewer_SelectionChanged(object sender, EventArgs e) => UpdateToolbars();
+
+        private void PdfWpfViewer_ToolChanged(object sender, EventArgs e) => UpdateToolbarForPdf();
+
+        private void PdfWpfViewer_ViewerSizeChanged(object sender, EventArgs e) => PdfWpfViewer_ZoomChanged(sender, e);
+
+        private void PdfWpfViewer_ZoomChanged(object sender, EventArgs e)
+        {
+            if (_pdfViewControl == null || ActivePreviewType != PreviewType.Pdf) return;
+            // A fit mode computes its own zoom, so the caption reads the viewer's zoom back, e.g.
+            // 1.234 as 123%.
+            var eventsSuspended = _eventsSuspended;
+            try
+            {
+                _eventsSuspended = true;
+                _currentZoom = Convert.ToInt32(_pdfViewControl.CurrentZoom * 100);
+                zoomToolbar.Tools["ZoomValue"].SharedProps.Caption = _currentZoom + "%";
+            }
+            finally
+            {
+                _eventsSuspended = eventsSuspended;
+            }
+        }
+
         private async void PdfWpfViewer_PasswordValidatedSuccessfully(object sender, EventArgs e)
         {
             // Only a location in a ProjectReading project goes on to store the password.
-            if (_activeLocation == null || (CurrentProjectType != ProjectType.ProjectReading)) return;
+            if (_activeLocation == null || (CurrentProjectType != ProjectType.DesktopCloud)) return;
             var password = this.PdfViewControl.D1284302788628769(_activeUri.GetLocalPathSafe());
             if (!string.IsNullOrEmpty(password))
             {

@@ -9,6 +9,7 @@ using System.Web;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Citavi.Settings;
+using ZenlaNia.Citavi.Controls.Wpf;
 using ZenlaNia.Citavi.Shell.Controls.Help;
 using ZenlaNia.Citavi.WordAddIn.Interop;
 using ZenlaNia.Resources;
@@ -241,7 +242,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
                             // Inline editing needs the contents workspace with a visible center
                             // pane; otherwise a separate knowledge item form is shown.
-                            if (mainFormTemp.ActiveWorkspace != MainFormWorkspaceTab.Contents || mainFormTemp.IsCenterPaneCollapsed)
+                            if (mainFormTemp.ActiveWorkspace != MainFormWorkspace.ReferenceEditor || mainFormTemp.IsCenterPaneCollapsed)
                             {
                                 // The contents workspace is not shown or the center pane is collapsed
                                 mainFormTemp.ProjectShell.ShowKnowledgeItemFormForExistingItem(mainFormTemp, textQuotation, textContentInfo.Annotation, textContentInfo.Sources);
@@ -270,6 +271,15 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         }
 
         #endregion
+
+        /// <summary>
+        /// Fills the new quotation with an AI summary of the whole selected text, in the user interface language.
+        /// </summary>
+        private async Task CreateKnowledgeItemFromPdfSelectionWithAiAsync(QuotationType quotationType, KnowledgeItem knowledgeItem, TextContent fullTextContent, Annotation annotation)
+        {
+            var plainText = fullTextContent?.Text ?? string.Empty;
+            knowledgeItem.Text = Strings.AISummary + await ZenlaNia.Desktop.Services.AiApiService.Instance.GetSummaryAsync(plainText, Program.Engine.Settings.General.UICulture.Name);
+        }
 
         #region Table of Contents
 
@@ -360,7 +370,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     // annotation's page span agrees with its page count, so their page number can
                     // serve as an anchor.
                     var result = reference.Quotations.SelectMany(q => q.EntityLinks, (q, e) => new { q, e })
-                        .Select(a => new { a.q, annot = a.e.Target as Annotation })
+                        .Select(a => new { a.q, a.e, annot = a.e.Target as Annotation })
                         .Where(a => a.q != knowledgeItem
                             && a.q.PageRange.NumberingType == NumberingType.Arabic
                             && (a.q.PageRange.StartPage.Number.HasValue && a.e.Indication.Equals("PdfKnowledgeItem", StringComparison.OrdinalIgnoreCase))
@@ -368,7 +378,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                             && PdfViewControl.Location != null
                             && a.annot.Location != null
                             && a.annot.Location == PdfViewControl.Location
-                            && !KnowledgeItemUtility.CheckPagePlausibility(a.q, null, shouldShowMessageBox: false, messageBoxShown: out messageBoxShown)
+                            && !KnowledgeItemUtility.CheckPagePlausibility(a.q, null, askUser: false, messageBoxShown: out messageBoxShown)
                             && IsValidRange(a.q, a.annot.Quads)
                             && a.annot.Quads.Any());
 
@@ -415,7 +425,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                         // Same anchor search as above but without the page plausibility filter, so
                         // it is reached only when no anchor passed the stricter search.
                         var result2 = reference.Quotations.SelectMany(q => q.EntityLinks, (q, e) => new { q, e })
-                            .Select(a => new { a.q, annot = a.e.Target as Annotation })
+                            .Select(a => new { a.q, a.e, annot = a.e.Target as Annotation })
                             .Where(a => a.q != knowledgeItem 
                                 && a.q.PageRange.NumberingType == NumberingType.Arabic
                                 && (a.q.PageRange.StartPage.Number.HasValue && a.e.Indication.Equals("PdfKnowledgeItem", StringComparison.OrdinalIgnoreCase))

@@ -24,6 +24,7 @@ using Infragistics.Win.Misc;
 using NRtf.Core;
 using NRtf.Core.Layout;
 using System.Text.Json;
+using ZenlaNia.Citavi.Controls.Wpf;
 
 namespace ZenlaNia.Citavi.Shell.Controls.Preview
 {
@@ -49,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 						// styles.
 						switch (Style)
 						{
-							case PreviewControlStyle.Dock:
+							case PreviewControlStyle.MainFormPreview:
 							case PreviewControlStyle.New:
 							case PreviewControlStyle.Pinned:
 							{

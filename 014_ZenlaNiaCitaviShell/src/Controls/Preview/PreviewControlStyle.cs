@@ -9,6 +9,18 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         KnowledgeItemFileForm,
         KnowledgeItemPreviewSmartRepeater,
         QuotationSmartRepeater,
-        AiAssistantPreview
+        AiAssistantPreview,
+        New,
+        Pinned,
+        Readonly,
+        Preview,
+        ExternalForm,
+        MainFormSmartRepeater,
+        KnowledgeItemPreview,
+        PdfAnnotationSmartRepeater,
+        FloatingPreview,
+        PdfOutlines,
+        BookmarksPreview,
+        TableOfContentsForm
     }
 }

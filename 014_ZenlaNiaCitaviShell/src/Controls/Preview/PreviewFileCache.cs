@@ -66,7 +66,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             }
             catch (Exception exception)
             {
-                exception.TrackException(true);
+                exception.TrackException(ExceptionFlow.Eat);
             }
 
             _innerList.Clear();

@@ -16,6 +16,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         CloudAttachmentUpload,
         CloudAttachmentProcessed,
         CloudAttachmentOffline,
+        CreateLocationWindowOpen,
         Download,
         DownloadCredentialsInput,
         Epub,
@@ -24,6 +25,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         FileEntryPage,
         FileNotFound,
         FileTypeNotSupported,
+        FootnoteEntryCitation,
         ImageViewer,
         ImageViewerEntryPage,
         KnowledgeItemHasNoFile,
@@ -31,6 +33,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         LocationHasInvalidAddress,
         MediaPlayer,
         MediaPlayerEntryPage,
+        NoReferenceSelected,
         NoPreview,
         Pdf,
         ReferenceAffiliation,
@@ -39,6 +42,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         ReferenceHasNoLocations,
         ReferenceQuotations,
         ReferenceNotes,
+        TextEntryCitation,
         WindowsPreview,
         WindowsPreviewEntryPage
     }

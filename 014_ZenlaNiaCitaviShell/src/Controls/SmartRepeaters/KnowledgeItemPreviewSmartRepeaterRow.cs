@@ -733,7 +733,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 					{
 						// This cast requires the row to be hosted directly in a MainForm.
 						var mainForm = (MainForm)TopLevelControl;
-						if (mainForm.ActiveRightPaneTab == MainFormRightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == PreviewType.Pdf)
+						if (mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == PreviewType.Pdf)
 						{
 							canCreateLink = true;
 						}
@@ -820,7 +820,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 					if (!hasLink)
 					{
 						var mainForm = (MainForm)TopLevelControl;
-						if (mainForm.ActiveRightPaneTab == MainFormRightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == PreviewType.Pdf)
+						if (mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == PreviewType.Pdf)
 						{
 							canCreateLink = true;
 						}

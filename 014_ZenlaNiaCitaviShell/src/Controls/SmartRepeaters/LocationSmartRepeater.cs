@@ -302,7 +302,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 				PrefixLabel.Text = ListItem.Address.GetLabel();
 		}
 
-		protected override void ObserveControl(System.Windows.Forms.Control control, bool start)
+		protected override void ObserveControl(System.Windows.Forms.Control control, bool start = true)
 		{
 			// Stopping disposes the progress bar and clears the field, so the return keeps the
 			// call from falling through to the base with a disposed control.

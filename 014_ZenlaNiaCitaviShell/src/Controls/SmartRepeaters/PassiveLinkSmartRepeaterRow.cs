@@ -11,7 +11,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
     /// A list row for one entity link. The relation icon and the linked entity with its page range
     /// sit on the first line, with notes below when present.
     /// </summary>
-    internal class PassiveLinkSmartRepeaterRow : SmartRepeaterRow<EntityLink>
+    internal class PassiveLinkSmartRepeaterRow : SmartRepeaterRowWithControls<EntityLink>
     {
         #region Variables
 
@@ -244,7 +244,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
             {
                 // For example, entity "Smith 2010" with pages "12-15" shows "Smith 2010 (12-15)".
                 // Without pages, only the entity text is shown.
-                ActiveEntityEditor.Text = !string.IsNullOrEmpty(ListItem.ActiveEntityPages) ? string.Format("{0} ({1})", ListItem.ActiveEntity, ListItem.ActiveEntityPages) : ListItem.ActiveEntity.ToString();
+                ActiveEntityEditor.Text = !string.IsNullOrEmpty(ListItem.SourceData) ? string.Format("{0} ({1})", ListItem.Source, ListItem.SourceData) : ListItem.Source.ToString();
             }
 
             // The panel grows to the editor's bottom, so the first row's top offset is included:

@@ -444,9 +444,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                 {
                     Cursor = Cursors.WaitCursor;
                     await mainForm.CreateOrShowPdfLinkAsync(
-                        pdfKnowledgeItem: ListItem,
-                        createFocusedQuotation: false,
-                        referencesTabPage: MainFormReferencesTabPage.Quotations);
+                        ListItem,
+                        false,
+                        MainFormReferencesTabPage.Quotations);
                 }
                 finally
                 {
@@ -893,7 +893,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                     // Rectangle for text/quotation
                     if (ListItem.KnowledgeItemType == KnowledgeItemType.Text && SmartRepeater.KnowledgeItemComposition.IsRowVisible(Metadata.KnowledgeItemPropertyDescriptor.Text))
                     {
-                        var knowledgeItemTextComplexitySet = ListItem.TextComplexity != KnowledgeItemTextComplexity.None;
+                        var knowledgeItemTextComplexitySet = ListItem.TextComplexity != ZenlaNia.WordProcessing.ComplexityLevel.None;
                         // Only text with no complexity and no content counts as empty. No editor
                         // and no rectangle are used for it, so nothing is drawn.
                         var knowledgeItemTextContainsOnlyPlainText = !knowledgeItemTextComplexitySet && string.IsNullOrEmpty(ListItem.Text);
@@ -1129,12 +1129,12 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
             _isShowingPdf = false;
             // The broken-chain state, which offers to create a link, applies only with write
             // access and while the PDF preview is the active right-pane tab.
-            if (!_hasPdfQuotation && SmartRepeater.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
+            if (!_hasPdfQuotation && ListItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
             {
                 // This cast assumes the row is hosted in MainForm. OnMouseUp checks that with a
                 // type test, but this method does not.
                 var mainForm = (MainForm)TopLevelControl;
-                if (mainForm._previewControl != null && mainForm.ActiveRightPaneTab == MainFormRightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == ZenlaNia.Citavi.Shell.Controls.Preview.PreviewType.Pdf)
+                if (mainForm._previewControl != null && mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == ZenlaNia.Citavi.Shell.Controls.Preview.PreviewType.Pdf)
                 {
                     _isShowingPdf = true;
                 }

@@ -387,7 +387,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                     // The rating stays editable only when the project's resolved permission is
                     // exactly ReadWrite; every other value disables it. This check runs only on a
                     // ReloadData refresh.
-                    if (SmartRepeater.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
+                    if (ListItem.Project.DesktopProjectConfiguration.Permissions.PermissionResolved != ProjectPermissionResolved.ReadWrite)
                         RatingEditor.Enabled = false;
                 }
                 

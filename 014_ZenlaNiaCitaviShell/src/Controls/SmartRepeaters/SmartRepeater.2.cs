@@ -4,7 +4,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
     {
         Default,
         FocusRectangle,
-        None
+        None,
+        FullRow,
+        Single
     }
 
     /// <summary>

@@ -14,6 +14,7 @@ using Infragistics.Win.UltraWinScrollBar;
 using Localization = ZenlaNia.Resources.Localization;
 using BorderStyle = ZenlaNia.Controls.BorderStyle;
 using Label = ZenlaNia.Controls.Label;
+using ScrollBar = ZenlaNia.Controls.ScrollBar;
 
 namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 {
@@ -700,6 +701,16 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 		
 		internal void OnResize()
 		    { OnResize(EventArgs.Empty); }
+
+		/// <summary>Whether a size change is handled later (BeginInvoke, after the current layout pass) instead of at once.</summary>
+		internal virtual bool AllowInvokeOnSizeChanged => true;
+
+		protected override
+		    void OnSizeChanged(EventArgs e)
+			{
+				if (AllowInvokeOnSizeChanged && IsHandleCreated) BeginInvoke(new Action(() => { if (!IsDisposed) base.OnSizeChanged(e); }));
+				else base.OnSizeChanged(e);
+			}
 
 		protected override
 		    void OnResize(EventArgs e)

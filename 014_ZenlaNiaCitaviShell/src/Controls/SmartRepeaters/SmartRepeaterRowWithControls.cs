@@ -39,7 +39,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 
 		internal virtual void LocalizeLabel(ZenlaNia.Controls.Label label, PropertyDescriptor<T> property)
 		{
-			label.Text = property.GetNameLocalized(ListItem, true) + ":";
+			label.Text = (property is Metadata.CitaviPropertyDescriptor<T> citaviProperty ? citaviProperty.GetNameLocalized(ListItem, true) : property.GetNameLocalized(true)) + ":";
 		}
 
 		/// <summary>

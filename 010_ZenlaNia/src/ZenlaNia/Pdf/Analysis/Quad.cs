@@ -76,6 +76,11 @@ namespace ZenlaNia.Pdf.Analysis
 		}
 
 		/// <summary>
+		/// True when <paramref name="other"/> lies on the same page and wholly inside this rectangle.
+		/// </summary>
+		public bool Contains(Quad other) => other != null && other.PageIndex == PageIndex && other.MinX >= MinX && other.MaxX <= MaxX && other.MinY >= MinY && other.MaxY <= MaxY;
+
+		/// <summary>
 		/// Orders by page, then from top to bottom, then from left to right.
 		/// </summary>
 		public int CompareTo(Quad other)

@@ -181,7 +181,7 @@ namespace ZenlaNia.Citavi.DataExchange
 					break;
 				case ImportReferenceType.Report:
 					rt = ReferenceTypeId.JournalArticle;
-					parentRt = ReferenceTypeId.Report;
+					parentRt = ReferenceTypeId.UnpublishedWork;
 					break;
 				case ImportReferenceType.Movie:
 					rt = ReferenceTypeId.JournalArticle;
@@ -189,7 +189,7 @@ namespace ZenlaNia.Citavi.DataExchange
 					break;
 				case ImportReferenceType.Newsletter:
 					rt = ReferenceTypeId.Contribution;
-					parentRt = ReferenceTypeId.MagazineArticle;
+					parentRt = ReferenceTypeId.JournalArticle;
 					break;
 				default:
 					rt = (ReferenceTypeId)Enum.Parse(typeof(ReferenceTypeId), importReferenceType.ToString());

@@ -34,7 +34,7 @@ namespace ZenlaNia.Citavi.Settings
 
                 // Mirrors the setting into the shared color table so drawing code that reads
                 // KnownColors follows high-contrast mode.
-                KnownColors.ProjectorMode = value;
+                KnownColors.IsProjectorMode = value;
             }
         }
 
@@ -42,6 +42,12 @@ namespace ZenlaNia.Citavi.Settings
         /// Milliseconds
         /// </summary>
         public int KeyboardSearchTimerInterval => 300;
+
+        /// <summary>
+        /// The manuscripts last formatted, one file or a set of files per entry.
+        /// </summary>
+        [DataMember]
+        public MruFileCollection FormatPublicationMruFiles { get => GetValueOrCreateInstance<MruFileCollection>(); set => SetValue(value); }
 
         /// <summary>
         /// Gets or sets the focused knowledge item field.
@@ -108,6 +114,12 @@ namespace ZenlaNia.Citavi.Settings
             }
         }
 
+        /// <summary>
+        /// Whether new team project accounts are sent their login by e-mail.
+        /// </summary>
+        [DataMember]
+        public bool NotifyAccounts { get => GetValue<bool>(); set => SetValue(value); }
+
         [DataMember]
         public bool OpenLastProjectDirectly
         {
@@ -120,6 +132,12 @@ namespace ZenlaNia.Citavi.Settings
                 Program.OnSettingsChanged(this);
             }
         }
+
+        /// <summary>
+        /// Whether the project leader's login of a new team project is remembered.
+        /// </summary>
+        [DataMember]
+        public bool SaveLoginPassword { get => GetValue<bool>(); set => SetValue(value); }
 
         [DataMember]
         public bool ShowFontNamesInFont

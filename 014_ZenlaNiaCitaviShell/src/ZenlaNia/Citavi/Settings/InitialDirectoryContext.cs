@@ -7,6 +7,7 @@ namespace ZenlaNia.Citavi.Settings
 	{
 		Cover,
 		CreateProjectOutsideProjectFolder,
+		CreateTeamProject,
 		KnowledgeItemImageForm,
 		LocalFile,
 		Macros,

@@ -2,6 +2,7 @@ using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.Shell.Properties;
 using ZenlaNia.Controls;
+using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Logging;
 using ZenlaNia.WordProcessing;
 using System;

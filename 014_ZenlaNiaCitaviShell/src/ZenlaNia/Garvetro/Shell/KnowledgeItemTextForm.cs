@@ -677,7 +677,7 @@ namespace ZenlaNia.Citavi.Shell
 						// command is then applied as if the tool had been clicked.
 						e.Handled = true;
 						//if the active tool is the FormatFontSize tool or the FormatFontName tool and the enter key was pressed treat it like a click on the site
-						PerformCommand(e.Tool.Key, null);
+						PerformCommand(e.Tool.Key, null, null, null);
 						break;
 				}
 			}

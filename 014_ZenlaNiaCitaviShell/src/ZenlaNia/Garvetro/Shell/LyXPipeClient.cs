@@ -1,3 +1,4 @@
+using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Logging;
 using Microsoft.Win32.SafeHandles;
 using System;

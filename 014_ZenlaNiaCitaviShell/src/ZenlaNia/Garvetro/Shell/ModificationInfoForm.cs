@@ -305,19 +305,19 @@ namespace ZenlaNia.Citavi.Shell
                 case "References":
                     {
                         var query = StringUtility.FormatString("\"{0}\": > {1}", ZenlaNia.Resources.Enums.VirtualSearchFieldType_ReferencesModifiedOn, dateTimeCriteria);
-                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.NewTab, query);
+                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.Extended, query);
                         break;
                     }
                 case "KnowledgeItems":
                     {
                         var query = StringUtility.FormatString("\"{0}\": > {1}", ZenlaNia.Resources.Enums.VirtualSearchFieldType_KnowledgeItemsModifiedOn, dateTimeCriteria);
-                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.NewTab, query);
+                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.Extended, query);
                         break;
                     }
                 case "TaskItems":
                     {
                         var query = StringUtility.FormatString("\"{0}\": > {1}", ZenlaNia.Resources.Enums.VirtualSearchFieldType_TaskItemsModifiedOn, dateTimeCriteria);
-                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.NewTab, query);
+                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.Extended, query);
                         break;
                     }
                 default:
@@ -335,7 +335,7 @@ namespace ZenlaNia.Citavi.Shell
                             ZenlaNia.Resources.Enums.VirtualSearchFieldType_ReferencesModifiedOn,
                             dateTimeCriteria);
 
-                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.NewTab, query);
+                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.Extended, query);
                     }
                     else if (tag.Type == typeof(KnowledgeItem))
                     {
@@ -345,7 +345,7 @@ namespace ZenlaNia.Citavi.Shell
                             ZenlaNia.Resources.Enums.VirtualSearchFieldType_KnowledgeItemsModifiedOn,
                             dateTimeCriteria);
 
-                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.NewTab, query);
+                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.Extended, query);
                     }
                     else if (tag.Type == typeof(TaskItem))
                     {
@@ -355,7 +355,7 @@ namespace ZenlaNia.Citavi.Shell
                             ZenlaNia.Resources.Enums.VirtualSearchFieldType_TaskItemsModifiedOn,
                             dateTimeCriteria);
 
-                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.NewTab, query);
+                        await ProjectShell.ShowSearchForm(DialogOwner, SearchFormWorkspace.Extended, query);
                     }
                     break;
             }

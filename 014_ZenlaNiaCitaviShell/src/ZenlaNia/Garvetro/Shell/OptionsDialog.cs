@@ -195,11 +195,11 @@ namespace ZenlaNia.Citavi.Shell
         }
         private void openUrl_Add_Button_Click(object sender, EventArgs e)
         {
-            PerformCommand("SetOpenURLServer", null);
+            PerformCommand("SetOpenURLServer", null, null, null);
         }
         private void baseUrlLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            PerformCommand("SetOpenURLServer", null);
+            PerformCommand("SetOpenURLServer", null, null, null);
         }
         /// <summary>
         /// Entering the base URL field selects the manual OpenURL option and clears the back-office

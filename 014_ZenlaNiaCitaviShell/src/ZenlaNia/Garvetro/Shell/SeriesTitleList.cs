@@ -83,7 +83,7 @@ namespace ZenlaNia.Citavi.Shell
 				toolbarsManager.Tools["Paste"].SharedProps.Visible = false;
 			}
 
-			toolbarsManager.Tools["EditItem"].SharedProps.Shortcut = Shortcut.Enter;
+			toolbarsManager.Tools["EditItem"].SharedProps.Shortcut = (Shortcut)Keys.Enter;
 			toolbarsManager.Tools["CollapseAll"].SharedProps.Shortcut = Shortcut.CtrlShiftM;
 			toolbarsManager.Tools["ExpandAll"].SharedProps.Shortcut = Shortcut.CtrlShiftP;
 
@@ -534,7 +534,7 @@ namespace ZenlaNia.Citavi.Shell
 						{
 							Cursor = Cursors.WaitCursor;
 							var data = CitaviClipboard.GetEntityCollection<SeriesTitle>();
-							Project.SeriesTitles.AddRange(data.Entities.ToList());
+							Project.SeriesTitles.AddRange(data.EntityCollection.ToList());
 						}
 						catch(Exception ex)
 						{

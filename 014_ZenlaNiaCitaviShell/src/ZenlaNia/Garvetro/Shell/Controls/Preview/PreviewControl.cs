@@ -199,7 +199,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 			// keywords.
 			if (RtfUtility.CheckRtf(ref text))
 			{
-				text = RTFUtility.StripRtf(text);
+				text = RtfUtility.StripRtf(text);
 				text = RtfUtility.RtfToPlainText(text);
 			}
 
@@ -605,6 +605,68 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 			}
 		}
 
+
+		/// <summary>
+		/// Releases the viewers whose tab is no longer shown: a hidden media player would keep playing and a hidden
+		/// windows preview keeps its file open. The PDF viewer and the browser are kept for reuse.
+		/// </summary>
+		private void DisposeUnusedControls()
+		{
+			var selectedKey = mainTabControl.SelectedTab?.Key;
+
+			if (_mediaPlayer != null && selectedKey != nameof(PreviewType.MediaPlayer))
+			{
+				ObserveMediaPlayer(false);
+				mediaPlayerTabControlPage.Controls.Remove(_mediaPlayer);
+				_mediaPlayer.Dispose();
+				_mediaPlayer = null;
+			}
+
+			if (_windowsPreviewControl != null && selectedKey != nameof(PreviewType.WindowsPreview))
+			{
+				windowsPreviewTabControlPage.Controls.Remove(_windowsPreviewControl);
+				_windowsPreviewControl.Dispose();
+				_windowsPreviewControl = null;
+			}
+
+			if (_imageViewer != null && selectedKey != nameof(PreviewType.ImageViewer))
+			{
+				ObserveImageViewer(false);
+				imageViewerTabControlPage.Controls.Remove(_imageViewer);
+				_imageViewer.Dispose();
+				_imageViewer = null;
+			}
+		}
+
+		/// <summary>
+		/// Gets whether the reference's notes or affiliation are being edited in the preview.
+		/// </summary>
+		public bool IsEditMode =>
+			(_activePreviewType == PreviewType.ReferenceNotes && _referenceNotesEditor != null && _referenceNotesEditor.ContainsFocus) ||
+			(_activePreviewType == PreviewType.ReferenceAffiliation && _referenceAffiliationEditor != null && _referenceAffiliationEditor.ContainsFocus);
+
+		/// <summary>
+		/// Ends editing in the preview: the pending text is committed to the reference and the editor loses the focus.
+		/// </summary>
+		public void ShutDown()
+		{
+			if (_activePreviewType == PreviewType.ReferenceNotes && _referenceNotesEditor != null)
+				_referenceNotesEditor.Validate();
+			if (_activePreviewType == PreviewType.ReferenceAffiliation && _referenceAffiliationEditor != null)
+				_referenceAffiliationEditor.Validate();
+
+			if (ContainsFocus)
+				ActiveControl = null;
+		}
+
+		/// <summary>
+		/// Redraws what is shown, for instance after the window was restored.
+		/// </summary>
+		public void RefreshView()
+		{
+			UpdateStatusBar();
+			Refresh();
+		}
 
 		private bool HasWritePermissions
 		{

@@ -1,0 +1,15 @@
+namespace ZenlaNia.Citavi.Controls.Wpf
+{
+	/// <summary>
+	/// What the user asked the PDF viewer to create from a selection.
+	/// </summary>
+	public enum AnnotationCreatingType
+	{
+		QuotationCreating,
+		SourceHighlightCreating,
+		TaskCreating,
+		ToCCreating,
+		KeywordsCreating,
+		HighlightCreated
+	}
+}

@@ -1,0 +1,21 @@
+namespace ZenlaNia.Citavi.Controls.Wpf
+{
+	/// <summary>
+	/// What is selected in the PDF viewer, or which kind of selection a caller asks for.
+	/// </summary>
+	public enum ContentType
+	{
+		None,
+		Unknown,
+		Text,
+		Image,
+		TextOrImage,
+		Object,
+		Form,
+		TextFormField,
+		Field,
+		Annotation,
+		Notes,
+		Screenshot
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace ZenlaNia.Citavi.Controls.Wpf
+{
+	public class DocumentClosingArgs : EventArgs
+	{
+		public DocumentClosingArgs(Location location)
+		{
+			Location = location;
+		}
+
+		/// <summary>
+		/// The location whose document is being closed.
+		/// </summary>
+		public Location Location { get; }
+	}
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace ZenlaNia.Citavi.Controls.Wpf
+{
+	/// <summary>
+	/// An image selection: the picture of the selected area (null when only the quads were asked for).
+	/// </summary>
+	public class ImageContent : Content
+	{
+		public ImageContent(Annotation annotation, IEnumerable<Annotation> sources, string pageRange, Image image)
+			: base(ContentType.Image, annotation, sources, pageRange)
+		{
+			Image = image;
+		}
+
+		public Image Image { get; }
+	}
+}

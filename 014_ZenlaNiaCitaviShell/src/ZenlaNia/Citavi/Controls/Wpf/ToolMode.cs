@@ -1,0 +1,11 @@
+namespace ZenlaNia.Citavi.Controls.Wpf
+{
+	/// <summary>
+	/// Whether a tool of the PDF viewer stays active after use (Persistent) or edits what it created (Edit).
+	/// </summary>
+	public enum ToolMode
+	{
+		Persistent,
+		Edit
+	}
+}

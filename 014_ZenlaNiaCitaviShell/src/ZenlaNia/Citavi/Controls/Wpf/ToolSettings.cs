@@ -1,0 +1,13 @@
+namespace ZenlaNia.Citavi.Controls.Wpf
+{
+	/// <summary>
+	/// How a tool of the PDF viewer marks what it selects.
+	/// </summary>
+	public enum ToolSettings
+	{
+		Default,
+		Selection,
+		IndentationRed,
+		IndentationYellow
+	}
+}

@@ -1,0 +1,20 @@
+namespace ZenlaNia.Citavi.Controls.Wpf
+{
+	/// <summary>
+	/// The tools of the PDF viewer.
+	/// </summary>
+	public enum ToolType
+	{
+		PanAndZoom,
+		Pan,
+		Text,
+		TextCopy,
+		Selection,
+		Marquee,
+		Highlight,
+		Highlighting,
+		Marker,
+		Screenshot,
+		Entity
+	}
+}
