@@ -9706,6 +9706,15 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Knowledge items marked for deletion.
+        /// </summary>
+        public static string KnowledgeOrganizerFilter_MarkedForDelete {
+            get {
+                return ResourceManager.GetString("KnowledgeOrganizerFilter_MarkedForDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to References without attachment file.
         /// </summary>
         public static string ReferenceEditorFilter_NoAttachmentFile {

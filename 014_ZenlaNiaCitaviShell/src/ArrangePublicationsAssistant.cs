@@ -937,7 +937,7 @@ namespace ZenlaNia.Citavi.Shell
         }
     }
 
-    internal class UltraGridCellReferencePropertyComparer : IComparer
+    public class UltraGridCellReferencePropertyComparer : IComparer
     {
         /// <summary>
         /// Call numbers are compared with a number-aware comparer, so "A9" comes before "A10",
@@ -978,8 +978,8 @@ namespace ZenlaNia.Citavi.Shell
             {
                 // Cells are compared through the Reference behind each row. A row without one
                 // sorts first.
-                Reference itemX = cellX.Row.GetSourceItem<Reference, ReferenceTableDisplayItem>();
-                Reference itemY = cellY.Row.GetSourceItem<Reference, ReferenceTableDisplayItem>();
+                Reference itemX = cellX.Row.GetSourceItem<Reference, IDisplayItem<Reference>>();
+                Reference itemY = cellY.Row.GetSourceItem<Reference, IDisplayItem<Reference>>();
 
                 if (itemX == null)
                 {

@@ -475,7 +475,7 @@ namespace ZenlaNia.Citavi.Shell
 
         private void userDataPathFolderButton_Click(object sender, EventArgs e)
         {
-            using (var folderBrowserDialog = new FolderBrowserDialogEx())
+            using (var folderBrowserDialog = new FolderBrowserDialog())
             {
                 if (folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
                 {

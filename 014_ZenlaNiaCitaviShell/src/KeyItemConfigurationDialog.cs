@@ -51,7 +51,7 @@ namespace ZenlaNia.Citavi.Shell
         /// <summary>
         /// Pass <c>null</c> as <c>referenceType</c> to configure default <see cref="KeyItem"/>.
         /// </summary>
-        internal KeyItemConfigurationDialog(Form dialogOwner, ReferenceType referenceType, ZenlaNia.Citavi.BibTeXCitationKey.KeyTemplate activeTemplate) : base(dialogOwner)
+        public KeyItemConfigurationDialog(Form dialogOwner, ReferenceType referenceType, ZenlaNia.Citavi.BibTeXCitationKey.KeyTemplate activeTemplate) : base(dialogOwner)
         {
             // A null referenceType selects the default key item. OnLoad then uses the default
             // caption, and field names are resolved against ReferenceType.Unknown.
@@ -61,13 +61,13 @@ namespace ZenlaNia.Citavi.Shell
           
         }
 
-        internal ZenlaNia.Citavi.BibTeXCitationKey.KeyAssistant KeyAssistant
+        public ZenlaNia.Citavi.BibTeXCitationKey.KeyAssistant KeyAssistant
         {
             get { return _keyAssistant; }
             set { _keyAssistant = value; }
         }
 
-        internal Project Project
+        public Project Project
         {
             get;
             set;
@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell
         /// Returns the same template instance that was passed to the constructor, including any
         /// changes made while loading.
         /// </summary>
-        internal ZenlaNia.Citavi.BibTeXCitationKey.KeyTemplate Template
+        public ZenlaNia.Citavi.BibTeXCitationKey.KeyTemplate Template
         {
             get { return _activeTemplate; }
         }

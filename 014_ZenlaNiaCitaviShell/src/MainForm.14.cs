@@ -41,7 +41,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// a burst of changes costs a single UpdateBackgroundTasksStatusIcons call one second after
 		/// the last change.
 		/// </summary>
-		private void BackgroundTasks_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+		private void BackgroundTasks_CollectionChanged(object sender, ZenlaNia.Collections.CollectionChangedEventArgs<BackgroundTask> e)
 		{
             // The lock only guards lazy creation of the shared timer; the restart below runs
             // outside it.

@@ -148,7 +148,8 @@ namespace ZenlaNia.Citavi.Shell
 		private enum KnowledgeOrganizerFilter
 		{
 			SetAllNormal,
-			SetHighlighted
+			SetHighlighted,
+			SetMarkedForDelete
 		}
 
 		private void SetKnowledgeOrganizerFilter(KnowledgeOrganizerFilter filter)
@@ -160,6 +161,12 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 				case KnowledgeOrganizerFilter.SetHighlighted:
 					_knowledgeOrganizerFilterSet.Filters.ReplaceBy(new[] { new KnowledgeItemFilter(QuotationType.Highlight) });
+					break;
+				case KnowledgeOrganizerFilter.SetMarkedForDelete:
+					// The knowledge items marked in the list, so they can be looked over before they
+					// are deleted.
+					var marked = GetSelectedKnowledgeItems();
+					if (marked.Count != 0) _knowledgeOrganizerFilterSet.Filters.ReplaceBy(new[] { new KnowledgeItemFilter(marked, Strings.KnowledgeOrganizerFilter_MarkedForDelete) });
 					break;
 			}
 		}

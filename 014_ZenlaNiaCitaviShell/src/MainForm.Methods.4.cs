@@ -354,17 +354,17 @@ namespace ZenlaNia.Citavi.Shell
 					// Check active control.
 					if (ActiveControl == referenceEditorNavigationGrid || this.IsCenterPaneCollapsed)
 					{
-						OpenCollapsePaneOrPopup(ViewPart.ReferenceEditor, _referenceEditorExplorerBarExpandablePane);
-                        ReferenceEditorSelectedReferenceDataRow.Workflow.Execute(MetadataDataRowWorkflowActions.SaveChanges);
+						IsCenterPaneCollapsed = false;
+                        await ProjectShell.SaveAsync(this);
                     }
-					else if (ActiveControl == _referenceCreationComponent.TypeComboBox)
-						_referenceCreationComponent.CreateReferences();
+					else if (ActiveControl == referenceEditorNavigationGrid)
+						Insert(referenceEditorNavigationGrid);
 
-					else if (ActiveControl == _referenceLocationCreationComponent.TypeComboBox)
-						_referenceLocationCreationComponent.CreateReferenceLocations();
+					else if (ActiveControl == locationsSmartRepeater)
+						Insert(locationsSmartRepeater);
 
-					else if (ActiveControl == _referenceUriLocationCreationComponent.TypeComboBox)
-						_referenceUriLocationCreationComponent.CreateReferenceUriLocations();
+					else if (ActiveControl == uriLocationsSmartRepeater)
+						Insert(uriLocationsSmartRepeater);
 					break;
 
 				case "CopyReferences":
@@ -511,7 +511,7 @@ namespace ZenlaNia.Citavi.Shell
 								// The sound plays only when the merge reports success.
 								if (ExecuteMergeReferences(SelectedReferences))
 								{
-									PlaySystemSound(SystemSound.UiSaved);
+									System.Media.SystemSounds.Asterisk.Play();
 								}
 							}
 							catch (Exception ex)
@@ -576,8 +576,7 @@ namespace ZenlaNia.Citavi.Shell
 						// Open file folder
 						if (_isPreviewFullScreenFormOpen && tag != null && !tag.Equals(string.Empty))
 						{
-							CitaviFile.FromCsvFileNames((string)tag)
-							.OpenInExplorer();
+							Program.ShowFileInWindowsExplorerSafe(this, ((string)tag).Split(',')[0].Trim());
 						}
 						// Open Reference File Folder
 						else if (File.Exists(PDFUtility.GetLinkedPdfFileName(ActiveReference)))
@@ -613,13 +612,13 @@ namespace ZenlaNia.Citavi.Shell
 
 				case "ReferenceEditorCollectionGroupTreeClear":
 					ActiveReference = null;
-					SelectedReferenceEditorCollectionGroupTreeNode = null;
+					referenceEditorCategoriesEditor.SelectedCategories.Clear();
 					break;
 
 				case "ReferenceEditorAddCollectionGroupTreeGroup":
-					if (SelectedCollectionGroupTreeNode == null)
+					if (referenceEditorCategoriesEditor.ActiveCategory == null)
 					{
-						CreateNewCollectionGroup();
+						referenceEditorCategoriesEditor.NewCategory();
 					}
 					else
 					{
@@ -632,17 +631,17 @@ namespace ZenlaNia.Citavi.Shell
 						// The filter rows are arranged only after the filter change has completed.
 						await ChangeCurrentFilterSettingsAsync(this._referenceEditorFilterSet);
 
-						ArrangeReferenceEditorCollectionGroupsFilterRows();
+						UpdateReferenceEditorFilterBar();
 
 						break;
 					}
 
 				case "UncheckTimeline":
-					await _referenceEditorTimeLineEntryFilterComponent.UncheckProgramatically();
+					_referenceEditorFilterSet.Filters.RemoveRange(_referenceEditorFilterSet.Filters.Where(filter => filter.FilterTypeInternal == ReferenceFilterTypeInternal.Year).ToList());
 					break;
 
 				case "OrderReferencesByClick":
-					OrderReferencesByClick();
+					Project.References.SortCustom(this);
 
 					break;
 				#endregion
@@ -676,10 +675,10 @@ namespace ZenlaNia.Citavi.Shell
 					switch (_activeKnowledgeOrganizerFilterTab)
 					{
 						case KnowledgeOrganizerFilterTab.Categories:
-							_knowledgeOrganizerCategoriesComponent.Selected = null;
+							knowledgeOrganizerCategoriesEditor.SelectedCategories.Clear();
 							break;
 						case KnowledgeOrganizerFilterTab.Keywords:
-							_knowledgeOrganizerKeywordsComponent.Selected = null;
+							knowledgeOrganizerKeywordsGrid.Selected.Rows.Clear();
 							break;
 					}
 					ActiveKnowledgeItem = null;
@@ -692,7 +691,7 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 
 				case "KnowledgeOrganizerKeywordsFilter":
-					this._knowledgeOrganizerKeywordsComponent.Selected = null;
+					this.knowledgeOrganizerKeywordsGrid.Selected.Rows.Clear();
 					await ChangeCurrentFilterSettingsAsync(this._knowledgeOrganizerFilterSet);
 					break;
 
@@ -716,13 +715,11 @@ namespace ZenlaNia.Citavi.Shell
 					switch (_activeKnowledgeOrganizerFilterTab)
 					{
 						case KnowledgeOrganizerFilterTab.Categories:
-							DeleteKnowledgeItemsWithConfirmation("DeleteFilteredKnowledgeItemsInProject", "DeleteFilteredKnowledgeItemsInProject_Text",
-								Project.AllKnowledgeItems.Where(k => k.IsMarkedForDelete), Dragging.KnowledgeItemTypes.Category, false);
+							Delete(knowledgeOrganizerGrid);
 							break;
 
 						case KnowledgeOrganizerFilterTab.Keywords:
-							DeleteKnowledgeItemsWithConfirmation("DeleteFilteredKnowledgeItemsInProject", "DeleteFilteredKnowledgeItemsInProject_Text",
-							Project.AllKnowledgeItems.Where(k => k.IsMarkedForDelete), Dragging.KnowledgeItemTypes.Keyword, false);
+							Delete(knowledgeOrganizerGrid);
 							break;
 					}
 					break;
@@ -737,19 +734,18 @@ namespace ZenlaNia.Citavi.Shell
 
 					// A missing or empty tag falls back to the current project's key.
 					if (projectKey == null || string.IsNullOrEmpty(projectKey))
-						projectKey = KnownProjects.CurrentProject.Key;
+						projectKey = Project.Key;
 
-					using (new ProjectLoadingState())
+					using (new CursorState(CursorState.Wait, false))
 					{
-						ReconnectAndOpenCloudProject(projectKey);
+						await ReconnectAndOpenCloudProject(projectKey);
 					}
 					break;
 
 				case "OpenReferenceEditor":
 					if (listToolItem != null)
 					{
-						if (tag is MainFormToolbarContextMenuInfo ruleInfo)
-							ExecuteSortingRule(ruleInfo.MainFormToolbar, ruleInfo.Item);
+						ExecuteSortingRule(GetToolbarsManager(tool), listToolItem);
 					}
 					else if (tag is KnownProject project)
 					{
@@ -757,9 +753,9 @@ namespace ZenlaNia.Citavi.Shell
 						// is tried.
 						bool result = await TryOpenProject(project);
 
-						if (result == false && project.ProjectType == ProjectType.DesktopCloud && AccountUser.CurrentUser != null)
+						if (result == false && project.ProjectType == ProjectType.DesktopCloud && CitaviAccount.IsLoggedIn)
 						{
-							ReconnectAndOpenCloudProject(project.ConnectionIdentifier);
+							await ReconnectAndOpenCloudProject(project.ConnectionIdentifier);
 						}
 					}
 					else if (tag is CloudProjectEntry entry)
@@ -778,7 +774,7 @@ namespace ZenlaNia.Citavi.Shell
 						}
 						else
 						{
-							if (tag is RecoveryInfo info)
+							if (tag is Backup.CitaviBackup info)
 							{
 								TryOpenRecoveryProject(this, info);
 							}
@@ -793,7 +789,7 @@ namespace ZenlaNia.Citavi.Shell
 				#region ExportProject
 
 				case "ExportProjectToCitaviIndex":
-					ExportProjectToCitaviIndex();
+					ProjectShell.ShowExportWizard(this);
 					break;
 
 				#endregion
@@ -846,15 +842,15 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 
 				case "DownloadPdfFiles":
-					using (new LockCitaviProjectState(Project))
+					using (new CursorState(CursorState.Wait, true))
 					{
 						await DownloadNotInTransferFilesAsync();
 					}
 					break;
 
 				case "ImportProjects":
-					// A tag that is not a ProjectExchangeType falls back to Cpp.
-					ExecuteProjectImport(listToolItem.SharedProps.Tag as ProjectExchangeType? ?? ProjectExchangeType.Cpp);
+					// Other projects and libraries are imported through the import wizard.
+					ProjectShell.ShowImportWizard(this);
 					break;
 
 				case "LaunchSendingTaskManager":
@@ -876,7 +872,7 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 
 				case "PublishPersonalLibrary":
-					PublishPersonalLibrary();
+					ProjectShell.ShowCopyOrMoveToProjectWizard(this, ReferenceSelection.All);
 					break;
 
 				#endregion
@@ -903,9 +899,9 @@ namespace ZenlaNia.Citavi.Shell
 				case "DeleteKeywords":
 					// Keywords are deleted only when every selected keyword is unlocked; otherwise
 					// a warning is shown.
-					if (KeywordTheme.CheckUnlockedSelectedKeywords(_knowledgeOrganizerKeywordsComponent.TreeView.SelectedNodes, true))
+					if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
 					{
-						DeleteKnowledgeItemsWithConfirmation("Delete_Keywords", "DeletConfirmationDialog_Delete_TypedItems___Text", _knowledgeOrganizerKeywordsComponent.TreeView.SelectedNodes.Select(n => n.ArrangementElement as KnowledgeItem), Dragging.KnowledgeItemTypes.Keyword, false);
+						Delete(knowledgeOrganizerKeywordsGrid);
 					}
 					else
 					{
@@ -917,11 +913,11 @@ namespace ZenlaNia.Citavi.Shell
 					switch (GetToolbarsManager(tool))
 					{
 						case MainFormToolbar.KnowledgeOrganizerGroups:
-							// The selection cannot contain a root group. If it does, nothing is
-							// deleted and a warning is shown.
-							if (!_knowledgeOrganizerCategoriesComponent.TreeView.SelectedNodes.Any(n => n.ArrangementElement is RootCollectionGroup))
+							// Categories of a project without write permission are locked. Then
+							// nothing is deleted and a warning is shown.
+							if (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
 							{
-								DeleteKnowledgeItemsWithConfirmation("Delete_Categories", "DeletConfirmationDialog_Delete_TypedItems___Text", _knowledgeOrganizerCategoriesComponent.TreeView.SelectedNodes.Select(n => n.ArrangementElement as KnowledgeItem), Dragging.KnowledgeItemTypes.Category, false);
+								Delete(knowledgeOrganizerCategoriesEditor);
 							}
 							else
 							{
@@ -931,7 +927,7 @@ namespace ZenlaNia.Citavi.Shell
 							break;
 
 						case MainFormToolbar.KnowledgeOrganizerKeywords:
-							DeleteKnowledgeItemsWithConfirmation("Delete_Keywords", "DeletConfirmationDialog_Delete_TypedItems___Text", _knowledgeOrganizerKeywordsComponent.TreeView.SelectedNodes.Select(n => n.ArrangementElement as KnowledgeItem), Dragging.KnowledgeItemTypes.Keyword, false);
+							Delete(knowledgeOrganizerKeywordsGrid);
 							break;
 
 						case MainFormToolbar.KnowledgeOrganizerExplorerBar:
@@ -940,8 +936,7 @@ namespace ZenlaNia.Citavi.Shell
 							{
 								using (new CursorState(CursorState.Wait, true))
 								{
-									DeleteKnowledgeItemsWithConfirmation("DeleteSelectedItems", "DeletConfirmationDialog_Delete_TypedItems___Text",
-										logicalGroup, Dragging.KnowledgeItemTypes.All, false);
+									Delete(knowledgeOrganizerGrid);
 								}
 							}
 							break;
@@ -955,11 +950,11 @@ namespace ZenlaNia.Citavi.Shell
 							var referenceTypes = from Reference reference in SelectedReferences
 												 select new[]
 												 {
-															reference.ReferenceType.GetString(),
-															(reference.Number.HasUserInput ? reference.Number.ToString() : "Ref. " + (int.Parse(reference.Number.SortingValue) + 1)), reference.Notes ?? string.Empty
+															reference.ReferenceType.NameLocalized,
+															(!string.IsNullOrEmpty(reference.Number) ? reference.Number : "Ref. " + (Project.References.IndexOf(reference) + 1)), reference.Notes ?? string.Empty
 												 }
 														 .Where(s => s.Length > 0)
-														 .Concatenate(": ");
+														 .ToString(": ");
 
 							ConfirmationDialog confirmationDialog = new ConfirmationDialog(Strings.ConfirmationDialog_DeleteReferences_Question(SelectedReferences.Length), string.Empty, CloudItemsRemovedConfirmationDialogContent.DataType.References)
 							{
@@ -974,17 +969,17 @@ namespace ZenlaNia.Citavi.Shell
 							{
 								using (new CursorState(CursorState.Wait, true))
 								{
-									SelectedReferences.DeleteFromProject(keepLinks: !confirmationDialog.DeleteSourceAndTargetEntityLinks);
+									SelectedReferences.ToList().DeleteFromProject(this, false);
 								}
 							}
 							break;
 
 						case MainFormToolbar.ReferenceEditorSourceEntityLinks:
-							OpenConfirmRemoveEntityLinksDialog(SelectedReferenceEditorSourceEntityLinks, true);
+							Delete(sourceEntityLinksSmartRepeater);
 							break;
 
 						case MainFormToolbar.ReferenceEditorTargetEntityLinks:
-							OpenConfirmRemoveEntityLinksDialog(SelectedReferenceEditorTargetEntityLinks, true);
+							Delete(targetEntityLinksSmartRepeater);
 							break;
 
 						case MainFormToolbar.ReferenceEditorLocations:
@@ -1001,9 +996,8 @@ namespace ZenlaNia.Citavi.Shell
 						case MainFormToolbar.ReferenceEditorTasks:
 							// No selection shows a warning, and several selected tasks are
 							// deleted. A single task assigned to another reference is only
-							// unassigned from it. Otherwise it is deleted only if it belongs to
-							// the active reference and its link is not set to remove the
-							// association on delete.
+							// removed from that reference's tasks. Otherwise it is deleted only if
+							// it belongs to the active reference.
 							if (SelectedReferenceEditorTaskItems.Length < 1)
 							{
 								MessageBox.Show(this, Strings.MsgBxNoTaskItemSelectedForDelete, Resources.Shared.Global.Caption_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1014,15 +1008,14 @@ namespace ZenlaNia.Citavi.Shell
 							}
 							else
 							{
-								var selectedTaskItem = SelectedReferenceEditorTaskItems.FirstOrDefault(ti => ti.AssignedToReference != null && ti.AssignedToReference.Id != ActiveReference.Id);
+								var selectedTaskItem = SelectedReferenceEditorTaskItems.FirstOrDefault(ti => ti.Reference != null && ti.Reference.Id != ActiveReference.Id);
 								if (selectedTaskItem != null)
 								{
-									SelectedReferenceEditorTaskItems[0].AssignedToReference = null;
+									selectedTaskItem.Reference.Tasks.Remove(selectedTaskItem);
 								}
 								else
 								{
-									selectedTaskItem = SelectedReferenceEditorTaskItems.FirstOrDefault(ti => ti.AssignedToReference != null && ti.AssignedToReference.Id == ActiveReference.Id &&
-									!(ti.AssignedToReferenceLink is ReferenceTaskItemLink && ((ReferenceTaskItemLink)ti.AssignedToReferenceLink).RemoveReferenceAssociationWhenTaskIsDeleted));
+									selectedTaskItem = SelectedReferenceEditorTaskItems.FirstOrDefault(ti => ti.Reference != null && ti.Reference.Id == ActiveReference.Id);
 
 									if (selectedTaskItem != null)
 									{
@@ -1044,14 +1037,14 @@ namespace ZenlaNia.Citavi.Shell
 							break;
 
 						case MainFormToolbar.TaskPlannerExplorerBar:
-							this.DeleteTaskAndConnectedLinks();
+							Delete(taskPlannerGrid);
 							break;
 					}
 					break;
 				case "CreateAsChildOfReference":
-					if (ActiveControl == _referenceCreationComponent.TypeComboBox)
+					if (ActiveControl == referenceEditorNavigationGrid)
 					{
-						_referenceCreationComponent.CreateAsChildOfReference(SelectedReferences.FirstOrDefault());
+						addChildReferenceLabel_LinkClicked(this, null);
 					}
 					break;
 
@@ -1126,7 +1119,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				case "EditReferenceType":
 					// The wizard's result is not used.
-					bool result1 = await ShowImportFieldsWizardAsync(ActiveReference);
+					ProjectShell.ShowReferenceTypeSelectionDialog(this, ActiveReference);
 					break;
 
                 case "EditSelectedItem":
@@ -1136,16 +1129,16 @@ namespace ZenlaNia.Citavi.Shell
 						case MainFormToolbar.KnowledgeOrganizerKeywords:
 						case MainFormToolbar.KnowledgeOrganizerExplorerBar:
 						case MainFormToolbar.KnowledgeOrganizerKnowledgeItems:
-							NavigateToKnowledgeItem(null);
+							EditItem();
 							break;
 
 						case MainFormToolbar.ReferenceEditorNavigation:
-							bool result = await OpenReferenceDetailWindowAsync(SelectedReferences, ReferenceEditorDetailsFormTab.Content);
+							bool result = await OpenReferenceDetailWindowAsync(SelectedReferences, MainFormReferencesTabPage.Content);
 							if (result)
 							{
 								// Template support mode is turned off only after the detail window
 								// reports success.
-								_referenceCreationComponent.DisableTypeSpecificTemplateSupportMode();
+								_newReference = null;
 							}
 							break;
 
@@ -1256,12 +1249,12 @@ namespace ZenlaNia.Citavi.Shell
 				#region Individual
 
 				case "OpenLinkedItemInGridView":
-					if (ReferenceEditorSelectedReferenceDataRow is ReferenceTaskItemDataRow taskItemDataRow)
+					if (ActiveTaskItem is TaskItem taskItem)
 					{
-						var referenceTaskItemLink = (taskItemDataRow.Item as TaskItem).AssignedToReferenceLink as ReferenceTaskItemLink;
-						if (referenceTaskItemLink != null && referenceTaskItemLink.ActiveTargetOrSourceReference != null)
+						var linkedReference = taskItem.Reference;
+						if (linkedReference != null)
 						{
-							ActiveReference = referenceTaskItemLink.ActiveTargetOrSourceReference as Reference;
+							ActiveReference = linkedReference;
 						}
 					}
 					break;
@@ -1275,37 +1268,37 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 
 				case "CreateNewRow":
-					CreateNewLine();
+					Insert();
 					break;
 
 				case "CreateReferences":
-					_referenceCreationComponent.CreateToolMenuItem_Click();
+					Insert(referenceEditorNavigationGrid);
 					break;
 
 				case "CreateReferenceLocations":
-					_referenceLocationCreationComponent.CreateToolMenuItem_Click();
+					Insert(locationsSmartRepeater);
 					break;
 
 				case "CreateEntityLinks":
-					_referenceEntityLinkCreationComponent.CreateToolMenuItem_Click();
+					Insert(sourceEntityLinksSmartRepeater);
 					break;
 
 				case "CreateReferenceQuotations":
-					_referenceEditorQuotationDetailsComponent.Grid.CreateRowsComponent.CreateRow();
+					Insert(quotationSmartRepeater);
 					break;
 
 				case "CreateReferenceUriLocations":
-					_referenceUriLocationCreationComponent.CreateToolMenuItem_Click();
+					Insert(uriLocationsSmartRepeater);
 					break;
 
 				case "OpenImportWizard":
-					await ImportReferencesAndTransferCollectionGroups(null, false);
+					ProjectShell.ShowImportWizard(this);
 					break;
 
 				case "EditReferenceLocation":
 					// Pending changes to the reference are checked before the location details
 					// window opens.
-					await CheckReferenceChangedAsync();
+					Validate();
 					OpenReferenceLocationDetailsWindow(SelectedReferenceEditorLocations);
 					break;
 
@@ -1318,12 +1311,12 @@ namespace ZenlaNia.Citavi.Shell
 					break;
 
 				case "LinkUsingTaskPlanner":
-						await HandleLinkingWithTasks();
+						NewReferenceTask();
 						break;
 
 				case "ShowRelatedReferences":
 					{
-						( SelectedReferenceEditorLocations.FirstOrDefault() as ReferenceLocation)?.Location.ShowRelatedReferences();
+						ShowRelatedReferences(SelectedReferenceEditorLocations.FirstOrDefault());
 						break;
 					}
 

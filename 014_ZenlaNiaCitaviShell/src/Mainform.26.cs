@@ -134,9 +134,9 @@ namespace ZenlaNia.Citavi.Shell
           //Select inserted references
           if (insertedReferences.Count() == 1)
             ActiveReference = insertedReferences.First();
-          else if (Project.References.Any(r => r.ReferencePosition != 0))
+          else if (Project.References.Any(r => !insertedReferences.Contains(r)))
           {
-            // With several pasted references and positioned references present, the list is
+            // With several pasted references among others in the project, the list is
             // filtered to the pasted set so they stay visible together.
             var filter = new ReferenceFilter(insertedReferences, ReferenceFilterTypeInternal.CopiedReferences);
 

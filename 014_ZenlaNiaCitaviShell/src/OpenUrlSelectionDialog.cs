@@ -177,7 +177,7 @@ namespace ZenlaNia.Citavi.Shell
        
         private void LoadList()
         {
-            foreach (var item in Program.Engine.WebServiceManager.GetOpenUrlList())
+            foreach (var item in new Citavi.BackOffice.ServiceManager(Citavi.BackOffice.ControllerType.OpenUrl).GetOpenUrlList())
             {
                 // Cultures are deduplicated by their string form and kept in first-seen order.
                 if (!_cultureInfos.Contains(item.Culture.ToString()))

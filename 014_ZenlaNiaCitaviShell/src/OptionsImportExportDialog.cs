@@ -480,11 +480,11 @@ namespace ZenlaNia.Citavi.Shell
 						}
 
 						Program.Engine.Settings.Import(options, _settingsDoc);
-						Program.Engine.Settings.Save();
+						Program.Engine.Settings.SaveAsync();
 						//Apply changes
 
 						if(options.CitationStyleDefault != System.Guid.Empty)
-							Project.ProjectUserSettings.CitationStyle = Project.Engine.CitationStyleManager.GetCitationStyle(options.CitationStyleDefault);
+							Project.ProjectUserSettings.CitationStyle = Project.Engine.CitationStyleManager.Get(options.CitationStyleDefault);
 
 						MessageBox.Show(Resources.Strings.CitaviSettingsImportOK, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 						this.DialogResult = DialogResult.OK;

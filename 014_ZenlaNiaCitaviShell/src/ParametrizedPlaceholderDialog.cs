@@ -144,7 +144,7 @@ namespace ZenlaNia.Citavi.Shell
 					return string.Empty;
 				}
 				var parameters = new PlaceholderParameters();
-				parameters.PageRange = this.PageRange;
+				parameters.PageRange = (ZenlaNia.PageRange)this.PageRange;
 				parameters.RuleSetOverride = this.RuleSetOverride;
 				parameters.PersonOnly = this.PersonOnly;
 				parameters.YearOnly = this.YearOnly;
@@ -330,7 +330,7 @@ namespace ZenlaNia.Citavi.Shell
 				_eventsSuspended = true;
 				if (_knowledgeItem.Reference != null)
 				{
-					this.pageRangeEditor.Text = _knowledgeItem.PageRange;
+					this.pageRangeEditor.Text = _knowledgeItem.PageRange.OriginalString;
 					switch (_knowledgeItem.PageRange.NumeralSystem)
 					{
 						case NumeralSystem.Arabic:

@@ -35,6 +35,8 @@ namespace Infragistics.Win.Misc
 			set { appearance = value ?? new Appearance(); Apply(); }
 		}
 
+		public bool HasAppearance => appearance != null;
+
 		public Appearance HotTrackAppearance { get; set; } = new Appearance();
 		public Appearance PressedAppearance { get; set; } = new Appearance();
 		public UIElementButtonStyle ButtonStyle { get; set; }

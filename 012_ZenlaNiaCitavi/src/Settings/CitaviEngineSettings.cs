@@ -479,6 +479,86 @@ namespace ZenlaNia.Citavi.Settings
         }
 
         /// <summary>
+        /// Exports the current <see cref="CitaviEngineSettings"/> to a settings file (*.cus) like
+        /// <see cref="Export(SettingsImportExportOptions, Stream)"/>, adding the bookstores, the user name,
+        /// the proxy configuration, the default citation style and the expiry date of the credentials,
+        /// which <see cref="Import"/> reads back.
+        /// </summary>
+        /// <param name="project">Its citation style is the default one unless the options name one.</param>
+        /// <param name="options">Specifies which settings are exported.</param>
+        /// <param name="filePath">The path to export the settings to.</param>
+        public void Export(Project project, SettingsImportExportOptions options, string filePath)
+        {
+            // Credentials are always bound to the organization's account license (see above).
+            options.OnlineTransformerCredentials |= options.RetrievalDefinitionCredentialsRestrictToOrganistation;
+            if (options.OnlineTransformerCredentials && string.IsNullOrEmpty(options.AccountKey))
+                options.AccountKey = CitaviEngine.LicenseManager.Licenses.OfType<AccountLicense>().FirstOrDefault()?.AccountKey;
+            if (options.CitationStyles && options.CitationStyleDefault == Guid.Empty && project?.ProjectUserSettings.CitationStyle != null)
+                options.CitationStyleDefault = project.ProjectUserSettings.CitationStyle.Id;
+
+            var doc = new XmlDocument();
+            using (var stream = new MemoryStream())
+            {
+                if (!Export(options, stream))
+                    throw new IOException(ZenlaNia.Resources.Strings.ExportFailed);
+                using (var exported = new MemoryStream(stream.ToArray()))
+                    doc.LoadXmlSafe(exported);
+            }
+            var root = doc.DocumentElement;
+            if (options.Bookstores)
+            {
+                var bookstores = root.AppendChild(doc.CreateElement("Bookstores"));
+                foreach (var favorite in DataExchange.BookstoreFavorites)
+                {
+                    var element = (XmlElement)bookstores.AppendChild(doc.CreateElement("Favorite"));
+                    element.SetAttribute("id", favorite.Id.ToString());
+                    if (!string.IsNullOrWhiteSpace(favorite.Name))
+                        element.SetAttribute("name", favorite.Name);
+                }
+            }
+            if (options.Username)
+                root.AppendChild(doc.CreateElement("UserName")).InnerText = General.UserName;
+            if (options.ProxyConfiguration && DataExchange.WebProxy != null)
+                AppendWebProxy(root.AppendChild(doc.CreateElement("ProxyConfiguration")), DataExchange.WebProxy);
+            if (options.CitationStyles && options.CitationStyleDefault != Guid.Empty)
+                ((XmlElement)(root[nameof(options.CitationStyles)] ?? root.AppendChild(doc.CreateElement(nameof(options.CitationStyles))))).SetAttribute("default", options.CitationStyleDefault.ToString());
+            if (root["OnlineDataSourceCredentials"] != null && options.OnlineTransformerExpiryDate != default && options.OnlineTransformerExpiryDate != DateTime.MaxValue)
+                root["OnlineDataSourceCredentials"].SetAttribute("expiryDate", options.OnlineTransformerExpiryDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+            doc.Save(filePath);
+        }
+
+        /// <summary>
+        /// Writes an admin settings file (AdminSettings.csd): each lock under the name of its
+        /// <see cref="AdminSettings"/> value and, if chosen, the current proxy as the admin WebProxy.
+        /// </summary>
+        /// <param name="options">Specifies which admin settings are set.</param>
+        /// <param name="filePath">The path to write the file to.</param>
+        public void Export(AdminSettingsExportOptions options, string filePath)
+        {
+            var doc = new XmlDocument();
+            var root = doc.AppendChild(doc.CreateElement(nameof(AdminSettings)));
+            void Add(string name, bool value) => root.AppendChild(doc.CreateElement(name)).InnerText = XmlConvert.ToString(value);
+            Add(nameof(options.DisableAutoCheckForLiveUpdate), options.DisableAutoCheckForLiveUpdate);
+            Add(nameof(options.DisableBackup), options.DisableBackup);
+            Add(nameof(options.DisableCache), options.DisableCache);
+            Add(nameof(options.DisableEMail), options.DisableEMail);
+            Add(nameof(options.DisableProxyConfiguration), options.DisableProxyConfiguration);
+            if (options.IncludeProxyConfiguration && DataExchange.WebProxy != null)
+                AppendWebProxy(root.AppendChild(doc.CreateElement(nameof(AdminSettings.WebProxy))), DataExchange.WebProxy);
+            doc.Save(filePath);
+        }
+
+        /// <summary>
+        /// Writes a proxy under the names the admin WebProxy uses; the password stays encrypted.
+        /// </summary>
+        static void AppendWebProxy(XmlNode parent, CitaviWebProxy webProxy)
+        {
+            webProxy.GetAuthentication(out var userName, out var password, false);
+            foreach (var (name, value) in new[] { ("ProxyType", webProxy.ProxyType.ToString()), ("Host", webProxy.Host), ("Port", webProxy.Port), ("UserName", userName), ("Password", password), ("Expect100Continue", XmlConvert.ToString(webProxy.Expect100Continue)) })
+                parent.AppendChild(parent.OwnerDocument.CreateElement(name)).InnerText = value ?? string.Empty;
+        }
+
+        /// <summary>
         /// Loads <see cref="CitaviEngineSettings"/> from the local CitaviSettings store.
         /// </summary>
         /// <returns><see cref="System.Threading.Tasks.Task"/></returns>
@@ -874,6 +954,9 @@ namespace ZenlaNia.Citavi.Settings
                 if (options.OnlineTransformerCredentials)
                 {
                     settingsNode = settingsDoc.SelectSingleNode($"{XmlRootName}/OnlineDataSourceCredentials");
+                    // Credentials past the expiry date set on export are not imported.
+                    if (DateTime.TryParseExact((settingsNode as XmlElement)?.GetAttribute("expiryDate"), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var expiryDate) && expiryDate < DateTime.Today)
+                        settingsNode = null;
                     if (settingsNode != null)
                     {
                         try
@@ -992,6 +1075,8 @@ namespace ZenlaNia.Citavi.Settings
                     // go.
                     Engine.DesktopEngineConfiguration.EnsureFolderExists(CitaviFolder.CitationStyles);
                     settingsNode = settingsDoc.SelectSingleNode($"{XmlRootName}/CitationStyles");
+                    if (Guid.TryParse((settingsNode as XmlElement)?.GetAttribute("default"), out var citationStyleDefault))
+                        options.CitationStyleDefault = citationStyleDefault;
                     if (settingsNode != null)
                         foreach (XmlNode child in settingsNode.ChildNodes)
                         {
@@ -1038,6 +1123,23 @@ namespace ZenlaNia.Citavi.Settings
                     {
                         AdminSettings.SharedCitationStylesFolder = import;
                     }
+                }
+
+                if (options.Bookstores)
+                    foreach (XmlElement favorite in settingsDoc.SelectNodes($"{XmlRootName}/Bookstores/Favorite"))
+                        DataExchange.AddBookstoreFavorite(favorite.GetAttribute("id"), favorite.GetAttribute("name"));
+
+                var userName = settingsDoc.SelectSingleNode($"{XmlRootName}/UserName")?.InnerText;
+                if (options.Username && !string.IsNullOrEmpty(userName))
+                    General.UserName = userName;
+
+                // A proxy set or locked by the administrator is kept.
+                settingsNode = settingsDoc.SelectSingleNode($"{XmlRootName}/ProxyConfiguration");
+                if (options.ProxyConfiguration && settingsNode != null && !AdminSettings.DisableProxyConfiguration && AdminSettings.WebProxy == null)
+                {
+                    var webProxy = new CitaviWebProxy { Expect100Continue = settingsNode["Expect100Continue"]?.InnerText == "true" };
+                    webProxy.SetWebProxy((WebProxyType)Enum.Parse(typeof(WebProxyType), settingsNode["ProxyType"].InnerText), settingsNode["Host"]?.InnerText, settingsNode["Port"]?.InnerText, settingsNode["UserName"]?.InnerText, settingsNode["Password"]?.InnerText, false);
+                    DataExchange.WebProxy = webProxy;
                 }
 
                 // Each extended element is named "SectionType_Property"; for example

@@ -28,7 +28,10 @@ namespace ZenlaNia.Citavi.Settings
             OnlineTransformerCredentials = true,
             OnlineTransformerFavorites = true,
             OpenUrl = true,
-            RSSFeeds = true
+            RSSFeeds = true,
+            Bookstores = true,
+            Username = true,
+            ProxyConfiguration = true
         };
 
         public bool CitationStyles { get; set; }
@@ -53,5 +56,33 @@ namespace ZenlaNia.Citavi.Settings
 
         [IgnoreDataMember]
         public string SharedCitationStylesFolderPath { get; set; }
+
+        public bool Bookstores { get; set; }
+
+        /// <summary>
+        /// The bookstore order e-mail address; the engine keeps no such setting, so nothing is written or read for it.
+        /// </summary>
+        public bool OrderByEMail { get; set; }
+
+        /// <summary>
+        /// Exports the online credentials bound to the organization's license (they are always written that way).
+        /// </summary>
+        public bool RetrievalDefinitionCredentialsRestrictToOrganistation { get; set; }
+
+        public bool Username { get; set; }
+
+        public bool ProxyConfiguration { get; set; }
+
+        /// <summary>
+        /// The default citation style: written on export, filled from the file on import.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Guid CitationStyleDefault { get; set; }
+
+        /// <summary>
+        /// Exported online credentials are not imported after this date.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.DateTime OnlineTransformerExpiryDate { get; set; }
     }
 }

@@ -3,8 +3,6 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.Controls;
-using ZenlaNia.Citavi.Shell.ExportFormats;
-using ZenlaNia.Citavi.Shell.GeneratorFormats;
 using ZenlaNia.Citavi.Shell;
 using ZenlaNia.Controls;
 using System;
@@ -17,8 +15,6 @@ using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Properties;
 using System.ComponentModel.Design;
 using ZenlaNia.Citavi.Shell.Controls;
-using ZenlaNia.Citavi.Plugins;
-using ZenlaNia.Citavi.Shell.Controllers;
 using ZenlaNia.Citavi.Shell.AddOns.ExportToZip;
 
 

@@ -238,7 +238,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 			this.selectMoreDataPage_chb_categories = new CheckBox();
 			this.selectMoreDataPage_chb_rating = new CheckBox();
 			this.selectMoreDataPage_chb_citations = new CheckBox();
-			this.selectMoreDataPage_trv_freeTextfields = new ExTreeView();
+			this.selectMoreDataPage_trv_freeTextfields = new System.Windows.Forms.TreeView();
 			this.selectMoreDataPage_lbl_userTocInformation = new System.Windows.Forms.Label();
 			this.selectExportTargetPage = new UltraTabPageControl();
 			this.selectExportTargetPage_lbl_directoryTarget = new System.Windows.Forms.Label();

@@ -50,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 			KeyAssistant clone = keyAssistant.Clone();
 			// Without a reference type, the template of the default reference type is edited. It
 			// is cloned, so canceling the dialog leaves the project's key templates untouched.
-			KeyTemplate template = referenceType == null ? clone.KeyTemplates[ReferenceTypeDefault.ReferenceTypeId].Clone(keyAssistant.KeyTemplates) : clone.KeyTemplates[referenceType.ReferenceTypeId].Clone(keyAssistant.KeyTemplates);
+			KeyTemplate template = referenceType == null ? clone.KeyTemplates[ReferenceTypeId.None].Clone(keyAssistant.KeyTemplates) : clone.KeyTemplates[referenceType.ReferenceTypeId].Clone(keyAssistant.KeyTemplates);
 
 			using (KeyItemConfigurationDialog configurationDialog = new KeyItemConfigurationDialog(this, referenceType, template))
 			{

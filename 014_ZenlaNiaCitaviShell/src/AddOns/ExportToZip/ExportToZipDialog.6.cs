@@ -4,16 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using ZenlaNia.Citavi.Export;
 using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Shell.Properties;
-using ZenlaNia.Citavi.Web;
 using ZenlaNia.Citavi.WordAddIn;
 using ZenlaNia.Logging;
 using ZenlaNia.Pdf;
 using ZenlaNia.Resources;
 using System.Net.Http;
-using ZenlaNia.Citavi.Shell.AddOns.Zotero;
 
 namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 {

@@ -399,7 +399,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
         private void MainGrid_BeforeColPosChanged(object sender, BeforeColPosChangedEventArgs e)
         {
             // Only drag moves are checked. Other position change types pass unchanged.
-            if (e.ColumnPosChangedType is not PosChangedType.Moved)
+            if (e.ColumnPosChangedType is not ColumnPosChangedType.Moved)
                 return;
             // The offset is the number of visible mark columns. Their positions at the front are
             // reserved.
@@ -613,7 +613,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
         private System.Windows.Forms.ProgressBar statusPage_pb_progress;
         private System.Windows.Forms.ProgressBar statusPage_pb_sub_progress;
         private System.Windows.Forms.Label resultPage_lbl_message;
-        private ExTreeView selectMoreDataPage_trv_freeTextfields;
+        private TreeView selectMoreDataPage_trv_freeTextfields;
         private System.Windows.Forms.Label selectAttachmentSchemaPage_Separator;
         private System.Windows.Forms.LinkLabel resultPage_lbl_OpenPath;
         private System.Windows.Forms.Label resultPage_lbl_Statistics;

@@ -1,4 +1,3 @@
-using ZenlaNia.Azure.IndexService;
 using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.BibTeXCitationKey;
 using ZenlaNia.Citavi.Citations;
@@ -317,7 +316,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
 
                     // Attachements
-                    LinkedResourceCloneOption = LinkedResourceCloneOption.WithRelativePath,
+                    LinkedResourceCloneOption = LinkedResourceCloneOption.CopyAndAttachLinkedFiles,
                     CloneLocations = true,
                     CloneLinkedResourceTypes = CreateLinkedResourceTypeList()
                 };
@@ -386,7 +385,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 if (Pathes.ZipFile.Exists)
                     Pathes.ZipFile.Delete();
 
-                using (var archive = Zip.Open(Pathes.ZipFile.FullName))
+                using (var archive = System.IO.Compression.ZipFile.Open(Pathes.ZipFile.FullName, System.IO.Compression.ZipArchiveMode.Create))
                     archive.CreatEntryFromDirectory(Pathes.TargetDirectory.FullName, cancellationToken, OnSubProgressChanged);
             }
         }
@@ -430,7 +429,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
             // If any conversion fails, the exception is raised after the others finish.
             IEnumerable<Task> tasks = project
                 .GetLinkedResources(typeof(Location), typeof(Reference), typeof(KnowledgeItem)).Where(linkedResource => linkedResource.LinkedResourceType == LinkedResourceType.AttachmentFile || linkedResource.LinkedResourceType == LinkedResourceType.AttachmentRemote)
-                .Select(linkedResource => linkedResource.AttachLinkedFileAsync());
+                .Select(linkedResource => linkedResource.AttachLinkedFileAsync(false));
 
             await Task.WhenAll(tasks);
         }

@@ -226,7 +226,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 		/// <summary>
 		/// Any failure during import is reported as an invalid template.
 		/// </summary>
-		public static bool CheckIfTemplateValid(string templatePath)
+		public static bool CheckIfTemplateValid(this string templatePath)
 		{
 			try
 			{
@@ -411,7 +411,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 			{
 				cancellationToken.ThrowIfCancellationRequested();
 
-				zipArchive.CreateEntryFromFileIn(file, System.IO.Path.GetFileName(file));
+				System.IO.Compression.ZipFileExtensions.CreateEntryFromFile(zipArchive, file, System.IO.Path.GetFileName(file));
 				currentProgressOfTotalSubProgress++;
 				onSubProgressChanged?.Invoke(currentProgressOfTotalSubProgress, totalSubProgress);
 			}

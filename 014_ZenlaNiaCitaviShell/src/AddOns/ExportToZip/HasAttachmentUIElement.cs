@@ -150,7 +150,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
                 // Only reachable file locations of attachment, PDF, Word or text type can be
                 // previewed.
-                var locations = reference.Locations.Where(item => item.Address.LinkedResourceStatus != Citavi.LinkedResourceStatus.LocationNotFound && item.LocationType == Metadata.LocationType.UseAsFileLocation && (item.Address.LinkedResourceType == Citavi.LinkedResourceType.Attachment || item.Address.LinkedResourceType == Citavi.LinkedResourceType.Pdf || item.Address.LinkedResourceType == Citavi.LinkedResourceType.WordDocument || item.Address.LinkedResourceType == Citavi.LinkedResourceType.Txt)).ToList();
+                var locations = reference.Locations.Where(item => item.Address.LinkedResourceStatus != Citavi.LinkedResourceStatus.Error && item.LocationType == Citavi.LocationType.ElectronicAddress && (item.Address.LinkedResourceType == Citavi.LinkedResourceType.AttachmentFile || item.Address.LinkedResourceType == Citavi.LinkedResourceType.AttachmentRemote || item.Address.LinkedResourceType == Citavi.LinkedResourceType.Pdf || item.Address.LinkedResourceType == Citavi.LinkedResourceType.AbsoluteFileUri || item.Address.LinkedResourceType == Citavi.LinkedResourceType.RelativeFileUri)).ToList();
                 if (!locations.Any())
                     return eatMessage;
 

@@ -814,7 +814,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
 		public string PageCount
 		{
-			get => _reference.PageCount;
+			get => (string)_reference.PageCount;
 			set => _reference.PageCount = value;
 		}
 
