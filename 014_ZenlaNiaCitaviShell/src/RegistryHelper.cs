@@ -370,7 +370,7 @@ namespace ZenlaNia.Citavi.Shell
 			string nothing = "";
 
 			// Register the scheme only for the current user.
-			using (RegistryKey classesKey = Registry.CurrentUser.OpenSubKey(classesPath, true))
+			using (RegistryKey classesKey = Registry.CurrentUser.CreateSubKey(classesPath, true))
 			using (RegistryKey schemeKey = classesKey.OpenSubKey(scheme, true) ?? classesKey.CreateSubKey(scheme, true))
 			{
 				// The empty value name writes the key's default value, the "URL:citavi" display

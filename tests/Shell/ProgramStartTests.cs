@@ -27,19 +27,31 @@ namespace ZenlaNia.Tests.Shell
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
 
-			Form firstWindow = null;
-			var deadline = DateTime.UtcNow.AddSeconds(90);
-			while (firstWindow == null && error == null && DateTime.UtcNow < deadline)
-			{
-				Thread.Sleep(250);
-				firstWindow = Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(form => FirstWindows.Contains(form.GetType().Name) && form.Visible);
-			}
-
+			var firstWindow = WaitForWindow(form => FirstWindows.Contains(form.GetType().Name), () => error);
 			Assert.Null(error);
 			Assert.NotNull(firstWindow);
 
-			firstWindow.Invoke(new Action(Application.Exit));
-			Assert.True(thread.Join(TimeSpan.FromSeconds(30)));
+			Assert.DoesNotContain(Application.OpenForms.Cast<Form>().ToList(), form => form is ExceptionDialog);
+
+			// The user closes each window the program shows next (the start form last); then Main returns.
+			var closingDeadline = DateTime.UtcNow.AddSeconds(60);
+			while (!thread.Join(1000) && DateTime.UtcNow < closingDeadline)
+				foreach (var window in Application.OpenForms.Cast<Form>().ToList().Where(form => form.Visible && !(form is ExceptionDialog)))
+					window.BeginInvoke(new Action(window.Close));
+			Assert.Null(error);
+			Assert.False(thread.IsAlive);
+		}
+
+		static Form WaitForWindow(Func<Form, bool> match, Func<Exception> error)
+		{
+			var deadline = DateTime.UtcNow.AddSeconds(90);
+			while (error() == null && DateTime.UtcNow < deadline)
+			{
+				var window = Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(form => match(form) && form.Visible);
+				if (window != null) return window;
+				Thread.Sleep(250);
+			}
+			return null;
 		}
 	}
 }
