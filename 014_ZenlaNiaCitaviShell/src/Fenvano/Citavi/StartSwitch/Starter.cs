@@ -233,10 +233,10 @@ namespace Fenvano.Citavi.StartSwitch
 			_updateApplicationName = _updateDirectoryName + "\\Update.exe";
 			Diagnostics.Trace(_updateApplicationName, "_updateApplicationName");
 
-			_applicationDirectoryName = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\bin";
+			_applicationDirectoryName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "bin");
 			Diagnostics.Trace(_applicationDirectoryName, "_applicationDirectoryName");
 
-			_applicationName = _applicationDirectoryName + "\\Citavi Program.exe";
+			_applicationName = System.IO.Path.Combine(_applicationDirectoryName, "Citavi Program.exe");
 			Diagnostics.Trace(_applicationName, "_applicationName");
 		}
 
