@@ -11,6 +11,7 @@ namespace ZenlaNia.Tests.Shell
 	/// The desktop program's start through Program.Main: splash, boot, and the first window the program's own
 	/// code sends the user to on a machine without licence or account.
 	/// </summary>
+	[Collection("Program")]
 	public class ProgramStartTests
 	{
 		static readonly string[] FirstWindows = { "StartForm", "CitaviAccountLoginDialog", "WelcomeWizardDialog", "UserDataFolderPathDialog", "LicenseDialog", "LicenseDialogEx" };
