@@ -193,9 +193,9 @@ namespace ZenlaNia.Citavi.Shell
             toolbarsManager.Tools["DemoteCategory"].SharedProps.Visible = canModifyEntity;
             (toolbarsManager.Tools["DemoteCategory"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.DemoteCategory, MainFormToolbar.ReferenceEditorExplorerBar);
             (toolbarsManager.Tools["ExpandAllCategories"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.ExpandAllCategories, MainFormToolbar.ReferenceEditorExplorerBar);
-            (toolbarsManager.Tools["GoTo"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.GoTo, MainFormToolbar.ReferenceEditorExplorerBar);
-            (toolbarsManager.Tools["GoToGroup"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.GoTo, MainFormToolbar.ReferenceEditorExplorerBar);
-            (toolbarsManager.Tools["GoToKeyword"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.GoTo, MainFormToolbar.ReferenceEditorExplorerBar);
+            (toolbarsManager.Tools["GoTo"] as ControlContainerTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.GoTo, MainFormToolbar.ReferenceEditorExplorerBar);
+            (toolbarsManager.Tools["GoToGroup"] as ControlContainerTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.GoTo, MainFormToolbar.ReferenceEditorExplorerBar);
+            (toolbarsManager.Tools["GoToKeyword"] as ControlContainerTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.GoTo, MainFormToolbar.ReferenceEditorExplorerBar);
             // Reordering categories is hidden on read-only projects.
             toolbarsManager.Tools["MoveCategoryDown"].SharedProps.Visible = canModifyEntity;
             (toolbarsManager.Tools["MoveCategoryDown"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.MoveCategoryDown, MainFormToolbar.ReferenceEditorExplorerBar);
@@ -220,12 +220,12 @@ namespace ZenlaNia.Citavi.Shell
                 // Filter commands are checked without a toolbar argument.
                 toolbarsManager = ReferenceEditorFilterTBM;
 
-                (toolbarsManager.Tools["FilterByCategory"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByCategory);
-                (toolbarsManager.Tools["FilterByGroup"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByGroup);
-                (toolbarsManager.Tools["FilterByKeyword"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByKeyword);
+                (toolbarsManager.Tools["FilterByCategory"] as PopupControlContainerTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByCategory);
+                (toolbarsManager.Tools["FilterByGroup"] as PopupControlContainerTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByGroup);
+                (toolbarsManager.Tools["FilterByKeyword"] as PopupControlContainerTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByKeyword);
                 (toolbarsManager.Tools["FilterByLabel1"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByLabel1);
                 (toolbarsManager.Tools["FilterByLabel2"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByLabel2);
-                (toolbarsManager.Tools["FilterByMore"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByMore);
+                (toolbarsManager.Tools["FilterByMore"] as PopupMenuTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.FilterByMore);
                 (toolbarsManager.Tools["ClearFilter"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.ClearFilter);
             }
 

@@ -233,6 +233,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.locationsSmartRepeaterPanel = new System.Windows.Forms.Panel();
 			this.overviewBottomPanel = new System.Windows.Forms.Panel();
 			this.AiAssistantContentPanel = new System.Windows.Forms.Panel();
+			this.AiAssistant_FindPapersAttributionContentPanel = new System.Windows.Forms.Panel();
 			this.resultDetailPanel = new ZenlaNia.Controls.PanelWithBorder();
 			this.summaryLabel = new ZenlaNia.Controls.Label();
 			this.explorerBarReferencesContainerOuterPanel = new System.Windows.Forms.Panel();
@@ -311,6 +312,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.ReferenceEditorSourceEntityLinksTBM.Toolbars.AddToolbar("Standard");
 			this.ReferenceEditorTargetEntityLinksTBM.DockWithinContainer = this.entityLinksSplitContainer.Panel2;
 			this.ReferenceEditorTargetEntityLinksTBM.Toolbars.AddToolbar("Standard");
+			this.InitializeTools();
 			this._MainForm_Toolbars_Dock_Area_Top.ToolbarsManager = this.MainTBM;
 			this._MainForm_Toolbars_Dock_Area_Top.DockedPosition = DockedPosition.Top;
 			this._workspacePanel_Toolbars_Dock_Area_Top.ToolbarsManager = this.workspaceTBM;

@@ -52,9 +52,7 @@ namespace ZenlaNia.Citavi.Shell
 				case MainFormKnowledgeOrganizerCommandbarMenuId.Citation:
 					return CommandbarMenu.Create(Toolbar.Tools["CitationMenu"] as PopupMenuTool);
 				case MainFormKnowledgeOrganizerCommandbarMenuId.CitationStyles:
-					// The parent key here is "Citation", while the Citation and Cite cases use
-					// "CitationMenu".
-					return CommandbarMenu.Create((Toolbar.Tools["Citation"] as PopupMenuTool).Tools["ShowCitationStyleList"] as PopupMenuTool);
+					return CommandbarMenu.Create((Toolbar.Tools["CitationMenu"] as PopupMenuTool).Tools["ShowCitationStyleList"] as PopupMenuTool);
 				case MainFormKnowledgeOrganizerCommandbarMenuId.Cite:
 					return CommandbarMenu.Create((Toolbar.Tools["CitationMenu"] as PopupMenuTool).Tools["CitationPlaceholderMenu"] as PopupMenuTool);
 				case MainFormKnowledgeOrganizerCommandbarMenuId.Edit:

@@ -44,7 +44,7 @@ namespace ZenlaNia.Citavi.Shell
 					case MainFormReferenceEditorCommandbarMenuId.Cite:
 						return Toolbar.Tools["CitationPlaceholderMenu"] is PopupMenuTool citationPlaceholderMenu ? CommandbarMenu.Create(citationPlaceholderMenu) : null;
 					case MainFormReferenceEditorCommandbarMenuId.NewReference:
-						return Toolbar.Tools["NewReferencesMenu"] is PopupMenuTool newReferencesMenu ? CommandbarMenu.Create(newReferencesMenu) : null;
+						return Toolbar.Tools["NewReferenceMenu"] is PopupMenuTool newReferencesMenu ? CommandbarMenu.Create(newReferencesMenu) : null;
 					case MainFormReferenceEditorCommandbarMenuId.NewThought:
 						return Toolbar.Tools["NewThoughtMenu"] is PopupMenuTool newThoughtMenu ? CommandbarMenu.Create(newThoughtMenu) : null;
 					case MainFormReferenceEditorCommandbarMenuId.Print:
@@ -65,10 +65,8 @@ namespace ZenlaNia.Citavi.Shell
 						return Toolbar.Tools["ToolsMenu"] is PopupMenuTool toolsMenu && toolsMenu.Tools["ChangeProjectColor"] is PopupMenuTool changeProjectColorMenu ? CommandbarMenu.Create(changeProjectColorMenu) : null;
 					case MainFormReferenceEditorCommandbarMenuId.Citation:
 						return Toolbar.Tools["CitationMenu"] is PopupMenuTool citationMenu ? CommandbarMenu.Create(citationMenu) : null;
-					// This case looks up the key "Citation", not "CitationMenu" as the Cite case
-					// does.
 					case MainFormReferenceEditorCommandbarMenuId.CitationStyles:
-						return Toolbar.Tools["Citation"] is PopupMenuTool CitationMenu && CitationMenu.Tools["ShowCitationStyleList"] is PopupMenuTool citationstylemenu ? CommandbarMenu.Create(citationstylemenu) : null;
+						return Toolbar.Tools["CitationMenu"] is PopupMenuTool CitationMenu && CitationMenu.Tools["ShowCitationStyleList"] is PopupMenuTool citationstylemenu ? CommandbarMenu.Create(citationstylemenu) : null;
 					// The same Cite id resolves through the citation menu here, unlike the direct
 					// lookup on the reference editor toolbar.
 					case MainFormReferenceEditorCommandbarMenuId.Cite:
