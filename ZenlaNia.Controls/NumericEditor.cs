@@ -11,8 +11,13 @@ namespace ZenlaNia.Controls
 	/// Text editor for numbers: it takes digits, a sign and the decimal separator only, keeps the value between
 	/// <see cref="Minimum"/> and <see cref="Maximum"/> and reads back <see cref="NumericValue"/>.
 	/// </summary>
-	public class NumericEditor : TextEditor
+	public class NumericEditor : TextEditor, ISupportInitialize
 	{
+		/// <summary>The designer brackets its settings with these; the control applies each setting at once.</summary>
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		/// <summary>The value when the text is empty or no number.</summary>
 		public float FallbackValue { get; set; }
 

@@ -142,7 +142,7 @@ namespace ZenlaNia.Controls
 		[DefaultValue(true)] public bool DropDownAutoWidth { get; set; } = true;
 		[DefaultValue(false)] public bool TrimSpacesOnListBoxSearch { get; set; }
 
-		/// <summary>Fills the list with the values of an enum; items are the enum values themselves.</summary>
+		/// <summary>Fills the list with the values of an enum; each item is a <see cref="ComboBoxHelper"/> holding the value.</summary>
 		public void SetListItemsFromEnum(Type enumType)
 		{
 			SetListItemsFromEnum(enumType, false, CultureInfo.CurrentUICulture);
@@ -157,7 +157,7 @@ namespace ZenlaNia.Controls
 		{
 			var values = Enum.GetValues(enumType).Cast<object>();
 			if (sort) values = values.OrderBy(value => GetItemText(value), StringComparer.Create(culture ?? CultureInfo.CurrentUICulture, true));
-			ListItems = values.ToList();
+			ListItems = values.Select(value => new ComboBoxHelper(value, GetItemText(value))).Cast<object>().ToList();
 		}
 
 		string GetItemText(object item)
@@ -167,16 +167,16 @@ namespace ZenlaNia.Controls
 
 		object _selectedItem;
 
-		/// <summary>The chosen list item; setting it shows its text. Null when the text matches no item.</summary>
+		/// <summary>The chosen list item (of a <see cref="ComboBoxHelper"/> item, its Value); setting it shows its text. Null when the text matches no item.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public object SelectedItem
 		{
-			get { return _selectedItem; }
+			get { return _selectedItem is ComboBoxHelper helper ? helper.Value : _selectedItem; }
 			set
 			{
-				_selectedItem = value;
-				Text = GetItemText(value);
+				_selectedItem = _listItems.OfType<ComboBoxHelper>().FirstOrDefault(helper => Equals(helper.Value, value)) ?? value;
+				Text = GetItemText(_selectedItem);
 			}
 		}
 

@@ -21,7 +21,7 @@ namespace ZenlaNia.Controls
 		{
 			SetListItemsFromEnum(enumType, sort, culture);
 			if (excludedValues == null || excludedValues.Length == 0) return;
-			ListItems = ListItems.Where(item => !excludedValues.Any(excluded => Equals(excluded, item))).ToList();
+			ListItems = ListItems.Where(item => !excludedValues.Any(excluded => Equals(excluded, (item as ComboBoxHelper)?.Value ?? item))).ToList();
 		}
 	}
 }

@@ -950,7 +950,7 @@ public class StartForm : FormBase {
 
 				#endregion AccountLogout
 				break;
-			case "OrganizationSettings":
+			case "ToolsOrganizationSettings":
 				#region ToolsOrganizationSettings
 				var orgSettingsButton = ((PopupMenuTool)e.Tool).Tools["ShowOrganizationSettingsAdminDialog"].SharedProps;
 				orgSettingsButton.Visible = CitaviEngine.LicenseManager.Licenses.OfType<AccountLicense>().Where(i => i.IsOrganizationSettingsAdmin && i.IsValid).Any() ||

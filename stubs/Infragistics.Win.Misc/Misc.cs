@@ -177,8 +177,13 @@ namespace Infragistics.Win.Misc
 	}
 
 	/// <summary>A group box with a caption.</summary>
-	public class UltraGroupBox : GroupBox, ControlBase
+	public class UltraGroupBox : GroupBox, ControlBase, ISupportInitialize
 	{
+		/// <summary>The designer brackets its settings with these; the control applies each setting at once.</summary>
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		private Appearance appearance = new Appearance();
 
 		public Appearance Appearance

@@ -162,8 +162,13 @@ namespace Infragistics.Win.UltraWinEditors
 	}
 
 	/// <summary>A drop-down list of value list items; Value is the selected item's data value.</summary>
-	public class UltraComboEditor : ComboBox
+	public class UltraComboEditor : ComboBox, ISupportInitialize
 	{
+		/// <summary>The designer brackets its settings with these; the control applies each setting at once.</summary>
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		private readonly ValueList valueList = new ValueList();
 		private DropDownStyle dropDownStyle;
 		private bool syncing;
@@ -279,8 +284,13 @@ namespace Infragistics.Win.UltraWinEditors
 	}
 
 	/// <summary>A check box; in button or toggle style it shows as a push button.</summary>
-	public class UltraCheckEditor : CheckBox
+	public class UltraCheckEditor : CheckBox, ISupportInitialize
 	{
+		/// <summary>The designer brackets its settings with these; the control applies each setting at once.</summary>
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		private EditCheckStyle style;
 
 		public new Appearance Appearance { get; set; } = new Appearance();
@@ -321,8 +331,13 @@ namespace Infragistics.Win.UltraWinEditors
 	}
 
 	/// <summary>Radio buttons, one per item; Value is the checked item's data value.</summary>
-	public class UltraOptionSet : FlowLayoutPanel
+	public class UltraOptionSet : FlowLayoutPanel, ISupportInitialize
 	{
+		/// <summary>The designer brackets its settings with these; the control applies each setting at once.</summary>
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		private readonly ValueList valueList = new ValueList();
 		private int checkedIndex = -1;
 		private GlyphInfoBase glyphInfo;

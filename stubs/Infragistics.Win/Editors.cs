@@ -372,21 +372,21 @@ namespace Infragistics.Win
 		public ValueListItem Add(object dataValue)
 		{
 			var item = new ValueListItem(dataValue);
-			Add(item);
+			base.Add(item);
 			return item;
 		}
 
 		public ValueListItem Add(object dataValue, string displayText)
 		{
 			var item = new ValueListItem(dataValue, displayText);
-			Add(item);
+			base.Add(item);
 			return item;
 		}
 
 		public ValueListItem Add(string key, object dataValue, string displayText)
 		{
 			var item = new ValueListItem(dataValue, displayText) { Key = key };
-			Add(item);
+			base.Add(item);
 			return item;
 		}
 
