@@ -72,7 +72,7 @@ namespace ZenlaNia.Citavi.Shell
 					{
 						if (!(ToolbarsManager.DockWithinContainer?.TopLevelControl is MainForm mainForm)) return null;
 						if (ToolbarsManager != mainForm.ReferenceEditorFilterToolbarsManager) return null;
-						return new MainFormReferenceEditorFilterCommandbar(ToolbarsManager.Toolbars["Standard"]);
+						return new MainFormReferenceEditorFilterCommandbar(ToolbarsManager.Toolbars["Filter"]);
 					}
 			}
 			return null;
