@@ -14,7 +14,7 @@ namespace ZenlaNia.Tests.RightFind
 
 		public RightFindClientTests()
 		{
-			// The address the client reads from the tests' RightFindApiUrl setting.
+			// The address the client reads from the program's RightFindApiUrl setting.
 			_server = new RightFindServer(ConfigurationManager.AppSettings["RightFindApiUrl"], Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rightfind-data.json"));
 			_server.Start();
 		}
