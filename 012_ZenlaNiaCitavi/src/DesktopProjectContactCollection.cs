@@ -767,7 +767,7 @@ namespace ZenlaNia.Citavi
                     Schema = Project != null ? Project.Name : KnownProject.Name
                 };
 
-                var connectionString = connectionStringBuilder.ToString(false, PasswordHandling.DecryptPassword);
+                var connectionString = connectionStringBuilder.ToString(passwordHandling: PasswordHandling.DecryptPassword);
 
                 var projectName = Project != null ? Project.Name : KnownProject.Name;
 

@@ -140,8 +140,7 @@ namespace ZenlaNia.Citavi.Licensing
             var builder = new CitaviSqlConnectionStringBuilder(connectionString);
             // The connection string is rebuilt without user name and password, so the queries run
             // under the connection's own credentials and current_user resolves to that login.
-            builder.Remove("User ID");
-            connectionString = builder.ToString(false, PasswordHandling.Exclude);
+            connectionString = builder.ToString(writeUserName: false, writePassword: PasswordHandling.Exclude);
 
             // A per-seat count of exactly 1000000 makes every user per-seat without querying the
             // database, so no connection is opened in that case.
@@ -320,8 +319,7 @@ namespace ZenlaNia.Citavi.Licensing
             var licenses = new List<DbServerLicense>();
 
             var builder = new CitaviSqlConnectionStringBuilder(connectionString);
-            builder.Remove("User ID");
-            connectionString = builder.ToString(false, PasswordHandling.Exclude);
+            connectionString = builder.ToString(writeUserName: false, writePassword: PasswordHandling.Exclude);
 
             // Stays -1 when no license has per-seat seats, so the seat-overflow check below can
             // never trigger.
@@ -386,8 +384,7 @@ namespace ZenlaNia.Citavi.Licensing
             var licenses = new List<DbServerLicense>();
 
             var builder = new CitaviSqlConnectionStringBuilder(connectionString);
-            builder.Remove("User ID");
-            connectionString = builder.ToString(false, PasswordHandling.Exclude);
+            connectionString = builder.ToString(writeUserName: false, writePassword: PasswordHandling.Exclude);
 
             var perSeatCount = -1;
 

@@ -252,7 +252,7 @@ namespace ZenlaNia.Citavi.Settings
                         if (matchCSB.IsPasswordMasked && !itemCSB.IsPasswordMasked)
                         {
                             matchCSB.Password = itemCSB.Password;
-                            item.ConnectionString = matchCSB.ToString(false, PasswordHandling.ForceShow);
+                            item.ConnectionString = matchCSB.ToString(viewPassword: true);
                         }
                     }
                     catch (Exception ex)

@@ -60,7 +60,7 @@ namespace ZenlaNia.Citavi.Settings
 			var builder = new CitaviSqlConnectionStringBuilder(connectionString);
 			_schema = string.IsNullOrEmpty(builder.Schema) ? "dbo" : builder.Schema;
 			_tableName = tableName;
-			_connectionString = builder.ToString(false, PasswordHandling.ForceShow);
+			_connectionString = builder.ToString(PasswordHandling.ForceShow);
 
 			// Identifies the store without credentials: mssql://server/database/schema/table
 			var host = (builder.DataSource ?? string.Empty).Replace('\\', '/').Replace(',', ':').Trim();

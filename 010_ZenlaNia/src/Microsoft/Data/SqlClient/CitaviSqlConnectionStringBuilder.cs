@@ -183,7 +183,7 @@ namespace Microsoft.Data.SqlClient
 		/// </summary>
 		public string ConnectionString
 		{
-			get => ToString(false, PasswordHandling.Default);
+			get => ToString(PasswordHandling.Default);
 			set => ConnectionStringWithSchema = value;
 		}
 
@@ -209,16 +209,30 @@ namespace Microsoft.Data.SqlClient
 		public bool Remove(string keyword) => _builder.Remove(NormalizeKey(keyword));
 
 		/// <summary>
+		/// The connection string for SQL Server with the database; the user name only when <paramref name="writeUserName"/>,
+		/// the password as <paramref name="writePassword"/> says.
+		/// </summary>
+		public string ToString(bool writeUserName, PasswordHandling writePassword) => ToString(false, writePassword, writeUserName);
+
+		/// <summary>
+		/// The whole connection string for SQL Server, the password in clear text when <paramref name="viewPassword"/>, else masked.
+		/// </summary>
+		public string ToString(bool viewPassword) => ToString(viewPassword ? PasswordHandling.ForceShow : PasswordHandling.Masked);
+
+		public string ToString(PasswordHandling passwordHandling) => ToString(excludeInitialCatalog: false, passwordHandling);
+
+		/// <summary>
 		/// The connection string for SQL Server, without the program's own keywords and, when <paramref name="excludeInitialCatalog"/>,
 		/// without the database; the password as <paramref name="passwordHandling"/> says (never with integrated security).
 		/// </summary>
-		public string ToString(bool excludeInitialCatalog, PasswordHandling passwordHandling = PasswordHandling.Default)
+		public string ToString(bool excludeInitialCatalog, PasswordHandling passwordHandling, bool writeUserName = true)
 		{
 			var result = new DbConnectionStringBuilder();
 			foreach (string key in _builder.Keys)
 			{
 				if (key == "Schema" || key == "Impersonate" || key == "Password") continue;
 				if (excludeInitialCatalog && key == "Initial Catalog") continue;
+				if (!writeUserName && key == "User ID") continue;
 				result[key] = _builder[key];
 			}
 
@@ -243,7 +257,7 @@ namespace Microsoft.Data.SqlClient
 			return result.ConnectionString;
 		}
 
-		public override string ToString() => ToString(false, PasswordHandling.Masked);
+		public override string ToString() => ToString(PasswordHandling.Masked);
 
 		string Get(string key) => _builder.TryGetValue(key, out var value) ? Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) : null;
 
