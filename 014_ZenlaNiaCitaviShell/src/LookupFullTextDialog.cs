@@ -15,7 +15,6 @@ using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace ZenlaNia.Citavi.Shell
 {
@@ -554,7 +553,7 @@ namespace ZenlaNia.Citavi.Shell
       foreach (LookupFullTextItem lookupFullTextItem in _lookupFullTextItems)
       {
         if (!lookupFullTextItem.Checked) continue;
-        lookupFullTextItem.Reference.Locations.Add(LocationType.ElectronicAddress, lookupFullTextItem.Url, "", false);
+        lookupFullTextItem.Reference.Locations.Add(LocationType.FullText, lookupFullTextItem.Url, "", false);
         counter++;
       }
       if (counter == 1)
@@ -612,7 +611,7 @@ namespace ZenlaNia.Citavi.Shell
 
       mainGrid.DisplayLayout.Appearance.BorderColor = KnownColors.LineGray;
       mainGrid.DisplayLayout.BorderStyle = UIElementBorderStyle.Solid;
-      helpBox.ShowHelp(HelpContext.LookupFullText);
+      helpBox.ShowHelp(HelpContext.ShellLookupFullTextDialog);
       Localize();
       base.OnLoad(e);
       startupTimer.Start();

@@ -6,19 +6,60 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinEditors;
+using ZenlaNia.AI.Desktop.Forms.AiSearch;
+using ZenlaNia.AI.Paper;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Citations;
 using ZenlaNia.Citavi.DataExchange;
+using ZenlaNia.Citavi.DataExchange.Identifiers;
+using ZenlaNia.Citavi.Locations;
 using ZenlaNia.Citavi.Metadata;
+using ZenlaNia.Citavi.Shell.Ribbons;
+using ZenlaNia.Citavi.Shell.Ribbons.Filtering;
+using ZenlaNia.Citavi.Shell.Ribbons.ReferenceHelper;
+using ZenlaNia.Citavi.Shell.Services;
+using ZenlaNia.Citavi.Shell.Widgets;
+using ZenlaNia.PdfHost.Windows.Forms;
 using ZenlaNia.Resources;
 using Application = ZenlaNia.Shell.Application;
-using GenericProgressDialog = ZenlaNia.Citavi.Shell.GenericProgressDialog;
+using GenericProgressDialog = ZenlaNia.Citavi.Controls.GenericProgressDialog;
 
 namespace ZenlaNia.Citavi.Shell
 {
     public partial class MainForm
     {
         #region AI/Paper Tool Cards
+
+        /// <summary>
+        /// Expands the selected card to four times the collapsed height of 72 and collapses every
+        /// other card.
+        /// </summary>
+        private void SelectAiPaperSearchResult(Panel card, Reference backingReference)
+        {
+            foreach (Panel pnl in _toolCardsPanel.Controls)
+            {
+                pnl.BackColor = Color.White;
+                pnl.Height = 72;
+            }
+            card.BackColor = Color.Gainsboro;
+            card.Height = 72 * 4;
+
+            if (contentDetailsHost.ReferenceEditor.PdfViewer != null)
+            {
+                // The preview opens only when the first location's file exists on disk.
+                if (backingReference.Locations.Count > 0 && File.Exists(backingReference.Locations[0].TargetPath.Current))
+                {
+                    contentDetailsHost.ReferenceEditor.PdfViewer.Open(backingReference.Locations[0].TargetPath.Current);
+                    Application.RibbonService.RequestRibbon(Ribbons.RibbonIdentifiers.AiSearchToolCardsRibbon);
+                }
+            }
+        }
+
+        private void PreviewAiPaperSearchPdfLocation(Panel card, Reference backingReference)
+        {
+            SelectAiPaperSearchResult(card, backingReference);
+            _rightTabControl.SelectNextVisibleWidget(WidgetNames.ReadingWidget);
+        }
 
         #endregion
 

@@ -1,4 +1,7 @@
 using Infragistics.Win.UltraWinToolbars;
+using ZenlaNia.Citavi.Shell.Ribbons;
+using ZenlaNia.Citavi.Shell.Ribbons.Filtering;
+using ZenlaNia.Shell;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -32,7 +35,7 @@ namespace ZenlaNia.Citavi.Shell
         {
             // Without categories the filter cannot apply, so all references are shown and the
             // overlay is hidden.
-            if (!Project.AllCategories.Any())
+            if (!Project.ReferenceCategories.Any())
             {
                 if (_activeRibbon != null)
                     SetupDynamicRibbon();

@@ -1,7 +1,16 @@
 using Infragistics.Win.UltraWinToolbars;
+using ZenlaNia.Citavi.Connect;
+using ZenlaNia.Citavi.Metadata.ConnectionSettings;
 using ZenlaNia.Citavi.Properties;
+using ZenlaNia.Citavi.Remoting.Proxies;
+using ZenlaNia.Citavi.Remoting.Proxies.Security;
+using ZenlaNia.Net.Security;
 using ZenlaNia.ApplicationInsights;
 using ZenlaNia.Citavi.Licensing;
+using ZenlaNia.Citavi.Shell.Ribbons;
+using ZenlaNia.Citavi.Shell.Services;
+using ZenlaNia.Licensing;
+using ZenlaNia.Shell;
 using System;
 using System.Globalization;
 using System.Windows.Forms;
@@ -41,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell
                     try
                     {
                         // If we find the key in our flag resource, we display the flag.
-                        listToolItem.SharedProps.AppearancesSmall.Appearance.Image = ((System.Drawing.Bitmap)(Properties.Resources.ResourceManager.GetObject($"Flag_{cultureName}"))).ClearBorders();
+                        listToolItem.SharedProps.AppearancesSmall.Appearance.Image = ((System.Drawing.Bitmap)(Resources.ResourceManager.GetObject($"Flag_{cultureName}"))).ClearBorders();
                     }
                     catch (Exception exc)
                     {

@@ -1,5 +1,9 @@
 using Infragistics.Win.UltraWinToolbars;
+using ZenlaNia.Citavi.Shell.Ribbons;
+using ZenlaNia.Citavi.Shell.Ribbons.Filtering;
+using ZenlaNia.Citavi.Shell.Services;
 using ZenlaNia.Controls;
+using ZenlaNia.Shell;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,12 @@
 using Infragistics.Win.UltraWinToolbars;
+using ZenlaNia.Citavi.Controls;
+using ZenlaNia.Citavi.Controls.ProjectItemsOverview;
+using ZenlaNia.Citavi.Metadata.Standards;
+using ZenlaNia.Citavi.Shell.Ribbons;
+using ZenlaNia.Citavi.Shell.Ribbons.Filtering;
+using ZenlaNia.Citavi.Shell.Services;
 using ZenlaNia.Controls;
+using ZenlaNia.Shell;
 using System;
 using System.Linq;
 

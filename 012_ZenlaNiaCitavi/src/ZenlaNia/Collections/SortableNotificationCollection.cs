@@ -7,6 +7,8 @@ using System.Linq;
 using System.Text;
 using Breeze.ContextProvider;
 using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.Ably;
+using ZenlaNia.Citavi.Azure;
 
 namespace ZenlaNia.Collections
 {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Diagnostics;
 using System.Windows.Forms;
+using System.Windows.Forms.CustomFileDialog;
 
 namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 {
@@ -35,7 +36,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 				if (moveRadioButton.Checked)
 					return AttachmentAction.Move;
 				else if (linkRadioButton.Checked)
-					return AttachmentAction.None;
+					return AttachmentAction.Link;
 				else return AttachmentAction.Copy;
 			}
 		}
@@ -126,9 +127,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 		{
 			// OnFolderNameChanged dereferences these folders, so they must be set before the first
 			// folder change.
-			this._citaviFilesFolder = new DirectoryInfo(this.DialogOwner.Project.Addresses.GetFolderPath(CitaviFolder.Attachments));
-			this._citaviCoversFolder = new DirectoryInfo(this.DialogOwner.Project.Addresses.GetFolderPath(CitaviFolder.Covers));
-			this._recycleBinFolder = new DirectoryInfo(this.DialogOwner.Project.Addresses.GetFolderPath(CitaviFolder.RecycleBin));
+			this._citaviFilesFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.CitaviFiles));
+			this._citaviCoversFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.CitaviCovers));
+			this._recycleBinFolder = new DirectoryInfo(this.DialogOwner.Project.GetFolderPath(CitaviFolder.RecycleBin));
 			this.Localize();
 
 			switch (Program.Settings.ElectronicLocations.AttachmentAction)
@@ -139,7 +140,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 				case AttachmentAction.Move:
 					this.moveRadioButton.Checked = true;
 					break;
-				case AttachmentAction.None:
+				case AttachmentAction.Link:
 					this.linkRadioButton.Checked = true;
 					break;
 			}

@@ -7,9 +7,9 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Microsoft.Win32;
-using ZenlaNia.Citavi;
+using ZenlaNia.Garvetro;
 
-namespace ZenlaNia.Citavi.DataExchange
+namespace ZenlaNia.Garvetro.DataExchange
 {
 	public enum RFResultCodes
 	{

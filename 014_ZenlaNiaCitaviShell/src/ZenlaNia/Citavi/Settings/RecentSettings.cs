@@ -61,7 +61,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             // Paths compare case-insensitively, so any entry for the same file is dropped and the
             // path ends up once, at index 0.
-            _knownProjects.RemoveAll(knownProject => knownProject.ConnectionIdentifier.Equals(project.DesktopProjectConfiguration.ConnectionIdentifier, StringComparison.OrdinalIgnoreCase));
+            _knownProjects.RemoveAll(knownProject => knownProject.FilePath.Equals(project.ProjectInfo.FilePath, StringComparison.OrdinalIgnoreCase));
             _knownProjects.Insert(0, new KnownProject(project));
         }
 
@@ -71,7 +71,7 @@ namespace ZenlaNia.Citavi.Settings
             {
                 this._knownProjects = new List<KnownProject>();
             }
-            _knownProjects.RemoveAll(knownProject => knownProject.ConnectionIdentifier.Equals(filePath, StringComparison.OrdinalIgnoreCase));
+            _knownProjects.RemoveAll(knownProject => knownProject.FilePath.Equals(filePath, StringComparison.OrdinalIgnoreCase));
             var project = new KnownProject(filePath);
             _knownProjects.Insert(0, project);
             return project;
@@ -126,7 +126,7 @@ namespace ZenlaNia.Citavi.Settings
 
             try
             {
-                DirectoryInfo folder = new DirectoryInfo(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects));
+                DirectoryInfo folder = new DirectoryInfo(Program.Engine.EngineInfo.GetFolderPath(CitaviFolder.Projects));
                 if (!folder.Exists)
                 {
                     return _knownProjects;
@@ -136,7 +136,7 @@ namespace ZenlaNia.Citavi.Settings
                 FileInfo[] files = folder.GetFiles("*.ct?3", SearchOption.AllDirectories);
                 foreach (FileInfo fileInfo in files)
                 {
-                    if (_knownProjects.Exists(item => item.ConnectionIdentifier.Equals(fileInfo.FullName, StringComparison.OrdinalIgnoreCase)) == false)
+                    if (_knownProjects.Exists(item => item.FilePath.Equals(fileInfo.FullName, StringComparison.OrdinalIgnoreCase)) == false)
                     {
                         _knownProjects.Add(new KnownProject(fileInfo.FullName));
                         if (Environment.VerboseLogging) Gibraltar.Agent.Log.Verbose(string.Empty, "KnownProject", "{0}", fileInfo.FullName);
@@ -148,7 +148,7 @@ namespace ZenlaNia.Citavi.Settings
                 foreach (KnownProject knownProject in _knownProjects)
                 {
                     // search for open project files
-                    ProjectShell shell = Program.ProjectShells.Find(item => string.Equals(item.Project.FilePath, knownProject.ConnectionIdentifier, StringComparison.OrdinalIgnoreCase));
+                    ProjectShell shell = Program.ProjectShells.Find(item => item.Project.ProjectInfo.FilePath.Equals(knownProject.FilePath, StringComparison.OrdinalIgnoreCase));
                     if (shell != null)
                     {
                         // learn color schema identifier from the open project file
@@ -171,7 +171,7 @@ namespace ZenlaNia.Citavi.Settings
             // A null or empty path, or no list yet, leaves the list unchanged.
             if (string.IsNullOrEmpty(filePath) || _knownProjects == null)
                 return;
-            _knownProjects.RemoveAll(item => item.ConnectionIdentifier.Equals(filePath, StringComparison.OrdinalIgnoreCase));
+            _knownProjects.RemoveAll(item => item.FilePath.Equals(filePath, StringComparison.OrdinalIgnoreCase));
         }
 
         #endregion
