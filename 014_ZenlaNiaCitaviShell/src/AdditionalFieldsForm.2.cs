@@ -295,7 +295,7 @@ namespace ZenlaNia.Citavi.Shell
                     case "LinkLabelShortcut":
                         {
                             // The shortcut only acts on a project whose resolved permission is
-                            // ReadWriteEdit. In any other case it does nothing, and
+                            // ReadWrite. In any other case it does nothing, and
                             // base.PerformCommand is not called either.
                             var editAllowed = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
                             if (!editAllowed)

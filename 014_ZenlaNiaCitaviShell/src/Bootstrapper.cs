@@ -323,7 +323,7 @@ namespace ZenlaNia.Citavi.Shell
                 }
             }
             var configuration = new CitaviDesktopEngineConfiguration(initialSettingsFilePath, userDataFolderPath);
-            // The dialog repeats until the folder state is AllOK. Cancelling breaks out with a
+            // The dialog repeats until the folder state is OK. Cancelling breaks out with a
             // non-OK state, which BootAsync treats as a reason to exit.
             while (configuration.UserDataFolderState != UserDataFolderState.OK)
             {

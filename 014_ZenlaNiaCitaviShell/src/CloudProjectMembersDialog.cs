@@ -127,7 +127,7 @@ namespace ZenlaNia.Citavi.Shell
 
             base.Localize();
 
-            // Members below Administrator see only the list, so the window title takes the list's
+            // Members below Manager see only the list, so the window title takes the list's
             // title text.
             if (ProjectRoleType < ProjectRoleType.Manager)
                 Text = projectMembersTitleLabel.Text;

@@ -34,7 +34,7 @@ namespace ZenlaNia.Citavi.Shell
             if (result is not CitaviAccountSignInState.Connected)
             {
                 var message = string.Empty;
-                // A Conflict state always shows the cannot-connect text, adding a retry hint for
+                // An Unauthenticated state always shows the cannot-connect text, adding a retry hint for
                 // connection or authentication errors, whether or not showLoginMessage is set.
                 if (state is CloudConnectivityState.Unauthenticated)
                 {

@@ -123,13 +123,13 @@ namespace ZenlaNia.Citavi.Shell
         /// <returns>true wenn die Konvertierung durchgeführt wurde, ansonsten false.</returns>
         internal async Task<bool> StartConvertToUtcAsync(Form dialogOwner, bool showManualInstructions, bool ignoreTimespan = false)
         {
-            // Only projects not yet in UTC, and only when permission resolved to Allowed.
+            // Only projects not yet in UTC, and only when permission resolved to ReadWrite.
             if (!Project.ProjectSettings.IsUtc && Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite)
             {
                 switch (Project.ProjectType)
                 {
-                    // Cloud projects need the project administrator role and SQL Server projects
-                    // need the project manager role. Any other project type goes on to the prompt.
+                    // Cloud projects and SQL Server projects need the project manager role.
+                    // Any other project type goes on to the prompt.
                     case ProjectType.DesktopCloud when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.Manager:
                     case ProjectType.DesktopSqlServer when Project.DesktopProjectConfiguration.ProjectRoleType != ProjectRoleType.Manager:
                         return false;

@@ -338,8 +338,8 @@ namespace ZenlaNia.Citavi.Shell
                             }
                         }
 
-                        // User settings, including the last active reference, are written only by
-                        // the owner, or on SQL Server with read-write project-file permission.
+                        // User settings, including the last active reference, are written only with
+                        // read-write permission (on SQL Server as elsewhere).
                         if (Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved is ProjectPermissionResolved.ReadWrite
                             || Project?.ProjectType is ProjectType.DesktopSqlServer && Project?.DesktopProjectConfiguration?.Permissions?.PermissionResolved is ProjectPermissionResolved.ReadWrite)
                         {

@@ -1,4 +1,4 @@
-// Needs the engine (012_ZenlaNiaCitavi: DbServerLicense, SqlServerDatabaseCreator); out of the build until the engine builds.
+// Needs the engine (012_ZenlaNiaCitavi: DbServerLicense, SqlServerDatabaseCreator); built with the engine it references.
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,4 +1,4 @@
-// Needs the engine (012_ZenlaNiaCitavi: DbServerLicense); out of the build until the engine builds.
+// Needs the engine (012_ZenlaNiaCitavi: DbServerLicense); built with the engine it references.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -1,5 +1,5 @@
 // Needs the engine (012_ZenlaNiaCitavi: SqlServerDatabaseCreator, SqlServerProjectConverter, the full-text scripts);
-// out of the build until the engine builds.
+// built with the engine it references.
 using System;
 using System.Collections.Generic;
 using System.Linq;

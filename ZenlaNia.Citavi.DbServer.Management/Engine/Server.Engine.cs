@@ -1,5 +1,5 @@
 // Needs the engine (012_ZenlaNiaCitavi: SqlServerSyntaxVersion, DbServerLicense, CitaviSqlConnectionStringBuilder,
-// SqlServerProjectCreator, SqlServerProjectDropper); out of the build until the engine builds.
+// SqlServerProjectCreator, SqlServerProjectDropper); built with the engine it references.
 using System;
 using System.Threading;
 using System.Threading.Tasks;

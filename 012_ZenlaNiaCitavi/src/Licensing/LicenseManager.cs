@@ -679,7 +679,7 @@ namespace ZenlaNia.Citavi.Licensing
 		/// <param name="configuration">The project's <see cref="DesktopProjectConfiguration"/></param>
 		public bool ShouldRestrictTrialUserAccess(DesktopProjectConfiguration configuration)
 		{
-			// Only cloud projects are restricted, and never those with role User. The cloud branch
+			// Only cloud projects are restricted, and never those with role Author. The cloud branch
 			// calls this last, so it can lower a granted Write to Read.
 			if (configuration?.CloudProjectInfo == null) return false;
 
