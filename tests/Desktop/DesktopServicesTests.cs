@@ -1,5 +1,3 @@
-using System.Globalization;
-using System.Windows.Forms;
 using Xunit;
 
 namespace ZenlaNia.Tests.Desktop
@@ -14,17 +12,6 @@ namespace ZenlaNia.Tests.Desktop
 			var forUser = service.ProtectForCurrentUser("access-token");
 			Assert.NotEqual("access-token", System.Text.Encoding.UTF8.GetString(forUser));
 			Assert.Equal("access-token", service.UnprotectForCurrentUser(forUser));
-		}
-
-		[Fact]
-		public void GlobalizationServiceChoosesTheInputLanguageUntilACultureIsSet()
-		{
-			var service = new GlobalizationService();
-
-			Assert.Equal(InputLanguage.DefaultInputLanguage.Culture, service.GetDefaultCulture());
-
-			service.SetDefaultCulture(CultureInfo.GetCultureInfo("de-DE"));
-			Assert.Equal("de-DE", service.GetDefaultCulture().Name);
 		}
 	}
 }

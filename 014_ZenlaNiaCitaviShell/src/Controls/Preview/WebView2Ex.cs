@@ -1,3 +1,5 @@
+// Stands in for the program's Edge browser control: WebView2 from its package, which needs the Windows WebView2
+// runtime; these machines lack it, so the browser does not start here.
 using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;

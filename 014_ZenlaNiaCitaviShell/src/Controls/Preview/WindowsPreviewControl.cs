@@ -1,3 +1,5 @@
+// Stands in for the Windows preview-handler host: it finds no registered handler here (no Windows shell), so the
+// program shows its "file type not supported" page.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;

@@ -1,3 +1,4 @@
+// Part of the PDF viewer control's stand-in (see PdfViewControl.cs): a type of its events and state.
 using System.Collections.Generic;
 
 namespace ZenlaNia.Citavi.Controls.Wpf
