@@ -41,6 +41,8 @@ namespace ZenlaNia.Tests.Shell
 					window.BeginInvoke(new Action(window.Close));
 			Assert.Null(error);
 			Assert.False(thread.IsAlive);
+			// The program's UI thread has ended; the next test in this process raises its events on its own thread.
+			ZenlaNia.Environment.WindowsFormsSynchronizationContext = null;
 		}
 
 		static Form WaitForWindow(Func<Form, bool> match, Func<Exception> error)
