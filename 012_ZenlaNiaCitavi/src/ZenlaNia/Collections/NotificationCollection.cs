@@ -77,6 +77,11 @@ namespace ZenlaNia.Collections
 
             return selectableIdTypes;
         }
+
+		/// <summary>
+		/// The items' texts joined with "; ", as the exports, the search and the citations read a collection property.
+		/// </summary>
+		public override string ToString() => this.ToString("; ");
         #endregion
     }
 }
