@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.DataExchange;
+using ZenlaNia.Citavi.Search;
+
+namespace ZenlaNia.Tests.Engine
+{
+	public class ImportExportSearchTests
+	{
+		// Behind the licence check: the project file is written but refused, then opened on the demo path as OpenProjectHelper.LoadAsync does.
+		static async Task<Project> OpenProjectAsync()
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(folder, "user"), null), CancellationToken.None);
+			var path = Path.Combine(folder, "Literature.ctv6");
+			await Assert.ThrowsAsync<ArgumentException>(() => engine.Projects.AddAsync(new ProjectCreationOptions { ProjectType = ProjectType.DesktopSQLite, ConnectionString = path }));
+			var configuration = await DesktopProjectConfiguration.OpenDemoProjectAsync(engine, ProjectType.DesktopSQLite, path, CancellationToken.None);
+			return await engine.Projects.OpenAsync(configuration, null, CancellationToken.None);
+		}
+
+		// A book as the reference editor fills it in.
+		static Reference AddBook(Project project)
+		{
+			var reference = project.References.Add(ReferenceType.Book, "Radioactive Substances");
+			reference.Authors.Add(project.Persons.Add("Curie", "Marie"));
+			reference.Keywords.Add(project.Keywords.Add("physics"));
+			reference.Publishers.Add(project.Publishers.Add("Gauthier-Villars"));
+			reference.Year = "1904";
+			return reference;
+		}
+
+		[Fact]
+		public async Task EndNoteXmlImportGivesTheReferenceWithItsFields()
+		{
+			var project = await OpenProjectAsync();
+			var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+			File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><xml><records><record><rec-number>1</rec-number><ref-type name=\"Book\">6</ref-type>"
+				+ "<contributors><authors><author>Curie, Marie</author></authors></contributors><titles><title>Radioactive Substances</title></titles>"
+				+ "<dates><year>1904</year></dates><publisher>Gauthier-Villars</publisher><keywords><keyword>physics</keyword></keywords></record></records></xml>");
+			var property = new FileImportDataExchangeProperty { FileName = file, TransformerId = Transformer.EndNoteXmlTransformerId };
+
+			// As ImportForm: the session imports into its own project, then the accepted references are cloned into the user's.
+			var imported = (await new EndNoteImport(property).ImportAsync()).ToList();
+			var references = imported.CloneCollection(project).ToList();
+			project.References.AddRange(references);
+
+			var reference = Assert.Single(references);
+			Assert.Equal("Radioactive Substances", reference.Title);
+			Assert.Equal("1904", reference.Year);
+			Assert.Equal("Curie", Assert.Single(reference.Authors).LastName);
+			Assert.Equal("physics", Assert.Single(reference.Keywords).Name);
+			Assert.Equal("Gauthier-Villars", Assert.Single(reference.Publishers).Name);
+		}
+
+		[Fact]
+		public async Task EndNoteExportWritesTheReferencesTexts()
+		{
+			var project = await OpenProjectAsync();
+			var property = new FileExportDataExchangeProperty { FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".enl"), Transformer = EndNoteExport.Transformer, ExportReferences = new List<Reference> { AddBook(project) } };
+
+			// As ProjectShellForm's export through ReferenceExportHelper.
+			using (var stream = File.Create(property.FileName))
+				Assert.True(await new Exporter().RunAsync(property, stream));
+
+			var text = Encoding.UTF8.GetString(File.ReadAllBytes(property.FileName));
+			Assert.Contains("Radioactive Substances", text);
+			Assert.Contains("Curie", text);
+			Assert.Contains("Gauthier-Villars", text);
+			Assert.Contains("physics", text);
+			Assert.DoesNotContain("Collection", text);
+		}
+
+		[Theory]
+		[InlineData("t:Radioactive")]
+		[InlineData("a:Curie")]
+		[InlineData("k:physics")]
+		public async Task SearchFindsTheReferenceByTitleAuthorAndKeyword(string criteria)
+		{
+			var project = await OpenProjectAsync();
+			var reference = AddBook(project);
+			project.References.Add(ReferenceType.Book, "Other");
+
+			// As the search form's quick search: parsed against the "full" default field, collected over the project's references.
+			var query = QueryParser.Parse("full", criteria, false);
+			var found = await QueryEngine.CollectAsync(project.References.Cast<ICitaviEntity>(), query, QueryEngine.GetDefaultSettings(project.Engine));
+
+			Assert.Same(reference, Assert.Single(found));
+		}
+	}
+}
