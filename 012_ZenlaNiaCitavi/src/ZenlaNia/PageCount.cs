@@ -146,11 +146,11 @@ namespace ZenlaNia
 					switch (reader.Name)
 					{
 						case "NumeralSystem":
-							Enum.TryParse(reader.ReadElementContentAsString(), out numeralSystem);
+							Enum.TryParse(reader.ReadString(), out numeralSystem);
 							break;
 
 						case "OriginalString":
-							originalString = reader.ReadElementContentAsString();
+							originalString = reader.ReadString();
 							break;
 					}
 				}

@@ -200,25 +200,25 @@ namespace ZenlaNia
 					switch (reader.Name)
 					{
 						case "NumberingType":
-							if (Enum.TryParse(reader.ReadElementContentAsString(), out NumberingType parsedNumberingType))
+							if (Enum.TryParse(reader.ReadString(), out NumberingType parsedNumberingType))
 								numberingType = parsedNumberingType;
 							break;
 
 						case "NumeralSystem":
-							if (Enum.TryParse(reader.ReadElementContentAsString(), out NumeralSystem parsedNumeralSystem))
+							if (Enum.TryParse(reader.ReadString(), out NumeralSystem parsedNumeralSystem))
 								numeralSystem = parsedNumeralSystem;
 							break;
 
 						case "OriginalString":
-							originalString = reader.ReadElementContentAsString();
+							originalString = reader.ReadString();
 							break;
 
 						case "StartPageNumber":
-							startPageNumber = reader.ReadElementContentAsInt();
+							startPageNumber = XmlConvert.ToInt32(reader.ReadString());
 							break;
 
 						case "EndPageNumber":
-							endPageNumber = reader.ReadElementContentAsInt();
+							endPageNumber = XmlConvert.ToInt32(reader.ReadString());
 							break;
 					}
 				}
