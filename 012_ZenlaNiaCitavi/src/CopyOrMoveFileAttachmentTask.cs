@@ -57,7 +57,7 @@ namespace ZenlaNia.Citavi
         internal CopyOrMoveFileAttachmentTask(LinkedResource linkedResource, BackgroundTaskSettings settings = null) : base(settings)
         {
             if (linkedResource is null) throw new ArgumentNullException(nameof(linkedResource));
-            if (linkedResource.ParentInternal.CitaviEntity.Project.ProjectType is ProjectType.DesktopCloud == false && linkedResource.ParentInternal.CitaviEntity.Project.ProjectType is ProjectType.WebCloud == false) throw new ArgumentException($"{nameof(ProjectType)} {linkedResource.ParentInternal.CitaviEntity.Project.ProjectType} is not supported by {nameof(CopyOrMoveFileAttachmentTask)}");
+            if (linkedResource.ParentInternal.CitaviEntity.Project.ProjectType is ProjectType.DesktopSQLite == false && linkedResource.ParentInternal.CitaviEntity.Project.ProjectType is ProjectType.DesktopSqlServer == false) throw new ArgumentException($"{nameof(ProjectType)} {linkedResource.ParentInternal.CitaviEntity.Project.ProjectType} is not supported by {nameof(CopyOrMoveFileAttachmentTask)}");
 
             LinkedResource = linkedResource;
         }

@@ -49,7 +49,6 @@ namespace ZenlaNia.Tests.Engine
 			reference.Categories.Add(category.Categories.Add("Coast"));
 			reference.Groups.Add(project.Groups.Add("To read"));
 			reference.PageCount = (PageCount)"312";
-			reference.PageRange = ((PageRange)"12-15").Update(NumeralSystem.LowerRoman);
 			reference.Locations.Add(LocationType.ElectronicAddress, "https://example.org/deep-water");
 			var id = reference.Id;
 
@@ -62,8 +61,60 @@ namespace ZenlaNia.Tests.Engine
 			Assert.Equal("Coast", reference.Categories.Single().Name);
 			Assert.Equal("To read", reference.Groups.Single().Name);
 			Assert.Equal("312", reference.PageCount.ToString());
-			Assert.Equal(NumeralSystem.LowerRoman, reference.PageRange.NumeralSystem);
 			Assert.Equal("https://example.org/deep-water", reference.Locations.Single().Address.UriString);
+		}
+
+		[Fact]
+		public async Task KnowledgeItemAndTaskKeepTheirDataAfterReopening()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			var quotation = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The waves rise at night.", PageRange = ((PageRange)"12-15").Update(NumeralSystem.LowerRoman) });
+			var task = reference.Tasks.Add("Check the tables");
+			task.DueDate = new DateTime(2027, 1, 15);
+
+			project = await SaveAndReopenAsync(project);
+			reference = project.References.Single();
+			quotation = reference.Quotations.Single(q => q.Id == quotation.Id);
+			Assert.Equal("The waves rise at night.", quotation.Text);
+			Assert.Equal(QuotationType.DirectQuotation, quotation.QuotationType);
+			Assert.Equal(NumeralSystem.LowerRoman, quotation.PageRange.NumeralSystem);
+			task = reference.Tasks.Single(t => t.Id == task.Id);
+			Assert.Equal("Check the tables", task.Name);
+			Assert.Equal(new DateTime(2027, 1, 15), task.DueDate);
+		}
+
+		[Fact]
+		public async Task FileIsCopiedIntoTheAttachmentsFolder()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			var file = Path.Combine(Path.GetTempPath(), "notes-" + Guid.NewGuid().ToString("N") + ".txt");
+			File.WriteAllText(file, "tide tables");
+
+			var location = reference.Locations.Add(file, AttachmentAction.Copy);
+			await location.Address.GetAttachingTask().Task;
+
+			Assert.Equal(LinkedResourceType.AttachmentFile, location.Address.LinkedResourceType);
+			Assert.Equal("tide tables", File.ReadAllText(Path.Combine(project.Addresses.AttachmentsFolderPath, location.Address.UriString)));
+			Assert.True(File.Exists(file));
+		}
+
+		[Fact]
+		public async Task ReferenceRestoredFromTheRecycleBinKeepsItsId()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			await project.SaveAsync();
+			Assert.True(project.RecycleBinManager.AddEntitiesToRecycleBin(new[] { reference }));
+			project.References.Remove(reference);
+			project = await SaveAndReopenAsync(project);
+			Assert.Empty(project.References);
+
+			var items = await project.RecycleBinManager.LoadRecycleBinInfosAsync(RecycleBinEntityType.Reference, CancellationToken.None);
+			await project.RecycleBinManager.RestoreAndAddToProjectAsync(items, project);
+			project = await SaveAndReopenAsync(project);
+			Assert.Equal("Deep Water", project.References.Single(r => r.Id == reference.Id).Title);
 		}
 	}
 }

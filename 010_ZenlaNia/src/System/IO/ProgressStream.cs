@@ -57,7 +57,7 @@ namespace System.IO
 		/// </summary>
 		public override void SetLength(long value) => _expectedLength = value;
 
-		public void SetLength(long? value) => SetLength(value ?? 0);
+		public void SetLength(long? value) => _expectedLength = value ?? 0;
 
 		public override int Read(byte[] buffer, int offset, int count)
 		{
