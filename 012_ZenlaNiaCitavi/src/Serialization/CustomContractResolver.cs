@@ -10,6 +10,12 @@ namespace ZenlaNia.Citavi.Serialization
     /// </summary>
     public class CustomContractResolver : DefaultContractResolver
     {
+        /// <summary>
+        /// A member named DataContractX is written and read as X (Id, Project, CreatedOn…), the names the
+        /// [JsonConstructor] parameters and the rank-by-name grouping of <see cref="CitaviContractResolver"/> expect.
+        /// </summary>
+        protected override string ResolvePropertyName(string propertyName) => propertyName.StartsWith("DataContract", System.StringComparison.Ordinal) ? propertyName.Substring(12) : propertyName;
+
         protected JsonProperty CreateProperty(PropertyInfo member, Newtonsoft.Json.MemberSerialization memberSerialization, CustomDataMemberAttribute customDataMemberAttribute)
         {
             var jsonProperty = base.CreateProperty(member, memberSerialization);
