@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+using ZenlaNia.Citavi;
+
+namespace ZenlaNia.Tests.Engine
+{
+	public class ReferenceDataTests
+	{
+		// A local project as the program makes one without a licence (refused, file written), opened on its demo path.
+		static async Task<Project> CreateAndOpenAsync()
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(folder, "user"), null), CancellationToken.None);
+			var path = Path.Combine(folder, "Literature.ctv6");
+			await Assert.ThrowsAsync<ArgumentException>(() => engine.Projects.AddAsync(new ProjectCreationOptions { ProjectType = ProjectType.DesktopSQLite, ConnectionString = path }));
+			return await OpenAsync(engine, path);
+		}
+
+		static async Task<Project> OpenAsync(CitaviEngine engine, string path)
+		{
+			var configuration = await DesktopProjectConfiguration.OpenDemoProjectAsync(engine, ProjectType.DesktopSQLite, path, CancellationToken.None);
+			return await engine.Projects.OpenAsync(configuration, null, CancellationToken.None);
+		}
+
+		static async Task<Project> SaveAndReopenAsync(Project project)
+		{
+			await project.SaveAsync();
+			var path = project.DesktopProjectConfiguration.SQLiteProjectInfo.FilePath;
+			project.Close();
+			return await OpenAsync(project.Engine, path);
+		}
+
+		[Fact]
+		public async Task ReferenceKeepsItsDataAfterReopening()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			reference.Authors.Add(project.Persons.Add("Miller", "Ann"));
+			reference.Authors.Add(project.Persons.Add("Brown", "Bob"));
+			reference.Periodical = project.Periodicals.Add("Ocean Letters");
+			reference.Publishers.Add(project.Publishers.Add("Tide Press"));
+			reference.Keywords.Add(project.Keywords.Add("waves"));
+			var category = project.Categories.Add("Sea");
+			reference.Categories.Add(category.Categories.Add("Coast"));
+			reference.Groups.Add(project.Groups.Add("To read"));
+			reference.PageCount = (PageCount)"312";
+			reference.Locations.Add(LocationType.ElectronicAddress, "https://example.org/deep-water");
+			var id = reference.Id;
+
+			project = await SaveAndReopenAsync(project);
+			reference = project.References.Single(r => r.Id == id);
+			Assert.Equal(new[] { "Miller", "Brown" }, reference.Authors.Select(p => p.LastName));
+			Assert.Equal("Ocean Letters", reference.Periodical.Name);
+			Assert.Equal("Tide Press", reference.Publishers.Single().Name);
+			Assert.Equal("waves", reference.Keywords.Single().Name);
+			Assert.Equal("Coast", reference.Categories.Single().Name);
+			Assert.Equal("To read", reference.Groups.Single().Name);
+			Assert.Equal("312", reference.PageCount.ToString());
+			Assert.Equal("https://example.org/deep-water", reference.Locations.Single().Address.UriString);
+		}
+
+		[Fact]
+		public async Task KnowledgeItemAndTaskKeepTheirDataAfterReopening()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			var quotation = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The waves rise at night.", PageRange = ((PageRange)"12-15").Update(NumeralSystem.LowerRoman) });
+			var task = reference.Tasks.Add("Check the tables");
+			task.DueDate = new DateTime(2027, 1, 15);
+
+			project = await SaveAndReopenAsync(project);
+			reference = project.References.Single();
+			quotation = reference.Quotations.Single(q => q.Id == quotation.Id);
+			Assert.Equal("The waves rise at night.", quotation.Text);
+			Assert.Equal(QuotationType.DirectQuotation, quotation.QuotationType);
+			Assert.Equal(NumeralSystem.LowerRoman, quotation.PageRange.NumeralSystem);
+			task = reference.Tasks.Single(t => t.Id == task.Id);
+			Assert.Equal("Check the tables", task.Name);
+			Assert.Equal(new DateTime(2027, 1, 15), task.DueDate);
+		}
+
+		[Fact]
+		public async Task FileIsCopiedIntoTheAttachmentsFolder()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			var file = Path.Combine(Path.GetTempPath(), "notes-" + Guid.NewGuid().ToString("N") + ".txt");
+			File.WriteAllText(file, "tide tables");
+
+			var location = reference.Locations.Add(file, AttachmentAction.Copy);
+			await location.Address.GetAttachingTask().Task;
+
+			Assert.Equal(LinkedResourceType.AttachmentFile, location.Address.LinkedResourceType);
+			Assert.Equal("tide tables", File.ReadAllText(Path.Combine(project.Addresses.AttachmentsFolderPath, location.Address.UriString)));
+			Assert.True(File.Exists(file));
+		}
+
+		[Fact]
+		public async Task ReferenceRestoredFromTheRecycleBinKeepsItsId()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			await project.SaveAsync();
+			Assert.True(project.RecycleBinManager.AddEntitiesToRecycleBin(new[] { reference }));
+			project.References.Remove(reference);
+			project = await SaveAndReopenAsync(project);
+			Assert.Empty(project.References);
+
+			var items = await project.RecycleBinManager.LoadRecycleBinInfosAsync(RecycleBinEntityType.Reference, CancellationToken.None);
+			await project.RecycleBinManager.RestoreAndAddToProjectAsync(items, project);
+			project = await SaveAndReopenAsync(project);
+			Assert.Equal("Deep Water", project.References.Single(r => r.Id == reference.Id).Title);
+		}
+	}
+}
