@@ -42,7 +42,8 @@ namespace ZenlaNia.Tests.Engine
 		{
 			var project = await OpenProjectAsync();
 			var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
-			File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><xml><records><record><rec-number>1</rec-number><ref-type name=\"Book\">6</ref-type>"
+			// Indented, as EndNote writes it.
+			File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<xml>\n <records>\n  <record>\n   <rec-number>1</rec-number><ref-type name=\"Book\">6</ref-type>"
 				+ "<contributors><authors><author>Curie, Marie</author></authors></contributors><titles><title>Radioactive Substances</title></titles>"
 				+ "<dates><year>1904</year></dates><publisher>Gauthier-Villars</publisher><keywords><keyword>physics</keyword></keywords></record></records></xml>");
 			var property = new FileImportDataExchangeProperty { FileName = file, TransformerId = Transformer.EndNoteXmlTransformerId };

@@ -151,13 +151,9 @@ namespace System.Xml
 			}
 		}
 
-		/// <summary>
-		/// Whitespace is kept as it is, so that signatures over the document stay valid.
-		/// </summary>
 		static void LoadXmlSafe(XmlDocument document, TextReader textReader)
 		{
 			document.XmlResolver = null;
-			document.PreserveWhitespace = true;
 			using (var reader = XmlReader.Create(textReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }))
 			{
 				document.Load(reader);
