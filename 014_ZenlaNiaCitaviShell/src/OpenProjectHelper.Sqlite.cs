@@ -11,14 +11,14 @@ namespace ZenlaNia.Citavi.Shell
 	public partial class OpenProjectHelper
 	{
 		/// <summary>
-		/// Opens the sample project, which comes with the program in the folder "Sample" beside its bin folder,
-		/// as a demo project (without the licence check of other projects).
+		/// Opens the sample project, which comes with the program as "Sample/Sample project.ctv6" beside its bin
+		/// (installation) folder, as a demo project (without the licence check of other projects). Only that one
+		/// file is opened so: any other project, wherever it lies, keeps the licence check.
 		/// </summary>
 		internal Task OpenSampleProjectAsync(CancellationToken cancellationToken)
 		{
-			var folder = new DirectoryInfo(Path.Combine(new DirectoryInfo(Application.StartupPath).Parent.FullName, "Sample"));
-			var file = folder.Exists ? folder.GetFiles("*.ctv6").OrderBy(item => item.Name).FirstOrDefault() : null;
-			var filePath = file?.FullName ?? Path.Combine(folder.FullName, ZenlaNia.Resources.ControlTexts.StartForm_SampleProject + ".ctv6");
+			var programFolder = Path.GetDirectoryName(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Installation));
+			var filePath = Path.Combine(programFolder, "Sample", ZenlaNia.Resources.ControlTexts.StartForm_SampleProject + ".ctv6");
 			return OpenProjectViaConnectionStringAsync(filePath, cancellationToken, openingDemoProject: true);
 		}
 

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
+using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.Shell;
+
+namespace ZenlaNia.Tests.Shell
+{
+	/// <summary>
+	/// The start form's "Open sample project": OpenProjectHelper.OpenSampleProjectAsync opens the shipped sample
+	/// project (laid beside the program's bin folder, and so beside the tests' bin folder too) on the demo path.
+	/// The main window cannot run under Mono, so the user cancels the loading before it; the project is then
+	/// loaded through the engine as OpenProjectHelper.LoadAsync does, and its references are read back.
+	/// </summary>
+	[Collection("Program")]
+	public class SampleProjectTests
+	{
+		[Fact]
+		public async Task SampleProjectOpensOnTheDemoPathByItsNameOnly()
+		{
+			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(Path.GetTempPath(), "sample-" + Guid.NewGuid().ToString("N")), null), CancellationToken.None);
+			var sampleFolder = Path.Combine(Path.GetDirectoryName(engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Installation)), "Sample");
+			var samplePath = Path.Combine(sampleFolder, "Sample project.ctv6");
+			// A project copied into Sample/ under another name (sorting first) is not what the sample path opens.
+			var otherPath = Path.Combine(sampleFolder, "Another project.ctv6");
+			File.Copy(samplePath, otherPath, true);
+			var engineProperty = typeof(Program).GetProperty(nameof(Program.Engine));
+			var programEngine = engineProperty.GetValue(null);
+			engineProperty.SetValue(null, engine);
+			try
+			{
+				using (var cancelled = new CancellationTokenSource())
+				using (var owner = new Form())
+				{
+					cancelled.Cancel();
+					var helper = new OpenProjectHelper(owner);
+					await (Task)typeof(OpenProjectHelper).GetMethod("OpenSampleProjectAsync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(helper, new object[] { cancelled.Token });
+
+					Assert.Equal(Path.GetFullPath(samplePath), Path.GetFullPath(helper.DesktopProjectConfiguration.SQLiteProjectInfo.FilePath));
+					Assert.Equal(ProjectPermissionResolved.ReadWrite, helper.DesktopProjectConfiguration.Permissions.PermissionResolved);
+					Assert.Null(helper.Project);
+
+					var project = await engine.Projects.OpenAsync(helper.DesktopProjectConfiguration, null, CancellationToken.None);
+					var article = project.References.Single(reference => reference.Title == "Reference management in practice");
+					Assert.Equal(new[] { "Miller", "Novak" }, article.Authors.Select(person => person.LastName));
+					Assert.Equal("Journal of Information Science", article.Periodical.Name);
+					Assert.Equal("Method", article.Categories.Single().Name);
+					Assert.Equal("Reading list", article.Groups.Single().Name);
+					Assert.Equal("Tools shape how researchers read", article.Quotations.Single().CoreStatement);
+					Assert.Equal("Read the discussion", article.Tasks.Single().Name);
+					var book = project.References.Single(reference => reference.Title == "Writing a thesis");
+					Assert.Equal("Campus Press", book.Publishers.Single().Name);
+					Assert.Equal(new[] { "Citation" }, book.Keywords.Select(keyword => keyword.Name));
+					project.Close();
+				}
+			}
+			finally
+			{
+				engineProperty.SetValue(null, programEngine);
+				File.Delete(otherPath);
+			}
+		}
+	}
+}
