@@ -111,6 +111,15 @@ namespace ZenlaNia.ApplicationInsights
 			Current?.TrackException(telemetry, exceptionFlow, null, null);
 		}
 
+		/// <summary>
+		/// The form callers use with the names severity, flow and parameter; nullable, so a call
+		/// that passes a severity or flow by position takes the overloads above.
+		/// </summary>
+		public static void TrackException(Exception exception, SeverityLevel? severity = null, ExceptionFlow? flow = null, params TelemetryProperty[] parameter)
+		{
+			TrackException(exception, severity ?? SeverityLevel.Error, flow ?? ExceptionFlow.Unspecified, parameter);
+		}
+
 		public static void TrackException(GarretraExceptionTelemetry telemetry, ExceptionFlow exceptionFlow = ExceptionFlow.Unspecified, [CallerFilePath] string callerFilePath = null, [CallerMemberName] string callerMemberName = null)
 			=> Current?.TrackException(telemetry, exceptionFlow, callerFilePath, callerMemberName);
 

@@ -16,6 +16,11 @@ namespace ZenlaNia.ApplicationInsights
 		public static void TrackException(this Exception exception, SeverityLevel severityLevel, TelemetryProperty property1) => Telemetry.TrackException(exception, severityLevel, property1);
 
 		/// <summary>
+		/// The form callers use with the names severity, flow and properties.
+		/// </summary>
+		public static void TrackException(this Exception exception, SeverityLevel? severity = null, ExceptionFlow? flow = null, params TelemetryProperty[] properties) => Telemetry.TrackException(exception, severity, flow, properties);
+
+		/// <summary>
 		/// The sub-description and the user property are sent as the "Subdescription" and
 		/// "UserProperty" properties.
 		/// </summary>

@@ -331,7 +331,7 @@ namespace ZenlaNia.Citavi.Shell
       }
       catch (Exception ex)
       {
-        Telemetry.TrackException(ex, SeverityLevel.Warning, exceptionFlow: ExceptionFlow.Intercepted);
+        Telemetry.TrackException(ex, SeverityLevel.Warning, flow: ExceptionFlow.Intercepted);
         fullTitleEditor.ResetText();
       }
     }
@@ -474,7 +474,7 @@ namespace ZenlaNia.Citavi.Shell
       }
       catch (OperationCanceledException ex)
       {
-        Telemetry.TrackException(ex, SeverityLevel.Information, exceptionFlow: ExceptionFlow.Intercepted);
+        Telemetry.TrackException(ex, SeverityLevel.Information, flow: ExceptionFlow.Intercepted);
       }
       catch (Exception ex)
       {

@@ -481,7 +481,7 @@ namespace ZenlaNia.Citavi.Shell
                         catch (Exception ex)
                         {
                             Exception exception = ex;
-                            Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error);
+                            Telemetry.TrackException(ex, severity: SeverityLevel.Error);
                             MessageBox.Show(this, exception.Message, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                         finally
@@ -568,7 +568,7 @@ namespace ZenlaNia.Citavi.Shell
                             }
                             catch (Exception ex)
                             {
-                                Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error);
+                                Telemetry.TrackException(ex, severity: SeverityLevel.Error);
                                 throw;
                             }
                             finally

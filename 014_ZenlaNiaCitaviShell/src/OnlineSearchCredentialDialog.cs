@@ -122,7 +122,7 @@ namespace ZenlaNia.Citavi.Shell
             }
             catch (Exception e)
             {
-                e.TrackException(exceptionFlow: ExceptionFlow.Continue);
+                e.TrackException(flow: ExceptionFlow.Continue);
                 return false;
             }
         }

@@ -495,7 +495,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				if (ProjectShell.PrimaryMainForm._pdfExportPreviewTuples is not null)
 					Program.ReopenPreview(ProjectShell.PrimaryMainForm._pdfExportPreviewTuples);
-				Telemetry.TrackException(exception, SeverityLevel.Warning, exceptionFlow: ExceptionFlow.Warning);
+				Telemetry.TrackException(exception, SeverityLevel.Warning, flow: ExceptionFlow.Warning);
 			}
 
 		}
@@ -509,7 +509,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void LogAndShowException(Exception exception, string userMessage, bool isExpected = true)
 		{
-			Telemetry.TrackException(exception, SeverityLevel.Error, exceptionFlow: ExceptionFlow.Warning);
+			Telemetry.TrackException(exception, SeverityLevel.Error, flow: ExceptionFlow.Warning);
 			if (isExpected) MessageBox.Show(this, userMessage, ProductName);
 		}
 

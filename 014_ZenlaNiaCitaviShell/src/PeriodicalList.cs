@@ -502,7 +502,7 @@ namespace ZenlaNia.Citavi.Shell
                             }
                             catch (Exception exception)
                             {
-                                exception.TrackException(exceptionFlow: ExceptionFlow.User);
+                                exception.TrackException(flow: ExceptionFlow.User);
                                 MessageBox.Show(this, exception.Message, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                             finally

@@ -164,7 +164,7 @@ namespace ZenlaNia.Citavi.Shell
 
                 foreach (var item in allAvailableUpdates)
                 {
-                    Telemetry.TrackTrace("Update avaliable", properties: ("item", (object)item));
+                    Telemetry.TrackTrace("Update avaliable", properties: ("item", item));
                 }
 
                 var availableUpdates = allAvailableUpdates.Where(item => item.SetupTypeInt >= (int)(updateChannel ?? ZenlaNia.Environment.Build));

@@ -269,7 +269,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			catch (Exception exception)
 			{
 				// Logged as an expected failure, then rethrown to the caller.
-				Telemetry.TrackException(exception, exceptionFlow: ExceptionFlow.Expected);
+				Telemetry.TrackException(exception, flow: ExceptionFlow.Expected);
 				throw;
 			}
 		}

@@ -159,7 +159,7 @@ namespace ZenlaNia.Citavi.Persistence
 						specialActions.Value<string>().Split(';').Where(item => item.Equals("RefreshCategoriesHierarchy", StringComparison.Ordinal)).Any();
 				}
 
-				await ExecuteAsync(inserted, updated, deleted, changeset, refreshCategoriesHierarchy: requireRefreshOfCategoryHierarchy, addDeletedToRecycleBin: false, cancellationToken);
+				await ExecuteAsync(inserted, updated, deleted, changeset, refreshCategoriesHierarchy: requireRefreshOfCategoryHierarchy, false, cancellationToken);
 			}
 			finally
 			{

@@ -51,7 +51,7 @@ namespace ZenlaNia.Citavi.Settings
                 }
                 catch (Exception ex)
                 {
-                    ex.TrackException(exceptionFlow: ExceptionFlow.Show, severityLevel: SeverityLevel.Warning);
+                    ex.TrackException(flow: ExceptionFlow.Show, severity: SeverityLevel.Warning);
                     return DateTime.MinValue;
                 }
             }
@@ -269,7 +269,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             catch (Exception ex)
             {
-                ex.TrackException(exceptionFlow: ExceptionFlow.Show, severityLevel: SeverityLevel.Error);
+                ex.TrackException(flow: ExceptionFlow.Show, severity: SeverityLevel.Error);
             }
 
             return false;

@@ -469,7 +469,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
         private void PdfWpfViewer_ExceptionThrow(object sender, ExceptionThrowArgs args)
         {
-            ApplicationInsights.Telemetry.TrackException(args.Exception, SeverityLevel.Error, exceptionFlow: ExceptionFlow.Unhandled, ("Control.Name", Name));
+            ApplicationInsights.Telemetry.TrackException(args.Exception, SeverityLevel.Error, flow: ExceptionFlow.Unhandled, ("Control.Name", Name));
             if (args.ShowErrorMessage)
                 MessageBox.Show(FindForm(), args.Exception.Message, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             // The exception is logged before it is rethrown, so it is tracked even when it is

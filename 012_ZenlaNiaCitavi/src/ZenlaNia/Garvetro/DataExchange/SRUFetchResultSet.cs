@@ -53,7 +53,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			{
 				#region Telemetry
 
-				ZenlaNia.ApplicationInsights.Telemetry.TrackException(ex, properties: ("resultString", resultString));
+				ZenlaNia.ApplicationInsights.Telemetry.TrackException(ex, parameter: ("resultString", resultString));
 
 				#endregion
 			}

@@ -287,7 +287,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// Display failures are only tracked, never rethrown, so a failed notification
 				// cannot break the caller. The alert text is attached for diagnosis.
-				exception.TrackException(property1: ("Description", info.Text));
+				exception.TrackException(properties: ("Description", info.Text));
 			}
 		}
 
