@@ -451,14 +451,14 @@ namespace ZenlaNia.Citavi
 					if (userSettings != null && userSettings.ExpandedCategoryNodes != null && userSettings.ExpandedCategoryNodes.Count() > 0)
 					{
 						wSafe.WriteStartElement("ExpandedCategoryNodes");
-						wSafe.WriteCData(CollectionUtility.ToString(userSettings.ExpandedCategoryNodes, separator: "|"));
+						wSafe.WriteCData(CollectionUtility.ToString(userSettings.ExpandedCategoryNodes, seperator: "|"));
 						wSafe.WriteEndElement();
 					}
 
 					if (userSettings != null && userSettings.LastAssignedCategoryIds != null && userSettings.LastAssignedCategoryIds.Count() > 0)
 					{
 						wSafe.WriteStartElement("LastAssignedCategoryIds");
-						wSafe.WriteCData(CollectionUtility.ToString(userSettings.LastAssignedCategoryIds, separator: "|"));
+						wSafe.WriteCData(CollectionUtility.ToString(userSettings.LastAssignedCategoryIds, seperator: "|"));
 						wSafe.WriteEndElement();
 					}
 

@@ -529,7 +529,7 @@ namespace ZenlaNia.Citavi.Shell
                     if (shift)
                         NewQuotation(KnowledgeItemType.Text);
                     else
-                        NewQuotation(KnowledgeItemType.Text);
+                        NewQuotation(KnowledgeItemType.Text, QuotationType.Highlight);
                 }
                 // A new if chain starts here, so for the quotation or knowledge grid controls the
                 // else branch below is also reached, but it matches none of its controls.

@@ -256,7 +256,7 @@ namespace ZenlaNia.Citavi.Shell
             IsRightPaneCollapsed = false;
             ActiveRightPaneTab = RightPaneTab.Preview;
             PreviewControl.Style = PreviewControlStyle.AiAssistantPreview;
-            PreviewControl.ShowLocationPreview(location, previewBehaviour, focusIfFullScreen: true);
+            PreviewControl.ShowLocationPreview(location, previewBehaviour, focusIfMaximized: true);
         }
         #endregion
         #endregion

@@ -165,10 +165,10 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		/// <param name="citaviEntity"></param>
 		/// <param name="property"></param>
-		public void ShowCitaviEntity(ICitaviEntity citaviEntity, ICitaviPropertyDescriptor property = null)
+		public void ShowCitaviEntity(ICitaviEntity citaviEntity, ICitaviPropertyDescriptor property = null, ProjectShellForm parent = null)
 		{
 			// Passes 0 and 0 so the editor gets an empty selection at the start.
-			ShowCitaviEntity(citaviEntity, property, 0, 0);
+			ShowCitaviEntity(citaviEntity, property, 0, 0, parent);
 		}
 
 		/// <summary>

@@ -227,7 +227,7 @@ namespace ZenlaNia.Citavi.Shell
 						// deleted items only produce a message.
 						if (this.Project.Contains(displayItem.CitaviEntity))
 						{
-							this.ProjectShell.ShowCitaviEntity(displayItem.CitaviEntity, null, 0, 0, this);
+							this.ProjectShell.ShowCitaviEntity(displayItem.CitaviEntity, null, parent: (ProjectShellForm)this);
 						}
 						else
 						{
@@ -593,7 +593,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					if (Project.Contains(tag.CitaviEntity))
 					{
-						ProjectShell.ShowCitaviEntity(tag.CitaviEntity, tag.Property, 0, 0, this);
+						ProjectShell.ShowCitaviEntity(tag.CitaviEntity, tag.Property, parent: (ProjectShellForm)this);
 					}
 					else
 					{

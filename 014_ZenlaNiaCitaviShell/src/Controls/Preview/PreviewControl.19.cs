@@ -183,9 +183,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             }
         }
 
-        public void ShowLocationPreview(Location location, PreviewBehaviour previewBehaviour = PreviewBehaviour.Auto, bool focusIfFullScreen = true)
+        public void ShowLocationPreview(Location location, PreviewBehaviour previewBehaviour = PreviewBehaviour.Auto, bool focusIfMaximized = true)
         {
-            this.ShowLocationPreview(location, location.Reference, previewBehaviour, focusIfFullScreen);
+            this.ShowLocationPreview(location, location.Reference, previewBehaviour, focusIfMaximized);
         }
 
         public void ShowLocationPreview(Location location, Reference reference, PreviewBehaviour previewBehaviour = PreviewBehaviour.Auto, bool focusIfFullScreen = true)

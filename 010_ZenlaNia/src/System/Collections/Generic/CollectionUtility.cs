@@ -256,15 +256,15 @@ namespace System.Collections.Generic
 		#region Convert
 
 		/// <summary>
-		/// The items' texts joined with <paramref name="separator"/>.
+		/// The items' texts joined with <paramref name="seperator"/>.
 		/// </summary>
-		public static string ToString<T>(this IEnumerable<T> items, string separator)
+		public static string ToString<T>(this IEnumerable<T> items, string seperator)
 		{
 			if (items == null) return string.Empty;
 			var sb = new StringBuilder();
 			foreach (var item in items)
 			{
-				if (sb.Length > 0) sb.Append(separator);
+				if (sb.Length > 0) sb.Append(seperator);
 				sb.Append(item);
 			}
 			return sb.ToString();
