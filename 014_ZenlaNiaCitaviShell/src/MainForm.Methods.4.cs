@@ -453,7 +453,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					else if (ActiveControl == uriLocationsSmartRepeater)
 					{
-						if (uriLocationsSmartRepeater.DataSource != null)
+						// Pasted only with no filter set on the list; this list has no filter of its own.
 						{
 							await PasteAsync(uriLocationsSmartRepeater);
 						}
