@@ -60,37 +60,29 @@ namespace GdPicture
 		readonly Dictionary<int, Bitmap> _images = new Dictionary<int, Bitmap>();
 		static int _lastId;
 
-		public GdPictureStatus GetStat() => LastStatus;
-		GdPictureStatus LastStatus { get; set; }
-
 		public DocumentFormat GetDocumentFormatFromFile(string filePath) => FileFormats.Detect(filePath);
 
 		public int CreateGdPictureImageFromFile(string filePath)
 		{
 			try { return Add(FileFormats.Load(filePath)); }
-			catch (Exception e) when (e is IOException || e is ArgumentException || e is UnauthorizedAccessException) { LastStatus = GdPictureStatus.GenericError; return 0; }
+			catch (Exception e) when (e is IOException || e is ArgumentException || e is UnauthorizedAccessException) { return 0; }
 		}
 
 		public int CreateGdPictureImageFromClipboard()
 		{
 			var image = Clipboard.GetImage();
-			if (image == null) { LastStatus = GdPictureStatus.GenericError; return 0; }
+			if (image == null) { return 0; }
 			return Add(new Bitmap(image));
 		}
-
-		public int CreateGdPictureImageFromBitmap(Bitmap bitmap) => Add(new Bitmap(bitmap));
 
 		int Add(Bitmap bitmap)
 		{
 			int id = System.Threading.Interlocked.Increment(ref _lastId);
 			_images[id] = bitmap;
-			LastStatus = GdPictureStatus.OK;
 			return id;
 		}
 
-		public int GetWidth(int imageId) => _images[imageId].Width;
 		public int GetHeight(int imageId) => _images[imageId].Height;
-		public Bitmap GetBitmapFromGdPictureImage(int imageId) => new Bitmap(_images[imageId]);
 
 		public GdPictureStatus ReleaseGdPictureImage(int imageId)
 		{
@@ -102,9 +94,9 @@ namespace GdPicture
 
 		GdPictureStatus Save(int imageId, string path, ImageFormat format)
 		{
-			if (!_images.TryGetValue(imageId, out var bitmap)) return LastStatus = GdPictureStatus.InvalidParameter;
-			try { bitmap.Save(path, format); return LastStatus = GdPictureStatus.OK; }
-			catch (Exception e) when (e is IOException || e is ExternalException || e is UnauthorizedAccessException) { return LastStatus = GdPictureStatus.GenericError; }
+			if (!_images.TryGetValue(imageId, out var bitmap)) return GdPictureStatus.InvalidParameter;
+			try { bitmap.Save(path, format); return GdPictureStatus.OK; }
+			catch (Exception e) when (e is IOException || e is ExternalException || e is UnauthorizedAccessException) { return GdPictureStatus.GenericError; }
 		}
 
 		public GdPictureStatus SaveAsBMP(int imageId, string filePath) => Save(imageId, filePath, ImageFormat.Bmp);
@@ -116,7 +108,7 @@ namespace GdPicture
 		/// <summary>Writes a one-page PDF that shows the image (JPEG-compressed) at 72 dpi.</summary>
 		public GdPictureStatus SaveAsPDF(int imageId, string filePath, bool pdfA, string title, string creator, string author, string subject, string keywords)
 		{
-			if (!_images.TryGetValue(imageId, out var bitmap)) return LastStatus = GdPictureStatus.InvalidParameter;
+			if (!_images.TryGetValue(imageId, out var bitmap)) return GdPictureStatus.InvalidParameter;
 			byte[] jpeg;
 			using (var memory = new MemoryStream())
 			{
@@ -146,7 +138,7 @@ namespace GdPicture
 					table.Append(offset.ToString("D10", CultureInfo.InvariantCulture)).Append(" 00000 n \n");
 				Write(table + "trailer\n<< /Size " + (offsets.Count + 1) + " /Root 1 0 R /Info " + offsets.Count + " 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
 			}
-			return LastStatus = GdPictureStatus.OK;
+			return GdPictureStatus.OK;
 		}
 
 		static string PdfText(string text) => (text ?? string.Empty).Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
