@@ -44,7 +44,6 @@ namespace pdftron.PDF
 		public Obj GetSDFObj() => _obj;
 		public string GetTitle() => _obj.FindObj("Title")?.GetAsPDFText() ?? string.Empty;
 		public Bookmark GetNext() => new Bookmark(_obj.FindObj("Next"));
-		public Bookmark GetPrev() => new Bookmark(_obj.FindObj("Prev"));
 		public Bookmark GetFirstChild() => new Bookmark(_obj.FindObj("First"));
 		public bool HasChildren() => _obj.FindObj("First")?.IsDict() == true;
 	}
@@ -61,7 +60,6 @@ namespace pdftron.PDF.Annots
 		public string GetTitle() => GetSDFObj().FindObj("T")?.GetAsPDFText() ?? string.Empty;
 		public void SetTitle(string title) => GetSDFObj().PutString("T", title);
 		public double GetOpacity() => GetSDFObj().FindObj("CA")?.GetNumber() ?? 1;
-		public void SetOpacity(double opacity) => GetSDFObj().PutNumber("CA", opacity);
 	}
 
 	/// <summary>Highlight, underline, squiggly and strike-out: the text they mark is given as quads (/QuadPoints),

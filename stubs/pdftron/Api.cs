@@ -24,7 +24,6 @@ namespace pdftron
 	public static class PDFNet
 	{
 		public static void Initialize(string licenseKey = null) { }
-		public static double GetVersion() => 0;
 	}
 }
 
@@ -96,8 +95,6 @@ namespace pdftron.PDF
 		public string GetSubject() => _file.InfoString("Subject");
 		public string GetAuthor() => _file.InfoString("Author");
 		public string GetKeywords() => _file.InfoString("Keywords");
-		public string GetCreator() => _file.InfoString("Creator");
-		public string GetProducer() => _file.InfoString("Producer");
 	}
 
 	public class PDFDoc : IDisposable
@@ -148,8 +145,6 @@ namespace pdftron.PDF
 
 		public void Lock() => _lock.EnterWriteLock();
 		public void Unlock() => _lock.ExitWriteLock();
-		public void LockRead() => _lock.EnterReadLock();
-		public void UnlockRead() => _lock.ExitReadLock();
 		public void Close() { }
 		public virtual void Dispose() => _lock.Dispose();
 	}
@@ -163,7 +158,6 @@ namespace pdftron.PDF
 		internal int Index { get; }
 		internal int ObjectNumber => _doc.File.Pages[Index - 1];
 
-		public int GetIndex() => Index;
 		public bool IsValid() => Index >= 1 && Index <= _doc.GetPageCount();
 
 		public Rect GetBox(Box type)
@@ -175,7 +169,6 @@ namespace pdftron.PDF
 		}
 
 		public Rect GetCropBox() => GetBox(Box.e_crop);
-		public Rect GetMediaBox() => GetBox(Box.e_media);
 		public int GetRotation() => int.TryParse(_doc.File.Inherited(ObjectNumber, @"/Rotate\s+(-?\d+)"), out int r) ? ((r % 360) + 360) % 360 / 90 : 0;
 		public double GetPageWidth(Box box = Box.e_crop) => GetRotation() % 2 == 0 ? GetBox(box).Width() : GetBox(box).Height();
 		public double GetPageHeight(Box box = Box.e_crop) => GetRotation() % 2 == 0 ? GetBox(box).Height() : GetBox(box).Width();
@@ -241,8 +234,6 @@ namespace pdftron.PDF
 		public bool IsValid() => _obj != null && _obj.IsDict();
 		public bool IsMarkup() { var t = GetType(); return t != Type.e_Link && t != Type.e_Popup && t != Type.e_Unknown; }
 		public bool GetFlag(Flag flag) => ((Flag)(int)(_obj.FindObj("F")?.GetNumber() ?? 0)).HasFlag(flag);
-		public string GetContents() => _obj.FindObj("Contents")?.GetAsPDFText() ?? string.Empty;
-		public void SetContents(string contents) => _obj.PutString("Contents", contents);
 
 		/// <summary>The annotation's name (/NM), unique among the page's annotations.</summary>
 		public string GetUniqueID() => _obj.FindObj("NM")?.GetAsPDFText() ?? string.Empty;
@@ -298,7 +289,6 @@ namespace pdftron.PDF
 		double _dpi;
 		public PDFDraw() : this(92) { }
 		public PDFDraw(double dpi) { _dpi = dpi; }
-		public void SetDPI(double dpi) => _dpi = dpi;
 
 		public Bitmap GetBitmap(Page page)
 		{

@@ -50,8 +50,6 @@ namespace pdftron.PDF
 			}
 		}
 
-		public int GetNumLines() => Lines.Count;
-		public int GetWordCount() => Lines.Sum(l => l.Words.Count);
 		public string GetAsText(bool dehyphen = false) => string.Join("\n", Lines.Select(l => string.Join(" ", l.Words.Select(w => w.Text))));
 		public Line GetFirstLine() => new Line(this, 0);
 		public void Dispose() => Lines.Clear();
@@ -68,7 +66,6 @@ namespace pdftron.PDF
 			public bool IsValid() => _index >= 0 && _index < _owner.Lines.Count;
 			public Line GetNextLine() => new Line(_owner, _index + 1);
 			public Word GetFirstWord() => new Word(this, IsValid() ? Data : null, 0);
-			public int GetNumWords() => Data.Words.Count;
 			public int GetParagraphID() => Data.Paragraph;
 			public bool EndsWithHyphen() => Data.Text.TrimEnd().EndsWith("-", StringComparison.Ordinal);
 			public double[] GetQuad() => Quad(Data.X, Data.X + Data.Text.Length * Data.Size * 0.5, Data.Y, Data.Size);
