@@ -12,8 +12,6 @@ namespace Aspose.Words
 		public static double PointToPixel(double points, double resolution) => points / PointsPerInch * resolution;
 		public static double PixelToPoint(double pixels) => PixelToPoint(pixels, DefaultResolution);
 		public static double PixelToPoint(double pixels, double resolution) => pixels / resolution * PointsPerInch;
-		public static double InchToPoint(double inches) => inches * PointsPerInch;
-		public static double PointToInch(double points) => points / PointsPerInch;
 		public static double MillimeterToPoint(double millimeters) => millimeters / MillimetersPerInch * PointsPerInch;
 	}
 }

@@ -37,7 +37,6 @@ namespace Aspose.Words
 		public RowFormat RowFormat { get; }
 		public Paragraph CurrentParagraph => _paragraph;
 		public Node CurrentNode => _insertAfter == null ? _paragraph.FirstChild : _insertAfter.NextSibling;
-		public bool IsAtEndOfParagraph => CurrentNode == null;
 
 		public bool Bold { get => Font.Bold; set => Font.Bold = value; }
 		public bool Italic { get => Font.Italic; set => Font.Italic = value; }
@@ -48,13 +47,6 @@ namespace Aspose.Words
 			Document.EnsureMinimum();
 			_paragraph = Document.LastSection.Body.LastParagraph;
 			_insertAfter = _paragraph.LastChild;
-		}
-
-		public void MoveToDocumentStart()
-		{
-			Document.EnsureMinimum();
-			_paragraph = Document.FirstSection.Body.FirstParagraph;
-			_insertAfter = null;
 		}
 
 		/// <summary>Moves the cursor behind the given inline node, or to the end of the given paragraph.</summary>

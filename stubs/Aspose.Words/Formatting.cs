@@ -177,7 +177,6 @@ namespace Aspose.Words
 		public void Add(TabStop tabStop) { _items.RemoveAll(t => Math.Abs(t.Position - tabStop.Position) < 0.01); _items.Add(tabStop); _items.Sort((a, b) => a.Position.CompareTo(b.Position)); }
 		public void Add(double position, TabAlignment alignment, TabLeader leader) => Add(new TabStop(position, alignment, leader));
 		public void RemoveByIndex(int index) => _items.RemoveAt(index);
-		public void RemoveByPosition(double position) => _items.RemoveAll(t => Math.Abs(t.Position - position) < 0.01);
 		public void Clear() => _items.Clear();
 		public IEnumerator<TabStop> GetEnumerator() => _items.GetEnumerator();
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -188,7 +187,6 @@ namespace Aspose.Words
 		public LineStyle LineStyle { get; set; }
 		public double LineWidth { get; set; }
 		public Color Color { get; set; } = Color.Empty;
-		public double DistanceFromText { get; set; }
 		public bool IsVisible => LineStyle != LineStyle.None;
 	}
 

@@ -41,7 +41,6 @@ namespace Aspose.Words
 		public DocumentBase Document { get; internal set; }
 		public CompositeNode ParentNode { get; internal set; }
 		public Node NextSibling => ParentNode == null ? null : ParentNode.Children.ElementAtOrDefault(ParentNode.Children.IndexOf(this) + 1);
-		public Node PreviousSibling => ParentNode == null ? null : ParentNode.Children.ElementAtOrDefault(ParentNode.Children.IndexOf(this) - 1);
 		public virtual string GetText() => string.Empty;
 		public void Remove() => ParentNode?.RemoveChild(this);
 
@@ -71,7 +70,6 @@ namespace Aspose.Words
 		public bool HasChildNodes => Children.Count > 0;
 
 		public Node AppendChild(Node newChild) => InsertAt(Children.Count, newChild);
-		public Node PrependChild(Node newChild) => InsertAt(0, newChild);
 		public Node InsertAfter(Node newChild, Node refChild) => InsertAt(refChild == null ? 0 : Children.IndexOf(refChild) + 1, newChild);
 		public Node InsertBefore(Node newChild, Node refChild) => InsertAt(refChild == null ? Children.Count : Children.IndexOf(refChild), newChild);
 
@@ -262,10 +260,7 @@ namespace Aspose.Words
 	{
 		public double PageWidth { get; set; } = 612;
 		public double PageHeight { get; set; } = 792;
-		public double LeftMargin { get; set; } = 90;
 		public double RightMargin { get; set; } = 90;
-		public double TopMargin { get; set; } = 72;
-		public double BottomMargin { get; set; } = 72;
 
 		/// <summary>Setting a paper size sets the page's width and height; reading it names the size that
 		/// matches the current width and height, or Custom.</summary>
@@ -412,7 +407,6 @@ namespace Aspose.Words
 		}
 
 		public string Result { get => Start.Result; set => Start.Result = value; }
-		public string GetFieldCode() => Start.FieldCode;
 		public void Remove() => Start.Remove();
 	}
 }

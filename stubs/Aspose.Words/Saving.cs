@@ -556,13 +556,10 @@ namespace Aspose.Words.Saving
 	{
 		protected SaveOptions(SaveFormat saveFormat) { SaveFormat = saveFormat; }
 		public SaveFormat SaveFormat { get; set; }
-		public static SaveOptions CreateSaveOptions(SaveFormat saveFormat) => saveFormat == SaveFormat.Rtf ? new RtfSaveOptions() : new SaveOptions(saveFormat);
 	}
 
 	public class RtfSaveOptions : SaveOptions
 	{
 		public RtfSaveOptions() : base(SaveFormat.Rtf) { }
-		public bool ExportCompactSize { get; set; }
-		public bool ExportImagesForOldReaders { get; set; } = true;
 	}
 }

@@ -24,7 +24,6 @@ namespace Aspose.Words.Tables
 		public override NodeType NodeType => NodeType.Table;
 		public RowCollection Rows => new RowCollection(this);
 		public Row FirstRow => (Row)Children.FirstOrDefault(c => c is Row);
-		public Row LastRow => (Row)Children.LastOrDefault(c => c is Row);
 		public bool AllowAutoFit { get; set; } = true;
 		public double LeftPadding { get; set; } = 5.4;
 		public double RightPadding { get; set; } = 5.4;
@@ -37,9 +36,6 @@ namespace Aspose.Words.Tables
 		public Row(DocumentBase doc) : base(doc) { }
 		public override NodeType NodeType => NodeType.Row;
 		public CellCollection Cells => new CellCollection(this);
-		public Cell FirstCell => (Cell)Children.FirstOrDefault(c => c is Cell);
-		public Cell LastCell => (Cell)Children.LastOrDefault(c => c is Cell);
-		public Table ParentTable => ParentNode as Table;
 		public RowFormat RowFormat { get; } = new RowFormat();
 		public override string GetText() => base.GetText() + "\a";
 	}
@@ -156,7 +152,6 @@ namespace Aspose.Words.Lists
 		public DocumentBase Document { get; }
 		public int ListId { get; }
 		public ListLevelCollection ListLevels { get; }
-		public bool IsMultiLevel => true;
 	}
 
 	public class ListCollection : IEnumerable<List>
@@ -188,7 +183,6 @@ namespace Aspose.Words
 		public int ListLevelNumber { get; set; }
 		public bool IsListItem => List != null;
 		public ListLevel ListLevel => List?.ListLevels[ListLevelNumber];
-		public void RemoveNumbers() { List = null; ListLevelNumber = 0; }
 	}
 }
 
