@@ -36,7 +36,6 @@ namespace Aspose.Words
 		public CellFormat CellFormat { get; }
 		public RowFormat RowFormat { get; }
 		public Paragraph CurrentParagraph => _paragraph;
-		public Node CurrentNode => _insertAfter == null ? _paragraph.FirstChild : _insertAfter.NextSibling;
 
 		public bool Bold { get => Font.Bold; set => Font.Bold = value; }
 		public bool Italic { get => Font.Italic; set => Font.Italic = value; }
