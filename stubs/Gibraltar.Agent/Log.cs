@@ -10,9 +10,6 @@ namespace Gibraltar.Agent
 	{
 		static bool _sessionStarted;
 
-		/// <summary>True once StartSession ran; messages before it are written all the same.</summary>
-		public static bool IsSessionActive => _sessionStarted;
-
 		public static void StartSession()
 		{
 			if (_sessionStarted)
