@@ -1,7 +1,7 @@
 // Stands in for the Ably realtime client (IO.Ably, IO.Ably.Realtime, IO.Ably.Transport and the
 // WebSocket4Net transport). The realtime service is a host these machines lack: connecting asks the
 // configured AuthUrl for a token as the client does (so sign-in errors surface), and then joins an
-// in-process broker, so channels, messages and presence reach subscribers in this process only.
+// in-process broker, so channels and presence are shared in this process only; no messages arrive.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -44,7 +44,6 @@ namespace IO.Ably
 	public class Message
 	{
 		public Message() { }
-		public Message(string name, object data) { Name = name; Data = data; }
 		public string Id { get; set; }
 		public string Name { get; set; }
 		public object Data { get; set; }
@@ -217,22 +216,12 @@ namespace IO.Ably.Realtime
 		void Subscribe(Action<Message> handler);
 		void Subscribe(string eventName, Action<Message> handler);
 		void Unsubscribe();
-		Task PublishAsync(string name, object data);
 	}
 
-	/// <summary>Routes messages between channels of the same name in this process.</summary>
+	/// <summary>Keeps the channels of each name in this process, for presence.</summary>
 	static class Broker
 	{
 		internal static readonly ConcurrentDictionary<string, List<RealtimeChannel>> Channels = new ConcurrentDictionary<string, List<RealtimeChannel>>();
-
-		internal static void Deliver(string channelName, Message message)
-		{
-			if (!Channels.TryGetValue(channelName, out var channels)) return;
-			RealtimeChannel[] targets;
-			lock (channels) targets = channels.Where(c => c.State == ChannelState.Attached).ToArray();
-			foreach (var target in targets)
-				target.Receive(message);
-		}
 	}
 
 	public class PresenceMessage
@@ -250,7 +239,6 @@ namespace IO.Ably.Realtime
 		internal bool IsPresent { get; private set; }
 		internal object Data { get; private set; }
 
-		public Task EnterAsync(object data = null) => UpdateAsync(data);
 		public void Enter(object data = null) => UpdateAsync(data).Wait();
 
 		public Task UpdateAsync(object data)
@@ -327,22 +315,6 @@ namespace IO.Ably.Realtime
 		public void Subscribe(Action<Message> handler) => Subscribe(null, handler);
 		public void Subscribe(string eventName, Action<Message> handler) { lock (_subscriptions) _subscriptions.Add((eventName, handler)); }
 		public void Unsubscribe() { lock (_subscriptions) _subscriptions.Clear(); }
-
-		public Task PublishAsync(string name, object data)
-		{
-			if (State != ChannelState.Attached)
-				throw new AblyException(new ErrorInfo("The channel is not attached.", 90001));
-			Broker.Deliver(Name, new Message(name, data) { Id = Guid.NewGuid().ToString("N"), ClientId = Client.ClientId, ConnectionId = Client.Connection.Id, Timestamp = DateTimeOffset.UtcNow });
-			return Task.CompletedTask;
-		}
-
-		internal void Receive(Message message)
-		{
-			(string Name, Action<Message> Handler)[] subscriptions;
-			lock (_subscriptions) subscriptions = _subscriptions.ToArray();
-			foreach (var subscription in subscriptions.Where(s => s.Name == null || s.Name == message.Name))
-				subscription.Handler(message);
-		}
 	}
 
 	public class RealtimeChannels : IEnumerable<IRealtimeChannel>
