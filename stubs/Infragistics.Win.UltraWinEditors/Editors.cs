@@ -101,12 +101,8 @@ namespace Infragistics.Win.UltraWinEditors
 		public EditorButtonsCollection ButtonsRight { get; } = new EditorButtonsCollection();
 		public EditorButtonsCollection ButtonsLeft { get; } = new EditorButtonsCollection();
 		public string NullText { get; set; }
-		public bool UseAppStyling { get; set; } = true;
 		public bool UseOsThemes { get; set; } = true;
 		public DefaultableBoolean UseFlatMode { get; set; }
-		public bool AlwaysInEditMode { get; set; }
-		public bool AutoSizeEdit { get; set; }
-		public ButtonDisplayStyle ButtonsDisplayStyle { get; set; }
 		public IUIElementDrawFilter DrawFilter { get; set; }
 		public object Value { get { return Text; } set { Text = Convert.ToString(value); } }
 		public event EditorButtonEventHandler EditorButtonClick;
@@ -182,7 +178,6 @@ namespace Infragistics.Win.UltraWinEditors
 		public ValueList ValueList => valueList;
 		public new Appearance Appearance { get; set; } = new Appearance();
 		public string NullText { get; set; }
-		public bool UseAppStyling { get; set; } = true;
 		public bool UseOsThemes { get; set; } = true;
 		public DefaultableBoolean UseFlatMode { get; set; }
 		public ValueListSortStyle SortStyle { get; set; }
@@ -296,7 +291,6 @@ namespace Infragistics.Win.UltraWinEditors
 		public new Appearance Appearance { get; set; } = new Appearance();
 		public Appearance CheckedAppearance { get; set; } = new Appearance();
 		public Appearance HotTrackAppearance { get; set; } = new Appearance();
-		public bool UseAppStyling { get; set; } = true;
 		public bool UseOsThemes { get; set; } = true;
 		public DefaultableBoolean UseFlatMode { get; set; }
 		public UIElementButtonStyle ButtonStyle { get; set; }
@@ -306,12 +300,6 @@ namespace Infragistics.Win.UltraWinEditors
 		{
 			get { return style; }
 			set { style = value; base.Appearance = value == EditCheckStyle.Button || value == EditCheckStyle.Toggle ? System.Windows.Forms.Appearance.Button : System.Windows.Forms.Appearance.Normal; }
-		}
-
-		public object CheckedValue
-		{
-			get { return CheckState == CheckState.Indeterminate ? null : (object)Checked; }
-			set { if (value == null || value == DBNull.Value) CheckState = CheckState.Indeterminate; else Checked = Convert.ToBoolean(value); }
 		}
 
 		protected override void OnCheckedChanged(EventArgs e)
@@ -349,10 +337,7 @@ namespace Infragistics.Win.UltraWinEditors
 
 		public ValueListItemsCollection Items => valueList.ValueListItems;
 		public Appearance Appearance { get; set; } = new Appearance();
-		public Appearance ItemAppearance { get; set; } = new Appearance();
 		public int ItemSpacingVertical { get; set; }
-		public int ItemSpacingHorizontal { get; set; }
-		public bool UseAppStyling { get; set; } = true;
 		public event EventHandler ValueChanged;
 
 		/// <summary>The glyph the option buttons are drawn with.</summary>
@@ -420,9 +405,7 @@ namespace Infragistics.Win.UltraWinEditors
 		public MaskedEditTabNavigation TabNavigation { get; set; }
 		public NumericType NumericType { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
-		public bool UseAppStyling { get; set; } = true;
 		public DefaultableBoolean UseFlatMode { get; set; }
-		public int SpinIncrement { get { return (int)Increment; } set { Increment = value; } }
 	}
 
 	public enum NumericType { Integer = 0, Double, Decimal }
@@ -435,7 +418,6 @@ namespace Infragistics.Win.UltraWinEditors
 		public string FormatString { get { return CustomFormat; } set { CustomFormat = value; Format = DateTimePickerFormat.Custom; } }
 		public string MaskInput { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
-		public bool UseAppStyling { get; set; } = true;
 		public ButtonDisplayStyle DropDownButtonDisplayStyle { get; set; }
 	}
 
@@ -446,7 +428,6 @@ namespace Infragistics.Win.UltraWinEditors
 		public Color BorderShadowColor { get; set; }
 		public UIElementBorderStyle BorderStyle { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
-		public bool UseAppStyling { get; set; } = true;
 		public bool ScaleImage { get; set; }
 	}
 
@@ -455,7 +436,6 @@ namespace Infragistics.Win.UltraWinEditors
 		public DefaultableBoolean Visible { get; set; }
 		public int TrackOffset { get; set; }
 		public int Extent { get; set; }
-		public int Frequency { get; set; } = 1;
 	}
 
 	public class TrackBarMidpointSettings
@@ -482,6 +462,5 @@ namespace Infragistics.Win.UltraWinEditors
 		public TrackBarButtonSettings ButtonSettings { get; } = new TrackBarButtonSettings();
 		public Appearance Appearance { get; set; } = new Appearance();
 		public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
-		public bool UseAppStyling { get; set; } = true;
 	}
 }
