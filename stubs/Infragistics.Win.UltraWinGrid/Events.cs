@@ -99,7 +99,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public BeforeSortChangeEventArgs(UltraGridBand band, SortedColumnsCollection sortedColumns) { Band = band; SortedColumns = sortedColumns; }
 		public UltraGridBand Band { get; }
 		public SortedColumnsCollection SortedColumns { get; }
-		public bool ProcessMode { get; set; }
 	}
 
 	public class BeforeRowsDeletedEventArgs : CancelEventArgs
@@ -199,23 +198,5 @@ namespace Infragistics.Win.UltraWinGrid
 			if (group == EventGroups.AllEvents)
 				AllEventsEnabled = enabled;
 		}
-
-		private readonly Dictionary<GridEventIds, int> running = new Dictionary<GridEventIds, int>();
-
-		/// <summary>True while a handler of the event is running.</summary>
-		public bool InProgress(GridEventIds eventId)
-		{
-			int count;
-			return running.TryGetValue(eventId, out count) && count > 0;
-		}
-
-		internal void Enter(GridEventIds eventId)
-		{
-			int count;
-			running.TryGetValue(eventId, out count);
-			running[eventId] = count + 1;
-		}
-
-		internal void Exit(GridEventIds eventId) => running[eventId]--;
 	}
 }

@@ -220,9 +220,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			if (!EventManager.IsEnabled(id))
 				return;
-			EventManager.Enter(id);
-			try { raise(); }
-			finally { EventManager.Exit(id); }
+			raise();
 		}
 
 		protected virtual void OnInitializeLayout(InitializeLayoutEventArgs e) => Raise(GridEventIds.InitializeLayout, () => InitializeLayout?.Invoke(this, e));

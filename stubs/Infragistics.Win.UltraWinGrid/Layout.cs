@@ -31,7 +31,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public Appearance RowAppearance { get; set; } = new Appearance();
 		public Appearance RowSelectorAppearance { get; set; } = new Appearance();
 		public Appearance SelectedRowAppearance { get; set; } = new Appearance();
-		public Appearance SelectedCellAppearance { get; set; } = new Appearance();
 		public Appearance TemplateAddRowAppearance { get; set; } = new Appearance();
 		public Appearance TemplateAddRowCellAppearance { get; set; } = new Appearance();
 		public AddRowEditNotificationInterface AddRowEditNotificationInterface { get; set; }
@@ -263,15 +262,11 @@ namespace Infragistics.Win.UltraWinGrid
 		public int Indentation { get; set; } = -1;
 		public RowLayoutStyle RowLayoutStyle { get; set; }
 		public LabelPosition RowLayoutLabelPosition { get; set; }
-		public bool UseRowLayout { get; set; }
 		public string ScrollTipField { get; set; }
 		public ExcludeFromColumnChooser ExcludeFromColumnChooser { get; set; }
-		public bool CardView { get; set; }
 
 		/// <summary>Visible columns in their header order.</summary>
 		public IEnumerable<UltraGridColumn> VisibleColumns => Columns.Where(c => !c.Hidden && !c.IsChaptered && !(c.IsGroupByColumn && c.HiddenWhenGroupBy != DefaultableBoolean.False && Layout?.ViewStyleBand == ViewStyleBand.OutlookGroupBy)).OrderBy(c => c.Header.VisiblePosition).ThenBy(c => c.Index);
-
-		public UltraGridColumn GetFirstVisibleCol(ColScrollRegion region, bool includeGroupBy) => VisibleColumns.FirstOrDefault();
 
 		public bool HasSortedColumns => SortedColumns.Count > 0;
 
@@ -537,12 +532,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public bool Exists(UltraGridColumn column) => Contains(column);
-
-		public void ClearUnbound()
-		{
-			foreach (var column in this.Where(c => !c.IsBound).ToArray())
-				Remove(column);
-		}
 	}
 
 	/// <summary>Columns the band is sorted by, in order, and those it is grouped by.</summary>

@@ -106,8 +106,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public virtual bool HasChild(bool includeHidden) => ChildBands.Any(b => b.Rows.Any(r => includeHidden || !r.Hidden));
 
-		public UltraGridRow GetChild(ChildRow child) => child == ChildRow.First ? ChildBands.SelectMany(b => b.Rows).FirstOrDefault() : ChildBands.SelectMany(b => b.Rows).LastOrDefault();
-
 		public UltraGridRow GetSibling(SiblingRow sibling)
 		{
 			var list = ParentCollection;
@@ -122,10 +120,6 @@ namespace Infragistics.Win.UltraWinGrid
 				default: return index > 0 ? list[index - 1] : null;
 			}
 		}
-
-		public bool HasNextSibling() => GetSibling(SiblingRow.Next) != null;
-
-		public bool HasPrevSibling() => GetSibling(SiblingRow.Previous) != null;
 
 		/// <summary>Value of a column: the item's property for bound columns, the cell's own value otherwise.</summary>
 		public object GetCellValue(UltraGridColumn column)
@@ -350,8 +344,6 @@ namespace Infragistics.Win.UltraWinGrid
 			set { SetValue(value, false); }
 		}
 
-		public object OriginalValue => Value;
-
 		/// <summary>Writes the value into the row's item (BeforeCellUpdate may cancel) and raises AfterCellUpdate.</summary>
 		public bool SetValue(object value, bool storeInUndoStatck)
 		{
@@ -374,7 +366,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public string Text => Row.Grid != null && Row.Grid.ActiveCell == this && Row.Grid.EditText != null ? Row.Grid.EditText : Row.GetCellText(Column);
 
 		public Activation Activation { get; set; }
-		public Activation ActivationResolved => (Activation)Math.Max((int)Activation, Math.Max((int)Column.CellActivation, (int)Row.Activation));
 		public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
 		public bool HasAppearance => appearance != null;
 		public Appearance ButtonAppearance { get; set; } = new Appearance();
@@ -388,7 +379,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public EmbeddableEditorBase Editor { get; set; }
 		public object EditorComponent { get; set; }
 		public EmbeddableEditorBase EditorResolved => Editor ?? Column.Editor;
-		public object EditorComponentResolved => EditorComponent ?? Column.EditorComponent;
 		public bool Hidden { get; set; }
 
 		public bool Selected
@@ -404,8 +394,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public bool IsInEditMode => Row.Grid != null && Row.Grid.ActiveCell == this && Row.Grid.IsInEditMode;
-
-		public bool IsActiveCell => Row.Grid != null && Row.Grid.ActiveCell == this;
 
 		public string SelText { get { return Row.Grid?.EditSelectedText ?? string.Empty; } set { Row.Grid?.ReplaceEditSelection(value); } }
 		public int SelStart { get { return Row.Grid?.EditSelectionStart ?? 0; } set { Row.Grid?.SetEditSelection(value, SelLength); } }
@@ -522,8 +510,6 @@ namespace Infragistics.Win.UltraWinGrid
 			public int VisibleRowCountSafe() => parts.Sum(p => p.VisibleRowCount);
 		}
 
-		public int FilteredInRowCount => Items.Count;
-
 		private SummaryValuesCollection summaryValues;
 
 		/// <summary>The band's summaries computed over these rows.</summary>
@@ -536,8 +522,6 @@ namespace Infragistics.Win.UltraWinGrid
 				return summaryValues;
 			}
 		}
-
-		public int FilteredInNonGroupByRowCount => GetAllNonGroupByRows().Length;
 
 		/// <summary>The n-th row in display order (hidden rows skipped, children of expanded rows included).</summary>
 		public UltraGridRow GetRowAtVisibleIndex(int visibleIndex)
