@@ -27,9 +27,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public Appearance Appearance { get; set; } = new Appearance();
 		public Appearance HeaderAppearance { get; set; } = new Appearance();
 		public Appearance HotTrackAppearance { get; set; } = new Appearance();
-		public Appearance ActiveAppearance { get; set; } = new Appearance();
 		public Appearance CheckedAppearance { get; set; } = new Appearance();
-		public Appearance ItemAreaAppearance { get; set; } = new Appearance();
 		public Appearance SelectedHeaderAppearance { get; set; } = new Appearance();
 		public Appearance HeaderHotTrackAppearance { get; set; } = new Appearance();
 		public Appearance NavigationOverflowButtonAppearance { get; set; } = new Appearance();
