@@ -38,7 +38,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		public DateTime StartDate { get; }
 		public DateTime EndDate { get; }
 		public Day FirstDay => new Day(StartDate);
-		public Day LastDay => new Day(EndDate);
 	}
 
 	public class SelectedDateRanges : IEnumerable<DateRange>
@@ -94,7 +93,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		public SelectType SelectTypeDay { get; set; }
 		public int MaxSelectedDays { get; set; }
 		public DateTime MinDate { get; set; } = DateTime.MinValue;
-		public DateTime MaxDate { get; set; } = DateTime.MaxValue;
 		public CalendarDataBindings DataBindingsForAppointments { get; } = new CalendarDataBindings();
 		public CalendarDataBindings DataBindingsForOwners { get; } = new CalendarDataBindings();
 		public event EventHandler AfterSelectedDateRangeChange;
@@ -105,8 +103,6 @@ namespace Infragistics.Win.UltraWinSchedule
 			get { return activeDay; }
 			set { activeDay = value ?? new Day(DateTime.Today); Changed?.Invoke(this, EventArgs.Empty); }
 		}
-
-		public Day GetDay(DateTime date) => new Day(date);
 	}
 
 	/// <summary>The calendar's look.</summary>
@@ -115,8 +111,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		public UltraCalendarLook() { }
 		public UltraCalendarLook(IContainer container) : this() { container?.Add(this); }
 		public ViewStyle ViewStyle { get; set; }
-		public Appearance DayAppearance { get; set; } = new Appearance();
-		public Appearance SelectedDayAppearance { get; set; } = new Appearance();
 	}
 
 	/// <summary>One or more months side by side; choosing days fills the calendar info's selected ranges.</summary>
