@@ -135,7 +135,6 @@ namespace Infragistics.Win.UltraWinStatusBar
 		public Size ScaledImageSize { get; set; }
 		public ScaleImage ScaleImages { get; set; }
 		public UIElementBorderStyle BorderStylePanel { get; set; }
-		public Appearance PanelAppearance { get; set; } = new Appearance();
 
 		public event PanelEventHandler ButtonClick;
 		public event PanelClickEventHandler PanelClick;
