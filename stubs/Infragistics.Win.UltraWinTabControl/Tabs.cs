@@ -79,7 +79,6 @@ namespace Infragistics.Win.UltraWinTabControl
 		public string ToolTipText { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
 		public Appearance SelectedAppearance { get; set; } = new Appearance();
-		public Appearance ActiveAppearance { get; set; } = new Appearance();
 		public Appearance ClientAreaAppearance { get; set; } = new Appearance();
 		public int FixedWidth { get; set; }
 		public DefaultableBoolean AllowClosing { get; set; }
@@ -96,8 +95,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			set { if (value && TabControl != null) TabControl.SelectedTab = this; }
 		}
 		public bool Active => TabControl != null && TabControl.ActiveTab == this;
-
-		public void EnsureTabInView() => TabControl?.Invalidate();
 
 		public void Close() => TabControl?.CloseTab(this);
 	}
