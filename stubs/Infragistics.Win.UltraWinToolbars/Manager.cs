@@ -152,7 +152,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public int PaddingBottom { get; set; }
 		public int PaddingLeft { get; set; }
 		public int PaddingRight { get; set; }
-		public int ToolSpacing { get; set; }
 		public UIElementBorderStyle BorderStyleDocked { get; set; }
 		public DefaultableBoolean AllowCustomize { get; set; }
 		public DefaultableBoolean FillEntireRow { get; set; }
@@ -163,13 +162,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		public DefaultableBoolean AllowDockLeft { get; set; }
 		public DefaultableBoolean AllowDockRight { get; set; }
 		public DefaultableBoolean ShowToolTips { get; set; }
-		public DefaultableBoolean UseLargeImages { get; set; }
 	}
 
 	public class MenuSettings : ToolbarSettings
 	{
 		public Appearance IconAreaAppearance { get; set; } = new Appearance();
-		public Appearance SideStripAppearance { get; set; } = new Appearance();
 	}
 
 	/// <summary>A toolbar: its tools docked at one side of the container (or the main menu bar).</summary>
@@ -287,8 +284,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool UseLargeImagesOnMenu { get; set; }
 		public Size ImageSizeLarge { get; set; } = new Size(32, 32);
 		public Size ImageSizeSmall { get; set; } = new Size(16, 16);
-		public ImageList ImageListSmall { get; set; }
-		public ImageList ImageListLarge { get; set; }
 		public bool ShowFontNamesInFont { get; set; }
 		public bool ShowToolTips { get; set; } = true;
 		public bool ShowShortcutsInToolTips { get; set; }

@@ -39,7 +39,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public void ResetAppearanceOnToolbar() => AppearanceOnToolbar = new Appearance();
 
 		public void ResetHotTrackAppearanceOnToolbar() => HotTrackAppearanceOnToolbar = new Appearance();
-		public Appearance AppearanceOnMenu { get; set; } = new Appearance();
 		public Appearance HotTrackAppearance { get; set; } = new Appearance();
 		public Appearance PressedAppearance { get; set; } = new Appearance();
 
@@ -71,12 +70,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public string Key => RootTool?.Key;
 		public string CustomizerCaption { get; set; }
-		public string CustomizerDescription { get; set; }
 		public string Category { get; set; }
 		public string ToolTipText { get; set; }
 		public string ToolTipTitle { get; set; }
 		public string ToolTipTextFormatted { get; set; }
-		public string DescriptionOnMenu { get; set; }
 		public Shortcut Shortcut { get; set; }
 		public bool ShowInCustomizer { get; set; } = true;
 		public bool Spring { get; set; }
@@ -102,7 +99,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public DefaultableBoolean Visible { get; set; }
 		public RibbonToolSize PreferredSizeOnRibbon { get; set; }
 		public RibbonToolSize MinimumSizeOnRibbon { get; set; }
-		public RibbonToolSize MaximumSizeOnRibbon { get; set; }
 		public ToolAppearances AppearancesSmall { get; } = new ToolAppearances();
 		public ToolAppearances AppearancesLarge { get; } = new ToolAppearances();
 		public string ToolTipText { get; set; }
@@ -271,8 +267,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { SetChecked(value, true); }
 		}
 
-		public void InitializeChecked(bool value) => SetChecked(value, false);
-
 		private void SetChecked(bool value, bool raise)
 		{
 			var root = RootTool as StateButtonTool ?? this;
@@ -335,7 +329,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>Tools of the menu; instances show the menu of their root tool.</summary>
 		public ToolsCollection Tools => RootTool is PopupMenuTool && RootTool != this ? ((PopupMenuTool)RootTool).tools : tools;
 
-		public bool AllowTearOff { get; set; }
 		public PopupStyle PopupStyle { get; set; }
 		public Appearance Appearance { get; set; } = new Appearance();
 		public bool IsOpen { get; internal set; }
@@ -526,8 +519,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			foreach (var family in FontFamily.Families)
 				ValueList.ValueListItems.Add(family.Name, family.Name);
 		}
-
-		public bool DisplayFontNamesInFont { get; set; }
 	}
 
 	/// <summary>A tool that shows a WinForms control.</summary>
@@ -730,8 +721,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool AllowAllUp { get; set; } = true;
 
 		public UltraToolbarsManager ToolbarsManager { get; internal set; }
-
-		public StateButtonTool SelectedTool => ToolbarsManager?.Tools.OfType<StateButtonTool>().FirstOrDefault(t => t.OptionSetKey == Key && t.Checked);
 
 		public IEnumerable<StateButtonTool> Tools => ToolbarsManager == null ? Enumerable.Empty<StateButtonTool>() : ToolbarsManager.Tools.OfType<StateButtonTool>().Where(t => t.OptionSetKey == Key);
 	}
