@@ -37,8 +37,6 @@ namespace Infragistics.Win.UltraWinTree
 		public Appearance SelectedNodeAppearance { get; set; } = new Appearance();
 		public Appearance ActiveNodeAppearance { get; set; } = new Appearance();
 		public Appearance HotTrackingNodeAppearance { get; set; } = new Appearance();
-		public Appearance ExpandedNodeAppearance { get; set; } = new Appearance();
-		public Appearance ItemAppearance { get; set; } = new Appearance();
 		public NodeStyle NodeStyle { get; set; }
 		public SortType Sort { get; set; }
 		public IComparer SortComparer { get; set; }
@@ -50,10 +48,8 @@ namespace Infragistics.Win.UltraWinTree
 		public DefaultableBoolean AllowCopy { get; set; }
 		public DefaultableBoolean AllowCut { get; set; }
 		public DefaultableBoolean AllowPaste { get; set; }
-		public DefaultableBoolean AllowAutoDragExpand { get; set; }
 		public DefaultableBoolean LabelEdit { get; set; }
 		public DefaultableBoolean Multiline { get; set; }
-		public DefaultableBoolean HotTracking { get; set; }
 		public DefaultableBoolean UseEditor { get; set; }
 		public int MaxLabelWidth { get; set; }
 		public ShowExpansionIndicator ShowExpansionIndicator { get; set; }
@@ -113,7 +109,6 @@ namespace Infragistics.Win.UltraWinTree
 		public UltraTreeNode Parent => ParentNodesCollection?.ParentNode;
 		public UltraTree Control => ParentNodesCollection?.Tree;
 		public ImagesCollection LeftImages { get; } = new ImagesCollection();
-		public ImagesCollection RightImages { get; } = new ImagesCollection();
 		public VAlign LeftImagesAlignment { get; set; }
 		public bool IsEditing => Control != null && Control.IsEditing(this);
 		public bool HasNodes => Nodes.Count > 0;
