@@ -159,21 +159,18 @@ namespace Infragistics.Win
 		public object Image { get; set; }
 		public Image ImageBackground { get; set; }
 		public ImageBackgroundStyle ImageBackgroundStyle { get; set; }
-		public Alpha ImageBackgroundAlpha { get; set; }
 		public HAlign ImageHAlign { get; set; }
 		public VAlign ImageVAlign { get; set; }
 		public HAlign TextHAlign { get; set; }
 		public VAlign TextVAlign { get; set; }
 		public TextTrimming TextTrimming { get; set; }
 		public Cursor Cursor { get; set; }
-		public Alpha AlphaLevelAsAlpha { get; set; }
 		public short AlphaLevel { get; set; }
 		public Alpha ImageAlpha { get; set; }
 		public Alpha BackColorAlpha { get; set; }
 		public Alpha ForegroundAlpha { get; set; }
 		public Alpha BorderAlpha { get; set; }
 		public Alpha ThemedElementAlpha { get; set; }
-		public DefaultableBoolean FontHasBeenSet { get; set; }
 
 		public FontData FontData => fontData ?? (fontData = new FontData());
 

@@ -26,11 +26,8 @@ namespace Infragistics.Win
 
 		public IUIElementDrawFilter DrawFilter { get; set; }
 		public IUIElementCreationFilter CreationFilter { get; set; }
-		public bool UseAppStyling { get; set; } = true;
 		public bool UseOsThemes { get; set; } = true;
 		public DefaultableBoolean UseFlatMode { get; set; }
-		public bool SupportThemes { get; set; } = true;
-		public string StyleSetName { get; set; }
 		public UIElementBorderStyle BorderStyle { get; set; }
 
 		/// <summary>Copies the appearance's colours and font onto the control.</summary>

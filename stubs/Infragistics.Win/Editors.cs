@@ -20,12 +20,6 @@ namespace Infragistics.Win
 
 		public virtual Control GetControl(object ownerContext) => null;
 
-		public virtual bool GetValueList(object ownerContext, out IValueList valueList)
-		{
-			valueList = null;
-			return false;
-		}
-
 		public virtual bool ResolveAppearance(object ownerContext, ref AppearanceData appearance) => false;
 	}
 
@@ -95,12 +89,6 @@ namespace Infragistics.Win
 		public abstract Type GetEmbeddableElementType();
 
 		protected abstract Size GetSize(ref EditorSizeInfo sizeInfo);
-
-		public Size GetPreferredSize(EmbeddableEditorOwnerBase owner, object ownerContext, Graphics graphics, Font font)
-		{
-			var info = new EditorSizeInfo { Owner = owner, OwnerContext = ownerContext, Graphics = graphics, Font = font, Value = owner?.GetValue(ownerContext) };
-			return GetSize(ref info);
-		}
 
 		public abstract EmbeddableEditorBase Clone(EmbeddableEditorOwnerBase defaultOwner);
 
@@ -213,8 +201,6 @@ namespace Infragistics.Win
 		public string RenderingControlPropertyName { get; set; }
 		public string EditingControlPropertyName { get; set; }
 		public bool EnterEditModeOnClick { get; set; }
-		public bool ApplyOwnerAppearanceToRenderingControl { get; set; }
-		public bool ApplyOwnerAppearanceToEditingControl { get; set; }
 
 		/// <summary>Puts the value into the rendering control's property and gives back the control.</summary>
 		public Control Render(object value)
@@ -308,7 +294,6 @@ namespace Infragistics.Win
 	{
 		string GetText(object dataValue, ref int index);
 		object GetValue(string text, ref int index);
-		int ItemCount { get; }
 	}
 
 	/// <summary>A stored value with its shown text and look.</summary>
@@ -431,10 +416,6 @@ namespace Infragistics.Win
 		public int SelectedItemIndex { get; set; } = -1;
 
 		public ValueListItem SelectedItem => SelectedItemIndex >= 0 && SelectedItemIndex < ValueListItems.Count ? ValueListItems[SelectedItemIndex] : null;
-
-		public int ItemCount => ValueListItems.Count;
-
-		public ValueListItem FindByDataValue(object dataValue) => ValueListItems.FirstOrDefault(i => Equals(i.DataValue, dataValue));
 
 		public string GetText(object dataValue, ref int index)
 		{

@@ -26,8 +26,6 @@ namespace Infragistics.Shared
 		}
 
 		public void ResetCustomizedString(string name) => strings.Remove(name);
-
-		public void ResetAllCustomizedStrings() => strings.Clear();
 	}
 
 	/// <summary>Base of the small objects the controls own (columns, tools, nodes...).</summary>
@@ -39,13 +37,6 @@ namespace Infragistics.Shared
 		public bool Disposed { get; private set; }
 
 		public event EventHandler SubObjectDisposed;
-
-		public event PropertyChangedEventHandler SubObjectPropChanged;
-
-		protected void NotifyPropChange(string propertyName)
-		{
-			SubObjectPropChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-		}
 
 		public virtual void Dispose()
 		{

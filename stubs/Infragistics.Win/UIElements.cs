@@ -35,7 +35,6 @@ namespace Infragistics.Win
 
 		public UIElement Element => element;
 		public Graphics Graphics => graphics;
-		public Rectangle InvalidRect => element == null ? Rectangle.Empty : element.Rect;
 
 		public Font Font => AppearanceData.FontData != null ? AppearanceData.FontData.CreateFont(element?.Control?.Font) : (element?.Control?.Font ?? Control.DefaultFont);
 
@@ -249,13 +248,6 @@ namespace Infragistics.Win
 				c.Invalidate(Rect);
 		}
 
-		public void DirtyChildElements()
-		{
-			Invalidate();
-		}
-
-		public void VerifyChildElements() { }
-
 		/// <summary>The nearest context of the given type, looking at this element and then up through its parents.</summary>
 		public object GetContext(Type type, bool checkParentElementContexts)
 		{
@@ -365,8 +357,6 @@ namespace Infragistics.Win
 
 		public virtual UIElementBorderStyle BorderStyle => UIElementBorderStyle.None;
 
-		protected virtual void PositionChildElements() { }
-
 		protected virtual bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement) => false;
 
 		protected virtual bool OnMouseUp(MouseEventArgs e) => false;
@@ -378,15 +368,6 @@ namespace Infragistics.Win
 		protected virtual void OnMouseLeave() { }
 
 		protected virtual bool OnDoubleClick(bool adjustableArea) => false;
-
-		/// <summary>Passes a mouse press from the owning control to this element.</summary>
-		public bool HandleMouseDown(MouseEventArgs e)
-		{
-			UIElement capture = null;
-			return OnMouseDown(e, false, ref capture);
-		}
-
-		public void HandleMouseMove(MouseEventArgs e) => OnMouseMove(e);
 
 		public virtual void Dispose()
 		{

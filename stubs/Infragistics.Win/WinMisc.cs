@@ -66,10 +66,8 @@ namespace Infragistics.Win.UltraWinToolTip
 		public string ToolTipText { get; set; }
 		public string ToolTipTitle { get; set; }
 		public ToolTipImage ToolTipImage { get; set; }
-		public Image ToolTipImageCustom { get; set; }
 		public DefaultableBoolean Enabled { get; set; }
 		public Appearance Appearance { get; } = new Appearance();
-		public Appearance ToolTipTitleAppearance { get; } = new Appearance();
 	}
 
 	public enum ToolTipImage { Default = 0, None, Error, Info, Warning }
