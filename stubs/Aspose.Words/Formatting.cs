@@ -52,8 +52,6 @@ namespace Aspose.Words
 			foreach (var pair in other._values)
 				_values[pair.Key] = pair.Value;
 		}
-
-		internal bool HasDirect(string name) => _values.ContainsKey(name);
 	}
 
 	public class Font : InheritedAttributes

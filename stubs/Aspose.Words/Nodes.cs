@@ -65,7 +65,6 @@ namespace Aspose.Words
 		protected CompositeNode(DocumentBase doc) : base(doc) { }
 
 		public NodeCollection ChildNodes => new NodeCollection(this, NodeType.Any, false);
-		public Node FirstChild => Children.FirstOrDefault();
 		public Node LastChild => Children.LastOrDefault();
 		public bool HasChildNodes => Children.Count > 0;
 
