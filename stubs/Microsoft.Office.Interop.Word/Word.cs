@@ -61,7 +61,6 @@ namespace Microsoft.Office.Interop.Word
 		int ComputeStatistics(WdStatistic Statistic, object IncludeFootnotesAndEndnotes = null);
 		ContentControls SelectContentControlsByTag(string tag);
 		void SaveAs2(ref object fileName, ref object fileFormat);
-		void ExportAsFixedFormat(string outputFileName, int exportFormat);
 	}
 
 	public interface Window
@@ -118,7 +117,6 @@ namespace Microsoft.Office.Interop.Word
 
 	public interface ListFormat
 	{
-		string ListString { get; }
 		object List { get; }
 	}
 
@@ -195,7 +193,6 @@ namespace Microsoft.Office.Interop.Word
 		string Tag { get; set; }
 		string Title { get; set; }
 		bool LockContents { get; set; }
-		bool LockContentControl { get; set; }
 		ContentControl ParentContentControl { get; }
 		Range Range { get; }
 		void Delete(bool deleteContents = false);
