@@ -164,21 +164,10 @@ namespace Aspose.Words
 			return footnote;
 		}
 
-		public Shape InsertImage(string fileName) => InsertImage(fileName, -1, -1);
-
 		public Shape InsertImage(string fileName, double width, double height)
 		{
 			var shape = new Shape(Document, ShapeType.Image);
 			shape.ImageData.SetImage(fileName);
-			SetSize(shape, width, height);
-			Insert(shape);
-			return shape;
-		}
-
-		public Shape InsertImage(Image image, double width = -1, double height = -1)
-		{
-			var shape = new Shape(Document, ShapeType.Image);
-			shape.ImageData.SetImage(image);
 			SetSize(shape, width, height);
 			Insert(shape);
 			return shape;

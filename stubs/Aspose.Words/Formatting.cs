@@ -173,7 +173,6 @@ namespace Aspose.Words
 		public int Count => _items.Count;
 		public TabStop this[int index] => _items[index];
 		public void Add(TabStop tabStop) { _items.RemoveAll(t => Math.Abs(t.Position - tabStop.Position) < 0.01); _items.Add(tabStop); _items.Sort((a, b) => a.Position.CompareTo(b.Position)); }
-		public void Add(double position, TabAlignment alignment, TabLeader leader) => Add(new TabStop(position, alignment, leader));
 		public void RemoveByIndex(int index) => _items.RemoveAt(index);
 		public void Clear() => _items.Clear();
 		public IEnumerator<TabStop> GetEnumerator() => _items.GetEnumerator();

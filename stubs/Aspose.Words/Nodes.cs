@@ -30,7 +30,6 @@ namespace Aspose.Words
 	public class License
 	{
 		public void SetLicense(Stream stream) { }
-		public void SetLicense(string licenseName) { }
 	}
 
 	public abstract class Node
@@ -207,7 +206,6 @@ namespace Aspose.Words
 				Save(stream, saveFormat);
 		}
 
-		public void Save(string fileName, SaveOptions saveOptions) => Save(fileName, saveOptions.SaveFormat);
 		public void Save(Stream stream, SaveOptions saveOptions) => Save(stream, saveOptions.SaveFormat);
 		public void Save(Stream stream, SaveFormat saveFormat) => DocumentWriter.Write(this, stream, saveFormat);
 

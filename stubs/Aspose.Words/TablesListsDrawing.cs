@@ -208,8 +208,6 @@ namespace Aspose.Words.Drawing
 		public BorderCollection Borders { get; } = new BorderCollection();
 		public string SourceFullName { get; set; }
 		public void SetImage(string fileName) { ImageBytes = File.ReadAllBytes(fileName); SourceFullName = fileName; }
-		public void SetImage(Stream stream) { using (var memory = new MemoryStream()) { stream.CopyTo(memory); ImageBytes = memory.ToArray(); } }
-		public void SetImage(Image image) { using (var memory = new MemoryStream()) { image.Save(memory, System.Drawing.Imaging.ImageFormat.Png); ImageBytes = memory.ToArray(); } }
 		public Image ToImage() => Image.FromStream(new MemoryStream(ImageBytes));
 		public void Save(string fileName) => File.WriteAllBytes(fileName, ImageBytes);
 	}
