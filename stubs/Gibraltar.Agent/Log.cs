@@ -19,14 +19,11 @@ namespace Gibraltar.Agent
 		}
 
 		public static void Verbose(string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Verbose, null, category, caption, description, args);
-		public static void Verbose(Exception exception, string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Verbose, exception, category, caption, description, args);
 		public static void Information(string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Information, null, category, caption, description, args);
-		public static void Information(Exception exception, string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Information, exception, category, caption, description, args);
 		public static void Warning(string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Warning, null, category, caption, description, args);
 		public static void Warning(Exception exception, string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Warning, exception, category, caption, description, args);
 		public static void Error(string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Error, null, category, caption, description, args);
 		public static void Error(Exception exception, string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Error, exception, category, caption, description, args);
-		public static void Critical(string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Critical, null, category, caption, description, args);
 		public static void Critical(Exception exception, string category, string caption, string description = null, params object[] args) => Write(TraceEventType.Critical, exception, category, caption, description, args);
 
 		static void Write(TraceEventType severity, Exception exception, string category, string caption, string description, object[] args)
