@@ -115,8 +115,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 			}
 		}
 
-		public void EnsureItemInView() => EnsureItemInView(false);
-
 		/// <summary>Scrolls the explorer bar so that the item shows, its group opened first; scrollToTop puts it at the top of the area.</summary>
 		public void EnsureItemInView(bool scrollToTop) => ExplorerBar?.ScrollTo(this, scrollToTop);
 	}
@@ -420,8 +418,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 			}
 			return null;
 		}
-
-		public UltraExplorerBarItem ItemFromPoint(Point clientPoint, bool ignoreItemAreas) => ItemFromPoint(clientPoint);
 
 		public UltraExplorerBarItem ItemFromPoint(int x, int y) => ItemFromPoint(new Point(x, y));
 
