@@ -275,8 +275,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public void SetDataBinding(object dataSource, string dataMember, bool hideNewColumns) => SetDataBinding(dataSource, dataMember);
 
-		public void SetDataBinding(object dataSource, string dataMember, bool hideNewColumns, bool hideNewBands) => SetDataBinding(dataSource, dataMember);
-
 		private void BindingList_ListChanged(object sender, ListChangedEventArgs e)
 		{
 			if (e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex >= 0 && e.NewIndex < list.Count)

@@ -473,8 +473,6 @@ namespace Infragistics.Win.UltraWinGrid
 			Width = Math.Max(max, MinWidth);
 		}
 
-		public void PerformAutoResize() => PerformAutoResize(PerformAutoSizeType.VisibleRows);
-
 		public override string ToString() => Key;
 	}
 
@@ -512,13 +510,6 @@ namespace Infragistics.Win.UltraWinGrid
 				other.Header.VisiblePosition++;
 			Insert(Math.Min(index, Count), column);
 			Band.Layout?.Grid?.Dirty();
-			return column;
-		}
-
-		public UltraGridColumn Add(string key, string caption)
-		{
-			var column = Add(key);
-			column.Header.Caption = caption;
 			return column;
 		}
 

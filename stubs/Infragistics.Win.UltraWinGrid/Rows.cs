@@ -102,8 +102,6 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>Child rows by child band.</summary>
 		public ChildBandsCollection ChildBands => childBands ?? (childBands = new ChildBandsCollection(this));
 
-		public bool HasChild() => HasChild(false);
-
 		public virtual bool HasChild(bool includeHidden) => ChildBands.Any(b => b.Rows.Any(r => includeHidden || !r.Hidden));
 
 		public UltraGridRow GetSibling(SiblingRow sibling)
@@ -227,8 +225,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public UIElement GetUIElement() => Grid == null ? null : new RowUIElement(Grid.DisplayLayoutElement, this) { Rect = Grid.GetRowRectangle(this) };
-
-		public UIElement GetUIElement(bool ensureInView) => GetUIElement();
 
 		public override string ToString() => Convert.ToString(ListObject);
 	}
@@ -355,14 +351,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return true;
 		}
 
-		public bool SetValue(object value, bool storeInUndoStatck, bool fireInitializeRow)
-		{
-			bool result = SetValue(value, storeInUndoStatck);
-			if (result && fireInitializeRow)
-				Row.Grid?.FireInitializeRow(Row, true);
-			return result;
-		}
-
 		public string Text => Row.Grid != null && Row.Grid.ActiveCell == this && Row.Grid.EditText != null ? Row.Grid.EditText : Row.GetCellText(Column);
 
 		public Activation Activation { get; set; }
@@ -415,8 +403,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public void Refresh() => Row.Grid?.Dirty();
 
 		public UIElement GetUIElement() => Row.Grid == null ? null : new CellUIElement(Row.GetUIElement(), this) { Rect = Row.Grid.GetCellRectangle(this) };
-
-		public UIElement GetUIElement(bool ensureInView) => GetUIElement();
 
 		public override string ToString() => Text;
 	}
@@ -594,8 +580,6 @@ namespace Infragistics.Win.UltraWinGrid
 				yield return row;
 			}
 		}
-
-		public IEnumerable GetRowEnumerator(GridRowType rowType) => GetRowEnumerator(rowType, null, null);
 
 		public void ExpandAll(bool recursive)
 		{
