@@ -133,8 +133,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			return tab;
 		}
 
-		public UltraTab Add(string key) => Add(key, key);
-
 		public void AddRange(UltraTab[] tabs)
 		{
 			foreach (var tab in tabs)
