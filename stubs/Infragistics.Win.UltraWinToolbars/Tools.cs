@@ -337,10 +337,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>Opens the menu at the mouse.</summary>
 		public void ShowPopup() => ShowPopup(Control.MousePosition, null);
 
-		public void ShowPopup(Point screenPoint) => ShowPopup(screenPoint, null);
-
-		public void ShowPopup(Control owner) => ShowPopup(Control.MousePosition, owner);
-
 		/// <summary>Opens the menu at <paramref name="screenPoint"/>, on the side of it that <paramref name="position"/> names, clear of <paramref name="exclusionRect"/>.</summary>
 		public void ShowPopup(Point screenPoint, Rectangle exclusionRect, DropDownPosition position)
 		{
@@ -695,8 +691,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public ListTool ListTool => owner;
 
 		protected override void OnAdding(ListToolItem item) => item.ListTool = owner;
-
-		public ListToolItem Add(string key) => AddItem(new ListToolItem(key, key));
 
 		public ListToolItem Add(string key, string text) => AddItem(new ListToolItem(key, text));
 
