@@ -368,13 +368,6 @@ namespace Infragistics.Win
 			return item;
 		}
 
-		public ValueListItem Add(string key, object dataValue, string displayText)
-		{
-			var item = new ValueListItem(dataValue, displayText) { Key = key };
-			base.Add(item);
-			return item;
-		}
-
 		public void AddRange(params ValueListItem[] items) => base.AddRange(items);
 	}
 

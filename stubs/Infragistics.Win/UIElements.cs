@@ -81,8 +81,6 @@ namespace Infragistics.Win
 			graphics.Restore(state);
 		}
 
-		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides) => DrawBorders(borderStyle, sides, element.Rect);
-
 		public void DrawImage(Image image, Rectangle rect, bool disabled, ImageAttributesHolder imageAttributes)
 		{
 			if (image == null)
@@ -261,8 +259,6 @@ namespace Infragistics.Win
 		}
 
 		public object GetContext(Type type) => GetContext(type, false);
-
-		public object GetContext() => Context;
 
 		public UIElement GetAncestor(Type type)
 		{

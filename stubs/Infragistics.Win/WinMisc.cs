@@ -37,8 +37,6 @@ namespace Infragistics.Win
 			tip.Show(ToolTipText ?? string.Empty, owner, owner.PointToClient(screenPoint), AutoPopDelay > 0 ? AutoPopDelay : 5000);
 		}
 
-		public void Show() => Show(Control.MousePosition);
-
 		public void Hide()
 		{
 			if (owner != null && !owner.IsDisposed)
