@@ -134,13 +134,10 @@ namespace pdftron.PDF
 		public int GetPageCount() => File.Pages.Count;
 		public Page GetPage(int pageNumber) => pageNumber >= 1 && pageNumber <= File.Pages.Count ? new Page(this, pageNumber) : null;
 		public PageIterator GetPageIterator() => new PageIterator(this, 1);
-		public PageIterator GetPageIterator(int pageNumber) => new PageIterator(this, pageNumber);
 		public PDFDocInfo GetDocInfo() => new PDFDocInfo(File);
 
 		/// <summary>Saves the document: the bytes as read, with the changes made since appended as an incremental update
 		/// (whatever the options ask; the stand-in writes no full rewrite).</summary>
-		public void Save(string path, SDF.SDFDoc.SaveOptions flags) => System.IO.File.WriteAllBytes(path, Save(flags));
-		public void Save(Stream stream, SDF.SDFDoc.SaveOptions flags) { var bytes = Save(flags); stream.Write(bytes, 0, bytes.Length); }
 		public byte[] Save(SDF.SDFDoc.SaveOptions flags) => File.WriteIncrementalUpdate();
 
 		public void Lock() => _lock.EnterWriteLock();
@@ -194,13 +191,6 @@ namespace pdftron.PDF
 		}
 
 		public void AnnotRemove(int index) => Annots()?.Erase(index);
-
-		public void AnnotRemove(Annot annot)
-		{
-			var annots = Annots();
-			for (int i = (annots?.Size() ?? 0) - 1; i >= 0; i--)
-				if (annots.GetAt(i) == annot.GetSDFObj()) annots.Erase(i);
-		}
 
 		internal PDFDoc Doc => _doc;
 	}
