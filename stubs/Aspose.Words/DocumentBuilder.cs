@@ -36,8 +36,6 @@ namespace Aspose.Words
 		public CellFormat CellFormat { get; }
 		public RowFormat RowFormat { get; }
 		public Paragraph CurrentParagraph => _paragraph;
-		public Node CurrentNode => _insertAfter == null ? _paragraph.FirstChild : _insertAfter.NextSibling;
-		public bool IsAtEndOfParagraph => CurrentNode == null;
 
 		public bool Bold { get => Font.Bold; set => Font.Bold = value; }
 		public bool Italic { get => Font.Italic; set => Font.Italic = value; }
@@ -48,13 +46,6 @@ namespace Aspose.Words
 			Document.EnsureMinimum();
 			_paragraph = Document.LastSection.Body.LastParagraph;
 			_insertAfter = _paragraph.LastChild;
-		}
-
-		public void MoveToDocumentStart()
-		{
-			Document.EnsureMinimum();
-			_paragraph = Document.FirstSection.Body.FirstParagraph;
-			_insertAfter = null;
 		}
 
 		/// <summary>Moves the cursor behind the given inline node, or to the end of the given paragraph.</summary>
@@ -173,21 +164,10 @@ namespace Aspose.Words
 			return footnote;
 		}
 
-		public Shape InsertImage(string fileName) => InsertImage(fileName, -1, -1);
-
 		public Shape InsertImage(string fileName, double width, double height)
 		{
 			var shape = new Shape(Document, ShapeType.Image);
 			shape.ImageData.SetImage(fileName);
-			SetSize(shape, width, height);
-			Insert(shape);
-			return shape;
-		}
-
-		public Shape InsertImage(Image image, double width = -1, double height = -1)
-		{
-			var shape = new Shape(Document, ShapeType.Image);
-			shape.ImageData.SetImage(image);
 			SetSize(shape, width, height);
 			Insert(shape);
 			return shape;

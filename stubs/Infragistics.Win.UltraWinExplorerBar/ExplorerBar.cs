@@ -27,9 +27,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public Appearance Appearance { get; set; } = new Appearance();
 		public Appearance HeaderAppearance { get; set; } = new Appearance();
 		public Appearance HotTrackAppearance { get; set; } = new Appearance();
-		public Appearance ActiveAppearance { get; set; } = new Appearance();
 		public Appearance CheckedAppearance { get; set; } = new Appearance();
-		public Appearance ItemAreaAppearance { get; set; } = new Appearance();
 		public Appearance SelectedHeaderAppearance { get; set; } = new Appearance();
 		public Appearance HeaderHotTrackAppearance { get; set; } = new Appearance();
 		public Appearance NavigationOverflowButtonAppearance { get; set; } = new Appearance();
@@ -116,8 +114,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 				ExplorerBar?.OnItemCheckStateChanged(this);
 			}
 		}
-
-		public void EnsureItemInView() => EnsureItemInView(false);
 
 		/// <summary>Scrolls the explorer bar so that the item shows, its group opened first; scrollToTop puts it at the top of the area.</summary>
 		public void EnsureItemInView(bool scrollToTop) => ExplorerBar?.ScrollTo(this, scrollToTop);
@@ -422,8 +418,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 			}
 			return null;
 		}
-
-		public UltraExplorerBarItem ItemFromPoint(Point clientPoint, bool ignoreItemAreas) => ItemFromPoint(clientPoint);
 
 		public UltraExplorerBarItem ItemFromPoint(int x, int y) => ItemFromPoint(new Point(x, y));
 

@@ -220,9 +220,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			if (!EventManager.IsEnabled(id))
 				return;
-			EventManager.Enter(id);
-			try { raise(); }
-			finally { EventManager.Exit(id); }
+			raise();
 		}
 
 		protected virtual void OnInitializeLayout(InitializeLayoutEventArgs e) => Raise(GridEventIds.InitializeLayout, () => InitializeLayout?.Invoke(this, e));
@@ -276,8 +274,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public void SetDataBinding(object dataSource, string dataMember, bool hideNewColumns) => SetDataBinding(dataSource, dataMember);
-
-		public void SetDataBinding(object dataSource, string dataMember, bool hideNewColumns, bool hideNewBands) => SetDataBinding(dataSource, dataMember);
 
 		private void BindingList_ListChanged(object sender, ListChangedEventArgs e)
 		{

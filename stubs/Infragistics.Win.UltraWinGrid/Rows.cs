@@ -102,11 +102,7 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>Child rows by child band.</summary>
 		public ChildBandsCollection ChildBands => childBands ?? (childBands = new ChildBandsCollection(this));
 
-		public bool HasChild() => HasChild(false);
-
 		public virtual bool HasChild(bool includeHidden) => ChildBands.Any(b => b.Rows.Any(r => includeHidden || !r.Hidden));
-
-		public UltraGridRow GetChild(ChildRow child) => child == ChildRow.First ? ChildBands.SelectMany(b => b.Rows).FirstOrDefault() : ChildBands.SelectMany(b => b.Rows).LastOrDefault();
 
 		public UltraGridRow GetSibling(SiblingRow sibling)
 		{
@@ -122,10 +118,6 @@ namespace Infragistics.Win.UltraWinGrid
 				default: return index > 0 ? list[index - 1] : null;
 			}
 		}
-
-		public bool HasNextSibling() => GetSibling(SiblingRow.Next) != null;
-
-		public bool HasPrevSibling() => GetSibling(SiblingRow.Previous) != null;
 
 		/// <summary>Value of a column: the item's property for bound columns, the cell's own value otherwise.</summary>
 		public object GetCellValue(UltraGridColumn column)
@@ -233,8 +225,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public UIElement GetUIElement() => Grid == null ? null : new RowUIElement(Grid.DisplayLayoutElement, this) { Rect = Grid.GetRowRectangle(this) };
-
-		public UIElement GetUIElement(bool ensureInView) => GetUIElement();
 
 		public override string ToString() => Convert.ToString(ListObject);
 	}
@@ -350,8 +340,6 @@ namespace Infragistics.Win.UltraWinGrid
 			set { SetValue(value, false); }
 		}
 
-		public object OriginalValue => Value;
-
 		/// <summary>Writes the value into the row's item (BeforeCellUpdate may cancel) and raises AfterCellUpdate.</summary>
 		public bool SetValue(object value, bool storeInUndoStatck)
 		{
@@ -363,18 +351,9 @@ namespace Infragistics.Win.UltraWinGrid
 			return true;
 		}
 
-		public bool SetValue(object value, bool storeInUndoStatck, bool fireInitializeRow)
-		{
-			bool result = SetValue(value, storeInUndoStatck);
-			if (result && fireInitializeRow)
-				Row.Grid?.FireInitializeRow(Row, true);
-			return result;
-		}
-
 		public string Text => Row.Grid != null && Row.Grid.ActiveCell == this && Row.Grid.EditText != null ? Row.Grid.EditText : Row.GetCellText(Column);
 
 		public Activation Activation { get; set; }
-		public Activation ActivationResolved => (Activation)Math.Max((int)Activation, Math.Max((int)Column.CellActivation, (int)Row.Activation));
 		public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
 		public bool HasAppearance => appearance != null;
 		public Appearance ButtonAppearance { get; set; } = new Appearance();
@@ -388,7 +367,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public EmbeddableEditorBase Editor { get; set; }
 		public object EditorComponent { get; set; }
 		public EmbeddableEditorBase EditorResolved => Editor ?? Column.Editor;
-		public object EditorComponentResolved => EditorComponent ?? Column.EditorComponent;
 		public bool Hidden { get; set; }
 
 		public bool Selected
@@ -404,8 +382,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public bool IsInEditMode => Row.Grid != null && Row.Grid.ActiveCell == this && Row.Grid.IsInEditMode;
-
-		public bool IsActiveCell => Row.Grid != null && Row.Grid.ActiveCell == this;
 
 		public string SelText { get { return Row.Grid?.EditSelectedText ?? string.Empty; } set { Row.Grid?.ReplaceEditSelection(value); } }
 		public int SelStart { get { return Row.Grid?.EditSelectionStart ?? 0; } set { Row.Grid?.SetEditSelection(value, SelLength); } }
@@ -427,8 +403,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public void Refresh() => Row.Grid?.Dirty();
 
 		public UIElement GetUIElement() => Row.Grid == null ? null : new CellUIElement(Row.GetUIElement(), this) { Rect = Row.Grid.GetCellRectangle(this) };
-
-		public UIElement GetUIElement(bool ensureInView) => GetUIElement();
 
 		public override string ToString() => Text;
 	}
@@ -522,8 +496,6 @@ namespace Infragistics.Win.UltraWinGrid
 			public int VisibleRowCountSafe() => parts.Sum(p => p.VisibleRowCount);
 		}
 
-		public int FilteredInRowCount => Items.Count;
-
 		private SummaryValuesCollection summaryValues;
 
 		/// <summary>The band's summaries computed over these rows.</summary>
@@ -536,8 +508,6 @@ namespace Infragistics.Win.UltraWinGrid
 				return summaryValues;
 			}
 		}
-
-		public int FilteredInNonGroupByRowCount => GetAllNonGroupByRows().Length;
 
 		/// <summary>The n-th row in display order (hidden rows skipped, children of expanded rows included).</summary>
 		public UltraGridRow GetRowAtVisibleIndex(int visibleIndex)
@@ -610,8 +580,6 @@ namespace Infragistics.Win.UltraWinGrid
 				yield return row;
 			}
 		}
-
-		public IEnumerable GetRowEnumerator(GridRowType rowType) => GetRowEnumerator(rowType, null, null);
 
 		public void ExpandAll(bool recursive)
 		{

@@ -37,8 +37,6 @@ namespace Infragistics.Win
 			tip.Show(ToolTipText ?? string.Empty, owner, owner.PointToClient(screenPoint), AutoPopDelay > 0 ? AutoPopDelay : 5000);
 		}
 
-		public void Show() => Show(Control.MousePosition);
-
 		public void Hide()
 		{
 			if (owner != null && !owner.IsDisposed)
@@ -66,10 +64,8 @@ namespace Infragistics.Win.UltraWinToolTip
 		public string ToolTipText { get; set; }
 		public string ToolTipTitle { get; set; }
 		public ToolTipImage ToolTipImage { get; set; }
-		public Image ToolTipImageCustom { get; set; }
 		public DefaultableBoolean Enabled { get; set; }
 		public Appearance Appearance { get; } = new Appearance();
-		public Appearance ToolTipTitleAppearance { get; } = new Appearance();
 	}
 
 	public enum ToolTipImage { Default = 0, None, Error, Info, Warning }

@@ -24,7 +24,6 @@ namespace pdftron
 	public static class PDFNet
 	{
 		public static void Initialize(string licenseKey = null) { }
-		public static double GetVersion() => 0;
 	}
 }
 
@@ -96,8 +95,6 @@ namespace pdftron.PDF
 		public string GetSubject() => _file.InfoString("Subject");
 		public string GetAuthor() => _file.InfoString("Author");
 		public string GetKeywords() => _file.InfoString("Keywords");
-		public string GetCreator() => _file.InfoString("Creator");
-		public string GetProducer() => _file.InfoString("Producer");
 	}
 
 	public class PDFDoc : IDisposable
@@ -137,19 +134,14 @@ namespace pdftron.PDF
 		public int GetPageCount() => File.Pages.Count;
 		public Page GetPage(int pageNumber) => pageNumber >= 1 && pageNumber <= File.Pages.Count ? new Page(this, pageNumber) : null;
 		public PageIterator GetPageIterator() => new PageIterator(this, 1);
-		public PageIterator GetPageIterator(int pageNumber) => new PageIterator(this, pageNumber);
 		public PDFDocInfo GetDocInfo() => new PDFDocInfo(File);
 
 		/// <summary>Saves the document: the bytes as read, with the changes made since appended as an incremental update
 		/// (whatever the options ask; the stand-in writes no full rewrite).</summary>
-		public void Save(string path, SDF.SDFDoc.SaveOptions flags) => System.IO.File.WriteAllBytes(path, Save(flags));
-		public void Save(Stream stream, SDF.SDFDoc.SaveOptions flags) { var bytes = Save(flags); stream.Write(bytes, 0, bytes.Length); }
 		public byte[] Save(SDF.SDFDoc.SaveOptions flags) => File.WriteIncrementalUpdate();
 
 		public void Lock() => _lock.EnterWriteLock();
 		public void Unlock() => _lock.ExitWriteLock();
-		public void LockRead() => _lock.EnterReadLock();
-		public void UnlockRead() => _lock.ExitReadLock();
 		public void Close() { }
 		public virtual void Dispose() => _lock.Dispose();
 	}
@@ -163,7 +155,6 @@ namespace pdftron.PDF
 		internal int Index { get; }
 		internal int ObjectNumber => _doc.File.Pages[Index - 1];
 
-		public int GetIndex() => Index;
 		public bool IsValid() => Index >= 1 && Index <= _doc.GetPageCount();
 
 		public Rect GetBox(Box type)
@@ -175,7 +166,6 @@ namespace pdftron.PDF
 		}
 
 		public Rect GetCropBox() => GetBox(Box.e_crop);
-		public Rect GetMediaBox() => GetBox(Box.e_media);
 		public int GetRotation() => int.TryParse(_doc.File.Inherited(ObjectNumber, @"/Rotate\s+(-?\d+)"), out int r) ? ((r % 360) + 360) % 360 / 90 : 0;
 		public double GetPageWidth(Box box = Box.e_crop) => GetRotation() % 2 == 0 ? GetBox(box).Width() : GetBox(box).Height();
 		public double GetPageHeight(Box box = Box.e_crop) => GetRotation() % 2 == 0 ? GetBox(box).Height() : GetBox(box).Width();
@@ -201,13 +191,6 @@ namespace pdftron.PDF
 		}
 
 		public void AnnotRemove(int index) => Annots()?.Erase(index);
-
-		public void AnnotRemove(Annot annot)
-		{
-			var annots = Annots();
-			for (int i = (annots?.Size() ?? 0) - 1; i >= 0; i--)
-				if (annots.GetAt(i) == annot.GetSDFObj()) annots.Erase(i);
-		}
 
 		internal PDFDoc Doc => _doc;
 	}
@@ -241,8 +224,6 @@ namespace pdftron.PDF
 		public bool IsValid() => _obj != null && _obj.IsDict();
 		public bool IsMarkup() { var t = GetType(); return t != Type.e_Link && t != Type.e_Popup && t != Type.e_Unknown; }
 		public bool GetFlag(Flag flag) => ((Flag)(int)(_obj.FindObj("F")?.GetNumber() ?? 0)).HasFlag(flag);
-		public string GetContents() => _obj.FindObj("Contents")?.GetAsPDFText() ?? string.Empty;
-		public void SetContents(string contents) => _obj.PutString("Contents", contents);
 
 		/// <summary>The annotation's name (/NM), unique among the page's annotations.</summary>
 		public string GetUniqueID() => _obj.FindObj("NM")?.GetAsPDFText() ?? string.Empty;
@@ -298,7 +279,6 @@ namespace pdftron.PDF
 		double _dpi;
 		public PDFDraw() : this(92) { }
 		public PDFDraw(double dpi) { _dpi = dpi; }
-		public void SetDPI(double dpi) => _dpi = dpi;
 
 		public Bitmap GetBitmap(Page page)
 		{
