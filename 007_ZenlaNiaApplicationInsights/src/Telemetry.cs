@@ -75,6 +75,8 @@ namespace ZenlaNia.ApplicationInsights
 
 		public static void TrackTrace(string message, params TelemetryProperty[] properties) => TrackTrace(message, SeverityLevel.Information, properties);
 
+		public static void TrackTrace(string message, TelemetryProperty Properties) => TrackTrace(message, SeverityLevel.Information, new[] { Properties });
+
 		public static void TrackTrace(string message, SeverityLevel severityLevel, TelemetryProperty property1, TelemetryProperty property2, TelemetryProperty property3, TelemetryProperty property4)
 			=> TrackTrace(message, severityLevel, new[] { property1, property2, property3, property4 });
 
@@ -100,9 +102,18 @@ namespace ZenlaNia.ApplicationInsights
 
 		public static void TrackException(Exception exception, ExceptionFlow exceptionFlow) => Current?.TrackException(exception, SeverityLevel.Error, exceptionFlow, default, default, default, null, null);
 
+		public static void TrackException(Exception exception, ExceptionFlow Flow, params TelemetryProperty[] Properties) => TrackException(exception, SeverityLevel.Error, Flow, Properties);
+
 		public static void TrackException(Exception exception, params TelemetryProperty[] properties) => TrackException(exception, SeverityLevel.Error, ExceptionFlow.Unspecified, properties);
 
 		public static void TrackException(Exception exception, SeverityLevel severityLevel, params TelemetryProperty[] properties) => TrackException(exception, severityLevel, ExceptionFlow.Unspecified, properties);
+
+		/// <summary>
+		/// The form callers use with the properties as an array of pairs; nullable, so a call that
+		/// passes a severity and flow by position takes the overloads above.
+		/// </summary>
+		public static void TrackException(Exception exception, SeverityLevel? severityLevel, ExceptionFlow? exceptionFlow, (string, object)[] properties)
+			=> TrackException(exception, severityLevel ?? SeverityLevel.Error, exceptionFlow ?? ExceptionFlow.Unspecified, Array.ConvertAll(properties, property => (TelemetryProperty)property));
 
 		static void TrackException(Exception exception, SeverityLevel severityLevel, ExceptionFlow exceptionFlow, TelemetryProperty[] properties)
 		{

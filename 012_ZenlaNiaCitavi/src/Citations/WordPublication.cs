@@ -541,7 +541,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
 			}
 		}
 
@@ -680,7 +680,7 @@ namespace ZenlaNia.Citavi.Citations
 							}
 							catch (Exception e)
 							{
-								Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
+								Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
 							}
 						}
 					}
@@ -688,7 +688,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
 			}
 		}
 
@@ -720,14 +720,14 @@ namespace ZenlaNia.Citavi.Citations
 						}
 						catch (Exception e)
 						{
-							Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
+							Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
 						}
 					}
 				}
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
 			}
 
 			return change;
@@ -1330,13 +1330,13 @@ namespace ZenlaNia.Citavi.Citations
 					}
 				}
 
-				Telemetry.TrackTrace("WordPublication", properties: ("WordPlaceholders.Load", placeholders.Count()));
-				Telemetry.TrackTrace("WordPublication", properties: ("DocumentProperty-ProjectName", Project.Name));
-				Telemetry.TrackTrace("WordPublication End Initialize", properties: ("Document", Document.FullName));
+				Telemetry.TrackTrace("WordPublication", Properties: ("WordPlaceholders.Load", placeholders.Count()));
+				Telemetry.TrackTrace("WordPublication", Properties: ("DocumentProperty-ProjectName", Project.Name));
+				Telemetry.TrackTrace("WordPublication End Initialize", Properties: ("Document", Document.FullName));
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.ReturnAfter);
+				Telemetry.TrackException(e, Flow: ExceptionFlow.ReturnAfter);
 			}
 			finally
 			{
@@ -1585,7 +1585,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
 			}
 
 			// Always returns false, including after a successful repair.
@@ -1786,7 +1786,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
 				// After any failure, hyperlinks are switched off in the document so the next
 				// format does not fail the same way. The exception is still rethrown.
 				DocumentUtility.SetDocumentProperty(Document, DocumentPropertyType.WordHyperlinks, false);
@@ -1966,7 +1966,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception e)
 			{
-				Telemetry.TrackException(e, exceptionFlow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(e, Flow: ExceptionFlow.Ignore);
 			}
 			finally
 			{
@@ -1978,7 +1978,7 @@ namespace ZenlaNia.Citavi.Citations
 			// Timing is reported only for runs longer than one second.
 			if (sw.Elapsed > TimeSpan.FromSeconds(1))
 			{
-				Telemetry.TrackTrace("ValidateKnowledgeItems", properties: ("stopwatch.Elapsed", new TimeSpan(sw.Elapsed.Ticks).ToReadableString()));
+				Telemetry.TrackTrace("ValidateKnowledgeItems", Properties: ("stopwatch.Elapsed", new TimeSpan(sw.Elapsed.Ticks).ToReadableString()));
 			}
 		}
 
@@ -1991,7 +1991,7 @@ namespace ZenlaNia.Citavi.Citations
 		{
 			ValidatePlaceholderResult result = ValidatePlaceholderResult.None;
 
-			Telemetry.TrackTrace("Publication.ValidatePlaceholders Start", properties: ("FullCheck", collectAllFieldsAndValidate));
+			Telemetry.TrackTrace("Publication.ValidatePlaceholders Start", Properties: ("FullCheck", collectAllFieldsAndValidate));
 			try
 			{
 				WordPlaceholders.SuspendEvents();
@@ -2180,7 +2180,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception exception)
 			{
-				Telemetry.TrackException(exception, exceptionFlow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(exception, Flow: ExceptionFlow.Ignore);
 			}
 		}
 
@@ -2230,7 +2230,7 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			catch (Exception exception)
 			{
-				Telemetry.TrackException(exception, exceptionFlow: ExceptionFlow.Ignore);
+				Telemetry.TrackException(exception, Flow: ExceptionFlow.Ignore);
 			}
 		}
 

@@ -1334,9 +1334,11 @@ namespace ZenlaNia.Citavi.DataExchange
             }
             catch (Exception ex)
             {
-                Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error, exceptionFlow: ExceptionFlow.Continue,
+                Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error, exceptionFlow: ExceptionFlow.Continue, properties: new (string, object)[]
+                {
                     ("Description", "Error when calling AddFields with the following exception."),
-                    ("ReferenceTitle", _reference.Title));
+                    ("ReferenceTitle", _reference.Title)
+                });
             }
         }
 
@@ -3280,9 +3282,11 @@ namespace ZenlaNia.Citavi.DataExchange
             }
             catch (Exception ex)
             {
-                Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error, exceptionFlow: ExceptionFlow.Continue,
+                Telemetry.TrackException(ex, severityLevel: SeverityLevel.Error, exceptionFlow: ExceptionFlow.Continue, properties: new (string, object)[]
+                {
                     ("refPos", refPos),
-                    ("lenght", recordLenght));
+                    ("lenght", recordLenght)
+                });
             }
         }
 

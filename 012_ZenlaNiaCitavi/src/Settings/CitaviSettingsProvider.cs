@@ -846,7 +846,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             catch (TaskCanceledException e)
             {
-                TrackException(e, severityLevel: SeverityLevel.Information);
+                TrackException(e, severity: SeverityLevel.Information);
                 return false;
             }
             catch (Exception e)
@@ -880,7 +880,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             catch (TaskCanceledException e)
             {
-                TrackException(e, severityLevel: SeverityLevel.Information);
+                TrackException(e, severity: SeverityLevel.Information);
                 return false;
             }
             catch (Exception e)
@@ -1011,7 +1011,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             catch (Exception e)
             {
-                TrackException(e, severityLevel: SeverityLevel.Warning);
+                TrackException(e, severity: SeverityLevel.Warning);
             }
         }
 
