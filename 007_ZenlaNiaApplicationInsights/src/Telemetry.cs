@@ -102,7 +102,11 @@ namespace ZenlaNia.ApplicationInsights
 
 		public static void TrackException(Exception exception, ExceptionFlow exceptionFlow) => Current?.TrackException(exception, SeverityLevel.Error, exceptionFlow, default, default, default, null, null);
 
-		public static void TrackException(Exception exception, ExceptionFlow Flow, params TelemetryProperty[] Properties) => TrackException(exception, SeverityLevel.Error, Flow, Properties);
+		/// <summary>
+		/// The form callers use with the name Flow; nullable, so a call that passes the flow by
+		/// position takes the overload above.
+		/// </summary>
+		public static void TrackException(Exception exception, ExceptionFlow? Flow) => TrackException(exception, Flow ?? ExceptionFlow.Unspecified);
 
 		public static void TrackException(Exception exception, params TelemetryProperty[] properties) => TrackException(exception, SeverityLevel.Error, ExceptionFlow.Unspecified, properties);
 
