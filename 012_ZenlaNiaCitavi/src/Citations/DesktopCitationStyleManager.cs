@@ -897,7 +897,7 @@ namespace ZenlaNia.Citavi.Citations
 				}
 			finally
 				{
-				KnownCitationStyles.ResumeNotification();
+				KnownCitationStyles.ResumeNotification(triggerChangeWhenAccumulated: true, triggerResetAllWhenAccumulated: false);
 				}
 			}
 

@@ -119,6 +119,14 @@ namespace ZenlaNia.Collections
 		public void ResumeNotification(bool refreshUi) => ResumeNotification(refreshUi, true);
 
 		/// <summary>
+		/// The form callers use with these names: a change accumulated meanwhile re-sorts the items as
+		/// refreshUi does, and is announced as a Reset only if triggerResetAllWhenAccumulated is set;
+		/// nullable, so a call that passes both by position takes the overload below.
+		/// </summary>
+		public void ResumeNotification(bool? triggerChangeWhenAccumulated, bool? triggerResetAllWhenAccumulated)
+			=> ResumeNotification(triggerChangeWhenAccumulated ?? true, triggerResetAllWhenAccumulated ?? true);
+
+		/// <summary>
 		/// When the last suspension ends and something changed meanwhile, a Reset is raised if
 		/// raiseCollectionChanged is set; refreshUi has the items re-sorted first when AutoSort is on.
 		/// </summary>
