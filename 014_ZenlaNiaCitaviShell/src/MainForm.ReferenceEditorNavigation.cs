@@ -89,7 +89,7 @@ namespace ZenlaNia.Citavi.Shell
                                 // switch itself does not raise a change mid-way.
                                 Project.ReferencesWithNoCategory.SuspendNotification();
                                 Project.ReferencesWithNoCategory.AutoSort = true;
-                                Project.ReferencesWithNoCategory.ResumeNotification(refreshUi: false); // false so CollectionChanged event doesn't cause loops.
+                                Project.ReferencesWithNoCategory.ResumeNotification(resort: false); // false so CollectionChanged event doesn't cause loops.
                             }
                         }
                         finally
@@ -133,7 +133,7 @@ namespace ZenlaNia.Citavi.Shell
                             {
                                 Project.ReferencesWithNoKeyword.SuspendNotification();
                                 Project.ReferencesWithNoKeyword.AutoSort = true;
-                                Project.ReferencesWithNoKeyword.ResumeNotification(refreshUi: false);
+                                Project.ReferencesWithNoKeyword.ResumeNotification(resort: false);
                             }
                         }
                         finally
@@ -176,7 +176,7 @@ namespace ZenlaNia.Citavi.Shell
                             {
                                 Project.ReferencesWithNoGroup.SuspendNotification();
                                 Project.ReferencesWithNoGroup.AutoSort = true;
-                                Project.ReferencesWithNoGroup.ResumeNotification(refreshUi: false);
+                                Project.ReferencesWithNoGroup.ResumeNotification(resort: false);
                             }
                         }
                         finally

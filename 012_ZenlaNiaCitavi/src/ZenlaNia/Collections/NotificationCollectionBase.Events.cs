@@ -119,6 +119,13 @@ namespace ZenlaNia.Collections
 		public void ResumeNotification(bool refreshUi) => ResumeNotification(refreshUi, true);
 
 		/// <summary>
+		/// The form callers use with the name resort: false neither re-sorts nor raises the Reset, so
+		/// no handler is called back (switching AutoSort on has sorted the items already);
+		/// nullable, so a call that passes it by position takes the overload above.
+		/// </summary>
+		public void ResumeNotification(bool? resort) => ResumeNotification(resort ?? true, resort ?? true);
+
+		/// <summary>
 		/// The form callers use with these names: a change accumulated meanwhile re-sorts the items as
 		/// refreshUi does, and is announced as a Reset only if triggerResetAllWhenAccumulated is set;
 		/// nullable, so a call that passes both by position takes the overload below.
