@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace ZenlaNia.Controls
@@ -93,7 +94,6 @@ namespace ZenlaNia.Controls
 			{
 				case LabelStyle.Title:
 				case LabelStyle.TitleLabel:
-				case LabelStyle.TitleHyperlink:
 				case LabelStyle.TitleInvalid:
 				case LabelStyle.LabelTitle1:
 				case LabelStyle.PageTitle:
@@ -173,9 +173,13 @@ namespace ZenlaNia.Controls
 			TabStop = IsLink;
 		}
 
+		static readonly FieldInfo SortedLinks = typeof(LinkLabel).GetField("sorted_links", BindingFlags.Instance | BindingFlags.NonPublic);
+
 		void UpdateLinkArea()
 		{
 			LinkArea = IsLink ? new LinkArea(0, Text == null ? 0 : Text.Length) : new LinkArea(0, 0);
+			// Mono's LinkLabel sorts its links only for a text that is not empty, yet looks the mouse and focus up in them always.
+			if (SortedLinks != null && SortedLinks.GetValue(this) == null) SortedLinks.SetValue(this, new Link[0]);
 			Cursor = IsLink ? Cursors.Hand : Cursors.Default;
 		}
 
@@ -189,6 +193,55 @@ namespace ZenlaNia.Controls
 		{
 			base.OnParentFontChanged(e);
 			ApplyStyle();
+		}
+
+		/// <summary>Raised after the label has painted itself (Mono's LinkLabel raises no Paint).</summary>
+		public new event PaintEventHandler Paint;
+
+		bool _hovered;
+
+		/// <summary>
+		/// Draws the image in the client area at ImageAlign and the text within the padding at TextAlign, a link
+		/// in the link colour (underlined as LinkBehavior says), then raises Paint.
+		/// </summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			InvokePaintBackground(this, e);
+			var bounds = ClientRectangle;
+			if (Image != null)
+				e.Graphics.DrawImage(Image, new Rectangle((int)((bounds.Width - Image.Width) * Share(ImageAlign, 0x111, 0x444)), (int)((bounds.Height - Image.Height) * Share(ImageAlign, 0x7, 0x700)), Image.Width, Image.Height));
+			var textBounds = new Rectangle(bounds.X + Padding.Left, bounds.Y + Padding.Top, bounds.Width - Padding.Horizontal, bounds.Height - Padding.Vertical);
+			var horizontal = Share(TextAlign, 0x111, 0x444);
+			var vertical = Share(TextAlign, 0x7, 0x700);
+			var flags = TextFormatFlags.WordBreak | TextFormatFlags.NoClipping | (UseMnemonic ? TextFormatFlags.Default : TextFormatFlags.NoPrefix)
+				| (horizontal == 0 ? TextFormatFlags.Left : horizontal == 1 ? TextFormatFlags.Right : TextFormatFlags.HorizontalCenter)
+				| (vertical == 0 ? TextFormatFlags.Top : vertical == 1 ? TextFormatFlags.Bottom : TextFormatFlags.VerticalCenter);
+			var underline = IsLink && (LinkBehavior == CitaviLinkBehavior.AlwaysUnderline || (_hovered && LinkBehavior != CitaviLinkBehavior.NeverUnderline));
+			using (var font = underline ? new Font(Font, Font.Style | FontStyle.Underline) : null)
+				TextRenderer.DrawText(e.Graphics, Text, font ?? Font, textBounds, !Enabled ? (IsLink ? DisabledLinkColor : SystemColors.GrayText) : IsLink ? LinkColor : ForeColor, flags);
+			if (Focused && ShowFocusCues) ControlPaint.DrawFocusRectangle(e.Graphics, textBounds);
+			Paint?.Invoke(this, e);
+		}
+
+		/// <summary>Where along the free space an alignment puts its content: 0 for the near side (its bits in
+		/// <paramref name="near"/>), 1 for the far side, 0.5 for the middle.</summary>
+		static float Share(ContentAlignment alignment, int near, int far)
+		{
+			return ((int)alignment & near) != 0 ? 0 : ((int)alignment & far) != 0 ? 1 : 0.5f;
+		}
+
+		protected override void OnMouseEnter(EventArgs e)
+		{
+			_hovered = true;
+			Invalidate();
+			base.OnMouseEnter(e);
+		}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			_hovered = false;
+			Invalidate();
+			base.OnMouseLeave(e);
 		}
 
 		#endregion

@@ -174,6 +174,16 @@ namespace Infragistics.Win.Misc
 			base.OnCreateControl();
 			appearance.ApplyTo(this);
 		}
+
+		/// <summary>
+		/// The client area takes the panel's size at once, not only when the panel's layout resumes: the designer sizes
+		/// the panel before it places the controls of the client area, and their anchors measure from its size then.
+		/// </summary>
+		protected override void OnSizeChanged(EventArgs e)
+		{
+			ClientArea?.SetBounds(DisplayRectangle.X, DisplayRectangle.Y, DisplayRectangle.Width, DisplayRectangle.Height);
+			base.OnSizeChanged(e);
+		}
 	}
 
 	/// <summary>A group box with a caption.</summary>
