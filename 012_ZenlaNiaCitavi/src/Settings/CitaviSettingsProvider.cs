@@ -507,6 +507,7 @@ namespace ZenlaNia.Citavi.Settings
                         }
                     }
                     break;
+                case CitaviEngineType.Volatile:
                 case CitaviEngineType.DesktopCloudVolatile:
                     LocalStore = new InMemorySettingsStore(IdentityType.Windows);
                     break;
