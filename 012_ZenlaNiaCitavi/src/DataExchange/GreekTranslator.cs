@@ -88,7 +88,7 @@ namespace ZenlaNia.Citavi.DataExchange
             Dictionary1.Add('Ὴ', @"`J");
             Dictionary1.Add('Ὶ', @"`I");
             Dictionary1.Add('Ὸ', @"`O");
-            Dictionary1.Add('Ύ', @"`U");
+            Dictionary1.Add('Ὺ', @"`U");
             Dictionary1.Add('Ὼ', @"`W");
             Dictionary1.Add('ὰ', @"`a");
             Dictionary1.Add('ὼ', @"`w");
