@@ -27,10 +27,11 @@ namespace System
 		public static IllegalCharacters IllegalCharactersOriginalSource = IllegalCharacters.ControlCharacters | IllegalCharacters.Delete | IllegalCharacters.FormFeed | IllegalCharacters.LeadingOrTrailingWhiteSpace;
 
 		/// <summary>
-		/// What <see cref="Clean(string)"/> removes: control characters, and line breaks and tabs (which become blanks); the text is trimmed.
+		/// What <see cref="Clean(string)"/> removes: control characters, and line breaks and tabs (which become blanks). Leading and trailing
+		/// blanks stay: the citation text units (separators such as ", ") are cleaned with it.
 		/// </summary>
 		const IllegalCharacters DefaultIllegalCharacters = IllegalCharacters.ControlCharacters | IllegalCharacters.Delete | IllegalCharacters.FormFeed | IllegalCharacters.InvalidText
-			| IllegalCharacters.LineBreaks | IllegalCharacters.Tabs | IllegalCharacters.LeadingOrTrailingWhiteSpace;
+			| IllegalCharacters.LineBreaks | IllegalCharacters.Tabs;
 
 		/// <summary>
 		/// What <see cref="Clean(string, bool)"/> without blanks for line breaks removes: control characters only; line breaks, tabs and
