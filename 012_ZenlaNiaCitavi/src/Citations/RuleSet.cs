@@ -40,7 +40,7 @@ namespace ZenlaNia.Citavi.Citations
 
         public string NameLocalized
         {
-            get { return ResourceHelper.GetEnumName(typeof(RuleSetType), RuleSetType.ToString()); }
+            get { return ResourceHelper.GetEnumName(typeof(RuleSetType), RuleSetType.GetName()); }
         }
 
         public TemplateUseCaseCollection TemplateUseCases
@@ -219,7 +219,7 @@ namespace ZenlaNia.Citavi.Citations
         public string GetNameLocalized(global::System.Globalization.CultureInfo culture = null)
         {
             if (culture == null) return NameLocalized;
-            return ResourceHelper.GetEnumName(typeof(RuleSetType), RuleSetType.ToString(), culture);
+            return ResourceHelper.GetEnumName(typeof(RuleSetType), RuleSetType.GetName(), culture);
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace ZenlaNia.Citavi.Citations
         private void Save(XmlWriterSafe w)
         {
             w.WriteStartElement("RuleSet");
-            w.WriteAttributeString("type", RuleSetType.ToString());
+            w.WriteAttributeString("type", RuleSetType.GetName());
             // Subclass properties are written before the use cases, so they appear inside the
             // RuleSet element ahead of TemplateUseCases.
             SaveLocalProperties(w);

@@ -16,4 +16,18 @@ namespace ZenlaNia.Citavi.Citations
 		BibliographyItemStart = Bibliography,
 		Placeholder = InTextCitation
 	}
+
+	/// <summary>
+	/// BibliographyItemStart and Placeholder share their values with Bibliography and InTextCitation, so ToString()
+	/// may give either name; style files and resources know the first names only.
+	/// </summary>
+	static class RuleSetTypeUtility
+	{
+		internal static string GetName(this RuleSetType ruleSetType) => ruleSetType switch
+		{
+			RuleSetType.Bibliography => nameof(RuleSetType.Bibliography),
+			RuleSetType.InTextCitation => nameof(RuleSetType.InTextCitation),
+			_ => ruleSetType.ToString()
+		};
+	}
 }
