@@ -185,6 +185,8 @@ namespace BackOfficeService
 					item["Status"] = (int)Enum.Parse(typeof(Status), Value("Status") ?? "Enabled");
 					item["Access"] = (int)Enum.Parse(typeof(Access), Value("Access") ?? "Free");
 					item["TransformerType"] = type;
+					item["InformationProvider"] = (int)Enum.Parse(typeof(Provider), Value("Provider") ?? "None");
+					item["DatabaseName"] = (string)root.Element("OnlineImportSettings")?.Element("DatabaseName");
 				}
 				else
 				{
@@ -203,12 +205,14 @@ namespace BackOfficeService
 			var info = (JObject)item.DeepClone();
 			info.Remove("FilePath");
 			info.Remove("MasterId");
+			info.Remove("DatabaseName");
 			return info;
 		}
 
 		/// <summary>
 		/// The filters of TransformerInfoQuery and CitationStyleInfoQuery: a name part, a culture (its
-		/// language), status, access, citation systems and the kinds of definition (any flag given).
+		/// language), status, access, information provider, database, citation systems and the kinds of
+		/// definition (any flag given).
 		/// </summary>
 		static bool Matches(JObject item, NameValueCollection query)
 		{
@@ -221,6 +225,8 @@ namespace BackOfficeService
 			{
 				if (Get(key) != null && item[key] != null && (int)item[key] != int.Parse(Get(key))) return false;
 			}
+			if (Get("provider") != null && (int)item["InformationProvider"] != int.Parse(Get("provider"))) return false;
+			if (Get("databaseName") != null && !string.Equals((string)item["DatabaseName"], Get("databaseName"), StringComparison.OrdinalIgnoreCase)) return false;
 			var citationSystems = Get("CitationSystem");
 			if (citationSystems != null && !citationSystems.Split(',').Contains(((int)item["CitationSystem"]).ToString())) return false;
 			var types = Get("transformerType")?.Split(',').Select(int.Parse).Where(t => t != 0).ToList();
@@ -256,6 +262,7 @@ namespace BackOfficeService
 		// The names the files use for these values, with the numbers the program sends and reads.
 		enum Status { Enabled, Disabled, Deleted, Internal, NotFound, None, NotCertified, WaitingForApproval }
 		enum Access { Free, Protected, Free_DesktopOnly, Protected_DesktopOnly }
+		enum Provider { None = 0, CSA = 1, DIMDI = 2, EBSCO = 3, Gale = 4, OCLC = 6, OvidSP = 7, ProQuest = 8, ThomsonReuters = 9, Unknown = 10, Library = 12, Chadwyck = 13 }
 		enum CitationSystem { None, InTextCitation, InTextReferenceNumber, InTextCitationKey, FootnoteFullCitation, FootnoteCitation, FootnoteCitationKey, Other }
 	}
 }
