@@ -44,9 +44,9 @@ namespace ZenlaNia.Tests.BackOffice
 		/// </summary>
 		async Task<Project> OpenProjectAsync()
 		{
-			Directory.CreateDirectory(_folder);
-			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(_folder, "user"), null), CancellationToken.None);
-			var path = Path.Combine(_folder, "Literature.ctv6");
+			var folder = Directory.CreateDirectory(Path.Combine(_folder, Guid.NewGuid().ToString("N"))).FullName;
+			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(folder, "user"), null), CancellationToken.None);
+			var path = Path.Combine(folder, "Literature.ctv6");
 			await Assert.ThrowsAsync<ArgumentException>(() => engine.Projects.AddAsync(new ProjectCreationOptions { ProjectType = ProjectType.DesktopSQLite, ConnectionString = path }));
 			var configuration = await DesktopProjectConfiguration.OpenDemoProjectAsync(engine, ProjectType.DesktopSQLite, path, CancellationToken.None);
 			return await engine.Projects.OpenAsync(configuration, null, CancellationToken.None);
