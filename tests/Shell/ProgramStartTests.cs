@@ -39,10 +39,10 @@ namespace ZenlaNia.Tests.Shell
 			while (!thread.Join(1000) && DateTime.UtcNow < closingDeadline)
 				foreach (var window in Application.OpenForms.Cast<Form>().ToList().Where(form => form.Visible && !(form is ExceptionDialog)))
 					window.BeginInvoke(new Action(window.Close));
-			Assert.Null(error);
-			Assert.False(thread.IsAlive);
 			// The program's UI thread has ended; the next test in this process raises its events on its own thread.
 			ZenlaNia.Environment.WindowsFormsSynchronizationContext = null;
+			Assert.Null(error);
+			Assert.False(thread.IsAlive);
 		}
 
 		static Form WaitForWindow(Func<Form, bool> match, Func<Exception> error)

@@ -61,6 +61,8 @@ namespace ZenlaNia.Tests.Shell
 			while (!thread.Join(1000) && DateTime.UtcNow < deadline)
 				foreach (var window in OpenForms().Where(form => !(form is ExceptionDialog)))
 					window.BeginInvoke(new Action(window.Close));
+			// The program's UI thread has ended; the next test in this process raises its events on its own thread.
+			ZenlaNia.Environment.WindowsFormsSynchronizationContext = null;
 			Assert.Null(error);
 			Assert.False(thread.IsAlive);
 		}

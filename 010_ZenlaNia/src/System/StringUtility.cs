@@ -217,7 +217,7 @@ namespace System
 
 		#region Enums
 
-		public static T ParseEnum<T>(this string value) where T : struct => (T)Enum.Parse(typeof(T), value.Trim(), true);
+		public static T ParseEnum<T>(this string value) where T : struct => TryParseEnum(value, out T exact, false) ? exact : (T)Enum.Parse(typeof(T), value.Trim(), true);
 
 		public static T ParseEnum<T>(this string value, T defaultValue) where T : struct => TryParseEnum(value, out T result) ? result : defaultValue;
 
@@ -227,7 +227,8 @@ namespace System
 		{
 			result = default(T);
 			if (string.IsNullOrWhiteSpace(value)) return false;
-			if (!Enum.TryParse(value.Trim(), ignoreCase, out T parsed)) return false;
+			// A name that differs only in case from another (DOI, Doi) is taken as written.
+			if (!Enum.TryParse(value.Trim(), false, out T parsed) && !Enum.TryParse(value.Trim(), ignoreCase, out parsed)) return false;
 			if (!typeof(T).IsDefined(typeof(FlagsAttribute), false) && !Enum.IsDefined(typeof(T), parsed)) return false;
 			result = parsed;
 			return true;
