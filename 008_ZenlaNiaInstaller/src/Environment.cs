@@ -111,7 +111,7 @@ namespace ZenlaNia.Installer
 			if (!Library.Environment.IsProcessRunning("Citavi"))
 				return false;
 
-			ShowMessageBox(owner, Resources.RepairForm_Welcome_2, MessageBoxIcon.Exclamation, MessageBoxButtons.OK);
+			ShowMessageBox(owner, Resources.RepairForm_CitaviIsRunning, MessageBoxIcon.Exclamation, MessageBoxButtons.OK);
 			return true;
 		}
 

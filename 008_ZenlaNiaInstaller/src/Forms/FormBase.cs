@@ -585,6 +585,7 @@ namespace ZenlaNia.Installer.Forms
       this.traceCheckBox.Text = "Ablaufverfolgung aktivieren";
       this.traceCheckBox.UseVisualStyleBackColor = true;
       this.traceCheckBox.Visible = false;
+      this.traceCheckBox.CheckStateChanged += new System.EventHandler(this.traceCheckBox_CheckStateChanged);
       // 
       // mainControlPanel
       // 

@@ -22,7 +22,10 @@ namespace ZenlaNia.Installer.Controls.Modify
 
 		internal override void Localize()
 		{
-			titleLabel.Text = string.Join("\r\n\r\n", Resources.RepairForm_Welcome_1, Resources.RepairForm_Welcome_2, Resources.RepairForm_Welcome_3, Resources.RepairForm_Welcome_4);
+			// Panels load before RepairForm.OnLoad reads the registry, so the panel reads the registered installation itself.
+			titleLabel.Text = InstallSettings.ApplyInstallSettingsFromRegistry()
+				? string.Join("\r\n\r\n", Resources.RepairForm_Welcome_1, InstallSettings.InstallPath, Resources.RepairForm_Welcome_2)
+				: string.Join("\r\n\r\n", Resources.RepairForm_Welcome_3, Resources.RepairForm_Welcome_4);
 			base.Localize();
 		}
 
