@@ -114,6 +114,20 @@ namespace ZenlaNia.Tests.DbServerBackup
 		}
 
 		[Fact]
+		public void MissingFolder_IsReportedAndNotCreated()
+		{
+			var info = CreateInfo(3, EmailNotificationType.OnlyFailure);
+			info.Directory = Path.Combine(_directory, "missing");
+			Directory.CreateDirectory(info.EmailProvider.PickupDirectory);
+
+			RunBackup(info);
+
+			Assert.False(Directory.Exists(info.Directory));
+			var mail = File.ReadAllText(Assert.Single(Directory.GetFiles(info.EmailProvider.PickupDirectory, "*.eml")));
+			Assert.Contains(string.Format(ZenlaNia.Resources.DbServerManager.DbServerManager_BackupConfig_DirectoryNotFoundException, info.Directory), mail);
+		}
+
+		[Fact]
 		public void FailedBackup_IsReportedWithPruningErrorsAheadOfIt()
 		{
 			var locked = CreateFile("Db locked.bak", 3);

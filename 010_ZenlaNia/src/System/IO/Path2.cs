@@ -200,14 +200,13 @@ namespace System.IO
 		}
 
 		/// <summary>
-		/// Whether a test file can be written to and deleted from <paramref name="directory"/> (the folder is created when missing).
+		/// Whether a test file can be written to and deleted from <paramref name="directory"/> (a missing folder is not created and gives false).
 		/// When it cannot, the error is thrown if <paramref name="throwOnError"/>, else false is returned.
 		/// </summary>
 		public static bool TryCreateFile(this DirectoryInfo directory, bool throwOnError = false, bool withAccessControl = false)
 		{
 			try
 			{
-				if (!directory.Exists) directory.Create();
 				var testFile = Path.Combine(directory.FullName, "~" + Guid.NewGuid().ToString("N") + ".tmp");
 				File.WriteAllText(testFile, string.Empty);
 				if (withAccessControl)
