@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 using ZenlaNia.Installer.Definitions;
+using ZenlaNia.Installer.Forms;
 using ZenlaNia.Installer.Library;
 
 namespace ZenlaNia.Tests.Installer
@@ -86,6 +88,31 @@ namespace ZenlaNia.Tests.Installer
 
 			Assert.False(Directory.Exists(target));
 			Assert.Equal(new[] { ProgressType.Start, ProgressType.Remove_Citavi, ProgressType.End }, reported.ToArray());
+		}
+
+		/// <summary>
+		/// The wizard's "enable trace" box (Ctrl+T) turns on CitaviSetup.log. Here without an archive, a USB install registers nothing.
+		/// </summary>
+		[Fact]
+		public void TraceCheckBox_Ticked_WritesTheRunToCitaviSetupLog()
+		{
+			string log = Path.Combine(Path.GetTempPath(), "CitaviSetup.log");
+			File.Delete(log);
+			using (var form = new USBInstallationForm())
+			{
+				var traceCheckBox = (CheckBox)form.Controls.Find("traceCheckBox", true)[0];
+				traceCheckBox.CheckState = CheckState.Checked;
+				try
+				{
+					new MainInstaller { InstallPath = Path.Combine(_folder, "USB"), InstallOptions = InstallOptions.InstallCitaviUSB }.RunInstallation();
+				}
+				finally
+				{
+					traceCheckBox.CheckState = CheckState.Unchecked;
+				}
+			}
+
+			Assert.Contains("Citavi setup archive not found.", File.ReadAllText(log));
 		}
 
 		[Fact]
