@@ -1,15 +1,16 @@
-namespace ZenlaNia.Citavi.DbServer.Management.Shell;
-
-/// <summary>
-/// The views that MainViewModel.ShowViewCommand opens.
-/// </summary>
-public enum ApplicationViews
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
-	NoView,
-	AboutView,
-	ManageConnectionsView,
-	HelpView,
-	ManageLicenceView,
-	ManageUsersView,
-	BackupOverview
+    /// <summary>
+    /// The views that MainViewModel.ShowViewCommand opens.
+    /// </summary>
+    public enum ApplicationViews
+    {
+        NoView,
+        AboutView,
+        ManageConnectionsView,
+        HelpView,
+        ManageLicenceView,
+        ManageUsersView,
+        BackupOverview
+    }
 }

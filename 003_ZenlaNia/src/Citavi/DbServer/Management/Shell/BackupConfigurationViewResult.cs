@@ -1,11 +1,12 @@
-namespace ZenlaNia.Citavi.DbServer.Management.Shell;
-
-/// <summary>
-/// How BackupConfigurationView was closed: without saving, saving, or saving and starting a backup.
-/// </summary>
-public enum BackupConfigurationViewResult
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
-	Cancel,
-	Save,
-	SaveAndRun
+    /// <summary>
+    /// How BackupConfigurationView was closed: without saving, saving, or saving and starting a backup.
+    /// </summary>
+    public enum BackupConfigurationViewResult
+    {
+        Cancel,
+        Save,
+        SaveAndRun
+    }
 }

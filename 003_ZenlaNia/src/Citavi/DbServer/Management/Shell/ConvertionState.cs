@@ -1,12 +1,13 @@
-namespace ZenlaNia.Citavi.DbServer.Management.Shell;
-
-/// <summary>
-/// Where the conversion of a version 5 database stands.
-/// </summary>
-public enum ConvertionState
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
 {
-	Default,
-	Converting,
-	Converted,
-	Error
+    /// <summary>
+    /// Where the conversion of a version 5 database stands.
+    /// </summary>
+    public enum ConvertionState
+    {
+        Default,
+        Converting,
+        Converted,
+        Error
+    }
 }

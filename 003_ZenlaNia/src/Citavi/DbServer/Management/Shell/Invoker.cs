@@ -1,6 +1,7 @@
-namespace ZenlaNia.Citavi.DbServer.Management.Shell;
-
-/// <summary>
-/// A parameterless method handed to the dispatcher.
-/// </summary>
-internal delegate void Invoker();
+namespace ZenlaNia.Citavi.DbServer.Management.Shell
+{
+    /// <summary>
+    /// A parameterless method handed to the dispatcher.
+    /// </summary>
+    internal delegate void Invoker();
+}
