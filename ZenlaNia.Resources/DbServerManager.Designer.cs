@@ -1309,5 +1309,239 @@ namespace ZenlaNia.Resources {
                 return ResourceManager.GetString("DbServerManager_Wizard_Process_CreateDatabase", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Concurrent readers.
+        /// </summary>
+        public static string DbServerManager_ManageLicense_Column_ConcurrentReaders {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageLicense_Column_ConcurrentReaders", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Version.
+        /// </summary>
+        public static string DbServerManager_ManageLicense_Column_Version {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageLicense_Column_Version", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Expires.
+        /// </summary>
+        public static string DbServerManager_ManageLicense_Column_Expires {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageLicense_Column_Expires", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Per-seat licence.
+        /// </summary>
+        public static string DbServerManager_ManageLicense_PerSeatLicence {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageLicense_PerSeatLicence", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Settings.
+        /// </summary>
+        public static string DbServerManager_ManageLicense_Button_Settings {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageLicense_Button_Settings", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to User.
+        /// </summary>
+        public static string DbServerManager_ManageUsers_Column_User {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageUsers_Column_User", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Login.
+        /// </summary>
+        public static string DbServerManager_ManageUsers_Column_Login {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageUsers_Column_Login", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Database owner.
+        /// </summary>
+        public static string DbServerManager_ManageUsers_DatabaseOwner {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageUsers_DatabaseOwner", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Manages users.
+        /// </summary>
+        public static string DbServerManager_ManageUsers_ManagesUsers {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageUsers_ManagesUsers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Creates projects.
+        /// </summary>
+        public static string DbServerManager_ManageUsers_CreatesProjects {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageUsers_CreatesProjects", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Settings admin.
+        /// </summary>
+        public static string DbServerManager_ManageUsers_SettingsAdmin {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageUsers_SettingsAdmin", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Login mode.
+        /// </summary>
+        public static string DbServerManager_ManageUsers_Button_LoginMode {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageUsers_Button_LoginMode", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Refresh.
+        /// </summary>
+        public static string DbServerManager_ManageUsers_Button_Refresh {
+            get {
+                return ResourceManager.GetString("DbServerManager_ManageUsers_Button_Refresh", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This wizard connects the manager to an SQL Server and to the database that holds the projects..
+        /// </summary>
+        public static string DbServerManager_WizardConnection_Introduction {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_Introduction", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SQL Server on this computer.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_LocalServer {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_LocalServer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SQL Server in the network.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_NetworkServer {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_NetworkServer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Server:.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_Label_Server {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_Label_Server", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Instance:.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_Label_Instance {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_Label_Instance", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Windows authentication.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_WindowsAuthentication {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_WindowsAuthentication", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SQL Server login.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_SqlLogin {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_SqlLogin", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Login:.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_Label_Login {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_Label_Login", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection....
+        /// </summary>
+        public static string DbServerManager_WizardConnection_Button_Connection {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_Button_Connection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to New database.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_NewDatabase {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_NewDatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Existing database.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_ExistingDatabase {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_ExistingDatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The database is of version 5 and will be converted..
+        /// </summary>
+        public static string DbServerManager_WizardConnection_ConvertDatabase {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_ConvertDatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Manual.
+        /// </summary>
+        public static string DbServerManager_WizardConnection_Manual {
+            get {
+                return ResourceManager.GetString("DbServerManager_WizardConnection_Manual", resourceCulture);
+            }
+        }
     }
 }
