@@ -2,6 +2,7 @@ using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinStatusBar;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolbars;
+using Infragistics.Win.UltraWinTree;
 using System.Windows.Forms;
 
 namespace ZenlaNia.Citavi.Shell
@@ -417,6 +418,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.referenceEditorImportGroupsPanel.Dock = DockStyle.Fill;
 			this.explorerBarReferencesContainerInnerPanel.Controls.AddRange(new Control[] { this.referenceEditorCategoriesPanel, this.referenceEditorKeywordsPanel, this.referenceEditorGroupsPanel, this.referenceEditorImportGroupsPanel, this.referenceEditorFilterTabGoToEditor, this._explorerBarReferencesContainerInnerPanel_Toolbars_Dock_Area_Top });
 			this.referenceEditorCategoriesTopTree.Dock = DockStyle.Top;
+			this.referenceEditorCategoriesTopTree.Nodes.AddRange(new UltraTreeNode[] { new UltraTreeNode("All"), new UltraTreeNode("NoCategory") });
 			this.referenceEditorCategoriesEditor.Dock = DockStyle.Fill;
 			this.referenceEditorCategoriesPanel.Controls.AddRange(new Control[] { this.referenceEditorCategoriesEditor, this.referenceEditorCategoriesTopTree });
 			this.referenceEditorKeywordsTopGridPanel.Dock = DockStyle.Top;
@@ -452,6 +454,7 @@ namespace ZenlaNia.Citavi.Shell
 			this.explorerBarKnowledgeContainer.Controls.AddRange(new Control[] { this.knowledgeOrganizerCategoriesPanel, this.knowledgeOrganizerKeywordsPanel, this.knowledgeOrganizerGroupsPanel, this._explorerBarKnowledgeContainer_Toolbars_Dock_Area_Top });
 			this.knowledgeOrganizerCategoriesGoToEditor.Dock = DockStyle.Top;
 			this.knowledgeOrganizerCategoriesTopTree.Dock = DockStyle.Top;
+			this.knowledgeOrganizerCategoriesTopTree.Nodes.AddRange(new UltraTreeNode[] { new UltraTreeNode("All"), new UltraTreeNode("NoCategory") });
 			this.knowledgeOrganizerCategoriesEditor.Dock = DockStyle.Fill;
 			this.knowledgeOrganizerCategoriesPanel.Controls.AddRange(new Control[] { this.knowledgeOrganizerCategoriesEditor, this.knowledgeOrganizerCategoriesTopTree, this.knowledgeOrganizerCategoriesGoToEditor, this._knowledgeOrganizerCategoriesPanel_Toolbars_Dock_Area_Top });
 			this.knowledgeOrganizerKeywordsGoToEditor.Dock = DockStyle.Top;
@@ -522,10 +525,12 @@ namespace ZenlaNia.Citavi.Shell
 			// knowledge organizer page
 			this.knowledgeOrganizerGoToEditor.Dock = DockStyle.Top;
 			this.knowledgeOrganizerGrid.Dock = DockStyle.Fill;
+			this.knowledgeOrganizerDisplayCollectionBindingSource.DataSource = typeof(ZenlaNia.Citavi.Shell.KnowledgeOrganizerDisplayItem);
 			this.knowledgeOrganizerGrid.DataSource = this.knowledgeOrganizerDisplayCollectionBindingSource;
 			this.mainTabControlKnowledgeOrganizerPage.Controls.AddRange(new Control[] { this.knowledgeOrganizerGrid, this.knowledgeOrganizerGoToEditor, this._mainTabControlKnowledgeOrganizerPage_Toolbars_Dock_Area_Top });
 			// task planner page
 			this.taskPlannerGrid.Dock = DockStyle.Fill;
+			this.taskPlannerDisplayCollectionBindingSource.DataSource = typeof(ZenlaNia.Citavi.Shell.TaskPlannerDisplayItem);
 			this.taskPlannerGrid.DataSource = this.taskPlannerDisplayCollectionBindingSource;
 			this.mainTabControlTaskPlannerPage.Controls.Add(this.taskPlannerGrid);
 			// AI assistant page: results grid, details of the selected result on the right
