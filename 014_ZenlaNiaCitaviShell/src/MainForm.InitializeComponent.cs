@@ -272,7 +272,7 @@ namespace ZenlaNia.Citavi.Shell
 			// toolbars managers: each docks within its pane and shows its toolbars in that pane's top dock area
 			//
 			this.MainTBM.DockWithinContainer = this;
-			this.MainTBM.Toolbars.AddRange(new UltraToolbar[] { new UltraToolbar("Menu") { IsMainMenuBar = true }, new UltraToolbar("ReferenceEditor") { DockedRow = 1 }, new UltraToolbar("KnowledgeOrganizer") { DockedRow = 1 }, new UltraToolbar("TaskPlanner") { DockedRow = 1 } });
+			this.MainTBM.Toolbars.AddRange(new UltraToolbar[] { new UltraToolbar("Menu") { IsMainMenuBar = true }, new UltraToolbar("ReferenceEditor") { DockedRow = 1 }, new UltraToolbar("KnowledgeOrganizer") { DockedRow = 1, Visible = false }, new UltraToolbar("TaskPlanner") { DockedRow = 1, Visible = false } });
 			this.workspaceTBM.DockWithinContainer = this.workspacePanel;
 			this.workspaceTBM.Toolbars.AddToolbar("Standard");
 			this.RightPaneTBM.DockWithinContainer = this.rightPanePanel;
