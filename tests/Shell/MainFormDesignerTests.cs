@@ -12,6 +12,7 @@ namespace ZenlaNia.Tests.Shell
 	/// The main window's designer parts that its knowledge organizer and task planner look up before any project data
 	/// is bound (the window itself cannot run under Mono: its preview is WPF-hosted, and nothing here touches it).
 	/// </summary>
+	[Collection("Program")]
 	public class MainFormDesignerTests
 	{
 		[Fact]
