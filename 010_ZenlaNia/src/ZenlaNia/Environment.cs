@@ -139,17 +139,28 @@ namespace ZenlaNia
 		#region Events
 
 		/// <summary>
-		/// The UI thread's context; events are raised there.
+		/// The UI thread's context (set on that thread); events are raised there.
 		/// </summary>
-		public static WindowsFormsSynchronizationContext WindowsFormsSynchronizationContext { get; set; }
+		public static WindowsFormsSynchronizationContext WindowsFormsSynchronizationContext
+		{
+			get => _windowsFormsSynchronizationContext;
+			set
+			{
+				_windowsFormsSynchronizationContext = value;
+				_uiThread = Thread.CurrentThread;
+			}
+		}
+		static WindowsFormsSynchronizationContext _windowsFormsSynchronizationContext;
+		static Thread _uiThread;
 
 		/// <summary>
-		/// Runs <paramref name="callback"/> on the UI thread and waits for it; without a UI context, or on the UI thread, it runs at once.
+		/// Runs <paramref name="callback"/> on the UI thread and waits for it; without a UI context, on the UI thread, or once
+		/// that thread has ended (where Mono's Send would wait for ever), it runs at once.
 		/// </summary>
 		public static void SendEvent(SendOrPostCallback callback)
 		{
 			var context = WindowsFormsSynchronizationContext;
-			if (context == null || SynchronizationContext.Current == context) callback(null);
+			if (context == null || SynchronizationContext.Current == context || !_uiThread.IsAlive) callback(null);
 			else context.Send(callback, null);
 		}
 
