@@ -30,10 +30,7 @@ namespace ZenlaNia.Controls
 			if (culture != null) thread.CurrentUICulture = culture;
 			try
 			{
-				foreach (var toolbarsManager in _toolbarsManagers)
-				{
-					LocalizationSupport.LocalizeToolbar(this, toolbarsManager);
-				}
+				LocalizeRegisteredToolbars();
 			}
 			finally
 			{

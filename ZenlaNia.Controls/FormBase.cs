@@ -257,6 +257,11 @@ namespace ZenlaNia.Controls
 				location.Y = Math.Max(screen.Top, Math.Min(location.Y, screen.Bottom - Height));
 				Location = location;
 			}
+			else if (!screen.IntersectsWith(Bounds))
+			{
+				StartPosition = FormStartPosition.Manual;
+				Location = new Point(screen.Left + (screen.Width - Width) / 2, screen.Top + (screen.Height - Height) / 2);
+			}
 		}
 
 		FormWindowState _lastWindowState = FormWindowState.Normal;
@@ -290,9 +295,26 @@ namespace ZenlaNia.Controls
 		{
 		}
 
-		/// <summary>Sets the texts of the form's toolbars.</summary>
+		/// <summary>
+		/// Sets the texts of the form's toolbars: those its own resources hold, and each tool's caption from the tool
+		/// texts, stored under "FormName_ToolKey" (the designer captions are the keys).
+		/// </summary>
 		protected virtual void LocalizeToolbars()
 		{
+			LocalizeRegisteredToolbars();
+		}
+
+		void LocalizeRegisteredToolbars()
+		{
+			foreach (var toolbarsManager in _toolbarsManagers)
+			{
+				LocalizationSupport.LocalizeToolbar(this, toolbarsManager);
+				foreach (Infragistics.Win.UltraWinToolbars.ToolBase tool in toolbarsManager.Tools)
+				{
+					var caption = ZenlaNia.Resources.Localization.GetToolCaption(Name, tool.Key, System.Globalization.CultureInfo.CurrentUICulture);
+					if (caption != null) tool.SharedProps.Caption = caption;
+				}
+			}
 		}
 
 		#endregion

@@ -10,8 +10,8 @@ namespace ZenlaNia.Citavi.Shell
 		/// <summary>
 		/// Creates the tools of the toolbars managers under the keys and with the tool types the code looks them up by,
 		/// and puts them on the toolbars and into the menus where the code or the commandbar classes look for them; a pane
-		/// manager with a single toolbar shows its other tools on it. Captions start as the key (the menu bar's and the
-		/// workspace toolbars' menus excepted): the Localize methods set the texts, images and shortcuts they know.
+		/// manager with a single toolbar shows its other tools on it. Captions start as the key: the Localize methods set
+		/// the texts, images and shortcuts.
 		/// </summary>
 		private void InitializeTools()
 		{
@@ -150,21 +150,7 @@ namespace ZenlaNia.Citavi.Shell
 			PlaceTools(((PopupMenuTool)MainTBM.Tools["ToolsMenu"]).Tools,
 				"ChangeProjectColor", "ToolsLanguage");
 			// The menu bar and the workspace toolbars as the window starts, in the references workspace (the first explorer
-			// bar group): the workspace switch shows the other workspaces' toolbars and menus in their place; Localize sets
-			// the texts of the toolbar instances and of the other workspaces' File, Edit and View menus, not these captions.
-			foreach (var key in new[] { "FileMenu", "FileMenuKnowledgeOrganizer", "FileMenuTaskPlanner" }) MainTBM.Tools[key].SharedProps.Caption = "&File";
-			foreach (var key in new[] { "EditMenu", "EditMenuKnowledgeOrganizer", "EditMenuTaskPlanner" }) MainTBM.Tools[key].SharedProps.Caption = "&Edit";
-			foreach (var key in new[] { "ViewMenu", "ViewMenuKnowledgeOrganizer", "ViewMenuTaskPlanner" }) MainTBM.Tools[key].SharedProps.Caption = "&View";
-			MainTBM.Tools["ReferencesMenu"].SharedProps.Caption = "&References";
-			MainTBM.Tools["KnowledgeItemsMenu"].SharedProps.Caption = "&Knowledge";
-			MainTBM.Tools["TasksMenu"].SharedProps.Caption = "&Tasks";
-			MainTBM.Tools["CitationMenu"].SharedProps.Caption = "&Citation";
-			MainTBM.Tools["ListsMenu"].SharedProps.Caption = "&Lists";
-			MainTBM.Tools["ToolsMenu"].SharedProps.Caption = "T&ools";
-			MainTBM.Tools["WindowMenu"].SharedProps.Caption = "&Window";
-			MainTBM.Tools["HelpMenu"].SharedProps.Caption = "&Help";
-			MainTBM.Tools["NewReferenceMenu"].SharedProps.Caption = "New reference";
-			MainTBM.Tools["NewThoughtMenu"].SharedProps.Caption = "New thought";
+			// bar group): the workspace switch shows the other workspaces' toolbars and menus in their place.
 			foreach (var key in new[] { "FileMenuKnowledgeOrganizer", "FileMenuTaskPlanner", "EditMenuKnowledgeOrganizer", "EditMenuTaskPlanner",
 				"ViewMenuKnowledgeOrganizer", "ViewMenuTaskPlanner", "KnowledgeItemsMenu", "TasksMenu", "EditQuotation" }) MainTBM.Tools[key].SharedProps.Visible = false;
 			//

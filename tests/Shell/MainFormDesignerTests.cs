@@ -36,6 +36,13 @@ namespace ZenlaNia.Tests.Shell
 						// InitializeTaskPlanner lays out the grid's columns before it binds the tasks.
 						typeof(MainForm).GetMethod("ResetTaskPlannerGrid", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
 						Assert.True(Field<UltraGrid>("taskPlannerGrid").DisplayLayout.Bands[0].Columns["ModifiedBy"].Hidden);
+
+						// Localizing the toolbars (Localize does it once the project is loaded) gives the tools captions instead of their keys.
+						var mainTBM = Field<ZenlaNia.Controls.ToolbarsManager>("MainTBM");
+						typeof(ZenlaNia.Controls.FormBase).GetMethod("RegisterToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { mainTBM });
+						typeof(MainForm).GetMethod("LocalizeToolbars", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(form, null);
+						Assert.Equal("&File", mainTBM.Tools["FileMenu"].SharedProps.Caption);
+						Assert.Equal("Create backup", mainTBM.Tools["CreateBackup"].SharedProps.Caption);
 					}
 				}
 				catch (Exception exception) { error = exception; }

@@ -22,7 +22,7 @@ namespace ZenlaNia.Tests.Shell
 			Exception error = null;
 			var thread = new Thread(() =>
 			{
-				try { Program.Main(); }
+				try { OwnSynchronizationControl(); Program.Main(); }
 				catch (Exception exception) { error = exception; }
 			}) { IsBackground = true };
 			thread.SetApartmentState(ApartmentState.STA);
@@ -43,6 +43,21 @@ namespace ZenlaNia.Tests.Shell
 			ZenlaNia.Environment.WindowsFormsSynchronizationContext = null;
 			Assert.Null(error);
 			Assert.False(thread.IsAlive);
+		}
+
+		/// <summary>
+		/// Mono's WindowsFormsSynchronizationContext posts every continuation through one control, made by the first
+		/// thread that used the type, so after an earlier test's UI thread the program's awaits would wait on a queue
+		/// no thread reads. Each run of the program gets that control made on its own UI thread, as a program alone in
+		/// its process has.
+		/// </summary>
+		internal static void OwnSynchronizationControl()
+		{
+			var field = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+			if (field == null) return;
+			var control = new Control();
+			control.CreateControl();
+			field.SetValue(null, control);
 		}
 
 		static Form WaitForWindow(Func<Form, bool> match, Func<Exception> error)

@@ -39,6 +39,8 @@ namespace ZenlaNia.Tests.Shell
 				{
 					cancelled.Cancel();
 					var helper = new OpenProjectHelper(owner);
+					// The loading shows a progress dialog on this thread; its awaits come back through this thread's queue.
+					ProgramStartTests.OwnSynchronizationControl();
 					await (Task)typeof(OpenProjectHelper).GetMethod("OpenSampleProjectAsync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(helper, new object[] { cancelled.Token });
 
 					Assert.Equal(Path.GetFullPath(samplePath), Path.GetFullPath(helper.DesktopProjectConfiguration.SQLiteProjectInfo.FilePath));

@@ -20,7 +20,7 @@ namespace ZenlaNia.Tests.Shell
 			Exception error = null;
 			var thread = new Thread(() =>
 			{
-				try { Program.Main(); }
+				try { ProgramStartTests.OwnSynchronizationControl(); Program.Main(); }
 				catch (Exception exception) { error = exception; }
 			}) { IsBackground = true };
 			thread.SetApartmentState(ApartmentState.STA);
