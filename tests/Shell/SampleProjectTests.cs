@@ -29,6 +29,7 @@ namespace ZenlaNia.Tests.Shell
 			// A project copied into Sample/ under another name (sorting first) is not what the sample path opens.
 			var otherPath = Path.Combine(sampleFolder, "Another project.ctv6");
 			File.Copy(samplePath, otherPath, true);
+			var testContext = SynchronizationContext.Current;
 			var engineProperty = typeof(Program).GetProperty(nameof(Program.Engine));
 			var programEngine = engineProperty.GetValue(null);
 			engineProperty.SetValue(null, engine);
@@ -39,9 +40,13 @@ namespace ZenlaNia.Tests.Shell
 				{
 					cancelled.Cancel();
 					var helper = new OpenProjectHelper(owner);
-					// The loading shows a progress dialog on this thread; its awaits come back through this thread's queue.
+					// The start form calls the helper on the program's UI thread, whose message loop runs the helper's awaits:
+					// this thread takes that part (the form made here made it a WinForms thread), then awaits as a test again.
 					ProgramStartTests.OwnSynchronizationControl();
-					await (Task)typeof(OpenProjectHelper).GetMethod("OpenSampleProjectAsync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(helper, new object[] { cancelled.Token });
+					var opening = (Task)typeof(OpenProjectHelper).GetMethod("OpenSampleProjectAsync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(helper, new object[] { cancelled.Token });
+					for (var deadline = DateTime.UtcNow.AddSeconds(90); !opening.IsCompleted && DateTime.UtcNow < deadline; Thread.Sleep(10)) Application.DoEvents();
+					SynchronizationContext.SetSynchronizationContext(testContext);
+					await opening;
 
 					Assert.Equal(Path.GetFullPath(samplePath), Path.GetFullPath(helper.DesktopProjectConfiguration.SQLiteProjectInfo.FilePath));
 					Assert.Equal(ProjectPermissionResolved.ReadWrite, helper.DesktopProjectConfiguration.Permissions.PermissionResolved);
