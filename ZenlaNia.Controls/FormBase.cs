@@ -295,10 +295,7 @@ namespace ZenlaNia.Controls
 		{
 		}
 
-		/// <summary>
-		/// Sets the texts of the form's toolbars: those its own resources hold, and each tool's caption from the tool
-		/// texts, stored under "FormName_ToolKey" (the designer captions are the keys).
-		/// </summary>
+		/// <summary>Sets the texts of the form's toolbars (see <see cref="LocalizationSupport.LocalizeToolbar"/>).</summary>
 		protected virtual void LocalizeToolbars()
 		{
 			LocalizeRegisteredToolbars();
@@ -307,14 +304,7 @@ namespace ZenlaNia.Controls
 		void LocalizeRegisteredToolbars()
 		{
 			foreach (var toolbarsManager in _toolbarsManagers)
-			{
 				LocalizationSupport.LocalizeToolbar(this, toolbarsManager);
-				foreach (Infragistics.Win.UltraWinToolbars.ToolBase tool in toolbarsManager.Tools)
-				{
-					var caption = ZenlaNia.Resources.Localization.GetToolCaption(Name, tool.Key, System.Globalization.CultureInfo.CurrentUICulture);
-					if (caption != null) tool.SharedProps.Caption = caption;
-				}
-			}
 		}
 
 		#endregion

@@ -31,9 +31,18 @@ namespace ZenlaNia.Controls
 			}
 		}
 
+		/// <summary>
+		/// Sets the tools' captions from the tool texts, stored under "OwnerName_ToolKey" (the designer captions are the
+		/// keys), and what the owner's own resources hold for its tools and toolbars.
+		/// </summary>
 		public static void LocalizeToolbar(Control owner, UltraToolbarsManager toolbarsManager)
 		{
 			if (toolbarsManager == null) return;
+			foreach (ToolBase tool in toolbarsManager.Tools)
+			{
+				var caption = ZenlaNia.Resources.Localization.GetToolCaption(owner.Name, tool.Key, CultureInfo.CurrentUICulture);
+				if (caption != null) tool.SharedProps.Caption = caption;
+			}
 			var resources = GetResources(owner);
 			if (resources == null) return;
 			foreach (ToolBase tool in toolbarsManager.Tools)
