@@ -111,8 +111,8 @@ namespace RightFindService
 		/// </summary>
 		static bool Matches(JToken content, NameValueCollection query)
 		{
-			if (query["doi"] != null) return string.Equals((string)content["doi"], query["doi"], StringComparison.OrdinalIgnoreCase);
-			if (query["AltId"] != null) return (string)content["altId"] == query["AltId"];
+			if (query["doi"] != null) return query["doi"] != "" && string.Equals((string)content["doi"], query["doi"], StringComparison.OrdinalIgnoreCase);
+			if (query["AltId"] != null) return query["AltId"] != "" && (string)content["altId"] == query["AltId"];
 
 			var fields = new[] { "StdNum", "PubName", "Date", "Title" }.Where(field => !string.IsNullOrEmpty(query[field])).ToList();
 			return fields.Count > 0 && fields.All(field =>

@@ -28,7 +28,8 @@ namespace System
 					if (value is string text)
 					{
 						if (string.IsNullOrWhiteSpace(text)) return defaultValue;
-						return (T)Enum.Parse(type, text.Trim(), true);
+						// A name that differs only in case from another (DOI, Doi) is taken as written.
+						return (T)Enum.Parse(type, text.Trim(), !Enum.GetNames(type).Contains(text.Trim()));
 					}
 					return (T)Enum.ToObject(type, Convert.ChangeType(value, Enum.GetUnderlyingType(type), CultureInfo.InvariantCulture));
 				}

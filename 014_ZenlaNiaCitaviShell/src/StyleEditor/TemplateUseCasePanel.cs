@@ -430,7 +430,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
       templatePanel.RefreshNameLabelText();
 
       // RuleSetEditorText
-      ruleSetLocalizedName = ResourceHelper.GetEnumName(typeof(RuleSetType), useCase.RuleSet.RuleSetType.ToString(), uiCulture);
+      ruleSetLocalizedName = useCase.RuleSet.GetNameLocalized(uiCulture);
       if (useCase.InheritFrom == null)
       {
         ruleSetEditor.Text = string.Format(ZenlaNia.Resources.StyleEditor.RuleSetEditorText_NotInherited, ruleSetLocalizedName, useCase.RuleSet.RuleSetType, useCase.Key);
