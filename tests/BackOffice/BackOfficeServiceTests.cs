@@ -34,7 +34,7 @@ namespace ZenlaNia.Tests.BackOffice
 
 	public class BackOfficeServiceTests : IClassFixture<BackOfficeFixture>
 	{
-		const string Ris = "TY  - JOUR\nAU  - Curie, Marie\nAU  - Curie, Pierre\nTI  - Radioactive substances\nT2  - Chemical News\nPY  - 1904\nKW  - radioactivity\nER  - \n\nTY  - BOOK\nAU  - Curie, Marie\nTI  - Recherches sur les substances radioactives\nPB  - Gauthier-Villars\nPY  - 1903\nER  - \n";
+		const string Ris = "TY  - JOUR\nAU  - Curie, Marie\nAU  - Curie, Pierre\nTI  - Radioactive substances\nT2  - Chemical News\nPY  - 1904\nKW  - radioactivity\nDO  - 10.1002/cnews.1904.88\nER  - \n\nTY  - BOOK\nAU  - Curie, Marie\nTI  - Recherches sur les substances radioactives\nPB  - Gauthier-Villars\nPY  - 1903\nER  - \n";
 		const string BibTeX = "@article{meitner1939,\n  author = {Meitner, Lise and Frisch, Otto},\n  title = {Disintegration of uranium by neutrons},\n  journal = {Nature},\n  year = {1939},\n  keywords = {fission}\n}\n";
 
 		readonly string _folder = Path.Combine(Path.GetTempPath(), "backoffice-" + Guid.NewGuid().ToString("N"));
@@ -90,6 +90,7 @@ namespace ZenlaNia.Tests.BackOffice
 			Assert.Equal(new[] { "Radioactive substances", "Recherches sur les substances radioactives" }, ris.Select(r => r.Title));
 			Assert.Equal(new[] { "Curie", "Curie" }, ris[0].Authors.Select(p => p.LastName));
 			Assert.Equal("Chemical News", ris[0].Periodical.Name);
+			Assert.Equal("10.1002/cnews.1904.88", ris[0].Doi);
 			Assert.Equal(ReferenceTypeId.Book, ris[1].ReferenceType.ReferenceTypeId);
 			Assert.Equal("Gauthier-Villars", ris[1].Publishers.Single().Name);
 			var article = bibTeX.Single();
@@ -111,12 +112,15 @@ namespace ZenlaNia.Tests.BackOffice
 
 			Assert.Contains("AU  - Meitner, Lise", ris);
 			Assert.Contains("author = {Curie, Marie and Curie, Pierre}", bibTeX);
+			Assert.Contains("DO  - 10.1002/cnews.1904.88", ris);
+			Assert.Contains("doi = {10.1002/cnews.1904.88}", bibTeX);
 			var fromRis = await ImportAsync(await OpenProjectAsync(), "export.ris", ris);
 			var fromBibTeX = await ImportAsync(await OpenProjectAsync(), "export.bib", bibTeX);
 			foreach (var readBack in new[] { fromRis, fromBibTeX })
 			{
 				Assert.Equal(project.References.Select(r => r.Title).OrderBy(t => t), readBack.Select(r => r.Title).OrderBy(t => t));
 				Assert.Equal(new[] { "Meitner", "Frisch" }, readBack.Single(r => r.Year == "1939").Authors.Select(p => p.LastName));
+				Assert.Equal("10.1002/cnews.1904.88", readBack.Single(r => r.Year == "1904").Doi);
 			}
 		}
 
