@@ -1168,9 +1168,11 @@ namespace ZenlaNia.Citavi
                         return;
                     }
 
+                    // A web address counts as attached at once, as a parsed one does; else the location is saved without it.
                     var resource = new LinkedResource(value)
                     {
-                        LinkedResourceType = LinkedResourceType.RemoteUri
+                        LinkedResourceType = LinkedResourceType.RemoteUri,
+                        LinkedResourceStatus = LinkedResourceStatus.Attached
                     };
 
                     if (isAlreadyMirrored == null)

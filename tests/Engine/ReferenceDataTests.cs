@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.Metadata;
 
 namespace ZenlaNia.Tests.Engine
 {
@@ -72,6 +73,7 @@ namespace ZenlaNia.Tests.Engine
 			var quotation = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The waves rise at night.", PageRange = ((PageRange)"12-15").Update(NumeralSystem.LowerRoman) });
 			var task = reference.Tasks.Add("Check the tables");
 			task.DueDate = new DateTime(2027, 1, 15);
+			var undatedTask = reference.Tasks.Add("Ask the author");
 
 			project = await SaveAndReopenAsync(project);
 			reference = project.References.Single();
@@ -82,6 +84,7 @@ namespace ZenlaNia.Tests.Engine
 			task = reference.Tasks.Single(t => t.Id == task.Id);
 			Assert.Equal("Check the tables", task.Name);
 			Assert.Equal(new DateTime(2027, 1, 15), task.DueDate);
+			Assert.Null(reference.Tasks.Single(t => t.Id == undatedTask.Id).DueDate);
 		}
 
 		[Fact]
@@ -115,6 +118,29 @@ namespace ZenlaNia.Tests.Engine
 			await project.RecycleBinManager.RestoreAndAddToProjectAsync(items, project);
 			project = await SaveAndReopenAsync(project);
 			Assert.Equal("Deep Water", project.References.Single(r => r.Id == reference.Id).Title);
+		}
+
+		[Fact]
+		public async Task ReferenceWithADoiKeepsItsLocationAfterReopeningAndThroughTheRecycleBin()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.JournalArticle, "Deep Water");
+			reference.Doi = "10.1000/deep.water";
+			project = await SaveAndReopenAsync(project);
+			reference = project.References.Single();
+			Assert.Equal(ReferencePropertyDescriptor.Doi, reference.Locations.Single().MirrorsReferenceOnlineAddress);
+			Assert.Equal("10.1000/deep.water", reference.Locations.Single().Address.UriString);
+
+			// As the main window deletes a reference: into the recycle bin, then out of the project; then restored.
+			Assert.True(project.RecycleBinManager.AddEntitiesToRecycleBin(new[] { reference }));
+			project.References.Remove(reference);
+			project = await SaveAndReopenAsync(project);
+			var items = await project.RecycleBinManager.LoadRecycleBinInfosAsync(RecycleBinEntityType.Reference, CancellationToken.None);
+			await project.RecycleBinManager.RestoreAndAddToProjectAsync(items, project);
+			project = await SaveAndReopenAsync(project);
+			reference = project.References.Single();
+			Assert.Equal("10.1000/deep.water", reference.Doi);
+			Assert.Equal("10.1000/deep.water", reference.Locations.Single().Address.UriString);
 		}
 	}
 }

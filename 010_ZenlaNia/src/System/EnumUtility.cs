@@ -62,6 +62,11 @@ namespace System
 		public static void SetDateValue(this object value, Action<DateTime> setter, DateTime defaultValue = default(DateTime)) => setter(ConvertValue(value, defaultValue));
 
 		/// <summary>
+		/// Passes the converted <paramref name="value"/> to <paramref name="setter"/>; null, <see cref="DBNull"/> or empty text give null.
+		/// </summary>
+		public static void SetDateValue(this object value, Action<DateTime?> setter) => setter(ConvertValue<DateTime?>(value, null));
+
+		/// <summary>
 		/// Whether setting the converted <paramref name="value"/> would change what <paramref name="getter"/> gives now.
 		/// </summary>
 		public static bool WillUpdate<T>(this object value, Func<T> getter, T defaultValue = default(T)) => !EqualityComparer<T>.Default.Equals(ConvertValue(value, defaultValue), getter());
