@@ -60,6 +60,7 @@ namespace ZenlaNia.Tests.Shell
 					Assert.Equal("Reading list", article.Groups.Single().Name);
 					Assert.Equal("Tools shape how researchers read", article.Quotations.Single().CoreStatement);
 					Assert.Equal("Read the discussion", article.Tasks.Single().Name);
+					Assert.Null(article.Tasks.Single().DueDate);
 					var book = project.References.Single(reference => reference.Title == "Writing a thesis");
 					Assert.Equal("Campus Press", book.Publishers.Single().Name);
 					Assert.Equal(new[] { "Citation" }, book.Keywords.Select(keyword => keyword.Name));
