@@ -30,7 +30,7 @@ namespace ZenlaNia.Citavi
 			return collection.FirstOrDefault(item => (item != ignoreRenamingCategory) && (item.Name.Equals(name, StringComparison.OrdinalIgnoreCase) || item.FullName.Equals(name, StringComparison.OrdinalIgnoreCase)));
 		}
 
-		public static Category FindPath(this IEnumerable<Category> collection, string path) => collection.FirstOrDefault(item => item.GetPath().Equals(path, StringComparison.OrdinalIgnoreCase));
+		public static Category FindPath(this IEnumerable<Category> collection, string path) => collection.FirstOrDefault(item => item.GetPath().Equals(path, StringComparison.OrdinalIgnoreCase) || item.GetPath(false).Equals(path, StringComparison.OrdinalIgnoreCase));
 
 		/// <summary>
 		/// Returns proposedName if no category uses it yet. Otherwise it appends the first free

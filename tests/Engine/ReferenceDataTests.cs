@@ -108,6 +108,7 @@ namespace ZenlaNia.Tests.Engine
 		{
 			var project = await CreateAndOpenAsync();
 			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			reference.Categories.Add(project.Categories.Add("Hydrology").Categories.Add("Tides"));
 			await project.SaveAsync();
 			Assert.True(project.RecycleBinManager.AddEntitiesToRecycleBin(new[] { reference }));
 			project.References.Remove(reference);
@@ -117,7 +118,9 @@ namespace ZenlaNia.Tests.Engine
 			var items = await project.RecycleBinManager.LoadRecycleBinInfosAsync(RecycleBinEntityType.Reference, CancellationToken.None);
 			await project.RecycleBinManager.RestoreAndAddToProjectAsync(items, project);
 			project = await SaveAndReopenAsync(project);
-			Assert.Equal("Deep Water", project.References.Single(r => r.Id == reference.Id).Title);
+			reference = project.References.Single(r => r.Id == reference.Id);
+			Assert.Equal("Deep Water", reference.Title);
+			Assert.Equal("1 Hydrology > 1.1 Tides", reference.Categories.Single().GetPath());
 		}
 
 		[Fact]
