@@ -1575,10 +1575,12 @@ namespace Infragistics.Win.AppStyling.Runtime
                 }
                 // The Tag was just replaced with the library's current instance, so selectedObject
                 // is resynchronised for a selected node. Reference comparisons in
-                // SetSelectedObject and FindTreeNode depend on this. Only the top level of the
-                // given collection is walked here; child nodes are not visited.
+                // SetSelectedObject and FindTreeNode depend on this. Child nodes are visited
+                // after their parent, so each parent's Tag is current when its children are.
                 if (node.Selected)
                     this.selectedObject = node.Tag;
+
+                this.UpdateReferences(node.Nodes);
             }
         }
 
