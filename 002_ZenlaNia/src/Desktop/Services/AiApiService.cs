@@ -124,7 +124,7 @@ namespace ZenlaNia.Desktop.Services
                         _languageMap.Add("de", "German");
                         break;
                     case "en":
-                        _languageMap.Add("en", "English");
+                        _languageMap["en"] = "English";
                         break;
                     case "fr":
                         _languageMap.Add("fr", "French");
@@ -143,8 +143,9 @@ namespace ZenlaNia.Desktop.Services
                         break;
                     default:
                         // Cultures outside the listed languages are stored under the "en" key with
-                        // their culture name as the value.
-                        _languageMap.Add("en", cultureInfo.Name);
+                        // their culture name as the value, unless that key is already taken.
+                        if (!_languageMap.ContainsKey("en"))
+                            _languageMap.Add("en", cultureInfo.Name);
                         break;
                 }
             }
@@ -263,11 +264,14 @@ namespace ZenlaNia.Desktop.Services
 
             var response = await SendRequestAsync(request, cancellationToken);
             // The body is read even on failure, because the error text in it feeds the message
-            // box. The raw body is still returned to the caller after the box is shown.
+            // box. Null is returned to the caller after the box is shown.
             var responseContent = await response.Content.ReadAsStringAsync();
 
             if (!response.IsSuccessStatusCode)
+            {
                 HandleErrorResponse(response.StatusCode, responseContent);
+                return null;
+            }
 
             return responseContent;
         }
@@ -410,7 +414,10 @@ namespace ZenlaNia.Desktop.Services
             var responseContent = await response.Content.ReadAsStringAsync();
 
             if (!response.IsSuccessStatusCode)
+            {
                 HandleErrorResponse(response.StatusCode, responseContent);
+                return null;
+            }
 
             return responseContent;
         }
