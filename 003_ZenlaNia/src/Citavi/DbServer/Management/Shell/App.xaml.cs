@@ -162,14 +162,20 @@ public partial class App
 
     /// <summary>
     /// Errors are marked handled, then the main window is closed, which shuts the app down. If the
-    /// error happens before the main window exists, this throws.
+    /// error happens before the main window exists, the app is shut down directly.
     /// </summary>
     private void Application_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
     {
         Telemetry.TrackException(e.Exception);
         MessageBox.Show(e.Exception.ToString());
         e.Handled = true;
-        this._mainView.Close();
+        if (this._mainView is null)
+        {
+            Telemetry.Flush();
+            this.Shutdown();
+        }
+        else
+            this._mainView.Close();
     }
     #endregion
 }
