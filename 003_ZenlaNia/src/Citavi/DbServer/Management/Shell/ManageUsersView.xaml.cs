@@ -527,7 +527,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
 			// the current user belongs to.
 			e.CanExecute = RightsManager.CanAddOrRemoveUsers && !IsUpdating
 							&& CurrentUser is not null
-							&& !ReferenceEquals(CurrentUser.User, Server.CurrentUser)
+							&& !string.Equals(CurrentUser.User.Name, Server.CurrentUser.Name, StringComparison.Ordinal)
 							&& Server.CurrentUser.Groups.FirstOrDefault(f => f.Name.Equals(CurrentUser.User.Name)) is null;
 		}
 
