@@ -265,7 +265,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                 return false;
             }
 
-            if (!string.IsNullOrEmpty(sourceProjectAttachmentFolder))
+            if (!string.IsNullOrEmpty(sourceProjectAttachmentFolder) && Directory.Exists(sourceProjectAttachmentFolder))
             {
                 var tryProjectPaths = Directory.GetFiles(sourceProjectAttachmentFolder, "*", SearchOption.AllDirectories);
                 // Predicts each file's path after the source folder prefix is swapped for the
@@ -277,7 +277,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                     return false;
                 }
 
-                if (isLegacyVersion)
+                if (isLegacyVersion && Directory.Exists(sourceProjectCoversFolder))
                 {
                     tryProjectPaths = Directory.GetFiles(sourceProjectCoversFolder, "*", SearchOption.AllDirectories);
                     // Cover paths are rewritten with the attachment folder prefix, not the covers
@@ -489,12 +489,12 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                                      if (desktopProjectConfiguration.SQLiteProjectInfo.NeedsConversionToCurrentC6Version ?? false)
                                      {
                                          // Converts in place without a target path, and the file
-                                         // is then copied from parameters.ProjectPath, not from
-                                         // the unprotected copy.
+                                         // is then copied from the unprotected copy when one
+                                         // exists, otherwise from parameters.ProjectPath.
                                          await desktopProjectConfiguration.SQLiteProjectInfo.ConvertToCurrentVersionAsync(citaviEngine, null, null, CancellationToken.None);
                                      }
 
-                                     File.Copy(parameters.ProjectPath, tempProjectPath,true);
+                                     File.Copy(tempUnprotectedProjectFile?.FullName ?? parameters.ProjectPath, tempProjectPath,true);
                                      var attachmentFolderPath = await new SQLiteSettingsStore(parameters.ProjectPath, "ProjectSettings").ReadAsync(new CitaviSettingsProperty("AttachmentsFolderPath", "ProjectSettings", 1), CancellationToken.None);
                                      if (string.IsNullOrEmpty(attachmentFolderPath))
                                      {
