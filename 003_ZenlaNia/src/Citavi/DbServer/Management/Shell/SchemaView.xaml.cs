@@ -341,12 +341,13 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
             DialogResult = false;
         }
         /// <summary>
-        /// With a default folder, every name edit resets the path to the default folder plus the
-        /// name, discarding manual path edits. An empty name yields the default folder itself.
+        /// With a default folder, every name edit without invalid path characters resets the path
+        /// to the default folder plus the name, discarding manual path edits. An empty name yields
+        /// the default folder itself.
         /// </summary>
         private void projectNameEditor_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (!string.IsNullOrEmpty(_defaultAttachmentPath))
+            if (!string.IsNullOrEmpty(_defaultAttachmentPath) && (ProjectName ?? string.Empty).IndexOfAny(Path.GetInvalidPathChars()) < 0)
                 AttachmentsPath = Path.Combine(_defaultAttachmentPath, ProjectName);
         }
         /// <summary>
