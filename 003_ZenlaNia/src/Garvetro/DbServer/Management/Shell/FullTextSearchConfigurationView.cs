@@ -55,9 +55,16 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
             // already installed; otherwise the list stays null.
             Loaded += async (o, e) =>
             {
-                if (fullTextSearchManager.IsGarvetroFullTextInstalled)
+                try
                 {
-                    await FetchProjectFullTextExtractionsAsync(CancellationToken.None);
+                    if (fullTextSearchManager.IsGarvetroFullTextInstalled)
+                    {
+                        await FetchProjectFullTextExtractionsAsync(CancellationToken.None);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, App.Title, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             };
         }
