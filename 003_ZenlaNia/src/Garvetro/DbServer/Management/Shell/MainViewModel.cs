@@ -334,8 +334,16 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                         {
                             // These checks ignore the caller's token. Only connections whose
                             // server and database are both online are offered for conversion.
-                            var srv = await SqlConnectionParser.ConvertToServerConnectionAsync(SqlConnectionParser.GetDecryptedConnectionString(connection.ConnectionString), CancellationToken.None);
-                            if (srv.IsOnline && srv.Database.IsOnline)
+                            Server srv = null;
+                            try
+                            {
+                                srv = await SqlConnectionParser.ConvertToServerConnectionAsync(SqlConnectionParser.GetDecryptedConnectionString(connection.ConnectionString), CancellationToken.None);
+                            }
+                            catch (Exception exc)
+                            {
+                                ApplicationInsights.Telemetry.TrackException(exc);
+                            }
+                            if (srv != null && srv.IsOnline && srv.Database.IsOnline)
                             {
                                 onlineServers.Add(new KeyValuePair<ServerEntry, Server>(connection, srv));
                             }
@@ -770,6 +778,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                             var authenticatedServer = await SqlConnectionParser.ConvertToServerConnectionAsync(server.Database.ConnectionString, cancellationToken);
                             _ = this.Servers.Remove(server);
                             server = authenticatedServer;
+                            this.Servers.Add(server);
 
                             // A LocalContainer server is not loaded. It is added back to the list
                             // and then reported as not openable.
@@ -778,7 +787,6 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                                 await server.UpdateAsync(cancellationToken);
                             }
 
-                            this.Servers.Add(server);
                             this.IsUpdating = false;
                             if (server.Properties.Type == ServerType.LocalContainer)
                             {
@@ -966,9 +974,17 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
 
         private async void ConfigFullTextSearch_Execute(Object sender)
         {
-            FullTextSearchManager fulltextsearchmanager = await CurrentServer.GetFullTextSearchManagerAsync(CancellationToken.None);
-            var view = new FullTextSearchConfigurationView(fulltextsearchmanager);
-            view.ShowDialog();
+            try
+            {
+                FullTextSearchManager fulltextsearchmanager = await CurrentServer.GetFullTextSearchManagerAsync(CancellationToken.None);
+                var view = new FullTextSearchConfigurationView(fulltextsearchmanager);
+                view.ShowDialog();
+            }
+            catch (Exception exc)
+            {
+                ApplicationInsights.Telemetry.TrackException(exc);
+                this.OnExceptionNotified(exc.Message);
+            }
         }
         #endregion
         #region CreateSchemaCommand
