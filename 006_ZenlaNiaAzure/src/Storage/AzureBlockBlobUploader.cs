@@ -61,7 +61,7 @@ namespace ZenlaNia.Azure.Storage
                 using (FileStream fileStream = new FileStream(fileInfo.FullName, FileMode.Open, FileAccess.Read))
                 {
                     fileStream.Position = startPosition;
-                    await fileStream.ReadAsync(blobContents, 0, (int)bytesToRead);
+                    await ReadFullyAsync(fileStream, blobContents, (int)bytesToRead);
                 }
 
                 // The index is padded to six digits ("000001") before Base64, so every block id
@@ -114,7 +114,7 @@ namespace ZenlaNia.Azure.Storage
                 // The stream is repositioned for every block, so reads follow startPosition and
                 // not wherever the stream was left.
                 stream.Position = startPosition;
-                await stream.ReadAsync(blobContents, 0, (int)bytesToRead);
+                await ReadFullyAsync(stream, blobContents, (int)bytesToRead);
               
 
                 string blockId = Convert.ToBase64String(Encoding.UTF8.GetBytes(index.ToString("d6")));
@@ -133,6 +133,17 @@ namespace ZenlaNia.Azure.Storage
             // When all the blocks are uploaded, commit them.
             await _blob.CommitBlockListAsync(blockIds, cancellationToken: cancellationToken);
 
+        }
+
+        private static async Task ReadFullyAsync(Stream source, byte[] buffer, int count)
+        {
+            int read = 0;
+            while (read < count)
+            {
+                int n = await source.ReadAsync(buffer, read, count - read);
+                if (n == 0) throw new EndOfStreamException();
+                read += n;
+            }
         }
 
         private System.Progress<int> _progressHandler;
