@@ -19,10 +19,10 @@ namespace ZenlaNia.Azure.Storage
         {
             try
             {
-                // True is returned whenever this call does not throw. A 409 Conflict counts as
-                // already existing, and every other failure propagates.
-                await tableClient.CreateIfNotExistsAsync();
-                return true;
+                // True is returned when the create succeeds. A 409 Conflict, whether reported in the
+                // response or thrown, counts as already existing, and every other failure propagates.
+                var tableCreated = await tableClient.CreateIfNotExistsAsync();
+                return tableCreated != null && tableCreated.GetRawResponse().Status != 409;
             }
             catch (RequestFailedException e)
             {
@@ -73,7 +73,7 @@ namespace ZenlaNia.Azure.Storage
 
             var createStatus = await blobContainer.CreateIfNotExistsAsync();
             // False only when the create reports no container info.
-            return createStatus.Value != null;
+            return createStatus?.Value != null;
         }
 
         /// <inheritdoc cref="BlobContainerClient.CreateIfNotExistsAsync"/>
@@ -89,7 +89,7 @@ namespace ZenlaNia.Azure.Storage
 
             var createStatus = await blobContainer.CreateIfNotExistsAsync(
                 cancellationToken: cancellationToken);
-            return createStatus.Value != null;
+            return createStatus?.Value != null;
         }
     }
 }
