@@ -91,6 +91,20 @@ namespace ZenlaNia.Installer.Controls.Custom
       }
     }
 
+    /// <summary>
+    /// Raised on the thread that called RunWorkerAsync. A failed run is reported to the user and
+    /// every later progress event is ignored.
+    /// </summary>
+    void ProgressCompleted(object sender, RunWorkerCompletedEventArgs e)
+    {
+      if (e.Error == null)
+        return;
+      _hasFailed = true;
+      if (_progressItems.ContainsKey(_activeProgressType))
+        _progressItems[_activeProgressType].StopProgress();
+      MessageBox.Show(this, e.Error.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
+    }
+
     void InitializeComponent()
     {
       this.progressItemPanel = new Panel();
@@ -247,6 +261,7 @@ namespace ZenlaNia.Installer.Controls.Custom
       _progressWorker.WorkerReportsProgress = true;
       _progressWorker.DoWork += ProgressStart;
       _progressWorker.ProgressChanged += ProgressChanged;
+      _progressWorker.RunWorkerCompleted += ProgressCompleted;
       _progressWorker.RunWorkerAsync();
     }
 
