@@ -172,6 +172,7 @@ namespace ZenlaNia.Installer.Library
 
 		public bool RunInstallation()
 		{
+			bool success = true;
 			try
 			{
 				try
@@ -216,24 +217,28 @@ namespace ZenlaNia.Installer.Library
 					// Each transaction commits on its own, so one failure does not stop the rest.
 					// The "Ok" traces check InstallSettings.InstallOptions, not _installOptions.
 					error = CitaviInstaller.Transactions.Commit();
+					success &= error == null;
 					if (error != null)
 						Diagnostics.Trace(error);
 					else
 						Diagnostics.Trace("Install Citavi: Ok");
 
 					error = PickerInstaller.PdfPickerTransactions.Commit();
+					success &= error == null;
 					if (error != null)
 						Diagnostics.Trace(error);
 					else if ((InstallSettings.InstallOptions & InstallOptions.InstallPdfPicker) == InstallOptions.InstallPdfPicker)
 						Diagnostics.Trace("Install Pdf Picker: Ok");
 
 					error = PickerInstaller.FirefoxPickerTransactions.Commit();
+					success &= error == null;
 					if (error != null)
 						Diagnostics.Trace(error);
 					else if ((InstallSettings.InstallOptions & InstallOptions.InstallFirefoxPicker) == InstallOptions.InstallFirefoxPicker)
 						Diagnostics.Trace("Install Firefox Picker: Ok");
 
 					error = PickerInstaller.InternetExplorerPickerTransactions.Commit();
+					success &= error == null;
 					if (error != null)
 						Diagnostics.Trace(error);
 					else if ((InstallSettings.InstallOptions & InstallOptions.InstallInternetExplorerPicker) == InstallOptions.InstallInternetExplorerPicker)
@@ -260,19 +265,20 @@ namespace ZenlaNia.Installer.Library
 				catch (Exception ex)
 				{
 					Diagnostics.Trace(ex);
+					success = false;
 				}
 			}
 			finally
 			{
 				// Runs on every path. The End event still reaches ProgressEvent subscribers after
 				// Listen(false), because it is raised directly. Failures are traced rather than
-				// thrown, so the method returns true even when a step failed.
+				// thrown; the method returns false when a step threw or a commit failed.
 				CitaviInstaller.DeleteCustomActionFiles();
 				Listen(false);
 				Diagnostics.StopTrace();
 				OnProgressInternal(this, new ProgressEventArgs(null, ProgressType.End));
 			}
-			return true;
+			return success;
 		}
 
 		public bool RunUninstallation()
