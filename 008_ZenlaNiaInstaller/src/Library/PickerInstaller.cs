@@ -873,7 +873,7 @@ namespace ZenlaNia.Installer.Library
                         //
                         valueDictionary.Clear();
                         valueDictionary.Add("AppName", "csc.exe");
-                        valueDictionary.Add("AppPath", System.IO.Path.Combine(Environment.WindowsDirectory, @"\Microsoft.Net\Framework\v2.0.50727"));
+                        valueDictionary.Add("AppPath", System.IO.Path.Combine(Environment.WindowsDirectory, @"Microsoft.Net\Framework\v2.0.50727"));
                         dictionaryDWord.Clear();
                         dictionaryDWord.Add("Policy", 3);
                         // This elevation policy is keyed under the button GUID {619D...}, the key
@@ -1092,7 +1092,7 @@ namespace ZenlaNia.Installer.Library
 
                     string installPath = Path.Combine(appDataPath, @"ZenlaNia Software\Citavi Picker\Internet Explorer");
 
-                    Microsoft.Win32.Registry.LocalMachine.DeleteSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Low Rights\ElevationPolicy\{619D670F-B735-4da7-AC6D-F3BD358E325E}");
+                    Microsoft.Win32.Registry.LocalMachine.DeleteSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Low Rights\ElevationPolicy\{619D670F-B735-4da7-AC6D-F3BD358E325E}", false);
 
                     // Falls back to the 1.0 folder under Program Files when the ProgramData folder
                     // is absent.
