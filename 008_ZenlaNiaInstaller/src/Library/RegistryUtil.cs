@@ -16,12 +16,15 @@ namespace ZenlaNia.Installer.Library
 
                 // A missing value yields the empty-string default, so the check below simply fails
                 // instead of throwing on null.
-                string CommandValue = (string)Registry.ClassesRoot.GetValue(name + "\\shell\\open\\command\\", string.Empty);
-                // Only clears the command when it still points at the application's executable, so
-                // an association taken over by another program stays untouched.
-                if (CommandValue.IndexOf("Citavi.exe") != -1)
+                using (RegistryKey CommandKey = Registry.ClassesRoot.OpenSubKey(name + "\\shell\\open\\command", true))
                 {
-                    Registry.ClassesRoot.SetValue(name + "\\shell\\open\\command\\", string.Empty);
+                    string CommandValue = (string)CommandKey.GetValue(string.Empty, string.Empty);
+                    // Only clears the command when it still points at the application's executable, so
+                    // an association taken over by another program stays untouched.
+                    if (CommandValue.IndexOf("Citavi.exe") != -1)
+                    {
+                        CommandKey.SetValue(string.Empty, string.Empty);
+                    }
                 }
             }
             catch
