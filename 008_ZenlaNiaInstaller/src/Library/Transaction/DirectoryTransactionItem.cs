@@ -38,9 +38,9 @@ namespace ZenlaNia.Installer.Library.Transaction
             {
                 // Trace if there is an error.
                 Diagnostics.Trace(ex);
+                return ex;
             }
-            // Errors are only traced; the result is always null, so callers never see a failed
-            // commit.
+            // Errors are traced and returned; the result is null only when the folder was created.
             return null;
         }
         /// <summary>
