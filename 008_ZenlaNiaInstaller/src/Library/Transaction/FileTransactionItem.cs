@@ -38,6 +38,7 @@ namespace ZenlaNia.Installer.Library.Transaction
         /// </summary>
         internal override Exception Commit()
         {
+            bool FileInPlace = false;
             try
             {
                 if (this._stream != null)
@@ -64,6 +65,7 @@ namespace ZenlaNia.Installer.Library.Transaction
                     // commit.
                     IO.File.Move(this._sourceFileName, this.Path);
                 }
+                FileInPlace = true;
 
                 // Allow everyone to read data from Data Transfer Directory
                 if (_setAccessRights)
@@ -84,9 +86,11 @@ namespace ZenlaNia.Installer.Library.Transaction
             }
             catch (Exception ex)
             {
-                // Errors in copying or in setting rights are traced only; Commit always returns
-                // null.
+                // Errors in copying are traced and returned to the caller. Once the file is in
+                // place, an error in setting rights is traced only.
                 Diagnostics.Trace(ex);
+                if (!FileInPlace)
+                    return ex;
             }
 
             return null;
