@@ -86,8 +86,9 @@ namespace ZenlaNia.Installer.Library.Transaction
             }
             catch (Exception ex)
             {
-                // Failures are traced only; Commit always returns null.
+                // Failures are traced and returned to the caller.
                 Diagnostics.Trace(ex, "ProcessTransactionItem.Commit");
+                return ex;
             }
 
             return null;
