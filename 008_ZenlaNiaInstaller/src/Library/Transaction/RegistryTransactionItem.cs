@@ -119,9 +119,10 @@ namespace ZenlaNia.Installer.Library.Transaction
             }
             catch (Exception ex)
             {
-                // A failure leaves the key with only the values written so far; Commit always
-                // returns null.
+                // A failure leaves the key with only the values written so far; Commit returns
+                // the exception.
                 Diagnostics.Trace(ex);
+                return ex;
             }
 
             return null;
