@@ -98,14 +98,16 @@ namespace ZenlaNia.Installer.Library.Transaction
             // Only one progress event is raised for the whole commit, not one per item.
             this.OnProgress(null, new ProgressEventArgs(null, this.CommitProgressType));
 
+            Exception error = null;
             foreach (TransactionItem Item in this)
             {
-                // Item results are ignored; each item traces its own errors and the collection
-                // always returns null.
-                Item.Commit();
+                // Every item is committed; the first error is handed to the caller.
+                Exception itemError = Item.Commit();
+                if (error == null)
+                    error = itemError;
             }
 
-            return null;
+            return error;
         }
 
 
@@ -114,21 +116,24 @@ namespace ZenlaNia.Installer.Library.Transaction
         /// </summary>
         internal bool Rollback()
         {
-            try
+            bool result = true;
+            // Stops at the first item that reports failure; earlier items stay in place.
+            for (int i = this.Count - 1; i >= 0; i--)
             {
-                // Stops at the first item that reports failure; earlier items stay in place.
-                for (int i = this.Count - 1; i >= 0; i--)
+                try
                 {
                     if (!this[i].Rollback())
                         return false;
                 }
-            }
-            catch
-            {
+                catch (Exception ex)
+                {
+                    Diagnostics.Trace(ex, "TransactionCollection.Rollback");
+                    result = false;
+                }
             }
 
-            // Exceptions are swallowed here and also reported as true.
-            return true;
+            // An item that throws is traced, the remaining items are still rolled back, and false is reported.
+            return result;
         }
 
         /// <summary>
