@@ -96,15 +96,14 @@ namespace ZenlaNia.Installer.Library.Zip
 
                     using (IO.MemoryStream MemoryStream = new IO.MemoryStream())
                     {
-                        // The buffer is sized from the entry's declared size and filled by a
-                        // single Read call.
-                        byte[] Buffer = new byte[size];
+                        // The entry is read in chunks until Read returns 0 at the end of the entry.
+                        byte[] Buffer = new byte[4096];
                         if (zipFileReadMethod == null)
                             zipFileReadMethod = zipFile.GetType().GetMethod("Read");
 
-                        zipFileReadMethod.Invoke(zipFile, new object[] { Buffer, 0, Buffer.Length });
-                        // Convert.ToInt32 throws OverflowException for entries of 2 GB or more.
-                        MemoryStream.Write(Buffer, 0, Convert.ToInt32(size));
+                        int ReadSize;
+                        while ((ReadSize = (int)zipFileReadMethod.Invoke(zipFile, new object[] { Buffer, 0, Buffer.Length })) > 0)
+                            MemoryStream.Write(Buffer, 0, ReadSize);
 
                         // Write Output File
                         IO.FileInfo OutputFile = new IO.FileInfo(entryPath);
