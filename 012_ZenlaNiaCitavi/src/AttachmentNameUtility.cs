@@ -81,9 +81,13 @@ public static class AttachmentNameUtility
 		if (string.IsNullOrEmpty(fileNameOrExtension))
 			throw new ArgumentNullException(nameof(fileNameOrExtension));
 
-		// If we don't have a FileName just pass the arguments to the reference method
+		// If we don't have a FileName just pass the arguments to the reference method, or use a random name without a reference
 		if (!renameWithOptions && string.IsNullOrEmpty(Path.GetFileNameWithoutExtension(fileNameOrExtension)))
-			return ProposeLocalFilePath(knowledgeItem.Reference, fileNameOrExtension);
+		{
+			if (knowledgeItem.Reference != null)
+				return ProposeLocalFilePath(knowledgeItem.Reference, fileNameOrExtension, renameWithOptions);
+			fileNameOrExtension = Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + Path.GetExtension(fileNameOrExtension);
+		}
 
 		string fileName;
 
@@ -93,7 +97,7 @@ public static class AttachmentNameUtility
 			// core statement; periods are removed so they cannot be read as extensions.
 			fileName = knowledgeItem.Reference == null
 				? !string.IsNullOrEmpty(knowledgeItem.ImageDescription) ? knowledgeItem.ImageDescription.Replace(".", string.Empty) : knowledgeItem.CoreStatement.Replace(".", string.Empty)
-				: Path.GetFileNameWithoutExtension(ProposeLocalFilePath(knowledgeItem.Reference, fileNameOrExtension).Replace(".", string.Empty));
+				: Path.GetFileNameWithoutExtension(ProposeLocalFilePath(knowledgeItem.Reference, fileNameOrExtension)).Replace(".", string.Empty);
 
 			if (string.IsNullOrEmpty(fileName))
 			{
