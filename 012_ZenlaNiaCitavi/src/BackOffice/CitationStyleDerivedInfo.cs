@@ -56,7 +56,8 @@ namespace ZenlaNia.Citavi.BackOffice
 				r.MoveToElement();
 
 				// Unknown elements are ignored. A repeated element overwrites the earlier value.
-				while (r.Read())
+				r.Read();
+				while (!r.EOF)
 				{
 					//Start Element
 					if (r.NodeType == XmlNodeType.Element)
@@ -88,7 +89,14 @@ namespace ZenlaNia.Citavi.BackOffice
 							case "Keywords":
 								Keywords = r.ReadElementContentAsString();
 								break;
+							default:
+								r.Read();
+								break;
 						}
+					}
+					else
+					{
+						r.Read();
 					}
 				}
 
