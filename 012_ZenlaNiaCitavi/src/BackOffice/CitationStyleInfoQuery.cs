@@ -169,8 +169,8 @@ public class CitationStyleInfoQuery : CitaviResourceInfoQuery
         if (CitationSystem.Count > 0)
         {
             // Citation systems are sent as their integer values, unlike the other set criteria,
-            // which are sent as enum names. Example: a set holding the values 2 and 7 gives
-            // "CitationSystem=2,7". The order follows the set's enumeration and is not sorted.
+            // which are sent as enum names. Example: a set holding the values 2 and 7 gives the
+            // value "2,7" before encoding. The order follows the set's enumeration and is not sorted.
             var value = CitationSystem.Select(item => ((int)item).ToString());
             if (value.Count() > 0)
                 queryStringParameters.Add(nameof(CitationSystem), string.Join(",", value));
@@ -357,11 +357,11 @@ public class CitationStyleInfoQuery : CitaviResourceInfoQuery
             queryStringParameters.Add(nameof(ShortCitationQuotationPageRangeHasFormattingError), ShortCitationQuotationPageRangeHasFormattingError.ToString());
 
         // Each key is added once, so every GetValues call yields one entry and each pair appears
-        // exactly once. Values go in as they stand, with no encoding, so commas or '&' inside a
-        // value reach the query text unchanged. Example: ConcentrationArea 5 and Culture "de" give
+        // exactly once. Values are percent-encoded, so commas, '&', '=', '#' or spaces inside a
+        // value do not split the query text. Example: ConcentrationArea 5 and Culture "de" give
         // "ConcentrationArea=5&Culture=de". When no criterion is set, the result is an empty
         // string.
-        var values = queryStringParameters.AllKeys.SelectMany(key => queryStringParameters.GetValues(key), (key, value) => string.Format("{0}={1}", key, value));
+        var values = queryStringParameters.AllKeys.SelectMany(key => queryStringParameters.GetValues(key), (key, value) => string.Format("{0}={1}", key, Uri.EscapeDataString(value)));
         return string.Join("&", values);
     }
     /// <summary>
