@@ -36,7 +36,15 @@ namespace ZenlaNia.Citavi.BackOffice
 			}
 			else
 			{
-				RegionInfo regionInfo = new RegionInfo(Culture.LCID);
+				RegionInfo regionInfo;
+				try
+				{
+					regionInfo = new RegionInfo(Culture.LCID);
+				}
+				catch (ArgumentException)
+				{
+					regionInfo = null;
+				}
 				if (regionInfo != null)
 					originalCountryName = regionInfo.DisplayName;
 				else
