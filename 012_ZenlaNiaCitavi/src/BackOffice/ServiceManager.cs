@@ -340,6 +340,10 @@ namespace ZenlaNia.Citavi.BackOffice
 				}
 			}
 			catch (NotConnectedToCloudException) { /* Ignore */ }
+			catch (HttpRequestException) when (throwOnError)
+			{
+				throw;
+			}
 			catch (TaskCanceledException e)
 			{
 				Telemetry.TrackTrace(e.Message, SeverityLevel.Verbose);
