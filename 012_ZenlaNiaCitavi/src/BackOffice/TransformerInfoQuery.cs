@@ -20,8 +20,8 @@ namespace ZenlaNia.Citavi.BackOffice
         public TransformerType TransformerType { get; set; }
 
         /// <summary>
-        /// Unset filters are omitted; values are appended unescaped, and enums are sent as their
-        /// integer values.
+        /// Unset filters are omitted; name filters are escaped, other values are appended unescaped,
+        /// and enums are sent as their integer values.
         /// </summary>
         internal override string BuildQueryString()
         {
@@ -34,7 +34,7 @@ namespace ZenlaNia.Citavi.BackOffice
 
             if (!string.IsNullOrWhiteSpace( Name ))
             {
-                queryStringBuilder.AppendFormat( "name={0}&", Name );
+                queryStringBuilder.AppendFormat( "name={0}&", Uri.EscapeDataString( Name ) );
             }
 
             if (!string.IsNullOrWhiteSpace( Culture ))
@@ -71,7 +71,7 @@ namespace ZenlaNia.Citavi.BackOffice
 
             if (!string.IsNullOrWhiteSpace( DatabaseName ))
             {
-                queryStringBuilder.AppendFormat( "databaseName={0}&", DatabaseName );
+                queryStringBuilder.AppendFormat( "databaseName={0}&", Uri.EscapeDataString( DatabaseName ) );
             }
 
             // A combined kind is split into one entry per set flag, e.g. a value of 3 with flags 1
