@@ -40,7 +40,7 @@ namespace ZenlaNia.Citavi.BackOffice
 		{
 			if (version == null)
 				return 0;
-			return (int)((version.Major * 100000000) + (version.Minor * 1000000) + (version.Build * 1000) + version.Revision);
+			return (int)((version.Major * 100000000) + (version.Minor * 1000000) + (Math.Max(0, version.Build) * 1000) + Math.Max(0, version.Revision));
 		}
 		#endregion Methods
 	}
