@@ -290,7 +290,7 @@ namespace ZenlaNia.Citavi
                 }
 
                 // With AllowPending false, an over-limit task becomes Invalid instead of waiting.
-                if(NumberOfTasksRunning > AllowedNumberOfParallelTasks)
+                if(NumberOfTasksRunning + (CitaviEngine.BackgroundTasks.Contains(this) ? 0 : 1) > AllowedNumberOfParallelTasks)
                 {
                     if (AllowPending == false)
                     {
