@@ -180,7 +180,15 @@ namespace ZenlaNia.Citavi
 			// none is running, pending or waiting for activation.
 			while (CitaviEngine.BackgroundTasks.Any(i => i.IsRunningOrPending || i.Status == BackgroundTaskStatus.WaitingForActivation))
 			{
-				await Task.WhenAll(GetAllRunningTasks());
+				var runningTasks = GetAllRunningTasks().ToList();
+				if (runningTasks.Count > 0)
+				{
+					await Task.WhenAll(runningTasks);
+				}
+				else
+				{
+					await Task.Delay(1000);
+				}
 			}
 		}
 
