@@ -303,7 +303,7 @@ namespace ZenlaNia.Citavi.BibTeXCitationKey
                         using (var subReader = reader.ReadSubtree())
                         {
                             subReader.ReadToFollowing("ReferencePropertyId");
-                            var id = EnumConverter.ConvertReferencePropertyId(reader.ReadString());
+                            var id = EnumConverter.ConvertReferencePropertyId(subReader.ReadString());
                             if (id == ReferencePropertyId.None)
                                 continue;
                             var keyItem = KeyItem.CreateNew(id);
