@@ -260,17 +260,17 @@ public class PersonKeyItem : KeyItem, IEquatable<PersonKeyItem>
 				case 1:
 					// With MaxPersonCount 0 a single person is still formatted by the general set,
 					// so that the abbreviation text gets appended.
-					if( PersonListElement.MaxPersonCount < 1 )
+					if( PersonListElement.MaxPersonCount < 1 && PersonListElement.MaxPersonCount != -1 )
 						return GenerateKey( persons, PersonElement1, PersonElement2, PersonListElement );
 					else
 						return GenerateKey( persons, PersonElementForOnePerson, null, null );
 				case 2:
-					if( PersonListElement.MaxPersonCount < 2 )
+					if( PersonListElement.MaxPersonCount < 2 && PersonListElement.MaxPersonCount != -1 )
 						return GenerateKey( persons, PersonElement1, PersonElement2, PersonListElement );
 					else
 						return GenerateKey( persons, PersonElement1ForTwoPersons, PersonElement2ForTwoPersons, null );
 				case 3:
-					if( PersonListElement.MaxPersonCount < 3 )
+					if( PersonListElement.MaxPersonCount < 3 && PersonListElement.MaxPersonCount != -1 )
 						return GenerateKey( persons, PersonElement1, PersonElement2, PersonListElement );
 					else
 						return GenerateKey( persons, PersonElement1ForThreePersons, PersonElement2ForThreePersons, null );
