@@ -657,9 +657,13 @@ namespace ZenlaNia.Citavi
 			if (source.IsAncestorOf(target))
 				throw new InvalidOperationException("Cannot merge a source with a target that is a child of source.");
 
+			var suspendedReferences = new List<Reference>();
+			var suspendedKnowledgeItems = new List<KnowledgeItem>();
+			var sourceReferences = source.References;
+
 			try
 			{
-				source.References.SuspendNotification();
+				sourceReferences.SuspendNotification();
 				source.KnowledgeItems.SuspendNotification();
 
 				target.References.SuspendNotification();
@@ -688,6 +692,7 @@ namespace ZenlaNia.Citavi
 				foreach (var i in source.References.ToList())
 				{
 					i.Categories.SuspendNotification();
+					suspendedReferences.Add(i);
 					i.Categories.Remove(source);
 					if (i.Categories.Contains(target) == false)
 						i.Categories.Add(target);
@@ -696,6 +701,7 @@ namespace ZenlaNia.Citavi
 				foreach (var ki in source.KnowledgeItems.ToList())
 				{
 					ki.Categories.SuspendNotification();
+					suspendedKnowledgeItems.Add(ki);
 					ki.Categories.Remove(source);
 					if (ki.Categories.Contains(target) == false)
 						ki.Categories.Add(target);
@@ -708,10 +714,10 @@ namespace ZenlaNia.Citavi
 			{
 				// Notifications resume in finally even if the merge throws part way, so no
 				// collection stays suspended.
-				source.References.ForEach(i => i.Categories.ResumeNotification());
-				source.KnowledgeItems.ForEach(i => i.Categories.ResumeNotification());
+				suspendedReferences.ForEach(i => i.Categories.ResumeNotification());
+				suspendedKnowledgeItems.ForEach(i => i.Categories.ResumeNotification());
 
-				source.References.ResumeNotification();
+				sourceReferences.ResumeNotification();
 				source.KnowledgeItems.ResumeNotification();
 
 				target.References.ResumeNotification();
@@ -902,7 +908,7 @@ namespace ZenlaNia.Citavi
 
 				if (Parent.IsBound)
 				{
-					this.Project.OnCategoriesChanged(ProjectCategoriesEventArgs.CategoryRepositioned(this, Parent, newParent));
+					this.Project.OnCategoriesChanged(ProjectCategoriesEventArgs.CategoryRepositioned(this, oldParent, newParent));
 
 					if (this.Project.PersistenceManager != null)
 					{
