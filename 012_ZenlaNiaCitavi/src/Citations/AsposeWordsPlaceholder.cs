@@ -110,7 +110,7 @@ internal class AsposeWordsPlaceholder : Placeholder
     public override PlaceholderEntryCollection GetPrintingEntries()
     {
       //inside bibliography-only composite citations we just return our entry
-      if ( AsposeWordsEntry.BibOnly ) return new PlaceholderEntryCollection( this );
+      if ( AsposeWordsEntry.BibOnly ) return new PlaceholderEntryCollection( this ) { AsposeWordsEntry };
 
       // Returns an empty collection when the entry was merged into another citation, which makes
       // Emit skip it.
