@@ -164,6 +164,7 @@ internal sealed class AsposeWordsPublication : Publication
         // Font formatting is cleared before the paragraph mark, so the next paragraph does not
         // inherit the heading font.
         builder.Writeln();
+        builder.ParagraphFormat.ClearFormatting();
       }
       else
       {
