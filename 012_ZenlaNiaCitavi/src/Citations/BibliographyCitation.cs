@@ -282,8 +282,10 @@ namespace ZenlaNia.Citavi.Citations
             get
             {
                 var currentIndex = Index;
-                // Unlike the other navigation properties, this one ignores IsSorted. When Index is
-                // -1 the scan starts at 0.
+                if (currentIndex == -1)
+                    return null;
+
+                // Unlike the other navigation properties, this one ignores IsSorted.
                 var lastIndex = CitationManager.BibliographyCitations.Count;
 
                 if (currentIndex > lastIndex - 1)
@@ -411,9 +413,9 @@ namespace ZenlaNia.Citavi.Citations
                 if (CitationManager.BibliographyCitations.IsSorted == false)
                     return Enumerable.Empty<BibliographyCitation>();
 
-                // TakeWhile ends at the first NoBib citation instead of skipping it, so later
-                // printed citations before this one are left out.
-                return CitationManager.BibliographyCitations.TakeWhile(citation => citation.Index < index && citation.NoBib.GetValueOrDefault() == false);
+                // Citations with NoBib set are skipped; all printed citations before this one
+                // are kept.
+                return CitationManager.BibliographyCitations.Take(index).Where(citation => citation.NoBib.GetValueOrDefault() == false);
             }
         }
 
