@@ -274,9 +274,10 @@ namespace ZenlaNia.Citavi.Citations
 							break;
 						}
 						parentCategory = parentCategory.ParentCategory;
-						// The caption-only headings created in this pass are not searched here,
-						// only real results.
-						table = list.FirstOrDefault(r => r.CitaviEntity == parentCategory && r.ParentResult == result.ParentResult);
+						// The caption-only headings created in this pass are searched here as
+						// well as real results.
+						table = list.FirstOrDefault(r => r.CitaviEntity == parentCategory && r.ParentResult == result.ParentResult) ??
+											subtitutedResults.FirstOrDefault(r => r.Caption.Equals(parentCategory.FullName) && r.ParentResult == result.ParentResult);
 					}
 					// The result is removed from the list it was found in before the wrapped chain
 					// is placed, so it never appears twice.
