@@ -230,7 +230,7 @@ namespace ZenlaNia.Citavi.Citations
 
 			// The walk stops at the first citation from another footnote, so only earlier
 			// citations in the same footnote are compared.
-			while (previousFootnoteCitation != null && previousFootnoteIndex == curCitationIndex)
+			while (previousFootnoteCitation != null && previousFootnoteCitation.FootnoteIndex == curCitationIndex)
 			{
 				var previousReference = previousFootnoteCitation?.Reference;
 
