@@ -32,7 +32,7 @@ namespace ZenlaNia.Citavi.Citations
             get
             {
                 // Without a manager there is no style. Callers such as GetTextUnits test for null,
-                // but the Template getter and GetTemplateForCitation dereference it directly.
+                // but GetTemplateForCitation dereferences it directly.
                 if (CitationManager == null)
                     return null;
 
@@ -145,7 +145,7 @@ namespace ZenlaNia.Citavi.Citations
             get
             {
                 //If template was not resolved yet, or rulesets of current citation style are marked as dirty
-                if (_template == null || CitationStyle.Dirty)
+                if (_template == null || (CitationStyle != null && CitationStyle.Dirty))
                 {
                     // we want to exclude refreshing the Template in case of ambiguous data
                     PlaceholderCitation cite = this as PlaceholderCitation;
