@@ -271,6 +271,9 @@ namespace ZenlaNia.Citavi.Citations
         {
             get
             {
+                if (_citationStyle == null)
+                    return default(CitationSystem);
+
                 return _citationStyle.CitationSystem;
             }
         }
