@@ -353,12 +353,12 @@ namespace ZenlaNia.Citavi.Citations
                     return null;
                 if (_bibliographyContributionInBookEditedTitleOfContributionFieldElement != null)
                     return _bibliographyContributionInBookEditedTitleOfContributionFieldElement;
-                if (BibliographyBookEditedFallbackTemplateFlattenedElementList == null ||
-                    BibliographyBookEditedFallbackTemplateFlattenedElementList.Count() == 0) return null;
+                if (BibliographyContributionInBookEditedFallbackTemplateFlattenedElementList == null ||
+                    BibliographyContributionInBookEditedFallbackTemplateFlattenedElementList.Count() == 0) return null;
                 // Besides the Title id, the element must belong to a component part whose scope is
                 // ParentReference. Elements whose ComponentPart is null are skipped, not
                 // dereferenced.
-                var bibliographyBookTitleFieldElement = BibliographyBookEditedFallbackTemplateFlattenedElementList.OfType<TextFieldElement>().FirstOrDefault((element) => { return element.PropertyId == Metadata.ReferencePropertyId.Title && element.ComponentPart != null && element.ComponentPart.Scope == ComponentPartScope.ParentReference; });
+                var bibliographyBookTitleFieldElement = BibliographyContributionInBookEditedFallbackTemplateFlattenedElementList.OfType<TextFieldElement>().FirstOrDefault((element) => { return element.PropertyId == Metadata.ReferencePropertyId.Title && element.ComponentPart != null && element.ComponentPart.Scope == ComponentPartScope.ParentReference; });
                 if (bibliographyBookTitleFieldElement == null) return null;
                 _bibliographyContributionInBookEditedTitleOfContributionFieldElement = bibliographyBookTitleFieldElement;
                 return _bibliographyContributionInBookEditedTitleOfContributionFieldElement;
@@ -444,9 +444,9 @@ namespace ZenlaNia.Citavi.Citations
                     return null;
                 if (_bibliographyJournalArticleYearFieldElement != null)
                     return _bibliographyJournalArticleYearFieldElement;
-                if (BibliographyBookFallbackTemplateFlattenedElementList == null ||
-                    BibliographyBookFallbackTemplateFlattenedElementList.Count() == 0) return null;
-                var bibliographyBookYearFieldElement = BibliographyBookFallbackTemplateFlattenedElementList.OfType<DateTimeFieldElement>().FirstOrDefault((element) => { return element.PropertyId == Metadata.ReferencePropertyId.Year || element.PropertyId == Metadata.ReferencePropertyId.YearResolved; });
+                if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null ||
+                    BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0) return null;
+                var bibliographyBookYearFieldElement = BibliographyJournalArticleFallbackTemplateFlattenedElementList.OfType<DateTimeFieldElement>().FirstOrDefault((element) => { return element.PropertyId == Metadata.ReferencePropertyId.Year || element.PropertyId == Metadata.ReferencePropertyId.YearResolved; });
                 if (bibliographyBookYearFieldElement == null) return null;
                 _bibliographyJournalArticleYearFieldElement = bibliographyBookYearFieldElement;
                 return _bibliographyJournalArticleYearFieldElement;
@@ -480,7 +480,7 @@ namespace ZenlaNia.Citavi.Citations
                     return null;
                 if (BibliographyJournalArticleFallbackTemplateFlattenedElementList == null ||
                     BibliographyJournalArticleFallbackTemplateFlattenedElementList.Count() == 0) return null;
-                var numericFieldElement = BibliographyJournalArticleFallbackTemplateFlattenedElementList.OfType<NumericFieldElement>().FirstOrDefault((fieldElement) => { return fieldElement.PropertyId == Metadata.ReferencePropertyId.Volume; });
+                var numericFieldElement = BibliographyJournalArticleFallbackTemplateFlattenedElementList.OfType<NumericFieldElement>().FirstOrDefault((fieldElement) => { return fieldElement.PropertyId == Metadata.ReferencePropertyId.Number; });
                 if (numericFieldElement == null) return null;
                 _bibliographyJournalArticleIssueNumberFieldElement = numericFieldElement;
                 return _bibliographyJournalArticleIssueNumberFieldElement;
