@@ -404,9 +404,8 @@ namespace ZenlaNia.Citavi.Citations
 				var isDuplicateLookup = string.IsNullOrEmpty(idValue) ? default : idDictionary.GetValueOrDefault(idValue);
 				var internalName = row.GetValueOrDefault(CitationStyleAnalysisPropertyDescriptor.GeneralInternalName.Name, default);
 				var masterIdValue = row.GetValueOrDefault(CitationStyleAnalysisPropertyDescriptor.GeneralMasterId.Name, default) as string;
-				// masterIdValue may be null here; GetValueOrDefault is relied on to return null
-				// for that instead of throwing.
-				var masterIdLookup = idMasterDictionary.GetValueOrDefault(masterIdValue);
+				// masterIdValue may be null here; the lookup is then skipped and yields null.
+				var masterIdLookup = string.IsNullOrEmpty(masterIdValue) ? default : idMasterDictionary.GetValueOrDefault(masterIdValue);
 
 
 				// "none" means the style has no master id, "unknown" means it names a master that
