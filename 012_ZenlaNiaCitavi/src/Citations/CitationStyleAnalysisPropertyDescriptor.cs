@@ -474,9 +474,8 @@ namespace ZenlaNia.Citavi.Citations
 		}
 
 		/// <summary>
-		/// The culture argument is never passed to the resource lookup.
-		/// ResourceManager.GetString(string) always resolves against the current UI culture. The
-		/// argument only decides what happens when nothing is found. With null, the raw lookup
+		/// With a culture, the resource lookup uses that culture. With null, it resolves against
+		/// the current UI culture. The argument also decides what happens when nothing is found. With null, the raw lookup
 		/// result is returned, which may be null. With any culture, a missing or empty entry falls
 		/// back to the enum member name. Resource keys are the enum member names exactly, so
 		/// renaming a member without renaming its resource entry loses the localized text.
@@ -486,7 +485,7 @@ namespace ZenlaNia.Citavi.Citations
 			if (culture == null)
 				return Properties.CitationStyleAnalysis.ResourceManager.GetString(PropertyId.ToString());
 
-			var value = Properties.CitationStyleAnalysis.ResourceManager.GetString(PropertyId.ToString());
+			var value = Properties.CitationStyleAnalysis.ResourceManager.GetString(PropertyId.ToString(), culture);
 			if (string.IsNullOrEmpty(value))
 				value = PropertyId.ToString();
 
