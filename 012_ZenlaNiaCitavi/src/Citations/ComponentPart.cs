@@ -603,6 +603,14 @@ namespace ZenlaNia.Citavi.Citations
 					_punctuationBefore.FontStyle = copy._punctuationBefore.FontStyle;
 
 					_isFilterActivated = copy._isFilterActivated;
+					if (_macroCode != copy._macroCode)
+					{
+						_componentPartFilter = null;
+						_compilationFailed = null;
+						_assemblyCreationFailed = null;
+						_runtimeErrorOccurred = false;
+						_isCompiled = false;
+					}
 					_macroCode = copy._macroCode;
 					_filterName = copy._filterName;
 					_filterNotes = copy._filterNotes;
