@@ -160,8 +160,10 @@ namespace ZenlaNia.Citavi.Citations
 			_conditions = new TemplateConditionCollection(this);
 			string macroCode = string.Empty;
 			string name = string.Empty;
-			while (r.Read())
+			bool readNext = true;
+			while (!readNext || r.Read())
 			{
+				readNext = true;
 				if (r.NodeType == XmlNodeType.Element)
 					switch (r.Name)
 					{
@@ -169,6 +171,7 @@ namespace ZenlaNia.Citavi.Citations
 							// Older styles store condition names as a comma-separated list and use
 							// "Institutions" where the current enum uses "Organizations".
 							var conditions = r.ReadElementContentAsString().Replace("Institutions", "Organizations").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+							readNext = false;
 							for (var conditionIndex = 0; conditionIndex < conditions.Length; conditionIndex++)
 							{
 								var conditionName = conditions[conditionIndex].Trim();
@@ -252,9 +255,11 @@ namespace ZenlaNia.Citavi.Citations
 							break;
 						case "Macro":
 							macroCode = r.ReadElementContentAsString();
+							readNext = false;
 							break;
 						case "Name":
 							name = r.ReadElementContentAsString();
+							readNext = false;
 							break;
 					}
 			}
