@@ -66,7 +66,8 @@ public class CustomMacroCitationComparer : IComparer<Citation>, INotifyPropertyC
 		Id      = id.ToString();
 		Version = version;
 
-		while (r.Read())
+		r.Read();
+		while (!r.EOF)
 		{
 			if (r.NodeType == XmlNodeType.Element)
 			{
@@ -83,7 +84,15 @@ public class CustomMacroCitationComparer : IComparer<Citation>, INotifyPropertyC
 					case "Macro":
 						_macroCode = r.ReadElementContentAsString();
 						break;
+
+					default:
+						r.Read();
+						break;
 				}
+			}
+			else
+			{
+				r.Read();
 			}
 		}
 	}
@@ -210,6 +219,7 @@ public class CustomMacroCitationComparer : IComparer<Citation>, INotifyPropertyC
 				_macroCode = value;
 			}
 
+			_macroCodeNormalized     = string.Empty;
 			_compilationFailed       = default(bool?);
 			_assemblyCreationFailed  = default(bool?);
 			_customCitationComparerMacro = null;
