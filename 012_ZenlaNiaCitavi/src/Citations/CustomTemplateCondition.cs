@@ -50,20 +50,25 @@ namespace ZenlaNia.Citavi.Citations
             Id = id.ToString();
             Version = version;
 
-            while (r.Read())
+            bool skipRead = false;
+            while (skipRead || r.Read())
             {
+                skipRead = false;
                 if (r.NodeType == XmlNodeType.Element)
                 {
                     switch (r.Name)
                     {
                         case "Name":
                             _name = r.ReadElementContentAsString();
+                            skipRead = true;
                             break;
                         case "Notes":
                             _notes = r.ReadElementContentAsString();
+                            skipRead = true;
                             break;
                         case "Macro":
                             _macroCode = r.ReadElementContentAsString();
+                            skipRead = true;
                             break;
                     }
                 }
@@ -216,7 +221,7 @@ namespace ZenlaNia.Citavi.Citations
             }
             set
             {
-                if (value.Equals(_macroCode, StringComparison.Ordinal))
+                if (string.Equals(value, _macroCode, StringComparison.Ordinal))
                     return;
 
                 if (string.IsNullOrEmpty(value))
@@ -228,6 +233,7 @@ namespace ZenlaNia.Citavi.Citations
                 _compilationFailed = null;
                 _assemblyCreationFailed = null;
                 _templateConditionMacro = null;
+                _macroCodeNormalized = null;
                 _runtimeErrorOccurred = false;
 
                 //CitationStyle may still be null, if the property has been changed during deserialization.
