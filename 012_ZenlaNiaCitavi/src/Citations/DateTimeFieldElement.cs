@@ -67,8 +67,8 @@ namespace ZenlaNia.Citavi.Citations
                             _format = r.ReadElementContentAsString();
                             continue;
                         case "InPrintReplacement":
-                            // If the saved XML has no InPrintReplacement, this readonly field
-                            // stays null. Clone, Save and SetComponentPart then dereference it.
+                            // If the saved XML has no InPrintReplacement, a default literal is
+                            // created after reading so Clone, Save and SetComponentPart can use it.
                             _inPrintReplacement = new LiteralElement(componentPart, r, savedSchemaVersion)
                             {
                                 FieldElement = this,
@@ -82,6 +82,13 @@ namespace ZenlaNia.Citavi.Citations
                             _useFormat = r.ReadElementContentAsBoolean();
                             continue;
                     }
+
+            if (_inPrintReplacement == null)
+                _inPrintReplacement = new LiteralElement(componentPart, Resources.Strings.InPrint)
+                {
+                    FieldElement = this,
+                    Attribute    = "InPrintReplacement"
+                };
         }
 
         internal DateTimeFieldElement(ComponentPart componentPart, DateTimeFieldElement model) : base(componentPart, model)
