@@ -558,6 +558,13 @@ namespace ZenlaNia.Citavi.Citations
 				{
 				#region Query for missing or outdated CitationStyle
 
+				// Existing citation is outdated; remove before downloading it again
+				if (citationStyle != null)
+					{
+					CitationStyles.Remove(citationStyle);
+					citationStyle = null;
+					}
+
 				HttpResponseMessage response = _serviceManager.GetResponseById(knownCitationStyle.Id.ToString(), string.Empty);
 				if (response == null)
 					return null;
