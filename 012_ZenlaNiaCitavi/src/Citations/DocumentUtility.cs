@@ -394,8 +394,8 @@ namespace ZenlaNia.Citavi.Citations
                     // first tab.
                     if (citationStyle.BibliographyRuleSet.HangingIndentation > 0)
                     {
-                        // The rule-set value is treated as twips and converted to inches.
-                        var value = MeasurementUnit.Twips.ConvertValue(citationStyle.BibliographyRuleSet.HangingIndentation, MeasurementUnitType.inch);
+                        // The rule-set value is treated as twips and converted to points.
+                        var value = MeasurementUnit.Twips.ConvertValue(citationStyle.BibliographyRuleSet.HangingIndentation, MeasurementUnitType.Point);
 
                         bibliography.ParagraphFormat.FirstLineIndent = -value;
                         bibliography.ParagraphFormat.LeftIndent = value;
@@ -403,12 +403,12 @@ namespace ZenlaNia.Citavi.Citations
                     }
                     else if (citationStyle.BibliographyRuleSet.HangingIndentation < 0)
                     {
-                        var value = MeasurementUnit.Twips.ConvertValue(citationStyle.BibliographyRuleSet.HangingIndentation, MeasurementUnitType.inch);
+                        var value = MeasurementUnit.Twips.ConvertValue(citationStyle.BibliographyRuleSet.HangingIndentation, MeasurementUnitType.Point);
 
                         bibliography.ParagraphFormat.FirstLineIndent = -value;
                     }
                     // Negative or zero spacing is clamped to 0.
-                    bibliography.ParagraphFormat.SpaceAfter = (citationStyle.BibliographyRuleSet.SpacingAfter <= 0 ? 0 : MeasurementUnit.Twips.ConvertValue(citationStyle.BibliographyRuleSet.SpacingAfter, MeasurementUnitType.inch));
+                    bibliography.ParagraphFormat.SpaceAfter = (citationStyle.BibliographyRuleSet.SpacingAfter <= 0 ? 0 : MeasurementUnit.Twips.ConvertValue(citationStyle.BibliographyRuleSet.SpacingAfter, MeasurementUnitType.Point));
 
                     // Keeps spacing between consecutive entries even though they share one style.
                     bibliography.NoSpaceBetweenParagraphsOfSameStyle = false;
