@@ -299,6 +299,12 @@ namespace ZenlaNia.Citavi.Citations
                     if (SuppressWWW)
                         host = wwwLess;
 
+                    if (!string.IsNullOrEmpty(uri.UserInfo))
+                        host = uri.UserInfo + "@" + host;
+
+                    if (!uri.IsDefaultPort)
+                        host += ":" + uri.Port;
+
                     if (SuppressPath)
                     {
                         path = string.Empty;
