@@ -165,11 +165,11 @@ namespace ZenlaNia.Citavi.Citations
             get
             {
                 var currentIndex = Index;
+                // -1 means not placed (no manager or not in the list), so there is no successor.
+                if (currentIndex == -1)
+                    return null;
                 var lastIndex = CitationManager.FootnoteCitations.Count;
 
-                // When Index is -1 (not in the list), this check passes and the loop starts at 0,
-                // so the first printing citation in the whole list is returned. CitationManager is
-                // also dereferenced here without a null check.
                 if (currentIndex > lastIndex - 1)
                     return null;
 
@@ -324,10 +324,10 @@ namespace ZenlaNia.Citavi.Citations
                 if (IsPartOfMultipleCitation && MultipleCitation.IsSorted == false)
                     return Enumerable.Empty<FootnoteCitation>();
 
-                // TakeWhile stops at the first BibOnly citation rather than skipping it. For
-                // example, with citations A, B(BibOnly), C before this one, only A is returned.
-                // PreviousPrintingFootnoteCitation, by contrast, skips over BibOnly citations.
-                return CitationManager.FootnoteCitations.TakeWhile(citation => citation.Index < index && citation.BibOnly == false);
+                // TakeWhile limits the result to predecessors, and BibOnly citations are skipped.
+                // For example, with citations A, B(BibOnly), C before this one, A and C are returned,
+                // matching how PreviousPrintingFootnoteCitation skips over BibOnly citations.
+                return CitationManager.FootnoteCitations.TakeWhile(citation => citation.Index < index).Where(citation => citation.BibOnly == false);
             }
         }
 
