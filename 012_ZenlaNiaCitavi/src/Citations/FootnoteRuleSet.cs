@@ -309,11 +309,10 @@ namespace ZenlaNia.Citavi.Citations
 												break;
 
 											case "ListSortDirection":
-												// Reads through the outer reader r, not the subtree
-												// reader that found the element, so the direction
-												// comes from whatever r is on at that moment and not
-												// necessarily from this SortCustomPropertyId.
-												listSortDirection = r.ReadEnum<ListSortDirection>();
+												// Reads through the subtree reader that found the
+												// element, so the direction comes from this
+												// SortCustomPropertyId.
+												listSortDirection = referencePropertyDescriptorReader.ReadEnum<ListSortDirection>();
 												break;
 										}
 
