@@ -134,8 +134,8 @@ namespace ZenlaNia.Citavi.Citations
                 {
                     if (yPersonsCited == null || !yPersonsCited.Any())
                     {
-                        // In this branch a non-empty list against an empty one returns 0, not 1.
-                        return 0;
+                        // A non-empty person list sorts after an empty one.
+                        return 1;
                     }
                     else
                     {
@@ -182,9 +182,9 @@ namespace ZenlaNia.Citavi.Citations
                 xTextUnits = xPersonPersonFieldElement.GetTextUnitsForSorting(x, xTemplate, i, PersonTextFormatterBibliographySortOption.Full);
                 yTextUnits = yPersonPersonFieldElement.GetTextUnitsForSorting(y, yTemplate, i, PersonTextFormatterBibliographySortOption.Full);
                 // When no text units come back, the whole property value of each reference is
-                // compared.
-                xSubstring = xTextUnits == null ? this.PersonFieldReferenceProperty.GetValueAsString(xReference) : xTextUnits.ToString();
-                ySubstring = yTextUnits == null ? this.PersonFieldReferenceProperty.GetValueAsString(yReference) : yTextUnits.ToString();
+                // compared, or the last name when no property is set.
+                xSubstring = xTextUnits == null ? (this.PersonFieldReferenceProperty == null ? xPersonsCited.ElementAt(i).LastName : this.PersonFieldReferenceProperty.GetValueAsString(xReference)) : xTextUnits.ToString();
+                ySubstring = yTextUnits == null ? (this.PersonFieldReferenceProperty == null ? yPersonsCited.ElementAt(i).LastName : this.PersonFieldReferenceProperty.GetValueAsString(yReference)) : yTextUnits.ToString();
                 result = System.StringComparer.CurrentCulture.Compare(xSubstring, ySubstring);
                 if (result != 0)
                     return result;
