@@ -47,6 +47,10 @@ internal class HtmlPublication
     var citationsCount = CitationManager.BibliographyCitations.Count;
     for ( var i = 0; i < citationsCount; i++ )
     {
+      var citation = CitationManager.BibliographyCitations[ i ];
+      if ( citation.NoBib.GetValueOrDefault( false ) )
+        continue;
+
       builder.EmitRawHtml( "<p style='" );
 
       if ( hangingIndentationPoints != 0 )
@@ -97,8 +101,6 @@ internal class HtmlPublication
           }
           break;
       }
-
-      var citation = CitationManager.BibliographyCitations[ i ];
 
       //if the citation produces anything, do we write it
       if ( citation.NoBib.GetValueOrDefault( false ) == false )
