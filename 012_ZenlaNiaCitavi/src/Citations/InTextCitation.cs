@@ -75,7 +75,7 @@ namespace ZenlaNia.Citavi.Citations
                 var index         = Index;
                 var citationCount = CitationManager.InTextCitations.Count;
 
-                if (index > citationCount - 1)
+                if (index < 0 || index > citationCount - 1)
                 {
                     return null;
                 }
@@ -162,7 +162,7 @@ namespace ZenlaNia.Citavi.Citations
 
                 if (IsPartOfMultipleCitation && !MultipleCitation.IsSorted)
                 {
-                    return null;
+                    return Enumerable.Empty<InTextCitation>();
                 }
 
                 return CitationManager.InTextCitations.TakeWhile(citation => citation.Index < index);
@@ -222,7 +222,7 @@ namespace ZenlaNia.Citavi.Citations
                     return Enumerable.Empty<InTextCitation>();
                 }
 
-                return CitationManager.InTextCitations.TakeWhile(citation => citation.Index < index && !citation.BibOnly);
+                return CitationManager.InTextCitations.TakeWhile(citation => citation.Index < index).Where(citation => !citation.BibOnly);
             }
         }
 
