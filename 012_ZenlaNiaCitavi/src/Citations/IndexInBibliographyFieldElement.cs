@@ -418,9 +418,29 @@ namespace ZenlaNia.Citavi.Citations
         /// </summary>
         public TextUnitCollection GetSubIndexTextUnits(Citation citation, Template template)
         {
+            if (citation == null || citation.Reference == null)
+            {
+                return null;
+            }
+            var reference = citation.Reference;
+
+            if (this.ComponentPart is ComponentPart cp)
+            {
+                if (cp.Scope == ComponentPartScope.ParentReference)
+                {
+                    reference = citation.Reference.ParentReference;
+                }
+            }
+
+            if (reference == null)
+            {
+                CachedTextUnits = null;
+                return null;
+            }
+
             var textUnits = new TextUnitCollection();
 
-            var index = citation.CitationManager.BibliographyCitations.IndexInBibliographyOf(citation.Reference);
+            var index = citation.CitationManager.BibliographyCitations.IndexInBibliographyOf(reference);
 
             if (index == null)
             {
