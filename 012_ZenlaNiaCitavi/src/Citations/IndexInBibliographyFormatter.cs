@@ -95,10 +95,10 @@ namespace ZenlaNia.Citavi.Citations
                 if (range.EndIndex != range.StartIndex && range.EndIndex != new IndexInBibliography(0, 0))
                 {
                     // Rangify chars
-                    var rangify = style.InTextCitationRuleSet.RangifyMainIndexRangeCharacters;
-                    var rangifyFontStyle = style.InTextCitationRuleSet.RangifyMainIndexRangeCharactersFontStyle;
+                    var rangify = style?.InTextCitationRuleSet.RangifyMainIndexRangeCharacters;
                     if (!string.IsNullOrEmpty(rangify))
                     {
+                        var rangifyFontStyle = style.InTextCitationRuleSet.RangifyMainIndexRangeCharactersFontStyle;
                         result.Add(new LiteralTextUnit(rangify, rangifyFontStyle));
                     }
 
@@ -132,10 +132,10 @@ namespace ZenlaNia.Citavi.Citations
                 if (range.EndIndex != range.StartIndex && range.EndIndex != new IndexInBibliography(0, 0))
                 {
                     // Rangify chars
-                    var rangify = style.InTextCitationRuleSet.RangifySubIndexRangeCharacters;
-                    var rangifyFontStyle = style.InTextCitationRuleSet.RangifySubIndexRangeCharactersFontStyle;
+                    var rangify = style?.InTextCitationRuleSet.RangifySubIndexRangeCharacters;
                     if (!string.IsNullOrEmpty(rangify))
                     {
+                        var rangifyFontStyle = style.InTextCitationRuleSet.RangifySubIndexRangeCharactersFontStyle;
                         result.Add(new LiteralTextUnit(rangify, rangifyFontStyle));
                     }
 
