@@ -56,12 +56,13 @@ namespace ZenlaNia.Citavi.Citations
 				return;
 			}
 
-			// Closes one group per style token of the previous run. "Default Paragraph Font"
-			// opened no group, so it closes none; the same rule must hold at the end of Prepare.
+			// Closes one group per formatting token of the previous run. The style name, such as
+			// "Default Paragraph Font", opened no group, so it closes none; the same rule must hold
+			// at the end of Prepare.
 			if (_builder.ToString().Length > 0)
 				foreach (var button in _lastFontStyle.Split(new char[] { ',' }))
 				{
-					if (button != "Default Paragraph Font")
+					if (OpensGroup(button))
 						if (button.Length > 0)
 							_builder.Append("$1001$");
 				}
@@ -158,11 +159,17 @@ namespace ZenlaNia.Citavi.Citations
 			}
 			foreach (var button in _lastFontStyle.Split(new char[] { ',' }))
 			{
-				if (button != "Default Paragraph Font")
+				if (OpensGroup(button))
 					if (button.Length > 0)
 						_builder.Append("$1001$");
 			}
 
+		}
+
+		static bool OpensGroup(string button)
+		{
+			var t = button.Trim();
+			return t == "Bold" || t == "Underline" || t == "Italic" || t == "Super" || t == "Sub" || t == "Color";
 		}
 		internal string BuildTeXFromDocument(Document doc, bool useLaTeXPackage)
 		{
