@@ -16,7 +16,7 @@ namespace ZenlaNia.Citavi.Citations
         ///// </summary>
         ///// <param name="text">The text.</param>
         ///// <param name="origin">The <see cref="ZenlaNia.Citavi.Citations.IElement" /> which is the origin of this <see cref="ZenlaNia.Citavi.Citations.LiteralTextUnit" />.</param>
-        public LiteralTextUnit(string text, IElement origin = null) : this(text, FontStyle.Neutral) { }
+        public LiteralTextUnit(string text, IElement origin = null) : this(text, FontStyle.Neutral) { _originIElement = origin; }
 
         ///// <summary>
         ///// Initializes a new instance of a <see cref="ZenlaNia.Citavi.Citations.LiteralTextUnit" />.
