@@ -36,7 +36,8 @@ public class MultipleCitation : ReadOnlyCollection<PlaceholderCitation>
 	#region Constructors
 
 	/// <summary>
-	/// The base collection and the "original" collection both wrap the list that is passed in.
+	/// The base collection wraps the list that is passed in. The "original" collection keeps a copy
+	/// of its order at construction.
 	/// </summary>
 	public MultipleCitation(CitationManager citationManager, IList<PlaceholderCitation> placeholderCitations, CitationType citationType, Placeholder placeholder) : base(placeholderCitations)
 	{
@@ -45,7 +46,7 @@ public class MultipleCitation : ReadOnlyCollection<PlaceholderCitation>
 
 		_placeholder = placeholder;
 
-		_originalPlaceholderCitations = new ReadOnlyCollection<PlaceholderCitation>(placeholderCitations);
+		_originalPlaceholderCitations = new ReadOnlyCollection<PlaceholderCitation>(placeholderCitations.ToList());
 	}
 
 	#endregion
@@ -677,10 +678,9 @@ public class MultipleCitation : ReadOnlyCollection<PlaceholderCitation>
 		TemplateStructuralElementSuppression elementSuppression = TemplateStructuralElementSuppression.None;
 		ShowMainIndexNumbersInMultipleCitation showMainIndexNumbersInMultipleCitation = this.CitationStyle.InTextCitationRuleSet.ShowMainIndexNumbersInMultipleCitation;
 
-		// True only when ranges with main index 0 are mixed with ranges that have a non-zero main
-		// index. For example, main indexes 0 and 3 give true, while 2 and 3 give false, because
-		// only the comparison "is not 0" is made distinct.
-		bool multipleBibliographyItems = ranges.Select(item => item.MainIndex != 0).Distinct().Count() > 1;
+		// True when the ranges have more than one distinct main index. For example, main indexes
+		// 0 and 3 give true, 2 and 3 give true, while 3 and 3 give false.
+		bool multipleBibliographyItems = ranges.Select(item => item.MainIndex).Distinct().Count() > 1;
 
 		// Collects the non-zero main indexes seen so far, across all ranges, while the loop runs.
 		List<int> multipleCitationMainIndexes = new List<int>();
@@ -1337,8 +1337,8 @@ public class MultipleCitation : ReadOnlyCollection<PlaceholderCitation>
 						}
 						else if (rangifySubIndices && subIndicesMeetRangifyCondition)
 						{
-							if ((currentRangeBracketingType != TemplateBracketingType.None && currentRangeIsFirstRange && isFirstPlaceHolderCitationInRange && hasSuffix && !inParagraph) ||
-									(currentRangeBracketingType != TemplateBracketingType.None && !(currentRangeBracketingType == previousRangeBracketingType) && isFirstPlaceHolderCitationInRange && hasSuffix && !inParagraph))
+							if ((currentRangeBracketingType != TemplateBracketingType.None && currentRangeIsFirstRange && isFirstPlaceHolderCitationInRange && hasPrefix && !inParagraph) ||
+									(currentRangeBracketingType != TemplateBracketingType.None && !(currentRangeBracketingType == previousRangeBracketingType) && isFirstPlaceHolderCitationInRange && hasPrefix && !inParagraph))
 							{
 								if (!Placeholder.IsInsideBrackets || currentRangeBracketingType != TemplateBracketingType.OpeningAndClosingSquareBrackets)
 								{
