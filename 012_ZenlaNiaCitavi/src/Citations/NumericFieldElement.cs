@@ -90,8 +90,7 @@ namespace ZenlaNia.Citavi.Citations
 		internal NumericFieldElement(ComponentPart componentPart, XmlReader r, Version savedSchemaVersion) : base(componentPart, r, savedSchemaVersion)
 		{
 			// The reader is consumed until it ends. Unknown element names are skipped, and any
-			// field not found in the stream keeps its default value of null or false, not the
-			// defaults the public constructor sets.
+			// literal not found in the stream gets the default the public constructor sets.
 			while (r.Read())
 			{
 				if (r.NodeType == XmlNodeType.Element)
@@ -192,6 +191,15 @@ namespace ZenlaNia.Citavi.Citations
 					}
 				}
 			}
+
+			_pluralPrefix ??= new LiteralElement(componentPart, string.Empty) { FieldElement = this, Attribute = nameof(PluralPrefix) };
+			_pluralSuffix ??= new LiteralElement(componentPart, string.Empty) { FieldElement = this, Attribute = nameof(PluralSuffix) };
+			_singularPrefix ??= new LiteralElement(componentPart, string.Empty) { FieldElement = this, Attribute = nameof(SingularPrefix) };
+			_singularSuffix ??= new LiteralElement(componentPart, string.Empty) { FieldElement = this, Attribute = nameof(SingularSuffix) };
+			_textPrefix ??= new LiteralElement(componentPart, string.Empty) { FieldElement = this, Attribute = nameof(TextPrefix) };
+			_textSuffix ??= new LiteralElement(componentPart, string.Empty) { FieldElement = this, Attribute = nameof(TextSuffix) };
+			_defaultNumericAbbreviation ??= new LiteralElement(componentPart, "th") { FontStyle = FontStyle.Superscript, FieldElement = this, Attribute = nameof(DefaultNumericAbbreviation) };
+			_specialNumericAbbreviations ??= new LiteralElement(componentPart, "1|st|2|nd|3|rd") { FontStyle = FontStyle.Superscript, FieldElement = this, Attribute = nameof(SpecialNumericAbbreviations) };
 		}
 
 		/// <summary>
