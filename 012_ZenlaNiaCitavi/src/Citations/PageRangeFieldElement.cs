@@ -938,8 +938,8 @@ namespace ZenlaNia.Citavi.Citations
         /// <summary>
         /// Copy constructor used by Clone. Enum and bool values are copied by value. Every literal
         /// element is cloned into the new component part, so editing the copy's prefixes,
-        /// separators or suffixes does not touch the model. Every literal field of the model is
-        /// dereferenced here.
+        /// separators or suffixes does not touch the model. A literal field the model never created
+        /// stays null in the copy, and its getter creates the default on first access.
         /// </summary>
         internal PageRangeFieldElement(ComponentPart componentPart, PageRangeFieldElement model) : base(componentPart,
             model)
@@ -948,25 +948,25 @@ namespace ZenlaNia.Citavi.Citations
             _columnNumeralSystem = model._columnNumeralSystem;
             _columnUseNumeralSystemOfReference = model._columnUseNumeralSystemOfReference;
             _columnMultiNumberingStyle = model._columnMultiNumberingStyle;
-            _columnMultiPrefix = model._columnMultiPrefix.Clone(componentPart);
+            _columnMultiPrefix = model._columnMultiPrefix?.Clone(componentPart);
             _columnMultiStartFontStyle = model._columnMultiStartFontStyle;
-            _columnMultiSeparator = model._columnMultiSeparator.Clone(componentPart);
+            _columnMultiSeparator = model._columnMultiSeparator?.Clone(componentPart);
             _columnMultiEndFontStyle = model._columnMultiEndFontStyle;
-            _columnMultiSuffix = model._columnMultiSuffix.Clone(componentPart);
+            _columnMultiSuffix = model._columnMultiSuffix?.Clone(componentPart);
             _columnOneHasSpecialFormat = model._columnOneHasSpecialFormat;
             _columnOneNumberingStyle = model._columnOneNumberingStyle;
-            _columnOnePrefix = model._columnOnePrefix.Clone(componentPart);
+            _columnOnePrefix = model._columnOnePrefix?.Clone(componentPart);
             _columnOneStartFontStyle = model._columnOneStartFontStyle;
-            _columnOneSeparator = model._columnOneSeparator.Clone(componentPart);
+            _columnOneSeparator = model._columnOneSeparator?.Clone(componentPart);
             _columnOneEndFontStyle = model._columnOneEndFontStyle;
-            _columnOneSuffix = model._columnOneSuffix.Clone(componentPart);
+            _columnOneSuffix = model._columnOneSuffix?.Clone(componentPart);
             _columnTwoHasSpecialFormat = model._columnTwoHasSpecialFormat;
             _columnTwoNumberingStyle = model._columnTwoNumberingStyle;
-            _columnTwoPrefix = model._columnTwoPrefix.Clone(componentPart);
+            _columnTwoPrefix = model._columnTwoPrefix?.Clone(componentPart);
             _columnTwoStartFontStyle = model._columnTwoStartFontStyle;
-            _columnTwoSeparator = model._columnTwoSeparator.Clone(componentPart);
+            _columnTwoSeparator = model._columnTwoSeparator?.Clone(componentPart);
             _columnTwoEndFontStyle = model._columnTwoEndFontStyle;
-            _columnTwoSuffix = model._columnTwoSuffix.Clone(componentPart);
+            _columnTwoSuffix = model._columnTwoSuffix?.Clone(componentPart);
 
             // Margin settings are copied next. The numeral-system flag comes before the numeral
             // system, unlike the column block; the order has no effect because each line is an
@@ -974,94 +974,94 @@ namespace ZenlaNia.Citavi.Citations
             _marginUseNumeralSystemOfReference = model._marginUseNumeralSystemOfReference;
             _marginNumeralSystem = model._marginNumeralSystem;
             _marginMultiNumberingStyle = model._marginMultiNumberingStyle;
-            _marginMultiPrefix = model._marginMultiPrefix.Clone(componentPart);
+            _marginMultiPrefix = model._marginMultiPrefix?.Clone(componentPart);
             _marginMultiStartFontStyle = model._marginMultiStartFontStyle;
-            _marginMultiSeparator = model._marginMultiSeparator.Clone(componentPart);
+            _marginMultiSeparator = model._marginMultiSeparator?.Clone(componentPart);
             _marginMultiEndFontStyle = model._marginMultiEndFontStyle;
-            _marginMultiSuffix = model._marginMultiSuffix.Clone(componentPart);
+            _marginMultiSuffix = model._marginMultiSuffix?.Clone(componentPart);
             _marginOneHasSpecialFormat = model._marginOneHasSpecialFormat;
             _marginOneNumberingStyle = model._marginOneNumberingStyle;
-            _marginOnePrefix = model._marginOnePrefix.Clone(componentPart);
+            _marginOnePrefix = model._marginOnePrefix?.Clone(componentPart);
             _marginOneStartFontStyle = model._marginOneStartFontStyle;
-            _marginOneSeparator = model._marginOneSeparator.Clone(componentPart);
+            _marginOneSeparator = model._marginOneSeparator?.Clone(componentPart);
             _marginOneEndFontStyle = model._marginOneEndFontStyle;
-            _marginOneSuffix = model._marginOneSuffix.Clone(componentPart);
+            _marginOneSuffix = model._marginOneSuffix?.Clone(componentPart);
             _marginTwoHasSpecialFormat = model._marginTwoHasSpecialFormat;
             _marginTwoNumberingStyle = model._marginTwoNumberingStyle;
-            _marginTwoPrefix = model._marginTwoPrefix.Clone(componentPart);
+            _marginTwoPrefix = model._marginTwoPrefix?.Clone(componentPart);
             _marginTwoStartFontStyle = model._marginTwoStartFontStyle;
-            _marginTwoSeparator = model._marginTwoSeparator.Clone(componentPart);
+            _marginTwoSeparator = model._marginTwoSeparator?.Clone(componentPart);
             _marginTwoEndFontStyle = model._marginTwoEndFontStyle;
-            _marginTwoSuffix = model._marginTwoSuffix.Clone(componentPart);
+            _marginTwoSuffix = model._marginTwoSuffix?.Clone(componentPart);
 
             _otherUseNumeralSystemOfReference = model._otherUseNumeralSystemOfReference;
             _otherNumeralSystem = model._otherNumeralSystem;
             _otherMultiNumberingStyle = model._otherMultiNumberingStyle;
-            _otherMultiPrefix = model._otherMultiPrefix.Clone(componentPart);
+            _otherMultiPrefix = model._otherMultiPrefix?.Clone(componentPart);
             _otherMultiStartFontStyle = model._otherMultiStartFontStyle;
-            _otherMultiSeparator = model._otherMultiSeparator.Clone(componentPart);
+            _otherMultiSeparator = model._otherMultiSeparator?.Clone(componentPart);
             _otherMultiEndFontStyle = model._otherMultiEndFontStyle;
-            _otherMultiSuffix = model._otherMultiSuffix.Clone(componentPart);
+            _otherMultiSuffix = model._otherMultiSuffix?.Clone(componentPart);
             _otherOneHasSpecialFormat = model._otherOneHasSpecialFormat;
             _otherOneNumberingStyle = model._otherOneNumberingStyle;
-            _otherOnePrefix = model._otherOnePrefix.Clone(componentPart);
+            _otherOnePrefix = model._otherOnePrefix?.Clone(componentPart);
             _otherOneStartFontStyle = model._otherOneStartFontStyle;
-            _otherOneSeparator = model._otherOneSeparator.Clone(componentPart);
+            _otherOneSeparator = model._otherOneSeparator?.Clone(componentPart);
             _otherOneEndFontStyle = model._otherOneEndFontStyle;
-            _otherOneSuffix = model._otherOneSuffix.Clone(componentPart);
+            _otherOneSuffix = model._otherOneSuffix?.Clone(componentPart);
             _otherTwoHasSpecialFormat = model._otherTwoHasSpecialFormat;
             _otherTwoNumberingStyle = model._otherTwoNumberingStyle;
-            _otherTwoPrefix = model._otherTwoPrefix.Clone(componentPart);
+            _otherTwoPrefix = model._otherTwoPrefix?.Clone(componentPart);
             _otherTwoStartFontStyle = model._otherTwoStartFontStyle;
-            _otherTwoSeparator = model._otherTwoSeparator.Clone(componentPart);
+            _otherTwoSeparator = model._otherTwoSeparator?.Clone(componentPart);
             _otherTwoEndFontStyle = model._otherTwoEndFontStyle;
-            _otherTwoSuffix = model._otherTwoSuffix.Clone(componentPart);
+            _otherTwoSuffix = model._otherTwoSuffix?.Clone(componentPart);
 
             _pageUseNumeralSystemOfReference = model._pageUseNumeralSystemOfReference;
             _pageNumeralSystem = model._pageNumeralSystem;
             _pageMultiNumberingStyle = model._pageMultiNumberingStyle;
-            _pageMultiPrefix = model._pageMultiPrefix.Clone(componentPart);
+            _pageMultiPrefix = model._pageMultiPrefix?.Clone(componentPart);
             _pageMultiStartFontStyle = model._pageMultiStartFontStyle;
-            _pageMultiSeparator = model._pageMultiSeparator.Clone(componentPart);
+            _pageMultiSeparator = model._pageMultiSeparator?.Clone(componentPart);
             _pageMultiEndFontStyle = model._pageMultiEndFontStyle;
-            _pageMultiSuffix = model._pageMultiSuffix.Clone(componentPart);
+            _pageMultiSuffix = model._pageMultiSuffix?.Clone(componentPart);
             _pageOneHasSpecialFormat = model._pageOneHasSpecialFormat;
             _pageOneNumberingStyle = model._pageOneNumberingStyle;
-            _pageOnePrefix = model._pageOnePrefix.Clone(componentPart);
+            _pageOnePrefix = model._pageOnePrefix?.Clone(componentPart);
             _pageOneStartFontStyle = model._pageOneStartFontStyle;
-            _pageOneSeparator = model._pageOneSeparator.Clone(componentPart);
+            _pageOneSeparator = model._pageOneSeparator?.Clone(componentPart);
             _pageOneEndFontStyle = model._pageOneEndFontStyle;
-            _pageOneSuffix = model._pageOneSuffix.Clone(componentPart);
+            _pageOneSuffix = model._pageOneSuffix?.Clone(componentPart);
             _pageTwoHasSpecialFormat = model._pageTwoHasSpecialFormat;
             _pageTwoNumberingStyle = model._pageTwoNumberingStyle;
-            _pageTwoPrefix = model._pageTwoPrefix.Clone(componentPart);
+            _pageTwoPrefix = model._pageTwoPrefix?.Clone(componentPart);
             _pageTwoStartFontStyle = model._pageTwoStartFontStyle;
-            _pageTwoSeparator = model._pageTwoSeparator.Clone(componentPart);
+            _pageTwoSeparator = model._pageTwoSeparator?.Clone(componentPart);
             _pageTwoEndFontStyle = model._pageTwoEndFontStyle;
-            _pageTwoSuffix = model._pageTwoSuffix.Clone(componentPart);
+            _pageTwoSuffix = model._pageTwoSuffix?.Clone(componentPart);
 
             _paragraphUseNumeralSystemOfReference = model._paragraphUseNumeralSystemOfReference;
             _paragraphNumeralSystem = model._paragraphNumeralSystem;
             _paragraphMultiNumberingStyle = model._paragraphMultiNumberingStyle;
-            _paragraphMultiPrefix = model._paragraphMultiPrefix.Clone(componentPart);
+            _paragraphMultiPrefix = model._paragraphMultiPrefix?.Clone(componentPart);
             _paragraphMultiStartFontStyle = model._paragraphMultiStartFontStyle;
-            _paragraphMultiSeparator = model._paragraphMultiSeparator.Clone(componentPart);
+            _paragraphMultiSeparator = model._paragraphMultiSeparator?.Clone(componentPart);
             _paragraphMultiEndFontStyle = model._paragraphMultiEndFontStyle;
-            _paragraphMultiSuffix = model._paragraphMultiSuffix.Clone(componentPart);
+            _paragraphMultiSuffix = model._paragraphMultiSuffix?.Clone(componentPart);
             _paragraphOneHasSpecialFormat = model._paragraphOneHasSpecialFormat;
             _paragraphOneNumberingStyle = model._paragraphOneNumberingStyle;
-            _paragraphOnePrefix = model._paragraphOnePrefix.Clone(componentPart);
+            _paragraphOnePrefix = model._paragraphOnePrefix?.Clone(componentPart);
             _paragraphOneStartFontStyle = model._paragraphOneStartFontStyle;
-            _paragraphOneSeparator = model._paragraphOneSeparator.Clone(componentPart);
+            _paragraphOneSeparator = model._paragraphOneSeparator?.Clone(componentPart);
             _paragraphOneEndFontStyle = model._paragraphOneEndFontStyle;
-            _paragraphOneSuffix = model._paragraphOneSuffix.Clone(componentPart);
+            _paragraphOneSuffix = model._paragraphOneSuffix?.Clone(componentPart);
             _paragraphTwoHasSpecialFormat = model._paragraphTwoHasSpecialFormat;
             _paragraphTwoNumberingStyle = model._paragraphTwoNumberingStyle;
-            _paragraphTwoPrefix = model._paragraphTwoPrefix.Clone(componentPart);
+            _paragraphTwoPrefix = model._paragraphTwoPrefix?.Clone(componentPart);
             _paragraphTwoStartFontStyle = model._paragraphTwoStartFontStyle;
-            _paragraphTwoSeparator = model._paragraphTwoSeparator.Clone(componentPart);
+            _paragraphTwoSeparator = model._paragraphTwoSeparator?.Clone(componentPart);
             _paragraphTwoEndFontStyle = model._paragraphTwoEndFontStyle;
-            _paragraphTwoSuffix = model._paragraphTwoSuffix.Clone(componentPart);
+            _paragraphTwoSuffix = model._paragraphTwoSuffix?.Clone(componentPart);
         }
 
         #region Public Properties
