@@ -366,7 +366,7 @@ namespace ZenlaNia.Citavi.Citations
 			// Reads sibling elements until the reader runs out. Unknown element names and
 			// non-element nodes are skipped, so newer files still load and fields stay at their
 			// defaults.
-			while (r.Read())
+			while (r.ReadToElement())
 			{
 				switch (r.NodeType)
 				{
@@ -374,9 +374,8 @@ namespace ZenlaNia.Citavi.Citations
 
 						switch (r.Name)
 						{
-							// Each case returns after ReadElementContent*, which already advances
-							// the reader past the element; the continue skips the loop's own Read
-							// so the next sibling is not lost.
+							// ReadElementContent* already advances the reader past the element;
+							// ReadToElement then hands out the next sibling without skipping it.
 							case nameof(FirstGroupLength):
 								_firstGroupLength = r.ReadElementContentAsInt();
 
