@@ -55,8 +55,7 @@ namespace ZenlaNia.Citavi.Citations
 
                 var hasSeed = searchKeySeed.TryGetValue(searchKey, out var seed);
                 
-                if(!hasSeed)
-                    searchKeySeed[searchKey] = --seed; // we start the seed with -1
+                searchKeySeed[searchKey] = seed - 1; // we start the seed with -1
 
                 if (reference.AppendIdentifyingLetterTo == AppendIdentifyingLetterTo.Auto)
                 {
@@ -70,7 +69,7 @@ namespace ZenlaNia.Citavi.Citations
                     reference.AmbiguityLetter = AmbiguityLetters[-seed];
                 }
                 else
-                    reference.AmbiguityLetter = AmbiguityLetters[--seed];
+                    reference.AmbiguityLetter = AmbiguityLetters[-seed];
             }
 
             return referencesWithLetterForAmbiguity;
