@@ -69,7 +69,7 @@ namespace ZenlaNia.Citavi.Citations
                     return true;
 
                 // Other contribution in the same parent is cited before in a footnote
-                if (n.Reference.ParentReference != null && n.Reference.ParentReference == footnoteCitation.Reference.ParentReference)
+                if (n.Reference != footnoteCitation.Reference && n.Reference.ParentReference != null && n.Reference.ParentReference == footnoteCitation.Reference.ParentReference)
                     return true;
             }
             return false;
