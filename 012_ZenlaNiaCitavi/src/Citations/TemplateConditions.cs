@@ -1005,6 +1005,9 @@ namespace ZenlaNia.Citavi.Citations
 	    public override bool IsRelevantFor(ReferenceType referenceType, ReferenceType parentReferenceType)
 	    {
 		    // Relevant only for reference types whose core fields include the number of volumes.
+		    if (referenceType == null)
+			    return false;
+
 		    return referenceType.CoreFields.Contains(ReferenceTypeCoreFieldId.NumberOfVolumes);
 	    }
 
