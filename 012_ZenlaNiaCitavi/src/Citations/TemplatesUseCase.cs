@@ -202,6 +202,8 @@ namespace ZenlaNia.Citavi.Citations
 				var remoteKey = string.Empty;
 				if( value != null )
 				{
+					if( value == this )
+						throw new InvalidOperationException( "This relationship would cause a circular reference." );
 					if( value.InheritFrom != null )
 					{
 						// Walks up the chain from the new source; reaching this use case would
