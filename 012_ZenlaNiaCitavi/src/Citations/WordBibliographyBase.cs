@@ -364,7 +364,8 @@ namespace ZenlaNia.Citavi.Citations
 					onCitationFormatted?.Invoke(
 						citation.Reference.Id, plainBibliographyCitation,
 						plainBibliographyCitation + citationText);
-					placeholderCitation.AddTextUnitCollection(citationText, Publication.IsRTLDocument, true);
+					var textUnits = placeholderCitation.AddTextUnitCollection(citationText, Publication.IsRTLDocument, true);
+					if (withHyperlinks) if ((textUnits?.Length ?? 0) > 0) textUnits[0].HyperlinkId = RangeUtility.CreateHyperlinkBookmarkId(citation.Reference.Id.ToString());
 				}
 
 				// No paragraph break follows the last entry; with 3 citations, breaks follow only
