@@ -384,9 +384,9 @@ namespace ZenlaNia.Citavi.Citations
 				_field = value;
 				if (value == null)
 					return;
-				// Setting a field recomputes the cached story type. Only footnote stories map to
-				// Footnote here, so an endnote field ends up as BodyText.
-				_storyRangeType = _field.StoryType == Microsoft.Office.Interop.Word.WdStoryType.wdFootnoteStory ? StoryRangeType.Footnote : StoryRangeType.BodyText;
+				// Setting a field recomputes the cached story type. Footnote and endnote stories
+				// map to Footnote here, as in the getter.
+				_storyRangeType = _field.StoryType == Microsoft.Office.Interop.Word.WdStoryType.wdFootnoteStory || _field.StoryType == Microsoft.Office.Interop.Word.WdStoryType.wdEndnoteStory ? StoryRangeType.Footnote : StoryRangeType.BodyText;
 			}
 		}
 
@@ -649,7 +649,7 @@ namespace ZenlaNia.Citavi.Citations
 				if (IsComObjectDeleted)
 					return false;
 
-				if (StoryRangeType == StoryRangeType.Footnote && range.StoryType != Microsoft.Office.Interop.Word.WdStoryType.wdFootnoteStory)
+				if (StoryRangeType == StoryRangeType.Footnote && range.StoryType != Microsoft.Office.Interop.Word.WdStoryType.wdFootnoteStory && range.StoryType != Microsoft.Office.Interop.Word.WdStoryType.wdEndnoteStory)
 					return false;
 
 				return WordField.Result.InRange(range);
