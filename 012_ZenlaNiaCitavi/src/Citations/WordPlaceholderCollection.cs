@@ -1100,7 +1100,7 @@ namespace ZenlaNia.Citavi.Citations
                 if (periodical == null)
                 {
                     var jPeriodical = jRef["Periodical"] as JObject;
-                    string periodicalName = (jPeriodical?["Name"])?.ToString() ?? jRef["Periodical"]?.ToString();
+                    string periodicalName = jPeriodical != null ? jPeriodical["Name"]?.ToString() : jRef["Periodical"]?.ToString();
                     if (!string.IsNullOrWhiteSpace(periodicalName))
                     {
                         // Names are matched ignoring case. A missing periodical is created in the
@@ -1597,8 +1597,8 @@ namespace ZenlaNia.Citavi.Citations
             {
                 // Uses Name, else FullName, else the token text, so plain string items work as
                 // names. Names already on the reference, ignoring case, are skipped.
-                string publisherName = (jPublisher["Name"])?.ToString()
-                    ?? (jPublisher["FullName"])?.ToString()
+                string publisherName = ((jPublisher as JObject)?["Name"])?.ToString()
+                    ?? ((jPublisher as JObject)?["FullName"])?.ToString()
                     ?? jPublisher.ToString();
                 if (string.IsNullOrWhiteSpace(publisherName) || reference.Publishers.Any(p => string.Equals(p.Name, publisherName, StringComparison.OrdinalIgnoreCase)))
                     continue;
