@@ -1491,7 +1491,7 @@ namespace ZenlaNia.Citavi.Citations
 			{
 				// After reassignment, the old reference is dropped from the project if no entry
 				// still uses its id. This runs even if reassignment threw.
-				if (!WordPlaceholders.Any(item => item.Entries.Any(item2 => item2.Reference.Id == referenceId)))
+				if (!WordPlaceholders.Any(item => item.Entries.Any(item2 => item2.Reference != null && item2.Reference.Id == referenceId)))
 					Project.References.Remove(Project.References.FindId(referenceId));
 
 				ResumeEvents();
