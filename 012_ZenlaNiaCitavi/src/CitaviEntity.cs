@@ -863,7 +863,7 @@ namespace ZenlaNia.Citavi
                     context.Project.DataContractEntityLinks.AddRange(_project.DataContractEntityLinks);
                 }
 
-                if (context.Project.ProjectType == ProjectType.Volatile && _project.ProjectType == ProjectType.Volatile)
+                if (context.Project.ProjectType == ProjectType.Volatile && _project?.ProjectType == ProjectType.Volatile)
                 {
                     if (!string.IsNullOrEmpty(_project.SourceProjectKey))
                         context.Project.SourceProjectKey = _project.SourceProjectKey;
