@@ -340,7 +340,12 @@ namespace ZenlaNia.Citavi
         /// <summary>
         /// For <see cref="IQuotation"/>s: Defines the <see cref="IReference"/>s to move <see cref="IQuotation"/>s
         /// </summary>
-        public IEnumerable<Guid> TargetReferenceIds { get; set; }
+        public IEnumerable<Guid> TargetReferenceIds
+        {
+            get => this._targetReferenceIds;
+            set => this.ChangeProperty(() => this._targetReferenceIds = value);
+        }
+        private IEnumerable<Guid> _targetReferenceIds;
 
         /// <summary>
         /// Updates the CreationAndModification info of the clones.
