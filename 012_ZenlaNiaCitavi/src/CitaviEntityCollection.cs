@@ -175,8 +175,8 @@ namespace ZenlaNia.Citavi
 
 			if (Project.EntityLinksSerializedSourceCollection == this)
 			{
-				// Unlike Insert, this filter does not check HasValue on the Ids.
-				var links = Project.DataContractEntityLinks.Where(i => this.Project.FindId(i._dataContractSourceId.Value) != null && this.Project.FindId(i._dataContractTargetId.Value) != null).ToList();
+				// As in Insert, only links whose source and target both exist in this project now are kept.
+				var links = Project.DataContractEntityLinks.Where(i => i._dataContractSourceId.HasValue && this.Project.FindId(i._dataContractSourceId.Value) != null && i._dataContractTargetId.HasValue && this.Project.FindId(i._dataContractTargetId.Value) != null).ToList();
 
 				Project.DataContractEntityLinks = null;
 				Project.EntityLinksSerializedSourceCollection = null;
