@@ -694,7 +694,8 @@ namespace ZenlaNia.Citavi
 				_mirrorsReferencePropertyId = _mirrorsReferencePropertyId,
 				_notes = _notes,
 				_previewBehaviour = _previewBehaviour,
-				_reservedData = this.ReservedData
+				_reservedData = this.ReservedData,
+				FileType = this.FileType
 			};
 
 			return clone;
