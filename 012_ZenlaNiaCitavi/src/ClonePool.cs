@@ -290,7 +290,7 @@ namespace ZenlaNia.Citavi
 				var clonedCategory = new Category(destinationHierarchy, hierarchy[i], options, false);
 				// The source index is remembered so that sibling order can be restored later.
 				ClonedCategoryIndexes[clonedCategory] = hierarchy[i].Index;
-				if (options.CollectResults)
+				if (options.CollectResults && !CloneResults.ContainsKey(hierarchy[i]))
 					CloneResults.Add(hierarchy[i], (hierarchy[i], clonedCategory, CloneResult.Cloned));
 
 				Clones.Add((hierarchy[i], hierarchyParent.Project), clonedCategory);
@@ -827,8 +827,8 @@ namespace ZenlaNia.Citavi
 		/// <summary>
 		/// Adds each item and, recursively, the items it contains (categories, groups, keywords,
 		/// persons, locations, annotations, quotations, tasks and so on) to the set. Only members
-		/// that have already been loaded are followed. Types that are not listed, such as
-		/// categories, are not added themselves.
+		/// that have already been loaded are followed. Types that are not listed are not added
+		/// themselves.
 		/// </summary>
 		private void ResolveEntities(IEnumerable<CitaviEntity> entities, HashSet<CitaviEntity> resolvedEntities)
 		{
@@ -838,6 +838,10 @@ namespace ZenlaNia.Citavi
 				{
 					case Annotation annotation:
 						resolvedEntities.Add(annotation);
+						break;
+
+					case Category category:
+						resolvedEntities.Add(category);
 						break;
 
 					case EntityLink entityLink:
