@@ -76,7 +76,7 @@ namespace ZenlaNia.Citavi
                     // Still offline - this is expected, just log it
                     Telemetry.TrackException(ex, SeverityLevel.Verbose, ExceptionFlow.Continuable);
                 }
-                catch (Exception ex)
+                catch (Exception ex) when (!(ex is OperationCanceledException))
                 {
                     // Unexpected error - log it but don't prevent retry
                     Telemetry.TrackException(ex, SeverityLevel.Warning, ExceptionFlow.Continuable);
@@ -84,13 +84,13 @@ namespace ZenlaNia.Citavi
             }
 
             // Each retry is a recursive await, so a long offline period builds a longer async
-            // chain. The delay takes no cancellation token, so a cancelled task still waits out
-            // the full delay.
+            // chain. The delay observes the task's cancellation token, so a cancelled task stops
+            // waiting and ends.
             if (!CitaviAccount.IsLoggedIn)
             {
                 // We are still not logged in, let's assume there is no network connectivity.
                 // We try again after a delay until we are logged in again or the app is closed.
-                await Task.Delay(RetryDelay);
+                await Task.Delay(RetryDelay, CancellationToken);
                 await RunAsync();
             }
             else
