@@ -36,10 +36,11 @@ namespace ZenlaNia.Citavi.Comparers
 		public int GetHashCode(IEnumerable<T> obj)
 		{
 			// null == empty
-			if (obj == null) return Enumerable.Empty<T>().GetHashCode();
-			// This hashes by reference, so two sequences that Equals accepts can hash differently;
-			// hash-based collections may not group them.
-			return obj.GetHashCode();
+			if (obj == null) obj = Enumerable.Empty<T>();
+			// Combines the element hashes in order, so sequences that Equals accepts hash alike.
+			int hash = 17;
+			foreach (var item in obj) hash = unchecked(hash * 31 + EqualityComparer<T>.Default.GetHashCode(item));
+			return hash;
 		}
 
 		public static SequenceEqualityComparer<T> Default { get; } = new SequenceEqualityComparer<T>();
