@@ -212,7 +212,7 @@ namespace ZenlaNia.Citavi.Composition
 					// Needed for free layout with somewhat smaller top margin
 					builder.Document.Styles["Citavi reference above title"].ParagraphFormat.SpaceBefore = builder.Document.Styles["Citavi subtitle"].ParagraphFormat.SpaceBefore;
 				}
-				ComposeReferencesStandardLayout(builder, composer, references, bibliographyComposition, knowledgeItemComposition);
+				Task.Run(() => ComposeReferencesFreeLayoutAsync(builder, composer, references, bibliographyComposition, knowledgeItemComposition)).GetAwaiter().GetResult();
 			}
 		}
 
