@@ -52,10 +52,10 @@ public class BibliographyComposer : ReferenceCollectionComposer
         // Add a header
         ReferenceCollectionComposer.InsertHeaderText(composer, builder);
         
-        // Custom sort keeps the order the collection already has instead of re-sorting by the
-        // citation style.
+        // The collection is first sorted by the composer's sort setting; custom sort then keeps
+        // that order instead of re-sorting by the citation style.
         CompositionUtility.InsertReferences(builder,
-                                            composer.Collection,
+                                            ReferenceCollectionComposer.Sort(composer),
                                             composer.CitationStyle,
                                             composer.GroupingSet,
                                             sortOption: ReferenceCompositionSortOption.Custom,
