@@ -112,10 +112,14 @@ namespace ZenlaNia.Citavi.Composition
 		{
 			BibliographyComposition = composition;
 
-			while (r.Read())
+			r.Read();
+			while (!r.EOF)
 			{
 				if (r.NodeType != XmlNodeType.Element)
+				{
+					r.Read();
 					continue;
+				}
 
 				switch (r.Name)
 				{
@@ -127,6 +131,9 @@ namespace ZenlaNia.Citavi.Composition
 						break;
 					case "Visible":
 						_visible = r.ReadElementContentAsBoolean();
+						break;
+					default:
+						r.Read();
 						break;
 				}
 			}
