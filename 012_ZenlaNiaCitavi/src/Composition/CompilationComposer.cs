@@ -215,7 +215,7 @@ public sealed class CompilationComposer : CitaviEntityCollectionComposer, ICompo
             {
                 // List levels are indexed 0 to 8, so categories deeper than that are skipped
                 // rather than indexing past the list levels; their ancestors are still processed.
-                if(currentCategory.Level > 9) { currentCategory = currentCategory.ParentCategory; continue; }
+                if(currentCategory.Level > 8) { currentCategory = currentCategory.ParentCategory; continue; }
                 // Each ancestor level starts at its category's index plus one, so numbering of a
                 // composed subtree continues from its position in the whole project, e.g. index 2
                 // gives heading number 3.
