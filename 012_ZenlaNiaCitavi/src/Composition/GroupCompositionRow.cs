@@ -72,10 +72,14 @@ namespace ZenlaNia.Citavi.Composition
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		internal void LoadXml(XmlReader r, Version version)
 		{
-			while (r.Read())
+			r.Read();
+			while (!r.EOF)
 			{
 				if (r.NodeType != XmlNodeType.Element)
+				{
+					r.Read();
 					continue;
+				}
 
 				switch (r.Name)
 				{
@@ -86,6 +90,9 @@ namespace ZenlaNia.Citavi.Composition
 						break;
 					case "Visible":
 						_visible = r.ReadElementContentAsBoolean();
+						break;
+					default:
+						r.Read();
 						break;
 				}
 			}
