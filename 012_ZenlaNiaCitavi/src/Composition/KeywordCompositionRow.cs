@@ -110,7 +110,8 @@ namespace ZenlaNia.Citavi.Composition
 		internal void LoadXml(XmlReader r, Version version)
 		{
 			// Unknown elements are ignored. Both known elements are optional.
-			while (r.Read())
+			r.Read();
+			while (!r.EOF)
 			{
 				if (r.NodeType == XmlNodeType.Element)
 				{
@@ -124,8 +125,13 @@ namespace ZenlaNia.Citavi.Composition
 						case "Visible":
 							this._visible = r.ReadElementContentAsBoolean();
 							break;
+						default:
+							r.Read();
+							break;
 					}
 				}
+				else
+					r.Read();
 			}
 		}
 
