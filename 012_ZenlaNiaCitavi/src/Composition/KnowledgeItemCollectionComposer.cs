@@ -147,6 +147,11 @@ namespace ZenlaNia.Citavi.Composition
 
 		private string ComposeLaTeX()
 		{
+			if (Collection is null || !Collection.Any())
+			{
+				return string.Empty;
+			}
+
 			var sb = new StringBuilder();
 
 			// The null check here does not protect the next line, which reads the composition
