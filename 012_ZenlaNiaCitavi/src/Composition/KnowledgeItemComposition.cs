@@ -377,6 +377,7 @@ namespace ZenlaNia.Citavi.Composition
 			_rows.AddItemInternal(new KnowledgeItemCompositionRow(KnowledgeItemPropertyDescriptor.Keywords, visible: false));
 			_rows.AddItemInternal(new KnowledgeItemCompositionRow(KnowledgeItemPropertyDescriptor.CreatedBy, visible: false));
 			_rows.AddItemInternal(new KnowledgeItemCompositionRow(KnowledgeItemPropertyDescriptor.ModifiedBy, visible: false));
+			_rows.AddItemInternal(new KnowledgeItemCompositionRow(KnowledgeItemPropertyDescriptor.StaticIds, visible: false));
 			_rows.ResumeNotification(false, false);
 			_rows.RaiseReset();
 		}
