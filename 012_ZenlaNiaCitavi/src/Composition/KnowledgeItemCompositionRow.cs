@@ -107,7 +107,8 @@ namespace ZenlaNia.Citavi.Composition
 		{
 			// Unknown elements are skipped, so missing values keep their defaults: visible, with a
 			// truncation of zero.
-			while(r.Read())
+			r.Read();
+			while(!r.EOF)
 			{
 				if(r.NodeType == XmlNodeType.Element)
 				{
@@ -115,15 +116,16 @@ namespace ZenlaNia.Citavi.Composition
 					{
 						case "Property":
 							_property = KnowledgeItemPropertyDescriptor.GetPropertyDescriptor(r.ReadElementContentAsString());
-							break;
+							continue;
 						case "TruncateAfter":
 							_truncateAfter = r.ReadElementContentAsInt();
-							break;
+							continue;
 						case "Visible":
 							_visible = r.ReadElementContentAsBoolean();
-							break;
+							continue;
 					}
 				}
+				r.Read();
 			}
 		}
 
