@@ -95,7 +95,8 @@ namespace ZenlaNia.Citavi.Composition
 		/// </summary>
 		internal void LoadXml(System.Xml.XmlReader r, Version version)
 		{
-			while (r.Read())
+			var more = r.Read();
+			while (more)
 			{
 				if (r.NodeType == System.Xml.XmlNodeType.Element)
 				{
@@ -105,12 +106,15 @@ namespace ZenlaNia.Citavi.Composition
 
 						case "Property":
 							_property = Metadata.LibraryPropertyDescriptor.GetPropertyDescriptor(r.ReadElementContentAsString());
-							break;
+							more = !r.EOF;
+							continue;
 						case "Visible":
 							_visible = r.ReadElementContentAsBoolean();
-							break;
+							more = !r.EOF;
+							continue;
 					}
 				}
+				more = r.Read();
 			}
 		}
 
