@@ -93,7 +93,8 @@ namespace ZenlaNia.Citavi.Composition
 		internal void LoadXml(XmlReader r, Version version)
 		{
 			// Unknown elements are skipped; a missing Property element leaves _property null.
-			while (r.Read())
+			r.Read();
+			while (!r.EOF)
 			{
 				if (r.NodeType == XmlNodeType.Element)
 				{
@@ -103,12 +104,13 @@ namespace ZenlaNia.Citavi.Composition
                             // Bad content can throw here; PublisherComposition.LoadXml catches
                             // that and skips the row.
                             _property = PublisherPropertyDescriptor.GetPropertyDescriptor(r.ReadElementContentAsString());
-                            break;
+                            continue;
                         case "Visible":
                             _visible = r.ReadElementContentAsBoolean();
-                            break;
+                            continue;
                     }
 				}
+				r.Read();
 			}
 		}
 
