@@ -147,9 +147,8 @@ namespace ZenlaNia.Citavi.Composition
 
 		IEnumerable IComposer.Collection
 		{
-			// This cast throws unless the collection is an IList, such as an array or List; a lazy
-			// sequence would fail here.
-			get => (IList)Collection;
+			// The collection is returned as given, whether it is a list or a lazy sequence.
+			get => Collection;
 			set => Collection = (IEnumerable<Reference>)value;
 		}
 
