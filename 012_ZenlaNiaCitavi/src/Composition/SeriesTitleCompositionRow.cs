@@ -110,18 +110,19 @@ namespace ZenlaNia.Citavi.Composition
             // Reads the whole subtree. Child elements other than Property and Visible are ignored,
             // and a missing one keeps its default. A value that cannot be read throws, and the
             // caller then skips this row.
-            while (r.Read())
+            while (!r.EOF)
             {
                 if (r.NodeType == XmlNodeType.Element)
                     switch (r.Name)
                     {
                         case "Property":
                             this._property = SeriesTitlePropertyDescriptor.GetPropertyDescriptor(r.ReadElementContentAsString());
-                            break;
+                            continue;
                         case "Visible":
                             this._visible = r.ReadElementContentAsBoolean();
-                            break;
+                            continue;
                     }
+                r.Read();
             }
         }
 
