@@ -494,7 +494,7 @@ public sealed class TaskItemCollectionComposer : CitaviEntityCollectionComposer,
 		        cell.CellFormat.Width = width2;
 
 		        documentBuilder.Font.Color = System.Drawing.Color.Black;
-		        documentBuilder.Write(taskItem.CreatedOn.ToShortDateString());
+		        documentBuilder.Write($"{taskItem.AssignedOn:d}");
 		        cell.CellFormat.HorizontalMerge = CellMerge.First;
 
 		        cell = documentBuilder.InsertCell();
