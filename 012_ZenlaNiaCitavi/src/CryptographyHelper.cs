@@ -106,7 +106,7 @@ namespace ZenlaNia.Citavi
                 AES.Key = pdb.GetBytes(32);
                 AES.BlockSize = 128;
                 AES.IV = pdb.GetBytes(16);
-                AES.Padding = PaddingMode.None;
+                AES.Padding = PaddingMode.Zeros;
                 byte[] encryptedData;
                 using (var cryptICryptoTransformo = AES.CreateEncryptor())
                 {
