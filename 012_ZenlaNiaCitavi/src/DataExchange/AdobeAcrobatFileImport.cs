@@ -397,7 +397,7 @@ namespace ZenlaNia.Citavi.DataExchange
 
                         }
                     }
-                    var docName = Path.GetFileNameWithoutExtension(FileImportOptions.FileName);
+                    var docName = Path.GetFileNameWithoutExtension(FileImportOptions?.FileName) ?? string.Empty;
                     // Decoding twice handles file names that were URL-encoded twice, for example
                     // "%252F" becomes "%2F" and then "/".
                     docName = System.Web.HttpUtility.UrlDecode(docName);
