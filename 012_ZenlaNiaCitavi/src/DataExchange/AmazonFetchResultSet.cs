@@ -187,7 +187,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			for (int i = 0; i < resultItem.SelectNodes("a:EditorialReviews/a:EditorialReview/a:Content", _nsManager).Count; i++)
 			{
 				XmlElement objContentElem = resultItem.SelectNodes("a:EditorialReviews/a:EditorialReview", _nsManager)[i] as XmlElement;
-				if (objContentElem.InnerText != "Product Description")
+				if (GetInnerText(objContentElem, "a:Source") != "Product Description")
 				{
 					sb.AppendFormat("Abstract:{0}\r\n", GetInnerText(objContentElem, "a:Source"));
 					sb.AppendFormat(" {0}\r\n", GetInnerText(objContentElem, "a:Content"));
