@@ -81,7 +81,7 @@ namespace ZenlaNia.Citavi.DataExchange
 				case "488832DF-2425-42D3-3000-F4D329150D05":
 				case "488832DF-2425-42D3-2000-F4D329150D05":
 				case "488832DF-2425-42D3-1000-F4D329150D05":
-				case "488832df-2425-6325-9635-f4d329150d05":
+				case "488832DF-2425-6325-9635-F4D329150D05":
 					request.ServerAddress = "ecs.amazonaws.de";
 					break;
 				case "488832DF-2425-42D3-3002-F4D329150D05":
