@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Security.Cryptography;
@@ -252,7 +253,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			var paramComparer = new ParamComparer();
 			var sortedMap = new SortedDictionary<string, string>(m_requestMap, paramComparer);
 			sortedMap["AWSAccessKeyId"] = Username;
-			sortedMap["Timestamp"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+			sortedMap["Timestamp"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
 			var canonicalQS = ConstructCanonicalQueryString(sortedMap);
 
 			StringBuilder signBuilder = new StringBuilder();
