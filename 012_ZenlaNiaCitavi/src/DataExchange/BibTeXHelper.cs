@@ -94,7 +94,7 @@ namespace ZenlaNia.Citavi.DataExchange
                 bool foundInGroup = false;
 
                 foreach (Match noGroup in noGroups)
-                    if (c.Index == noGroup.Index || c.Index == noGroup.Index + noGroup.Length) { foundInGroup = true; break; }
+                    if (c.Index == noGroup.Index) { foundInGroup = true; break; }
 
                 if (!foundInGroup)
                 {
