@@ -278,50 +278,50 @@ namespace ZenlaNia.Citavi.DataExchange
                 if (doiSearchTerm != null)
                 {
                     doiRequest = true;
-                    // The DOI is inserted without URL encoding, so characters such as '#' or '&'
-                    // in a DOI change the query.
-                    queryDoiString = $"https://doi.crossref.org/search/doi?pid=CROSSREF_PID_PLACEHOLDER&format=unixsd&doi={doiSearchTerm.Text}";
+                    // The DOI is URL encoded, so characters such as '#' or '&' in a DOI stay
+                    // part of the value.
+                    queryDoiString = $"https://doi.crossref.org/search/doi?pid=CROSSREF_PID_PLACEHOLDER&format=unixsd&doi={HttpUtility.UrlEncode(doiSearchTerm.Text)}";
                 }
                 else
                 {
                     var stringBuilder = new StringBuilder("https://www.crossref.org/openurl/?pid=CROSSREF_PID_PLACEHOLDER&url_ver=Z39.88-2004");
                     // Search attribute types without a case below are silently left out of the
-                    // OpenURL query. Term text is appended without encoding.
+                    // OpenURL query. Term text is URL encoded before it is appended.
                     foreach (var searchTerm in ((OnlineImportDataExchangeProperty)DataExchangeProperty).SearchTerms)
                     {
                         switch (searchTerm.SearchAttributeType)
                         {
                             case SearchAttributeType.Author:
-                                stringBuilder.AppendFormat("&aulast={0}", searchTerm.Text);
+                                stringBuilder.AppendFormat("&aulast={0}", HttpUtility.UrlEncode(searchTerm.Text));
                                 break;
 
                             case SearchAttributeType.Title:
-                                stringBuilder.AppendFormat("&atitle={0}", searchTerm.Text);
+                                stringBuilder.AppendFormat("&atitle={0}", HttpUtility.UrlEncode(searchTerm.Text));
                                 break;
 
                             case SearchAttributeType.ISSN:
-                                stringBuilder.AppendFormat("&issn={0}", searchTerm.Text);
+                                stringBuilder.AppendFormat("&issn={0}", HttpUtility.UrlEncode(searchTerm.Text));
                                 break;
 
                             case SearchAttributeType.ISBN:
-                                stringBuilder.AppendFormat("&isbn={0}", searchTerm.Text);
+                                stringBuilder.AppendFormat("&isbn={0}", HttpUtility.UrlEncode(searchTerm.Text));
                                 break;
 
                             case SearchAttributeType.TitleSeries:
-                                stringBuilder.AppendFormat("&title={0}", searchTerm.Text);
+                                stringBuilder.AppendFormat("&title={0}", HttpUtility.UrlEncode(searchTerm.Text));
                                 break;
 
                             case SearchAttributeType.Volume:
-                                stringBuilder.AppendFormat("&volume={0}", searchTerm.Text);
+                                stringBuilder.AppendFormat("&volume={0}", HttpUtility.UrlEncode(searchTerm.Text));
                                 break;
 
                             case SearchAttributeType.Number:
-                                stringBuilder.AppendFormat("&issue={0}", searchTerm.Text);
+                                stringBuilder.AppendFormat("&issue={0}", HttpUtility.UrlEncode(searchTerm.Text));
                                 break;
 
                             case SearchAttributeType.Date:
                             case SearchAttributeType.DateOfPublication:
-                                stringBuilder.AppendFormat("&date={0}", searchTerm.Text);
+                                stringBuilder.AppendFormat("&date={0}", HttpUtility.UrlEncode(searchTerm.Text));
                                 break;
                         }
                     }
@@ -365,15 +365,14 @@ namespace ZenlaNia.Citavi.DataExchange
             if (xmlDocument.GetElementsByTagName("crossref").Count == 0 && !doiRequest &&
                        ((OnlineImportDataExchangeProperty)DataExchangeProperty).SearchTerms[SearchAttributeType.Title] != null)
             {
-                // The title and the extra terms are appended without URL encoding and joined by
-                // single spaces. The expression is an AND query, so every extra word narrows the
-                // search.
+                // The title and the extra terms are URL encoded and joined by single spaces.
+                // The expression is an AND query, so every extra word narrows the search.
                 string queryDoiString = "http://crossref.org/sigg/sigg/FindWorks?version=1&access=CROSSREF_PID_PLACEHOLDER&format=json&op=AND&expression=" +
-                                        ((OnlineImportDataExchangeProperty)DataExchangeProperty).SearchTerms[SearchAttributeType.Title].Text;
+                                        HttpUtility.UrlEncode(((OnlineImportDataExchangeProperty)DataExchangeProperty).SearchTerms[SearchAttributeType.Title].Text);
 
                 if (((OnlineImportDataExchangeProperty)DataExchangeProperty).SearchTerms[SearchAttributeType.DateOfPublication] != null)
                 {
-                    queryDoiString += " " + ((OnlineImportDataExchangeProperty)DataExchangeProperty).SearchTerms[SearchAttributeType.DateOfPublication].Text;
+                    queryDoiString += " " + HttpUtility.UrlEncode(((OnlineImportDataExchangeProperty)DataExchangeProperty).SearchTerms[SearchAttributeType.DateOfPublication].Text);
                 }
 
                 if (((OnlineImportDataExchangeProperty)DataExchangeProperty).SearchTerms[SearchAttributeType.Author] != null)
@@ -385,7 +384,7 @@ namespace ZenlaNia.Citavi.DataExchange
                     string authorName = author.IndexOf(" ") == -1
                                             ? author
                                             : author.Substring(0, author.IndexOf(" "));
-                    queryDoiString += " " + authorName;
+                    queryDoiString += " " + HttpUtility.UrlEncode(authorName);
                 }
 
                 // This fallback uses synchronous WebRequest calls inside the async method, outside
