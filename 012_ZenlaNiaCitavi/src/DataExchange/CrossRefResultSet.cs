@@ -165,9 +165,9 @@ namespace ZenlaNia.Citavi.DataExchange
 
 				foreach (System.Xml.XmlElement node in journalElement.SelectNodes("journal_article/contributors/person_name"))
 				{
-					// The indexer throws on a person_name without contributor_role, because
+					// A person_name without contributor_role is treated as an author, because
 					// Attributes[...] is then null.
-					if (node.Attributes["contributor_role"].Value == "editor")
+					if (node.Attributes["contributor_role"]?.Value == "editor")
 						returner.AppendFormat("notes:{0}, {1} (Editor)\r\n", GetInnerText(node, "surname"), GetInnerText(node, "given_name"));
 					else
 						returner.AppendFormat("name:{0}, {1}\r\n", GetInnerText(node, "surname"), GetInnerText(node, "given_name"));
