@@ -28,6 +28,7 @@ namespace ZenlaNia.Citavi.DataExchange
     /// </summary>
     private static bool _checkForUpdates = true;
     private List<Transformer> _transformers;
+    private readonly object _transformersLock = new object();
     private Task _initalizeTask;
     private ITransformerRepository _repository;
     private ServiceManager _serviceManager;
@@ -42,7 +43,8 @@ namespace ZenlaNia.Citavi.DataExchange
         // can see a list that is only partly filled.
         if (_transformers == null)
           Initialize();
-        return _transformers.AsEnumerable();
+        lock (_transformersLock)
+          return _transformers.ToList().AsEnumerable();
       }
     }
 
@@ -55,14 +57,15 @@ namespace ZenlaNia.Citavi.DataExchange
 
         // Only tabular, Excel and SQLite layouts count here; entries with a null layout are
         // skipped, not thrown on.
-        return _transformers.FindAll(delegate (Transformer transformer)
-        {
-          return transformer != null
-          && transformer.RecordLayout != null
-          && (transformer.RecordLayout.Format == ImportRecordFormat.TextTabular
-          || transformer.RecordLayout.Format == ImportRecordFormat.Excel
-          || transformer.RecordLayout.Format == ImportRecordFormat.SQLite);
-        }).AsReadOnly();
+        lock (_transformersLock)
+          return _transformers.FindAll(delegate (Transformer transformer)
+          {
+            return transformer != null
+            && transformer.RecordLayout != null
+            && (transformer.RecordLayout.Format == ImportRecordFormat.TextTabular
+            || transformer.RecordLayout.Format == ImportRecordFormat.Excel
+            || transformer.RecordLayout.Format == ImportRecordFormat.SQLite);
+          }).AsReadOnly();
       }
     }
 
@@ -139,12 +142,15 @@ namespace ZenlaNia.Citavi.DataExchange
     {
       // Replaces any definition with the same id, so the list holds at most one entry per id after
       // an Add.
-      if (_transformers.Any(item => item.Id == transformer.Id))
+      lock (_transformersLock)
       {
-        _transformers.RemoveAll(item => item.Id == transformer.Id);
-      }
+        if (_transformers.Any(item => item.Id == transformer.Id))
+        {
+          _transformers.RemoveAll(item => item.Id == transformer.Id);
+        }
 
-      _transformers.Add(transformer);
+        _transformers.Add(transformer);
+      }
     }
 
     public Transformer GetTransformer(Guid id) => GetById(id);
@@ -179,7 +185,9 @@ namespace ZenlaNia.Citavi.DataExchange
         return MendeleyImport.Transformer;
       }
 
-      var transformer = _transformers.Find(item => item.Id == id);
+      Transformer transformer;
+      lock (_transformersLock)
+        transformer = _transformers.Find(item => item.Id == id);
 
       if (transformer != null)
         return transformer;
@@ -209,7 +217,8 @@ namespace ZenlaNia.Citavi.DataExchange
         return null;
       }
 
-      _transformers.Add(transformer);
+      lock (_transformersLock)
+        _transformers.Add(transformer);
 
       return transformer;
     }
@@ -243,14 +252,16 @@ namespace ZenlaNia.Citavi.DataExchange
       {
         return ZoteroImport.Transformer;
       }
-      // The synchronous overload checks MendeleyApiTransformerId here, while this one checks
-      // MendeleyTransfromerId; keep both in mind when changing either lookup.
-      if (id == Transformer.MendeleyTransfromerId)
+      // Both overloads check MendeleyApiTransformerId here; keep both in mind when changing
+      // either lookup.
+      if (id == Transformer.MendeleyApiTransformerId)
       {
         return MendeleyImport.Transformer;
       }
 
-      var transformer = _transformers.Find(item => item.Id == id);
+      Transformer transformer;
+      lock (_transformersLock)
+        transformer = _transformers.Find(item => item.Id == id);
       if (transformer != null)
         return transformer;
       
@@ -266,7 +277,8 @@ namespace ZenlaNia.Citavi.DataExchange
         return null;
       }
 
-      _transformers.Add(transformer);
+      lock (_transformersLock)
+        _transformers.Add(transformer);
 
       return transformer;
     }
@@ -311,7 +323,8 @@ namespace ZenlaNia.Citavi.DataExchange
               // to telemetry, so one bad file does not stop the load.
               if (transformer.IsValid)
               {
-                _transformers.Add(transformer);
+                lock (_transformersLock)
+                  _transformers.Add(transformer);
               }
             }
             catch (Exception ex)
@@ -322,11 +335,14 @@ namespace ZenlaNia.Citavi.DataExchange
 
           // Built-in definitions are added after the folder scan, so they always follow the
           // file-based entries in the list.
-          _transformers.Add(EndNoteImport.Transformer);
-          _transformers.Add(EndNoteExport.Transformer);
-          _transformers.Add(ZoteroImport.Transformer);
-          _transformers.Add(MendeleyImport.Transformer);
-          _transformers.Add(CopyOrMoveToProjectTransformer);
+          lock (_transformersLock)
+          {
+            _transformers.Add(EndNoteImport.Transformer);
+            _transformers.Add(EndNoteExport.Transformer);
+            _transformers.Add(ZoteroImport.Transformer);
+            _transformers.Add(MendeleyImport.Transformer);
+            _transformers.Add(CopyOrMoveToProjectTransformer);
+          }
 
           if (NetworkInformation.IsNetworkAvailable)
           {
@@ -358,7 +374,8 @@ namespace ZenlaNia.Citavi.DataExchange
 
     public void Remove(Transformer transformer)
     {
-      _transformers.Remove(transformer);
+      lock (_transformersLock)
+        _transformers.Remove(transformer);
     }
 
     #region Private Members
