@@ -29,9 +29,9 @@ namespace ZenlaNia.Citavi.DataExchange
 			{
 				return (Url: null, PII: null);
 			}
-			// The PII starts with "S" and ends at "&" or the end of the URL, e.g.
+			// The PII starts with "S" and ends at "&", "?" or the end of the URL, e.g.
 			// ".../pii/S0123&x=1" gives "S0123".
-			string pii = Regex.Match(url, "/pii/(?<PII>S.+?)(&|$)").Groups["PII"].Value;
+			string pii = Regex.Match(url, "/pii/(?<PII>S.+?)(&|\\?|$)").Groups["PII"].Value;
 			// The API returns a PDF content type only when the article is open; otherwise the page
 			// is scraped for a link.
 			if (await IsOpenAccessPdf(pii))
@@ -89,11 +89,18 @@ namespace ZenlaNia.Citavi.DataExchange
 
 		private async Task<bool> IsOpenAccessPdf(string pii)
 		{
-			using HttpClient httpClient = new HttpClient();
-			HttpResponseMessage httpResponseMessage = await httpClient.GetAsync(BuildApiUrl(pii));
-			// A response without a content type makes this throw, and the exception is not caught
-			// here.
-			return httpResponseMessage.Content.Headers.ContentType.MediaType.Contains("pdf");
+			try
+			{
+				using HttpClient httpClient = new HttpClient();
+				HttpResponseMessage httpResponseMessage = await httpClient.GetAsync(BuildApiUrl(pii));
+				// A response without a content type counts as not open.
+				return httpResponseMessage.Content.Headers.ContentType?.MediaType?.Contains("pdf") == true;
+			}
+			catch (Exception ex)
+			{
+				Telemetry.TrackException(ex, SeverityLevel.Warning);
+			}
+			return false;
 		}
 
 		private async Task<string> FetchViaWebsitePII(string pii)
