@@ -755,8 +755,15 @@ namespace ZenlaNia.Citavi.DataExchange
             {
                 if ((reference.SeriesTitleEditors != null) && reference.SeriesTitleEditors.Any())
                 {
-                    _fieldInfosPart2.Add(EndNotePart2Fields.Editors);
-                    _fields.Add(ParsePerson(reference.SeriesTitleEditors));
+                    // Every branch above that sets the Editors flag adds its field last, so the
+                    // series title editors are joined onto that field instead of a second flag.
+                    if (_fieldInfosPart2.Contains(EndNotePart2Fields.Editors))
+                        _fields[_fields.Count - 1] = _fields[_fields.Count - 1] + "\r" + ParsePerson(reference.SeriesTitleEditors);
+                    else
+                    {
+                        _fieldInfosPart2.Add(EndNotePart2Fields.Editors);
+                        _fields.Add(ParsePerson(reference.SeriesTitleEditors));
+                    }
                 }
             }
             if (reference.PlaceOfPublication.Length > 0 && reference.ReferenceType.ReferenceTypeId != ReferenceTypeId.ConferenceProceedings)
@@ -1076,7 +1083,7 @@ namespace ZenlaNia.Citavi.DataExchange
                                 // A unique name keeps PDFs with the same name from different
                                 // references from overwriting each other.
                                 string newFilePath = Path2.GetUniqueFilePath(directory.FullName, Path.GetFileName((string)item.Location.Address), null);
-                                File.Copy(Uri.UnescapeDataString(item.Uri.AbsolutePath), newFilePath);
+                                File.Copy(item.Uri.LocalPath, newFilePath);
                                 if (value.Length > 0)
                                     value.Append("\r\n");
                                 value.Append($"internal-pdf://{Path.GetFileName(newFilePath)}");
