@@ -1232,7 +1232,7 @@ namespace ZenlaNia.Citavi.DataExchange
 
                 else if (reference.HasCoreField(ReferenceTypeCoreFieldId.Date2) && reference.Date2.Length == 0)
                 {
-                    reference.Date = reference.Year;
+                    reference.Date2 = reference.Year;
                     reference.Year = string.Empty;
                 }
             }
@@ -2307,7 +2307,7 @@ namespace ZenlaNia.Citavi.DataExchange
                         if (_endNoteReferenceType == EndNoteReferenceType.JournalArticle && specificFieldName == "Custom2")
                         {
                             //Custom2 was a PubMedID but I think now it's PMCID
-                            if (Regex.IsMatch(text.Trim(), @"^\d+$") && _customFieldMapping[specificFieldName] != ImportFieldType.Notes)
+                            if (Regex.IsMatch(text.Trim(), @"^\d+$") && (!_customFieldMapping.TryGetValue(specificFieldName, out var mappedFieldType) || mappedFieldType != ImportFieldType.Notes))
                             {
                                 _reference.PubMedId = text;
                                 return;
@@ -3287,6 +3287,10 @@ namespace ZenlaNia.Citavi.DataExchange
                     ("refPos", refPos),
                     ("lenght", recordLenght)
                 });
+
+                _fileArray = new byte[_workStream.Count];
+                _workStream.CopyTo(_fileArray);
+                _workStream.Clear();
             }
         }
 
@@ -4097,7 +4101,13 @@ namespace ZenlaNia.Citavi.DataExchange
             {
                 _attachmentAction = AttachmentAction.Move;
                 var directoryTmp = Path2.GetTemporaryDirectory();
-                System.IO.Compression.ZipFile.ExtractToDirectory(_fileImportProperty.FileName, directoryTmp, Encoding.UTF8);
+                if (_fileImportProperty.IsArchiveStream && string.IsNullOrEmpty(_fileImportProperty.FileName))
+                {
+                    using (var archive = new System.IO.Compression.ZipArchive(_fileImportProperty.Stream, System.IO.Compression.ZipArchiveMode.Read, true, Encoding.UTF8))
+                        System.IO.Compression.ZipFileExtensions.ExtractToDirectory(archive, directoryTmp);
+                }
+                else
+                    System.IO.Compression.ZipFile.ExtractToDirectory(_fileImportProperty.FileName, directoryTmp, Encoding.UTF8);
 
                 // Normalize filenames to make them comparable on every platform.
                 foreach (var filePath in Directory.GetFiles(directoryTmp))
