@@ -196,14 +196,14 @@ namespace ZenlaNia.Citavi.DataExchange
                                 case "c":
                                     var rowName = reader.GetAttribute("r");
                                     currentRowIndex = 0;
-                                    // Each letter adds its offset from 'A' and digits add 0, so
-                                    // "B3" gives 1 and "C7" gives 2. Letters are summed rather
-                                    // than weighted by position, so column AA lands on index 0,
-                                    // the same as A.
-                                    foreach (var c in rowName.ToCharArray())
-                                        currentRowIndex += ConvertExcelColumnName(c);
-                                    // At most one column is added per cell, named after the first
-                                    // cell reference that needed it.
+                                    // The column letters give the 0-based index, so "B3" gives 1,
+                                    // "C7" gives 2 and "AA1" gives 26.
+                                    currentRowIndex = ColNameToIndex(GetColLetters(rowName));
+                                    // Missing columns before this cell get default names; the
+                                    // cell's own column is named after the first cell reference
+                                    // that needed it.
+                                    while (table.Columns.Count < currentRowIndex)
+                                        table.Columns.Add();
                                     if (table.Columns.Count <= currentRowIndex)
                                         table.Columns.Add(rowName);
 
@@ -425,8 +425,9 @@ namespace ZenlaNia.Citavi.DataExchange
                     // outer document is closed without being saved.
                     if (bkSheet == null)
                     {
-                        // GetWorkSheetCopy opens the file a second time while this method still
-                        // holds it open for editing.
+                        // The document is closed first so that GetWorkSheetCopy can open the
+                        // file again for editing.
+                        doc.Dispose();
                         GetWorkSheetCopy(filePath);
                         return;
                     }
