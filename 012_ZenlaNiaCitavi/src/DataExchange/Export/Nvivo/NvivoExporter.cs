@@ -154,7 +154,7 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo
                 categoryLayoutRows.Add(categoryLayoutReferenceRow);
 
                 // Order Memo
-                if (locationMatchWithShortTitle != null)
+                if (locationMatchWithShortTitle != null && !string.IsNullOrEmpty(locationMatchWithShortTitle.Address.UriString))
                 {
                     var categoryLayoutMemoRow = new CategoryLayoutRow()
                     {
@@ -169,7 +169,7 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo
                 }
 
                 // create source without memo
-                if (locationMatchWithShortTitle == null)
+                if (locationMatchWithShortTitle == null || string.IsNullOrEmpty(locationMatchWithShortTitle.Address.UriString))
                 {
                     taskList.Add(_sourceService.CreateTextSourceAsync(reference, fileReferenceFolderId, referenceFileClassificationFolderId));
                 }
@@ -216,9 +216,8 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo
                 {
                     var locationMatchWithShortTitle = _sourceService.GetLocationMatchWithShortTitle(reference);
 
-                    // A location with an empty address is not turned into a source in either
-                    // phase. The text source above is only created when the location itself is
-                    // null.
+                    // A location with an empty address is not turned into a PDF source here.
+                    // The text source above is created for it, as for a missing location.
                     if (locationMatchWithShortTitle != null && !string.IsNullOrEmpty(locationMatchWithShortTitle.Address.UriString))
                     {
 
