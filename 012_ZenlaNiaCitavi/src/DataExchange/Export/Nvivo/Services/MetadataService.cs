@@ -134,7 +134,7 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Services
             var extendedFields = new ExtendedItem
             {
                 Item_Id = itemAttributeValue.Id,
-                Properties = EXTENDED_ATTRIBUTE_VALUE_PROPERTIES
+                Properties = string.Format(EXTENDED_ATTRIBUTE_VALUE_PROPERTIES, "False")
             };
             var extendedTask = _extendedItemRepository.CreateAsync(extendedFields, projectKey);
 
