@@ -45,7 +45,7 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Services
         {
             string projectKey = reference.Project.Key;
             // Content and thumbnail are stored as uppercase hex with no dashes. A null thumbnail
-            // would throw here, unlike the text sources, which check for null first.
+            // is stored as null, as in the text sources.
             var source = new Source
             {
                 Item_Id = referenceId,
@@ -54,7 +54,7 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Services
                 PlainText = pdfDocument.PlainText,
                 LengthX = 0,
                 MetaData = SerializeSourceMetaData(pdfDocument),
-                Thumbnail = BitConverter.ToString(pdfDocument.Thumbnail).Replace("-", "")
+                Thumbnail = pdfDocument.Thumbnail != null ? BitConverter.ToString(pdfDocument.Thumbnail).Replace("-", "") : null
             };
             var sourceEntityTask = _sourceRepository.CreateAsync(source, projectKey);
 
