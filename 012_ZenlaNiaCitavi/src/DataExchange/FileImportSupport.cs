@@ -404,7 +404,7 @@ namespace ZenlaNia.Citavi.DataExchange
 								property.AttachmentNaming = attachmentNaming;
 								using (var import = new AdobeAcrobatFileImport(property, project.Engine.TransformerManager, project))
 								{
-									var reference = await import.ImportReferenceAsync(filePath, AttachmentAction.Copy, AttachmentNaming.Auto);
+									var reference = await import.ImportReferenceAsync(filePath, attachmentAction, attachmentNaming);
 									references.Add(reference);
 								}
 							}
