@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 
 namespace ZenlaNia.Citavi.DataExchange
@@ -202,20 +203,19 @@ namespace ZenlaNia.Citavi.DataExchange
         /// </summary>
         internal override void TranslateToUnicode(ref string text)
         {
-            // The lazy match ends at the first '}', so a group is cut short if it contains braces
-            // of its own. The loop runs until no group is left.
-            Regex regex = new Regex(@"\\textgreek\{.+?\}");
+            // The match allows one level of inner braces, as in \u{a}, so a group ends at its own
+            // closing '}'. The loop runs until no group is left.
+            Regex regex = new Regex(@"\\textgreek\{(?:[^{}]|\{[^{}]*\})+\}");
             while (regex.IsMatch(text))
             {
                 Match m = regex.Match(text);
                 string math = m.Value;
                 math = math.Replace(@"\textgreek{", string.Empty);
                 math = math.Remove(math.Length - 1);
-                // Keys are walked from last to first in sorted order, and a key sorts after any
-                // key that is its prefix. This tries longer transliterations before their
-                // single-letter prefixes.
-                for (int i = Dictionary2.Count - 1; i >= 0; i--)
-                    math = math.Replace(Dictionary2.Keys[i].ToString(), Dictionary2.Values[i]);
+                // Keys are walked from longest to shortest. This tries longer transliterations
+                // and command spellings before the single letters they contain.
+                foreach (var key in Dictionary2.Keys.OrderByDescending(k => k.ToString().Length).ToList())
+                    math = math.Replace(key.ToString(), Dictionary2[key]);
                 text = text.Remove(m.Index, m.Length);
                 text = text.Insert(m.Index, math);
             }
