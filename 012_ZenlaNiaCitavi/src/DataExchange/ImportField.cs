@@ -677,7 +677,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			// A tag addition takes precedence and is compared as a literal, case-sensitive prefix.
 			// Otherwise the working tag is used as a case-insensitive regex at a line start.
 			if(_tagAddition.Length > 0) return input.StartsWith(_tagAddition);
-			return Regex.IsMatch(input, "^" + WorkingTag, RegexOptions.IgnoreCase | RegexOptions.Multiline);
+			return Regex.IsMatch(input, "^(?:" + WorkingTag + ")", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 		}
 		public bool IsElectronicIssnMatch(string input, string fullTag, string subfieldDelimiter)
 		{
@@ -756,7 +756,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			// Removes by length, so the input is expected to start with the tag addition, as
 			// IsFieldMatch checks.
 			if(!string.IsNullOrEmpty(_tagAddition)) input = input.Remove(0, _tagAddition.Length);
-			else input = Regex.Replace(input, "^" + WorkingTag, string.Empty, RegexOptions.IgnoreCase | RegexOptions.Multiline);
+			else input = Regex.Replace(input, "^(?:" + WorkingTag + ")", string.Empty, RegexOptions.IgnoreCase | RegexOptions.Multiline);
 			var value = string.Empty;
 			if(string.IsNullOrEmpty(_startPattern))
 			{
