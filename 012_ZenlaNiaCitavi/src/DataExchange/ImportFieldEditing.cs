@@ -112,10 +112,10 @@ namespace ZenlaNia.Citavi.DataExchange
                   case "Collaborator":
                   case "Editor":
                   case "OtherPerson":
+                  case "OthersInvolved":
                   case "Translator":
                     // The element name is parsed straight to PersonRole. "OtherPerson" is accepted
-                    // here although Save writes the role name, such as OthersInvolved, which this
-                    // switch does not list, so that role is not read back by this loop.
+                    // here as well as the role name that Save writes, such as OthersInvolved.
                     var personRole = System.StringUtility.ParseEnum<PersonRole>(personTextParserSettingsReader.Name);
                     var personTextParserSettings = new PersonTextParserSettings();
 
