@@ -291,6 +291,10 @@ namespace ZenlaNia.Citavi.DataExchange
         public void Validate(int fieldCount)
         {
             _fieldMappingList.RemoveAll(item => !(item.Value.FieldList.Count == fieldCount));
+            if (_defaulFieldMapping != null && !_fieldMappingList.ContainsKey(_defaulFieldMapping.ReferenceType))
+            {
+                _defaulFieldMapping = _fieldMappingList.Values.FirstOrDefault();
+            }
         }
     }
 }
