@@ -222,6 +222,7 @@ namespace ZenlaNia.Citavi.DataExchange
                 if (_resultSet == null)
                     return null;
 
+                Reset();
                 _importReferenceType = _transformer.Mapping.ReferenceTypeMapping.DefaultReferenceType;
                 var record = await _resultSet.GetRecordAsync(index, token);
                 if (record == null)
@@ -1393,17 +1394,17 @@ namespace ZenlaNia.Citavi.DataExchange
 
                 //If a person text parser setting is not cachted, get it from the transformer
                 if (!_personTextParserSettings.ContainsKey(PersonRole.Author))
-                    _personTextParserSettings.Add(PersonRole.Author, _transformer.FieldEditing.GetPersonTextParserSettings(personRole).Clone());
+                    _personTextParserSettings.Add(PersonRole.Author, _transformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Author).Clone());
                 if (!_personTextParserSettings.ContainsKey(PersonRole.Collaborator))
-                    _personTextParserSettings.Add(PersonRole.Collaborator, _transformer.FieldEditing.GetPersonTextParserSettings(personRole).Clone());
+                    _personTextParserSettings.Add(PersonRole.Collaborator, _transformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Collaborator).Clone());
                 if (!_personTextParserSettings.ContainsKey(PersonRole.Editor))
-                    _personTextParserSettings.Add(PersonRole.Editor, _transformer.FieldEditing.GetPersonTextParserSettings(personRole).Clone());
+                    _personTextParserSettings.Add(PersonRole.Editor, _transformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Editor).Clone());
                 if (!_personTextParserSettings.ContainsKey(PersonRole.Organization))
-                    _personTextParserSettings.Add(PersonRole.Organization, _transformer.FieldEditing.GetPersonTextParserSettings(personRole).Clone());
+                    _personTextParserSettings.Add(PersonRole.Organization, _transformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Organization).Clone());
                 if (!_personTextParserSettings.ContainsKey(PersonRole.OthersInvolved))
-                    _personTextParserSettings.Add(PersonRole.OthersInvolved, _transformer.FieldEditing.GetPersonTextParserSettings(personRole).Clone());
+                    _personTextParserSettings.Add(PersonRole.OthersInvolved, _transformer.FieldEditing.GetPersonTextParserSettings(PersonRole.OthersInvolved).Clone());
                 if (!_personTextParserSettings.ContainsKey(PersonRole.Translator))
-                    _personTextParserSettings.Add(PersonRole.Translator, _transformer.FieldEditing.GetPersonTextParserSettings(personRole).Clone());
+                    _personTextParserSettings.Add(PersonRole.Translator, _transformer.FieldEditing.GetPersonTextParserSettings(PersonRole.Translator).Clone());
             }
 
             return ParseJoinedPersonNamesWithCache(personString, _personTextParserSettings[personRole], this.Project);
