@@ -580,9 +580,9 @@ namespace ZenlaNia.Citavi.DataExchange
 							strResponse = reader.ReadToEnd();
 							// The match spans lines and picks the last quoted argument after
 							// EDITION-SELECTION that contains WOS. It yields a comma list of
-							// database codes; with no match the list is a single empty entry.
+							// database codes; with no match the list is empty.
 							var match = Regex.Match(strResponse, @".+'EDITION-SELECTION'.+'(?<DBS>.+?WOS\..+?)'\)", RegexOptions.IgnoreCase | RegexOptions.Singleline).Groups["DBS"].Value;
-							var strDBS = match.Split(',');
+							var strDBS = match.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 							foreach (var item in strDBS)
 							{
 								var databaseName = item;
