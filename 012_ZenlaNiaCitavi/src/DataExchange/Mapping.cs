@@ -395,9 +395,9 @@ namespace ZenlaNia.Citavi.DataExchange
                                     if (field.IsPersonField.GetValueOrDefault())
                                     {
                                         var personRole = field.ValidatePerson(recordItem, record, _recordLayout.SubfieldDelimiter, personRoleMapping);
-                                        // item is still new at this point, so FieldType holds its
-                                        // default value.
-                                        if (item.FieldType.ToString().IndexOf("ParentReference") != -1)
+                                        // The mapped field's type decides whether the role gets
+                                        // the parent reference prefix, unless the role has it already.
+                                        if (field.FieldType.ToString().IndexOf("ParentReference") != -1 && personRole.ToString().IndexOf("ParentReference") == -1)
                                             personRole = (ImportFieldType)Enum.Parse(typeof(ImportFieldType), "ParentReference" + personRole.ToString());
                                         item.FieldType = personRole;
                                         // create import items for person notes
@@ -588,8 +588,8 @@ namespace ZenlaNia.Citavi.DataExchange
         #region Validate
         /// <summary>
         /// Adds field mappings for reference types that have none. Contribution types take a clone
-        /// of the ContributionInBookEdited mapping, and all other types take the Unknown mapping
-        /// itself, so they share that one instance. A missing Unknown mapping throws a lookup
+        /// of the ContributionInBookEdited mapping, and all other types take a clone of the
+        /// Unknown mapping. A missing Unknown mapping throws a lookup
         /// error, which is caught and reported, and no more types are added after that.
         /// </summary>
         internal void Validate()
@@ -603,7 +603,7 @@ namespace ZenlaNia.Citavi.DataExchange
                     if (!_fieldMappingCollection.HasMappingForReferenceType(field.ReferenceTypeId))
                         mappingsToAdd.Add(field.ReferenceTypeId);
                     else if (field.ReferenceTypeId == ImportReferenceType.ContributionInBookEdited || field.ReferenceTypeId == ImportReferenceType.Unknown)
-                        fieldMappingTypes.Add(field.ReferenceTypeId, _fieldMappingCollection[field.ReferenceTypeId]);
+                        fieldMappingTypes[field.ReferenceTypeId] = _fieldMappingCollection[field.ReferenceTypeId];
 
                 }
                 foreach (ImportReferenceType referenceType in mappingsToAdd)
@@ -612,7 +612,7 @@ namespace ZenlaNia.Citavi.DataExchange
                     if (referenceType.ToString().StartsWith("Contribution") && fieldMappingTypes.ContainsKey(ImportReferenceType.ContributionInBookEdited))
                         mapping = fieldMappingTypes[ImportReferenceType.ContributionInBookEdited].Clone();
                     else
-                        mapping = fieldMappingTypes[ImportReferenceType.Unknown];
+                        mapping = fieldMappingTypes[ImportReferenceType.Unknown].Clone();
                     if (mapping != null)
                     {
                         mapping.ReferenceType = referenceType;
