@@ -5,6 +5,7 @@ namespace ZenlaNia.Citavi.DataExchange
 	public static class MindManagerExport
 	{
 		private static System.Text.StringBuilder _mpxDocument;
+		private static int _taskCounter;
 
 		public static void ExportCategories(string path, Project project)
 		{
@@ -23,14 +24,14 @@ namespace ZenlaNia.Citavi.DataExchange
 			// follow this order.
 			_mpxDocument.AppendLine("61,90,3,1,95,44,25,50,51,56,57,40,42,68,91,120,84,2,70,71,81");
 
-			// Never incremented, so every top-level category is written with number 1.
-			int counter = 1;
+			// Every row takes the next task number, so numbers are unique across the file.
+			_taskCounter = 0;
 			foreach (Category category in project.Categories)
 			{
-				_mpxDocument.AppendLine(string.Format("70,{0},1,{1},Mittel,,,30.8.06,30.8.06,30.8.06,30.8.06,0,0,0,,Ja,Ja,0,,,Nein", counter.ToString(), CleanUpCategoryName(category.Name)));
-				// Children start with number 2 and outline level 2, whatever the top-level
-				// category's position.
-				WriteChildCategories(category, 2, 2);
+				_taskCounter++;
+				_mpxDocument.AppendLine(string.Format("70,{0},1,{1},Mittel,,,30.8.06,30.8.06,30.8.06,30.8.06,0,0,0,,Ja,Ja,0,,,Nein", _taskCounter.ToString(), CleanUpCategoryName(category.Name)));
+				// Children continue the numbering and start at outline level 2.
+				WriteChildCategories(category, _taskCounter, 2);
 			}
 
 			// Latin1 cannot hold every character, so names outside it are replaced when encoded.
@@ -50,20 +51,20 @@ namespace ZenlaNia.Citavi.DataExchange
 		}
 
 		/// <summary>
-		/// The counter rises only before descending into a child that has children, so siblings
-		/// share a number; parentIndex is the outline level written for this row.
+		/// Each row takes the next task number from _taskCounter; parentIndex is the outline
+		/// level written for this row.
 		/// </summary>
 		private static void WriteChildCategories(Category category, int counter, int parentIndex)
 		{
 			foreach (Category childChildCategory in category.Categories)
 			{
 
-				_mpxDocument.AppendLine(string.Format("70,{0},{1},{2},Mittel,,,30.8.06,30.8.06,30.8.06,30.8.06,0,0,0,,Ja,Ja,0,,,Nein", counter.ToString(), parentIndex, CleanUpCategoryName(childChildCategory.Name)));
+				_taskCounter++;
+				_mpxDocument.AppendLine(string.Format("70,{0},{1},{2},Mittel,,,30.8.06,30.8.06,30.8.06,30.8.06,0,0,0,,Ja,Ja,0,,,Nein", _taskCounter.ToString(), parentIndex, CleanUpCategoryName(childChildCategory.Name)));
 
 				if (childChildCategory.HasChildren)
 				{
-					counter++;
-					WriteChildCategories(childChildCategory, counter, parentIndex + 1);
+					WriteChildCategories(childChildCategory, _taskCounter, parentIndex + 1);
 				}
 			}
 		}
