@@ -141,7 +141,9 @@ namespace ZenlaNia.Citavi.DataExchange
         return Name;
       if (Transformer == null)
         return "Unknown";
-      // Unlike ToString(), this does not check OnlineImportSettings for null.
+      // Like ToString(), this checks OnlineImportSettings for null.
+      if (Transformer.OnlineImportSettings == null)
+        return Transformer.Name;
       var attrs = Transformer.OnlineImportSettings.QuerySettings.SearchAttributes;
       var searchString = SearchTerms.ToPlainQueryString(attrs).Trim();
 
