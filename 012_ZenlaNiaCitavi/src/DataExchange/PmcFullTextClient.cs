@@ -383,6 +383,7 @@ namespace ZenlaNia.Citavi.DataExchange
 				{
 					string reason;
 					bool transient = IsTransientEuropePmcFailure(webException, out reason);
+					webException.Response?.Dispose();
 
 					// On the last attempt even a transient failure is terminal. The loop therefore
 					// never reaches the trailing return null after sleeping.
@@ -498,6 +499,7 @@ namespace ZenlaNia.Citavi.DataExchange
 				{
 					string reason;
 					bool transient = IsTransientTransportFailure(webException, out reason);
+					webException.Response?.Dispose();
 
 					// Unlike the Europe PMC loop, a final failure is rethrown. The caller's catch
 					// then records it as an exception and returns its own fallback value.
