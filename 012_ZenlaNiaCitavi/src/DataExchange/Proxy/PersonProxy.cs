@@ -114,10 +114,10 @@ namespace ZenlaNia.Citavi.DataExchange.Proxy
                 case ImportFieldType.ParentReferenceEditorsFullName:
                 case ImportFieldType.ParentReferenceOthersInvolvedFullName:
                     // Always uses "Last, First Middle", whatever sequence the parser settings
-                    // name. With only LastName "Lovelace" this gives "Lovelace," after trimming,
-                    // since Trim() drops only whitespace and a trailing comma stays. Semicolons
-                    // are stripped from the ends first, then whitespace.
-                    return (LastName.Length == 0 && FirstName.Length == 0 && MiddleName.Length == 0) ? string.Empty : $"{LastName}, {FirstName} {MiddleName}".Trim(';').Trim();
+                    // name. With only LastName "Lovelace" this gives "Lovelace" after trimming,
+                    // since a trailing comma is dropped after whitespace. Semicolons
+                    // are stripped from the ends first, then whitespace, then a trailing comma.
+                    return (LastName.Length == 0 && FirstName.Length == 0 && MiddleName.Length == 0) ? string.Empty : $"{LastName}, {FirstName} {MiddleName}".Trim(';').Trim().TrimEnd(',');
 
                 case ImportFieldType.AuthorsLastName:
                 case ImportFieldType.CollaboratorsLastName:
