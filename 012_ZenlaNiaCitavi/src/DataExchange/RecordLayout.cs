@@ -205,6 +205,7 @@ namespace ZenlaNia.Citavi.DataExchange
                 _encoding = _encoding,
                 _format = _format,
                 _recordDelimiter = _recordDelimiter,
+                _recordDelimiterIsNewLine = _recordDelimiterIsNewLine,
                 _recordTagLayout = _recordTagLayout,
                 _resultsCountLayout = _resultsCountLayout,
                 _subfieldDelimiter = _subfieldDelimiter,
