@@ -214,6 +214,7 @@ namespace ZenlaNia.Citavi.DataExchange
                             {
                                 reference.Isbn = referenceIdentifier.Value;
                                 reference.Locations.RemoveAll(i => i.LocationType == LocationType.Library); // we need the library switchboard for this, so we have to remove it - otherwise we won't see an error message
+                                break;
                             }
                         }
                     }
