@@ -152,6 +152,7 @@ namespace ZenlaNia.Citavi.DataExchange
         public void ClearReferenceTypeMapping()
         {
             _referenceTypeFieldList.Clear();
+            _referenceTypePatternDic.Clear();
         }
 
         /// <summary>
@@ -328,6 +329,7 @@ namespace ZenlaNia.Citavi.DataExchange
         /// <param name="requieredPattern">The pattern.</param>
         public void SetReferenceTypePattern(ImportReferenceType referenceType, string requieredPattern)
         {
+            _referenceTypePatternDic.Clear();
             foreach (ImportField field in _referenceTypeFieldList)
             {
                 // Only the first field of this type is updated.
