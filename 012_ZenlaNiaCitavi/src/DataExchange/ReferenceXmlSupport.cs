@@ -186,6 +186,7 @@ namespace ZenlaNia.Citavi.DataExchange
 							reference._evaluation._valueData.TextRtf = reader.ReadString();
 							break;
 
+						case "Evaluation":
 						case "EvaluationText":
 							reference._evaluation._valueData.TextText = reader.ReadString();
 							break;
@@ -241,6 +242,10 @@ namespace ZenlaNia.Citavi.DataExchange
 
 						case "OnlineAddress":
 							reference.OnlineAddress = reader.ReadString();
+							break;
+
+						case "OriginalCheckedBy":
+							reference._valueData.OriginalCheckedBy = reader.ReadString();
 							break;
 
 						case "OriginalPublication":
@@ -710,7 +715,7 @@ namespace ZenlaNia.Citavi.DataExchange
 		}
 		/// <summary>
 		/// Name and standard abbreviation are buffered so the series key is built from both once
-		/// the subtree is done. Series editors are read only from an element named Editors, and an
+		/// the subtree is done. Series editors are read from an element named Editors or SeriesTitleEditors, and an
 		/// existing editor collection is appended to.
 		/// </summary>
 		private void ReadSeriesTitle(System.Xml.XmlReader reader, SeriesTitle seriesTitle)
@@ -721,6 +726,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			{
 				switch (reader.Name)
 				{
+					case "SeriesTitleEditors":
 					case "Editors":
 						if (seriesTitle._editors == null)
 							seriesTitle._editors = new SeriesTitleEditorCollection(seriesTitle);
