@@ -496,7 +496,10 @@ namespace ZenlaNia.Citavi.DataExchange.RightFind
             telemetry.Properties.Add("ClientId", ClientId.ToString());
             telemetry.Properties.Add("ApiEmail", ApiEmail);
             telemetry.Properties.Add("UseId", UseId.ToString());
-            telemetry.Properties.Add("SourceId", SourceId.ToString());
+            if (telemetry.Properties.ContainsKey("SourceId") == false)
+            {
+                telemetry.Properties.Add("SourceId", SourceId.ToString());
+            }
             telemetry.Properties.Add("CurrentUserEmail", CurrentUserEmail);
             Telemetry.TrackTrace(telemetry);
         }
