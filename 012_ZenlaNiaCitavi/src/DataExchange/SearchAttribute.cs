@@ -238,7 +238,6 @@ namespace ZenlaNia.Citavi.DataExchange
           case SearchAttributeType.TitleOtherVariant:
           case SearchAttributeType.TitleRunning:
           case SearchAttributeType.TitleSpine:
-          case SearchAttributeType.PersonalName:
             return false;
           default:
             return true;
