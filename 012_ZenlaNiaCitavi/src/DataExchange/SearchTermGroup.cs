@@ -101,13 +101,13 @@ namespace ZenlaNia.Citavi.DataExchange
 					switch (searchTerm.Operator)
 					{
 						case SearchTermOperator.And:
-							internalQueryOperator.Append("@and ");
+							internalQueryOperator.Insert(0, "@and ");
 							break;
 						case SearchTermOperator.Not:
-							internalQueryOperator.Append("@not ");
+							internalQueryOperator.Insert(0, "@not ");
 							break;
 						case SearchTermOperator.Or:
-							internalQueryOperator.Append("@or ");
+							internalQueryOperator.Insert(0, "@or ");
 							break;
 					}
 				}
