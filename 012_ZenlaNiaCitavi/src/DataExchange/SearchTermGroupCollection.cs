@@ -140,7 +140,7 @@ namespace ZenlaNia.Citavi.DataExchange
 				// Each fixed attribute condition is one more operand, so it needs one more leading
 				// "@and".
 				internalQueryOperator.Append("@and ");
-				str.AppendFormat("@attr 1={0} \"{1}\" ", searchAttribute.Value, searchAttribute.SetValue);
+				str.AppendFormat("@attr 1={0} ", searchAttribute.Value);
 
 				// Z39.50 attribute types 2 to 6 are relation, position, structure, truncation and
 				// completeness; empty ones are left out.
@@ -164,6 +164,7 @@ namespace ZenlaNia.Citavi.DataExchange
 				{
 					str.AppendFormat("@attr 6={0} ", searchAttribute.Com);
 				}
+				str.AppendFormat("\"{0}\" ", searchAttribute.SetValue);
 			}
 
 			// All group and attribute operators are prefixed at once; the result is operator list,
