@@ -64,7 +64,8 @@ namespace ZenlaNia.Citavi.DataExchange
                     text = text.Replace(t, ch.ToString());
                 }
                 catch { }
-                text = text.Replace(Dictionary1[ch], ch.ToString());
+                if (!string.IsNullOrEmpty(Dictionary1[ch]))
+                    text = text.Replace(Dictionary1[ch], ch.ToString());
             }
         }
 
@@ -98,7 +99,7 @@ namespace ZenlaNia.Citavi.DataExchange
         {
             try
             {
-                for (int newindex = index; newindex < text.Length; newindex++)
+                for (int newindex = index; newindex <= text.Length; newindex++)
                 {
                     // This checks ever longer substrings from index and stops at the first one
                     // that equals an export value. The first pass checks the empty string.
