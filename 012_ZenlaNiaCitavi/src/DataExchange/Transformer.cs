@@ -1040,15 +1040,18 @@ namespace ZenlaNia.Citavi.DataExchange
 				Indent = true
 			};
 
+			bool saved;
 			using (var writer = XmlWriterSafe.Create(stream, settings))
 			{
-				Save(writer);
+				saved = Save(writer);
 			}
 
-			// The edit flag is cleared even though the inner Save may have failed and returned
-			// false.
-			_isInEdit = false;
-			return true;
+			// The edit flag is cleared only when the inner Save succeeded.
+			if (saved)
+			{
+				_isInEdit = false;
+			}
+			return saved;
 		}
 
 		/// <summary>
