@@ -130,7 +130,7 @@ namespace ZenlaNia.Citavi.DataExchange
                                     this.ReplacesOneOrNoSymbol = xmlReader.ReadString().Trim();
                                     break;
                                 case "SupportStringSearch":
-                                    this.SupportStringRequest = xmlReader.ReadContentAsBoolean();
+                                    this.SupportStringRequest = XmlConvert.ToBoolean(xmlReader.ReadString().Trim());
                                     break;
                                 case "Custom":
                                     // Inside Custom, each child element name is a language code
@@ -469,8 +469,9 @@ namespace ZenlaNia.Citavi.DataExchange
         {
             TransformerHelpContext transformerHelpContext = new TransformerHelpContext();
 
-            // A formatted instance copies only its language texts, while the other types copy only
-            // the symbols. The type is copied afterwards because the new instance starts as None.
+            // A formatted instance copies only its language texts, while the other types copy the
+            // symbols and any custom footer texts. The type is copied afterwards because the new
+            // instance starts as None.
             if (_transformerHelpContextType == TransformerHelpContextType.Formatted)
             {
                 foreach (KeyValuePair<string, string> helpContext in _formattedHelpContextList)
@@ -487,9 +488,17 @@ namespace ZenlaNia.Citavi.DataExchange
                 transformerHelpContext.ReplacesOneOrMultipleSymbol = ReplacesOneOrMultipleSymbol;
                 transformerHelpContext.ReplacesOneOrNoSymbol = ReplacesOneOrNoSymbol;
                 transformerHelpContext.RightTruncationSymbol = RightTruncationSymbol;
+                foreach (KeyValuePair<string, string> helpContext in _formattedHelpContextList)
+                {
+                    transformerHelpContext._formattedHelpContextList[helpContext.Key] = helpContext.Value;
+                }
             }
             transformerHelpContext._transformerHelpContextType = _transformerHelpContextType;
             transformerHelpContext.SupportYearRequest = SupportYearRequest;
+            transformerHelpContext.SupportBooleanOperator_NOT = SupportBooleanOperator_NOT;
+            transformerHelpContext.SupportBooleanOperator_OR = SupportBooleanOperator_OR;
+            transformerHelpContext.SupportGroups = SupportGroups;
+            transformerHelpContext.SupportStringRequest = SupportStringRequest;
             return transformerHelpContext;
         }
 
