@@ -98,6 +98,8 @@ namespace ZenlaNia.Citavi.DataExchange
                         break;
                 }
             }
+            if (_querySettings == null)
+                _querySettings = new TransformerOnlineQuerySettings();
             if (HelpContext != null)
                 HelpContext.ApplyOnlineQuerySettings(_querySettings);
         }
