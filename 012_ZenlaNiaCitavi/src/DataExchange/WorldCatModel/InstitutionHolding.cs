@@ -199,8 +199,12 @@ namespace ZenlaNia.Citavi.DataExchange.WorldCatModel
             }
             else if (match > 1)
             {
-                // JSON that parses as both shapes is rejected. For example, an empty array "[]"
-                // fits both lists, so it throws here.
+                // JSON that parses as both shapes is rejected, except an empty array "[]", which
+                // fits both lists and is returned as an empty holding.
+                if (((IList)newInstitutionHolding.ActualInstance).Count == 0)
+                {
+                    return newInstitutionHolding;
+                }
                 throw new InvalidDataException("The JSON string `" + jsonString + "` incorrectly matches more than one schema (should be exactly one match): " + String.Join(",", matchedTypes));
             }
 
