@@ -167,6 +167,33 @@ namespace ZenlaNia.Citavi.DataExchange
 		}
 
 		/// <summary>
+		/// Requests every page of a list endpoint and returns the combined results
+		/// </summary>
+		private static async Task<List<T>> GetAllPagesAsync<T>(
+			HttpClient client,
+			string url,
+			CancellationToken cancellationToken)
+		{
+			var all = new List<T>();
+			var start = 0;
+			while (true)
+			{
+				var response = await client.GetAsync($"{url}&limit={DefaultPageSize}&start={start}", cancellationToken);
+				response.EnsureSuccessStatusCode();
+
+				var content = await response.Content.ReadAsStringAsync();
+				var page = JsonConvert.DeserializeObject<List<T>>(content);
+				all.AddRange(page);
+
+				if (page.Count < DefaultPageSize)
+					return all;
+
+				start += page.Count;
+				await Task.Delay(RateLimitDelayMs, cancellationToken);
+			}
+		}
+
+		/// <summary>
 		/// Gets collections from a Zotero library
 		/// </summary>
 		/// <param name="userId">Zotero user ID</param>
@@ -185,8 +212,8 @@ namespace ZenlaNia.Citavi.DataExchange
 
 			try
 			{
-				// Only a single request is made, with no paging or limit, so the list holds
-				// whatever the server returns in its default page.
+				// Pages are requested until a short page is returned, so the list holds every
+				// collection in the library.
 				var url = $"https://api.zotero.org/users/{userId}/collections?format=json";
 
 				using (var client = new System.Net.Http.HttpClient())
@@ -195,14 +222,9 @@ namespace ZenlaNia.Citavi.DataExchange
 					client.DefaultRequestHeaders.Add("Zotero-API-Version", "3");
 					client.Timeout = TimeSpan.FromSeconds(30);
 
-					var response = await client.GetAsync(url, cancellationToken);
-					response.EnsureSuccessStatusCode();
-
-					var content = await response.Content.ReadAsStringAsync();
-					// If the response body is the JSON null literal, collections is null, and the
-					// Count call below throws. That exception is caught and turns into an empty
-					// list.
-					var collections = JsonConvert.DeserializeObject<List<ZoteroCollectionDto>>(content);
+					// If a response body is the JSON null literal, the paging helper throws. That
+					// exception is caught and turns into an empty list.
+					var collections = await GetAllPagesAsync<ZoteroCollectionDto>(client, url, cancellationToken);
 
 					Telemetry.TrackTrace("Zotero collections fetched",
 						SeverityLevel.Verbose,
@@ -248,13 +270,9 @@ namespace ZenlaNia.Citavi.DataExchange
 					client.DefaultRequestHeaders.Add("Zotero-API-Version", "3");
 					client.Timeout = TimeSpan.FromSeconds(30);
 
-					var response = await client.GetAsync(url, cancellationToken);
-					response.EnsureSuccessStatusCode();
-
-					var content = await response.Content.ReadAsStringAsync();
-					// A null body makes the Count call below throw, and the method then returns an
+					// A null body makes the paging helper throw, and the method then returns an
 					// empty list.
-					var annotations = JsonConvert.DeserializeObject<List<ZoteroAnnotationDto>>(content);
+					var annotations = await GetAllPagesAsync<ZoteroAnnotationDto>(client, url, cancellationToken);
 
 					Telemetry.TrackTrace("Zotero annotations fetched",
 						SeverityLevel.Verbose,
