@@ -487,11 +487,8 @@ namespace ZenlaNia.Citavi.DataExchange
 				}
 			}
 
-			// Download attachments if requested
-			if (_downloadAttachments)
-			{
-				await DownloadAttachmentsAsync(reference, item.Key, cancellationToken);
-			}
+			// Fetch child notes, and download attachments if requested
+			await DownloadAttachmentsAsync(reference, item.Key, cancellationToken);
 
 			return reference;
 		}
@@ -664,6 +661,10 @@ namespace ZenlaNia.Citavi.DataExchange
 			if (existingPeriodical != null)
 				return existingPeriodical;
 
+			var importedPeriodical = References.Select(r => r.Periodical).FirstOrDefault(p => p != null && string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+			if (importedPeriodical != null)
+				return importedPeriodical;
+
 			// Create new periodical
 			var periodical = new Periodical(Project, name);
 			if (!string.IsNullOrEmpty(issn))
@@ -780,6 +781,12 @@ namespace ZenlaNia.Citavi.DataExchange
 							if (cancellationToken.IsCancellationRequested)
 								break;
 
+							if (!_downloadAttachments)
+							{
+								_attachmentToReferenceMap[attachment.Key] = reference;
+								continue;
+							}
+
 							var linkMode = attachment.Data?.LinkMode?.ToLowerInvariant();
 							var sourceContentType = attachment.Data?.ContentType?.ToLowerInvariant();
 
@@ -869,7 +876,9 @@ namespace ZenlaNia.Citavi.DataExchange
 									fileName = $"Zotero_{attachment.Key}_{Guid.NewGuid()}{targetFileExtension}";
 								}
 
-								var tempPath = Path.Combine(GetTempDirectory(), fileName);
+								var attachmentDirectory = Path.Combine(GetTempDirectory(), attachment.Key);
+								Directory.CreateDirectory(attachmentDirectory);
+								var tempPath = Path.Combine(attachmentDirectory, fileName);
 
 								File.WriteAllBytes(tempPath, attachmentData);
 
