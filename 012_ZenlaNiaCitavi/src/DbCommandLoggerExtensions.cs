@@ -64,22 +64,21 @@ public static class DbCommandLoggerExtensions
         }
     }
 
-    public static Task ExecuteNonQueryCommandAndLogAsync(
+    public static async Task ExecuteNonQueryCommandAndLogAsync(
         this DbConnection dbConnection,
         string sql,
         BatchLogger logger,
         CancellationToken cancellationToken
     )
     {
-        // The command is disposed when this method returns, which may be before the returned task
-        // finishes. Executing inside an awaited wrapper would keep it alive.
+        // The command is disposed only after the awaited execution has finished.
         using var command = dbConnection.CreateCommand();
         command.CommandText = sql;
 
-        return ExecuteNonQueryAndLogAsync(command, logger, cancellationToken);
+        await ExecuteNonQueryAndLogAsync(command, logger, cancellationToken);
     }
 
-    public static Task ExecuteNonQueryCommandAndLogAsync(
+    public static async Task ExecuteNonQueryCommandAndLogAsync(
         this DbConnection dbConnection,
         string sql,
         BatchLogger logger,
@@ -91,6 +90,6 @@ public static class DbCommandLoggerExtensions
         command.Transaction = transaction;
         command.CommandText = sql;
 
-        return ExecuteNonQueryAndLogAsync(command, logger, cancellationToken);
+        await ExecuteNonQueryAndLogAsync(command, logger, cancellationToken);
     }
 }
