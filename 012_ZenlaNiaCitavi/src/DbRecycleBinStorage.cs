@@ -170,8 +170,8 @@ internal class DbRecycleBinStorage : IRecycleBinStorage
         CancellationToken cancellationToken
     )
     {
-        // A parent shared by two ids, or an id that is also listed as a parent, makes
-        // Dictionary.Add throw a duplicate-key exception.
+        // A parent shared by two ids, or an id that is also listed as a parent, is kept
+        // as a single entry; a later lookup overwrites it.
         Dictionary<Guid, (string Data, RecycleBinEntityType EntityType)> result = [];
 
         foreach (var item in itemIds)
@@ -181,13 +181,13 @@ internal class DbRecycleBinStorage : IRecycleBinStorage
                 var parentItem = await GetItemByIdAsync(item.ParentId.Value, connection, cancellationToken);
                 if (parentItem != null)
                 {
-                    result.Add(item.ParentId.Value, (parentItem.JsonCompressed, parentItem.EntityType));
+                    result[item.ParentId.Value] = (parentItem.JsonCompressed, parentItem.EntityType);
                 }
             }
             var recycleBinItem = await GetItemByIdAsync(item.Id, connection, cancellationToken);
             if (recycleBinItem != null)
             {
-                result.Add(recycleBinItem.Id, (recycleBinItem.JsonCompressed, recycleBinItem.EntityType));
+                result[recycleBinItem.Id] = (recycleBinItem.JsonCompressed, recycleBinItem.EntityType);
             }
             else
             {
