@@ -416,10 +416,10 @@ namespace ZenlaNia.Citavi
             if (librariesToBeDiscarded.Contains(this))
                 throw new InvalidOperationException("Cannot merge this library with a LibraryCollection which contains this library");
 
-            // Key properties are excluded here, yet Abbreviation and Name are still handled in
+            // Key properties such as Abbreviation and Name are included here and handled in
             // MergePropertyValues. Only the descriptors that pass this filter are ever offered to
             // it.
-            IEnumerable<LibraryPropertyDescriptor> properties = LibraryPropertyDescriptor.GetPropertyDescriptors().Where(propertyDescriptor => propertyDescriptor.CanSetValue && !propertyDescriptor.IsPartOfKey);
+            IEnumerable<LibraryPropertyDescriptor> properties = LibraryPropertyDescriptor.GetPropertyDescriptors().Where(propertyDescriptor => propertyDescriptor.CanSetValue);
             List<LibraryPropertyDescriptor> modifiedProperties = new List<LibraryPropertyDescriptor>();
             try
             {
