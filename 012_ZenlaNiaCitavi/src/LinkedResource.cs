@@ -2130,7 +2130,7 @@ namespace ZenlaNia.Citavi
                         findResult = findResult.Substring(0, findIndex) + replacementText + findResult.Substring(findIndex + findText.Length);
                         findIndex = findResult.IndexOf(findText, findIndex + replacementText.Length, StringComparison.OrdinalIgnoreCase);
                     }
-                    if (match)
+                    if (match && Uri.TryCreate(findResult, UriKind.Absolute, out uri))
                     {
                         UriString = ParentInternal.CitaviEntity.Project.Addresses.MakeRelativeUri(uri).ToString();
                         OriginalString = UriString;
@@ -2679,6 +2679,14 @@ namespace ZenlaNia.Citavi
 
             if (changed)
             {
+                if (cacheFileContentDisposition != null)
+                {
+                    metadata["ContentDisposition"] = cacheFileContentDisposition;
+                }
+                if (cacheFileContentType != null)
+                {
+                    metadata["ContentType"] = cacheFileContentType;
+                }
                 cacheFile.SetMetadata(metadata);
             }
         }
@@ -3047,7 +3055,7 @@ namespace ZenlaNia.Citavi
                         else if (Path.GetFileName(sourceFileName).Equals(fileName, StringComparison.OrdinalIgnoreCase))
                         {
                             // in the case of case only renames, rename the file to a different name.
-                            sourceFileName = Path.GetRandomFileName();
+                            sourceFileName = Path.Combine(file.DirectoryName, Path.GetRandomFileName());
                             file.MoveTo(sourceFileName); //insensitive filesystems can't move the file anywhere else so move it to a GUID (random file name) instead
                             file = new FileInfo(sourceFileName);
                         }
@@ -3075,7 +3083,7 @@ namespace ZenlaNia.Citavi
                         else if (Path.GetFileName(sourceFileName).Equals(fileName, StringComparison.OrdinalIgnoreCase))
                         {
                             // in the case of case only renames, rename the file to a different name.
-                            sourceFileName = Path.GetRandomFileName();
+                            sourceFileName = Path.Combine(file.DirectoryName, Path.GetRandomFileName());
                             file.MoveTo(sourceFileName); //insensitive filesystems can't move the file anywhere else so move it to a GUID (random file name) instead
                             file = new FileInfo(sourceFileName);
                         }
