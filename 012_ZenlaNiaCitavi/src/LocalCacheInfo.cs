@@ -54,12 +54,12 @@ namespace ZenlaNia.Citavi
 		}
 		public LocalProjectCacheInfo this[Project project]
 		{
-			get => this[project.Key];
+			get => this[project.ProjectType is ProjectType.DesktopCloud ? project.Key : project.DesktopProjectConfiguration.ConnectionIdentifier];
 			internal set
 			{
 				lock (_cacheLock)
 				{
-					var name = this[project.Key];
+					var name = this[project.ProjectType is ProjectType.DesktopCloud ? project.Key : project.DesktopProjectConfiguration.ConnectionIdentifier];
 					if (name != LocalProjectCacheInfo.Empty)
 						LocalProjectCacheInfos.Remove(name);
 					LocalProjectCacheInfos.Add(value);
