@@ -1745,10 +1745,8 @@ namespace ZenlaNia.Citavi
 						MirrorsReferenceOnlineAddress = null;
 					}
 				}
-				// This check also runs after the OnlineAddress branch. For an OnlineAddress mirror
-				// it therefore always reaches the else branch, which clears the field and drops
-				// the mirror.
-				if ((_valueData.MirrorsReferencePropertyId == ReferencePropertyId.Doi && _address.IsDoi()) ||
+				// Doi and PubMedId mirrors are kept only while the address still has that form.
+				else if ((_valueData.MirrorsReferencePropertyId == ReferencePropertyId.Doi && _address.IsDoi()) ||
 					(_valueData.MirrorsReferencePropertyId == ReferencePropertyId.PubMedId && _address.IsPubMedId()))
 				{
 					_reference.SetOnlineAddress(_address.OriginalString, MirrorsReferenceOnlineAddress, false);
@@ -1875,8 +1873,8 @@ namespace ZenlaNia.Citavi
 				}
 			}
 
-			// SingleOrDefault throws if two cached candidates share this file name.
-			var findByName = fileInfoCache.SingleOrDefault(i => i.Value.Name == locationFileInfo.Name);
+			// The first cached candidate that shares this file name counts as a match.
+			var findByName = fileInfoCache.FirstOrDefault(i => i.Value.Name == locationFileInfo.Name);
 			if (findByName.Key != null)
 			{
 				return findByName.Key;
