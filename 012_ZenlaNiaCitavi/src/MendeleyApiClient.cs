@@ -443,8 +443,8 @@ namespace ZenlaNia.Citavi
 			if (headers.TryGetValues("Link", out var linkHeaders))
 			{
 				// Link may arrive as one combined header or as multiple separate headers depending
-				// on how the HTTP client coalesces them; parse the first combined value
-				string header = linkHeaders.FirstOrDefault();
+				// on how the HTTP client coalesces them; join all values and parse them together
+				string header = string.Join(",", linkHeaders);
 
 				if (!string.IsNullOrEmpty(header))
 				{
