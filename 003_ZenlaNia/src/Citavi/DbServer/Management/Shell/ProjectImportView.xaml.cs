@@ -738,12 +738,13 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
         }
 
         /// <summary>
-        /// With a default attachment path set, every edit to the name replaces the attachment path
-        /// with a subfolder named after the project, discarding manual edits.
+        /// With a default attachment path set, every edit to the name without invalid path
+        /// characters replaces the attachment path with a subfolder named after the project,
+        /// discarding manual edits.
         /// </summary>
         private void TextBox_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-            if(!string.IsNullOrEmpty(_defaultAttachmentPath))
+            if(!string.IsNullOrEmpty(_defaultAttachmentPath) && (ProjectSchemaName ?? string.Empty).IndexOfAny(Path.GetInvalidPathChars()) < 0)
             {
                 ProjectAttachmentsPath = Path.Combine(_defaultAttachmentPath, ProjectSchemaName);
             }
