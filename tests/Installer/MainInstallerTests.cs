@@ -128,5 +128,35 @@ namespace ZenlaNia.Tests.Installer
 			Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), outsideName)));
 			Assert.False(File.Exists(Path.Combine(target, "Bin", "Citavi.exe")));
 		}
+
+		[Fact]
+		public void Install_FolderPathTakenByAFile_ReportsFailure()
+		{
+			string target = Path.Combine(_folder, "Citavi 3");
+			File.WriteAllText(target, "a file, not a folder");
+			var installer = new MainInstaller { InstallPath = target, InstallOptions = InstallOptions.InstallCitavi };
+			installer.AddInstallFileStream(AppType.Citavi, CreateArchive("Bin/Citavi.exe", "Readme.txt"));
+
+			Assert.False(installer.RunInstallation());
+		}
+
+		[Fact]
+		public void Uninstall_AfterInstallWithAFileType_ClearsItsOpenCommand()
+		{
+			string target = Path.Combine(_folder, "Citavi 3");
+			var installer = new MainInstaller { InstallPath = target, InstallOptions = InstallOptions.InstallCitavi | InstallOptions.DefaultReferenceManager_OVD };
+			installer.AddInstallFileStream(AppType.Citavi, CreateArchive("Bin/Citavi.exe"));
+			Run(installer, i => i.RunInstallation());
+			try
+			{
+				Run(new MainInstaller { InstallPath = target, InstallOptions = InstallOptions.RemoveCitavi }, i => i.RunUninstallation());
+
+				Assert.Equal(string.Empty, Registry.GetValue(@"HKEY_CLASSES_ROOT\.ovd\shell\open\command", string.Empty, null));
+			}
+			finally
+			{
+				Registry.ClassesRoot.DeleteSubKeyTree(".ovd", false);
+			}
+		}
 	}
 }
