@@ -12,10 +12,12 @@ namespace ZenlaNia.Citavi.Comparers
 
 		public int GetHashCode(IEnumerable<T> obj)
 		{
-			// A null collection hashes like an empty sequence; other collections hash by
-			// reference, not by content.
-			if (obj == null) return Enumerable.Empty<T>().GetHashCode();
-			return obj.GetHashCode();
+			// A null collection hashes like an empty sequence; the element hashes are combined in
+			// order, so collections that Equals accepts hash alike.
+			if (obj == null) obj = Enumerable.Empty<T>();
+			int hash = 17;
+			foreach (var item in obj) hash = unchecked(hash * 31 + EqualityComparer<T>.Default.GetHashCode(item));
+			return hash;
 		}
 
 		public static SimpleCollectionComparer<T> Default { get; } = new SimpleCollectionComparer<T>();
