@@ -145,5 +145,69 @@ namespace ZenlaNia.Tests.Engine
 			Assert.Equal("10.1000/deep.water", reference.Doi);
 			Assert.Equal("10.1000/deep.water", reference.Locations.Single().Address.UriString);
 		}
+
+		[Fact]
+		public async Task MovedCategoryIsReportedWithItsOldParent()
+		{
+			var project = await CreateAndOpenAsync();
+			var sea = project.Categories.Add("Sea");
+			var land = project.Categories.Add("Land");
+			var coast = sea.Categories.Add("Coast");
+			ProjectCategoriesEventArgs moved = null;
+			project.CategoriesChanged += (sender, e) => { if (e.ChangeType == ProjectCategoriesChangeType.CategoryRepositioned) moved = e; };
+
+			coast.Reposition(land, null);
+			Assert.Same(sea, moved.Parent);
+			Assert.Same(land, moved.RepositionNewParent);
+		}
+
+		[Fact]
+		public async Task MergedCategoryLeavesTheCategoriesOfItsItemsNotifying()
+		{
+			var project = await CreateAndOpenAsync();
+			var sea = project.Categories.Add("Sea");
+			var coast = project.Categories.Add("Coast");
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			reference.Categories.Add(sea);
+			var quotation = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The waves rise at night." });
+			quotation.Categories.Add(sea);
+
+			coast.Merge(sea);
+			Assert.Same(coast, reference.Categories.Single());
+			Assert.Same(coast, quotation.Categories.Single());
+			Assert.False(reference.Categories.IsNotificationSuspended);
+			Assert.False(quotation.Categories.IsNotificationSuspended);
+		}
+
+		[Fact]
+		public async Task LinkedFileRenamedOnlyInCaseStaysInItsFolder()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "linked-" + Guid.NewGuid().ToString("N"))).FullName;
+			var file = Path.Combine(folder, "notes.txt");
+			File.WriteAllText(file, "tide tables");
+			var location = reference.Locations.Add(file, AttachmentAction.None);
+
+			location.Address.Rename("Notes.txt");
+			Assert.Equal(new[] { "Notes.txt" }, Directory.GetFiles(folder).Select(Path.GetFileName));
+		}
+
+		[Fact]
+		public async Task AttachmentNameForAQuotationHasOneExtension()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			var quotation = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The waves rise at night." });
+
+			Assert.Equal("Deep Water.pdf", Path.GetFileName(AttachmentNameUtility.ProposeLocalFilePath(quotation, ".pdf", true)));
+		}
+
+		[Fact]
+		public void EqualSequencesHashAlike()
+		{
+			Assert.Equal(ZenlaNia.Citavi.Comparers.SequenceEqualityComparer<int>.Default.GetHashCode(new[] { 1, 2 }), ZenlaNia.Citavi.Comparers.SequenceEqualityComparer<int>.Default.GetHashCode(new[] { 1, 2 }.ToList()));
+			Assert.Equal(ZenlaNia.Citavi.Comparers.SimpleCollectionComparer<int>.Default.GetHashCode(new[] { 1, 2 }), ZenlaNia.Citavi.Comparers.SimpleCollectionComparer<int>.Default.GetHashCode(new[] { 1, 2 }.ToList()));
+		}
 	}
 }
