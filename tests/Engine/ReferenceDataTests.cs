@@ -209,5 +209,27 @@ namespace ZenlaNia.Tests.Engine
 			Assert.Equal(ZenlaNia.Citavi.Comparers.SequenceEqualityComparer<int>.Default.GetHashCode(new[] { 1, 2 }), ZenlaNia.Citavi.Comparers.SequenceEqualityComparer<int>.Default.GetHashCode(new[] { 1, 2 }.ToList()));
 			Assert.Equal(ZenlaNia.Citavi.Comparers.SimpleCollectionComparer<int>.Default.GetHashCode(new[] { 1, 2 }), ZenlaNia.Citavi.Comparers.SimpleCollectionComparer<int>.Default.GetHashCode(new[] { 1, 2 }.ToList()));
 		}
+
+		[Fact]
+		public async Task TwoQuotationsOfADeletedReferenceAreRestoredTogether()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			var first = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The waves rise at night." });
+			var second = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The tide turns at dawn." });
+			await project.SaveAsync();
+			Assert.True(project.RecycleBinManager.AddEntitiesToRecycleBin(new[] { first, second }));
+			reference.Quotations.Remove(first);
+			reference.Quotations.Remove(second);
+			await project.SaveAsync();
+			Assert.True(project.RecycleBinManager.AddEntitiesToRecycleBin(new[] { reference }));
+			project.References.Remove(reference);
+			project = await SaveAndReopenAsync(project);
+
+			var items = await project.RecycleBinManager.LoadRecycleBinInfosAsync(RecycleBinEntityType.KnowledgeItem, CancellationToken.None);
+			await project.RecycleBinManager.RestoreAndAddToProjectAsync(items, project);
+			project = await SaveAndReopenAsync(project);
+			Assert.Equal(new[] { first.Id, second.Id }.OrderBy(i => i), project.References.SelectMany(r => r.Quotations).Select(q => q.Id).OrderBy(i => i));
+		}
 	}
 }
