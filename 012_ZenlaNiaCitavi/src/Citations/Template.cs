@@ -216,8 +216,11 @@ namespace ZenlaNia.Citavi.Citations
             _useCase = useCase;
             this._componentParts = new TemplateComponentPartCollection(this);
 
-            while (r.Read())
+            // ReadElementContent* already moves to the next node, so that node is inspected without another Read.
+            bool readNext = true;
+            while (!readNext || r.Read())
             {
+                readNext = true;
                 // Only element nodes are inspected. Text, whitespace and end tags are skipped, and
                 // element names not listed fall through the switch untouched.
                 if (r.NodeType != XmlNodeType.Element) continue;
@@ -231,10 +234,12 @@ namespace ZenlaNia.Citavi.Citations
                         // exclusion the setters keep between the three ambiguity flags is not
                         // applied to loaded data.
                         _alwaysUseThisForAmbiguityResolving = r.ReadElementContentAsBoolean();
+                        readNext = false;
                         break;
 
                     case "NeverUseThisForAmbiguityResolving":
                         _neverUseThisForAmbiguityResolving = r.ReadElementContentAsBoolean();
+                        readNext = false;
                         break;
 
                     case "ComponentParts":
@@ -288,6 +293,7 @@ namespace ZenlaNia.Citavi.Citations
                         // Save writes an empty Name whenever the name is not user-defined, so a
                         // reloaded template then holds an empty string rather than null.
                         _name = r.ReadElementContentAsString();
+                        readNext = false;
                         break;
 
                     case "Notes":
@@ -295,6 +301,7 @@ namespace ZenlaNia.Citavi.Citations
                         // constructor starts it as an empty string. Save writes an empty Notes
                         // element for either.
                         _notes = r.ReadElementContentAsString();
+                        readNext = false;
                         break;
                 }
             }
