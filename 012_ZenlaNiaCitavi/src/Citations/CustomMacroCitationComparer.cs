@@ -205,7 +205,7 @@ public class CustomMacroCitationComparer : IComparer<Citation>, INotifyPropertyC
 		}
 		set
 		{
-			if (value.Equals(_macroCode, StringComparison.Ordinal))
+			if (string.Equals(value, _macroCode, StringComparison.Ordinal))
 			{
 				return;
 			}
