@@ -292,7 +292,8 @@ namespace ZenlaNia.Citavi.Composition
 
 			var loadFixedKnowledgeItemCompositions = false;
 
-			while(r.Read())
+			r.Read();
+			while(!r.EOF)
 			{
 				if(r.NodeType == XmlNodeType.Element)
 				{
@@ -300,18 +301,18 @@ namespace ZenlaNia.Citavi.Composition
 					{
 						case "AppendPageNumbersToReference":
 							_appendPageNumbersToReference = r.ReadElementContentAsBoolean();
-							break;
+							continue;
 						case "EmbedImage":
 							_embedImage = r.ReadElementContentAsBoolean();
-							break;
+							continue;
 						case "ReferenceHandling":
 							// Values stored in older files are mapped to their current
 							// equivalents.
 							_referenceHandling = UpgradeReferenceHandling(r.ReadEnum<KnowledgeItemCompositionReferenceHandling>());
-							break;
+							continue;
 						case "ResampleImage":
 							_resampleImage = r.ReadElementContentAsBoolean();
-							break;
+							continue;
 						case "Rows":
 							using(var rowsReader = r.ReadSubtree())
 							{
@@ -342,6 +343,7 @@ namespace ZenlaNia.Citavi.Composition
 							break;
 					}
 				}
+				r.Read();
 			}
 
 			if(loadFixedKnowledgeItemCompositions || _rows.Count != RowCount)
