@@ -10,7 +10,7 @@ namespace ZenlaNia.Citavi.BackOffice
 
 		/// <summary>
 		/// Only parameters that are set are added. Unknown area and blank name or culture are
-		/// skipped, and the trailing '&amp;' is trimmed. Values are not URL-encoded.
+		/// skipped, and the trailing '&amp;' is trimmed. Only the name is URL-encoded.
 		/// </summary>
 		internal override string BuildQueryString()
 		{
@@ -20,7 +20,7 @@ namespace ZenlaNia.Citavi.BackOffice
 				sb.AppendFormat("concentrationArea={0}&", ((int)this.ConcentrationArea).ToString());
 			// Add name
 			if (!string.IsNullOrWhiteSpace(this.Name))
-				sb.AppendFormat("name={0}&", this.Name);
+				sb.AppendFormat("name={0}&", Uri.EscapeDataString(this.Name));
 			// Add culture
 			if (!string.IsNullOrWhiteSpace(this.Culture))
 				sb.AppendFormat("culture={0}&", this.Culture);
