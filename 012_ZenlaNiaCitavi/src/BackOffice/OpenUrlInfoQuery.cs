@@ -14,7 +14,7 @@ namespace ZenlaNia.Citavi.BackOffice
 
             if (!string.IsNullOrWhiteSpace( Name ))
             {
-                queryStringBuilder.AppendFormat( "name={0}&", Name );
+                queryStringBuilder.AppendFormat( "name={0}&", System.Uri.EscapeDataString( Name ) );
             }
 
             if (!string.IsNullOrWhiteSpace( Culture ))
