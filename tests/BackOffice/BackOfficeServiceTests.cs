@@ -3,11 +3,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml;
 using BackOfficeService;
 using Xunit;
 using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.BackOffice;
 using ZenlaNia.Citavi.DataExchange;
 using ZenlaNia.Net;
 
@@ -140,6 +144,32 @@ namespace ZenlaNia.Tests.BackOffice
 				Assert.Equal(new[] { "Radioactive substances", "Recherches sur les substances radioactives" }, found.Select(r => r.Title).OrderBy(t => t));
 				Assert.All(found, r => Assert.Contains(r.Authors, p => p.LastName == "Curie"));
 			}
+		}
+
+		[Fact]
+		public void DerivedStyleInfoSavedWithoutIndentationReadsBackEveryField()
+		{
+			var info = new CitationStyleDerivedInfo { Id = Guid.NewGuid().ToString(), MasterId = Guid.NewGuid().ToString(), Abbreviations = "AY", FileName = "Mine.ccs", Name = "Mine", BasedOnStyleName = "Author-Year (default)", Keywords = "history" };
+			var text = new StringBuilder();
+			using (var writer = XmlWriterSafe.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+				info.Save(writer);
+
+			var loaded = CitationStyleDerivedInfo.Load(XmlReader.Create(new StringReader(text.ToString())));
+
+			Assert.Equal(new[] { info.Abbreviations, info.FileName, info.Name, info.BasedOnStyleName, info.Keywords }, new[] { loaded.Abbreviations, loaded.FileName, loaded.Name, loaded.BasedOnStyleName, loaded.Keywords });
+		}
+
+		[Fact]
+		public async Task GetWithThrowOnErrorThrowsOnAnErrorStatus()
+		{
+			// As AddOnEngine asks for an add-on's status; the stand-in answers 404.
+			await Assert.ThrowsAsync<HttpRequestException>(() => new ServiceManager(ControllerType.AddOns).GetAsync<BackOfficeEntityStatus>("GetStatus", CancellationToken.None, $"id={Guid.NewGuid()}", true));
+		}
+
+		[Fact]
+		public void VersionOfTwoPartsConvertsBackToItself()
+		{
+			Assert.Equal(new Version(6, 4, 0, 0), VersionConverter.ConvertIntegerToVersion(VersionConverter.ConvertVersionToInteger(new Version(6, 4))));
 		}
 	}
 }
