@@ -5,9 +5,12 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml;
 using Xunit;
 using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.Composition;
 using ZenlaNia.Citavi.DataExchange;
+using ZenlaNia.Citavi.Metadata;
 using ZenlaNia.Citavi.Search;
 
 namespace ZenlaNia.Tests.Engine
@@ -94,6 +97,32 @@ namespace ZenlaNia.Tests.Engine
 			var found = await QueryEngine.CollectAsync(project.References.Cast<ICitaviEntity>(), query, QueryEngine.GetDefaultSettings(project.Engine));
 
 			Assert.Same(reference, Assert.Single(found));
+		}
+
+		[Fact]
+		public void LayoutsSavedWithoutIndentationKeepTheirHiddenRowsAndOptions()
+		{
+			// Written as SaveXml writes them, with no whitespace between the elements, and read back as the output settings do.
+			XmlReader Saved(Action<XmlWriterSafe> save)
+			{
+				var text = new StringBuilder();
+				using (var writer = XmlWriterSafe.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+					save(writer);
+				return XmlReader.Create(new StringReader(text.ToString()));
+			}
+			var publishers = new PublisherComposition();
+			publishers.Rows[PublisherPropertyDescriptor.FullName].Visible = false;
+			var knowledgeItems = new KnowledgeItemComposition { EmbedImage = false };
+			knowledgeItems.Rows[KnowledgeItemPropertyDescriptor.CoreStatement].Visible = false;
+
+			var publishersLoaded = new PublisherComposition();
+			publishersLoaded.LoadXml(Saved(writer => publishers.SaveXml(writer, "PublisherComposition")), new Version(6, 0));
+			var knowledgeItemsLoaded = new KnowledgeItemComposition();
+			knowledgeItemsLoaded.LoadXml(Saved(writer => knowledgeItems.SaveXml(writer, "KnowledgeItemComposition")), new Version(6, 0));
+
+			Assert.False(publishersLoaded.Rows[PublisherPropertyDescriptor.FullName].Visible);
+			Assert.False(knowledgeItemsLoaded.Rows[KnowledgeItemPropertyDescriptor.CoreStatement].Visible);
+			Assert.False(knowledgeItemsLoaded.EmbedImage);
 		}
 	}
 }
