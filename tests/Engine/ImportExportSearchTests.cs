@@ -124,5 +124,42 @@ namespace ZenlaNia.Tests.Engine
 			Assert.False(knowledgeItemsLoaded.Rows[KnowledgeItemPropertyDescriptor.CoreStatement].Visible);
 			Assert.False(knowledgeItemsLoaded.EmbedImage);
 		}
+
+		[Fact]
+		public async Task EndNoteXmlJournalArticleWithANumericCustom2KeepsItAsPubMedIdAndTheNextRecord()
+		{
+			var project = await OpenProjectAsync();
+			var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+			// EndNote keeps a journal article's PubMed ID in custom2; no custom field mapping is chosen.
+			File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<xml>\n <records>\n  <record><rec-number>1</rec-number><ref-type name=\"Journal Article\">17</ref-type>"
+				+ "<titles><title>Radioactive Substances</title></titles><custom2>15159438</custom2></record>\n"
+				+ "  <record><rec-number>2</rec-number><ref-type name=\"Book\">6</ref-type><titles><title>Radium</title></titles></record></records></xml>");
+			var property = new FileImportDataExchangeProperty { FileName = file, TransformerId = Transformer.EndNoteXmlTransformerId };
+
+			var references = (await new EndNoteImport(property).ImportAsync()).ToList().CloneCollection(project).ToList();
+
+			Assert.Equal(new[] { "Radioactive Substances", "Radium" }, references.Select(r => r.Title));
+			Assert.Equal("15159438", references[0].PubMedId);
+		}
+
+		[Fact]
+		public async Task EndNoteExportOfABookWithEditorsAndSeriesEditorsReadsBack()
+		{
+			var project = await OpenProjectAsync();
+			var book = AddBook(project);
+			book.Editors.Add(project.Persons.Add("Curie", "Pierre"));
+			book.SeriesTitle = project.SeriesTitles.Add("Thèses de la Faculté");
+			book.SeriesTitle.Editors.Add("Langevin", "Paul");
+			book.PlaceOfPublication = "Paris";
+			var property = new FileExportDataExchangeProperty { FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".enl"), Transformer = EndNoteExport.Transformer, ExportReferences = new List<Reference> { book } };
+			using (var stream = File.Create(property.FileName))
+				Assert.True(await new Exporter().RunAsync(property, stream));
+
+			// As the import wizard reads an EndNote library.
+			var reference = Assert.Single((await new EndNoteImport(new FileImportDataExchangeProperty { FileName = property.FileName, TransformerId = EndNoteImport.Id }).ImportAsync()).ToList());
+
+			Assert.Equal("Paris", reference.PlaceOfPublication);
+			Assert.Equal("Gauthier-Villars", Assert.Single(reference.Publishers).Name);
+		}
 	}
 }
