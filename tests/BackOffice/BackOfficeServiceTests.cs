@@ -171,5 +171,21 @@ namespace ZenlaNia.Tests.BackOffice
 		{
 			Assert.Equal(new Version(6, 4, 0, 0), VersionConverter.ConvertIntegerToVersion(VersionConverter.ConvertVersionToInteger(new Version(6, 4))));
 		}
+
+		[Fact]
+		public async Task RisRecordsReadOneByOneKeepTheirOwnPages()
+		{
+			var project = await OpenProjectAsync();
+			var transformer = await project.Engine.TransformerManager.GetByIdAsync(Transformer.RISTransformerId);
+			var property = new FileImportDataExchangeProperty { Content = "TY  - JOUR\nTI  - Radioactive substances\nSP  - 10\nEP  - 20\nER  - \n\nTY  - JOUR\nTI  - Radium\nER  - \n" };
+
+			// As Importer.ImportReferenceFromRISAsync and the PDF import read records: started once, then record by record.
+			using (var importer = new Importer(new FetcherFactory().Create(transformer, property, project.Engine), project))
+			{
+				Assert.Equal(2, await importer.StartAsync());
+				Assert.Equal("10-20", (await importer.GetReferenceAsync(0)).PageRange.OriginalString);
+				Assert.True(string.IsNullOrEmpty((await importer.GetReferenceAsync(1)).PageRange.OriginalString));
+			}
+		}
 	}
 }
