@@ -113,15 +113,15 @@ namespace ZenlaNia.Citavi.DataExchange
 					switch (searchTermGroup.Operator)
 					{
 						case SearchTermOperator.And:
-							internalQueryOperator.Append("@and ");
+							internalQueryOperator.Insert(0, "@and ");
 							plainQuery.Append("AND ");
 							break;
 						case SearchTermOperator.Not:
-							internalQueryOperator.Append("@not ");
+							internalQueryOperator.Insert(0, "@not ");
 							plainQuery.Append("NOT ");
 							break;
 						case SearchTermOperator.Or:
-							internalQueryOperator.Append("@or ");
+							internalQueryOperator.Insert(0, "@or ");
 							plainQuery.Append("OR ");
 							break;
 					}
@@ -139,7 +139,7 @@ namespace ZenlaNia.Citavi.DataExchange
 
 				// Each fixed attribute condition is one more operand, so it needs one more leading
 				// "@and".
-				internalQueryOperator.Append("@and ");
+				internalQueryOperator.Insert(0, "@and ");
 				str.AppendFormat("@attr 1={0} ", searchAttribute.Value);
 
 				// Z39.50 attribute types 2 to 6 are relation, position, structure, truncation and
