@@ -38,6 +38,15 @@ namespace ZenlaNia.Tests.RightFind
 			await Assert.ThrowsAsync<InvalidOperationException>(() => client.GetPdfByDoi("10.1000/example.2019.17"));
 		}
 
+		[Fact]
+		public async Task ClientWithLoggingFindsThePdfLink()
+		{
+			var client = new RightFindClient { ApiEmail = "apiuser@example.com", ApiPassword = "<api-password>", SourceId = 9, LoggingEnabled = true };
+			client.Authenticate();
+
+			Assert.Equal("http://127.0.0.1/documents/1002.pdf", await client.GetPdfByDoi("10.1000/example.2019.17"));
+		}
+
 		public void Dispose() => _server.Dispose();
 	}
 }
