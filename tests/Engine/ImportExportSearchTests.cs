@@ -161,5 +161,12 @@ namespace ZenlaNia.Tests.Engine
 			Assert.Equal("Paris", reference.PlaceOfPublication);
 			Assert.Equal("Gauthier-Villars", Assert.Single(reference.Publishers).Name);
 		}
+
+		[Fact]
+		public void LaTeXExportKeepsACommandThatEndsTheText()
+		{
+			// As TeX export encodes a field that is already written in LaTeX.
+			Assert.Equal(@"Price in \pounds", new TeXTranslatorManager().Translate(@"Price in \pounds", TranslationType.LaTeX));
+		}
 	}
 }
