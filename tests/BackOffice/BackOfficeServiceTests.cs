@@ -187,5 +187,23 @@ namespace ZenlaNia.Tests.BackOffice
 				Assert.True(string.IsNullOrEmpty((await importer.GetReferenceAsync(1)).PageRange.OriginalString));
 			}
 		}
+
+		[Fact]
+		public async Task OnlineSearchQueryJoinsTermsAndGroupsLeftToRight()
+		{
+			var project = await OpenProjectAsync();
+			var transformer = project.Engine.TransformerManager.GetById(new Guid("6f3c2a1e-5b4d-4c8e-9a7f-2d1e0b9c8a71"));
+			// Curie AND Radioactive OR Polonium, as the search form's rows give them.
+			var terms = new SearchTermCollection();
+			terms.Add(new SearchTerm("Curie", SearchAttributeType.Author));
+			terms.Add(new SearchTerm("Radioactive", SearchAttributeType.Title) { Operator = SearchTermOperator.And });
+			terms.Add(new SearchTerm("Polonium", SearchAttributeType.AnyField) { Operator = SearchTermOperator.Or });
+			Assert.StartsWith("@or @and ", terms.ToQueryString(transformer));
+
+			// The same terms in three bracketed groups.
+			foreach (var term in terms)
+				term.BeginGroup = term.EndGroup = true;
+			Assert.StartsWith("@or @and ", terms.ToQueryString(transformer));
+		}
 	}
 }
