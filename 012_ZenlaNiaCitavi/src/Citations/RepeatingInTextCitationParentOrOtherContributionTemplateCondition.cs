@@ -87,7 +87,7 @@ namespace ZenlaNia.Citavi.Citations
                     if (ic.Reference == inTextCitattion.Reference.ParentReference)
                         return true;
 
-                    if (ic.Reference.ParentReference != null &&
+                    if (ic.Reference != inTextCitattion.Reference && ic.Reference.ParentReference != null &&
                         ic.Reference.ParentReference == inTextCitattion.Reference.ParentReference)
                     {
                         return true;
