@@ -163,7 +163,7 @@ namespace ZenlaNia.Citavi.Citations
         {
             // The loop runs until the reader is exhausted, so the caller's reader is left at the
             // end of this element's content.
-            while (r.Read())
+            while (r.ReadToElement())
             {
                 // Only element nodes are matched. Text, whitespace and end tags are skipped.
                 if (r.NodeType != XmlNodeType.Element) continue;
