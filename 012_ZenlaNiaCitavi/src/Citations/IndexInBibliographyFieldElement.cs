@@ -96,7 +96,7 @@ namespace ZenlaNia.Citavi.Citations
             }
 
             // Elements are applied in document order, and unknown element names are ignored.
-            while (r.Read())
+            while (r.ReadToElement())
             {
                 if (r.NodeType == XmlNodeType.Element)
                 {
