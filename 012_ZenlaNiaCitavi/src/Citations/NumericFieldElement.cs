@@ -91,7 +91,7 @@ namespace ZenlaNia.Citavi.Citations
 		{
 			// The reader is consumed until it ends. Unknown element names are skipped, and any
 			// literal not found in the stream gets the default the public constructor sets.
-			while (r.Read())
+			while (r.ReadToElement())
 			{
 				if (r.NodeType == XmlNodeType.Element)
 				{
@@ -183,9 +183,8 @@ namespace ZenlaNia.Citavi.Citations
 							};
 							break;
 						case "UseNumericAbbreviations":
-							// ReadElementContentAsBoolean moves the reader past the element. The
-							// following Read can therefore step over the next sibling if it starts
-							// right away.
+							// ReadElementContentAsBoolean moves the reader past the element;
+							// ReadToElement then hands out the next sibling without skipping it.
 							_useNumericAbbreviations = r.ReadElementContentAsBoolean();
 							break;
 					}
