@@ -188,7 +188,7 @@ namespace ZenlaNia.Citavi.Citations
 			// Reads to the end of the reader, accepting these elements in any order. Both
 			// JournalNameUsage and PeriodicalNameUsage set the usage, but Save writes only
 			// PeriodicalNameUsage.
-			while (r.Read())
+			while (r.ReadToElement())
 			{
 				if (r.NodeType == XmlNodeType.Element)
 				{
