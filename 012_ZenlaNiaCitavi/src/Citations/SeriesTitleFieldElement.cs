@@ -39,7 +39,7 @@ namespace ZenlaNia.Citavi.Citations
 		{
 			// Reads every remaining node to the end of the reader; unknown element names are
 			// skipped, so a missing element keeps the field initializer value.
-			while (r.Read())
+			while (r.ReadToElement())
 			{
 				if (r.NodeType == XmlNodeType.Element)
 				{
