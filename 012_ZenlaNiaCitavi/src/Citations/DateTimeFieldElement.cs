@@ -56,7 +56,7 @@ namespace ZenlaNia.Citavi.Citations
             // Reads to the end of the reader. Unknown elements are skipped, and any setting that
             // is absent leaves its field at the type default (null format, false flags) instead of
             // the public constructor's defaults.
-            while (r.Read())
+            while (r.ReadToElement())
                 if (r.NodeType == XmlNodeType.Element)
                     switch (r.Name)
                     {
