@@ -110,7 +110,7 @@ namespace ZenlaNia.Citavi.Metadata
 
         /// <summary>
         /// Two nulls are equal and one null is not; otherwise every compared column must match,
-        /// with creation and modification fields left out of the list.
+        /// with creation and modification fields compared only when the options ask for them.
         /// </summary>
         public static bool EntityEquals(Annotation x, Annotation y, CheckAnnotationDifferenceOptions options)
         {
@@ -119,7 +119,7 @@ namespace ZenlaNia.Citavi.Metadata
             if (y == null)
                 return false;
 
-            foreach (var tableFieldDescriptor in GetTableFieldDescriptors(false))
+            foreach (var tableFieldDescriptor in GetTableFieldDescriptors(true))
             {
                 if (!tableFieldDescriptor.ValueEquals(x, y, options))
                     return false;
