@@ -124,7 +124,7 @@ namespace ZenlaNia.Citavi.Metadata
 		}
 
 		/// <summary>
-		/// The ParentCategoryID cast accepts null but throws on DBNull. Convert.ToInt32 takes the
+		/// ParentCategoryID reads both null and DBNull as no parent. Convert.ToInt32 takes the
 		/// SmallInt value whether it arrives as short or int.
 		/// </summary>
 		public void SetValueFromDb(CategoryCategory item, object value)
@@ -135,7 +135,7 @@ namespace ZenlaNia.Citavi.Metadata
 					item.SubcategoryID = (Guid)value;
 					return;
 				case CategoryCategoryTableFieldId.ParentCategoryID:
-					item.ParentCategoryID = (Guid?)value;
+					item.ParentCategoryID = value is DBNull ? null : (Guid?)value;
 					return;
 				case CategoryCategoryTableFieldId.Index:
 					item.Index = Convert.ToInt32(value);
