@@ -359,8 +359,7 @@ namespace ZenlaNia.Citavi.Metadata
         /// <summary>
         /// This returns null for unknown names instead of throwing. Besides the property names, it
         /// also accepts the "...Id" and "...Ids" spellings as aliases of the collection and parent
-        /// properties. StaticIds has no case here, so
-        /// GetPropertyDescriptor(CategoryPropertyId.StaticIds) throws KeyNotFoundException.
+        /// properties.
         /// </summary>
         public static CategoryPropertyDescriptor TryGetPropertyDescriptor(string propertyName)
         {
@@ -396,6 +395,7 @@ namespace ZenlaNia.Citavi.Metadata
                 case nameof(CategoryPropertyDescriptor.References):
                 case "ReferencesIds": return CategoryPropertyDescriptor.References;
                 case nameof(CategoryPropertyDescriptor.RootCategory): return CategoryPropertyDescriptor.RootCategory;
+                case nameof(CategoryPropertyDescriptor.StaticIds): return CategoryPropertyDescriptor.StaticIds;
                 default:
                     return null;
             }
