@@ -175,7 +175,7 @@ namespace ZenlaNia.Citavi.Metadata
                 return false;
             }
 
-            foreach (var fieldDescriptor in GetTableFieldDescriptors())
+            foreach (var fieldDescriptor in GetTableFieldDescriptors(true))
             {
                 if (!fieldDescriptor.ValueEquals(x, y, options))
                 {
