@@ -45,7 +45,7 @@ internal class KeywordTableFieldDescriptor : TableFieldDescriptor, ITableFieldDe
                 KeywordTableFieldId.ModifiedOn => KeywordPropertyDescriptor.ModifiedOn,
                 KeywordTableFieldId.Name => KeywordPropertyDescriptor.Name,
                 KeywordTableFieldId.Notes => KeywordPropertyDescriptor.Notes,
-                KeywordTableFieldId.Protected => KeywordPropertyDescriptor.Project,
+                KeywordTableFieldId.Protected => KeywordPropertyDescriptor.Protected,
                 KeywordTableFieldId.ReservedData => null,
                 KeywordTableFieldId.SortFullName => null,
                 KeywordTableFieldId.UniqueFullName => null,
@@ -154,7 +154,7 @@ internal class KeywordTableFieldDescriptor : TableFieldDescriptor, ITableFieldDe
         if (y is null)
             return false;
 
-        foreach (KeywordTableFieldDescriptor field in GetTableFieldDescriptors())
+        foreach (KeywordTableFieldDescriptor field in GetTableFieldDescriptors(includeModificationInfo: true))
         {
             if (!field.ValueEquals(x, y, options))
                 return false;
