@@ -132,9 +132,8 @@ internal class KnowledgeItemKeywordTableFieldDescriptor : TableFieldDescriptor, 
                 break;
 
             case KnowledgeItemKeywordTableFieldId.KnowledgeItemIndex:
-                // A direct unboxing cast: a DBNull value, or a value boxed as short rather than
-                // int, throws InvalidCastException here even though the property is nullable.
-                item.KnowledgeItemIndex = (int)value;
+                // A DBNull value maps to null; a value boxed as short or int is converted to int.
+                item.KnowledgeItemIndex = value is null || value is DBNull ? (int?)null : Convert.ToInt32(value);
                 break;
 
             default:
