@@ -314,7 +314,7 @@ namespace ZenlaNia.Citavi.Metadata
                     // possible. Two null or empty addresses count as equal.
                     if ((!LinkedResource.IsNullOrEmpty(x._address)) || (!LinkedResource.IsNullOrEmpty(y._address)))
                     {
-                        if ( (!LinkedResource.IsNullOrEmpty(x._address)) && LinkedResource.IsNullOrEmpty(y._address)
+                        if ( LinkedResource.IsNullOrEmpty(x._address) && (!LinkedResource.IsNullOrEmpty(y._address))
                             || !x._address.Equals(y._address))
                         {
                             differences.Add(Address);
