@@ -13,7 +13,7 @@ namespace ZenlaNia.Citavi.Metadata
         #region Properties
         /// <summary>
         /// Fields that exist only in the database (AnnotationId, PageRangeNumber,
-        /// PageRangeNumeralSystem, ReservedData) map to null. An id added to the enum without a
+        /// PageRangeNumeralSystem, ReservedData, SortFullName) map to null. An id added to the enum without a
         /// case here throws.
         /// </summary>
         public KnowledgeItemPropertyDescriptor CorrespondingPropertyDescriptor
@@ -59,6 +59,8 @@ namespace ZenlaNia.Citavi.Metadata
                     case KnowledgeItemTableFieldId.Relevance:
                         return KnowledgeItemPropertyDescriptor.Relevance;
                     case KnowledgeItemTableFieldId.ReservedData:
+                        return null;
+                    case KnowledgeItemTableFieldId.SortFullName:
                         return null;
                     case KnowledgeItemTableFieldId.StaticIDs:
                         return KnowledgeItemPropertyDescriptor.StaticIds;
@@ -246,7 +248,7 @@ namespace ZenlaNia.Citavi.Metadata
             if (y is null)
                 return false;
 
-            IEnumerable<KnowledgeItemTableFieldDescriptor> tableFieldDescriptors = GetTableFieldDescriptors(false);
+            IEnumerable<KnowledgeItemTableFieldDescriptor> tableFieldDescriptors = GetTableFieldDescriptors(true);
             foreach (KnowledgeItemTableFieldDescriptor tableFieldDescriptor in tableFieldDescriptors)
             {
                 if (!tableFieldDescriptor.ValueEquals(x, y, options))
