@@ -150,9 +150,9 @@ namespace ZenlaNia.Citavi.Metadata
 				return false;
 			}
 
-			// Iterates the descriptors without the creation and modification columns. The
-			// comparison stops at the first field that differs.
-			foreach (var tableFieldDescriptor in GetTableFieldDescriptors())
+			// Iterates all descriptors. ValueEquals skips the creation and modification columns
+			// unless options ask for them. The comparison stops at the first field that differs.
+			foreach (var tableFieldDescriptor in GetTableFieldDescriptors(includeModificationInfo: true))
 			{
 				if (tableFieldDescriptor.ValueEquals(x, y, options) == false)
 				{
