@@ -406,7 +406,7 @@ namespace ZenlaNia.Citavi.Metadata
 				case LinkedResourceComparisonMode.Normal:
 					if (!LinkedResource.IsNullOrEmpty(x._address) || !LinkedResource.IsNullOrEmpty(y._address))
 					{
-						if ((!LinkedResource.IsNullOrEmpty(x._address) && LinkedResource.IsNullOrEmpty(y._address)) || !x._address.Equals(y._address))
+						if (LinkedResource.IsNullOrEmpty(x._address) || LinkedResource.IsNullOrEmpty(y._address) || !x._address.Equals(y._address))
 						{
 							differences.Add(Address);
 						}
