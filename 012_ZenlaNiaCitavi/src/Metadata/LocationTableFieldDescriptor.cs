@@ -115,9 +115,9 @@ internal class LocationTableFieldDescriptor: TableFieldDescriptor, ITableFieldDe
 	
 	public static bool EntityEquals(Location x, Location y, CheckLocationDifferenceOptions options)
 	{
-		// The default list leaves out creation and modification columns; ValueEquals also skips
-		// them unless options ask for them.
-		var tableFieldDescriptors = GetTableFieldDescriptors(false);
+		// The list leaves out creation and modification columns unless options ask for them;
+		// ValueEquals also skips them in that case.
+		var tableFieldDescriptors = GetTableFieldDescriptors(options is not null && options.CheckCreationAndModificationInfo);
 		// Only check logical relevant properties for equality
 		foreach (var tableFieldDescriptor in tableFieldDescriptors)
 		{
@@ -468,9 +468,8 @@ internal class LocationTableFieldDescriptor: TableFieldDescriptor, ITableFieldDe
 				{
 					return false;
 				}
-				// An update is reported only when an address already exists and differs; an
-				// incoming address for a location with none returns false.
-				return item._address != null && !item._address.Equals(address);
+				// An update is reported when no address exists yet or the existing one differs.
+				return item._address == null || !item._address.Equals(address);
 			case LocationTableFieldId.CallNumber:
 				// Null and empty strings count as equal, so clearing an empty call number is not
 				// an update.
