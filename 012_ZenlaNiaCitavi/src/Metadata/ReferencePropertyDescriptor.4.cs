@@ -207,9 +207,9 @@ namespace ZenlaNia.Citavi.Metadata
       {
         case LinkedResourceComparisonMode.Normal:
           // In Normal mode, two empty cover paths are treated as equal and skipped. Otherwise the
-          // paths differ if only x has a path, or if Equals reports a difference.
+          // paths differ if only one side has a path, or if Equals reports a difference.
           if (!LinkedResource.IsNullOrEmpty(x._coverPath) || !LinkedResource.IsNullOrEmpty(y._coverPath))
-            if ((!LinkedResource.IsNullOrEmpty(x._coverPath) && LinkedResource.IsNullOrEmpty(y._coverPath)) || (!x._coverPath.Equals(y._coverPath)))
+            if (LinkedResource.IsNullOrEmpty(x._coverPath) || LinkedResource.IsNullOrEmpty(y._coverPath) || (!x._coverPath.Equals(y._coverPath)))
               result.Add(CoverPath);
           break;
         case LinkedResourceComparisonMode.Smart:
