@@ -1837,6 +1837,7 @@ namespace ZenlaNia.Citavi.Metadata
           return Affiliation;
         case nameof(ReferencePropertyDescriptor.ArxivId):
         case "ArxivID":
+        case "ArXivID":
           return ArxivID;
         case nameof(ReferencePropertyDescriptor.BibTeXKey):
           return BibTeXKey;
@@ -1915,6 +1916,10 @@ namespace ZenlaNia.Citavi.Metadata
           return PageCount;
         case nameof(ReferencePropertyDescriptor.PageRange):
           return PageRange;
+        case "PageRangeNumber":
+          return PageRangeNumber;
+        case "PageRangeNumeralSystem":
+          return PageRangeNumeralSystem;
         case nameof(ReferencePropertyDescriptor.ParallelTitle):
           return ParallelTitle;
         case "PeriodicalID":
@@ -2042,12 +2047,11 @@ namespace ZenlaNia.Citavi.Metadata
           return EnumUtility.WillUpdate(value, () => item._valueData.CitationKeyUpdateType, UpdateType.Automatic);
         case ReferenceTableFieldId.CoverPath:
           var newCoverPath = value == DBNull.Value ? null : CitaviJsonConvert.DeserializeObject<LinkedResource>(stringValue, null, CitaviSerializationContextType.Reference_WriteToDb);
-          // A cover path counts as changing only when an incoming resource and a current cover
-          // path both exist and are not equal. NULL input, or a reference that has no cover path
-          // yet, gives false.
+          // A cover path counts as changing when an incoming resource exists and the reference has
+          // no cover path yet or a different one. NULL input gives false.
           if (newCoverPath == null)
             return false;
-          return item._coverPath != null && !item._coverPath.Equals(newCoverPath);
+          return item._coverPath == null || !item._coverPath.Equals(newCoverPath);
         case ReferenceTableFieldId.CustomField1:
           return Differs(item._valueData.CustomField1);
         case ReferenceTableFieldId.CustomField2:
