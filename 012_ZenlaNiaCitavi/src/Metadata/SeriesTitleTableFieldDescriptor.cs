@@ -114,10 +114,10 @@ internal class SeriesTitleTableFieldDescriptor : TableFieldDescriptor, ITableFie
             return false;
         }
 
-        // Only the default field list is walked here, which leaves out the creation and
-        // modification fields; the editors are compared separately below because they are a
-        // collection and not a column.
-        foreach (var tableFieldDescriptor in GetTableFieldDescriptors())
+        // The full field list is walked here; ValueEquals skips the creation and modification
+        // fields unless the options ask for them. The editors are compared separately below because
+        // they are a collection and not a column.
+        foreach (var tableFieldDescriptor in GetTableFieldDescriptors(includeModificationInfo: true))
         {
             if (!tableFieldDescriptor.ValueEquals(x, y, options))
             {
