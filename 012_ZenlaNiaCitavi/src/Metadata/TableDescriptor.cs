@@ -1000,8 +1000,8 @@ namespace ZenlaNia.Citavi.Metadata
 					}
 					else if (mainTableDescriptor == Person)
 					{
-						yield return ReferenceCollaboratorTableFieldDescriptor.ReferenceID;
 						yield return ReferenceCollaboratorTableFieldDescriptor.PersonID;
+						yield return ReferenceCollaboratorTableFieldDescriptor.ReferenceID;
 					}
 					break;
 
@@ -1026,8 +1026,8 @@ namespace ZenlaNia.Citavi.Metadata
 					}
 					else if (mainTableDescriptor == Group)
 					{
-						yield return ReferenceGroupTableFieldDescriptor.ReferenceID;
 						yield return ReferenceGroupTableFieldDescriptor.GroupID;
+						yield return ReferenceGroupTableFieldDescriptor.ReferenceID;
 					}
 					break;
 
@@ -1060,13 +1060,13 @@ namespace ZenlaNia.Citavi.Metadata
 				case TableDescriptorId.ReferenceOthersInvolved:
 					if (mainTableDescriptor == null || mainTableDescriptor == Reference)
 					{
-						yield return ReferenceOrganizationTableFieldDescriptor.ReferenceID;
-						yield return ReferenceOrganizationTableFieldDescriptor.PersonID;
+						yield return ReferenceOthersInvolvedTableFieldDescriptor.ReferenceID;
+						yield return ReferenceOthersInvolvedTableFieldDescriptor.PersonID;
 					}
 					else if (mainTableDescriptor == Person)
 					{
-						yield return ReferenceOrganizationTableFieldDescriptor.PersonID;
-						yield return ReferenceOrganizationTableFieldDescriptor.ReferenceID;
+						yield return ReferenceOthersInvolvedTableFieldDescriptor.PersonID;
+						yield return ReferenceOthersInvolvedTableFieldDescriptor.ReferenceID;
 					}
 					break;
 
