@@ -231,7 +231,12 @@ namespace ZenlaNia.Citavi
         internal static extern int GetErrorCodeX86(IntPtr c);
 
         [DllImport(@"x86\yaz.dll", CharSet = CharSet.Ansi, EntryPoint = "ZOOM_options_get", SetLastError = true, CallingConvention = CallingConvention.StdCall, BestFitMapping = false, ThrowOnUnmappableChar = true)]
-        internal static extern string GetOptionsX86(IntPtr options, string key);
+        private static extern IntPtr GetOptionsPtrX86(IntPtr options, string key);
+
+        internal static string GetOptionsX86(IntPtr options, string key)
+        {
+            return Marshal.PtrToStringAnsi(GetOptionsPtrX86(options, key));
+        }
 
         /// <summary>
         /// Positions in a ZOOM result set count from zero. Valid values run up to the size reported
@@ -295,7 +300,12 @@ namespace ZenlaNia.Citavi
         internal static extern int GetErrorCodeX64(IntPtr c);
 
         [DllImport(@"x64\yaz.dll", CharSet = CharSet.Ansi, EntryPoint = "ZOOM_options_get", SetLastError = true, CallingConvention = CallingConvention.StdCall, BestFitMapping = false, ThrowOnUnmappableChar = true)]
-        internal static extern string GetOptionsX64(IntPtr options, string key);
+        private static extern IntPtr GetOptionsPtrX64(IntPtr options, string key);
+
+        internal static string GetOptionsX64(IntPtr options, string key)
+        {
+            return Marshal.PtrToStringAnsi(GetOptionsPtrX64(options, key));
+        }
 
         [DllImport(@"x64\yaz.dll", CharSet = CharSet.Ansi, EntryPoint = "ZOOM_resultset_record", SetLastError = true, CallingConvention = CallingConvention.StdCall, BestFitMapping = false, ThrowOnUnmappableChar = true)]
         internal static extern IntPtr GetRecordX64(IntPtr r, int position);
