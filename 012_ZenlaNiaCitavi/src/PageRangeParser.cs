@@ -77,6 +77,9 @@ namespace ZenlaNia.Citavi
         {
             try
             {
+                _endPage = string.Empty;
+                _numeralSystem = default(NumeralSystem);
+                _isNumber = false;
                 string newPageRange = pageRange.Trim();
                 if (string.IsNullOrEmpty(newPageRange))
                 {
