@@ -62,7 +62,7 @@ internal static class C4ToC5Converter
 				// Example: a destination that holds only "Citavi Attachments\Covers", with both
 				// folders empty, passes the check. A destination that holds a second subfolder
 				// inside the attachments folder fails it.
-				throwException = !(internalFolders.Length == 1 && !internalFolders.First().GetFiles().Any() && internalFolders.First().GetDirectories().Count() <= 1);
+				throwException = !(internalFolders.Length == 0 || (internalFolders.Length == 1 && !internalFolders.First().GetFiles().Any() && internalFolders.First().GetDirectories().Count() <= 1));
 			}
 			if (throwException)
 				throw new InvalidOperationException(Resources.Strings.ConversionToCitavi4Failed_TargetDirectoryNotEmpty);
