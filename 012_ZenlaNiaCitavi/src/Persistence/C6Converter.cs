@@ -96,98 +96,98 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 0)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.0 to 5.1");
-					await ProjectConverter.Convert_50_To_51(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_50_To_51(c6ProjectFilePath);
 					version = new Version(5, 1);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 1)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.1 to 5.1.2");
-					await ProjectConverter.Convert_51_To_512(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_51_To_512(c6ProjectFilePath);
 					version = new Version(5, 1, 2);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 1, 2)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.1.2 to 5.1.3");
-					await ProjectConverter.Convert_512_To_513(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_512_To_513(c6ProjectFilePath);
 					version = new Version(5, 1, 3);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 1, 3)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.1.3 to 5.1.4");
-					await ProjectConverter.Convert_513_To_514(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_513_To_514(c6ProjectFilePath);
 					version = new Version(5, 1, 4);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 1, 4)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.1.4 to 5.1.5");
-					await ProjectConverter.Convert_514_To_515(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_514_To_515(c6ProjectFilePath);
 					version = new Version(5, 1, 5);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 1, 5)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.1.5 to 5.1.6");
-					await ProjectConverter.Convert_515_To_516(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_515_To_516(c6ProjectFilePath);
 					version = new Version(5, 1, 6);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 1, 6)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.1.6 to 5.1.7");
-					await ProjectConverter.Convert_516_To_517(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_516_To_517(c6ProjectFilePath);
 					version = new Version(5, 1, 7);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 1, 7)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.1.7 to 5.1.8");
-					await ProjectConverter.Convert_517_To_518(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_517_To_518(c6ProjectFilePath);
 					version = new Version(5, 1, 8);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 1, 8)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.1.8 to 5.2");
-					await ProjectConverter.Convert_518_To_52(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_518_To_52(c6ProjectFilePath);
 					version = new Version(5, 2);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 2)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.0 to 5.2.1");
-					await ProjectConverter.Convert_52_To_521(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_52_To_521(c6ProjectFilePath);
 					version = new Version(5, 2, 1);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 2, 1)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.1 to 5.2.2");
-					await ProjectConverter.Convert_521_To_522(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_521_To_522(c6ProjectFilePath);
 					version = new Version(5, 2, 2);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 2, 2)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.2 to 5.2.3");
-					await ProjectConverter.Convert_522_To_523(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_522_To_523(c6ProjectFilePath);
 					version = new Version(5, 2, 3);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 2, 3)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.3 to 5.2.4");
-					await ProjectConverter.Convert_523_To_524(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_523_To_524(c6ProjectFilePath);
 					version = new Version(5, 2, 4);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 2, 4)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.4 to 5.2.5");
-					await ProjectConverter.Convert_524_To_525(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_524_To_525(c6ProjectFilePath);
 					version = new Version(5, 2, 5);
 					databaseServiceRelease = 0;
 				}
@@ -195,7 +195,7 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 2, 5)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.5 to 5.2.6");
-					await ProjectConverter.Convert_525_To_526(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_525_To_526(c6ProjectFilePath);
 					version = new Version(5, 2, 6);
 					databaseServiceRelease = 0;
 				}
@@ -203,7 +203,7 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 2, 6)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.6 to 5.2.7");
-					await ProjectConverter.Convert_526_To_527(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_526_To_527(c6ProjectFilePath);
 					version = new Version(5, 2, 7);
 					databaseServiceRelease = 0;
 				}
@@ -211,7 +211,7 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 2, 7)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.7 to 5.2.8");
-					await ProjectConverter.Convert_527_To_528(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_527_To_528(c6ProjectFilePath);
 					version = new Version(5, 2, 8);
 					databaseServiceRelease = 0;
 				}
@@ -219,7 +219,7 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 2, 8)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.8 to 5.2.9");
-					await ProjectConverter.Convert_528_To_529(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_528_To_529(c6ProjectFilePath);
 					version = new Version(5, 2, 9);
 					databaseServiceRelease = 0;
 				}
@@ -227,7 +227,7 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 2, 9)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.2.9 to 5.3.0");
-					await ProjectConverter.Convert_529_To_530(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_529_To_530(c6ProjectFilePath);
 					version = new Version(5, 3, 0);
 					databaseServiceRelease = 0;
 				}
@@ -235,7 +235,7 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 3, 0)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.3.0 to 5.3.1");
-					await ProjectConverter.Convert_530_To_531(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_530_To_531(c6ProjectFilePath);
 					version = new Version(5, 3, 1);
 					databaseServiceRelease = 0;
 				}
@@ -246,7 +246,7 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 3, 1)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.3.1 SR 0 to 5.3.1 SR1");
-					await ProjectConverter.Convert_531_To_531SR1(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_531_To_531SR1(c6ProjectFilePath);
 					version = new Version(5, 3, 1);
 					databaseServiceRelease = 1;
 				}
@@ -254,7 +254,7 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 3, 1)) && databaseServiceRelease == 1)
 				{
 					Telemetry.TrackTrace("Convert 5.3.1 SR 1 to 5.3.1 SR2");
-					await ProjectConverter.Convert_531SR1_To_531SR2(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_531SR1_To_531SR2(c6ProjectFilePath);
 					version = new Version(5, 3, 1);
 					databaseServiceRelease = 2;
 				}
@@ -262,7 +262,7 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 3, 1)) && databaseServiceRelease == 2)
 				{
 					Telemetry.TrackTrace("Convert 5.3.1 SR2 to 5.3.1 SR3");
-					await ProjectConverter.Convert_531SR2_To_531SR3(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_531SR2_To_531SR3(c6ProjectFilePath);
 					version = new Version(5, 3, 1);
 					databaseServiceRelease = 3;
 				}
@@ -270,28 +270,28 @@ namespace ZenlaNia.Citavi.Persistence
 				if (version.Equals(new Version(5, 3, 1)) && databaseServiceRelease == 3)
 				{
 					Telemetry.TrackTrace("Convert 5.3.1 SR3 to 5.3.2");
-					await ProjectConverter.Convert_531SR3_To_532(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_531SR3_To_532(c6ProjectFilePath);
 					version = new Version(5, 3, 2);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 3, 2)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.3.2 to 5.3.3");
-					await ProjectConverter.Convert_532_To_533(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_532_To_533(c6ProjectFilePath);
 					version = new Version(5, 3, 3);
 					databaseServiceRelease = 0;
 				}
 				if (version.Equals(new Version(5, 3, 3)) && databaseServiceRelease.GetValueOrDefault() == 0)
 				{
 					Telemetry.TrackTrace("Convert 5.3.3 SR0 to 5.3.3 SR1");
-					await ProjectConverter.Convert_533SR0_To_533SR1(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_533SR0_To_533SR1(c6ProjectFilePath);
 					version = new Version(5, 3, 3);
 					databaseServiceRelease = 1;
 				}
 				if (version.Equals(new Version(5, 3, 3)) && databaseServiceRelease == 1)
 				{
 					Telemetry.TrackTrace("Convert 5.3.3 SR1 to 5.3.3 SR2");
-					await ProjectConverter.Convert_533SR1_To_533SR2(desktopConfiguration.ConnectionIdentifier);
+					await ProjectConverter.Convert_533SR1_To_533SR2(c6ProjectFilePath);
 					version = new Version(5, 3, 3);
 					databaseServiceRelease = 2;
 				}
@@ -301,7 +301,7 @@ namespace ZenlaNia.Citavi.Persistence
 					// This is the only step that also receives the source project folder. It ends
 					// the chain at 5.8 with service release 0, so a project already at 5.8 skips
 					// every step.
-					await ProjectConverter.Convert_533SR2_To_58(desktopConfiguration.ConnectionIdentifier, sourceParentFolder.FullName);
+					await ProjectConverter.Convert_533SR2_To_58(c6ProjectFilePath, sourceParentFolder.FullName);
 					version = new Version(5, 8,0 );
 					databaseServiceRelease = 0;
 				}  
