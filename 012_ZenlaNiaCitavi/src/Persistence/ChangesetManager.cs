@@ -317,6 +317,7 @@ internal class ChangesetManager
             switch (changeSetMapEntry.EntityChange.EntityState)
             {
                 case Breeze.ContextProvider.EntityState.Added:
+                case Breeze.ContextProvider.EntityState.Added | Breeze.ContextProvider.EntityState.Detached:
                     dataRow[3] = 2;
                     dataRow[4] = DBNull.Value;
                     break;
@@ -325,9 +326,16 @@ internal class ChangesetManager
                     dataRow[4] = DBNull.Value;
                     break;
                 case Breeze.ContextProvider.EntityState.Modified:
+                    if (changeSetMapEntry.EntityChange.OriginalValuesMap == null)
+                    {
+                        continue;
+                    }
+
                     dataRow[3] = 1;
                     dataRow[4] = string.Join("|", changeSetMapEntry.EntityChange.OriginalValuesMap.Keys.Where(key => !string.IsNullOrEmpty(key)).Distinct());
                     break;
+                default:
+                    continue;
             }
 
             dataTable.Rows.Add(dataRow);
