@@ -426,7 +426,7 @@ namespace ZenlaNia.Citavi.Persistence
             }
             else if (propertyName.EndsWith("Id"))
             {
-                if (propertyName == "ArxivId" || propertyName == "OriginalParentId" || propertyName == "PmcId" || propertyName == "PubMedId")
+                if (propertyName == "ArxivId" || propertyName == "OriginalParentId" || propertyName == "PmcId" || propertyName == "PubMedId" || propertyName == "MirrorsReferencePropertyId")
                 {
                     return propertyName;
                 }
