@@ -363,7 +363,7 @@ namespace ZenlaNia.Citavi.Persistence
                 // category to the invisible root.
                 var parentJToken = categoryHierarchy.SelectToken("ParentCategory", errorWhenNoMatch:false);
                 var parentId = Guid.Empty;
-                if (parentJToken != null)
+                if (parentJToken != null && !string.IsNullOrEmpty(parentJToken.Value<string>()))
                 {
                     parentId = new Guid(categoryHierarchy.SelectToken("ParentCategory").Value<string>());
                 }
