@@ -167,10 +167,10 @@ namespace ZenlaNia.Citavi.Persistence
                         Project.PersistenceManager.LiveMap.Remove(knowledgeItemCategory);
                 }
 
-                // Relations found in the change map are also removed from the live map, outside
-                // the lock taken just above.
+                // Relations found in the change map are also removed from the change map, so they
+                // are not saved.
                 foreach (var knowledgeItemCategory in Project.PersistenceManager.ChangeMap.OfKeyType<KnowledgeItemCategory>(null).Where(x => x.Entity.CategoryId == categoryId && remoteKnowledgeItemIds.Contains(x.Entity.KnowledgeItemId) == false).Select(x => x.Entity).ToList())
-                    Project.PersistenceManager.LiveMap.Remove(knowledgeItemCategory);
+                    Project.PersistenceManager.ChangeMap.Remove(knowledgeItemCategory);
 
                 // Update "_categoryKnowledgeItemsPropertyValuesMap" with "remoteKnowledgeItemIds".
                 knowledgeItemCategoriesPropertyValuePair.First(x => x.Property == CategoryPropertyDescriptor.KnowledgeItems).Value = remoteKnowledgeItemIds;
