@@ -179,7 +179,7 @@ namespace ZenlaNia.Citavi.Persistence
                                 break;
                         }
                         // Mark keyword as dirty if sync properties are different from local properties
-                        var permanentlyDirtyProperties = existingKeyword.CopyKeyPropertyValuesFrom(existingKeyword).ToList();
+                        var permanentlyDirtyProperties = existingKeyword.CopyKeyPropertyValuesFrom(conflictingKeyword).ToList();
                         if (permanentlyDirtyProperties.Any())
                         {
                             if (existingKeywordKeyEntityChange == null)
