@@ -20,7 +20,7 @@ internal partial class DesktopCloudMultiUserManager : DesktopMultiUserManager
         // The "Keywords" original value is a ";"-joined list of GUIDs.
         var knowledgeItemsWithAddedKeywords = Project.PersistenceManager.ChangeMap
             .OfKeyType<KnowledgeItem>(EntityState.Modified)
-            .Where(pair => pair.Entity.Keywords.Any())
+            .Where(pair => pair.Entity.Keywords.Any() && pair.EntityChange.OriginalValuesMap.ContainsKey("Keywords"))
             .Select(pair => (knowledgeItem: pair.Entity, addedKeywords: pair.EntityChange.OriginalValuesMap["Keywords"].ToGuids()))
             .ToList();
 
