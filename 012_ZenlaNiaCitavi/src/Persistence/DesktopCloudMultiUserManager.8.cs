@@ -164,7 +164,7 @@ namespace ZenlaNia.Citavi.Persistence
                     liveEntityChange = ChangeMapUtility.GetEntityChange(Project.PersistenceManager.ChangeMap, a.a),
                     addedEntityChange = ChangeMapUtility.GetEntityChange(Project.PersistenceManager.LiveMap, a.a)
                 })
-                .Where(a => a.liveEntityChange == null || a.liveEntityChange.EntityState != Breeze.ContextProvider.EntityState.Added || !a.liveEntityChange.OriginalValuesMap.ContainsKey("Name"))
+                .Where(a => a.liveEntityChange == null || a.liveEntityChange.EntityState != Breeze.ContextProvider.EntityState.Modified || !a.liveEntityChange.OriginalValuesMap.ContainsKey("Name"))
                 .ToList();
 
             foreach (var changedName in changedNames)
