@@ -254,7 +254,7 @@ namespace ZenlaNia.Citavi.Persistence
 
                 if (hasUpdates)
                 {
-                    _parametrizedGroupedChanges.Add(entityOperationGroup);
+                    _parametrizedGroupedChanges.Add(chunk.GroupBy(row => entityOperationGroup.Key).First());
                 }
 
             }
