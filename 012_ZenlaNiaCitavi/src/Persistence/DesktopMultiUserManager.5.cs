@@ -142,7 +142,7 @@ namespace ZenlaNia.Citavi.Persistence
             EntityChange existingGroupEntityChange = null;
 
             // Copy remote key property values to the local existing group, mark the group as dirty.
-            var conflictingKeyProperties = existingGroup.CopyKeyPropertyValuesFrom(existingGroup).ToList();
+            var conflictingKeyProperties = existingGroup.CopyKeyPropertyValuesFrom(conflictingGroup).ToList();
             if ( conflictingKeyProperties.Any() )
             {
               if ( existingGroupEntityChange == null )
@@ -330,7 +330,7 @@ namespace ZenlaNia.Citavi.Persistence
             }
 
             // Copy remote property values to the local existing keyword, mark it as dirty.
-            List<Enum> conflictingKeyProperties = existingKeyword.CopyKeyPropertyValuesFrom(existingKeyword).ToList();
+            List<Enum> conflictingKeyProperties = existingKeyword.CopyKeyPropertyValuesFrom(conflictingKeyword).ToList();
             if ( conflictingKeyProperties.Any() )
             {
               if ( existingEntityChange is null )
