@@ -174,8 +174,7 @@ namespace ZenlaNia.Citavi.Persistence
 			while (retry)
 			{
 				// ChangeMapSemaphore is held for the whole attempt. Every exit path must release
-				// it exactly once. The ProjectLockedException path breaks out without releasing it
-				// here.
+				// it exactly once. The ProjectLockedException path releases it before breaking out.
 				await Project.PersistenceManager.ChangeMapSemaphore.WaitAsync();
 
 				var changesetMismatchExceptionOccurred = false;
@@ -305,7 +304,14 @@ namespace ZenlaNia.Citavi.Persistence
 				}
 				catch (ProjectLockedException)
 				{
-					ResetChangeMapToLiveMap();
+					try
+					{
+						ResetChangeMapToLiveMap();
+					}
+					finally
+					{
+						Project.PersistenceManager.ChangeMapSemaphore.Release();
+					}
 					// The method called before this has asked the user whether to force a takeover. The user has chosen not to do that so we cancel any further save.
 					break;
 				}
