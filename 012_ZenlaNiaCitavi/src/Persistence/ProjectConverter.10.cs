@@ -344,8 +344,11 @@ namespace ZenlaNia.Citavi.Persistence
                 command.CommandText = "CREATE TRIGGER Reference_CascadeDelete AFTER DELETE ON Reference FOR EACH ROW BEGIN DELETE FROM EntityLink WHERE SourceID = OLD.ID; DELETE FROM EntityLink WHERE TargetID = OLD.ID; DELETE FROM ImportGroupReference WHERE ReferenceID = OLD.ID; DELETE FROM KnowledgeItem WHERE ReferenceID = OLD.ID; DELETE FROM Location WHERE ReferenceID = OLD.ID; DELETE FROM ReferenceAuthor WHERE ReferenceID = OLD.ID; DELETE FROM ReferenceCategory WHERE ReferenceID = OLD.ID; DELETE FROM ReferenceCollaborator WHERE ReferenceID = OLD.ID; DELETE FROM ReferenceEditor WHERE ReferenceID = OLD.ID; DELETE FROM ReferenceGroup WHERE ReferenceID = OLD.ID; DELETE FROM ReferenceKeyword WHERE ReferenceID = OLD.ID; DELETE FROM ReferenceOrganization WHERE ReferenceID = OLD.ID; DELETE FROM ReferenceOthersInvolved WHERE ReferenceID = OLD.ID; DELETE FROM ReferencePublisher WHERE ReferenceID = OLD.ID; DELETE FROM ReferenceReference WHERE ParentReferenceID = OLD.ID OR ChildReferenceID = OLD.ID; DELETE FROM TaskItem WHERE ReferenceID = OLD.ID; END;";
                 await command.ExecuteNonQueryAsync();
                 command.CommandText = "drop table [Collection]";
+                await command.ExecuteNonQueryAsync();
                 command.CommandText = "drop table [KnowledgeItemCollection]";
+                await command.ExecuteNonQueryAsync();
                 command.CommandText = "drop table [ReferenceCollection]";
+                await command.ExecuteNonQueryAsync();
                 command.CommandText = "UPDATE DBVersion SET Version = '5.3.1', ServiceRelease = 0";
                 await command.ExecuteNonQueryAsync();
                 transaction.Commit();
