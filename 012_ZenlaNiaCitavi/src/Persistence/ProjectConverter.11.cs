@@ -213,17 +213,19 @@ namespace ZenlaNia.Citavi.Persistence
                     {
                         command.Parameters.Clear();
                         // Each collected row has its ID rewritten with the parsed Guid bound as a
-                        // parameter. This means the stored form follows the provider's Guid
-                        // binding instead of the original text.
-                        command.CommandText = "UPDATE Reference SET ID = @NewID WHERE ID = @OldID";
-
+                        // parameter, unless a reference with that new ID already exists. This means
+                        // the stored form follows the provider's Guid binding instead of the original text.
                         foreach (var item in ids)
                         {
                             // The parameters are cleared on every pass, so each execution binds
                             // exactly one old/new pair.
                             command.Parameters.Clear();
-                            command.AddParameterWithValue("@OldID", item.Item1);
                             command.AddParameterWithValue("@NewID", item.Item2);
+                            command.CommandText = "SELECT COUNT(*) FROM Reference WHERE ID = @NewID";
+                            if (Convert.ToInt64(await command.ExecuteScalarAsync()) > 0)
+                                continue;
+                            command.CommandText = "UPDATE Reference SET ID = @NewID WHERE ID = @OldID";
+                            command.AddParameterWithValue("@OldID", item.Item1);
                             await command.ExecuteNonQueryAsync();
                         }
                     }
