@@ -210,7 +210,7 @@ namespace ZenlaNia.Citavi.Persistence
                         helper.RenameTable("Reference_temp", "Reference");
                         await command.RedirectTriggers(triggerReferenceCreate);
 
-                        var triggerCategoryCreate = await command.RedirectTriggers("Reference");
+                        var triggerCategoryCreate = await command.RedirectTriggers("Category");
                         helper.DropTable("Category");
                         helper.RenameTable("Category_temp", "Category");
                         await command.RedirectTriggers(triggerCategoryCreate);
