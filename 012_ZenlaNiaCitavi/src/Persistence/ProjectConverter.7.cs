@@ -422,9 +422,9 @@ namespace ZenlaNia.Citavi.Persistence
 								startPage.Value = dataReader.IsDBNull(17) ? DBNull.Value : (object)dataReader.GetString(17);
 								text.Value = dataReader.IsDBNull(18) ? DBNull.Value : (object)dataReader.GetString(18);
 								textFormatted.Value = dataReader.IsDBNull(19) ? DBNull.Value : (object)dataReader.GetString(19);
-								// TextIsComplex is read without a null check, even though the new
-								// column allows NULL. A NULL in the source throws here.
-								textIsComplex.Value = dataReader.GetBoolean(20);
+								// TextIsComplex may be NULL, which the new column allows, so NULL
+								// is copied as it is.
+								textIsComplex.Value = dataReader.IsDBNull(20) ? DBNull.Value : (object)dataReader.GetBoolean(20);
 								textSourceTextFormat.Value = dataReader.IsDBNull(21) ? DBNull.Value : (object)dataReader.GetInt32(21);
 								sqlReservedData.Value = dataReader.IsDBNull(22) ? DBNull.Value : (object)dataReader.GetString(22);
 								await command.ExecuteNonQueryAsync();
