@@ -666,9 +666,9 @@ namespace ZenlaNia.Citavi.Persistence
                     }
                 }
 
-                // When no computer-program entry has an Edition, nothing is updated at all,
-                // including the SpecificField4-to-Edition direction.
-                if (!specifiedField4ToEditionDict.Any())
+                // When no computer-program entry has an Edition or a SpecificField4, nothing is
+                // updated at all.
+                if (!specifiedField4ToEditionDict.Any() && !editionToSpecifiedField4Dict.Any())
                 {
                     return;
                 }
