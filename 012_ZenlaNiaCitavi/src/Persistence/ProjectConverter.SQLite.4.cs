@@ -303,9 +303,8 @@ namespace ZenlaNia.Citavi.Persistence
                     }
                 }
 
-                // With no TitleSupplement values nothing is written at all, including Date2 values
-                // that exist.
-                if (titleSupplementTable.Count == 0)
+                // With neither TitleSupplement nor Date2 values nothing is written at all.
+                if (titleSupplementTable.Count == 0 && date2Table.Count == 0)
                 {
                     return;
                 }
