@@ -390,8 +390,8 @@ internal abstract class ProjectSaver
 		{
 			if (EntityChangeUtility.IsDirty(item.EntityChange, PublisherPropertyId.Name))
 			{
-				EntityChangeUtility.SetDirty(item.EntityChange, PeriodicalTableFieldId.SortFullName, null);
-				EntityChangeUtility.SetDirty(item.EntityChange, PeriodicalTableFieldId.UniqueFullName, null);
+				EntityChangeUtility.SetDirty(item.EntityChange, PublisherTableFieldId.SortFullName, null);
+				EntityChangeUtility.SetDirty(item.EntityChange, PublisherTableFieldId.UniqueFullName, null);
 			}
 		}
 
@@ -399,7 +399,7 @@ internal abstract class ProjectSaver
 			.ToList())
 		{
 			ChangesetMap.TryGetValue(item.Entity, out var changeSet);
-			EntityChangeUtility.ResetDirty(ChangesetMap[item.Entity], ReferenceTableFieldId.DateForSorting);
+			if (changeSet is not null) EntityChangeUtility.ResetDirty(changeSet, ReferenceTableFieldId.DateForSorting);
 
 			if (item.EntityChange.EntityState == EntityState.Modified)
 			{
