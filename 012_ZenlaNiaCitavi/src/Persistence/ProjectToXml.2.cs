@@ -475,9 +475,11 @@ namespace ZenlaNia.Citavi.Persistence
                 }
             }
 
+            w.WriteEndElement();
+
             if (w.Settings?.ConformanceLevel != System.Xml.ConformanceLevel.Fragment)
             {
-                w.WriteEndElement();
+                w.WriteEndDocument();
             }
 
             w.Flush();
