@@ -338,7 +338,8 @@ namespace ZenlaNia.Citavi.Persistence
 						break;
 
 					case TableDescriptorId.ReferenceCategory:
-						WriteMtoNTable(w, tableDescriptor, CollectedReferencesToBeSaved, reference => reference._categories, cancellationToken);
+						if (AreCategoriesToBeSaved)
+							WriteMtoNTable(w, tableDescriptor, CollectedReferencesToBeSaved, reference => reference._categories, cancellationToken);
 						break;
 
 					case TableDescriptorId.ReferenceCollaborator:
