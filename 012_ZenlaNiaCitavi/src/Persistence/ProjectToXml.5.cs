@@ -383,7 +383,7 @@ public partial class ProjectToXml
             if (settings.WriteCreationAndModificationInfo)
             {
                 if (!string.IsNullOrEmpty(entityLink.CreatedBy))
-                    w.WriteElementString("CreatedBy", entityLink.Created.FullName);
+                    w.WriteElementString("CreatedBy", entityLink.CreatedBy);
                 if (entityLink.CreatedOn != DateTime.MinValue)
                 {
                     w.WriteStartElement("CreatedOn");
