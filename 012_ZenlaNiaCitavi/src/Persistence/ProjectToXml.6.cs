@@ -317,7 +317,7 @@ namespace ZenlaNia.Citavi.Persistence
 			// not lost from the export.
 			if (!UriUtility.IsExistingFile(fileInfoUri))
 			{
-				transformedValues[LocationTableFieldDescriptor.Address] = Serialization.CitaviJsonConvert.SerializeObject(new LinkedResource(LinkedResourceType.AttachmentRemote, fileInfoUri.AbsolutePath, null, StringUtility.FormatString(Strings.LinkedResourceAttachingError, StringUtility.FormatString(Strings.LinkedResourceCopyToCloudFileNotFound, HttpUtility.UrlDecode(Path.GetFileName(fileInfoUri.AbsolutePath)))))
+				transformedValues[LocationTableFieldDescriptor.Address] = Serialization.CitaviJsonConvert.SerializeObject(new LinkedResource(LinkedResourceType.AttachmentRemote, fileInfoUri != null ? fileInfoUri.AbsolutePath : item.Address.OriginalString, null, StringUtility.FormatString(Strings.LinkedResourceAttachingError, StringUtility.FormatString(Strings.LinkedResourceCopyToCloudFileNotFound, HttpUtility.UrlDecode(fileInfoUri != null ? Path.GetFileName(fileInfoUri.AbsolutePath) : item.Address.OriginalString))))
 				{
 					LinkedResourceStatus = LinkedResourceStatus.Attached | LinkedResourceStatus.Error
 				});
