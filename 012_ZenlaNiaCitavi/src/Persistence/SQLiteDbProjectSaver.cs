@@ -69,7 +69,7 @@ namespace ZenlaNia.Citavi.Persistence
                         // Splits the rows that are not ICitaviEntity: a map with exactly one key,
                         // "*", means delete the whole table, and every other map is handled by
                         // column values.
-                        foreach (var all in g.GroupBy(item => item.EntityChange.OriginalValuesMap.Count == 1 && item.EntityChange.OriginalValuesMap.ContainsKey("*")))
+                        foreach (var all in g.GroupBy(item => item.EntityChange.OriginalValuesMap != null && item.EntityChange.OriginalValuesMap.Count == 1 && item.EntityChange.OriginalValuesMap.ContainsKey("*")))
                         {
                             if (all.Key)
                             {
