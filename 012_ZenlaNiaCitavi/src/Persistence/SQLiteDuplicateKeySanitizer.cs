@@ -320,7 +320,7 @@ namespace ZenlaNia.Citavi.Persistence
 				newIDParam.Value = key.newID;
 				using (var reader = command.ExecuteReader())
 				{
-					if (reader.Read())
+					while (reader.Read())
 					{
 						mToNRelation.Add((reader.GetGuid(0), reader.GetGuid(1)));
 					}
@@ -478,8 +478,7 @@ namespace ZenlaNia.Citavi.Persistence
 
 				foreach (var column in keyedColumns)
 				{
-					keyedColumnsUpdate.Append($", [{column}] = trim([{column}], '{' '}')");
-					keyedColumnsUpdate.Append($", [{column}] = trim([{column}], '{'\u00A0'}')");
+					keyedColumnsUpdate.Append($", [{column}] = trim([{column}], '{' '}{'\u00A0'}')");
 				}
 
 				command.CommandText = $"update [{table}] set {keyedColumnsUpdate.ToString().Substring(2)} where ID = @ID";
