@@ -221,9 +221,15 @@ namespace ZenlaNia.Citavi.Persistence.Save
         private string GeneratePostgreSqlUpdate<T>(TableDescriptor tableDescriptor, List<ITableFieldDescriptor<T>> fieldDescriptors, List<ITableFieldDescriptor<T>> idFieldDescriptors, T item)
         {
             var statement = new StringBuilder();
-            // Always schema-qualified, unlike the INSERT, which omits the schema for common-schema
-            // tables.
-            statement.AppendFormat("UPDATE {0}.{1}Table SET ", _schema, tableDescriptor.TableName);
+            // Like the INSERT, the schema is omitted for common-schema tables.
+            if (!tableDescriptor.IsCommonSchema)
+            {
+                statement.AppendFormat("UPDATE {0}.{1}Table SET ", _schema, tableDescriptor.TableName);
+            }
+            else
+            {
+                statement.AppendFormat("UPDATE {0}Table SET ", tableDescriptor.TableName);
+            }
             statement.Append(string.Join(", ", fieldDescriptors.Select(f => ConvertToPostgreSqlColumnName(f.FieldName) + " = " + ConvertToPostgreSqlValue(f.SqlDbType, f.GetValueForDb(item)))));
             statement.Append(" WHERE ");
             statement.Append(string.Join(" AND ", idFieldDescriptors.Select(f => ConvertToPostgreSqlColumnName(f.FieldName) + " = " + ConvertToPostgreSqlValue(f.SqlDbType, f.GetValueForDb(item)))));
@@ -328,9 +334,8 @@ namespace ZenlaNia.Citavi.Persistence.Save
                     } 
                     else
                     {
-                        // Values that do not parse as a 32-bit integer, including BigInt values
-                        // beyond its range, are written as 0.
-                        if (Int32.TryParse(value.ToString(), out var numVal))
+                        // Values that do not parse as a 64-bit integer are written as 0.
+                        if (Int64.TryParse(value.ToString(), out var numVal))
                         {
                             result = numVal.ToString();
                         } 
