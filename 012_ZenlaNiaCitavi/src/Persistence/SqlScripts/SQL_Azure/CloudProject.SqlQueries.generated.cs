@@ -232,7 +232,7 @@ namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Azure
 					"lationship\nSELECT * FROM @SeriesTitleEditor;\n\n-- Persons\n");
 			this.Write(Parameters.GetSelectStatementSql(CloudProjectSubset.PersonCore, null));
 			// Only persons who edit one of the loaded series titles are returned.
-			this.Write("\nINNER JOIN @SeriesTitleEditor se ON [a].[ID] = [se].[PersonID];");
+			this.Write("\nINNER JOIN (SELECT DISTINCT se.PersonID FROM @SeriesTitleEditor se) q ON [a].[ID] = [q].[PersonID];");
 			return this.GenerationEnvironment.ToString();
 		}
 	}
@@ -276,7 +276,7 @@ namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Azure
 			this.Write("\nINNER JOIN @SeriesTitle s2 ON [a].[ID] = [s2].[ID];\n\n-- SeriesTitle > Editors re" +
 					"lationship\nSELECT * FROM @SeriesTitleEditor;\n\n-- Persons\n");
 			this.Write(Parameters.GetSelectStatementSql(CloudProjectSubset.PersonCore, null));
-			this.Write("\nINNER JOIN @SeriesTitleEditor se ON [a].[ID] = [se].[PersonID];");
+			this.Write("\nINNER JOIN (SELECT DISTINCT se.PersonID FROM @SeriesTitleEditor se) q ON [a].[ID] = [q].[PersonID];");
 			return this.GenerationEnvironment.ToString();
 		}
 	}
@@ -481,12 +481,12 @@ namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Azure
 			this.Write(Parameters.GetSelectStatementSql(CloudProjectSubset.ReferenceNotesLocationsTasks, null));
 			this.Write("\nINNER JOIN @Reference r2 \nON [a].[ID] = [r2].[ID];\n\n-- Library\n");
 			this.Write(Parameters.GetSelectStatementSql(CloudProjectSubset.LibraryCore, null));
-			this.Write("\nINNER JOIN [");
+			this.Write("\nINNER JOIN (SELECT DISTINCT [loc].[LibraryID] FROM [");
 			this.Write(Parameters.Schema);
 			// Libraries are found through the locations of the loaded references, so a library
 			// with no such location is not returned.
-			this.Write("].[Location] (nolock) loc ON [loc].[LibraryID] = [a].[ID]\nINNER JOIN @Reference r ON" +
-					" [loc].[ReferenceID] = [r].[ID];\n\nDECLARE @TaskItem CitaviFunctions.IDTable;\nINSERT INT" +
+			this.Write("].[Location] (nolock) loc\nINNER JOIN @Reference r ON" +
+					" [loc].[ReferenceID] = [r].[ID]) d ON [d].[LibraryID] = [a].[ID];\n\nDECLARE @TaskItem CitaviFunctions.IDTable;\nINSERT INT" +
 					"O @TaskItem \nSELECT [a].ID FROM [");
 			this.Write(Parameters.Schema);
 			this.Write("].TaskItem (nolock) a\nINNER JOIN @Reference r ON [a].[ReferenceID] = [r].[ID]\n\n-" +
