@@ -59,28 +59,28 @@ namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Azure
 
 #line default
 #line hidden
-            this.Write("\nINNER JOIN (\n\tSELECT DISTINCT q.LibraryID \n\tFROM [");
+            this.Write("\nINNER JOIN (\n\tSELECT DISTINCT Location.LibraryID \n\tFROM [");
 
 #line 15 "LocationFull.tt"
  this.Write(this.Parameters.Schema);
 
 #line default
 #line hidden
-            this.Write("].Location (nolock) \n\tINNER JOIN @Location q ON Location.ID = q.ID\n\tWHERE NOT q.LibraryID IS NULL) DistLibrary\nON a.ID = DistLibrary.LibraryID;\n\n-- ReferenceShortTitle\n");
+            this.Write("].Location (nolock) \n\tINNER JOIN @Location q ON Location.ID = q.ID\n\tWHERE NOT Location.LibraryID IS NULL) DistLibrary\nON a.ID = DistLibrary.LibraryID;\n\n-- ReferenceShortTitle\n");
 
 #line 18 "LocationFull.tt"
  this.Write(this.Parameters.GetSelectStatementSql(CloudProjectSubset.ReferenceShortTitle));
 
 #line default
 #line hidden
-            this.Write("\nINNER JOIN (\n    SELECT DISTINCT q.ReferenceID\n    FROM [");
+            this.Write("\nINNER JOIN (\n    SELECT DISTINCT Location.ReferenceID\n    FROM [");
 
 #line 21 "LocationFull.tt"
  this.Write(this.Parameters.Schema);
 
 #line default
 #line hidden
-            this.Write("].Location (nolock) \n    INNER JOIN @Location q ON Location.ID = q.ID\n    WHERE NOT q.ReferenceID IS NULL) DistReference\nON a.ID = DistReference.ReferenceID;");
+            this.Write("].Location (nolock) \n    INNER JOIN @Location q ON Location.ID = q.ID\n    WHERE NOT Location.ReferenceID IS NULL) DistReference\nON a.ID = DistReference.ReferenceID;");
             return this.GenerationEnvironment.ToString();
         }
     }
