@@ -115,7 +115,11 @@ namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Azure
 
 #line default
 #line hidden
-            this.Write("].EntityLink (nolock) el\r\ninner join @TaskItem t on el.SourceID = t.ID\r\nwhere el.Indication = \'PdfTaskItem\';\r\n\r\ndeclare @TargetIds CitaviFunctions.IDTable;\r\ninsert into @TargetIds\r\nselect distinct t.TargetID from ctval.EntityLink (nolock) t\r\ninner join @EntityLink el on el.ID = t.ID\r\n\r\ninsert into @EntityLink\r\nselect el.ID from ctval.EntityLink (nolock) el\r\ninner join @TargetIds t on el.TargetID = t.ID\r\nwhere el.Indication = \'SourceAnnotLink\'\r\n\r\n");
+            this.Write("].EntityLink (nolock) el\r\ninner join @TaskItem t on el.SourceID = t.ID\r\nwhere el.Indication = \'PdfTaskItem\';\r\n\r\ndeclare @TargetIds CitaviFunctions.IDTable;\r\ninsert into @TargetIds\r\nselect distinct t.TargetID from [");
+            this.Write(this.Parameters.Schema);
+            this.Write("].EntityLink (nolock) t\r\ninner join @EntityLink el on el.ID = t.ID\r\n\r\ninsert into @EntityLink\r\nselect el.ID from [");
+            this.Write(this.Parameters.Schema);
+            this.Write("].EntityLink (nolock) el\r\ninner join @TargetIds t on el.TargetID = t.ID\r\nwhere el.Indication = \'SourceAnnotLink\'\r\n\r\n");
 
 #line 38 "LocationWithAnnotations.tt"
  this.Write(this.Parameters.GetSelectStatementSql(CloudProjectSubset.EntityLinkCore));
