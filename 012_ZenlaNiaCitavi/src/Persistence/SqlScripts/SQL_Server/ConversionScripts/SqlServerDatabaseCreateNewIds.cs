@@ -11,7 +11,7 @@ namespace ZenlaNia.Citavi.Persistence.SqlScripts.SQL_Server.ConversionScripts
 
             this.Write("\r\nSET NOCOUNT ON;\r\n\r\ndeclare @P1 nvarchar(200);\r\ndeclare @P2 nvarchar(200);\r\n\r\nset @P1 = \'");
             this.Write(schemaPrefix.Replace("'", "''"));
-            this.Write(".[Annotation_CascadeDelete]\';\r\nset @P2 = \'");
+            this.Write(".[Annotation]\';\r\nset @P2 = \'");
             this.Write(schemaPrefix.Replace("'", "''"));
             this.Write(".[FK_Annotation_Location]\';\r\nIF (OBJECT_ID(@P1, \'U\') IS NOT NULL AND OBJECT_ID(@P2, \'F\') IS NOT NU" +
                     "LL)\r\nALTER TABLE ");
