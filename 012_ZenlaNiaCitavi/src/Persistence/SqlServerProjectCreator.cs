@@ -109,7 +109,13 @@ namespace ZenlaNia.Citavi.Persistence
 					// Without a given user, the database user of this connection becomes both user
 					// and owner.
 					if( string.IsNullOrEmpty( this.UserName ) )
-						this.OwnerName = this.UserName = GetUserName( connection.ConnectionString );
+					{
+						using( var userCommand = connection.CreateCommand() )
+						{
+							userCommand.CommandText = "SELECT USER_NAME()";
+							this.OwnerName = this.UserName = userCommand.ExecuteScalar() as string;
+						}
+					}
 
 					using( this.Command = connection.CreateCommand() )
 						this.RunCommand();
