@@ -235,7 +235,8 @@ namespace ZenlaNia.Citavi.Persistence
 					// on the rows actually inserted.
 					if (key.ToString().Equals("ProjectSettings_CacheId_1", StringComparison.OrdinalIgnoreCase))
 					{
-						tupleCount--;
+						if (progressHandler != null)
+							tupleCount--;
 
 						continue;
 					}
@@ -658,9 +659,9 @@ namespace ZenlaNia.Citavi.Persistence
 			if (_progressHandler == null)
 				return;
 
-			// This scales a table's own percentage by that table's ProgressWeigh before passing it
-			// on as step progress.
-			ReportProgress(percentage * (_currentInsertTableDescriptor.ProgressWeigh / 100));
+			// This scales a table's own percentage by that table's ProgressWeigh and adds the
+			// weights of the tables already copied before passing it on as step progress.
+			ReportProgress(_overallInsertProgress + percentage * _currentInsertTableDescriptor.ProgressWeigh / 100);
 		}
 
 		#endregion InsertTables progress reporting stuff
