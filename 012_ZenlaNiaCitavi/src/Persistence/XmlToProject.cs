@@ -111,6 +111,12 @@ namespace ZenlaNia.Citavi.Persistence
 					continue;
 				}
 
+				if (!tableDescriptors.Skip(i).Any(d => r.Name.Equals(d.TableNamePlural, StringComparison.Ordinal)))
+				{
+					using(r.ReadSubtree()) { }
+					continue;
+				}
+
 				//Advance to the table matching r.Name
 				while (!r.Name.Equals(current.Current.TableNamePlural, StringComparison.Ordinal))
 				{
@@ -294,8 +300,8 @@ namespace ZenlaNia.Citavi.Persistence
 				}
 			}
 
-			// Runs only when the reader reached the end of the document; the early return in the
-			// table loop skips it.
+			// Runs once the reader reached the end of the document; elements that match no
+			// remaining table are passed over above, so the table loop does not return early.
 			_project.LoadBucket.Initialize();
 
 			switch (_project.ProjectType)
