@@ -459,6 +459,7 @@ namespace ZenlaNia.Citavi
 
             foreach( Person person in parseResult )
             {
+                if( project.Persons.Contains(person) ) continue;
                 // Only parts written wholly in capitals are re-cased, e.g. "DOE" becomes "Doe".
                 // Mixed-case input is left untouched.
                 if( person.FirstName.All(c => !char.IsLetter(c) || char.IsUpper(c)) )
@@ -872,13 +873,12 @@ namespace ZenlaNia.Citavi
         private static void ParseNameWithoutComma( string name, Person person )
         {
             var nameParts = new List<string>(CleanName(name).Split(new[] { ' ', '.' }, StringSplitOptions.RemoveEmptyEntries));
-            // "X und Y" is joined into one part. An "und" as the last part would index past the
-            // end.
+            // "X und Y" is joined into one part. An "und" as the last part is left as it is.
             if( nameParts.Contains("und") )
             {
                 var position = nameParts.IndexOf("und");
                 var part = String.Empty;
-                if( position != 0 )
+                if( position != 0 && position < nameParts.Count - 1 )
                 {
                     part = nameParts[position - 1] + " und " + nameParts[position + 1];
                     nameParts.RemoveRange(position - 1, 3);
