@@ -100,7 +100,7 @@ namespace ZenlaNia.Citavi
 			return text.Length == 1 // Abbreviation "X"
 				|| IsUSStateAbbreviation(text) // US state abbreviation like "MA" (Massachusetts)
 				|| IsUSState(text) // US state name like  "Massachusetts"
-				|| text.Length < 4 && text.EndsWith(".", System.StringComparison.Ordinal); // Abbreviation "Xxx."
+				|| text.Length <= 4 && text.EndsWith(".", System.StringComparison.Ordinal); // Abbreviation "Xxx."
 		}
 
 		private static bool IsUSState(string text)
