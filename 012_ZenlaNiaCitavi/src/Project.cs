@@ -1369,11 +1369,12 @@ namespace ZenlaNia.Citavi
 		public async Task<Project> CopyToNewProjectAsync(ProjectCreationOptions creationOptions, CitaviEntityCloneOptions cloneOptions, IProgress<PercentageAndTextProgressInfo> progress,
 			CancellationToken cancellationToken = new CancellationToken(), bool ignoreSharedAttachmentsFolder = false)
 		{
+			CancellationTokenRegistration cancellationRegistration = default(CancellationTokenRegistration);
 			if (cancellationToken != CancellationToken.None)
 			{
-				cancellationToken.Register(delegate
+				cancellationRegistration = cancellationToken.Register(delegate
 				{
-					throw new OperationCanceledException();
+					Telemetry.TrackTrace("Project.CopyToNewProjectAsync:CancellationRequested");
 				});
 			}
 
@@ -1786,11 +1787,14 @@ namespace ZenlaNia.Citavi
 			}
 			catch (Exception ex)
 			{
-				// Any other failure is only logged, and the method still returns whatever
-				// destination was built so far.
+				// Any other failure is logged, the partly built destination is disposed and the
+				// method returns null.
 				Telemetry.TrackException(ex);
+				destination?.Dispose();
+				destination = null;
 			}
 
+			cancellationRegistration.Dispose();
 			return destination;
 		}
 
@@ -1934,8 +1938,8 @@ namespace ZenlaNia.Citavi
 					if (!String.IsNullOrEmpty(Key))
 					{
 						// Uses Key, which the disposing block clears further down, so this must
-						// stay before it. Unlike the folder deletions above, a failure here is
-						// rethrown after logging.
+						// stay before it. Like the folder deletions above, a failure here is
+						// only logged.
 						var tempDirectory = Path.Combine(Path.GetTempPath(), Key);
 						try
 						{
@@ -1949,7 +1953,6 @@ namespace ZenlaNia.Citavi
 							Telemetry.TrackException(ex,
 								severityLevel: SeverityLevel.Warning,
 								exceptionFlow: ExceptionFlow.Info);
-							throw;
 						}
 
 					}
@@ -3031,9 +3034,9 @@ namespace ZenlaNia.Citavi
 			new ProjectToXml(this, settings)
 			{
 				Compatibility = compatibility,
-				InitialReferencesToSave = new HashSet<Reference>(references?.Distinct()),
-				InitialThoughtsToSave = new HashSet<KnowledgeItem>(thoughts?.Distinct()),
-				InitialProjectTasksToSave = new HashSet<TaskItem>(projectTasks?.Distinct())
+				InitialReferencesToSave = references == null ? null : new HashSet<Reference>(references.Distinct()),
+				InitialThoughtsToSave = thoughts == null ? null : new HashSet<KnowledgeItem>(thoughts.Distinct()),
+				InitialProjectTasksToSave = projectTasks == null ? null : new HashSet<TaskItem>(projectTasks.Distinct())
 			}.Write(filePath, cancellationToken, progress);
 		}
 
@@ -3043,9 +3046,9 @@ namespace ZenlaNia.Citavi
 			new ProjectToXml(this, settings)
 			{ 
 				Compatibility = compatibility, 
-				InitialReferencesToSave = new HashSet<Reference>(references?.Distinct()),
-				InitialThoughtsToSave = new HashSet<KnowledgeItem>(thoughts?.Distinct()),
-				InitialProjectTasksToSave = new HashSet<TaskItem>(projectTasks?.Distinct()) 
+				InitialReferencesToSave = references == null ? null : new HashSet<Reference>(references.Distinct()),
+				InitialThoughtsToSave = thoughts == null ? null : new HashSet<KnowledgeItem>(thoughts.Distinct()),
+				InitialProjectTasksToSave = projectTasks == null ? null : new HashSet<TaskItem>(projectTasks.Distinct()) 
 			}.Write(stream, cancellationToken, progress);
 		}
 
