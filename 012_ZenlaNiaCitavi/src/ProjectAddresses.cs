@@ -888,6 +888,7 @@ namespace ZenlaNia.Citavi
 				// failure is logged and swallowed, leaving the fallback path in place.
 				_attachmentsFolderPath = result.ExpandedPath;
 				_attachmentsUri = null;
+				IsAttachmentsFolderInFallbackMode = false;
 
 				MoveLeftBehindAttachments();
 			}
