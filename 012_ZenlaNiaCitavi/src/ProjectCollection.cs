@@ -63,9 +63,9 @@ namespace ZenlaNia.Citavi
 			{
 				if (string.IsNullOrEmpty(connectionIdentifier)) throw new ArgumentNullException(nameof(connectionIdentifier));
 
-				// SingleOrDefault throws if two loaded projects share an identifier, for example
-				// separate multi-user instances. The lookup ignores case.
-				var result = _innerList.Where(item => !string.IsNullOrEmpty(item.DesktopProjectConfiguration.ConnectionIdentifier) && item.DesktopProjectConfiguration.ConnectionIdentifier.Equals(connectionIdentifier, StringComparison.OrdinalIgnoreCase)).SingleOrDefault();
+				// If two loaded projects share an identifier, for example separate multi-user
+				// instances, the lowest instance is returned. The lookup ignores case.
+				var result = _innerList.Where(item => !string.IsNullOrEmpty(item.DesktopProjectConfiguration.ConnectionIdentifier) && item.DesktopProjectConfiguration.ConnectionIdentifier.Equals(connectionIdentifier, StringComparison.OrdinalIgnoreCase)).OrderBy(item => item.DesktopProjectConfiguration.MultiUserInstance).FirstOrDefault();
 				if (result == null) throw new KeyNotFoundException();
 				return result;
 			}
@@ -484,12 +484,12 @@ namespace ZenlaNia.Citavi
 					ObserveProject(project, true);
 					_innerList.Add(project);
 
-					// SqlServer projects opened this way get no timer, unlike in Add, where they
-					// do.
+					// Volatile and WordAddIn projects get no concurrent-user timer.
 					switch (project.ProjectType)
 					{
 						case ProjectType.DesktopCloud:
 						case ProjectType.DesktopSQLite:
+						case ProjectType.DesktopSqlServer:
 							project.StartConcurrentUserInfoTimer();
 							break;
 					}
