@@ -116,7 +116,7 @@ namespace ZenlaNia.Citavi
 		{
 			// Unbound links are not indexed, so there is nothing to move.
 			if (!entityLink.IsBound) return;
-			if (!newSource.IsBound) return;
+			if (newSource != null && !newSource.IsBound) return;
 			// Reassigning the same source would otherwise remove the link and add it again, which
 			// can turn a single entry into a two-item list.
 			if (newSource == entityLink._source) return;
@@ -169,7 +169,7 @@ namespace ZenlaNia.Citavi
 		internal void ChangeTarget(ICitaviEntity newTarget, EntityLink entityLink)
 		{
 			if (!entityLink.IsBound) return;
-			if (!newTarget.IsBound) return;
+			if (newTarget != null && !newTarget.IsBound) return;
 			if (newTarget == entityLink._target) return;
 
 			//remove from dictionary
