@@ -47,9 +47,9 @@ namespace ZenlaNia.Citavi
 
         internal override IEnumerable<ImportGroup> InsertWithChecks(int index, IEnumerable<ImportGroup> collection)
         {
-            // This query is lazy: the Select on line 444 runs MatchToProject again after the
-            // insert, so batches just added are then found by id and returned as existing items.
-            var matches = collection.Select(item => MatchToProject(item));
+            // The matches are computed once, so the returned items are the instances that were
+            // inserted or found by id.
+            var matches = collection.Select(item => MatchToProject(item)).ToList();
             InsertItemRange(index,
                 matches.Where<(ImportGroup, bool)>((match) => !match.Item2)
                     .Select((match) => match.Item1));
