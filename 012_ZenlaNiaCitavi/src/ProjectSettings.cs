@@ -613,7 +613,7 @@ namespace ZenlaNia.Citavi
 				var path = GetValue<string>();
 				// With no stored path and an admin-defined shared folder, the path is derived per
 				// project. Example: shared folder S and project name P give S\P.
-				if (string.IsNullOrEmpty(path) && !string.IsNullOrEmpty(AdminSettings.SharedAttachmentsFolder))
+				if (string.IsNullOrEmpty(path) && !string.IsNullOrEmpty(AdminSettings.SharedAttachmentsFolder) && Project != null)
 				{
 					path = Path.Combine(AdminSettings.SharedAttachmentsFolder, Project.Name);
 				}
