@@ -237,8 +237,9 @@ namespace ZenlaNia.Citavi
 
 				try
 				{
-					_reservedData = new XmlDocument();
-					_reservedData.LoadFromString(xml);
+					var document = new XmlDocument();
+					document.LoadFromString(xml);
+					_reservedData = document;
 					return _reservedData;
 				}
 				catch (Exception ex)
