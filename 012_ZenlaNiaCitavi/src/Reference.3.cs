@@ -925,7 +925,7 @@ this, this.ReferenceType, this.Id, value.ShortTitle, value.ReferenceType, value.
 			{
 				// Duplicate ids are dropped, keeping the first occurrence. No property change is
 				// raised. A null value throws in Distinct.
-				var distinctValue = value.Distinct();
+				var distinctValue = value.Distinct().ToList();
 
 				_valueData.StaticIds.Clear();
 
