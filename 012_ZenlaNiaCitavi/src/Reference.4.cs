@@ -555,6 +555,7 @@ namespace ZenlaNia.Citavi
 				// Title is answered from TitleTagged, while Subtitle and TitleSupplement only
 				// match on their tagged ids.
 				case ReferencePropertyId.Title:
+				case ReferencePropertyId.TitleTagged:
 					return !string.IsNullOrEmpty( _valueData.TitleTagged );
 				case ReferencePropertyId.TitleSupplementTagged:
 					return !string.IsNullOrEmpty( _valueData.TitleSupplementTagged );
