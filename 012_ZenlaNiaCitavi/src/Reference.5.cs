@@ -301,7 +301,7 @@ namespace ZenlaNia.Citavi
 							// Get current value on the field of the reference to merge into.
 							string myValue = this.GetValue(id) as string;
 							// If the current value is a merge of 2 values and the new value equals the part right of the "//", ignore it.
-							if (myValue.IndexOf(" // ") == -1 || overrideData || string.CompareOrdinal(_mergeReferenceRegex.Match(myValue).Groups["VALUE"].Value, str) != 0)
+							if (myValue == null || myValue.IndexOf(" // ") == -1 || overrideData || string.CompareOrdinal(_mergeReferenceRegex.Match(myValue).Groups["VALUE"].Value, str) != 0)
 							{
 								// Equal values are left alone, so SetValue is called only on a
 								// real change.
