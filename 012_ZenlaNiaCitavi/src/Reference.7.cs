@@ -667,7 +667,7 @@ namespace ZenlaNia.Citavi
 		void OnDeserialized(StreamingContext context)
 		{
 			// In a MetaDataDecode context the category collection is neither recreated nor
-			// restored, and execution goes straight to EndInitialize.
+			// restored, and execution goes straight to EndInitialize when a project is set.
 			if ((context.Context as CitaviSerializationContext)?.ContextType != CitaviSerializationContextType.MetaDataDecode)
 			{
 				// Create a new category collection
@@ -693,7 +693,8 @@ namespace ZenlaNia.Citavi
 			}
 
 			// Finish the initialization
-			EndInitialize();
+			if (Project != null)
+				EndInitialize();
 		}
     #endregion
   }
