@@ -450,7 +450,7 @@ namespace ZenlaNia.Citavi
                 yield return ReferencePropertyDescriptor.ShortTitle;
 
             if (!ShortTitleUpdateType.Equals(other.ShortTitleUpdateType))
-                yield return ReferencePropertyDescriptor.Rating;
+                yield return ReferencePropertyDescriptor.ShortTitleUpdateType;
 
             if (!SpecificField1.Equals(other.SpecificField1, StringComparison.Ordinal))
                 yield return ReferencePropertyDescriptor.SpecificField1;
