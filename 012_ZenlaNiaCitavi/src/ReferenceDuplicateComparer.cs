@@ -87,8 +87,8 @@ namespace ZenlaNia.Citavi
 			{
 				Telemetry.TrackException(ex, SeverityLevel.Warning);
 			}
-			// Any exception counts as a duplicate (0) after it is logged.
-			return 0;
+			// Any exception counts as not a duplicate (1) after it is logged.
+			return 1;
 		}
 
 		private int Compare(ReferenceDuplicateInfo x, ReferenceDuplicateInfo y)
