@@ -24,8 +24,8 @@ namespace ZenlaNia.Citavi
         protected override void OnCollectionChanged(CollectionChangedEventArgs<Group> e)
         {
             var updateContainer = true;
-            // A Clear reaches the reference only for a reset or a group rename.
-            if (e.ChangeType == CollectionChangeType.Clear)
+            // A property-triggered Insert reaches the reference only for a reset or a group rename.
+            if (e.ChangeType == CollectionChangeType.Insert && e.FirstRecordTriggerProperty != null)
                 updateContainer = e.Records[0].Trigger.IsReset ||
                                   e.FirstRecordTriggerProperty == GroupPropertyDescriptor.Name;
 
