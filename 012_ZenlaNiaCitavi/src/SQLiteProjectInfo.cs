@@ -601,7 +601,7 @@ FROM
         [EditorBrowsable(EditorBrowsableState.Never)]
         public async Task UnprotectAsync(string targetFilePath, string email, string password)
         {
-            using var connectionInfo = await GarretraSQLiteConnection.CreateAndOpenAsync(targetFilePath, CancellationToken.None);
+            using var connectionInfo = await GarretraSQLiteConnection.CreateAndOpenAsync(SQLiteCSBuilder.Build(targetFilePath), CancellationToken.None);
             using var command = connectionInfo.CreateCommand();
 
             // Check if user is a group system administrator
