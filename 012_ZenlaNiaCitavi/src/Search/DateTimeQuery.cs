@@ -105,7 +105,7 @@ namespace ZenlaNia.Citavi.Search
 
             // Times with a non-zero hour or minute are written with dashes, e.g. 2021-03-04T14-30;
             // otherwise only the date is written.
-            if (DateTimeTerm.Variable == DateTimeVariable.CurrentDate)
+            if (DateTimeTerm.Variable != DateTimeVariable.CurrentDate)
                 stringBuilder.Append(DateTimeTerm.DateTime.Hour != 0 || DateTimeTerm.DateTime.Minute != 0 ? DateTimeTerm.DateTime.ToString("yyyy-MM-ddTHH-mm") : DateTimeTerm.DateTime.ToString("yyyy-MM-dd"));
             else
                 stringBuilder.Append("@" + DateTimeTerm.Variable.ToString());
