@@ -131,7 +131,7 @@ namespace ZenlaNia.Citavi.Search
 							#region =
 
 							// The plain term compares exact DateTime values, and also accepts any
-							// match carrying a time of day when the query itself has none.
+							// match on the same calendar date carrying a time of day when the query itself has none.
 							foreach(var dateTimeMatch in matches)
 							{
 								if(dateTimeMatch.DateTime == dateTimeQuery.DateTimeTerm.DateTime)
@@ -141,7 +141,8 @@ namespace ZenlaNia.Citavi.Search
 								}
 								else if(dateTimeMatch.DateTime.TimeOfDay.TotalSeconds != 0)
 								{
-									if(dateTimeQuery.DateTimeTerm.DateTime.TimeOfDay.TotalSeconds == 0)
+									if(dateTimeQuery.DateTimeTerm.DateTime.TimeOfDay.TotalSeconds == 0 &&
+									   dateTimeMatch.DateTime.Date == dateTimeQuery.DateTimeTerm.DateTime.Date)
 									{
 										propertyHit.RegexMatches.InnerItems.Add(dateTimeMatch.Match);
 										found = true;
