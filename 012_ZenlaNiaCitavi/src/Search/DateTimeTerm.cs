@@ -29,7 +29,7 @@ namespace ZenlaNia.Citavi.Search
         public override string ToString()
         {
             // Same format as DateTimeQuery.ToString, without field name or operator.
-            if (Variable == DateTimeVariable.CurrentDate)
+            if (Variable != DateTimeVariable.CurrentDate)
                 return DateTime.Hour != 0 || DateTime.Minute != 0 ? DateTime.ToString("yyyy-MM-ddTHH-mm") : DateTime.ToString("yyyy-MM-dd");
 
             return "@" + Variable.ToString();
