@@ -350,10 +350,12 @@ namespace ZenlaNia.Citavi.Search
             return IsMatch(value.ToString());
         }
         /// <summary>
-        /// Uses only the single regex, so it does not cover the list of criteria.
+        /// Uses the single regex, or when built from a list of criteria, matches of any of them.
         /// </summary>
         public MatchCollection Matches(string text)
         {
+            if (_regex == null)
+                return new Regex(string.Join("|", _regexList.Select(r => "(?:" + r.ToString() + ")")), RegexOptions.IgnoreCase | RegexOptions.Singleline).Matches(text);
             return _regex.Matches(text);
         }
     }
