@@ -547,7 +547,7 @@ namespace ZenlaNia.Citavi.Search
                     // every property.
                     foreach (var kvp in matches)
                     {
-                         if (!forwardConflicts.Contains(kvp.Key))
+                         if (!forwardConflicts.Contains(kvp.Key) && !hits.ContainsKey(kvp.Key))
                          {
                               hits.Add(kvp.Key, kvp.Value);
                          }
