@@ -367,8 +367,8 @@ namespace ZenlaNia.Citavi.Search
 		}
 		private static bool IsPdfFullTextMatch(string path, TermQuery termQuery, CancellationToken cancellationToken)
 		{
-			// The mode passed to TextSearch is 0 for a plain phrase, 1 for a regex term and 4 for
-			// a term that ended in "*".
+			// The mode passed to TextSearch is 0 for a plain phrase or a term that ended in "*",
+			// and 1 for a regex term.
 			var mode = 0;
 			var pattern = termQuery.Term.OriginalString;
 			if (termQuery.QueryType == QueryType.Text && ((TextQuery)termQuery).TextTerm.IsUnparsedRegex)
@@ -379,7 +379,7 @@ namespace ZenlaNia.Citavi.Search
 			else if (pattern.EndsWith("*"))
 			{
 				pattern = pattern.Substring(0, pattern.Length - 1);
-				mode = 4;
+				mode = 0;
 			}
 
 			if (string.IsNullOrWhiteSpace(pattern))
