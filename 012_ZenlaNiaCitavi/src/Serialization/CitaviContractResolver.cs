@@ -46,7 +46,13 @@ namespace ZenlaNia.Citavi.Serialization
                 return base.CreateProperties(type, memberSerialization);
             }
 
-            if (!_cache.TryGetValue(type, out var result))
+            List<JsonProperty> result;
+            bool cached;
+            lock (_cacheLock)
+            {
+                cached = _cache.TryGetValue(type, out result);
+            }
+            if (!cached)
             {
                 lock (_cacheLock)
                 {
