@@ -37,7 +37,7 @@ namespace ZenlaNia.Citavi.Serialization
             {
                 string text = reader.Value as string;
                 int? num = reader.ReadAsInt32();
-                if (text == "Major" || text == "Minor" || text == "Build" || text == "Revision")
+                if ((text == "Major" || text == "Minor" || text == "Build" || text == "Revision") && !(num < 0))
                 {
                     value += string.Format("{0}.", num);
                 }
