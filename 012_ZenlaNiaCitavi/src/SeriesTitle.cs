@@ -557,13 +557,13 @@ namespace ZenlaNia.Citavi
 					Protected = true;
 					return true;
 				case SeriesTitlePropertyId.StandardAbbreviation:
-					if (!String.IsNullOrEmpty(Name) || String.IsNullOrEmpty(seriesTitle.Name)) break;
+					if (!String.IsNullOrEmpty(this.StandardAbbreviation) || String.IsNullOrEmpty(seriesTitle.StandardAbbreviation)) break;
 
-					var StandardAbbreviation = FormatFullName(this.StandardAbbreviation, seriesTitle.Name);
+					var StandardAbbreviation = FormatFullName(seriesTitle.StandardAbbreviation, Name);
 					var sameSeriesTitleAbbreviation = Project.SeriesTitles.FindKey(StandardAbbreviation);
 
 					if (sameSeriesTitleAbbreviation != null && sameSeriesTitleAbbreviation != this && sameSeriesTitleAbbreviation != seriesTitle) break;
-					Name = seriesTitle.Name;
+					this.StandardAbbreviation = seriesTitle.StandardAbbreviation;
 					return true;
 				case SeriesTitlePropertyId.UserAbbreviation1:
 					if (!String.IsNullOrEmpty(UserAbbreviation1) || String.IsNullOrEmpty(seriesTitle.UserAbbreviation1)) break;
