@@ -229,12 +229,14 @@ namespace ZenlaNia.Citavi.Settings
         /// </summary>
         internal string GetCitePattern()
         {
-            var sb = new StringBuilder(CreateCitePattern(@"\\w*cite") + CreateCitePattern(@"blockcquote"));
+            var sb = new StringBuilder(CreateCitePattern(@"\w*cite") + CreateCitePattern(@"blockcquote"));
             foreach (var cmd in LaTeXCiteCommands)
             {
                 // The command text is escaped because commands such as "\cite" contain regex
                 // metacharacters.
                 var key = Regex.Escape(((CiteCommand) cmd).CommandText);
+                if (key.StartsWith(@"\\"))
+                    key = key.Remove(0, 2);
                 sb.Append(CreateCitePattern(key));
             }
             return sb.ToString().TrimEnd('|');
@@ -331,9 +333,9 @@ namespace ZenlaNia.Citavi.Settings
                                     {
                                         case "CitationKeyTemplates":
                                             var citationKeyTemplate = new KeyTemplateCollection(false);
-                                            // This subtree is taken from the outer reader r, while
-                                            // the TeX branch below uses the inner reader s.
-                                            using( var cs = r.ReadSubtree())
+                                            // This subtree is taken from the inner reader s, as
+                                            // in the TeX branch below.
+                                            using( var cs = s.ReadSubtree())
                                                 citationKeyTemplate.Load(cs);
                                             CitationKeyTemplates = citationKeyTemplate;
                                             break;
