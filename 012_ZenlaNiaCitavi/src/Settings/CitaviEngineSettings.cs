@@ -1221,11 +1221,10 @@ namespace ZenlaNia.Citavi.Settings
             ZenlaNia.Environment.DefaultFontForRtf = General.DefaultFontForRtf;
             LicenseManager.SupportKey = General.SupportKey;
             if (CitaviAccount.IsLoggedIn && NetworkInformation.IsNetworkAvailable)
-                _general.KnownProjects.AddCloudProjectsAndValidate(CitaviAccount.Projects.Select(k => new KnownProject(k)), true);
-            else
+                _general.KnownProjects.AddCloudProjectsAndValidate(CitaviAccount.Projects?.Select(k => new KnownProject(k)), true);
+            else if (LocalCacheInfo.Instance.LocalProjectCacheInfos != null)
             {
-                // Unlike LoadAsync, this path has no null check on LocalProjectCacheInfos or on
-                // CitaviAccount.Projects.
+                // As in LoadAsync, the local cache supplies desktop cloud projects when available.
                 var knownProjects = LocalCacheInfo.Instance.LocalProjectCacheInfos.Where(i => i.ProjectType == ProjectType.DesktopCloud)
                                    .Select(i => new KnownProject(CloudProjectEntry.FromCacheInfo(i)));
                 _general.KnownProjects.AddCloudProjectsAndValidate(knownProjects, false);
