@@ -1109,9 +1109,9 @@ namespace ZenlaNia.Citavi.Settings
 
 		/// <summary>
 		/// Core save path. With isCloudSync true only dirty values whose property has CloudSync are
-		/// written, and an empty selection still calls the provider with an empty list. Every
-		/// value's dirty flag is cleared afterwards, including values that were filtered out, so a
-		/// cloud-only save also drops pending local changes from the next dirty scan. Exceptions
+		/// written, and an empty selection still calls the provider with an empty list. Only the
+		/// dirty flags of the written values are cleared afterwards, so values that were filtered
+		/// out stay pending for the next save. Exceptions
 		/// are tracked and swallowed, so callers never see a failed write.
 		/// </summary>
 		public virtual async Task SaveAsync(bool ignoreDirtyState, CancellationToken cancellationToken = default(CancellationToken), bool isCloudSync = false)
@@ -1124,7 +1124,7 @@ namespace ZenlaNia.Citavi.Settings
 
 				await Provider.WritePropertyValuesAsync(dirtyPropertyValues.ToList(), cancellationToken);
 
-				foreach (var dirtyProp in PropertyValues)
+				foreach (var dirtyProp in dirtyPropertyValues)
 					dirtyProp.IsDirty = false;
 
 				OnSettingsSaved(this, new SettingsSavedEventArgs(dirtyPropertyValues.Select(item => item.Name)));
