@@ -41,8 +41,7 @@ namespace ZenlaNia.Citavi.Settings
         }
 
         /// <summary>
-        /// Name, SettingName, version, key format and PropertyInfo are not all copied, and
-        /// SettingName is left null, so the copy's Key differs from the source's.
+        /// PropertyInfo is not copied. The copy's Key matches the source's.
         /// </summary>
         internal CitaviSettingsProperty(CitaviSettingsProperty propertyToCopy)
         {
@@ -52,6 +51,10 @@ namespace ZenlaNia.Citavi.Settings
             SerializeAs = propertyToCopy.SerializeAs;
             Provider = propertyToCopy.Provider;
             PropertyType = propertyToCopy.PropertyType;
+            SettingName = propertyToCopy.SettingName;
+            SettingVersion = propertyToCopy.SettingVersion;
+            KeyFormat = propertyToCopy.KeyFormat;
+            IsCustom = propertyToCopy.IsCustom;
 
             // The attributes are copied into a new dictionary, so changes to the copy do not reach
             // the source.
