@@ -419,6 +419,11 @@ namespace ZenlaNia.Citavi.Settings
 					break;
 
 				case CitaviSettingsSerializeAs.Json:
+					if (Property.JsonConverterType != null)
+					{
+						var jsonConverter = (JsonConverter)Activator.CreateInstance(Property.JsonConverterType);
+						return JsonConvert.DeserializeObject(attValue, type, jsonConverter);
+					}
 					return JsonConvert.DeserializeObject(attValue, type, JsonSettings);
 
 				case CitaviSettingsSerializeAs.Xml:
