@@ -216,8 +216,8 @@ namespace ZenlaNia.Citavi.Settings
 
             var value = await store.ReadAsync(settingsProperty);
 
-            // This async variant does not check LocalStore for null before falling back.
-            if (value == null && store is TableStorageSettingsStore)
+            // A missing cloud value falls back to the local store, when there is one.
+            if (value == null && store is TableStorageSettingsStore && LocalStore != null)
             {
                 store = LocalStore;
                 value = await store.ReadAsync(settingsProperty);
@@ -385,7 +385,7 @@ namespace ZenlaNia.Citavi.Settings
 
             TrackTrace("GetPropertyValues return null", SeverityLevel.Verbose, (PropertiesLogKey, collection.Select((item) => item.Name).ToString(";")));
 
-            return result;
+            return result ?? new List<CitaviSettingsPropertyValue>();
         }
 
         private async Task<List<CitaviSettingsPropertyValue>> GetPropertyValuesAsync(IEnumerable<CitaviSettingsProperty> collection, CitaviSettingsStore store, bool throwOnError, CancellationToken cancellationToken)
