@@ -48,7 +48,7 @@ namespace ZenlaNia.Citavi.Settings
 		/// <returns>Zero if they are equal, a negative value if this instance precedes <paramref name="other"/>, or a positive value if this instance follows <paramref name="other"/>.</returns>
 		public int CompareTo(DataExchangeFavorite other)
 		{
-			return Name.CompareTo(other?.Name);
+			return string.Compare(Name, other?.Name);
 		}
 
 		/// <summary>
