@@ -546,13 +546,14 @@ namespace ZenlaNia.Citavi.Settings
             get
             {
                 // The getter also caches the value read; the setter compares against that cache.
-                // The setter only writes when the new value differs from the last value read.
+                // The setter reads the stored value first and only writes when the new value
+                // differs from it.
                 _referenceIdentifierDownloadBehaviour = GetValue<ReferenceIdentifierDownloadBehaviour>();
                 return _referenceIdentifierDownloadBehaviour;
             }
             set
             {
-                if (_referenceIdentifierDownloadBehaviour == value) return;
+                if (ReferenceIdentifierDownloadBehaviour == value) return;
                 SetValue(value);
             }
         }
@@ -808,7 +809,7 @@ namespace ZenlaNia.Citavi.Settings
         public bool IsTransformerFavoriteChecked(TransformerFavoriteType favorite, Guid id)
         {
             // Looks up the entry by Id and returns its Checked flag.
-            return GetTransformerFavorites(favorite).Find(item => item.Id == id).Checked;
+            return GetTransformerFavorites(favorite).Find(item => item.Id == id)?.Checked == true;
         }
 
         public bool InsertTransformerFavorite(int index, TransformerFavoriteType favoriteType, Guid id)
@@ -1496,13 +1497,13 @@ namespace ZenlaNia.Citavi.Settings
                 {
                     if (item != null && !string.IsNullOrEmpty(item.Name))
                     {
-                        duplicates.AddRange(list.Where(i => i != null && i.Id == item.Id && !ReferenceEquals(i, item)).ToList());
+                        duplicates.AddRange(list.Where(i => i != null && i.Id == item.Id && !ReferenceEquals(i, item) && string.IsNullOrEmpty(i.Name)).ToList());
                     }
                 }
 
                 // Removal happens after the scan because changing the list inside the foreach
-                // would throw. List.Remove drops the first equal element each time.
-                duplicates.ForEach(dupl => list.Remove(dupl));
+                // would throw. Entries are matched by reference, since Equals compares only the Id.
+                list.RemoveAll(i => duplicates.Any(dupl => ReferenceEquals(dupl, i)));
             }
             catch (Exception exception)
             {
