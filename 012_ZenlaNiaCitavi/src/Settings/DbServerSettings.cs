@@ -63,7 +63,7 @@ namespace ZenlaNia.Citavi.Settings
 
         #region Methods
 
-        internal static void ClearCache() => _cache.Clear();
+        internal static void ClearCache() { lock (_cache) _cache.Clear(); }
 
         /// <summary>
         /// Returns the cached value when present, otherwise queries the database and caches a found
@@ -74,7 +74,7 @@ namespace ZenlaNia.Citavi.Settings
             if (string.IsNullOrWhiteSpace(DbServerConnectionString)) throw new InvalidOperationException("No db server connection string");
             if (string.IsNullOrEmpty(name)) throw new InvalidOperationException("Missing setting name");
 
-            if (_cache.ContainsKey(name)) return _cache[name];
+            lock (_cache) { if (_cache.TryGetValue(name, out var cached)) return cached; }
 
             using (var sqlConnection = GarretraSqlConnection.CreateAndOpen(DbServerConnectionString))
             using (var command = (SqlCommand)sqlConnection.CreateCommand())
@@ -88,9 +88,9 @@ namespace ZenlaNia.Citavi.Settings
 
                 if (result != null)
                 {
-                    // Add throws if another caller cached the same name in between; the dictionary
-                    // is not locked.
-                    _cache.Add(name, result.ToString());
+                    // Another caller may have cached the same name in between; the newer value
+                    // replaces it under the lock.
+                    lock (_cache) _cache[name] = result.ToString();
                     return result.ToString();
                 }
             }
@@ -103,7 +103,7 @@ namespace ZenlaNia.Citavi.Settings
             if (string.IsNullOrWhiteSpace(DbServerConnectionString)) throw new InvalidOperationException("No db server connection string");
             if (string.IsNullOrEmpty(name)) throw new InvalidOperationException("Missing setting name");
 
-            if (_cache.ContainsKey(name)) return _cache[name];
+            lock (_cache) { if (_cache.TryGetValue(name, out var cached)) return cached; }
 
             using (var sqlConnection = await GarretraSqlConnection.CreateAndOpenAsync(DbServerConnectionString, cancellationToken))
             using (var command = (SqlCommand)sqlConnection.CreateCommand())
@@ -115,7 +115,7 @@ namespace ZenlaNia.Citavi.Settings
 
                 if (result != null)
                 {
-                    _cache.Add(name, result.ToString());
+                    lock (_cache) _cache[name] = result.ToString();
                     return result.ToString();
                 }
             }
@@ -129,7 +129,7 @@ namespace ZenlaNia.Citavi.Settings
         /// </summary>
         public static void Save<T>(string name, T value, bool isJson = true)
         {
-            if (_cache.ContainsKey(name)) _cache.Remove(name);
+            lock (_cache) { if (_cache.ContainsKey(name)) _cache.Remove(name); }
 
             if (string.IsNullOrWhiteSpace(DbServerConnectionString)) throw new InvalidOperationException("No db server connection string!");
             if (string.IsNullOrEmpty(name)) throw new InvalidOperationException("Missing setting name");
@@ -158,7 +158,7 @@ namespace ZenlaNia.Citavi.Settings
 
         public static async Task SaveAsync<T>(string name, T value, CancellationToken cancellationToken, bool isJson = true)
         {
-            if(_cache.ContainsKey(name)) _cache.Remove(name);
+            lock (_cache) { if (_cache.ContainsKey(name)) _cache.Remove(name); }
 
             if (string.IsNullOrWhiteSpace(DbServerConnectionString)) throw new InvalidOperationException("No db server connection string!");
             if (string.IsNullOrEmpty(name)) throw new InvalidOperationException("Missing setting name");
