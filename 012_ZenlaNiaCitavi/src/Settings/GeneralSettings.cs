@@ -97,7 +97,7 @@ namespace ZenlaNia.Citavi.Settings
             }
             set
             {
-                var key = Registry.CurrentUser.OpenSubKey(@"Software\ZenlaNia Software\Citavi 7\", true);
+                var key = Registry.CurrentUser.CreateSubKey(@"Software\ZenlaNia Software\Citavi 7\");
                 key.SetValue(nameof(AzureAuthenticationToken), value);
             }
         }
@@ -141,17 +141,13 @@ namespace ZenlaNia.Citavi.Settings
 
                     var passwordHandling = PasswordHandling.Encrypt;
                     // Impersonated connections, and SQL logins when the admin setting forbids
-                    // storing passwords, choose DoNotIncludePassword; in that case nothing is
-                    // written, so the encrypted value keeps whatever it held before while the
-                    // plain field already holds the new string.
+                    // storing passwords, choose DoNotIncludePassword; in that case the string is
+                    // stored without its password.
                     if (scsb.Impersonate || (!scsb.IntegratedSecurity && AdminSettings.DisableDbServerKnownProjectsPassword))
                     {
                         passwordHandling = PasswordHandling.DoNotIncludePassword;
                     }
-                    if (passwordHandling != PasswordHandling.DoNotIncludePassword)
-                    {
-                        DbServerConnectionStringEncrypted = scsb.ToString(true, passwordHandling);
-                    }
+                    DbServerConnectionStringEncrypted = scsb.ToString(true, passwordHandling);
                 }
                 catch (Exception ex)
                 {
@@ -503,12 +499,13 @@ namespace ZenlaNia.Citavi.Settings
             }
             set
             {
-                // The comparison uses the field last filled by the getter, which starts as
-                // Release.
+                // The comparison uses the field last filled by the getter or setter, which starts
+                // as Release.
                 if (_updateChannel == value)
                 {
                     return;
                 }
+                _updateChannel = value;
                 SetValue(value);
             }
         }
