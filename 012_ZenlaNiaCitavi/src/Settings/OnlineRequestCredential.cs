@@ -91,9 +91,9 @@ namespace ZenlaNia.Citavi.Settings
                     }
                     else
                     {
-                        username = CryptographyHelper.Decrypt(Username, AccountKey, _salt);
-                        password = CryptographyHelper.Decrypt(Password, AccountKey, _salt);
-                        group = CryptographyHelper.Decrypt(Group, AccountKey, _salt);
+                        username = CryptographyHelper.Decrypt(Username, new string(StringUtility.Reverse(AccountKey, false).ToArray()), _salt);
+                        password = CryptographyHelper.Decrypt(Password, new string(StringUtility.Reverse(AccountKey, false).ToArray()), _salt);
+                        group = CryptographyHelper.Decrypt(Group, new string(StringUtility.Reverse(AccountKey, false).ToArray()), _salt);
                     }
                     username = CryptographyHelper.Encrypt(username, aesKey, _salt);
                     password = CryptographyHelper.Encrypt(password, aesKey, _salt);
