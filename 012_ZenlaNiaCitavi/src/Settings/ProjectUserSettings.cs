@@ -704,9 +704,9 @@ namespace ZenlaNia.Citavi.Settings
 						{
 							w.WriteStartElement("SortProperty");
 							w.WriteElementString("ReferencePropertyId", sort.PropertyDescriptor.ToString());
-							// The element written here is ListSortDirection, while the loader
-							// looks for SortDirection.
-							w.WriteElementString("ListSortDirection", sort.SortDirection.ToString());
+							// The element written here is SortDirection, which is what the loader
+							// looks for.
+							w.WriteElementString("SortDirection", sort.SortDirection.ToString());
 							w.WriteEndElement();
 						}
 						w.WriteEndElement();
