@@ -491,6 +491,8 @@ namespace ZenlaNia.Citavi.Settings
 
             foreach (var group in query)
             {
+                command.Parameters.Clear();
+
                 if (group.Key)
                 {
                     command.CommandText = $"DELETE FROM {tableName} WHERE Key = @Key";
@@ -534,6 +536,8 @@ namespace ZenlaNia.Citavi.Settings
 
             foreach (var item in collection)
             {
+                command.Parameters.Clear();
+
                 // The command text is the same for every pair. Each pair runs as its own
                 // statement.
                 command.CommandText = $"INSERT OR REPLACE INTO {tableName} VALUES (@Key, @SerializedValue)";
