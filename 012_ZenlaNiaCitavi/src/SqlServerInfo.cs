@@ -63,10 +63,10 @@ namespace ZenlaNia.Citavi
 		}
 
 		/// <summary>
-		/// The checkConnection argument is not forwarded, so this overload always uses the default
-		/// of true.
+		/// The checkConnection argument is forwarded, so this overload honours the caller's choice
+		/// of whether to check the connection.
 		/// </summary>
-		internal void Initialize(CitaviEngineSettings settings, bool checkConnection = true) => Initialize(settings.General.DbServerConnectionString);
+		internal void Initialize(CitaviEngineSettings settings, bool checkConnection = true) => Initialize(settings.General.DbServerConnectionString, checkConnection);
 
 		/// <summary>
 		/// Leaves Success false and sets ErrorMessage on the first failed step; ConnectionString is
