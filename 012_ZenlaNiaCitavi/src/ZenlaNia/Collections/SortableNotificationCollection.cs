@@ -110,6 +110,9 @@ namespace ZenlaNia.Collections
 		{
 			this.Clear();
 
+			if (bytes.Length == 0)
+				return;
+
 			using (var stream = bytes.ToStream())
 			using (var br = new BinaryReader(stream))
 			{
