@@ -316,9 +316,7 @@ namespace ZenlaNia.Citavi
         #region IComparable<IIndexableCollectionItem> Members
 
         /// <summary>
-        /// Orders by page, then by MinX*MinY of each quad in turn. For quads at (2,3) and (1,5) the
-        /// keys are 6 and 5, so the second sorts first. Different points with equal products
-        /// compare equal.
+        /// Orders by the quads in turn, as <see cref="Quad.CompareTo"/> does: page, top to bottom, left to right.
         /// </summary>
         public int CompareTo(Annotation other)
         {
@@ -327,8 +325,8 @@ namespace ZenlaNia.Citavi
                 return 1;
             }
 
-            var thisQuads = Quads.OrderBy(quad => quad.PageIndex).ThenBy(quad => quad.MinX * quad.MinY).ToList();
-            var otherQuads = other.Quads.OrderBy(quad => quad.PageIndex).ThenBy(quad => quad.MinX * quad.MinY).ToList();
+            var thisQuads = Quads.OrderBy(quad => quad).ToList();
+            var otherQuads = other.Quads.OrderBy(quad => quad).ToList();
 
             int minLength = Math.Min(thisQuads.Count, otherQuads.Count);
 
@@ -336,13 +334,7 @@ namespace ZenlaNia.Citavi
             // first quads compares equal even if it has more.
             for (int i = 0; i < minLength; i++)
             {
-                int comparison = thisQuads[i].PageIndex.CompareTo(otherQuads[i].PageIndex);
-                if (comparison != 0)
-                {
-                    return comparison;
-                }
-
-                comparison = (thisQuads[i].MinX * thisQuads[i].MinY).CompareTo(otherQuads[i].MinX * otherQuads[i].MinY);
+                int comparison = thisQuads[i].CompareTo(otherQuads[i]);
                 if (comparison != 0)
                 {
                     return comparison;
@@ -397,6 +389,7 @@ namespace ZenlaNia.Citavi
             if (_quads.SequenceEqual(editItem._quads) == false)
             {
                 _quads = editItem._quads.ToList();
+                change = true;
                 OnPropertyChanged(AnnotationPropertyDescriptor.Quads, null);
             }
         }
