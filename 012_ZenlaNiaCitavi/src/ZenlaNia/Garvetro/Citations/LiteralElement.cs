@@ -177,7 +177,7 @@ namespace ZenlaNia.Citavi.Citations
             // Filter clones keep the model's id so they match the original; any other clone gets a
             // fresh one.
             if (componentPart != null && componentPart.IsFilterComponentPartClone)
-                _id = model._id;
+                _id = model.Id;
             else
                 _id = Guid.NewGuid().ToString();
 
