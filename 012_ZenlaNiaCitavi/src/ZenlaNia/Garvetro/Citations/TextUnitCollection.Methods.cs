@@ -567,11 +567,11 @@ namespace ZenlaNia.Citavi.Citations
 				}
 			}
 
-			// A span still open at the end runs to the last unit. The exclusive end means the
-			// final unit is left outside the span.
+			// A span still open at the end runs to the last unit. The exclusive end is the list
+			// count, so the final unit is inside the span.
 			if (rtlStart != -1 && rtlEnd == -1)
 			{
-				bidiInfoTextUnits.SetBidiValue(rtlStart, bidiInfoTextUnits.Count - 1, reverse);
+				bidiInfoTextUnits.SetBidiValue(rtlStart, bidiInfoTextUnits.Count, reverse);
 			}
 
 			textUnits.Clear();
