@@ -144,7 +144,7 @@ namespace ZenlaNia.Citavi.DataExchange
 						{
 							// Ids are appended, not replaced, so calling Load twice on one
 							// instance duplicates the list.
-							while (transformerIdList.ReadToFollowing("Id"))
+							while ((transformerIdList.NodeType == XmlNodeType.Element && transformerIdList.Name == "Id") || transformerIdList.ReadToFollowing("Id"))
 								_transformerIdList.Add(new Guid(transformerIdList.ReadElementContentAsString()));
 						}
 						break;
