@@ -218,6 +218,7 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Services
             // Counts only top-level categories, giving them consecutive order indices under the
             // project folder.
             var orderId = 0;
+            var childOrderIds = new Dictionary<Guid, int>();
 
             // Ordering by Classification sets the sequence of records and the order indices that
             // top-level categories receive.
@@ -268,6 +269,8 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Services
                 else
                 {
                     // Regular category to upper category
+                    childOrderIds.TryGetValue(category.ParentCategory.Id, out var childOrderId);
+                    childOrderIds[category.ParentCategory.Id] = childOrderId + 1;
                     roleSet.Add(new Role()
                     {
                         Item1_Id = category.ParentCategory.Id,
@@ -280,7 +283,7 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.Services
                         Item1_Id = noProjectFolder.Id,
                         TypeId = 2,
                         Item2_Id = category.Id,
-                        Tag = GetTagOfCategory((category.Level+1), category.ParentCategory.Categories.Count-1)
+                        Tag = GetTagOfCategory((category.Level+1), childOrderId)
                     });
                 }
 
