@@ -175,7 +175,7 @@ namespace ZenlaNia.Citavi.DataExchange
 
 		bool IBindingList.AllowNew => false;
 
-		bool IBindingList.AllowRemove => true;
+		bool IBindingList.AllowRemove => false;
 
 		void IList.Clear()
 		{
@@ -216,7 +216,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			throw new NotSupportedException();
 		}
 
-		bool IBindingList.SupportsChangeNotification => false;
+		bool IBindingList.SupportsChangeNotification => true;
 
 		bool IBindingList.SupportsSearching => false;
 
