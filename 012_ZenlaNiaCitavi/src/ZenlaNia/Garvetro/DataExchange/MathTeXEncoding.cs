@@ -110,14 +110,14 @@ namespace ZenlaNia.Citavi.DataExchange
             AddReplacementEntry("ς", @"\varsigma");
             AddReplacementEntry("σ", @"\sigma");
             AddReplacementEntry("τ", @"\tau");
-            AddReplacementEntry("υ", @"\silon");
+            AddReplacementEntry("ϒ", @"\silon");
             AddReplacementEntry("φ", @"\varphi");
             AddReplacementEntry("χ", @"\chi");
             AddReplacementEntry("ψ", @"\psi");
             AddReplacementEntry("ω", @"\omega");
             AddReplacementEntry("ϐ", @"\varbeta");
             AddReplacementEntry("ϑ", @"\vartheta");
-            AddReplacementEntry("ϒ", @"\upsilon");
+            AddReplacementEntry("υ", @"\upsilon");
             AddReplacementEntry("ϕ", @"\phi");
             AddReplacementEntry("ϖ", @"\varpi");
             AddReplacementEntry("Ϛ", @"\Stigma");
