@@ -42,6 +42,7 @@ namespace ZenlaNia.Citavi.DataExchange
         private static List<IFullTextRepository> _fullTextRepos = new List<IFullTextRepository>();
         private static LookupFullTextInfo _lookupFullTextInfo;
         private OpenUrlFullTextHelper _openUrlFullTextSupport;
+        private readonly HashSet<string> _reservedPdfFileNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         /// <summary>
         /// Set before the service call in Initialize, so a failing call is never retried within the
         /// process lifetime.
@@ -212,6 +213,10 @@ namespace ZenlaNia.Citavi.DataExchange
             finally
             {
                 // Restore previous setting
+                lock (_reservedPdfFileNames)
+                {
+                    _reservedPdfFileNames.Clear();
+                }
                 ServicePointManager.DefaultConnectionLimit = oldLimit;
                 ServicePointManager.Expect100Continue = old;
             }
@@ -597,7 +602,7 @@ namespace ZenlaNia.Citavi.DataExchange
                         {
                             // The file name comes from ShortTitle, made unique against the source
                             // attachment folder but placed in the working folder.
-                            pdfFileName = Path.Combine(workingAttachmentFolderPath, Path.GetFileName(Path2.GetUniqueFilePath(attachmentsFolder, Path2.GetValidFileName(reference.ShortTitle + ".pdf"))));
+                            pdfFileName = GetWorkingPdfFileName(attachmentsFolder, workingAttachmentFolderPath, reference.ShortTitle);
                             Environment.SendEvent(d =>
                             {
                                 progress.ReportSafe(Strings.LookupFullText_Downloading, 60, LookupFullTextState.Progress, reference);
@@ -644,7 +649,7 @@ namespace ZenlaNia.Citavi.DataExchange
                             {
                                 if (String.IsNullOrEmpty(pdfFileName))
                                 {
-                                    pdfFileName = Path.Combine(workingAttachmentFolderPath, Path.GetFileName(Path2.GetUniqueFilePath(attachmentsFolder, Path2.GetValidFileName(reference.ShortTitle + ".pdf"))));
+                                    pdfFileName = GetWorkingPdfFileName(attachmentsFolder, workingAttachmentFolderPath, reference.ShortTitle);
                                 }
                                 pdfDownloaded = await helper.FetchPubmedArticleLinkoutServiceAsync(reference.PubMedId, pdfFileName, token);
                             }
@@ -692,9 +697,8 @@ namespace ZenlaNia.Citavi.DataExchange
 
                     #region Ergebnis verarbeiten
 
-                    // A downloaded PDF is always added as an attachment, even when an equal-sized
-                    // existing attachment has already been reported as AlreadyExists. In that case
-                    // a second, final Found report follows.
+                    // A downloaded PDF is added as an attachment unless an equal-sized existing
+                    // attachment is found, which is reported as AlreadyExists instead.
                     if (pdfDownloaded)
                     {
 
@@ -710,6 +714,7 @@ namespace ZenlaNia.Citavi.DataExchange
                                     {
                                         progress.ReportSafe(Strings.LookupFullText_PDFFound_AlreadyExists, 100, LookupFullTextState.NotFound, reference);
                                     });
+                                    return;
                                 }
                             }
                         }
@@ -843,6 +848,21 @@ namespace ZenlaNia.Citavi.DataExchange
 
 
         #endregion
+
+        private string GetWorkingPdfFileName(DirectoryInfo attachmentsFolder, string workingAttachmentFolderPath, string shortTitle)
+        {
+            lock (_reservedPdfFileNames)
+            {
+                var fileName = Path2.GetValidFileName(shortTitle + ".pdf");
+                for (int i = 1; ; i++)
+                {
+                    var candidate = Path.Combine(workingAttachmentFolderPath, Path.GetFileName(Path2.GetUniqueFilePath(attachmentsFolder, fileName)));
+                    if (_reservedPdfFileNames.Add(candidate))
+                        return candidate;
+                    fileName = Path2.GetValidFileName(shortTitle + " (" + i + ").pdf");
+                }
+            }
+        }
 
         /// <summary>
         /// Loads the lookup settings and registers the built-in repositories, at most once per
