@@ -226,9 +226,9 @@ namespace ZenlaNia.Garvetro.DataExchange
 			}
 
 			var count = 0;
-			// A parsed MatchCount is not checked here, so with several matches the first
+			// A parsed MatchCount is only checked for zero here, so with several matches the first
 			// SearchMatch is used. An unparsable count leaves count at 0 and returns.
-			if (int.TryParse(root.Descendants(Namespace + "MatchCount").First().Value, out count) == false)
+			if (int.TryParse(root.Descendants(Namespace + "MatchCount").First().Value, out count) == false || count == 0)
 			{
 				if (count != 1) // if we are not sure how many results we have, why would we continue?
 				{
@@ -264,9 +264,9 @@ namespace ZenlaNia.Garvetro.DataExchange
 				return null;
 			}
 			var count = 0;
-			// As with the PubMed lookup, a parsed MatchCount of any size falls through and the
-			// first match wins; only an unparsable count stops here.
-			if (int.TryParse(root.Descendants(Namespace + "MatchCount").First().Value, out count) == false)
+			// As with the PubMed lookup, a parsed non-zero MatchCount falls through and the
+			// first match wins; only an unparsable or zero count stops here.
+			if (int.TryParse(root.Descendants(Namespace + "MatchCount").First().Value, out count) == false || count == 0)
 			{
 				if (count != 1) return null;
 			}
@@ -417,10 +417,10 @@ namespace ZenlaNia.Garvetro.DataExchange
 				Telemetry.TrackTrace("GetPdfLinkFromOrderDetail", SeverityLevel.Warning, ("Result", result));
 				return null;
 			}
-			// When no OrderInfo Link is present, FirstOrDefault yields null and reading Value
-			// throws.
+			// When no OrderInfo Link is present, FirstOrDefault yields null and null is
+			// returned.
 			var link = pdfLink.Descendants(Namespace + "OrderInfo").Elements(Namespace + "Link").FirstOrDefault();
-			return link.Value;
+			return link?.Value;
 		}
 
 		public async Task<RFOrderResult> PlaceOrders(string contentId)
