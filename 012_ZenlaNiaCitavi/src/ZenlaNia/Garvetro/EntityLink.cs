@@ -490,6 +490,7 @@ namespace ZenlaNia.Citavi
                         {
                             return other._target.CompareTo(_target);
                         }
+                        return 0;
                     }
                     else
                     {
