@@ -754,6 +754,7 @@ namespace ZenlaNia.Citavi
 			// The collection is created before members are set, because deserialization runs no
 			// constructor.
 			_knowledgeItems = new GroupKnowledgeItemCollection(this);
+			_valueData = new GroupData(this);
 		}
 		#endregion Data Contract Serialization
 	}
