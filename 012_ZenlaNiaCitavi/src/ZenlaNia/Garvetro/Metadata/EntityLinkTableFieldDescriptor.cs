@@ -155,7 +155,7 @@ namespace ZenlaNia.Citavi.Metadata
 
     /// <summary>
     /// Two nulls are equal, and a single null is unequal. The stored columns are checked first,
-    /// without modification info, and then both end entities. Those end checks throw if a type name
+    /// with modification info only when the options ask for it, and then both end entities. Those end checks throw if a type name
     /// is missing or unknown.
     /// </summary>
     public static bool EntityEquals(EntityLink x, EntityLink y, CheckEntityLinkDifferenceOptions options)
@@ -165,9 +165,9 @@ namespace ZenlaNia.Citavi.Metadata
 
       if (y == null) return false;
 
-      // Passing false leaves out CreatedBy, CreatedOn, ModifiedBy and ModifiedOn whatever the
-      // options say.
-      foreach (EntityLinkTableFieldDescriptor fieldDescriptor in GetTableFieldDescriptors(false))
+      // Passing true includes CreatedBy, CreatedOn, ModifiedBy and ModifiedOn; ValueEquals skips
+      // them unless the options ask for them.
+      foreach (EntityLinkTableFieldDescriptor fieldDescriptor in GetTableFieldDescriptors(true))
       {
         if (!fieldDescriptor.ValueEquals(x, y, options))
           return false;
