@@ -143,9 +143,9 @@ namespace ZenlaNia.Citavi.Metadata
 			{
 				case KnowledgeItemCategoryTableFieldId.CategoryID: item.CategoryId = (Guid)value; break;
 				case KnowledgeItemCategoryTableFieldId.KnowledgeItemID: item.KnowledgeItemId = (Guid)value; break;
-				// A direct unboxing cast throws on DBNull, so the row must carry a value. It also
+				// DBNull is read back as a missing index. The direct unboxing cast
 				// throws if the reader boxes the column as Int16 instead of Int32.
-				case KnowledgeItemCategoryTableFieldId.KnowledgeItemIndex: item.KnowledgeItemIndex = (Int32)value; break;
+				case KnowledgeItemCategoryTableFieldId.KnowledgeItemIndex: item.KnowledgeItemIndex = value is DBNull ? (Int32?)null : (Int32)value; break;
 				default: throw new NotImplementedException();
 			}
 		}
