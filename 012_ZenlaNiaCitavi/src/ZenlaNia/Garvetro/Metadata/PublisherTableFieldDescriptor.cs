@@ -28,6 +28,7 @@ namespace ZenlaNia.Citavi.Metadata
 			{
 				switch (FieldId)
 				{
+					case PublisherTableFieldId.ID: return PublisherPropertyDescriptor.Id;
 					case PublisherTableFieldId.CreatedBy: return PublisherPropertyDescriptor.CreatedBy;
 					case PublisherTableFieldId.CreatedOn: return PublisherPropertyDescriptor.CreatedOn;
 					case PublisherTableFieldId.ModifiedBy: return PublisherPropertyDescriptor.ModifiedBy;
