@@ -715,7 +715,7 @@ Write(GetOrderBy());
 
 #line default
 #line hidden
-            this.Write("].[KnowledgeItem] t\n\t\tINNER JOIN\t\n\t\t\t@IdsTable i\n\t\tON\t\n\t\t\tt.ID = i.ID;\n\tEND" +
+            this.Write("].[TaskItem] t\n\t\tINNER JOIN\t\n\t\t\t@IdsTable i\n\t\tON\t\n\t\t\tt.ID = i.ID;\n\tEND" +
                     "\n \n\t-- END Perform db operations according to operation\n\n\t-- Update changeset ta" +
                     "ble\n\n\tSET @Counter = (SELECT COUNT(*) FROM @IdsTable);\n\n\tINSERT INTO \n\t\t[");
 
