@@ -4,7 +4,7 @@ using System.Linq;
 namespace ZenlaNia.Citavi.Search {
   /// <summary>
   /// Recursive-descent parser over lexer tokens; the current field starts at the default and is
-  /// reset before every following clause.
+  /// reset to the enclosing group's field before every following clause.
   /// </summary>
   public class QueryParser {
     #region Fields
@@ -136,6 +136,7 @@ namespace ZenlaNia.Citavi.Search {
     private Query MatchQuery() {
       var clauses = new ClauseCollection();
       Query firstClause = null;
+      var groupField = this._currentField;
 
       var modifier = this.MatchModifier();
       var conjunction = Conjunction.None;
@@ -164,7 +165,7 @@ namespace ZenlaNia.Citavi.Search {
         conjunction = this.MatchConjunction();
         modifier = this.MatchModifier();
         // A field prefix applies only to the clause it precedes.
-        this._currentField = this._defaultField;
+        this._currentField = groupField;
         query = this.MatchClause();
         query.SetClause(this.AddClause(clauses, conjunction, modifier, query));
       }
@@ -248,6 +249,7 @@ namespace ZenlaNia.Citavi.Search {
       // The lexer gets a flag set only when the default field is exactly "full".
       var lexer = new Lexer(queryString, string.CompareOrdinal("full", this._defaultField) == 0);
       this._tokens = lexer.Lex();
+      this._currentField = this._defaultField;
       return this.MatchQuery();
     }
 
