@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using ZenlaNia.ApplicationInsights;
@@ -29,9 +30,9 @@ namespace ZenlaNia.Citavi.Settings
 
       Telemetry.TrackTrace($"OrganizationSetting GetUpdateAsync: {AccountName}:{Name}", SeverityLevel.Verbose);
 
-      // UpdatedOn is formatted in the current culture with a 24-hour clock and no time zone, for
+      // UpdatedOn is formatted in the invariant culture with a 24-hour clock and no time zone, for
       // example 2023-05-01 14:03:09.
-      var url = UrlBuilder.Combine(UrlConstants.Authority, "api", "GetOrganizationSetting", $"?settingsKey={Key}&updatedOn={UpdatedOn.ToString("yyyy-MM-dd HH:mm:ss")}");
+      var url = UrlBuilder.Combine(UrlConstants.Authority, "api", "GetOrganizationSetting", $"?settingsKey={Key}&updatedOn={UpdatedOn.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)}");
       try
       {
         var view = await CitaviAccount.WebApiClient.GetFromCitaviApiAsync(url);
