@@ -36,6 +36,7 @@ namespace ZenlaNia.Citavi
                 return;
             }
 
+            var zipped = false;
             try
             {
                 if (_project != null)
@@ -64,12 +65,13 @@ namespace ZenlaNia.Citavi
                 }
 
                 await Task.Run(() => { ZipFile.CreateFromDirectory(SourceDirectory, filename, CompressionLevel.Fastest, false); });
+                zipped = true;
             }
             finally
             {
-                // Runs even when saving or zipping fails, so the source folder is removed either
-                // way.
-                if ( DeleteSourceDirectory )
+                // Runs even when saving or zipping fails; the source folder is removed only once
+                // the archive was written.
+                if ( DeleteSourceDirectory && zipped )
                 {
                     Directory.Delete( SourceDirectory, true );
                 }
