@@ -152,6 +152,10 @@ namespace ZenlaNia.Citavi.Shell
                         // Information level.
                         Telemetry.TrackException(ex, SeverityLevel.Information, ExceptionFlow.Eat);
                     }
+                    finally
+                    {
+                        cancellationTokenSource = null;
+                    }
                 });
             }
         }
