@@ -320,8 +320,15 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				if (!folders.Contains(addOnId))
 				{
-					await DownloadAsync(addOnId);
-					UnpackDownloadedAddOn(addOnId);
+					try
+					{
+						await DownloadAsync(addOnId);
+						UnpackDownloadedAddOn(addOnId);
+					}
+					catch (Exception ex)
+					{
+						Telemetry.TrackException(ex);
+					}
 				}
 			}
 
