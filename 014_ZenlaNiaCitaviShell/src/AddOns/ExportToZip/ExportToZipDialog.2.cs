@@ -151,13 +151,13 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                 // being sorted or grouped.
                 e.SortedColumns.Clear();
 
-                // Adding in reverse order keeps the result matching the original order, so the
+                // Adding in the original order keeps the result matching it, so the
                 // grid receives the same grouping and sorting sequence the user chose.
-                for (var i = sortedColumns.Count - 1; i >= 0; i--)
+                for (var i = 0; i < sortedColumns.Count; i++)
                 {
                     var kvp = sortedColumns[i];
                     // A fan-out or mode replacement can map two chosen columns to the same
-                    // group-mode column, and only its first occurrence from the end is added.
+                    // group-mode column, and only its first occurrence is added.
                     if (!e.SortedColumns.Exists(kvp.Key.Key))
                     {
                         switch (kvp.Key.Key)
