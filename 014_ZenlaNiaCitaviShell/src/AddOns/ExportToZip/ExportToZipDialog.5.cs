@@ -270,11 +270,10 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                     RefreshGroupByRowDescription(row);
                 }
             }
-            else
+            else if (mainGrid != null)
             {
-                // This branch runs whenever mainGrid is null as well as when it is ungrouped, so a
-                // null grid reaches this call; it also assumes at least one band exists, unlike
-                // Localize, which checks Bands.Count first.
+                // This branch runs only when mainGrid exists and is ungrouped; it also assumes at
+                // least one band exists, unlike Localize, which checks Bands.Count first.
                 mainGrid.DisplayLayout.Bands[0].SortedColumns.RefreshSort(false);
             }
 
