@@ -167,10 +167,10 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 					selectAttachmentSchemaPage_lb_Preview.Visible = showPreview;
 					selectAttachmentSchemaPage_Separator.Visible = showPreview;
 
-					// Removes stale .ckd files whenever a renaming option is chosen, or when a
+					// Removes stale .ckd files when no renaming is chosen, or when a
 					// template option is active without a template name. This clears the way for
 					// the built-in template written below.
-					if (!selectAttachmentSchemaPage_rdb_DontRename.Checked || (selectAttachmentSchemaPage_rdb_RenameAttachmentsViaTemplate.Checked && string.IsNullOrEmpty(selectAttachmentSchemaPage_txt_CurrentTemplateName.Text)) ||
+					if (selectAttachmentSchemaPage_rdb_DontRename.Checked || (selectAttachmentSchemaPage_rdb_RenameAttachmentsViaTemplate.Checked && string.IsNullOrEmpty(selectAttachmentSchemaPage_txt_CurrentTemplateName.Text)) ||
 						(selectAttachmentSchemaPage_rdb_RenameAttachmentsViaCustomTemplate.Checked && string.IsNullOrEmpty(selectAttachmentSchemaPage_txt_CustomTemplateName.Text)))
 					{
 						DeleteCkdFiles(_templateFolder);
