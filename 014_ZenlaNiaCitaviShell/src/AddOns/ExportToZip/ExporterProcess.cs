@@ -78,7 +78,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 				var result = await exporter.RunAsync(cancellationTokenSource.Token);
 				// Only a set that did not succeed is reset here; output from sets that finished
 				// earlier stays until ResetAsync is called.
-				if (result != ExporterResult.Succeeded) await exporter.ResetAsync();
+				if (result != ExporterResult.Completed) await exporter.ResetAsync();
 
 				ObserveExporter(exporter, false);
 
@@ -96,7 +96,7 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
 	        _statistics.Evaluate();
 
-	        // Errored wins if any set errored; otherwise the result is Succeeded.
+	        // Errored wins if any set errored; otherwise the result is Completed.
 	        return EvaluateExporterResult(exporterResults);
         }
 
@@ -168,6 +168,6 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 			}
 		}
 
-		private ExporterResult EvaluateExporterResult(IEnumerable<ExporterResult> exporterResults) => exporterResults.Any(result => result == ExporterResult.Errored) ? ExporterResult.Errored : ExporterResult.Succeeded;
+		private ExporterResult EvaluateExporterResult(IEnumerable<ExporterResult> exporterResults) => exporterResults.Any(result => result == ExporterResult.Errored) ? ExporterResult.Errored : ExporterResult.Completed;
 	}
 }
