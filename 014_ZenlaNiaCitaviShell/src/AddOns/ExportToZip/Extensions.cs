@@ -346,10 +346,10 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 					if (!directory.Exists)
 						continue;
 
-					if (!directory.Name.Equals(directoryName, StringComparison.OrdinalIgnoreCase) & recursive)
-						DeleteSubDirectory(directory, directoryName);
-					else
+					if (directory.Name.Equals(directoryName, StringComparison.OrdinalIgnoreCase))
 						directory.Delete(true);
+					else if (recursive)
+						DeleteSubDirectory(directory, directoryName);
 				}
 				catch { }
 
