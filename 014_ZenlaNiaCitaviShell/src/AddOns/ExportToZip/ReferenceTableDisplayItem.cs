@@ -1859,6 +1859,11 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 				url = url.Substring(7);
 				startsWithHttpOrFtp = true;
 			}
+			else if (url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+			{
+				url = url.Substring(8);
+				startsWithHttpOrFtp = true;
+			}
 			else if (url.StartsWith("ftp://", StringComparison.OrdinalIgnoreCase))
 			{
 				url = url.Substring(6);
