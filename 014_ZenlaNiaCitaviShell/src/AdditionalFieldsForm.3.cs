@@ -211,6 +211,7 @@ namespace ZenlaNia.Citavi.Shell
 				affiliationEditor.ReadOnly = true;
 				notesEditor.ReadOnly = true;
 				othersInvolvedEditor.ReadOnly = true;
+				translatorEditor.ReadOnly = true;
 				originalPublicationEditor.ReadOnly = true;
 				languageEditor.ReadOnly = true;
 				additionsEditor.ReadOnly = true;
