@@ -629,7 +629,7 @@ namespace ZenlaNia.Citavi.Shell
 				case CollectionChangeType.Reset:
 					// After a reset the reference may be gone. If it is, the dialog closes without
 					// saving. Otherwise only the label is refreshed.
-					if (!Project.References.Contains(currentReference))
+					if (currentReference != null && !Project.References.Contains(currentReference))
 					{
 						_dirty = false;
 						Close();
