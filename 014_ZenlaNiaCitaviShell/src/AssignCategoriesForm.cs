@@ -24,6 +24,7 @@ namespace ZenlaNia.Citavi.Shell
         private bool _lastUsedCategoryChecked;
         private ICategorizable _originalEntity;
         private Category _initiallyActiveCategory;
+        private bool _referenceLabelHidden;
 
         #endregion
 
@@ -274,7 +275,6 @@ namespace ZenlaNia.Citavi.Shell
             {
                 if (!beginUpdate) toolbarsManager.BeginUpdate();
 
-                toolbarsManager.BeginUpdate();
                 base.LocalizeToolbars();
 
                 // Override
@@ -481,13 +481,16 @@ namespace ZenlaNia.Citavi.Shell
 
             // No visible reference line for references, thoughts, or anything else without a
             // parent reference. The categories panel moves up and grows by the freed 20 scaled
-            // pixels. Because the offset is applied on every call, repeated calls keep shifting
-            // the panel.
+            // pixels. The offset is applied only once, so repeated calls keep the panel in place.
             if (knowledgeItem?.Reference == null)
             {
                 referenceLabel.Visible = false;
-                categoriesPanel.Top = categoriesPanel.Top - 20.ScaleY();
-                categoriesPanel.Height += 20.ScaleY();
+                if (!_referenceLabelHidden)
+                {
+                    _referenceLabelHidden = true;
+                    categoriesPanel.Top = categoriesPanel.Top - 20.ScaleY();
+                    categoriesPanel.Height += 20.ScaleY();
+                }
             }
             else
             {
@@ -968,7 +971,7 @@ namespace ZenlaNia.Citavi.Shell
                     break;
 
                 case CollectionChangeType.Replace:
-                    if (!Project.References.Contains(reference))
+                    if (reference != null && !Project.References.Contains(reference))
                     {
                         _dirty = false;
                         Close();
