@@ -17,6 +17,7 @@ namespace ZenlaNia.Citavi.Shell
         private readonly DebouncedSaveQueue _saveQueue;
         private bool _isEnabled = true;
         private bool _isPaused = false;
+        private bool _saveSkippedWhilePaused = false;
         private EventHandler _entityChangeHandler;
         private EventHandler _remoteChangesetHandler;
         private const string PROJECT_IS_DIRTY_LOG_KEY = "ProjectIsDirty";
@@ -71,8 +72,8 @@ namespace ZenlaNia.Citavi.Shell
         }
 
         /// <summary>
-        /// While paused, change events are dropped rather than buffered; Resume recovers only a
-        /// pending remote sync, not missed local edits.
+        /// While paused, change events are dropped rather than buffered; Resume recovers a pending
+        /// remote sync and a debounced save skipped while paused, not missed local edits.
         /// </summary>
         public void Pause()
         {
@@ -84,6 +85,12 @@ namespace ZenlaNia.Citavi.Shell
         {
             _isPaused = false;
             VerboseLog("AutoSaveManager resumed");
+            if (_saveSkippedWhilePaused)
+            {
+                _saveSkippedWhilePaused = false;
+                _saveQueue.EnqueueSave(ExecuteSaveAsync);
+                StateChanged?.Invoke(this, new AutoSaveStateChangedEventArgs(AutoSaveState.Debouncing));
+            }
             RetrySyncIfStillBehind();
         }
 
@@ -193,6 +200,13 @@ namespace ZenlaNia.Citavi.Shell
         {
             var startTime = DateTime.Now;
             VerboseLog("ExecuteSaveAsync - debounce completed, checking conditions", (PROJECT_IS_DIRTY_LOG_KEY, _project.IsDirty), ("ProjectIsSaving", _project.IsSaving));
+
+            if (_isPaused || !_isEnabled)
+            {
+                VerboseLog("Save skipped - paused or disabled");
+                _saveSkippedWhilePaused = true;
+                return;
+            }
 
             // A save already in progress is not doubled up; a still-pending remote sync is retried
             // after another debounce instead.
