@@ -736,6 +736,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				CitaviEngine.BackgroundTasks.BackgroundTaskCleanupCompleted -= this.BackgroundTasksBackgroundTaskCleanupCompleted;
 				CitaviEngine.BackgroundTasks.CollectionChanged -= this.BackgroundTasksCollectionChanged;
+				CitaviEngine.BackgroundTasks.BackgroundTaskRestarted -= this.BackgroundTasksBackgroundTaskRestarted;
 			}
 
 			base.Dispose(disposing);
