@@ -174,7 +174,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// Enter is also the EditGrouping shortcut. It is cancelled unless focus is inside
 				// the section panel, so Enter elsewhere is not taken over.
-				case "Edit": e.Cancel = !groupingSetPanel.ContainsFocus; break;
+				case "EditGrouping": e.Cancel = !groupingSetPanel.ContainsFocus; break;
 			}
 
 			base.OnBeforeShortcutKeyProcessed(e);
