@@ -27,6 +27,7 @@ namespace ZenlaNia.Citavi.Shell
             // The help box docks right at 200 pixels, so the padded content area is the client
             // width minus 200.
             this.InitializeComponent();
+            this.bibliographyTextEditor.Text = draft;
         }
 
         #endregion Constructors
