@@ -284,6 +284,7 @@ namespace ZenlaNia.Citavi.Shell
 
         if (_searchPending)
         {
+          this._searchPending = false;
           await this.ExecuteQueryAsync();
         }
         else
