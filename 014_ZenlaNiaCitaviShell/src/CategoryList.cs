@@ -209,8 +209,8 @@ namespace ZenlaNia.Citavi.Shell
             {
                 if (!isUpdating)
                     this.toolbarsManager.BeginUpdate();
-                // This second BeginUpdate runs on every call, but the finally block ends only the
-                // first one.
+                // This second BeginUpdate runs on every call and is matched by its own EndUpdate
+                // in the finally block.
                 toolbarsManager.BeginUpdate();
 
                 base.LocalizeToolbars();
@@ -255,6 +255,7 @@ namespace ZenlaNia.Citavi.Shell
 
             }
             finally{
+                toolbarsManager.EndUpdate();
                 if (!isUpdating)
                     this.toolbarsManager.EndUpdate();
             }
@@ -475,8 +476,8 @@ namespace ZenlaNia.Citavi.Shell
                             // The categories are not adjacent, if the indentation level doesn't match with the list order.
                             if (selectedCategories[i].Index != selectedCategories[0].Index + indentationLevel)
                             {
-                                allSelectedCategoriesHaveTheSameParent = false;
-                                break;
+                                areCategoriesAdjacent = false;
+                                continue;
                             }
                         }
 
