@@ -49,7 +49,7 @@ namespace ZenlaNia.Citavi.Shell
         /// followed by whitespace or the end; such input is searched by number as well as by quoted
         /// name.
         /// </summary>
-        private static Regex _categoryFilterRegex = new Regex(@"([1-9][0-9]*)(\.[1-9][0-9]*)*(\.?)(\s|$)", RegexOptions.ExplicitCapture | RegexOptions.CultureInvariant);
+        private static Regex _categoryFilterRegex = new Regex(@"^([1-9][0-9]*)(\.[1-9][0-9]*)*(\.?)(\s|$)", RegexOptions.ExplicitCapture | RegexOptions.CultureInvariant);
 
         #endregion
 
@@ -206,6 +206,9 @@ namespace ZenlaNia.Citavi.Shell
                 else
                 {
                     var result = await ExecuteQuery(filter);
+
+                    if (Disposing || IsDisposed || IsClosing)
+                        return;
 
                     if (result != null)
                     {
