@@ -395,6 +395,8 @@ namespace ZenlaNia.Citavi.Shell
 			if (this.Disposing || this.IsDisposed)
 				return;
 
+			CancellationTokenSource cts = null;
+
 			try
 			{
 				if (_runningQuery != null)
@@ -402,7 +404,7 @@ namespace ZenlaNia.Citavi.Shell
 					// Waits for the previous query to reach a final state before a new token
 					// source is made, so two queries never feed the grid at once. Cancellation is
 					// asked for once; the 50 ms delay yields to the UI thread while waiting.
-					while (_runningQuery.Status != TaskStatus.Canceled && _runningQuery.Status != TaskStatus.Faulted && _runningQuery.Status != TaskStatus.RanToCompletion)
+					while (_runningQuery != null && _runningQuery.Status != TaskStatus.Canceled && _runningQuery.Status != TaskStatus.Faulted && _runningQuery.Status != TaskStatus.RanToCompletion)
 					{
 						if (!_cts.IsCancellationRequested)
 							_cts.Cancel();
@@ -411,7 +413,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 				}
 
-				_cts = new CancellationTokenSource();
+				_cts = cts = new CancellationTokenSource();
 
 				Cursor = Cursors.WaitCursor;
 
@@ -483,11 +485,14 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			finally
 			{
-				// Both fields are cleared on every exit, including cancellation and errors, so the
-				// next tick does not wait on a finished query or cancel a disposed-of token
-				// source.
-				_runningQuery = null;
-				_cts = null;
+				// Both fields are cleared on every exit, including cancellation and errors, unless a
+				// later tick has already replaced them, so the next tick does not wait on a finished
+				// query or cancel a disposed-of token source.
+				if (_cts == cts)
+				{
+					_runningQuery = null;
+					_cts = null;
+				}
 
 				Cursor = Cursors.Default;
 			}
