@@ -328,8 +328,11 @@ namespace ZenlaNia.Citavi.Shell
         {
             // manuelEditor muss nicht focusiert sein, da OnActivated auch beim Öffnen eines
             // zweiten Dialoges aufgerufen wird
-            manualEditor.Select();
-			manualEditor.Select(manualEditor.TextLength, 0);
+            if (manualRadioButton.Checked)
+            {
+                manualEditor.Select();
+                manualEditor.Select(manualEditor.TextLength, 0);
+            }
             base.OnActivated(e);
         }
 
