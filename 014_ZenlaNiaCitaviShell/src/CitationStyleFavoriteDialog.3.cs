@@ -218,9 +218,8 @@ namespace ZenlaNia.Citavi.Shell
                             advancedQuery.BibliographyBookAuthorsLastNameFontStyle.Add(StyleFinderBasicFontStyle.Italics);
                             break;
                         case StyleFinderFullReferenceAuthorsLastNameFontStyle.SmallCaps:
-                            // The SmallCaps choice is queried as AllCaps, not as the SmallCaps
-                            // font style.
-                            advancedQuery.BibliographyBookAuthorsLastNameFontStyle.Add(StyleFinderBasicFontStyle.AllCaps);
+                            // The SmallCaps choice is queried as the SmallCaps font style.
+                            advancedQuery.BibliographyBookAuthorsLastNameFontStyle.Add(StyleFinderBasicFontStyle.SmallCaps);
                             break;
                     }
 
