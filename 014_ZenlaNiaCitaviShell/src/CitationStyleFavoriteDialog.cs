@@ -691,6 +691,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		private async void ExecuteAdvancedSearchQuery()
 		{
+			var rerunStarted = false;
 			try
 			{
 				_searching = true;
@@ -701,6 +702,8 @@ namespace ZenlaNia.Citavi.Shell
 				// call, so there is one extra query per pending request.
 				if (_searchPending)
 				{
+					_searchPending = false;
+					rerunStarted = true;
 					ExecuteAdvancedSearchQuery();
 					return;
 				}
@@ -709,10 +712,13 @@ namespace ZenlaNia.Citavi.Shell
 			}
 			finally
 			{
-				// Cleared after every run, including after starting the rerun above; a request
-				// made after this point starts a fresh search.
-				_searchPending = false;
-				_searching = false;
+				// Cleared after every run except one that started the rerun above, which clears
+				// them itself when it ends; a request made after this point starts a fresh search.
+				if (!rerunStarted)
+				{
+					_searchPending = false;
+					_searching = false;
+				}
 			}
 		}
 
