@@ -200,10 +200,12 @@ namespace ZenlaNia.Citavi.Shell
                         // For example, input "My Style" is saved as "My Style.ccs" in the custom
                         // citation style folder.
                         saveFileName = Path.Combine(customCitationStyleFolder.FullName, citationStyleName + ".ccs");
+                        overwrittenStyle = null;
                         if (File.Exists(saveFileName))
                         {
                             if (MessageBox.Show(this, string.Format(Strings.CitationStyleOverride, citationStyleName), ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Cancel)
                                 return false;
+                            overwrittenStyle = Program.Engine.CitationStyleManager.CitationStyles.FirstOrDefault(item => string.Equals(item.FileName, saveFileName, StringComparison.OrdinalIgnoreCase));
                         }
                         return true;
                     });
@@ -486,7 +488,7 @@ namespace ZenlaNia.Citavi.Shell
                             nextSelectedNode = node.NextVisibleNode ?? node.PrevVisibleNode;
 
                             citationStyleTree.Nodes.Remove(node);
-                            Delete(_selectedKnownCitationStyle);
+                            Delete(node.Tag as KnownCitationStyle);
                         }
 
                         if (nextSelectedNode != null)
