@@ -70,9 +70,12 @@ namespace ZenlaNia.Citavi.Shell
 			}
 		}
 
+		[DllImport("user32.dll", CharSet = CharSet.Unicode)]
+		private static extern IntPtr FindWindowEx(IntPtr hwndParent, IntPtr hwndChildAfter, string lpszClass, string lpszWindow);
+
 		public static IntPtr FindInstance()
 		{
-			return NativeMethods.FindWindow(null, "CitaviCommunicationWindow");
+			return FindWindowEx(new IntPtr(NativeMethods.HwndMessage), IntPtr.Zero, null, "CitaviCommunicationWindow");
 		}
 
 		public static void SendMessage(int messageType, string messageText)
