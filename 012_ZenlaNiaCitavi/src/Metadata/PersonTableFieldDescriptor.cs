@@ -198,8 +198,8 @@ namespace ZenlaNia.Citavi.Metadata
 
         /// <summary>
         /// Two nulls are equal, and a null against a non-null is unequal. Otherwise every field
-        /// from GetTableFieldDescriptors() is compared; created/modified fields are not in that
-        /// list, so they are never compared here whatever the options say.
+        /// from GetTableFieldDescriptors(true) is compared; created/modified fields are compared
+        /// only when the options ask for them.
         /// </summary>
         public static bool EntityEquals(Person x, Person y, CheckPersonDifferenceOptions options)
         {
@@ -207,7 +207,7 @@ namespace ZenlaNia.Citavi.Metadata
                 return y == null;
             if (y == null)
                 return false;
-            foreach (PersonTableFieldDescriptor tableFieldDescriptor in GetTableFieldDescriptors())
+            foreach (PersonTableFieldDescriptor tableFieldDescriptor in GetTableFieldDescriptors(true))
             {
                 if (!tableFieldDescriptor.ValueEquals(x, y, options))
                     return false;
