@@ -57,15 +57,15 @@ namespace ZenlaNia.Citavi.Metadata
 
 		/// <summary>
 		/// Two nulls are equal and one null is not. Otherwise the items are equal only if every
-		/// field from GetTableFieldDescriptors() matches. Modification info is left out of that
-		/// list, so it is never compared here, whatever the options say.
+		/// field from GetTableFieldDescriptors(true) matches. Modification info is compared only
+		/// when the options ask for it.
 		/// </summary>
 		public static bool EntityEquals(TaskItem x, TaskItem y, CheckTaskItemDifferenceOptions options)
 		{
 			if(x == null) return y == null;
 			if(y == null) return false;
 		
-			foreach (var field in GetTableFieldDescriptors())
+			foreach (var field in GetTableFieldDescriptors(true))
 			{
 				if (field.ValueEquals(x, y, options) == false)
 				{
