@@ -204,6 +204,19 @@ namespace ZenlaNia.Tests.Engine
 		}
 
 		[Fact]
+		public async Task QuotationWithoutAnAddressDiffersFromOneWithAnAddress()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			var plain = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The waves rise at night." });
+			var linked = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The waves rise at night.", Address = new LinkedResource("https://example.org/deep-water") });
+
+			project = await SaveAndReopenAsync(project);
+			var quotations = project.References.Single().Quotations;
+			Assert.Contains(KnowledgeItemPropertyDescriptor.Address, KnowledgeItemPropertyDescriptor.GetDifferences(quotations.Single(q => q.Id == plain.Id), quotations.Single(q => q.Id == linked.Id), false));
+		}
+
+		[Fact]
 		public void EqualSequencesHashAlike()
 		{
 			Assert.Equal(ZenlaNia.Citavi.Comparers.SequenceEqualityComparer<int>.Default.GetHashCode(new[] { 1, 2 }), ZenlaNia.Citavi.Comparers.SequenceEqualityComparer<int>.Default.GetHashCode(new[] { 1, 2 }.ToList()));
