@@ -244,5 +244,16 @@ namespace ZenlaNia.Tests.Engine
 			project = await SaveAndReopenAsync(project);
 			Assert.Equal(new[] { first.Id, second.Id }.OrderBy(i => i), project.References.SelectMany(r => r.Quotations).Select(q => q.Id).OrderBy(i => i));
 		}
+
+		[Fact]
+		public async Task ReferenceWithoutACoverDiffersFromOneWithACover()
+		{
+			var project = await CreateAndOpenAsync();
+			var plain = project.References.Add(ReferenceType.Book, "Deep Water");
+			var covered = project.References.Add(ReferenceType.Book, "Deep Water");
+			covered.CoverPath = new LinkedResource(Path.Combine(Path.GetTempPath(), "cover.jpg"));
+
+			Assert.Contains(ReferencePropertyDescriptor.CoverPath, ReferencePropertyDescriptor.GetDifferences(plain, covered, new CheckReferenceDifferenceOptions()));
+		}
 	}
 }
