@@ -1,5 +1,7 @@
 using System;
+using System.Data.SQLite;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -26,6 +28,34 @@ namespace ZenlaNia.Tests.Engine
 			Assert.True(configuration.SQLiteProjectInfo.Success);
 			Assert.Equal(ProjectPermissionResolved.None, configuration.Permissions.PermissionResolved);
 			Assert.False(await configuration.IsReadyToOpenAsync());
+		}
+
+		[Fact]
+		public async Task Conversion533SR1To533SR2KeepsTemplateReferenceWhoseNewIdExists()
+		{
+			// A 5.3.3 SR1 project holding a template reference under its old text ID and the same reference under the parsed GUID.
+			var path = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N") + ".ctv5");
+			var id = Guid.NewGuid();
+			using (var connection = new SQLiteConnection("Data Source=" + path))
+			{
+				connection.Open();
+				using var command = connection.CreateCommand();
+				command.CommandText = "CREATE TABLE TaskItem (Name TEXT); CREATE TABLE Reference (ID GUID PRIMARY KEY, CreatedBy TEXT); CREATE TABLE DBVersion (Version TEXT, ServiceRelease INT); INSERT INTO DBVersion VALUES ('5.3.3', 1); INSERT INTO Reference VALUES (@OldID, 'Citavi'), (@NewID, 'Ann')";
+				command.Parameters.AddWithValue("@OldID", id.ToString("D"));
+				command.Parameters.AddWithValue("@NewID", id);
+				command.ExecuteNonQuery();
+			}
+
+			var converter = typeof(CitaviEngine).Assembly.GetType("ZenlaNia.Citavi.Persistence.ProjectConverter");
+			await (Task)converter.GetMethod("Convert_533SR1_To_533SR2", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path });
+
+			using (var connection = new SQLiteConnection("Data Source=" + path))
+			{
+				connection.Open();
+				using var command = connection.CreateCommand();
+				command.CommandText = "SELECT (SELECT ServiceRelease FROM DBVersion) || '/' || (SELECT COUNT(*) FROM Reference)";
+				Assert.Equal("2/2", command.ExecuteScalar());
+			}
 		}
 	}
 }
