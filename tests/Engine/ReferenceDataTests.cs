@@ -255,5 +255,21 @@ namespace ZenlaNia.Tests.Engine
 
 			Assert.Contains(ReferencePropertyDescriptor.CoverPath, ReferencePropertyDescriptor.GetDifferences(plain, covered, new CheckReferenceDifferenceOptions()));
 		}
+
+		[Fact]
+		public async Task ProjectXmlWithATableUnknownHereStillLoadsTheTablesAfterIt()
+		{
+			var project = await CreateAndOpenAsync();
+			project.References.Add(ReferenceType.Book, "Deep Water");
+			var xml = new System.Text.StringBuilder();
+			new ZenlaNia.Citavi.Persistence.ProjectToXml(project).Write(xml, CancellationToken.None);
+			// A table this version does not know, as a later version may write one, before the references.
+			var text = xml.ToString().Replace("<References>", "<Unknowns><Unknown id=\"1\" /></Unknowns><References>");
+			Assert.Contains("<Unknowns>", text);
+
+			var target = await CreateAndOpenAsync();
+			new ZenlaNia.Citavi.Persistence.XmlToProject(target).Load(new StringReader(text));
+			Assert.Equal("Deep Water", target.References.Single().Title);
+		}
 	}
 }
