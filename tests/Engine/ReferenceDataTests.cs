@@ -271,5 +271,29 @@ namespace ZenlaNia.Tests.Engine
 			new ZenlaNia.Citavi.Persistence.XmlToProject(target).Load(new StringReader(text));
 			Assert.Equal("Deep Water", target.References.Single().Title);
 		}
+
+		[Fact]
+		public async Task KeywordEndingInASpaceIsTrimmedWhenAnOlderProjectIsConverted()
+		{
+			var project = await CreateAndOpenAsync();
+			project.References.Add(ReferenceType.Book, "Deep Water").Keywords.Add(project.Keywords.Add("waves"));
+			await project.SaveAsync();
+			var path = project.DesktopProjectConfiguration.SQLiteProjectInfo.FilePath;
+			project.Close();
+
+			// A 5.8.14 project (no recycle bin, no Location.NameUpdateType yet) whose keyword ends in a space.
+			using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + path))
+			using (var command = connection.CreateCommand())
+			{
+				connection.Open();
+				command.CommandText = "UPDATE Keyword SET Name = 'waves '; UPDATE DBVersion SET Version = '5.8.14', ServiceRelease = 0; DROP TABLE RecycleBin; DROP TABLE RecycleBinConstraint; ALTER TABLE Location DROP COLUMN NameUpdateType";
+				command.ExecuteNonQuery();
+			}
+			var configuration = await DesktopProjectConfiguration.OpenAsync(project.Engine, ProjectType.DesktopSQLite, path);
+			await configuration.SQLiteProjectInfo.ConvertToCurrentVersionAsync(project.Engine, null, null, CancellationToken.None);
+
+			project = await OpenAsync(project.Engine, path);
+			Assert.Equal("waves", project.References.Single().Keywords.Single().Name);
+		}
 	}
 }
