@@ -67,8 +67,8 @@ namespace ZenlaNia.Citavi
 			var temporaryFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + FileDialogFilters.CitaviDefaultExtension);
 			try
 			{
-				using (var source = GarretraSQLiteConnection.CreateAndOpen(FilePath))
-				using (var target = GarretraSQLiteConnection.CreateAndOpen(temporaryFilePath))
+				using (var source = GarretraSQLiteConnection.CreateAndOpen(SQLiteCSBuilder.Build(FilePath)))
+				using (var target = GarretraSQLiteConnection.CreateAndOpen(SQLiteCSBuilder.Build(temporaryFilePath)))
 				{
 					source.Connection.BackupDatabase(target.Connection, "main", "main", -1, null, 0);
 				}
@@ -84,7 +84,7 @@ namespace ZenlaNia.Citavi
 					return null;
 
 				worker.ReportProgress(80, steps[4]);
-				using (var target = GarretraSQLiteConnection.CreateAndOpen(temporaryFilePath))
+				using (var target = GarretraSQLiteConnection.CreateAndOpen(SQLiteCSBuilder.Build(temporaryFilePath)))
 				{
 					changeCopy(target.Connection);
 				}
