@@ -32,7 +32,7 @@ namespace ZenlaNia.Citavi
 			if (string.IsNullOrEmpty(filePath) || !File.Exists(filePath))
 				return;
 
-			using (var connection = GarretraSQLiteConnection.CreateAndOpen(filePath))
+			using (var connection = GarretraSQLiteConnection.CreateAndOpen(SQLiteCSBuilder.Build(filePath)))
 			using (var command = connection.CreateCommand())
 			{
 				IsTeamProject = DatabaseTool.TableExists(command, TableName);
