@@ -403,7 +403,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                 return false;
             }
 
-            using (var connection = await GarretraSQLiteConnection.CreateAndOpenAsync(path))
+            using (var connection = await GarretraSQLiteConnection.CreateAndOpenAsync(SQLiteCSBuilder.Build(path)))
             {
                 return connection.IsEncrypted;
             }
