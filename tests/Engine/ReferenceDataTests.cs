@@ -295,5 +295,13 @@ namespace ZenlaNia.Tests.Engine
 			project = await OpenAsync(project.Engine, path);
 			Assert.Equal("waves", project.References.Single().Keywords.Single().Name);
 		}
+
+		[Fact]
+		public async Task NameEndingInUndIsParsed()
+		{
+			var project = await CreateAndOpenAsync();
+			var person = PersonTextParser.ParseSinglePersonName("Hans Weber und", new PersonTextParserSettings(";", PersonNameSequence.FirstnameLastname), project);
+			Assert.Equal("Hans", person.FirstName);
+		}
 	}
 }
