@@ -4,8 +4,10 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 using Xunit;
 using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.Settings;
 
 namespace ZenlaNia.Tests.Engine
 {
@@ -56,6 +58,14 @@ namespace ZenlaNia.Tests.Engine
 				command.CommandText = "SELECT (SELECT ServiceRelease FROM DBVersion) || '/' || (SELECT COUNT(*) FROM Reference)";
 				Assert.Equal("2/2", command.ExecuteScalar());
 			}
+		}
+
+		[Fact]
+		public void SettingsVersionWithoutBuildAndRevisionReadsBack()
+		{
+			// Json.NET writes a Version as an object; Build and Revision of a two-part version are -1.
+			var json = JsonConvert.SerializeObject(new Version(6, 3), CitaviSettingsPropertyValue.JsonSettings);
+			Assert.Equal(new Version(6, 3), JsonConvert.DeserializeObject<Version>(json, CitaviSettingsPropertyValue.JsonSettings));
 		}
 	}
 }
