@@ -168,5 +168,19 @@ namespace ZenlaNia.Tests.Engine
 			// As TeX export encodes a field that is already written in LaTeX.
 			Assert.Equal(@"Price in \pounds", new TeXTranslatorManager().Translate(@"Price in \pounds", TranslationType.LaTeX));
 		}
+
+		[Fact]
+		public async Task TitleOrEmptyCallNumberSearchFindsTheReferenceOnce()
+		{
+			var project = await OpenProjectAsync();
+			var reference = AddBook(project);
+			reference.Locations.Add(LocationType.ElectronicAddress, "https://example.org/radioactive-substances.pdf");
+
+			// The title finds the reference first; then its location, which has no call number, matches "CallNumber:!".
+			var query = QueryParser.Parse("full", "t:Radioactive OR CallNumber:!", false);
+			var found = await QueryEngine.CollectAsync(project.References, query, QueryEngine.GetDefaultSettings(project.Engine), null, CancellationToken.None);
+
+			Assert.Same(reference, Assert.Single(found));
+		}
 	}
 }
