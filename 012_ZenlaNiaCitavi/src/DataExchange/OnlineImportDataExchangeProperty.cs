@@ -106,7 +106,7 @@ namespace ZenlaNia.Citavi.DataExchange
             {
               // Ids are appended, so loading into an object that already has ids keeps the old
               // ones.
-              while (rr.ReadToFollowing("Id"))
+              while ((rr.NodeType == XmlNodeType.Element && rr.Name == "Id") || rr.ReadToFollowing("Id"))
               {
                 TransformerIdList.Add(new Guid(rr.ReadElementContentAsString()));
               }
