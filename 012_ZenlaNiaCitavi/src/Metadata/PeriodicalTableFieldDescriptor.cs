@@ -42,10 +42,9 @@ namespace ZenlaNia.Citavi.Metadata
 			}
 
 
-			// GetTableFieldDescriptors(false) leaves out the creation and modification descriptors
-			// entirely, so the CheckCreationAndModificationInfo option has no effect through this
-			// method.
-			foreach (PeriodicalTableFieldDescriptor tfd in GetTableFieldDescriptors(false))
+			// GetTableFieldDescriptors(true) includes the creation and modification descriptors;
+			// ValueEquals skips them unless CheckCreationAndModificationInfo asks for them.
+			foreach (PeriodicalTableFieldDescriptor tfd in GetTableFieldDescriptors(true))
 			{
 				if (!tfd.ValueEquals(x, y, options))
 				{
