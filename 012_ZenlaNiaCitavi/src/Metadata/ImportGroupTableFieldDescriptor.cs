@@ -116,8 +116,8 @@ namespace ZenlaNia.Citavi.Metadata
         }
 
         /// <summary>
-        /// Two nulls are equal and one null is not; otherwise every column from the list without
-        /// creation info must match.
+        /// Two nulls are equal and one null is not; otherwise every column must match, creation
+        /// info only when the options ask for it.
         /// </summary>
         public static bool EntityEquals(ImportGroup x, ImportGroup y, CheckImportGroupDifferenceOptions options)
         {
@@ -126,7 +126,7 @@ namespace ZenlaNia.Citavi.Metadata
             if (y == null)
                 return false;
 
-            foreach (ImportGroupTableFieldDescriptor tableFieldDescriptor in ImportGroupTableFieldDescriptor.GetTableFieldDescriptors(false))
+            foreach (ImportGroupTableFieldDescriptor tableFieldDescriptor in ImportGroupTableFieldDescriptor.GetTableFieldDescriptors(true))
             {
                 if (!tableFieldDescriptor.ValueEquals(x, y, options))
                     return false;
