@@ -67,5 +67,23 @@ namespace ZenlaNia.Tests.Engine
 			var json = JsonConvert.SerializeObject(new Version(6, 3), CitaviSettingsPropertyValue.JsonSettings);
 			Assert.Equal(new Version(6, 3), JsonConvert.DeserializeObject<Version>(json, CitaviSettingsPropertyValue.JsonSettings));
 		}
+
+		[Fact]
+		public async Task FailedZipKeepsTheSourceFolder()
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
+			var source = Path.Combine(folder, "source");
+			Directory.CreateDirectory(source);
+			File.WriteAllText(Path.Combine(source, "notes.txt"), "text");
+
+			// The target folder does not exist, so no archive can be written.
+			var task = new ZipDirectoryBackgroundTask(source, Path.Combine(folder, "missing", "archive.zip"), true, true);
+			task.Start();
+			await Record.ExceptionAsync(() => task.AwaitBackgroundTask());
+
+			Assert.Contains(task.Status, new[] { BackgroundTaskStatus.Faulted, BackgroundTaskStatus.FaultedAndHold });
+
+			Assert.True(File.Exists(Path.Combine(source, "notes.txt")));
+		}
 	}
 }
