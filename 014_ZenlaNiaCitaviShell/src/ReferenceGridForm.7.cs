@@ -689,11 +689,10 @@ namespace ZenlaNia.Citavi.Shell
 						columnList.Add(new KeyValuePair<UltraGridColumn, bool>(column, column.IsGroupByColumn));
 					}
 				}
-				// The sorted columns are rebuilt from the list, from last to first. When two
-				// entries map to the same column, the Exists check keeps the one nearest the end
-				// of the list.
+				// The sorted columns are rebuilt from the list in its order. When two entries map
+				// to the same column, the Exists check keeps the first one.
 				e.SortedColumns.Clear();
-				for (int i = columnList.Count - 1; i >= 0; i--)
+				for (int i = 0; i < columnList.Count; i++)
 				{
 					KeyValuePair<UltraGridColumn, bool> kvp = columnList[i];
 					if (!e.SortedColumns.Exists(kvp.Key.Key))
