@@ -650,8 +650,9 @@ namespace ZenlaNia.Citavi.Shell
                 case CollectionChangeType.Cleared:
                     {
                         // After a clear, the dialog only stays open if the watched reference is
-                        // still in the project. When the entity is a thought, reference is null.
-                        if (!Project.References.Contains(reference))
+                        // still in the project. When the entity is a thought, reference is null
+                        // and the dialog stays open.
+                        if (reference != null && !Project.References.Contains(reference))
                         {
                             _dirty = false;
                             Close();
