@@ -121,6 +121,7 @@ namespace ZenlaNia.Citavi.Shell
     /// </summary>
     async void ExecuteQuery()
     {
+      var rerunStarted = false;
       try
       {
         _searching = true;
@@ -133,6 +134,8 @@ namespace ZenlaNia.Citavi.Shell
         // values captured for this run.
         if (_searchPending)
         {
+          _searchPending = false;
+          rerunStarted = true;
           ExecuteQuery();
           return;
         }
@@ -141,8 +144,12 @@ namespace ZenlaNia.Citavi.Shell
       }
       finally
       {
-        _searchPending = false;
-        _searching = false;
+        // A run that started the follow-up query leaves the flags to it.
+        if (!rerunStarted)
+        {
+          _searchPending = false;
+          _searching = false;
+        }
       }
     }
 
