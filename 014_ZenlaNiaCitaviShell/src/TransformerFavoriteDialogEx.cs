@@ -117,6 +117,7 @@ namespace ZenlaNia.Citavi.Shell
     /// </summary>
     async void ExecuteQuery()
     {
+      var rerunStarted = false;
       try
       {
         _searching = true;
@@ -128,6 +129,7 @@ namespace ZenlaNia.Citavi.Shell
         if (_searchPending)
         {
           _searchPending = false;
+          rerunStarted = true;
           ExecuteQuery();
           return;
         }
@@ -136,7 +138,9 @@ namespace ZenlaNia.Citavi.Shell
       }
       finally
       {
-        _searching = false;
+        // A run that started the follow-up query leaves the flag to it.
+        if (!rerunStarted)
+          _searching = false;
       }
     }
 
