@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -71,6 +72,47 @@ namespace ZenlaNia.Tests.Shell
 			{
 				engineProperty.SetValue(null, programEngine);
 				File.Delete(otherPath);
+			}
+		}
+
+		/// <summary>
+		/// ProjectShell.SaveAsync pauses the auto-save of a project while a manual save runs and resumes it after. An
+		/// edit whose quiet gap ends during the pause is saved after the resume, not during the pause. The manager
+		/// gets no shell here, so its save reports an error after the Saving state; nothing is written.
+		/// </summary>
+		[Fact]
+		public async Task AutoSaveOfAnEditWaitsForTheResume()
+		{
+			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(Path.GetTempPath(), "autosave-" + Guid.NewGuid().ToString("N")), null), CancellationToken.None);
+			var sampleFolder = Path.Combine(Path.GetDirectoryName(engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Installation)), "Sample");
+			var path = Path.Combine(sampleFolder, "Auto-saved project.ctv6");
+			File.Copy(Path.Combine(sampleFolder, "Sample project.ctv6"), path, true);
+			try
+			{
+				var project = await engine.Projects.OpenAsync(await DesktopProjectConfiguration.OpenDemoProjectAsync(engine, ProjectType.DesktopSQLite, path, CancellationToken.None), null, CancellationToken.None);
+				var managerType = typeof(Program).Assembly.GetType("ZenlaNia.Citavi.Shell.AutoSaveManager", true);
+				var manager = (IDisposable)Activator.CreateInstance(managerType, new object[] { project, null, 50 });
+				var states = new ConcurrentQueue<string>();
+				var stateChanged = managerType.GetEvent("StateChanged");
+				EventHandler<EventArgs> record = (sender, e) => states.Enqueue(e.GetType().GetProperty("State").GetValue(e).ToString());
+				stateChanged.AddMethod.Invoke(manager, new object[] { Delegate.CreateDelegate(stateChanged.EventHandlerType, record.Target, record.Method) });
+				managerType.GetMethod("Start").Invoke(manager, null);
+
+				// A reference is edited; before its quiet gap ends the user saves by hand, which pauses auto-saving.
+				typeof(Project).GetMethod("RaiseEntityPropertyChanged", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object) }, null).Invoke(project, new object[] { project.References.First() });
+				managerType.GetMethod("Pause").Invoke(manager, null);
+				await Task.Delay(500);
+				Assert.DoesNotContain("Saving", states);
+
+				managerType.GetMethod("Resume").Invoke(manager, null);
+				for (var deadline = DateTime.UtcNow.AddSeconds(10); !states.Contains("Saving") && DateTime.UtcNow < deadline;) await Task.Delay(20);
+				Assert.Contains("Saving", states);
+				manager.Dispose();
+				project.Close();
+			}
+			finally
+			{
+				File.Delete(path);
 			}
 		}
 	}
