@@ -452,10 +452,10 @@ namespace ZenlaNia.Citavi.Metadata
       if (y == null)
         return false;
 
-      // Table fields are checked first, without creation and modification info, in the order
-      // GetTableFieldDescriptors yields them. Each related collection follows, then the parent
-      // reference. The first difference ends the check.
-      foreach (var tableFieldDescriptor in GetTableFieldDescriptors())
+      // Table fields are checked first, creation and modification info only when the options ask
+      // for it, in the order GetTableFieldDescriptors yields them. Each related collection follows,
+      // then the parent reference. The first difference ends the check.
+      foreach (var tableFieldDescriptor in GetTableFieldDescriptors(true))
       {
         if (!tableFieldDescriptor.ValueEquals(x, y, options))
           return false;
