@@ -145,15 +145,15 @@ namespace ZenlaNia.Citavi.Metadata
 
 		/// <summary>
 		/// Two nulls are equal and a single null is unequal. Otherwise every listed column must
-		/// match, except those ValueEquals skips. Creation and modification columns are left out of
-		/// the list because the overload without the flag is used.
+		/// match, except those ValueEquals skips. Creation and modification columns are compared
+		/// only when the options ask for them.
 		/// </summary>
 		public static bool EntityEquals(Publisher x, Publisher y, CheckPublisherDifferenceOptions options)
 		{
 			if (x == null) return y == null;
 			if (y == null) return false;
 
-			foreach (var fieldDescriptor in GetTableFieldDescriptors())
+			foreach (var fieldDescriptor in GetTableFieldDescriptors(true))
 			{
 				if (!fieldDescriptor.ValueEquals(x, y, options))
 				{
