@@ -314,11 +314,10 @@ namespace ZenlaNia.Citavi.Shell
             if (shell == null)
                 return Enumerable.Empty<KnowledgeItem>();
 
-            // The lookup runs against AllKnowledgeItemsFiltered, so a knowledge item that exists
-            // in the project but is hidden by the current filter resolves to null and is dropped
-            // by the Where. The shell check above makes the result empty whenever the project has
-            // no shell.
-            return IDs.Split('|').Select(id => project.AllKnowledgeItemsFiltered.FindId(new Guid(id))).Where(item => item != null);
+            // The lookup runs against AllKnowledgeItems, so a knowledge item that exists in the
+            // project resolves even when the current filter hides it. The shell check above makes
+            // the result empty whenever the project has no shell.
+            return IDs.Split('|').Select(id => project.AllKnowledgeItems.FindId(new Guid(id))).Where(item => item != null);
         }
 
         public IEnumerable<Library> GetLibraries()
