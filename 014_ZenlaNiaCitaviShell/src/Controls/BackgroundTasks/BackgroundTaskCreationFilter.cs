@@ -127,7 +127,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.BackgroundTasks
             imageRetry.Image = Control2.ScaleBitmap(Properties.Resources.Retry_White_16x);
             parent.ChildElements.Add(imageRetry);
             // The retry button sits 22 px further left, beside the close button.
-            imageRetry.Rect = new Rectangle(Control2.ScaleX(parent.Rect.Width) - paddingRightX - Control2.ScaleX(22), Control2.ScaleY(parent.Rect.Y), Control2.ScaleX(20), Control2.ScaleY(20));
+            imageRetry.Rect = new Rectangle(parent.Rect.Width - paddingRightX - Control2.ScaleX(22), parent.Rect.Y, Control2.ScaleX(20), Control2.ScaleY(20));
             break;
 
           case BackgroundTaskDisplayItem.Status.Suceeded:
