@@ -175,7 +175,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                 // Operator text outside the three list entries would make Enum.Parse throw.
                 term.Operator = (SearchTermOperator)Enum.Parse(typeof(SearchTermOperator), operatorTextEditor.Text, true);
                 term.Text = searchTermTextEditor.Text;
-                term.SearchAttributeType = (SearchAttributeType)searchFieldTextEditor.SelectedItem;
+                term.SearchAttributeType = SelectedSearchAttributeType;
 
                 return term;
             }
