@@ -342,11 +342,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                     // drop entries that end up empty.
                     var cleanedTags =
                         rawTags.Split('|')
-                            .Select(entry => new string(entry.Where(c => char.IsLetterOrDigit(c)).ToArray()))
+                            .Select(entry => new string(entry.Where(c => char.IsLetterOrDigit(c)).ToArray()).ToLowerInvariant())
                             .Where(cleaned => !string.IsNullOrEmpty(cleaned));
 
-                    // Only letters and digits are kept and case is left as it is. Example:
-                    // "Title|Sub-title" yields "Title" and "Subtitle".
+                    // Only letters and digits are kept and converted to lowercase. Example:
+                    // "Title|Sub-title" yields "title" and "subtitle".
                     collectedTags.AddRange(cleanedTags);
                 }
 
