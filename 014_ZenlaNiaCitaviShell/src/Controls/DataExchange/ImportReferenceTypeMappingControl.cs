@@ -57,11 +57,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                         {
                             ImportField field = new(ImportFieldType.ReferenceType);
                             field.Tag = tag;
-                            // Semicolons become regex alternation and anchors require a
-                            // whole-value match, so "Book;Monograph" becomes "^Book|Monograph$".
+                            // Semicolons become regex alternation, grouped so the anchors require a
+                            // whole-value match, so "Book;Monograph" becomes "^(?:Book|Monograph)$".
                             // Text is not escaped, so regex metacharacters typed by the user keep
                             // their regex meaning.
-                            field.RequiredPattern = "^" + editor.Text.Replace(";", "|").Trim() + "$";
+                            field.RequiredPattern = "^(?:" + editor.Text.Replace(";", "|").Trim() + ")$";
                             // Editor.Tag holds the ReferenceTypeId set in Initialize; its string
                             // form parses back to the enum value.
                             field.ReferenceTypeId = (ImportReferenceType)Enum.Parse(typeof(ImportReferenceType), editor.Tag.ToString());
@@ -86,9 +86,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 
         public void Initialize(ReferenceTypeMapping referenceTypeMapping, System.Collections.ObjectModel.ReadOnlyCollection<SimpleFieldMappingItem> allAvailableFields)
         {
-            // Editors are built once; a second call returns before _simpleFieldMappingList or the
-            // field list are refreshed.
-            if (mainPanel.Controls.Count > 0) return;
+            // Editors are built once; a second call still refreshes the mapping,
+            // _simpleFieldMappingList and the field list.
+            if (mainPanel.Controls.Count > 0) _referenceTypeMapping = referenceTypeMapping;
             mainPanel.Font = Environment.DefaultFont;
 
             if (mainPanel.Controls.Count == 0)
@@ -120,12 +120,13 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                     editor.Size = new(mainPanel.Width - Control2.ScaleX(200), Control2.ScaleY(21));
                     editor.Location = new(Control2.ScaleX(200), i * Control2.ScaleY(20));
 
-                    // Strips the anchors Commit adds, so the user edits only the semicolon-free or
+                    // Strips the anchors and group Commit adds, so the user edits only the semicolon-free or
                     // alternation body; "|" separators are shown as stored, not turned back into
                     // semicolons.
                     string _pattern = referenceTypeMapping.GetReferenceTypePattern(referenceType.ReferenceTypeId);
                     if (_pattern.StartsWith("^")) _pattern = _pattern.Remove(0, 1);
                     if (_pattern.EndsWith("$")) _pattern = _pattern.Remove(_pattern.Length - 1, 1);
+                    if (_pattern.StartsWith("(?:") && _pattern.EndsWith(")")) _pattern = _pattern.Substring(3, _pattern.Length - 4);
                     editor.Text = _pattern;
                     editor.Tag = referenceType.ReferenceTypeId;
                     editor.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
