@@ -152,8 +152,15 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
       // The blank-line layout passes even if the preview has no blank line, such as a one-record
       // file.
       if (this.recordLayoutBlankLineRadioButton.Checked) return true;
-      var matches = Regex.Matches(this.previewTextEditor.Text, _recordDelimiterPattern, RegexOptions.Multiline);
-      return matches.Count > 0;
+      try
+      {
+        var matches = Regex.Matches(this.previewTextEditor.Text, _recordDelimiterPattern, RegexOptions.Multiline);
+        return matches.Count > 0;
+      }
+      catch (ArgumentException)
+      {
+        return false;
+      }
     }
 
     #endregion
