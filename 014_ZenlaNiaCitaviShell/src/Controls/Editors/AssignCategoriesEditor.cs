@@ -99,7 +99,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                     {
                         // Node keys are category Ids as strings; an ancestor with no matching
                         // category loses its bold state.
-                        var category = Project.Categories.FirstOrDefault(item => item.Id == new Guid(parentNode.Key));
+                        var category = Project.AllCategories.FindId(new Guid(parentNode.Key));
                         if (category?.HasChildren == true && _assignedCategories != null && category.GetCategoriesDeep().Any(item => _assignedCategories.Contains(item)))
                         {
                             // The finally block still ends the update.
@@ -118,7 +118,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
             if (disposing)
             {
                 ObserveCheckState(false);
-                ObserveAssignedCategories(false);
+                if (_assignedCategories != null) ObserveAssignedCategories(false);
             }
             base.Dispose(disposing);
         }
