@@ -395,7 +395,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 
       var i = text.IndexOf(@"<i>");
       var j = text.IndexOf(@"</i>");
-      if (i == -1)
+      if (i == -1 || j < i)
       {
         g.DrawString(text, font, brush, rect, StringFormat);
       }
