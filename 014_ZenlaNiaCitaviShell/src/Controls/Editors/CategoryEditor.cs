@@ -607,10 +607,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 		{
 			if (bag.TargetCategory == null) return false;
 			// A category cannot be dropped onto itself or into its own subtree, because that would
-			// make it its own ancestor. Only the first dragged category is checked;
-			// SelectionDragStart puts the active one first among same-parent siblings, and the
-			// list is then sorted.
-			if (bag.TargetCategory == bag.Categories[0] || bag.Categories[0].IsAncestorOf(bag.TargetCategory)) return false;
+			// make it its own ancestor. Every dragged category is checked.
+			if (bag.Categories.Any(category => bag.TargetCategory == category || category.IsAncestorOf(bag.TargetCategory))) return false;
 			switch (bag.Nearest)
 			{
 				case CategoryEditorDragDropBag.DragOverTargetPosition.Exact:
