@@ -501,7 +501,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 
                         if (start == null) start = _categoryTextInfos[0];
 
-                        var end = GetCategoryTextInfoAtIndex(SelectionStart + SelectionLength);
+                        var end = GetCategoryTextInfoAtIndex(SelectionStart + SelectionLength - 1);
 
                         if (end == null) end = start;
 
