@@ -355,7 +355,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
             try
             {
                 // Covers are only allowed to be moved or copied, thus only allow those actions. Otherwise simply return.
-                if (!_dragEnterAllowedEffect.HasFlag(DragDropEffects.Move) || !_dragEnterAllowedEffect.HasFlag(DragDropEffects.Copy))
+                if (!_dragEnterAllowedEffect.HasFlag(DragDropEffects.Move) && !_dragEnterAllowedEffect.HasFlag(DragDropEffects.Copy))
                 {
                     base.OnDragDrop(drgevent);
                     return;
@@ -484,7 +484,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
         {
             try
             {
-                if (!_dragEnterAllowedEffect.HasFlag(DragDropEffects.Move) || !_dragEnterAllowedEffect.HasFlag(DragDropEffects.Copy))
+                if (!_dragEnterAllowedEffect.HasFlag(DragDropEffects.Move) && !_dragEnterAllowedEffect.HasFlag(DragDropEffects.Copy))
                 {
                     drgevent.Effect = DragDropEffects.None;
                     return;
@@ -492,8 +492,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                 if (_dragEnterAllowedEffect.HasFlag(DragDropEffects.Move))
                 {
                     // KeyState 9 is the left mouse button (1) together with Ctrl (8); with that
-                    // exact combination the drop moves the file, and with anything else it copies.
-                    if (drgevent.KeyState == 9) drgevent.Effect = DragDropEffects.Move;
+                    // exact combination, or from a source that offers no copy, the drop moves the
+                    // file, and with anything else it copies.
+                    if (drgevent.KeyState == 9 || !_dragEnterAllowedEffect.HasFlag(DragDropEffects.Copy)) drgevent.Effect = DragDropEffects.Move;
                     else drgevent.Effect = DragDropEffects.Copy;
                 }
                 else drgevent.Effect = DragDropEffects.Copy;
