@@ -166,6 +166,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 			Project = _projectShell.Project;
 
 			_collectFromKnowledgeItems = collectFromKnowledgeItems;
+			_collectFromReferences = null;
 			_lastFilter = string.Empty;
 
 			filterEditor.Text = string.Empty;
@@ -559,7 +560,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 					break;
 			}
 
-			Telemetry.TrackTrace(text, SeverityLevel.Verbose);
+			Telemetry.TrackTrace(GoToType.ToString(), SeverityLevel.Verbose);
 			var itemText = count != 0 ? $"{text} ({count})" : text;
 			e.Row.Cells[0].Value = itemText;
 		}
@@ -649,12 +650,14 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 
 			try
 			{
-				if (_runningQuery != null)
+				var previousQuery = _runningQuery;
+				var previousCts = _cts;
+				if (previousQuery != null)
 				{
-					while (_runningQuery.Status != TaskStatus.Canceled && _runningQuery.Status != TaskStatus.Faulted && _runningQuery.Status != TaskStatus.RanToCompletion)
+					while (previousQuery.Status != TaskStatus.Canceled && previousQuery.Status != TaskStatus.Faulted && previousQuery.Status != TaskStatus.RanToCompletion)
 					{
-						if (!_cts.IsCancellationRequested)
-							_cts.Cancel();
+						if (previousCts != null && !previousCts.IsCancellationRequested)
+							previousCts.Cancel();
 						await Task.Delay(50);
 					}
 				}
