@@ -40,10 +40,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 		static bool _eventsEnabled = true;
 		private static bool _semanticParserServiceStarted;
 		/// <summary>
-		/// Static, so it holds the result of the latest Compile from any instance, and RunAsync
+		/// Holds the result of the latest Compile of this instance, and RunAsync
 		/// runs that assembly.
 		/// </summary>
-		private static CompilerResults _compilerResults;
+		private CompilerResults _compilerResults;
 		private DotNetProjectResolver _dotNetProjectResolver = new DotNetProjectResolver();
 		private CompilerParameters _compilerParameters = new CompilerParameters();
 		/// <summary>
