@@ -161,7 +161,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 						// Only an addition at the end of the collection appends a new blank row.
 						if (e.Records.Exists(record => record.Item == this._persons[this._persons.Count - 1]))
 						{
+							this.ObservePersons(false);
 							this.AddRow(null);
+							this.ObservePersons(true);
 						}
 					}
 					break;
