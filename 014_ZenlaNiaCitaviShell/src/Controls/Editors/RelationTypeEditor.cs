@@ -74,6 +74,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                     e.Handled = true;
                     // Adds one to the integer value, capped at 2: 1 becomes 2, and 2 stays 2.
                     Value = (EntityLinkRelationType)Math.Min(2, (int)Value + 1);
+                    OnValueChanged();
                     break;
 
                 case Keys.Up:
@@ -81,6 +82,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
                     e.Handled = true;
                     // Subtracts one, floored at -2: -1 becomes -2, and -2 stays -2.
                     Value = (EntityLinkRelationType)Math.Max(-2, (int)Value - 1);
+                    OnValueChanged();
                     break;
             }
             base.OnKeyDown(e);
@@ -115,7 +117,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Editors
 
         public event EventHandler ValueChanged;
         /// <summary>
-        /// Raised only by the mouse handlers, not by the Value setter.
+        /// Raised by the mouse and arrow-key handlers, not by the Value setter.
         /// </summary>
         protected virtual void OnValueChanged()
         {
