@@ -114,7 +114,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.FileDialogs
 					moveRadioButton.Enabled = true;
 					copyRadioButton.Enabled = true;
 					renameCheckBox.Enabled = true;
-					linkRadioButton.Checked = true;
+					var savedAction = Program.Settings.ElectronicLocations.AttachmentAction;
+					moveRadioButton.Checked = savedAction == AttachmentAction.Move;
+					linkRadioButton.Checked = savedAction == AttachmentAction.Link;
+					copyRadioButton.Checked = !moveRadioButton.Checked && !linkRadioButton.Checked;
 					linkRadioButton.Enabled = true;
 					moreOptionsLabel.Enabled = true;
 				}
