@@ -590,14 +590,20 @@ public partial class CitaviHelpBox : Panel, IExtenderProvider, ICitaviHelpProvid
     {
       // Unchanged text returns early, skipping the font and indent rework.
       if (helpTextEditor.Rtf == text)
+      {
+        helpTextEditor.EndUpdate();
         return;
+      }
 
       helpTextEditor.Rtf = text;
     }
     else
     {
       if (helpTextEditor.Text == text)
+      {
+        helpTextEditor.EndUpdate();
         return;
+      }
 
       helpTextEditor.Text = text;
     }
