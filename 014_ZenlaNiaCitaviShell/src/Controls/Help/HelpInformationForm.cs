@@ -135,7 +135,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Help
             _helpBox.Refresh();
             _helpPathHelper = new HelpPathHelper(_helpBox.ActiveHelpContext, _helpBox.ReferenceType, _helpBox.LastException, _helpBox.ActiveCustomHelpFilePath);
 
-            lastExceptionEditor.Text = "(" + Strings.NoError + ")";
+            if (_helpPathHelper.LastException == null)
+                lastExceptionEditor.Text = "(" + Strings.NoError + ")";
+            else
+                lastExceptionEditor.Text = _helpPathHelper.LastException.Message;
             helpContextEditor.Text = _helpBox.ActiveHelpContext.ToString();
             if (_helpBox.ReferenceType == null)
                 referenceTypeEditor.Text = Strings.NoReferenceTypeDefined;
