@@ -316,7 +316,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
                                     // Find position of match in parent text
                                     var matchText = mark.textContent;
-                                    var matchIndex = fullText.toLowerCase().indexOf(matchText.toLowerCase());
+                                    var matchIndex = 0;
+                                    for (var sib = mark.previousSibling; sib; sib = sib.previousSibling) {{
+                                        matchIndex += (sib.textContent || '').length;
+                                    }}
 
                                     if (matchIndex !== -1) {{
                                         // Extract words before
