@@ -308,7 +308,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 imageViewerInfoEditor.ResetText();
                 // The template keeps a "{0}" placeholder after the address label, and
                 // string.Format fills it with the owner text or the URI in the branch below.
-                string textTemplate = _addressOwner.Address.GetLabel() + " {0}";
+                string textTemplate = _addressOwner?.Address.GetLabel() + " {0}";
                 // The owner's own text is shown only when its address resolves to exactly the
                 // active URI and points to an original or local file; in every other case the
                 // minimal form of the URI is shown.
