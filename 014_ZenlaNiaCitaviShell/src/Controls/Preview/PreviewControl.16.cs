@@ -150,12 +150,12 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             ActivePreviewType = PreviewType.ReferenceCover;
             ObserveReferenceCover(true);
             ObserveReferenceCoverImageViewer(true);
+            _parentReference = _activeReference.ParentReference;
             ResetCover();
-            // The parent is re-read from the active reference only when a parent was already set;
-            // ResetCover above used the previous _parentReference value.
+            // The parent is read from the active reference before ResetCover, so the cover
+            // fallback and the observation use the current parent.
             if (_parentReference != null)
             {
-                _parentReference = _activeReference.ParentReference;
                 ObserveParentReferenceCover(true);
             }
         }
@@ -322,10 +322,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 catch (Exception e)
                 {
                     Telemetry.TrackException(e);
-                    // Fallback on a navigation failure sends the active address as a search query;
-                    // this relies on CoreWebView2 and _activeUri being non-null, otherwise the
-                    // catch itself throws.
-                    _webView2Browser.CoreWebView2.Navigate($"http://www.google.de/search?q={_activeUri.ToString(UriFormatStyle.Compact)}");
+                    // Fallback on a navigation failure sends the requested address as a search
+                    // query, when the browser and the address are available.
+                    if (_webView2Browser?.CoreWebView2 != null && _addressOwner?.Address?.DataContractFullUriString != null)
+                        _webView2Browser.CoreWebView2.Navigate($"http://www.google.de/search?q={_addressOwner.Address.DataContractFullUriString.ToString()}");
                 }
             }
         }
