@@ -379,7 +379,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                 && ActivePreviewType != PreviewType.TextFile 
                 && ActivePreviewType != PreviewType.Download 
                 && ActivePreviewType != PreviewType.Pdf)
-                && !_webView2Browser.Source.ToString().Equals("about:blank", StringComparison.OrdinalIgnoreCase))
+                && _webView2Browser.Source != null && !_webView2Browser.Source.ToString().Equals("about:blank", StringComparison.OrdinalIgnoreCase))
             {
                 _webView2Browser.CoreWebView2.Stop();
                 _webView2Browser.CoreWebView2.Navigate("about:blank");
@@ -387,7 +387,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             }
             if (_webView2Browser.Source == null || _webView2Browser.Source.Scheme.Equals("about", StringComparison.OrdinalIgnoreCase))
             {
-                if (_webView2Browser.Source.AbsolutePath.Equals("blank", StringComparison.OrdinalIgnoreCase))
+                if (_webView2Browser.Source == null || _webView2Browser.Source.AbsolutePath.Equals("blank", StringComparison.OrdinalIgnoreCase))
                 {
                     statusBar.Panels["Progress"].Visible = true;
                     HideProgressBar();
