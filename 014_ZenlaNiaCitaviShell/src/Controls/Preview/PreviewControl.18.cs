@@ -345,7 +345,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     RelayedUri = downloadInfo.RelayedUri,
                     IsAuthenticationRequired = downloadInfo.AuthenticationRequired,
                     Credentials = downloadInfo.Credentials,
-                    WebProxyCredentials = downloadInfo.Credentials,
+                    WebProxyCredentials = _proxyCredentials,
                     IsWebProxyAuthenticationRequired = downloadInfo.ProxyAuthenticationRequired,
                     OverridingUri = downloadInfo.ActiveUri
                 });
