@@ -529,7 +529,7 @@ public partial class PreviewControl : CitaviUserControl, IObserveChildControls
 			UpdateToolbarForPreviewType();
 
 			// Make Save PDF button visible for cached files only in MainFormPreview style
-			toolbarsManager.Tools["browserSaveLocalCopyAsPdfLabel"].SharedProps.Visible = HasWritePermissions && _style == PreviewControlStyle.MainFormPreview
+			toolbarsManager.Tools["SaveLocalPdfCopy"].SharedProps.Visible = HasWritePermissions && _style == PreviewControlStyle.MainFormPreview
 				&& PreviewFileCache.IsCacheFile(_activeUri);
 
 		}
