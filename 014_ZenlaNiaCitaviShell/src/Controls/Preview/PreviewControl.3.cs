@@ -93,7 +93,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     case PreviewType.Epub:
                     case PreviewType.TextFile:
                         statusBar.Panels["PdfPermissionInfo"].Visible = false;
-                        searchButton.Visible = true;
+                        searchButton.Visible = statusBar.Panels["Search"].Visible;
                         searchButton.Image = searchButton.IsHandleCreated ? ZenlaNia.Controls.Control2.ScaleBitmap(Shell.Properties.Resources.SearchMagnifier) : Shell.Properties.Resources.SearchMagnifier;
                         searchButton.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
                         searchButton.Text = ZenlaNia.Resources.Strings.PreviewControl_StatusBar_SearchTool;
@@ -128,8 +128,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                             statusBar.Panels["PdfPageInfo"].Enabled = false;
                             // Disabling the whole status bar keeps the fit, zoom and search
                             // controls from acting on the document while its password is still
-                            // being entered. Only the else branch turns it back on, so every later
-                            // refresh re-enables it once the password control is gone.
+                            // being entered. The else branch turns it back on once the password
+                            // control is gone, and so does a switch to a non-PDF layout.
                             statusBar.Enabled = false;
                         }
                         else
@@ -232,6 +232,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             {
                 // A new PreviewType value must be added to one of these groups. Otherwise it keeps
                 // whatever layout the previous preview left behind.
+                if (_activePreviewType != PreviewType.Pdf) statusBar.Enabled = true;
                 switch (_activePreviewType)
                 {
                     case PreviewType.CloudAttachmentDownload:
