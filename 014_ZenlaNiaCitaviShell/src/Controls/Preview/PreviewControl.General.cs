@@ -171,7 +171,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 					_webView2Browser.Delete();
 					break;
 
-				case PreviewType.ReferenceContent:
+				case PreviewType.ReferenceNotes:
 					if (_referenceNotesEditor.ContainsFocus)
 						_referenceNotesEditor.Delete();
 					break;
