@@ -59,7 +59,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 				}
 				else
 				{
-					mediaPlayerInfoEditor.Text = string.Format(_addressOwner == null ? string.Empty : _addressOwner.Address.GetLabel() + " {0}", UriUtility.ToString(_activeUri, UriFormatStyle.SmartWeb));
+					mediaPlayerInfoEditor.Text = string.Format(_addressOwner == null ? "{0}" : _addressOwner.Address.GetLabel() + " {0}", UriUtility.ToString(_activeUri, UriFormatStyle.SmartWeb));
 				}
 
 				FormatBracketsFontGray(mediaPlayerInfoEditor);
@@ -86,7 +86,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 					mediaPlayerPictureBox.Visible = true;
 					mediaPlayerStartLabel.Visible = true;
 					mediaPlayerInfoEditor.Visible = true;
-					mediaPlayerSkipEntryPageLabel.Visible = false;
+					mediaPlayerSkipEntryPageLabel.Visible = true;
 				}
 				ActivePreviewType = PreviewType.MediaPlayerEntryPage;
 			}
