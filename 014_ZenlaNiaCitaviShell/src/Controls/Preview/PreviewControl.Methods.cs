@@ -50,6 +50,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             StateButtonTool toolsMenuSkipPreviewEntryPageTool = new StateButtonTool("SkipPreviewEntryPage", "");
             StateButtonTool toolsMenuScriptErrorsSuppressedTool = new StateButtonTool("ScriptErrorsSuppressed", "");
             ButtonTool toolsMenuPropertiesTool = new ButtonTool("Properties");
+            ButtonTool toolsMenuOpenTool = new ButtonTool("Open");
             ButtonTool stopTool = new ButtonTool("Stop");
             Infragistics.Win.Appearance stopAppearance = new Infragistics.Win.Appearance();
             StateButtonTool skipPreviewEntryPageTool = new StateButtonTool("SkipPreviewEntryPage", "");
@@ -225,7 +226,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             toolsMenuGoToPreviousAnnotationTool.InstanceProps.IsFirstInGroup = true;
             toolsMenuSkipPreviewEntryPageTool.InstanceProps.IsFirstInGroup = true;
             toolsMenuTool.Tools.AddRange(new ToolBase[] {
-                openTool,
+                toolsMenuOpenTool,
                 toolsMenuTextSelectionRectangleTool,
                 toolsMenuDrawAnnotationsTool,
                 toolsMenuAiKeyFindingsTool,
