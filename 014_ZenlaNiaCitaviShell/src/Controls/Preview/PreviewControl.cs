@@ -519,7 +519,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
 		private void CloudAttachmentDownloadProgressChanged(object sender, System.Threading.Tasks.PercentageAndTextProgressInfo e)
 		{
-			cloudDownloadProgressBar.Value = e.Percentage;
+			if (this.InvokeRequired) { this.Invoke((MethodInvoker)delegate () { CloudAttachmentDownloadProgressChanged(sender, e); }); }
+			else
+			{
+				cloudDownloadProgressBar.Value = e.Percentage;
+			}
 		}
 
 		#endregion
