@@ -673,8 +673,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                     {
                         // Remembers the row added by this Ctrl-press so that the matching MouseUp
                         // does not deselect it right away.
-                        if (allowDrag) 
-                            _addedOnMouseDownRow = row;
+                        _addedOnMouseDownRow = row;
                         SelectRow(row, allowDrag, false);
                     }
                     else
