@@ -79,10 +79,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 		#region Properties
 
 		/// <summary>
-		/// Rows are selectable only while their location is still attaching; in every other state
-		/// selection is turned off.
+		/// Rows are not selectable while their location is still attaching; in every other state
+		/// single selection is allowed.
 		/// </summary>
-		internal override SmartRepeaterRowSelectionType SelectionType => ListItem.Address.LinkedResourceStatus == LinkedResourceStatus.Attaching ? SmartRepeaterRowSelectionType.Single : SmartRepeaterRowSelectionType.None;
+		internal override SmartRepeaterRowSelectionType SelectionType => ListItem.Address.LinkedResourceStatus == LinkedResourceStatus.Attaching ? SmartRepeaterRowSelectionType.None : SmartRepeaterRowSelectionType.Single;
 
 		public new LocationSmartRepeater SmartRepeater => (LocationSmartRepeater)base.SmartRepeater;
 
