@@ -650,10 +650,12 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                                     var w = (int)(_image.Width * scale);
                                     var h = (int)(_image.Height * scale);
 
-                                    // A new scaled Bitmap is created on each paint and is not
-                                    // disposed here.
-                                    var scaledImage = new Bitmap(_image, w, h);
-                                    e.Graphics.DrawImage(scaledImage, _imageRectangle.Left, _imageRectangle.Top, w, h);
+                                    // A new scaled Bitmap is created on each paint and is
+                                    // disposed after drawing.
+                                    using (var scaledImage = new Bitmap(_image, w, h))
+                                    {
+                                        e.Graphics.DrawImage(scaledImage, _imageRectangle.Left, _imageRectangle.Top, w, h);
+                                    }
                                 }
                             }
                         }
