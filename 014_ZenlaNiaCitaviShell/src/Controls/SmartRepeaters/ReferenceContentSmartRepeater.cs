@@ -26,7 +26,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
             return new ReferenceContentSmartRepeaterRow(this);
         }
         /// <summary>
-        /// For Changed events, only a reset or a change to an author, editor or title property
+        /// For Changed events, only a reset or a change to an author, editor, title or content property
         /// forces a refresh; any other known reference property is ignored.
         /// </summary>
         protected override bool ShouldIgnoreDataSourceChange(CollectionChangedEventArgs<Reference> e)
@@ -52,6 +52,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                         case ReferencePropertyId.Subtitle:
                         case ReferencePropertyId.Title:
                         case ReferencePropertyId.TitleSupplement:
+                        case ReferencePropertyId.Abstract:
+                        case ReferencePropertyId.TableOfContents:
+                        case ReferencePropertyId.Evaluation:
                             return false;
                         default:
                             return true;
