@@ -267,6 +267,12 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 			_y = 0;
 			_action = action;
 
+			if (_bibTeXKeyPanel != null)
+				_bibTeXKeyPanel.Visible = this.SmartRepeater.ShowBibTeXKey;
+
+			if (_citationKeyPanel != null)
+				_citationKeyPanel.Visible = this.SmartRepeater.ShowCitationKey;
+
 			// The reference is always laid out, while each key appears only when its Show flag is
 			// set. An order value with no case here lays out nothing, and the content height stays
 			// 0.
