@@ -119,10 +119,11 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 						case ReferencePropertyId.Evaluation:
 							return !_bibliographyComposition.Rows[ReferencePropertyDescriptor.Evaluation].Visible;
 						case ReferencePropertyId.Notes:
+							// This field is always ignored, whatever the composition shows.
+							return true;
 						case ReferencePropertyId.ReferenceType:
 						case ReferencePropertyId.Title:
-							// These fields are always ignored, whatever the composition shows.
-							return true;
+							return false;
 						case ReferencePropertyId.Labels:
 						case ReferencePropertyId.LabelsReference:
 							// Both label properties are governed by the HasLabel1 row.
