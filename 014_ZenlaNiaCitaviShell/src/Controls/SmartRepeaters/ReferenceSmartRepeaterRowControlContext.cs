@@ -83,7 +83,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.Property == null ? 0 : this.Property.GetHashCode();
         }
 
         /// <summary>
