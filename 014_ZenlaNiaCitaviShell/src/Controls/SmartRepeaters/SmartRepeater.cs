@@ -1346,7 +1346,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 					// Extrapolates from the average cached height. For example, 30 cached rows
 					// summing to 900 px in a list of 1000 items gives 1000 * 900 / 30 = 30000 px.
 					// Integer multiplication comes before division, so the fraction is not lost.
-					ret = _dataSource.Count * h / _cachedRowHeights.Count;
+					ret = (int)((long)_dataSource.Count * h / _cachedRowHeights.Count);
 				}
 				
 				// The maximum never drops below the panel height, so a short list still yields a
