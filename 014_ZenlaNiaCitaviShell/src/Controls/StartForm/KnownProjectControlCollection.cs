@@ -225,9 +225,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.StartForm
 
 				if (this.ActiveControl == null)
 				{
-					// With nothing selected, index starts one step before the wrap point, so
+					// With nothing selected, index starts one step outside the list, so
 					// forward lands on 0 and backward lands on Count - 1.
-					index = forward ? -1 : this.Count - 2;
+					index = forward ? -1 : this.Count;
 				}
 				else
 				{
