@@ -1163,7 +1163,7 @@ namespace ZenlaNia.Citavi.Shell
 						var result = helper.EvaluateProjectTypeAndConnectionString(dialog.ConnectionString);
 						var knownProject = new KnownProject(result.ProjectType, dialog.ConnectionString);
 
-						var helper2 = _targetProjectEditorComboBoxHelpers.Find(i => ((KnownProject)i.Value).ConnectionIdentifier == knownProject.ConnectionIdentifier);
+						var helper2 = _targetProjectEditorComboBoxHelpers.Find(i => (i.Value as KnownProject)?.ConnectionIdentifier == knownProject.ConnectionIdentifier);
 						if (helper2 == null)
 						{
 							helper2 = _targetProjectEditorComboBoxHelpers.Insert(0, knownProject, knownProject.Name);
