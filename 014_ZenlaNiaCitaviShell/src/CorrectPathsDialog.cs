@@ -85,11 +85,13 @@ namespace ZenlaNia.Citavi.Shell
                 return;
 
             // A find text starting with "RX_" is a regular expression; the prefix is stripped, so
-            // "RX_^C:\\" matches "^C:\\". An invalid pattern makes the Regex constructor throw
-            // here, after the user has already confirmed.
+            // "RX_^C:\\" matches "^C:\\". An invalid pattern is reported to the user and nothing
+            // is changed.
             if (FindString.StartsWith("RX_", StringComparison.Ordinal))
             {
-                var Regex = new Regex(FindString.Substring(3));
+                Regex Regex;
+                try { Regex = new Regex(FindString.Substring(3)); }
+                catch (ArgumentException ex) { MessageBox.Show(this, ex.Message, ProductName); return; }
 
                 // Only file paths and web page addresses of locations and knowledge items are
                 // rewritten; other linked resource types are left alone.
