@@ -15,6 +15,8 @@ namespace ZenlaNia.Citavi.Shell
         public CreateBibliographyOptionsDialog(ProjectShellForm dialogOwner, bool showSortOption) : base(dialogOwner)
         {
             InitializeComponent();
+            this.sortOptionLabel.Visible = showSortOption;
+            this.sortOptionEditor.Visible = showSortOption;
         }
 
         public override void Localize()
