@@ -275,7 +275,8 @@ namespace ZenlaNia.Citavi.Shell
         {
             // FindIndex returns -1 when the current type has no panel; moving forward from -1
             // lands on index 0 and moving back lands on -2, which wraps to the last panel. With no
-            // panels at all the wrapped index stays out of range, so ElementAt would throw.
+            // panels at all there is nothing to select, so the method returns.
+            if (_projectPanels.Count == 0) return;
             int currentIndex = _projectPanels.FindIndex(i => i.Key == ProjectType);
             if (forward)
             {
