@@ -89,7 +89,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				// The panel is placed one scaled pixel above the shrunk panel's bottom edge.
 				modifiedByPanel.Location = new Point(createdByPanel.Location.X, createdByPanel.Location.Y + createdByPanel.Height - Control2.ScaleY(1));
-				modifiedByOpenChatWindowLabel.Enabled = false;
+				modifiedByOpenChatWindowLabel.Enabled = createdByOpenChatWindowLabel.Enabled;
 
 				Height -= heightAdjustment;
 			}
