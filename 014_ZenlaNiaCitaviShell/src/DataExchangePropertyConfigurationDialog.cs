@@ -102,6 +102,12 @@ namespace ZenlaNia.Citavi.Shell
             // Other entries with the new name are removed by reference rather than by Id, so the
             // renamed entry survives even if its Id matches theirs.
             Project.Engine.Settings.DataExchange.SavedDataExchangeProperties.RemoveAll(item => item != selectedItem && item.Name.Equals(inputText, StringComparison.OrdinalIgnoreCase));
+            foreach (var row in mainGrid.Rows.ToList())
+            {
+              var property = row.ListObject as DataExchangeProperty;
+              if (property != null && property != selectedItem && property.Name.Equals(inputText, StringComparison.OrdinalIgnoreCase))
+                row.Delete(false);
+            }
           }
           selectedItem.Name = inputText;
           // An entry with an empty Id gets a new one, so the Id-based check above can tell it
