@@ -155,10 +155,12 @@ namespace ZenlaNia.Citavi.Shell
 				}
 			}).ContinueWith(task =>
 			{
+				if (task.IsFaulted) task.GetAwaiter().GetResult();
+
 				if (!task.IsCanceled)
 				{
-					// A faulted task also takes this branch, so the tree is built from whatever
-					// fields the query had filled.
+					// A faulted task has rethrown its error above, so the tree is built only
+					// from a completed query.
 					UpdateTreeView();
 				}
 				else Close();
