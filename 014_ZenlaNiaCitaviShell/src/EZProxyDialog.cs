@@ -49,12 +49,11 @@ public class EZProxyDialog : FormBase
 				OpenUrlManager.RigthsFindLoggedIn = true;
 				var baseUri = new Uri(Program.Engine.Settings.DataExchange.EZProxyUrl);
 				var allCookies = mainWebBrowser.Document.Cookie;
-				// Every segment needs an '=', or indexing [1] throws when the query is enumerated;
-				// a value containing '=' is cut at its second '='.
+				// Every segment needs an '=', or indexing [1] throws when the query is enumerated.
 				var cookiesNew = allCookies.Split(';').Select(cookie => new Cookie
 				{
 					Name = cookie.Split('=')[0].Trim(),
-					Value = cookie.Split('=')[1].Trim(),
+					Value = cookie.Split(new[] { '=' }, 2)[1].Trim(),
 					Domain = baseUri.Host,
 					Path = "/",
 				});
@@ -94,7 +93,7 @@ public class EZProxyDialog : FormBase
 					var cookiesNew = allCookies.Split(';').Select(cookie => new Cookie
 					{
 						Name = cookie.Split('=')[0].Trim(),
-						Value = cookie.Split('=')[1].Trim(),
+						Value = cookie.Split(new[] { '=' }, 2)[1].Trim(),
 						Domain = baseUri.Host,
 						Path = "/",
 					});
@@ -123,7 +122,7 @@ public class EZProxyDialog : FormBase
 			var cookiesNew = allCookies.Split(';').Select(cookie => new Cookie
 			{
 				Name = cookie.Split('=')[0].Trim(),
-				Value = cookie.Split('=')[1].Trim(),
+				Value = cookie.Split(new[] { '=' }, 2)[1].Trim(),
 				Domain = baseUri.Host,
 				Path = "/",
 			});
