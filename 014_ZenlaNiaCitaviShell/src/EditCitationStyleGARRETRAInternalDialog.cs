@@ -166,7 +166,7 @@ namespace ZenlaNia.Citavi.Shell
       if (DesignMode) return;
       base.OnLoad(e);
 
-      if(_citationStyle == null)
+      if(_citationStyle == null || String.IsNullOrWhiteSpace(_citationStyle.FileName))
       {
         return;
       }
