@@ -283,8 +283,8 @@ namespace ZenlaNia.Citavi.Shell
 
 		public bool Save()
 		{
-			// A clean form counts as saved, so okButton_Click closes it at once.
-			if (!_dirty) return true;
+			// A clean form of an existing link counts as saved, so okButton_Click closes it at once.
+			if (!_dirty && !_isNew) return true;
 			var writeAccess = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
 			if (!writeAccess) return true;
 
