@@ -188,9 +188,9 @@ namespace ZenlaNia.Citavi.Shell
                             {
                                 return Task.FromResult(false);
                             }
-                            // After the user confirms, every saved profile with this name,
-                            // ignoring case, is removed before the new one is added.
-                            dataExchangeProperties.RemoveAll(item => item.Name.Equals(saveDataExchangePropertyNameTextEditor.Text, StringComparison.OrdinalIgnoreCase));
+                            // After the user confirms, the clashing export profiles of this
+                            // project are removed before the new one is added.
+                            dataExchangeProperties.RemoveAll(item => string.Equals(item.ProjectName, Project.Name, StringComparison.InvariantCulture) && string.Equals(item.Name, saveDataExchangePropertyNameTextEditor.Text, StringComparison.InvariantCulture) && item is IExportDataExchangeProperty);
                         }
 
                         // The profile is either a file export or an online export. Both get the
@@ -215,11 +215,11 @@ namespace ZenlaNia.Citavi.Shell
                 case 4:
 
                     // A built-in transformer is cloned before the BibTeX editing pages change it.
-                    // The profile is then pointed at the clone, so the built-in stays untouched.
-                    if (_activeTransformer.BuiltIn && _dataExchangeProperty != null)
+                    // A profile, if built, is then pointed at the clone, so the built-in stays untouched.
+                    if (_activeTransformer.BuiltIn)
                     {
                         _activeTransformer = _activeTransformer.Clone();
-                        (_dataExchangeProperty as FileExportDataExchangeProperty).Transformer = _activeTransformer;
+                        if (_dataExchangeProperty != null) (_dataExchangeProperty as FileExportDataExchangeProperty).Transformer = _activeTransformer;
                     }
 
                     break;
