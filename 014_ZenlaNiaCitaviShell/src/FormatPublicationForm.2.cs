@@ -38,7 +38,7 @@ namespace ZenlaNia.Citavi.Shell
             // A placeholder node stands for its first entry. To target any other entry of a
             // placeholder with several entries, the user must select that entry's sub-node.
             // Document nodes carry a document tag and return here.
-            if(mainTree.SelectedNodes[0].Tag is RawFileFormatPlaceholder)
+            if(mainTree.SelectedNodes[0].Tag is RawFileFormatPlaceholder && ((RawFileFormatPlaceholder)mainTree.SelectedNodes[0].Tag).RawFileFormatEntries.Count > 0)
                 brokenCodeEntry = ((RawFileFormatPlaceholder)mainTree.SelectedNodes[0].Tag).RawFileFormatEntries[0];
             else if(mainTree.SelectedNodes[0].Tag is RawFileFormatPlaceholderEntry)
                 brokenCodeEntry = (RawFileFormatPlaceholderEntry)mainTree.SelectedNodes[0].Tag;
@@ -531,7 +531,7 @@ namespace ZenlaNia.Citavi.Shell
                                                     brokenCodeEntry.LeftImages.Add(Resources.Done);
                                                     break;
                                                 default:
-                                                    brokenCodeEntry.LeftImages.Add(Resources.Done);
+                                                    brokenCodeEntry.LeftImages.Add(Resources.Error);
                                                     entriesDone = false;
                                                     break;
                                             }
