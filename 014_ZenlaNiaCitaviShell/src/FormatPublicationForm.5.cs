@@ -613,6 +613,12 @@ namespace ZenlaNia.Citavi.Shell
 
                 placeholderEntry = entry;
             }
+            else if (placeholder.RawFileFormatEntries.Count == 0)
+            {
+                if (!displayItem.Checked)
+                    return;
+                placeholderEntry = placeholder.AssignEntry(displayItem.Reference);
+            }
             else
                 placeholderEntry = placeholder.RawFileFormatEntries[0];
 
