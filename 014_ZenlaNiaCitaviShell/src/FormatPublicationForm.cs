@@ -54,6 +54,8 @@ namespace ZenlaNia.Citavi.Shell
             // the current reference list.
             if (_projectReferencesChangePending)
             {
+                _projectReferencesChangePending = false;
+
                 // The cached status-bar document is dropped so the status bar does not compare
                 // against state from before the reference change.
                 _lastStatusBarDocument = null;
