@@ -332,7 +332,22 @@ namespace ZenlaNia.Citavi.Shell
                 // The list is always fetched again after a run, whether it finished, was cancelled
                 // or failed, so counts and rows show the server state. _isBusy is still true
                 // during this fetch and is cleared only in the finally block.
-                await InitializeAsync(CancellationToken.None);
+                try
+                {
+                    await InitializeAsync(CancellationToken.None);
+                }
+                catch (CitaviWebApiException exception)
+                {
+                    Program.ShowCloudExceptionDialog(this, exception);
+                }
+                catch (CitaviWebJobException exception)
+                {
+                    Program.ShowCloudExceptionDialog(this, exception);
+                }
+                catch (Exception exception)
+                {
+                    MessageBox.Show(this, exception.Message, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
             finally
             {
