@@ -1885,7 +1885,8 @@ namespace ZenlaNia.Citavi.Shell
             // Here d.Token only decides whether the pool starts the lambda. Once taskFunc has
             // returned its task, responding to a cancel is up to that task.
             Task<Task> c = Task
-                .Run(new Func<Task<Task>>(() => taskFunc(arg1, d.PercentageProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token);
+                .Run(new Func<Task<Task>>(() => taskFunc(arg1, d.PercentageProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token)
+                .ContinueWith<Task>(t => t.IsCanceled ? Close(d, t) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -1904,7 +1905,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.Percentage, formText, visibilityDelay, tokenSource);
 
             Task<Task> c = Task
-                .Run(new Func<Task<Task>>(() => taskFunc(arg1, arg2, d.PercentageProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token);
+                .Run(new Func<Task<Task>>(() => taskFunc(arg1, arg2, d.PercentageProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token)
+                .ContinueWith<Task>(t => t.IsCanceled ? Close(d, t) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -1942,7 +1944,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.Text, formText, visibilityDelay, tokenSource);
 
             Task<Task> c = Task
-                .Run(new Func<Task<Task>>(() => taskFunc(arg1, d.TextProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token);
+                .Run(new Func<Task<Task>>(() => taskFunc(arg1, d.TextProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token)
+                .ContinueWith<Task>(t => t.IsCanceled ? Close(d, t) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -1961,7 +1964,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.Text, formText, visibilityDelay, tokenSource);
 
             Task<Task> c = Task
-                .Run(new Func<Task<Task>>(() => taskFunc(arg1, arg2, d.TextProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token);
+                .Run(new Func<Task<Task>>(() => taskFunc(arg1, arg2, d.TextProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token)
+                .ContinueWith<Task>(t => t.IsCanceled ? Close(d, t) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -1999,7 +2003,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.PercentageAndText, formText, visibilityDelay, tokenSource);
 
             Task<Task> c = Task
-                .Run(new Func<Task<Task>>(() => taskFunc(arg1, d.PercentageAndTextProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token);
+                .Run(new Func<Task<Task>>(() => taskFunc(arg1, d.PercentageAndTextProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token)
+                .ContinueWith<Task>(t => t.IsCanceled ? Close(d, t) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -2018,7 +2023,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.PercentageAndText, formText, visibilityDelay, tokenSource);
 
             Task<Task> c = Task
-                .Run(new Func<Task<Task>>(() => taskFunc(arg1, arg2, d.PercentageAndTextProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token);
+                .Run(new Func<Task<Task>>(() => taskFunc(arg1, arg2, d.PercentageAndTextProgress, d.Token).ContinueWith<Task>(t => Close(d, t))), d.Token)
+                .ContinueWith<Task>(t => t.IsCanceled ? Close(d, t) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -2345,7 +2351,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.Percentage, formText, visibilityDelay, tokenSource);
 
             Task<Task<TResult>> c = Task
-                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, d.PercentageProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token);
+                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, d.PercentageProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token)
+                .ContinueWith<Task<TResult>>(t => t.IsCanceled ? Close<TResult>(d, Task.FromCanceled<TResult>(d.Token)) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -2364,7 +2371,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.Percentage, formText, visibilityDelay, tokenSource);
 
             Task<Task<TResult>> c = Task
-                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, arg2, d.PercentageProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token);
+                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, arg2, d.PercentageProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token)
+                .ContinueWith<Task<TResult>>(t => t.IsCanceled ? Close<TResult>(d, Task.FromCanceled<TResult>(d.Token)) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -2402,7 +2410,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.Text, formText, visibilityDelay, tokenSource);
 
             Task<Task<TResult>> c = Task
-                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, d.TextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token);
+                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, d.TextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token)
+                .ContinueWith<Task<TResult>>(t => t.IsCanceled ? Close<TResult>(d, Task.FromCanceled<TResult>(d.Token)) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -2421,7 +2430,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.Text, formText, visibilityDelay, tokenSource);
 
             Task<Task<TResult>> c = Task
-                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, arg2, d.TextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token);
+                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, arg2, d.TextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token)
+                .ContinueWith<Task<TResult>>(t => t.IsCanceled ? Close<TResult>(d, Task.FromCanceled<TResult>(d.Token)) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -2459,7 +2469,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.PercentageAndText, formText, visibilityDelay, tokenSource);
 
             Task<Task<TResult>> c = Task
-                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, d.PercentageAndTextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token);
+                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, d.PercentageAndTextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token)
+                .ContinueWith<Task<TResult>>(t => t.IsCanceled ? Close<TResult>(d, Task.FromCanceled<TResult>(d.Token)) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -2478,7 +2489,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.PercentageAndText, formText, visibilityDelay, tokenSource);
 
             Task<Task<TResult>> c = Task
-                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, arg2, d.PercentageAndTextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token);
+                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, arg2, d.PercentageAndTextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token)
+                .ContinueWith<Task<TResult>>(t => t.IsCanceled ? Close<TResult>(d, Task.FromCanceled<TResult>(d.Token)) : t.Result);
 
             d.ShowDialog(owner);
 
@@ -2501,7 +2513,8 @@ namespace ZenlaNia.Citavi.Shell
             Prepare(d, tokenSource is not null, ProgressReportType.PercentageAndText, formText, visibilityDelay, tokenSource);
 
             Task<Task<TResult>> c = Task
-                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, arg2, arg3, d.PercentageAndTextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token);
+                .Run(new Func<Task<Task<TResult>>>(() => taskFunc(arg1, arg2, arg3, d.PercentageAndTextProgress, d.Token).ContinueWith<Task<TResult>>(t => Close<TResult>(d, t))), d.Token)
+                .ContinueWith<Task<TResult>>(t => t.IsCanceled ? Close<TResult>(d, Task.FromCanceled<TResult>(d.Token)) : t.Result);
 
             d.ShowDialog(owner);
 
