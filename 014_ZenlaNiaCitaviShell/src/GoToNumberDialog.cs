@@ -12,6 +12,7 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			// Point.Empty means no position was given, so the CenterParent start position stays. A
 			// requested location of exactly 0,0 is treated the same way.
+			base.OnLoad( e );
 			if ( _location != Point.Empty ) Location = _location;
 		}
 
@@ -75,7 +76,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private void numberEditor_KeyPress( object sender, KeyPressEventArgs e )
 		{
-			if ( !Char.IsNumber( e.KeyChar ) )
+			if ( !Char.IsNumber( e.KeyChar ) && !Char.IsControl( e.KeyChar ) )
 			{
 				e.Handled = true;
 			}
