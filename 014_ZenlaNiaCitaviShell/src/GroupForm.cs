@@ -200,13 +200,8 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (disposing)
 			{
-				if (!_showAsDialog)
-				{
-                    //もしダイアログではない場合は
-                    //このメソッド内で監視をやめる
-					ObserveProjectGroups(false);
-					ObserveWorkingGroup(false);
-				}
+				ObserveProjectGroups(false);
+				ObserveWorkingGroup(false);
 			}
 
 			base.Dispose(disposing);
