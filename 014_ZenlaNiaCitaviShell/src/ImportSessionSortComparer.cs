@@ -7,12 +7,14 @@ namespace ZenlaNia.Citavi.Shell
   {
     public int Compare(object x, object y)
     {
-      // Only x is examined: a group of x with no rows sorts first, and every other pair sorts x
-      // after y.
-      if (((UltraGridGroupByRow) x).Rows.Count == 0)                  
-        return -1;
+      // A group with no rows sorts before a group with rows; groups of the same kind compare
+      // equal.
+      bool xEmpty = ((UltraGridGroupByRow) x).Rows.Count == 0;
+      bool yEmpty = ((UltraGridGroupByRow) y).Rows.Count == 0;
+      if (xEmpty == yEmpty)
+        return 0;
       
-      return 1;
+      return xEmpty ? -1 : 1;
     }
   }
 }
