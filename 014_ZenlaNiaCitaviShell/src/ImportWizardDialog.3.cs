@@ -319,9 +319,8 @@ namespace ZenlaNia.Citavi.Shell
 							break;
 						case 100:
 							// The copy is taken before the key setting below is changed; if
-							// _dataExchangeProperty is null here, the call throws and the error
-							// page is shown.
-							LastDataExchangeProperty = _dataExchangeProperty.Clone() as FileImportDataExchangeProperty;
+							// _dataExchangeProperty is null here, no copy is kept.
+							LastDataExchangeProperty = _dataExchangeProperty?.Clone() as FileImportDataExchangeProperty;
 							try
 							{
 								if (_dataExchangeProperty is not null && _dataExchangeProperty.Transformer is not null)
