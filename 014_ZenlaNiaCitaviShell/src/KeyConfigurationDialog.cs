@@ -816,7 +816,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				this.Cursor = Cursors.WaitCursor;
 
-				if (!this.Project.Engine.Settings.BibTeXCitationKey.IsCitationKeyEnabled)
+				if (!_isBibTeXKeyConfiguration && !this.Project.Engine.Settings.BibTeXCitationKey.IsCitationKeyEnabled)
 				{
 					Telemetry.TrackTrace("HandleKeyGeneration: citation key generation skipped, IsCitationKeyEnabled is false");
 				}
