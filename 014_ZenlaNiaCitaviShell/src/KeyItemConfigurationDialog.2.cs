@@ -62,9 +62,15 @@ namespace ZenlaNia.Citavi.Shell
                         // Control Groups
                         personGroupBox.Visible = true;
 
-                        // The cast uses "as", so if the template holds a non-person item for one
-                        // of these ids, personKeyItem is null and the next line throws.
+                        // The cast uses "as"; an identifiers row whose item is not a person item
+                        // is shown with the text panel instead.
                         var personKeyItem = item as PersonKeyItem;
+
+                        if (personKeyItem == null && id == ReferencePropertyId.Identifiers)
+                        {
+                            personGroupBox.Visible = false;
+                            goto default;
+                        }
 
                         if (personKeyItem.UseDifferentSetsForDifferentNumberOfPersons)
                         {
