@@ -323,7 +323,8 @@ namespace ZenlaNia.Citavi.Shell
 
             // Loads the stored key items into the five rows by position. Item 0 goes to row 1,
             // item 1 to row 2, and so on; items past the fifth are not shown. An item with an
-            // empty property id leaves its row blank.
+            // empty property id leaves its row blank. An item that is removed below gives its row to
+            // the next item, so each row keeps showing the item at its index in the template.
             for (int i = 0; i < _activeTemplate.KeyItems.Count; i++)
             {
                 ZenlaNia.Citavi.BibTeXCitationKey.KeyItem keyItem = _activeTemplate.KeyItems[i];
@@ -346,6 +347,7 @@ namespace ZenlaNia.Citavi.Shell
                             // This changes the template the caller passed in, which is the same
                             // object the Template property returns.
                             _activeTemplate.Remove(keyItem.ReferencePropertyId);
+                            i--;
                         }
                     }
                     else if (i == 1)
@@ -359,6 +361,7 @@ namespace ZenlaNia.Citavi.Shell
                         else
                         {
                             _activeTemplate.Remove(keyItem.ReferencePropertyId); 
+                            i--;
                         }
                     }
                     else if (i == 2)
@@ -372,6 +375,7 @@ namespace ZenlaNia.Citavi.Shell
                         else
                         {
                             _activeTemplate.Remove(keyItem.ReferencePropertyId);
+                            i--;
                         }
                     }
                     else if (i == 3)
@@ -385,6 +389,7 @@ namespace ZenlaNia.Citavi.Shell
                         else
                         {
                             _activeTemplate.Remove(keyItem.ReferencePropertyId);
+                            i--;
                         }
                     }
                     else if (i == 4)
@@ -398,6 +403,7 @@ namespace ZenlaNia.Citavi.Shell
                         else
                         {
                             _activeTemplate.Remove(keyItem.ReferencePropertyId);
+                            i--;
                         }
                     }
                 }
