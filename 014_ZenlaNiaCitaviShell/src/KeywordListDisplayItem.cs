@@ -74,8 +74,9 @@ namespace ZenlaNia.Citavi.Shell
 				if(value == _keyword)
 					return;
 
-				// Dropped so the next read rebuilds the references for the new keyword.
+				// Dropped so the next read rebuilds the references and knowledge items for the new keyword.
 				_references = null;
+				_knowledgeItems = null;
 				_keyword = value;
 			}
 		}
