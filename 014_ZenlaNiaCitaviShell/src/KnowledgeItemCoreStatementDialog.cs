@@ -28,7 +28,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		protected override void OnActivated( EventArgs e )
 		{
-			this.manualEditor.Select();
+			( this.autoRadioButton.Checked ? this.autoEditor : this.manualEditor ).Select();
 			base.OnActivated(e);
 		}
 
