@@ -36,8 +36,8 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				bool result = Project.DesktopProjectConfiguration.Permissions.PermissionResolved==ProjectPermissionResolved.ReadWrite;
 				// A bitmap on the clipboard only counts as pasteable when the project is writable.
-				// A file drop list counts even in a read-only project.
-				bool usable_clipboard = (result && Clipboard.ContainsData(DataFormats.Bitmap)) || (Clipboard.ContainsFileDropList());
+				// A file drop list likewise counts only in a writable project.
+				bool usable_clipboard = result && (Clipboard.ContainsData(DataFormats.Bitmap) || Clipboard.ContainsFileDropList());
 				// Setting SharedProps.Enabled below would otherwise raise toolbar events while the
 				// state is only being synchronised.
 				toolbarsManager.EventManager.AllEventsEnabled=false;
