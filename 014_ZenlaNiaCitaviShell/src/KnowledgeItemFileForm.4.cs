@@ -326,7 +326,7 @@ namespace ZenlaNia.Citavi.Shell
             {
                 // Comparing before assigning avoids resetting the text, and with it the caret,
                 // while the user's own edit is still being written back.
-                if (!_workingKnowledgeItem.ImageDescription.Equals(imageDescriptionEditor.Text, StringComparison.Ordinal))
+                if (!string.Equals(_workingKnowledgeItem.ImageDescription, imageDescriptionEditor.Text, StringComparison.Ordinal))
                     imageDescriptionEditor.Text = _workingKnowledgeItem.ImageDescription;
             }
 
