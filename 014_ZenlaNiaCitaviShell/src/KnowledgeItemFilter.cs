@@ -69,7 +69,10 @@ namespace ZenlaNia.Citavi.Shell
       // Only one of the two collections is ever filled. Observe checks ExcludeKnowledgeItems first
       // and subscribes only to the one that is not null.
       if (exclude)
+      {
+        FilterTypeInternal = KnowledgeItemFilterTypeInternal.ExcludeKnowledgeItems;
         ExcludeKnowledgeItems = new NotificationCollection<KnowledgeItem>(false, true, false, true, knowledgeItems);
+      }
       else
         IncludeKnowledgeItems = new NotificationCollection<KnowledgeItem>(false, true, false, true, knowledgeItems);
 
@@ -530,9 +533,9 @@ namespace ZenlaNia.Citavi.Shell
             if (String.IsNullOrEmpty(CreatedBy))
               return !String.Equals(knowledgeItem.ModifiedBy, ModifiedBy, StringComparison.InvariantCultureIgnoreCase);
 
-            // With both sides given, the inverted filter keeps an item when either the creator or
-            // the modifier differs.
-            return !String.Equals(knowledgeItem.CreatedBy, CreatedBy, StringComparison.InvariantCultureIgnoreCase) || !String.Equals(knowledgeItem.ModifiedBy, ModifiedBy, StringComparison.InvariantCultureIgnoreCase);
+            // With both sides given, the inverted filter keeps an item only when both the creator
+            // and the modifier differ.
+            return !String.Equals(knowledgeItem.CreatedBy, CreatedBy, StringComparison.InvariantCultureIgnoreCase) && !String.Equals(knowledgeItem.ModifiedBy, ModifiedBy, StringComparison.InvariantCultureIgnoreCase);
 
           case KnowledgeItemFilterTypeInternal.Group:
             return !knowledgeItem.Groups.Contains(Group);
