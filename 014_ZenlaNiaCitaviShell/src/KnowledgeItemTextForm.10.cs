@@ -141,6 +141,16 @@ namespace ZenlaNia.Citavi.Shell
                 return;
             }
 
+            if (descriptor == KnowledgeItemPropertyDescriptor.Categories)
+            {
+                var categoriesStr = _workingKnowledgeItem.Categories.ToString();
+                if (string.CompareOrdinal(categoriesEditor.Text, categoriesStr) != 0)
+                {
+                    categoriesEditor.Text = categoriesStr;
+                }
+                return;
+            }
+
             if (descriptor == KnowledgeItemPropertyDescriptor.Groups)
             {
                 var groupsStr = _workingKnowledgeItem.Groups.ToString();
