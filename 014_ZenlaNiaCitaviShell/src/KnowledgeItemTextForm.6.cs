@@ -149,8 +149,8 @@ namespace ZenlaNia.Citavi.Shell
 					ObserveOriginalKnowledgeItem(true);
 
 					// For ActiveCategory and ActiveKeyword the item is added inside the case,
-					// while the insertion index is still set. The add after this switch then runs
-					// again for those types.
+					// while the insertion index is still set. The add after this switch is
+					// skipped for those types.
 					switch (_inheritType)
 					{
 						case KnowledgeItemFormInheritType.ActiveCategory:
@@ -232,10 +232,14 @@ namespace ZenlaNia.Citavi.Shell
 
 					// This add consumes the AddNextItemAtIndex positions prepared for
 					// CommentOnQuotation. The lists keep those positions until the cleanup below.
-					if (_workingKnowledgeItem.Reference == null)
-						this.Project.Thoughts.Add(_originalKnowledgeItem);
-					else
-						_originalKnowledgeItem.Reference.Quotations.Add(_originalKnowledgeItem);
+					if (_inheritType != KnowledgeItemFormInheritType.ActiveCategory &&
+						_inheritType != KnowledgeItemFormInheritType.ActiveKeyword)
+					{
+						if (_workingKnowledgeItem.Reference == null)
+							this.Project.Thoughts.Add(_originalKnowledgeItem);
+						else
+							_originalKnowledgeItem.Reference.Quotations.Add(_originalKnowledgeItem);
+					}
 
 					// A comment link takes precedence. The PDF annotation is linked only when this
 					// is not a comment on a quotation.
@@ -557,11 +561,15 @@ namespace ZenlaNia.Citavi.Shell
 			else
 			{
 				// Categories are copied only when some working category has no original with the
-				// same path. Paths are compared without regard to case, so removals alone are not
-				// copied here.
+				// same path, or some original has no working category with the same path. Paths
+				// are compared without regard to case.
 				if (_workingKnowledgeItem.Categories.Any(
 					workingCategory => !_originalKnowledgeItem.Categories.Any(
 						originalCategory => workingCategory.GetPath(false).Equals(originalCategory.GetPath(false), StringComparison.OrdinalIgnoreCase)
+						)) ||
+					_originalKnowledgeItem.Categories.Any(
+					originalCategory => !_workingKnowledgeItem.Categories.Any(
+						workingCategory => workingCategory.GetPath(false).Equals(originalCategory.GetPath(false), StringComparison.OrdinalIgnoreCase)
 						)))
 				{
 					_originalKnowledgeItem.Categories.ReplaceBy(_workingKnowledgeItem.Categories);
