@@ -210,9 +210,8 @@ namespace ZenlaNia.Citavi.Shell
 							var number = Convert.ToSingle(FontSizeTool.Value);
 							//Round to 1 decimal place
 							number = Convert.ToSingle(Math.Round(number, 1));
-							// The size the user typed is converted by MeasurementUnit.ConvertValue
-							// from Points to Centimeters, and the result is rounded to an int.
-							wordProcessor.Editor.Selection.FontSize = Convert.ToInt32(MeasurementUnit.Points.ConvertValue(number, MeasurementUnitType.Centimeters));
+							// The size the user typed in points is converted to the editor's twips.
+							wordProcessor.Editor.Selection.FontSize = Convert.ToInt32(MeasurementUnit.Points.ConvertValue(number, MeasurementUnitType.Twips));
 							_dirty = true;
 						}
 						catch (Exception ex)
