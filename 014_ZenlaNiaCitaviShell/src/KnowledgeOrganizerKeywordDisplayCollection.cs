@@ -47,9 +47,8 @@ namespace ZenlaNia.Citavi.Shell
           case KeywordPropertyId.UniqueKnowledgeItemCount:
             return false;
         }
-        // Any other keyword property change is ignored; only collection-level changes reach the
-        // grid.
-        return true;
+        // Any other keyword property change refreshes the grid.
+        return false;
       }
       return false;
     }
