@@ -62,7 +62,7 @@ namespace ZenlaNia.Citavi.Shell
                 switch (System.Windows.Forms.MessageBox.Show(this, ZenlaNia.Resources.Strings.SaveChanges, ProductName, System.Windows.Forms.MessageBoxButtons.YesNoCancel))
                 {
                     case System.Windows.Forms.DialogResult.Yes:
-                        if (Save())
+                        if (!Save())
                         {
                             e.Cancel = true;
                             if (this.ProjectShell.Closing)
