@@ -408,6 +408,7 @@ namespace ZenlaNia.Citavi.Shell
       // cursor is reset here and EndImport and the re-enable are skipped.
       if (_lookupFullTextWorker.CancellationPending)
       {
+        _cancelLookup = false;
         mainGrid.Cursor = Cursors.Default;
         return;
       }
@@ -425,7 +426,7 @@ namespace ZenlaNia.Citavi.Shell
         var lookupFullTextItem = _lookupFullTextItems[e.ProgressPercentage] as LookupFullTextItem;
         // A result that is empty or still holds the progress text means no full text was found, so
         // the row gets the failure icon and an empty result.
-        if (string.IsNullOrEmpty(lookupFullTextItem.Result) || lookupFullTextItem.Result == Strings.FindFullText_Progress)
+        if (string.IsNullOrEmpty(lookupFullTextItem.Result) || lookupFullTextItem.Result == Strings.FindFullText_Progress || lookupFullTextItem.Result == Strings.MassReferenceIdentifierDownload_Progress)
         {
           lookupFullTextItem.ResultIcon = Shell.Properties.Resources.OnlineSearchFailure;
           lookupFullTextItem.Result = string.Empty;
@@ -531,7 +532,7 @@ namespace ZenlaNia.Citavi.Shell
     private void searchButton_Click(object sender, EventArgs e)
     {
       // Ignores clicks while the worker is still running or still winding down from a cancel.
-      if (_lookupFullTextWorker.IsBusy || _lookupFullTextWorker.CancellationPending) return;
+      if (_lookupFullTextWorker.IsBusy) return;
       mainGrid.Cursor = Cursors.WaitCursor;
       SetEnableState(false);
       _lookupFullTextWorker.RunWorkerAsync();
