@@ -445,7 +445,7 @@ namespace ZenlaNia.Citavi.Shell
 
                     case "ReferenceDelete":
                         if (mainGrid.Focused && mainGrid.ActiveRow != null)
-                            _referenceIdentifierLookupItems.RemoveAt(mainGrid.ActiveRow.Index);
+                            _referenceIdentifierLookupItems.RemoveAt(mainGrid.ActiveRow.ListIndex);
                         else if (isbnTextEditor.Focused)
                             isbnTextEditor.Delete();
                         break;
@@ -461,7 +461,7 @@ namespace ZenlaNia.Citavi.Shell
                     case "ReferenceLookUp":
                         if (mainGrid.ActiveRow != null)
                         {
-                            var item = _referenceIdentifierLookupItems[mainGrid.ActiveRow.Index] as LookupReferenceIdentifierItem;
+                            var item = _referenceIdentifierLookupItems[mainGrid.ActiveRow.ListIndex] as LookupReferenceIdentifierItem;
                             string url = string.Empty;
                             if (item.ReferenceIdentifier.Type == ReferenceIdentifierType.Isbn)
                             {
