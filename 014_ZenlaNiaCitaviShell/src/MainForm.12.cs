@@ -153,7 +153,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			var activeControl = ControlUtility.GetActiveControlResolved(this) as ITextEditor;
 			if (activeControl is not null &&
-				activeControl.CanUndo && !PreviewControl.ContainsFocus)
+				activeControl.CanUndo && (PreviewControl is null || !PreviewControl.ContainsFocus))
 				activeControl.Undo();
 		}
 
@@ -399,6 +399,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					case ReferencePropertyId.Locations:
 						var locationContext = e.Row.GetSubCollectionContext<Location>(e.Control);
+						if (locationContext is null) break;
 
 						ActiveRightPaneTab = RightPaneTab.Preview;
 
@@ -414,6 +415,7 @@ namespace ZenlaNia.Citavi.Shell
 
 					case ReferencePropertyId.KnowledgeItems:
 						var knowledgeItemContext = e.Row.GetSubCollectionContext<KnowledgeItem>(e.Control);
+						if (knowledgeItemContext is null) break;
 
 						ActiveRightPaneTab = RightPaneTab.Preview;
 
@@ -433,6 +435,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					case ReferencePropertyId.KnowledgeItems:
 						var knowledgeItemContext = e.Row.GetSubCollectionContext<KnowledgeItem>(e.Control);
+						if (knowledgeItemContext is null) break;
 
 						ActiveRightPaneTab = RightPaneTab.Preview;
 
