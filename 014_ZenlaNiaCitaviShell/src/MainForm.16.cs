@@ -473,14 +473,14 @@ namespace ZenlaNia.Citavi.Shell
 
                     break;
                 case "ShowActiveReferenceInCitationStyle":
-                    if (Program.Settings.MainForm.ShowActiveReferenceInCitationStyle)
+                    if (Program.Settings.MainForm.ShowActiveReferenceInCitationStyle && _activeReference != null)
                     {
-                        // The label images read _activeReference, so this case expects an active
-                        // reference whenever the setting is turned on.
+                        // The label images read _activeReference, so they are updated only while
+                        // a reference is active.
                         label2PictureBox.Image = _activeReference.HasLabel2 ? Control2.ScaleBitmap(Properties.Resources.Label2) : Control2.ScaleBitmap(Properties.Resources.Label2White);
                         label1PictureBox.Image = _activeReference.HasLabel1 ? Control2.ScaleBitmap(Properties.Resources.Label1) : Control2.ScaleBitmap(Properties.Resources.Label1White);
                     }                    
-                    RefreshActiveReferenceEditor();
+                    if (_activeReference != null) RefreshActiveReferenceEditor();
                     activeReferencePanel.Visible = Program.Settings.MainForm.ShowActiveReferenceInCitationStyle;
                     referenceEditorActiveReferenceDistancePanel.Visible = Program.Settings.MainForm.ShowActiveReferenceInCitationStyle;
 
