@@ -587,9 +587,9 @@ namespace ZenlaNia.Citavi.Shell
             }
 
 
-            // With addToExisting, semantic_References still holds the earlier papers, so they are
-            // added to _references a second time. On a new search both lists start empty.
-            _references.AddRange(semantic_References);
+            // With addToExisting, semantic_References still holds the earlier papers, so only the
+            // newly mapped ones are added to _references. On a new search both lists start empty.
+            _references.AddRange(semantic_References.Skip(semantic_References.Count - papers.Count));
 
             // Apply the filter based on the checkbox state
             _aiAssistantSearchResultsDisplayCollection.SourceCollection = GetReferencesWithOptionalPdfFilter();
@@ -717,9 +717,10 @@ namespace ZenlaNia.Citavi.Shell
             }
             catch (Exception ex)
             {
-                // Failures are only sent to telemetry. The user sees no message, and steps already
-                // done are not rolled back.
+                // Failures are sent to telemetry and shown to the user. Steps already done are not
+                // rolled back.
                 Telemetry.TrackException(ex);
+                HandleError(ex);
             }
         }
 
