@@ -61,10 +61,14 @@ namespace ZenlaNia.Citavi.Shell
 						var locationSortOrder = ReferenceComparer.Locations.GetSortDescriptors();
 						return currentSortOrder.SequenceEqual(locationSortOrder);
 
-					// Custom sorting is always shown as checked, whatever order is currently
-					// active, so it can be checked alongside a preset.
+					// Custom sorting is shown as checked only when the current order matches
+					// none of the presets above.
 					case MainFormCommand.SortReferencesCustom:
-						return true;
+						return !currentSortOrder.SequenceEqual(ReferenceComparer.ShortTitleAscending.GetSortDescriptors())
+							&& !currentSortOrder.SequenceEqual(ReferenceComparer.ShortTitleDescending.GetSortDescriptors())
+							&& !currentSortOrder.SequenceEqual(ReferenceComparer.YearAuthorTitleAscending.GetSortDescriptors())
+							&& !currentSortOrder.SequenceEqual(ReferenceComparer.YearAuthorTitleDescending.GetSortDescriptors())
+							&& !currentSortOrder.SequenceEqual(ReferenceComparer.Locations.GetSortDescriptors());
 				}
 			}
 			catch (Exception ex)
