@@ -258,14 +258,14 @@ namespace ZenlaNia.Citavi.Shell
             #region ReferenceEditor SourceEntityLinksToolbar
 
             // The enabled states here come from the checks as written: GoToTargetEntityLink uses
-            // the TargetEntityLinks context, and NewSourceEntityLink uses the NewTargetEntityLink
+            // the SourceEntityLinks context, and NewSourceEntityLink uses the NewTargetEntityLink
             // command.
             toolbarsManager = ReferenceEditorSourceEntityLinksTBM;
 
             // Deleting source links is hidden on read-only projects.
             toolbarsManager.Tools["Delete"].SharedProps.Visible = canModifyEntity;
             (toolbarsManager.Tools["Delete"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.Delete, MainFormToolbar.ReferenceEditorSourceEntityLinks);
-            (toolbarsManager.Tools["GoToTargetEntityLink"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.GoToTargetEntityLink, MainFormToolbar.ReferenceEditorTargetEntityLinks);
+            (toolbarsManager.Tools["GoToTargetEntityLink"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.GoToTargetEntityLink, MainFormToolbar.ReferenceEditorSourceEntityLinks);
             (toolbarsManager.Tools["NewSourceEntityLink"] as ButtonTool).SharedProps.Enabled = IsCommandEnabled(MainFormCommand.NewTargetEntityLink, MainFormToolbar.ReferenceEditorSourceEntityLinks);
 
             #endregion
