@@ -417,6 +417,7 @@ namespace ZenlaNia.Citavi.Shell
                 if (ActiveWorkspace == MainFormWorkspace.TaskPlanner)
                 {
                     var isRightPaneCollapsed = IsRightPaneCollapsed;
+                    mainExplorerBar.NavigationPaneExpandedState = Infragistics.Win.UltraWinExplorerBar.NavigationPaneExpandedState.Auto;
                     mainExplorerBar.Width = LeftPaneMinExpandedWidth;
 
                     if (isRightPaneCollapsed)
