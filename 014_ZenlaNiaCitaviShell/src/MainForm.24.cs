@@ -706,7 +706,7 @@ namespace ZenlaNia.Citavi.Shell
 						}
 
 						// Form.ActiveForm may be null when no form of the application has focus.
-						if (Form.ActiveForm.Name == "ModificationInfoForm")
+						if (Form.ActiveForm?.Name == "ModificationInfoForm")
 						{
 							e.Cancel = true;
 							return;
