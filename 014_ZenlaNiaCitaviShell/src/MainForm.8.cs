@@ -64,6 +64,7 @@ namespace ZenlaNia.Citavi.Shell
 						_taskPlannerTaskItems.SuspendNotification();
 						_taskPlannerTaskItems.Clear();
 						_taskPlannerTaskItems.AddRange(Project.AllTaskItems);
+						_taskPlannerTaskItems.ResumeNotification(false, false);
 						_taskPlannerTaskItems.RaiseReset();
 					}
 					break;
