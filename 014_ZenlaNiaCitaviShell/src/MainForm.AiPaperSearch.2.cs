@@ -101,9 +101,9 @@ namespace ZenlaNia.Citavi.Shell
             // Update UI-dependent state after successful insert
             SelectedReference = insertedReferences;
             _toolCardsPanel.Controls.Clear();
-            // Assumes the PDF viewer exists; unlike SelectAiPaperSearchResult there is no null
-            // check here.
-            contentDetailsView.ReferenceEditor.PdfViewer.Close();
+            // As in SelectAiPaperSearchResult, the PDF viewer may be absent, so it is closed only
+            // when it exists.
+            contentDetailsView.ReferenceEditor.PdfViewer?.Close();
             Application.RibbonService.RequestRibbon(RibbonIdentifiers.ReferenceToolsRibbon);
             Focus();
         }
