@@ -113,6 +113,16 @@ namespace ZenlaNia.Citavi.Shell
                 pair.TextEditor.AllowContextMenu = false;
                 MainTBM.SetContextMenuUltra(pair.TextEditor, "PersonsEditorContextMenu");
                 break;
+              case ReferencePropertyId.OthersInvolved:
+                _refreshOthersInvolvedEditorPending = true;
+                pair.TextEditor.AllowContextMenu = false;
+                MainTBM.SetContextMenuUltra(pair.TextEditor, "PersonsEditorContextMenu");
+                break;
+              case ReferencePropertyId.Translators:
+                _refreshTranslatorsEditorPending = true;
+                pair.TextEditor.AllowContextMenu = false;
+                MainTBM.SetContextMenuUltra(pair.TextEditor, "PersonsEditorContextMenu");
+                break;
               case ReferencePropertyId.AccessedOn:
               case ReferencePropertyId.PublicationDate:
               case ReferencePropertyId.PublicationDateOfVolume:
