@@ -119,7 +119,7 @@ namespace ZenlaNia.Citavi.Shell {
 
                         try {
                             // GUI
-                            categoriesEditor.ReadOnly = !isReadonly;
+                            categoriesEditor.ReadOnly = isReadonly;
                             contextSplitContainer.Panel1MinSize = ZenlaNia.Controls.Control2.ScaleY(200);
                             contextSplitContainer.Panel2MinSize = ZenlaNia.Controls.Control2.ScaleY(250);
                             // This gives the lower panel a fixed height of three scaled parts. At
