@@ -78,9 +78,11 @@ public partial class MainForm : ProjectShellForm
             {
                 Cursor = Cursors.WaitCursor;
 
-                // This assumes keyword rows appear in the same visible order as Project.Keywords,
-                // so the keyword's list index is also its visible row index.
-                var row = knowledgeOrganizerKeywordsGrid.Rows.GetRowAtVisibleIndex(this.Project.Keywords.IndexOf(keyword));
+                // Rows are matched by the keyword they show rather than by index, because keyword
+                // rows need not follow project order.
+                var row = knowledgeOrganizerKeywordsGrid.Rows.Where(r => r.GetSourceItem<Keyword, KnowledgeOrganizerKeywordDisplayItem>() == keyword).FirstOrDefault();
+                if (row == null)
+                    return;
                 knowledgeOrganizerKeywordsGrid.ActiveRow = row;
                 row.Selected = true;
             }
