@@ -432,7 +432,8 @@ namespace ZenlaNia.Citavi.Shell
             items.AddRange(knowledgeItems);
             // The search runs under a progress dialog owned by this form.
             var result = await GenericProgressDialog.RunTask(this, QueryEngine.CollectAsync<CitaviEntity>, items, query, settings);
-            var filter = new KnowledgeItemFilter(result.OfType<KnowledgeItem>().Distinct(), savedSearch);
+            var matchedReferences = new HashSet<Reference>(result.OfType<Reference>());
+            var filter = new KnowledgeItemFilter(result.OfType<KnowledgeItem>().Concat(knowledgeItems.Where(ki => ki.Reference != null && matchedReferences.Contains(ki.Reference))).Distinct(), savedSearch);
             if (replaceExistingFilter)
             {
                 _knowledgeOrganizerFilterSet.Filters.ReplaceBy(new List<KnowledgeItemFilter>() { filter });
