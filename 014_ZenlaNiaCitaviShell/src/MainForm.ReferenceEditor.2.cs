@@ -211,9 +211,9 @@ namespace ZenlaNia.Citavi.Shell
 
                         referenceEditorKeywordsPanel.Visible = false;
                         referenceEditorCategoriesPanel.Visible = false;
-                        // The groups panel is also left visible here, together with the import
-                        // groups panel.
-                        referenceEditorGroupsPanel.Visible = true;
+                        // The groups panel is hidden here, so only the import groups panel is
+                        // shown.
+                        referenceEditorGroupsPanel.Visible = false;
                         referenceEditorImportGroupsPanel.Visible = true;
 
                         // This tab shows no go-to editor, and none of the GoTo tools is reassigned
