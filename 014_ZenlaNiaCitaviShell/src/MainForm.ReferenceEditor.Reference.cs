@@ -376,6 +376,7 @@ namespace ZenlaNia.Citavi.Shell
                 case ReferencePropertyId.Authors:
                 case ReferencePropertyId.Collaborators:
                 case ReferencePropertyId.Editors:
+                case ReferencePropertyId.Organizers:
                 case ReferencePropertyId.Translators:
                 case ReferencePropertyId.SeriesEditors:
                     EditPersons(labelAndEditorPair);
