@@ -525,6 +525,8 @@ namespace ZenlaNia.Citavi.Shell
 				}
 				catch (Exception ignored) {
                     Telemetry.TrackException(ignored);
+                    // The PDF was taken out of the list for import, so it is attached as a plain location instead.
+                    reference.Locations.AddRange(new[] { new Location(reference, LocationType.ElectronicAddress, new LinkedResource(firstPdf, attachmentAction, attachmentNaming) { OptimizePdfBeforeUpload = optimizePdfBeforeUpload, IsLocalCloudProjectFileLink = addAsLocalCloudProjectLink }, "") });
                 }
 			}
         }
