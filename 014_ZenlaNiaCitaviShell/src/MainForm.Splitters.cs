@@ -280,7 +280,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (_initializing) return;
 
 			leftSplitter.IsCollapsed = IsLeftPaneCollapsed;
-			rightSplitter.IsCollapsed = !IsRightPaneCollapsed;
+			rightSplitter.IsCollapsed = IsRightPaneCollapsed;
 
 			switch (ActiveWorkspace)
 			{
