@@ -23,9 +23,9 @@ namespace ZenlaNia.Citavi.Shell
             switch (e.Tool.Key)
             {
                 case nameof(FilterOptions.Reference_SearchResults):
-                    // Cast<ListToolItem> throws InvalidCastException when the Tools collection
-                    // holds a tool of another type.
-                    foreach (ListToolItem item in toolbarsManager.Tools.Cast<ListToolItem>().Where(item => item.Key.Equals(nameof(FilterOptions.Reference_SearchResults))))
+                    // OfType<ListToolItem> skips any tool of another type held in the
+                    // Tools collection.
+                    foreach (ListToolItem item in toolbarsManager.Tools.OfType<ListToolItem>().Where(item => item.Key.Equals(nameof(FilterOptions.Reference_SearchResults))))
                     {
                         item.SharedProps.Visible = Project.SearchResults.Any();
                         item.SharedProps.DisplayStyle = ToolDisplayStyle.Standard;
