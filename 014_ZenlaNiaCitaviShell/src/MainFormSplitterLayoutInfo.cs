@@ -80,10 +80,11 @@ namespace ZenlaNia.Citavi.Shell
             {
                 case MainFormSplitterLayout.HideLeftPane:
                 case MainFormSplitterLayout.ShowRightPaneOnly:
+                case MainFormSplitterLayout.ShowCenterPaneOnly:
                     return MainForm.CollapsedWidth;
             }
 
-            // Only the two layouts above collapse the left pane. All others, including
+            // Only the three layouts above collapse the left pane. All others, including
             // ShowLeftPaneOnly and HideCenterPane, scale it.
             if (_leftPaneRelativeWidth == default)
                 return MainForm.LeftPaneMinExpandedWidth;
