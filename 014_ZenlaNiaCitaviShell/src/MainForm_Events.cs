@@ -311,7 +311,7 @@ namespace ZenlaNia.Citavi.Shell
                 if (AiAssistant_SaveReferencesButton != null) 
                 {
                     // The save button is both disabled and hidden. Note that the read/write branch
-                    // below only sets Visible = true and does not set Enabled back.
+                    // below sets it visible and enabled again.
                     AiAssistant_SaveReferencesButton.Enabled = false;
                     AiAssistant_SaveReferencesButton.Visible = false;
                 }
@@ -333,9 +333,12 @@ namespace ZenlaNia.Citavi.Shell
                     AiAssistant_FindSearchCheckBox.Enabled = true;
                 if (AiAssistant_MoreResultsButton != null) 
                     AiAssistant_MoreResultsButton.Enabled = true;
-                // Only visibility is restored here. Enabled stays as an earlier branch left it.
+                // Both visibility and enabled state are restored here.
                 if (AiAssistant_SaveReferencesButton != null) 
+                {
+                    AiAssistant_SaveReferencesButton.Enabled = true;
                     AiAssistant_SaveReferencesButton.Visible = true;
+                }
                 // Abstract and Summary editable
                 if (abstractTextBox != null) 
                     abstractTextBox.ReadOnly = false;
