@@ -553,7 +553,7 @@ namespace ZenlaNia.Citavi.Shell
 		private void taskPlannerTaskNameEditor_InitializeDropDownCustomForm(object sender, DropDownCustomFormInitializingEventArgs e)
 		{
 			var form = new TaskNameDropDownForm();
-			var projectTasksChecked = ActiveTaskPlannerFilter != null && ActiveTaskPlannerFilter.RemoveAllProjectTasks != true && ActiveTaskPlannerFilter.RemoveAllReferenceTasks;
+			var projectTasksChecked = ActiveTaskPlannerFilter != null && ActiveTaskPlannerFilter.RemoveAllProjectTasks != true;
 			// Only reference tasks supply names. Duplicates that differ only in case are merged.
 			var names = Project.AllTaskItems.Where(item => item.Reference != null) //
 									  .Select(item => item.Name) //
