@@ -344,7 +344,7 @@ namespace ZenlaNia.Citavi.Shell
     void okButton_Click(object sender, EventArgs e)
     {
       // DialogResult is set only when a target has been chosen.
-      if (firstItemRadioButton.Checked || secondItemRadioButton.Checked)
+      if ((firstItemRadioButton.Checked || secondItemRadioButton.Checked) && !(_type == typeof(Category) && ((Category)Source).IsAncestorOf((Category)Target)))
       {
         DialogResult = System.Windows.Forms.DialogResult.OK;
       }
