@@ -203,6 +203,7 @@ namespace ZenlaNia.Citavi.Shell
                 // Blocks until a client connects; a failure ends the server without reading.
                 if (0 == NativeMethods.ConnectNamedPipe(safeFileHandle, IntPtr.Zero))
                 {
+                    IsRunning = false;
                     return;
                 }
 
