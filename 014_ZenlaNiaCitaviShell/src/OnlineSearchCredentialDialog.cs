@@ -177,10 +177,10 @@ namespace ZenlaNia.Citavi.Shell
             string password = string.Empty;
             string userName = string.Empty;
 
-            // The three fields are read only while the group editor is enabled. Otherwise empty
+            // The three fields are read only while sign-in by user name and password is selected. Otherwise empty
             // strings are written below, which clears any stored user name, password and group so
             // that the source signs in by network address.
-            if (groupTextEditor.Enabled)
+            if (credentialsRadioButton.Checked)
             {
                 group = groupTextEditor.Text;
                 password = passwordTextEditor.Text;
