@@ -968,7 +968,8 @@ namespace ZenlaNia.Citavi.Shell
 						{
 							// The clone becomes a separate saved query. The original saved entry
 							// stays as it was.
-							var dataExchangeProperty = _activeDataExchangeProperty.Clone();
+							var dataExchangeProperty = _activeDataExchangeProperty.Clone() as OnlineImportDataExchangeProperty;
+							CreateQuery(ref dataExchangeProperty);
 
 							DialogResult result;
 
