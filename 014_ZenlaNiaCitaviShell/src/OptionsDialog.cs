@@ -280,6 +280,7 @@ namespace ZenlaNia.Citavi.Shell
 				// unchecked.
 				switch (Program.Engine.Settings.General.TelemetryScope)
 				{
+					case ZenlaNia.ApplicationInsights.TelemetryScope.None:
 					case ZenlaNia.ApplicationInsights.TelemetryScope.Limited:
 						this.telemetryScopeNoneRadioButton.Checked = true;
 						break;
