@@ -397,11 +397,20 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if(MessageBox.Show(this, ZenlaNia.Resources.Strings.DeleteOrganizationSetting, ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
-				var selected = organizationSettingsTree.SelectedNodes[0].Tag as OrganizationSetting;
-				await GenericProgressDialog.RunTask(this, selected.DeleteAsync);
-				// Remove the key from refresh buffer
-				_selectedCampusContractDisplayItem.Items.RemoveAll(i => i.Source.Key == selected.Key);
-				RefreshOrganizationSettingsTree();
+				try
+				{
+					var selected = organizationSettingsTree.SelectedNodes[0].Tag as OrganizationSetting;
+					await GenericProgressDialog.RunTask(this, selected.DeleteAsync);
+					// Remove the key from refresh buffer
+					_selectedCampusContractDisplayItem.Items.RemoveAll(i => i.Source.Key == selected.Key);
+					RefreshOrganizationSettingsTree();
+				}
+				catch(Exception ex)
+				{
+					Telemetry.TrackException(ex, SeverityLevel.Error, ExceptionFlow.Eat);
+
+					MessageBox.Show(this, ex.Message);
+				}
 			}
 		}
 
