@@ -700,12 +700,22 @@ namespace ZenlaNia.Citavi.Shell
 						if (organizationSettingsTree.SelectedNodes.Count == 0)
 							return;
 
-						_selectedOrganizationSetting = (OrganizationSetting)organizationSettingsTree.SelectedNodes[0].Tag;
-						// The downloaded document replaces any earlier one and feeds the options
-						// tree.
-						_settingsDoc = await _selectedOrganizationSetting.DownloadAsync();
+						try
+						{
+							_selectedOrganizationSetting = (OrganizationSetting)organizationSettingsTree.SelectedNodes[0].Tag;
+							// The downloaded document replaces any earlier one and feeds the options
+							// tree.
+							_settingsDoc = await _selectedOrganizationSetting.DownloadAsync();
 
-						UpdateImportOptionsTree();
+							UpdateImportOptionsTree();
+						}
+						catch (Exception ignored)
+						{
+							Telemetry.TrackException(ignored);
+							// A download failure keeps the wizard on the list page.
+							_currentPage = 1;
+							MessageBox.Show(Strings.CitaviSettingsNotOK, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+						}
 
 						break;
 
