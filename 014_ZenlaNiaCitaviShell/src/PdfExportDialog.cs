@@ -464,8 +464,17 @@ namespace ZenlaNia.Citavi.Shell
 						msgBox.CancelledButton.Visible = true;
 
 						// Cancelling here aborts the export without starting the task; the preview
-						// closed above stays closed.
-						if (msgBox.ShowDialog(this) != DialogResult.OK) return;
+						// closed above is reopened and the dialog stays open.
+						if (msgBox.ShowDialog(this) != DialogResult.OK)
+						{
+							if (Project.ProjectType != ProjectType.DesktopCloud && ProjectShell.PrimaryMainForm._pdfExportPreviewTuples is not null)
+							{
+								Program.ReopenPreview(ProjectShell.PrimaryMainForm._pdfExportPreviewTuples);
+								ProjectShell.PrimaryMainForm._pdfExportPreviewTuples = null;
+							}
+							DialogResult = DialogResult.None;
+							return;
+						}
 
 						switch (msgBox.Result)
 						{
@@ -577,8 +586,8 @@ namespace ZenlaNia.Citavi.Shell
 		private void okButton_Click(object sender, EventArgs e)
 		{
 			this.SetDefaultSettings();
-			this.InitializeExportProcess();
 			DialogResult = DialogResult.OK;
+			this.InitializeExportProcess();
 		}
 
 		private void selectedPdfFilesEditor_AutoCompleted(object sender, EventArgs e)
