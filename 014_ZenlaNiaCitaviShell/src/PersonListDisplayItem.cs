@@ -131,9 +131,10 @@ namespace ZenlaNia.Citavi.Shell
 
       private set
       {
-        // Only the reference collection is dropped here; the series collection stays as built.
+        // Both cached collections are dropped here so they are rebuilt for the new person.
         if (value == _person) return;
         _references = null;
+        _seriesTitles = null;
         _person = value;
       }
     }
