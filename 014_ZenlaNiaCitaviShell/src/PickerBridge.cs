@@ -16,6 +16,7 @@ namespace ZenlaNia.Citavi.Shell
 
 		private const uint PipeAccessDuplex = 0x00000003;
 		private const uint FileFlagOverlapped = 0x40000000;
+		private const int ErrorPipeConnected = 535;
 
 		private static SafeFileHandle _activePipe;
 		private static bool _closing;
@@ -106,7 +107,7 @@ namespace ZenlaNia.Citavi.Shell
 						return;
 					}
 					_activePipe = handle;
-					if (NativeMethods.ConnectNamedPipe(handle, IntPtr.Zero) == 0)
+					if (NativeMethods.ConnectNamedPipe(handle, IntPtr.Zero) == 0 && Marshal.GetLastWin32Error() != ErrorPipeConnected)
 					{
 						if (_closing)
 						{
