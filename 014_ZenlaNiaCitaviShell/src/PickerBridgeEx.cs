@@ -429,7 +429,7 @@ namespace ZenlaNia.Citavi.Shell
 						return;
 					}
 					_activePipe = handle;
-					if (NativeMethods.ConnectNamedPipe(handle, IntPtr.Zero) == 0)
+					if (NativeMethods.ConnectNamedPipe(handle, IntPtr.Zero) == 0 && Marshal.GetLastWin32Error() != 535) // ERROR_PIPE_CONNECTED
 					{
 						if (_closing)
 						{
@@ -571,7 +571,7 @@ namespace ZenlaNia.Citavi.Shell
 											{
 												coverImage = pipeData.GetImage();
 											}
-											if (coverImage == null) return;
+											if (coverImage == null || reference == null) return;
 											MainThreadContext.Post(s => reference.SetCoverFromBitmap((Bitmap)coverImage), null);
 											return;
 										}
@@ -678,7 +678,7 @@ namespace ZenlaNia.Citavi.Shell
 																	reference.Locations.Add(LocationType.ElectronicAddress, fileLink, "");
 																}
 
-																if (isPickerTempFile)
+																if (isPickerTempFile && Path2.IsBelowFolder(fileInfo, Path.GetTempPath()))
 																{
 																	File.Delete(fileLink);
 																}
@@ -771,7 +771,7 @@ namespace ZenlaNia.Citavi.Shell
 														quotation.Text = text;
 													}
 
-													quotation = reference.Quotations.Add(quotation);
+													MainThreadContext.Send(s => { quotation = reference.Quotations.Add(quotation); }, null);
 
 													var responseData = CitaviPickerPipeDataEx.Empty;
 													responseData.Argument = quotation.StaticIds.First().ToString();
@@ -1697,7 +1697,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					else
 					{
-						if (_fileMappingPtr == IntPtr.Zero && this.PickerInfo.Type == PickerType.InternetExplorer)
+						if (_fileMappingPtr == IntPtr.Zero && this.PickerInfo.Type == PickerType.InternetExplorer && Path2.IsBelowFolder(new FileInfo(Argument), Path.GetTempPath()))
 						{
 							string base64 = File.ReadAllText(Argument);
 							File.Delete(Argument);
@@ -1739,7 +1739,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					if (_fileMappingPtr == IntPtr.Zero && _pickerInfo.Type == PickerType.InternetExplorer && !string.IsNullOrEmpty(Argument))
 					{
-						if (File.Exists(Argument))
+						if (File.Exists(Argument) && Path2.IsBelowFolder(new FileInfo(Argument), Path.GetTempPath()))
 						{
 							stringValue = File.ReadAllText(Argument);
 							File.Delete(Argument);
