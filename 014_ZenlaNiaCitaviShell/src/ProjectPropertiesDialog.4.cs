@@ -107,6 +107,7 @@ namespace ZenlaNia.Citavi.Shell
 			if (createdByModifiedByReplaceByContactKeyRadioButton.Checked)
 			{
 				var replacementContact = createdByModifiedByReplaceByContactKeyTextEditor.SelectedItem as ContactInfo;
+				if (replacementContact == null) return;
 				key = replacementContact.Key;
 				fullName = replacementContact.FullName;
 			}
