@@ -158,7 +158,7 @@ namespace ZenlaNia.Citavi.Shell
 						}
 					}
 
-					return new(true,
+					return new(!Project.IsSaveFaulted,
 							   ProjectSaveFeedback.Empty,
 							   null,
 							   null);
