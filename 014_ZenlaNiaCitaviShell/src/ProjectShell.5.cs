@@ -536,9 +536,9 @@ namespace ZenlaNia.Citavi.Shell
             {
                 if (lookupLocationsDialog.ShowDialog(dialogOwner) == DialogResult.OK)
                 {
-                    // A filter is applied only when more than one reference was found. With one or
-                    // none, the reference editor's filters stay as they were.
-                    if (lookupLocationsDialog.References.Count > 1)
+                    // A filter is applied when at least one reference was found. With none, the
+                    // reference editor's filters stay as they were.
+                    if (lookupLocationsDialog.References.Count > 0)
                     {
                         var referencesFilter = new ReferenceFilter(lookupLocationsDialog.References, ReferenceFilterTypeInternal.LookupLocationsReferences);
                         // ReplaceBy discards all existing filters on the primary main form, not on
