@@ -195,6 +195,8 @@ namespace ZenlaNia.Citavi.Shell
                         && backgroundTasks.Any()
                         && backgroundTasks.All(task => task is SaveProjectBackgroundTask && task.Status == BackgroundTaskStatus.Running);
 
+                    // tasksExist holds GetByProject's containsOnlyHiddenTasks: tasks that the list
+                    // does not show are waited for rather than warned about.
                     if ((tasksExist || onlySaveTasksRunning) && !tasksFaulted)
                     {
                         // This wait has no timeout, unlike the 5000 ms wait above. Closing blocks
@@ -207,9 +209,9 @@ namespace ZenlaNia.Citavi.Shell
 
                         if (!tasksFaulted && Project.ProjectType == ProjectType.DesktopCloud)
                         {
-                            // SingleOrDefault throws if more than one SaveProjectBackgroundTask is
-                            // registered, so at most one is expected here.
-                            saveTask = CitaviEngine.BackgroundTasks.OfType<SaveProjectBackgroundTask>().SingleOrDefault();
+                            // Only this project's save tasks are considered. Without one, the
+                            // project's own save task is kept.
+                            saveTask = backgroundTasks?.OfType<SaveProjectBackgroundTask>().FirstOrDefault() ?? saveTask;
                             // A save refused by the cloud, or unsaved changes made while not
                             // connected, closes without the warning.
                             if (saveTask?.Task?.Exception?.InnerException is CloudSaveForbiddenException)
