@@ -566,9 +566,9 @@ namespace ZenlaNia.Citavi.Shell
 											#region Reference Changed Properties
 											// A change to categories can move the reference
 											// between parents, so the whole tree is rebuilt; this
-											// runs once per matching record. Unlike the knowledge
-											// branch, Trigger is not null-checked here, and a null
-											// trigger throws.
+											// runs once per matching record. As in the knowledge
+											// branch, records without a trigger are skipped.
+											if (record.Trigger == null) continue;
 											if (record.Trigger.IsReset || record.Trigger.Property == ReferencePropertyDescriptor.Categories)
 											{
 												_refreshReferencesWorkspacePending = true;
@@ -613,6 +613,7 @@ namespace ZenlaNia.Citavi.Shell
 											var reference = record.Item;
 
 											#region Reference Changed Properties
+											if (record.Trigger == null) continue;
 											if (record.Trigger.IsReset || record.Trigger.Property == ReferencePropertyDescriptor.Keywords)
 											{
 												_refreshReferencesWorkspacePending = true;
@@ -655,6 +656,7 @@ namespace ZenlaNia.Citavi.Shell
 
 											#region Reference Changed Properties
 
+											if (record.Trigger == null) continue;
 											if (record.Trigger.IsReset || record.Trigger.Property == ReferencePropertyDescriptor.ShortTitle)
 											{
 												var rNode = referenceTree.GetNodeByKey(reference.Id.ToString());
@@ -677,6 +679,7 @@ namespace ZenlaNia.Citavi.Shell
 
 											#region Reference Changed Properties
 
+											if (record.Trigger == null) continue;
 											if (record.Trigger.IsReset || record.Trigger.Property == ReferencePropertyDescriptor.Title)
 											{
 												var rNode = referenceTree.GetNodeByKey(reference.Id.ToString());
