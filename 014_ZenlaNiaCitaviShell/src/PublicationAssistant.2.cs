@@ -162,7 +162,7 @@ namespace ZenlaNia.Citavi.Shell
                     mainTabControl.Size = new Size(ClientSize.Width - 20, ClientSize.Height - 70);
                 }
 
-                toolbarsManager.EventManager.AllEventsEnabled = false;
+                toolbarsManager.EventManager.AllEventsEnabled = true;
                 toolbarsManager.EndInit();
             }
         }
