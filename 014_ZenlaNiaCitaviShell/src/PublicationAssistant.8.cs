@@ -439,6 +439,7 @@ namespace ZenlaNia.Citavi.Shell
 									activeNode?.BringIntoView();
 								}
 								break;
+							case PublicationAssistantArrangeItemsBy.ShortTitle:
 							case PublicationAssistantArrangeItemsBy.Title:
 								foreach (var record in e.Records)
 								{
