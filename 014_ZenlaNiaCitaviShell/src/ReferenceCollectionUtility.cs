@@ -167,8 +167,8 @@ namespace ZenlaNia.Citavi.Shell
                 if (messageBox.ShowDialog(dialogOwner) != DialogResult.OK)
                     return false;
                 // Result is the one-based position of the chosen radio button, so these cases must
-                // follow the order the buttons were added in. WinTeX, the eighth button, maps to
-                // no case here, and button nine maps to WinEdt only if the numbering matches.
+                // follow the order the buttons were added in. WinTeX, the eighth button, has no
+                // editor of its own and gets WinEdt, as unknown editors get WinEdt's commands.
                 switch (messageBox.Result)
                 {
                     case 1:
@@ -193,6 +193,7 @@ namespace ZenlaNia.Citavi.Shell
                         Program.PreferredTextEditor = AddressableTextEditor.WinShell;
                         break;
                     case 8:
+                    case 9:
                         Program.PreferredTextEditor = AddressableTextEditor.WinEdt;
                         break;
                 }
@@ -344,6 +345,10 @@ namespace ZenlaNia.Citavi.Shell
             }
             finally
             {
+                foreach (Reference reference in references)
+                {
+                    reference.ResumePropertyChangeNotification();
+                }
                 dialogOwner.EndUpdate();
                 dialogOwner.Cursor = Cursors.Default;
             }
