@@ -105,7 +105,10 @@ namespace ZenlaNia.Citavi.Shell
 			// Only one of the two lists is ever set. The other stays null, and Observe and the
 			// match logic depend on which one it is.
 			if (exclude)
+			{
 				ExcludeReferences = new ZenlaNia.Collections.NotificationCollection<Reference>(false, true, false, true, references);
+				FilterTypeInternal = ReferenceFilterTypeInternal.ExcludeReferences;
+			}
 			else
 				IncludeReferences = new ZenlaNia.Collections.NotificationCollection<Reference>(false, true, false, true, references);
 			_givenName = name;
@@ -1296,7 +1299,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 			case ZenlaNia.Collections.CollectionChangeType.Remove:
 				if (FilterSet.ProjectCategoryAndKeywordEventsHandledExternally) return;
-				if (!e.Records.Any()) return;
+				if (!e.Records.Any(removedRecord => removedRecord.Item == this.ImportGroup)) return;
 				FilterSet.Filters.Remove(this);
 				break;
 			case ZenlaNia.Collections.CollectionChangeType.Reset:
