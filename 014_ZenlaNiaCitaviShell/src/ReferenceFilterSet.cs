@@ -201,7 +201,7 @@ public class ReferenceFilterSet : IBindingCollectionFilter<Reference>
                     query.Append(filter.Invert ? $"NOT ({filter.SavedSearch.Query}) " : $"({filter.SavedSearch.Query}) ");
                     break;
                 case ReferenceFilterTypeInternal.SeriesTitle:
-                    var vAbbr13 = VirtualSearchField.GetVirtualSearchField(VirtualSearchFieldType.ReferenceReferenceType).ToString();
+                    var vAbbr13 = VirtualSearchField.GetVirtualSearchField(VirtualSearchFieldType.SeriesTitle).ToString();
                     query.AppendFormat("{0} \"{1}\": \"{2}\" ", operation, vAbbr13, filter.SeriesTitle.Name);
                     break;
                 case ReferenceFilterTypeInternal.Year:
