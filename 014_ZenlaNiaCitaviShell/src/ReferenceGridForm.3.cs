@@ -217,6 +217,9 @@ namespace ZenlaNia.Citavi.Shell
 										// the first sheet's column order.
 										foreach (DataColumn column in dtResult.Columns)
 										{																								
+											// Columns that only later sheets have lie beyond the first sheet's header row.
+											if (columnIndex >= firstRow.Table.Columns.Count)
+												break;
 											//Get DataGridViewName by header text.
 											var headerText = firstRow[columnIndex]?.ToString();
 
@@ -256,7 +259,7 @@ namespace ZenlaNia.Citavi.Shell
 													// generic branch below does not report them as
 													// read-only.
 													case "Authors":
-														UpdateCollection(reference.Authors, newValue, z => Person.GetPerson(reference, z), updateOnlyEmptyFields);
+														UpdateCollection(reference.Authors, newValue, z => Person.GetPerson(reference, z), updateOnlyEmptyFields, propertyInfo.Name);
 														nextProperty = true;
 														break;
 													case "Publishers":
@@ -264,11 +267,11 @@ namespace ZenlaNia.Citavi.Shell
 														nextProperty = true;
 														break;
 													case "Editors":
-														UpdateCollection(reference.Editors, newValue, z => Person.GetPerson(reference, z), updateOnlyEmptyFields);
+														UpdateCollection(reference.Editors, newValue, z => Person.GetPerson(reference, z), updateOnlyEmptyFields, propertyInfo.Name);
 														nextProperty = true;
 														break;
 													case "Collaborators":
-														UpdateCollection(reference.Collaborators, newValue, z => Person.GetPerson(reference, z), updateOnlyEmptyFields);
+														UpdateCollection(reference.Collaborators, newValue, z => Person.GetPerson(reference, z), updateOnlyEmptyFields, propertyInfo.Name);
 														nextProperty = true;
 														break;
 													case "Groups":
@@ -280,7 +283,7 @@ namespace ZenlaNia.Citavi.Shell
 														nextProperty = true;
 														break;
 													case "Translators":
-														UpdateCollection(reference.Translators, newValue, z => Person.GetPerson(reference, z), updateOnlyEmptyFields);
+														UpdateCollection(reference.Translators, newValue, z => Person.GetPerson(reference, z), updateOnlyEmptyFields, propertyInfo.Name);
 														nextProperty = true;
 														break;
 													case "OthersInvolved":
@@ -492,8 +495,8 @@ namespace ZenlaNia.Citavi.Shell
 												else if (propertyType == typeof(DateTime))
 												{
 													// DateTime.TryParse uses the current culture. A
-													// value it cannot parse is reported only while
-													// valueChanged is set.
+													// value it cannot parse is reported only when it
+													// differs from the current one.
 													if (DateTime.TryParse(newValue, out DateTime parsed))
 													{
 														UpdateReferenceProperty(propertyInfo, parsed, updateOnlyEmptyFields,
@@ -502,7 +505,7 @@ namespace ZenlaNia.Citavi.Shell
 													}
 													else
 													{
-														if (valueChanged)
+														if (ShouldUpdateComponent(propertyInfo.GetValue(reference), newValue, updateOnlyEmptyFields))
 															excelFile.GetDataRowToTable(dtReport, x[colIndex].ToString(), propertyInfo, ControlTexts.ImportExcelFiles_ReferenceIncorrect);
 													}
 												}
@@ -516,7 +519,7 @@ namespace ZenlaNia.Citavi.Shell
 													}
 													else
 													{
-														if (valueChanged)
+														if (ShouldUpdateComponent(propertyInfo.GetValue(reference), newValue, updateOnlyEmptyFields))
 															excelFile.GetDataRowToTable(dtReport, x[colIndex].ToString(), propertyInfo, ControlTexts.ImportExcelFiles_ReferenceIncorrect);
 													}
 												}
@@ -736,7 +739,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			object currentValue = getCurrentValue();
 			bool isEmpty = currentValue == null || string.IsNullOrWhiteSpace(currentValue.ToString());
-			bool isDifferent = !currentValue.Equals(newValue);
+			bool isDifferent = !object.Equals(currentValue, newValue);
 			valueChanged = isDifferent;
 
 			// With updateOnlyEmpty, a value is written only if the current one is null or
