@@ -151,7 +151,7 @@ namespace ZenlaNia.Citavi.Shell
             }
 
             // IsDataRow leaves out group-by rows and other non-data rows.
-            var dataRows = grid.Rows.Cast<UltraGridRow>()
+            var dataRows = grid.Rows.GetAllNonGroupByRows().Cast<UltraGridRow>()
                                .Where(r => r.IsDataRow);
 
             foreach (var gridRow in dataRows)
@@ -187,7 +187,7 @@ namespace ZenlaNia.Citavi.Shell
 
             // Only visible data rows count. Distinct removes a reference that appears in more than
             // one row and keeps its first occurrence in grid order.
-            return mainGrid.Rows
+            return mainGrid.Rows.GetAllNonGroupByRows()
                 .Where(row => !row.Hidden && row.IsDataRow)
                 .Select(row => new { row, reference = UltraGridUtility.GetSourceItem<Reference, ReferenceTableDisplayItem>(row) })
                 .Where(a => a.reference is not null)
