@@ -22,6 +22,10 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 {
 	private Reference _reference;
 
+	private Bitmap _coverBitmap;
+
+	private string _coverBitmapPath;
+
 	/// <summary>
 	/// Pairs of fan-out property and list index for this row copy. Null means the row is not fanned
 	/// out, and every GroupBy property then falls back to the full joined text. Entries are only
@@ -165,8 +169,8 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	}
 
 	/// <summary>
-	/// Each read loads a new Bitmap from the file, and nothing here disposes it. GDI+ keeps the
-	/// file open for as long as the bitmap lives. Non-file or missing covers give null.
+	/// The bitmap is loaded once per cover file and returned again on later reads. It is an
+	/// in-memory copy, so the file is not kept open. Non-file or missing covers give null.
 	/// </summary>
 	public Bitmap Cover
 	{
@@ -185,7 +189,17 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			// failing the row.
 			try
 			{
-				return new Bitmap(uri.GetLocalPathSafe());
+				string path = uri.GetLocalPathSafe();
+				if (_coverBitmap != null && string.Equals(_coverBitmapPath, path, StringComparison.OrdinalIgnoreCase))
+				{
+					return _coverBitmap;
+				}
+				using (Bitmap bitmap = new Bitmap(path))
+				{
+					_coverBitmap = new Bitmap(bitmap);
+					_coverBitmapPath = path;
+				}
+				return _coverBitmap;
 			}
 			catch (Exception ex)
 			{
