@@ -544,9 +544,13 @@ namespace ZenlaNia.Citavi.Shell
             resultItemsGrid.DisplayLayout.Bands[0].SortedColumns.Add("Name", false, false);
 
             // Takes the first non-group-by row after the sort on Name, so the preview opens on the
-            // first item by name. This row lookup assumes the group has at least one item.
-            resultItemsGrid.ActiveRow = resultItemsGrid.Rows.GetAllNonGroupByRows()[0];
-            resultItemsGrid.ActiveRow.Selected = true;
+            // first item by name. An empty group leaves no row active.
+            var nonGroupByRows = resultItemsGrid.Rows.GetAllNonGroupByRows();
+            if (nonGroupByRows.Any())
+            {
+                resultItemsGrid.ActiveRow = nonGroupByRows[0];
+                resultItemsGrid.ActiveRow.Selected = true;
+            }
 
             await RefreshPreviewAsync(workspace);
         }
