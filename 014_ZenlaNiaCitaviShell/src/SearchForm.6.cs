@@ -521,7 +521,7 @@ namespace ZenlaNia.Citavi.Shell
 				return;
 			}
 
-			while (!SelectNextMatchInTextEditor(textEditor, up)) { }
+			SelectNextMatchInTextEditor(textEditor, up);
 		}
 
 		/// <summary>
@@ -621,9 +621,9 @@ namespace ZenlaNia.Citavi.Shell
 				return false;
 			}
 
-			// With no selection or a caret at 0, the editor is reset to its end or its start so
-			// the whole text is scanned in the search direction.
-			if (textEditor.SelectionStart == 0 ||
+			// With no selection, or a selection at 0 when searching up, the editor is reset to its
+			// end or its start so the whole text is scanned in the search direction.
+			if ((up && textEditor.SelectionStart == 0) ||
 				textEditor.SelectionLength == 0)
 			{
 				if (up)
