@@ -362,7 +362,15 @@ namespace ZenlaNia.Citavi.Shell
 
     private async void extendedSearchCriteriaEditor_AutoCompleted(object sender, EventArgs e)
     {
-      await BuildExtendedSearchFromQueryAsync(extendedSearchCriteriaEditor.Text);
+      try
+      {
+        await BuildExtendedSearchFromQueryAsync(extendedSearchCriteriaEditor.Text);
+      }
+      catch (ZenlaNia.Citavi.Search.ParserException ex)
+      {
+        Telemetry.TrackException(ex, SeverityLevel.Warning, ExceptionFlow.Handled);
+        MessageBox.Show(this, GetParserExceptionText(ex), ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
     }
 
     private async Task BuildExtendedSearchFromQueryAsync(String queryText)
