@@ -68,7 +68,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			// The match options are set before the query is rebuilt, and the extended workspace is
 			// shown only once the rebuild has finished.
-			extendedSearchMatchCaseCheckBox.Checked = savedSearch.MatchCase;
+			extendedSearchMatchCaseCheckBox.Checked = !savedSearch.MatchCase;
 			extendedSearchMatchWholeWordCheckBox.Checked = savedSearch.MatchWholeWord;
 			extendedSearchMatchEquivalentCharactersCheckBox.Checked = savedSearch.MatchEquivalentCharacters;
 
