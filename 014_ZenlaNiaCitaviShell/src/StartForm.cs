@@ -145,21 +145,27 @@ public class StartForm : FormBase {
 			if(!Program.Engine.Settings.General.KnownProjects.Any()) {
 				Program.Engine.Settings.General.KnownProjects.Reset(Program.Engine.DesktopEngineConfiguration.GetFolderPath(CitaviFolder.Projects));
 			}
+			Program.Engine.Settings.SettingsReloaded -= Engine_SettingsReloaded;
 			Program.Engine.Settings.SettingsReloaded += Engine_SettingsReloaded;
+			Program.Engine.SettingsChanged -= Engine_SettingsChanged;
 			Program.Engine.SettingsChanged += Engine_SettingsChanged;
+			Program.Engine.Settings.General.KnownProjects.CollectionChanged -= KnownProjects_CollectionChanged;
 			Program.Engine.Settings.General.KnownProjects.CollectionChanged += KnownProjects_CollectionChanged;
 
 			// Word Add-In
-			WordAddInBridge.Start(SynchronizationContext.Current);
+			if(!Initialized) WordAddInBridge.Start(SynchronizationContext.Current);
 
 			//CitaviPicker
-			PickerBridgeEx.InitializePipeServer(SynchronizationContext.Current);
+			if(!Initialized) PickerBridgeEx.InitializePipeServer(SynchronizationContext.Current);
 
 			// Webbrowser
 			newsWebBrowser.Tag = "News";
 
+			_scriptObject.ReloadRequested -= WebBrowser_ReloadRequested;
 			_scriptObject.ReloadRequested += WebBrowser_ReloadRequested;
+			_scriptObject.RunImport -= NewsWebBrowser_RunImport;
 			_scriptObject.RunImport += NewsWebBrowser_RunImport;
+			_scriptObject.ShowOrganizationSettingsDialog -= NewsWebBrowser_ShowOrganizationSettingsDialog;
 			_scriptObject.ShowOrganizationSettingsDialog += NewsWebBrowser_ShowOrganizationSettingsDialog;
 
 			// Check for project that was opened last
@@ -199,6 +205,7 @@ public class StartForm : FormBase {
 				}
 			}
 
+			Program.Engine.Settings.SyndicationFeed.Feeds.CollectionChanged -= FeedSettings_CollectionChanged;
 			Program.Engine.Settings.SyndicationFeed.Feeds.CollectionChanged += FeedSettings_CollectionChanged;
 
 			//Language
