@@ -456,19 +456,21 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		public static void Save()
 		{
-			var writer = XmlWriter.Create(StartupSettingsFilePath, new XmlWriterSettings { Indent = true, });
-			writer.WriteStartDocument(true);
-			writer.WriteStartElement("StartupSettings");
-			writer.WriteAttributeString("version", ZenlaNia.Environment.InformationalVersion.ToString());
-			foreach (var startupPathSet in StartupPathSets)
+			using (var writer = XmlWriter.Create(StartupSettingsFilePath, new XmlWriterSettings { Indent = true, }))
 			{
-				writer.WriteStartElement("StartupPathSet");
-				writer.WriteElementString("ApplicationFolder", startupPathSet.ApplicationFolderPathWithVariables);
-				writer.WriteElementString("UserDataFolder", startupPathSet.UserDataFolderPathWithVariables);
+				writer.WriteStartDocument(true);
+				writer.WriteStartElement("StartupSettings");
+				writer.WriteAttributeString("version", ZenlaNia.Environment.InformationalVersion.ToString());
+				foreach (var startupPathSet in StartupPathSets)
+				{
+					writer.WriteStartElement("StartupPathSet");
+					writer.WriteElementString("ApplicationFolder", startupPathSet.ApplicationFolderPathWithVariables);
+					writer.WriteElementString("UserDataFolder", startupPathSet.UserDataFolderPathWithVariables);
+					writer.WriteEndElement();
+				}
 				writer.WriteEndElement();
+				writer.Flush();
 			}
-			writer.WriteEndElement();
-			writer.Flush();
 		}
 
 		#endregion Methods
