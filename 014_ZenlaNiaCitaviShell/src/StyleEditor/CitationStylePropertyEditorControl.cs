@@ -273,7 +273,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         {
             // Only text the user types reaches the style. Text loaded by RefreshInternal is
             // ignored because the flag is cleared while it is written.
-            if (_eventsEnabled)
+            if (_eventsEnabled && CitationStyle is not null)
             {
                 CitationStyle.Notes = notesEditor.Text;
             }
