@@ -397,11 +397,11 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				if (rt == null) continue;
 				if (rt.ReferenceTypeId == ReferenceTypeId.Unknown)
 				{
-					item.Key = String.Format("({0})", rt.GetNameLocalizedAsChild(targetCulture));
+					item.Text = String.Format("({0})", rt.GetNameLocalizedAsChild(targetCulture));
 				}
 				else
 				{
-					item.Key = rt.GetNameLocalizedAsChild(targetCulture);
+					item.Text = rt.GetNameLocalizedAsChild(targetCulture);
 				}
 			}
 
@@ -621,6 +621,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				}
 				var itemArray = new UltraExplorerBarItem[items.Count];
 				items.CopyTo(itemArray);
+				referenceTypeExplorerBar.Groups[0].Items.Clear();
 				referenceTypeExplorerBar.Groups[0].Items.AddRange(itemArray);
 
 				// Select last selected ReferenceType.
@@ -649,11 +650,21 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				}
 				itemArray = new UltraExplorerBarItem[items.Count];
 				items.CopyTo(itemArray);
+				toolboxExplorerBar.Groups["GeneralElements"].Items.Clear();
 				toolboxExplorerBar.Groups["GeneralElements"].Items.AddRange(itemArray);
 				toolboxExplorerBar.Groups["GeneralElements"].Text = ZenlaNia.Resources.StyleEditor.ComponentPartEditorControl_Toolbox_GroupGeneralElements;
 
 				// Fill the reference type specific elements bar.
 				RefreshReferenceTypeSelection();
+
+				// Remove controls of a previous refresh.
+				foreach (ElementControl oldControl in mainFlowLayoutPanel.Controls.OfType<ElementControl>().ToList())
+				{
+					ObserveElementControl(oldControl, false);
+					oldControl.Dispose();
+				}
+				mainFlowLayoutPanel.Controls.Clear();
+				_activeElementControl = null;
 
 				// Create a control for each element.
 				ElementControl firstElement = null;
