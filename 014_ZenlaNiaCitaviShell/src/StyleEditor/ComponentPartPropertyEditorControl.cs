@@ -607,12 +607,21 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			
 			// The activation state is stored immediately. The owner is refreshed only when filter
 			// code exists, since without code the output does not depend on this flag.
-			ComponentPart.IsFilterActivated = this.filterGroupBoxCheckBox.Expanded;
-
-			if (!string.IsNullOrEmpty(ComponentPart.FilterCode))
+			try
 			{
-				this._componentPartEditorControl.RefreshDynamicFields();
-				this._componentPartEditorControl.RefreshPropertyPanelCaption();
+				this._eventsEnabled = false;
+
+				ComponentPart.IsFilterActivated = this.filterGroupBoxCheckBox.Expanded;
+
+				if (!string.IsNullOrEmpty(ComponentPart.FilterCode))
+				{
+					this._componentPartEditorControl.RefreshDynamicFields();
+					this._componentPartEditorControl.RefreshPropertyPanelCaption();
+				}
+			}
+			finally
+			{
+				this._eventsEnabled = true;
 			}
 		}
 
