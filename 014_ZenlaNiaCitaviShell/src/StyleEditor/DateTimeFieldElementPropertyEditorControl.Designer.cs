@@ -147,7 +147,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			this.mainTableLayoutPanel.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
 			this.mainTableLayoutPanel.BackColor = System.Drawing.Color.Transparent;
 			this.mainTableLayoutPanel.ColumnCount = 1;
-			this.mainTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 400F));
+			this.mainTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.AutoSize));
 			this.mainTableLayoutPanel.Controls.Add(this.replaceInPrintPlaceholderGroupBoxCheckBox, 0, 3);
 			this.mainTableLayoutPanel.Controls.Add(this.requiredCheckBox, 0, 0);
 			this.mainTableLayoutPanel.Controls.Add(this.useFormatGroupBoxCheckBox, 0, 2);
