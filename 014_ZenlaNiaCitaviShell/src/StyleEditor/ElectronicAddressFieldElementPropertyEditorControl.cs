@@ -364,7 +364,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			this.mainTableLayoutPanel.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
 			this.mainTableLayoutPanel.BackColor = System.Drawing.Color.Transparent;
 			this.mainTableLayoutPanel.ColumnCount = 1;
-			this.mainTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 400F));
+			this.mainTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 690F));
 			this.mainTableLayoutPanel.Controls.Add(this.requiredCheckBox, 0, 0);
 			this.mainTableLayoutPanel.Controls.Add(this.stylePanel, 0, 1);
 			this.mainTableLayoutPanel.Controls.Add(this.electronicAddressFieldElementOptionsPanel, 0, 2);
