@@ -134,7 +134,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         }
         bool IPropertyEditorControl.AcceptsObject(object selectedObject)
         {
-            return selectedObject is FirstFootnoteCitationNumberFieldElement;
+            return selectedObject is LocationsFieldElement;
         }
 
         void IPropertyEditorControl.ChangeColorScheme(ColorScheme colorScheme)
