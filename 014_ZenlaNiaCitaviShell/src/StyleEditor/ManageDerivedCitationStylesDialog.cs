@@ -237,16 +237,16 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			Icon = Properties.Resources.CitaviProgramIcon;
 
 			// Security Considerations require at least one of these.
-			if(!CommandLineArgs.GarretraInternal) Close();
+			if(!CommandLineArgs.GarretraInternal) { Close(); return; }
 			// The dialog only works on a master style that has a file name and no unsaved changes.
 			// Each check here closes it otherwise.
-			if(string.IsNullOrEmpty(CitationStyle.FileName))  Close();
+			if(string.IsNullOrEmpty(CitationStyle.FileName)) { Close(); return; }
 
 			// Validation: Dirty Check
-			if (CitationStyle.Dirty) Close();
+			if (CitationStyle.Dirty) { Close(); return; }
 
 			// Validation: Only Master Styles
-			if (CitationStyle.MasterId.HasValue) Close();
+			if (CitationStyle.MasterId.HasValue) { Close(); return; }
 
 			// _busy stays true across both awaited steps. The nested methods restore the value
 			// they found, so the form stays locked until the finally here.
@@ -272,7 +272,9 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			}
 			catch (Exception ex)
 			{
-				throw ex;
+				ex.TrackException(SeverityLevel.Error);
+				MessageBox.Show(this, ex.Message, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				Close();
 			}
 			finally
 			{
