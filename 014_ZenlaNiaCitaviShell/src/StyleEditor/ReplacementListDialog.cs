@@ -194,8 +194,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					{
 						return;
 					}
-					var equalProxy = _allActiveReplacements.FindEqualProxy(originalProxy);
-					if (equalProxy != null)
+					var equalProxy = _allActiveReplacements.FindEqualProxy(proxy);
+					if (equalProxy != null && (object)equalProxy != (object)originalProxy)
 					{
 						_allActiveReplacements.Remove(equalProxy);
 					}
@@ -386,7 +386,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			if (replacementsGrid == null || replacementsGrid.Rows == null || !replacementsGrid.Rows.Any()) return;
 
 
-			replacementsGrid.Rows.Refresh(RefreshRow.RefreshDisplay);
+			replacementsGrid.Rows.Refresh(RefreshRow.FireInitializeRow);
 		}
 
 		private void showWhitespaceCharacterNamesCheckBox_CheckedChanged(object sender, EventArgs e)
