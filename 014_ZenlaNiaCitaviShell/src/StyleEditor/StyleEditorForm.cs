@@ -538,11 +538,11 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
                     var warningMessage = string.Format(StyleEditor.CitationStyleSavingRemovesC3CompatibilitiyWarning, citationStyle.Name);
 
-                    // Cancelling returns true without writing the file, so callers treat it as a
-                    // finished save. On a plain save, the working clone has already been copied
+                    // Cancelling returns false without writing the file, so callers treat it as
+                    // an unfinished save. On a plain save, the working clone has already been copied
                     // back into the productive style at this point.
                     if (MessageBox.Show(this, warningMessage, this.ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Cancel)
-                        return true;
+                        return false;
                 }
 
                 citationStyle.ModifiedBy = Program.Engine.Settings.General.UserName;
