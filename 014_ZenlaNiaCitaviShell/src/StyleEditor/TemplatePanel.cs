@@ -521,7 +521,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         {
             get
             {
-                return Clipboard.ContainsData(typeof(ComponentPartDragDropTransport).FullName);
+                return Clipboard.ContainsData(typeof(List<ComponentPart>).FullName);
             }
         }
         internal ComponentPartControlCollection ComponentPartControls
