@@ -386,6 +386,9 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             if (conditionalTemplate == null)
                 return;
 
+            if (string.IsNullOrWhiteSpace(nameEditor.Text))
+                return;
+
             conditionalTemplate.Name = nameEditor.Text;
             // When a single template panel is active, it renames itself. Otherwise the panel
             // showing this template is looked up inside the active use case panel. If none
