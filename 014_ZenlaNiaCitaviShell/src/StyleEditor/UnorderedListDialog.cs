@@ -97,6 +97,7 @@ public class UnorderedListDialog : FormBase {
                 break;
             default:
                 customRadioButton.Checked = true;
+                leadingTextEditor.Text = _citationStyle.BibliographyRuleSet.UnorderedListLeadingText;
                 break;
         }
         segregatingTextEditor.Text = _citationStyle.BibliographyRuleSet.UnorderedListSegregatingText;
