@@ -526,7 +526,7 @@ namespace ZenlaNia.Citavi.Shell
         public bool Save()
         {
             // Nothing has changed, so report success and let the caller close without writing.
-            if (!_dirty) return true;
+            if (!_dirty && !_isNew) return true;
 
             var readWrite = Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.ReadWrite;
             // Read-only projects never write, but Save still returns true so OK and closing are
@@ -609,7 +609,7 @@ namespace ZenlaNia.Citavi.Shell
                         var foundTask = reference.Tasks.Where(task => TaskItem.GetUniformTaskNameFromNameLocalized(task.Name).Equals(TaskItem.GetUniformTaskNameFromNameLocalized(_workingTaskItem.Name))).FirstOrDefault();
                         if (foundTask == null)
                         {
-                            reference.Tasks.Add(_workingTaskItem);
+                            reference.Tasks.Add(_workingTaskItem.Clone(reference));
                         }
                         else
                         {
