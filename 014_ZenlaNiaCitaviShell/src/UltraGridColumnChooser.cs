@@ -140,7 +140,7 @@ namespace ZenlaNia.Citavi.Shell
          if (selectedColumnsGrid.Selected.Rows.Count == 0) return;
 
          // Index taken before removal so the selection can land on the same position afterwards.
-         int activeRowIndex = selectedColumnsGrid.ActiveRow.Index;
+         int activeRowIndex = selectedColumnsGrid.ActiveRow != null ? selectedColumnsGrid.ActiveRow.Index : selectedColumnsGrid.Selected.Rows[0].Index;
          var columnsToBeRemoved = UltraGridUtility.GetSourceItems<UltraGridColumn, UltraGridColumnDisplayItem>(selectedColumnsGrid.Selected.Rows);
 
          foreach (var column in columnsToBeRemoved)
