@@ -281,8 +281,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
       fileEntryPageInfoEditor.ResetText();
 
-      // Without an address owner the template is empty, so the info editor stays blank.
-      string informationTemplate = _addressOwner == null ? string.Empty : _addressOwner.Address.GetLabel() + " {0}";
+      // Without an address owner the template is just "{0}", so the URI is shown without a label.
+      string informationTemplate = _addressOwner == null ? "{0}" : _addressOwner.Address.GetLabel() + " {0}";
 
       // The owner's own name is shown only when its address resolves to exactly the active URI and
       // is a file attachment or central file. Otherwise the URI itself is shown.
@@ -601,7 +601,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         windowsPreviewPictureBox.Image = _activeUri.GetIcon(UriUtility.IconSize.Small);
         windowsPreviewInfoEditor.ResetText();
 
-        string informationTemplate = _addressOwner == null ? string.Empty : _addressOwner.Address.GetLabel() + " {0}";
+        string informationTemplate = _addressOwner == null ? "{0}" : _addressOwner.Address.GetLabel() + " {0}";
 
         if (_addressOwner != null && _addressOwner.Address.Resolve() is Uri resolvedUri2 && resolvedUri2 == _activeUri &&
             (_addressOwner.Address.LinkedResourceType == LinkedResourceType.AttachmentFile ||
