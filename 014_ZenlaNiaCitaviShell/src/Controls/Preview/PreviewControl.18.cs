@@ -595,6 +595,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         {
             // This is called for every progress report. The percentage goes straight into the
             // progress bar.
+            if (InvokeRequired) { Invoke((MethodInvoker)delegate () { ProgressChanged(sender, e); }); return; }
             downloadStatusLabel.Text = StringUtility.FormatString(ControlTexts.PreviewControl_FileIsBeingDownloaded, _addressOwner.Address.OriginalString);
             downloadProgressBar.Value = e.Percentage;
         }
