@@ -218,7 +218,8 @@ namespace ZenlaNia.Citavi.Shell
     {
       // Navigation relies on the dictionary's insertion order, which is cloud first and then
       // SQLite, as added in Initialize. The index wraps at both ends; for example, Down from the
-      // last of two panels gives 2, which wraps to 0.
+      // last of two panels gives 2, which wraps to 0. With no panels there is nothing to select.
+      if (_projectPanels.Count == 0) return;
       var index = LinqUtility.FindIndex(_projectPanels, i => i.Key == ProjectType);
 
       if (forward) index++;
