@@ -277,7 +277,7 @@ namespace ZenlaNia.Citavi.Shell
                             // otherwise ignored, so the selection keeps its size.
                             float fontSize = Convert.ToSingle((FontSizeTool as ComboBoxTool).Value);
                             fontSize = Convert.ToSingle(Math.Round(fontSize, 1));
-                            wordProcessor.Editor.Selection.FontSize = Convert.ToInt32(MeasurementUnit.Points.ConvertValue(fontSize, MeasurementUnitType.MillimetersHigh));
+                            wordProcessor.Editor.Selection.FontSize = Convert.ToInt32(MeasurementUnit.Points.ConvertValue(fontSize, MeasurementUnitType.Twips));
                             _dirty = true;
                         }
                         catch (Exception ex) { ZenlaNia.ApplicationInsights.Telemetry.TrackException(ex, SeverityLevel.Error, ExceptionFlow.Handled, default); }
