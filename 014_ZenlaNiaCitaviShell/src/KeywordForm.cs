@@ -415,11 +415,8 @@ namespace ZenlaNia.Citavi.Shell
         {
             if (disposing)
             {
-                if (_showAsDialog == false)
-                {
-                    ObserveProjectKeywords(false);
-                    ObserveWorkingKeyword(false);
-                }
+                ObserveProjectKeywords(false);
+                ObserveWorkingKeyword(false);
             }
 
             base.Dispose(disposing);
