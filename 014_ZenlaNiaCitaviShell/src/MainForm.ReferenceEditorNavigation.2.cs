@@ -81,10 +81,10 @@ namespace ZenlaNia.Citavi.Shell
 							{
 								Cursor = Cursors.WaitCursor;
 
-								// The visible row index is taken to equal the keyword's index in
-								// Project.Keywords, so the grid must list keywords unsorted,
-								// unfiltered and in project order.
-								var row = referenceEditorKeywordsGrid.Rows.GetRowAtVisibleIndex(Project.Keywords.IndexOf(keyword));
+								// The row is found by the keyword it shows, not by its index in
+								// Project.Keywords, since the grid's order may differ.
+								var row = referenceEditorKeywordsGrid.Rows.FirstOrDefault(item => item.GetSourceItem<Keyword, ReferenceEditorKeywordDisplayItem>() == keyword);
+								if (row == null) break;
 
 								referenceEditorKeywordsGrid.ActiveRow = row;
 								row.Selected = true;
