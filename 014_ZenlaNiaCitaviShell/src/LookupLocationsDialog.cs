@@ -578,7 +578,7 @@ namespace ZenlaNia.Citavi.Shell
 
         private void searchButton_Click(object sender, EventArgs e)
         {
-            if (_locationsLookupWorker.IsBusy || _locationsLookupWorker.CancellationPending)
+            if (_locationsLookupWorker.IsBusy)
                 return;
             _selectedReferences.Clear();
             SetEnableState(false);
