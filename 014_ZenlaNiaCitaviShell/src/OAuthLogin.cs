@@ -201,7 +201,7 @@ namespace ZenlaNia.Citavi.Shell
                 IsRunning = true;
 
                 // Blocks until a client connects; a failure ends the server without reading.
-                if (0 == NativeMethods.ConnectNamedPipe(safeFileHandle, IntPtr.Zero))
+                if (0 == NativeMethods.ConnectNamedPipe(safeFileHandle, IntPtr.Zero) && Marshal.GetLastWin32Error() != 535) // ERROR_PIPE_CONNECTED
                 {
                     IsRunning = false;
                     return;
