@@ -23,6 +23,10 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 
 		private Reference _reference;
 
+		private Bitmap _coverBitmap;
+
+		private string _coverBitmapPath;
+
 		/// <summary>
 		/// Pairs of fan-out property and element index for this row. The list stays null until the
 		/// first index is set, which means the row is not fanned out.
@@ -146,9 +150,9 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 		public string Collaborators => _reference.Collaborators.Count > 50 ? _reference.Collaborators.Take(50).ToString("; ") + " et al." : _reference.Collaborators.ToString();
 
 		/// <summary>
-		/// Each read creates a new Bitmap from the cover file, which the caller then holds. Any of
-		/// these gives null: no cover, a path that is not a file, a missing file, or an image the
-		/// Bitmap constructor cannot load.
+		/// The bitmap is loaded once per cover file and returned again on later reads. It is an
+		/// in-memory copy, so the file is not kept open. Any of these gives null: no cover, a path
+		/// that is not a file, a missing file, or an image the Bitmap constructor cannot load.
 		/// </summary>
 		public Bitmap Cover
 		{
@@ -159,7 +163,17 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
 				{
 					try
 					{
-						return new Bitmap(coverPath.GetLocalPathSafe());
+						string path = coverPath.GetLocalPathSafe();
+						if (_coverBitmap != null && string.Equals(_coverBitmapPath, path, StringComparison.OrdinalIgnoreCase))
+						{
+							return _coverBitmap;
+						}
+						using (Bitmap bitmap = new Bitmap(path))
+						{
+							_coverBitmap = new Bitmap(bitmap);
+							_coverBitmapPath = path;
+						}
+						return _coverBitmap;
 					}
 					catch (Exception)
 					{
