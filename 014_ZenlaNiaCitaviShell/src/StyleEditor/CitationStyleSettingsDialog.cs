@@ -643,7 +643,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 						#region Bibliography
 
 						// original
-						suppressBibliographyCheckBox.Checked=_citationStyle.BibliographyRuleSet.SuppressBibliography;
+						suppressBibliographyCheckBox.Checked=!_citationStyle.BibliographyRuleSet.SuppressBibliography;
 						// The checkbox is derived rather than stored. It is checked exactly when
 						// the heading is neither null nor empty.
 						insertBibliographyHeadingCheckBox.Checked=!string.IsNullOrEmpty(_citationStyle.BibliographyRuleSet.BibliographyHeading);
