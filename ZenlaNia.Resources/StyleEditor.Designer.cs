@@ -2238,7 +2238,7 @@ namespace ZenlaNia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Suppress bibliography.
+        ///   Looks up a localized string similar to Create bibliography.
         /// </summary>
         public static string CitationStyleSettingsDialog_suppressBibliographyCheckBox {
             get {
