@@ -573,7 +573,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			mainTableLayoutPanel.AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			mainTableLayoutPanel.BackColor = Color.Transparent;
 			mainTableLayoutPanel.ColumnCount = 1;
-			mainTableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 400F));
+			mainTableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 690F));
 			mainTableLayoutPanel.Controls.Add(panel1, 0, 0);
 			mainTableLayoutPanel.Controls.Add(firstGroupPanel, 0, 1);
 			mainTableLayoutPanel.Location = new Point(10, 10);
