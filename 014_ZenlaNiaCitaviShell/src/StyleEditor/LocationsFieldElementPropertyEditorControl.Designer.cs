@@ -34,7 +34,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             mainTableLayoutPanel.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             mainTableLayoutPanel.BackColor = System.Drawing.Color.Transparent;
             mainTableLayoutPanel.ColumnCount = 1;
-            mainTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 400F));
+            mainTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 690F));
             mainTableLayoutPanel.Controls.Add(includeGroupBox, 0, 2);
             mainTableLayoutPanel.Controls.Add(requiredCheckBox, 0, 0);
             mainTableLayoutPanel.Controls.Add(stylePanel, 0, 1);
