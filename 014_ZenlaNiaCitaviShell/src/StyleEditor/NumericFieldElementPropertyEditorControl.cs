@@ -521,7 +521,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             this.mainTableLayoutPanel.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.mainTableLayoutPanel.BackColor = System.Drawing.Color.Transparent;
             this.mainTableLayoutPanel.ColumnCount = 1;
-            this.mainTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 400F));
+            this.mainTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 690F));
             this.mainTableLayoutPanel.Controls.Add(this.textGroupBox, 0, 4);
             this.mainTableLayoutPanel.Controls.Add(this.numericGroupBox, 0, 2);
             this.mainTableLayoutPanel.Controls.Add(this.useNumericAbbreviationsGroupBoxCheckBox, 0, 3);
