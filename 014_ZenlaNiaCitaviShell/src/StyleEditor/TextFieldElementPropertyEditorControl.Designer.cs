@@ -40,7 +40,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             mainTableLayoutPanel.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             mainTableLayoutPanel.BackColor = System.Drawing.Color.Transparent;
             mainTableLayoutPanel.ColumnCount = 1;
-            mainTableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 400F));
+            mainTableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 690F));
             mainTableLayoutPanel.Controls.Add(importantHintLabel, 0, 2);
             mainTableLayoutPanel.Controls.Add(stylePanel, 0, 1);
             mainTableLayoutPanel.Controls.Add(requiredCheckBox, 0, 0);
