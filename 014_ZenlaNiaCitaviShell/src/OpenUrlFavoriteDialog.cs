@@ -187,7 +187,7 @@ namespace ZenlaNia.Citavi.Shell
 
       await InitializeAsync();
 
-      transformerTree.Nodes.Override.SelectionType = SelectType.None;
+      transformerTree.Nodes.Override.SelectionType = SelectType.Single;
       // This is attached only after initialization, so filling the tree during startup does not
       // change the apply button.
       transformerTree.AfterCheck += resultTree_AfterCheck;
