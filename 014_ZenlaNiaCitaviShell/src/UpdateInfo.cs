@@ -382,7 +382,11 @@ namespace ZenlaNia.Citavi.Shell
                     return false;
 
                 var certificate = System.Security.Cryptography.X509Certificates.X509Certificate.CreateFromSignedFile(UpdateFilePath);
-                return (certificate != null);
+                if (certificate == null)
+                    return false;
+
+                var chain = new System.Security.Cryptography.X509Certificates.X509Chain();
+                return chain.Build(new System.Security.Cryptography.X509Certificates.X509Certificate2(certificate));
             }
             catch (Exception ignored)
             {
