@@ -483,7 +483,8 @@ namespace ZenlaNia.Citavi.Shell
 					File.Delete(Path.Combine(userDataFolderPath, prefix + "UISettings.convert"));
 					File.Delete(Path.Combine(userDataFolderPath, prefix + "FormSettings.convert"));
 					File.Delete(Path.Combine(userDataFolderPath, prefix + "EngineSettings.convert"));
-					File.Delete(Path.Combine(userDataFolderPath, "WordAddInSettings.cus"));
+					if (prefix.Length > 0)
+						File.Delete(Path.Combine(userDataFolderPath, prefix + "WordAddInSettings.cus"));
 					File.Delete(Path.Combine(userDataFolderPath, "CitaviUserSettings.convert"));
 
 					// Ensure settings are in a .convert file so they are recognized as copied from an older version
