@@ -991,7 +991,7 @@ namespace ZenlaNia.Citavi.Shell
             this.ceipYesRadioButton.Padding = new System.Windows.Forms.Padding(12, 0, 0, 0);
             this.ceipYesRadioButton.Size = new System.Drawing.Size(32, 21);
             this.ceipYesRadioButton.TabIndex = 8;
-            this.ceipYesRadioButton.Tag = "ceipNo";
+            this.ceipYesRadioButton.Tag = "ceipYes";
             this.ceipYesRadioButton.UseVisualStyleBackColor = true;
             this.ceipYesRadioButton.Click += new System.EventHandler(this.ceipPanel_Click);
             appearance18.FontData.UnderlineAsString = "True";
