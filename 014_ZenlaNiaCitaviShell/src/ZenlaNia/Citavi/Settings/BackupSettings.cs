@@ -93,7 +93,7 @@ namespace ZenlaNia.Citavi.Settings
 							CreateBackup = reader.ReadString() != "Never";
 							break;
 						case "CreateBackup":
-							CreateBackup = reader.ReadElementContentAsBoolean();
+							CreateBackup = XmlConvert.ToBoolean(reader.ReadString());
 							break;
 						case "FolderPath":
 							FolderPath = reader.ReadString();
