@@ -164,7 +164,11 @@ public class CopyOrMoveToProjectSettings : CitaviSettingsBase
 						IncludeEvaluation = r.ReadElementContentAsBoolean();
 						break;
 					}
-				// IncludeGroups has no case, so it cannot be read from XML and keeps its default.
+				case "IncludeGroups":
+					{
+						IncludeGroups = r.ReadElementContentAsBoolean();
+						break;
+					}
 				case "IncludeKeywords":
 					{
 						IncludeKeywords = r.ReadElementContentAsBoolean();
