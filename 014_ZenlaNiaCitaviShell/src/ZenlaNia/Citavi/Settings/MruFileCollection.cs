@@ -264,7 +264,7 @@ namespace ZenlaNia.Citavi.Settings
                 else
                 {
 					subtree.ReadToFollowing("FileName");
-					Items.Add(new MruSingleFile(r.ReadElementContentAsString()));
+					Items.Add(new MruSingleFile(subtree.ReadElementContentAsString()));
                 }
 			}
         }
