@@ -154,9 +154,9 @@ namespace ZenlaNia.Citavi.Settings
 							{
 								while (subreader.ReadToFollowing("FavoriteSpellCheckCulture"))
 								{
-									// Reads through the outer reader, which shares the subreader's
-									// position.
-									var cultureName = r.ReadElementContentAsString();
+									// Reads through the subreader and stops on the end tag, so the
+									// next sibling is still found.
+									var cultureName = subreader.ReadString();
 									try
 									{
 										var culture = CultureInfo.GetCultureInfo(cultureName);
