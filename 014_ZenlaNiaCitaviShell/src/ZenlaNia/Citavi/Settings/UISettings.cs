@@ -259,9 +259,9 @@ namespace ZenlaNia.Citavi.Settings
 				this._referenceTypeSelectionDialog = new ReferenceTypeSelectionDialogSettings(this.Provider);
 				this._warnings = new WarningSettings(this.Provider);
 				this._wordProcessor = new WordProcessorSettings(this.Provider);
-				// The add-ons settings object is created but not in this list, so it is not read
-				// here. ReloadAsync does read it.
+				// The add-ons settings object is read here too, as in ReloadAsync.
 				await this.Provider.ReadSettingsAsync(cancellationToken, new CitaviSettingsBase[] {
+					this._addons,
 					this._backup,
 					this._citationStyleEditor,
 					this._copyOrMoveToProject,
