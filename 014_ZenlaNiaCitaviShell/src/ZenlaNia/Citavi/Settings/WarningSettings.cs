@@ -249,11 +249,12 @@ namespace ZenlaNia.Citavi.Settings
 		/// </summary>
 		internal void LoadXml(XmlReader r, Version version)
 		{
-			// Each ReadElementContent call leaves the reader on the node after the element, and
-			// the next Read then moves on again, so a sibling element that directly follows may be
-			// skipped.
-			while (r.Read())
+			// Each ReadElementContent call leaves the reader on the node after the element, so
+			// that node is examined next without another Read.
+			var positioned = false;
+			while (positioned || r.Read())
 			{
+				positioned = false;
 				// Only element names are matched; unknown elements are ignored, so a file may hold
 				// any subset of settings in any order.
 				if (r.NodeType != XmlNodeType.Element) continue;
@@ -295,7 +296,7 @@ namespace ZenlaNia.Citavi.Settings
 						using (var reader = r.ReadSubtree())
 							while (reader.ReadToFollowing("Identifier"))
 								this.IgnoreReferenceIdentifierDuplicates.Add(reader.ReadElementContentAsString());
-						break;
+						continue;
 					case nameof(LazyUpdateOfNoCategoriesOrNoKeywordsNode):
 						this.LazyUpdateOfNoCategoriesOrNoKeywordsNode = r.ReadElementContentAsBoolean();
 						break;
@@ -381,7 +382,10 @@ namespace ZenlaNia.Citavi.Settings
 					case nameof(YearField):
 						this.YearField = r.ReadElementContentAsBoolean();
 						break;
+					default:
+						continue;
 				}
+				positioned = true;
 			}
 		}
 
