@@ -804,7 +804,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
 
         public Task ShowFindAutoDialogAsync()
         {
-            return PerformCommandAsync("TransformerFindAutoDialog", null);
+            return PerformCommandAsync("TransformerFindAuto", null);
         }
 
         public void ShowTransformerInformationDialog(FormBase parent)
