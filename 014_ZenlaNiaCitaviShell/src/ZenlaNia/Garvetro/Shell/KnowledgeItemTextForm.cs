@@ -312,9 +312,9 @@ namespace ZenlaNia.Citavi.Shell
 			else if (descriptor == KnowledgeItemPropertyDescriptor.EntityLinks)
 			{
 				var isReadOnlyProject = (Project.DesktopProjectConfiguration.Permissions.PermissionResolved == ProjectPermissionResolved.Read);
-				// This block only runs for a read-only project with a saved item that has a
+				// This block only runs for an editable project with a saved item that has a
 				// reference; in every other case the chain button is hidden.
-				if (isReadOnlyProject && !(_isNew) && _originalKnowledgeItem.Reference != null)
+				if (!isReadOnlyProject && !(_isNew) && _originalKnowledgeItem.Reference != null)
 				{
 					var pdfChained = (Project.EntityLinks.Where(item => item.Source == _originalKnowledgeItem && item.Indication.Equals("PdfKnowledgeItem", StringComparison.Ordinal)).Any());
 					// The QuickReference type stays selectable only when the quotation is linked
