@@ -307,9 +307,10 @@ namespace ZenlaNia.Citavi.Shell
                             }
 
                             // remember if file is renamed and its location to prevent error when some refrences linked to same files!
-                            renamedFiles.Add(new KeyValuePair<Uri, string>(location.Address.Resolve(), fileNameWithExtension));
+                            var renamedFileUri = location.Address.Resolve();
 
                             location.Address.Rename(fileNameWithExtension);
+                            renamedFiles.Add(new KeyValuePair<Uri, string>(renamedFileUri, fileNameWithExtension));
                             result.SuccessCounter++;
 
                             sb.AppendFormat("\r\n\r\n[{0}]    ", DateTime.Now.ToString("s"));
