@@ -255,10 +255,10 @@ namespace ZenlaNia.Citavi.Shell
             Close();
         }
         /// <summary>
-        /// Any character that Char.IsNumber rejects is discarded. Numeric characters that
+        /// Any non-control character that Char.IsNumber rejects is discarded. Numeric characters that
         /// int.TryParse cannot read are caught on validation and fall back to 1.
         /// </summary>
-        void modificationsCountEditor_KeyPress(object sender, KeyPressEventArgs e) => e.Handled = !Char.IsNumber(e.KeyChar);
+        void modificationsCountEditor_KeyPress(object sender, KeyPressEventArgs e) => e.Handled = !Char.IsNumber(e.KeyChar) && !Char.IsControl(e.KeyChar);
         void modificationsCountEditor_Validated(object sender, EventArgs e)
         {
             if (_eventsSuspended) return;
