@@ -219,10 +219,13 @@ namespace ZenlaNia.Citavi.Shell
 
         protected override void OnActivated(EventArgs e)
         {
-            // On every activation, focus goes to the custom title with all its text selected, so
-            // typing replaces it at once.
-            manualEditor.Select();
-            manualEditor.SelectAll();
+            // Unless the automatic option is chosen, focus goes to the custom title with all its
+            // text selected, so typing replaces it at once.
+            if (!autoRadioButton.Checked)
+            {
+                manualEditor.Select();
+                manualEditor.SelectAll();
+            }
 
             base.OnActivated(e);
         }
