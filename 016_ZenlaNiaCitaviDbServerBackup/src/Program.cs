@@ -93,8 +93,15 @@ namespace ZenlaNia.Citavi.DbServer.Backup
                                                         ? DbServerManager.DbServerManager_BackupConfig_ErrorRaised.FormatString(ex.Message + "\n\n" + DbServerManager.DbServerManager_Details + "\n\n")
                                                         : DbServerManager.DbServerManager_BackupConfig_ErrorRaised.FormatString(errorMessage + "\n\n" + ex.Message + "\n\n" + DbServerManager.DbServerManager_Details + "\n\n");
 
-                    File.WriteAllText(databaseBackup.LogFile, realException);
-                    logPath = databaseBackup.LogFile;
+                    try
+                    {
+                        File.WriteAllText(databaseBackup.LogFile, realException);
+                        logPath = databaseBackup.LogFile;
+                    }
+                    catch (Exception)
+                    {
+                        Log.WriteErrorEntry(DbServerManager.DbServerManager_BackupConfig_WriteLogFileFailed.FormatString(databaseBackup.Database, databaseBackup.Directory));
+                    }
                 }
                 else
                 {
@@ -148,16 +155,16 @@ namespace ZenlaNia.Citavi.DbServer.Backup
             var log = string.Format(DbServerManager.DbServerManager_BackupConfig_BackupSuccessMessage, databaseBackup.DataSource, databaseBackup.Database, databaseBackup.Date.ToString("g"));
             switch (databasebackupInfo.EmailNotification)
             {
-                // OnlyFailure still records successes in the event log; only All mails them.
+                // OnlyFailure still records successes in the event log; All and OnlySuccess mail them.
                 case EmailNotificationType.None:
                 case EmailNotificationType.OnlyFailure:
                     Log.WriteSuccessEntry(log);
                     break;
                 case EmailNotificationType.All:
+                case EmailNotificationType.OnlySuccess:
                     var subject = DbServerManager.DbServerManager_BackupConfig_BackupSuccessSubject;
                     Email.Send(databasebackupInfo.EmailProvider, log, subject, null);
                     break;
-                case EmailNotificationType.OnlySuccess:
                 default:
                     break;
             }
