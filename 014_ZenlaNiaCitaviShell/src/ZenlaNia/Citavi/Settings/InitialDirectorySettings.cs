@@ -38,7 +38,7 @@ namespace ZenlaNia.Citavi.Settings
 		internal void LoadC4Settings(XmlReader r, Version version)
 		{
 			string context = null;
-			while (r.Read())
+			while (r.ReadToElement())
 			{
 				if (r.NodeType == XmlNodeType.Element)
 				{
