@@ -126,7 +126,7 @@ namespace ZenlaNia.Citavi.Settings
 			var availableCultures = Program.SpellEngine.GetAvailableCultures();
 			// Each element is read in its own try, so one bad value is logged and the rest still
 			// load.
-			while (r.Read())
+			while (r.ReadToElement())
 			{
 				try
 				{
