@@ -150,7 +150,7 @@ namespace ZenlaNia.Citavi.Settings
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		internal void LoadXml(XmlReader r, Version version)
 		{
-			while (r.Read())
+			while (r.ReadToElement())
 			{
 				if (r.NodeType == XmlNodeType.Element)
 				{
