@@ -147,7 +147,7 @@ namespace ZenlaNia.Citavi.Settings
 		#region Internal Methods
 		internal void LoadXml(XmlReader r, Version version)
 		{
-			while (r.Read())
+			while (r.ReadToElement())
 			{
 				if (r.NodeType != XmlNodeType.Element) continue;
 
