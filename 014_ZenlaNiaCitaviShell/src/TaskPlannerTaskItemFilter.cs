@@ -228,7 +228,7 @@ namespace ZenlaNia.Citavi.Shell
 			DueDateLimit = ReadDate(r, "DueDateLimit");
 
 			if (r.IsEmptyElement) return;
-			while (r.Read())
+			while (r.ReadToElement())
 			{
 				if (r.NodeType != XmlNodeType.Element) continue;
 				var isNull = r.GetAttribute("Null") == "true";
