@@ -248,8 +248,7 @@ namespace ZenlaNia.Citavi.Shell
 		/// </summary>
 		string FormatReferenceText(Reference reference, bool useShortTitle = true)
 		{
-			var text = useShortTitle ? reference.ToString() : reference.Title;
-			return text;
+			return useShortTitle ? reference.ToString() : reference.Title;
 		}
 
 		UltraTreeNode GetActiveKnowledgeNode()
