@@ -405,8 +405,8 @@ namespace ZenlaNia.Citavi.Shell
 			// While a preview editor has focus, every key goes to it unchanged, so arrows, Page Up
 			// and Page Down move the caret and do not drive the tree.
 			var activeControl = this.GetActiveControlResolved();
-			if ((object)activeControl == (object)referencePreviewEditor ||
-				(object)activeControl == (object)knowledgePreviewEditor)
+			if (activeControl == referencePreviewEditor ||
+				activeControl == knowledgePreviewEditor)
 			{
 				return base.ProcessCmdKey(ref msg, keyData);
 			}

@@ -424,7 +424,7 @@ public partial class SearchForm : ProjectShellForm
                     // type may be bound to this grid, or the cast throws here.
                     if (quickSearchResultsGrid.DataSource != null)
                     {
-                        ((SearchDisplayCollection)(object)quickSearchResultsGrid.DataSource).Clear();
+                        ((SearchDisplayCollection)quickSearchResultsGrid.DataSource).Clear();
                         quickSearchResultsGrid.DataSource = null;
                         // Column headers are hidden while no data is bound, so an empty grid does
                         // not show a bare header row.
@@ -458,7 +458,7 @@ public partial class SearchForm : ProjectShellForm
 
                     if (extendedSearchResultsGrid.DataSource != null)
                     {
-                        ((SearchDisplayCollection)(object)extendedSearchResultsGrid.DataSource).Clear();
+                        ((SearchDisplayCollection)extendedSearchResultsGrid.DataSource).Clear();
                         extendedSearchResultsGrid.DataSource = null;
                         extendedSearchResultsGrid.DisplayLayout.Bands[0].ColHeadersVisible = false;
                     }
