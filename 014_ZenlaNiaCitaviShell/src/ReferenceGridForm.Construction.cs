@@ -173,7 +173,7 @@ namespace ZenlaNia.Citavi.Shell
                     gridExcelExporter.OutliningStyle = (Infragistics.Win.UltraWinGrid.ExcelExport.OutliningStyle)2;
                     gridExcelExporter.Export(mainGrid, fileName);
 
-                    //CTV-6728: Excel Datei für Kommandozeilenexport schnell fertigstellen
+                    //Excel Datei für Kommandozeilenexport schnell fertigstellen
                     ExcelFetcher.GetWorkSheetCopy(fileName);
 
                     if (showInCorrespondingEditor)

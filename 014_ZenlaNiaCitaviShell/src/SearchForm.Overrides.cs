@@ -150,7 +150,6 @@ namespace ZenlaNia.Citavi.Shell
 					}
 
 					
-					// ref jira #CIT-4533
 					if (e.Control && e.Alt)
 					{
 						e.Handled = true;
@@ -381,7 +380,7 @@ namespace ZenlaNia.Citavi.Shell
 			extendedSearchResultsSplitContainer.Panel1.Cursor = Cursors.Default;
 			extendedSearchResultsSplitContainer.Panel2.Cursor = Cursors.Default;
 
-			// Migrate references groups to saved searches #Jira: CIT-4280
+			// Migrate references groups to saved searches
 			Project.ProjectSettings.SavedSearches.AddRange(Project.ProjectSettings.BibliographyGroupingSets
 				.Where(groupingSet => groupingSet.HasGroupings)
 				.SelectMany(groupingSet => groupingSet.Groupings, (groupingSet, grouping) => new { groupingSet, grouping })
