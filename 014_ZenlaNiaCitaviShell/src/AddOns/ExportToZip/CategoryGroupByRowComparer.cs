@@ -15,20 +15,20 @@ internal class CategoryGroupByRowComparer : IComparer
 
 	int IComparer.Compare(object x, object y)
 	{
-		var intB = y as UltraGridGroupByRow;
+		var otherGroupByRow = y as UltraGridGroupByRow;
 		var groupByRow = x as UltraGridGroupByRow;
 		if (groupByRow == null)
 		{
-			return intB == null ? 0 : -1;
+			return otherGroupByRow == null ? 0 : -1;
 		}
 
-		if (intB == null)
+		if (otherGroupByRow == null)
 		{
 			return 1;
 		}
 
 		var x1 = groupByRow.Value;
-		var y1 = intB.Value;
+		var y1 = otherGroupByRow.Value;
 		if (x1 == null)
 		{
 			return y1 == null ? 0 : -1;

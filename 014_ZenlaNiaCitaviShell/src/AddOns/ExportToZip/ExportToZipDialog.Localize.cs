@@ -177,13 +177,13 @@ namespace ZenlaNia.Citavi.Shell.AddOns.ExportToZip
                                 // key; the default branch below guards against a null descriptor,
                                 // this one does not.
                                 var customField = ReferenceTableDisplayItem.GetColumnPropertyDescriptor(column.Key);
-                                var val1        = customField.GetNameLocalized(Project);
-                                var val2        = customField.GetNameLocalized();
+                                var projectSpecificName = customField.GetNameLocalized(Project);
+                                var defaultName = customField.GetNameLocalized();
                                 // The header shows the project-specific name and, when it differs
                                 // ordinally from the default name, appends the default in
                                 // parentheses; e.g. "Reviewer" and "Custom field 1" give "Reviewer
                                 // (= Custom field 1)", while equal names give the default alone.
-                                column.Header.Caption = val1.Equals(val2, StringComparison.Ordinal) ? val2 : $"{val1} (= {val2})";
+                                column.Header.Caption = projectSpecificName.Equals(defaultName, StringComparison.Ordinal) ? defaultName : $"{projectSpecificName} (= {defaultName})";
                                 break;
                             case "Library":
                                 column.Header.Caption = Resources.Strings.ReferenceGrid_VirtualColumnLabel_Library;
