@@ -88,8 +88,8 @@ public static partial class DatabaseTool
         {
             while (reader.Read() )
             {
-                var parentReferenceType = ReferenceType.GetReferenceType(((object)reader[1]).ToStringSafe());
-                var childReferenceType = ReferenceType.GetReferenceType(((object)reader[4]).ToStringSafe());
+                var parentReferenceType = ReferenceType.GetReferenceType(reader[1].ToStringSafe());
+                var childReferenceType = ReferenceType.GetReferenceType(reader[4].ToStringSafe());
 
                 // The check runs from the parent's side: a pair is illegal when the parent type's
                 // AllowedChildren does not contain the child type. The parent keeps its type and
@@ -193,7 +193,7 @@ public static partial class DatabaseTool
             {
                 while (reader.Read())
                 {
-                    ctx.Log.AppendFormat(CultureInfo.InvariantCulture, "{0,-38} {1,-38} {2}", ((object)reader[0]).ToStringSafe(), ((object)reader[1]).ToStringSafe(), ((object)reader[2]).ToStringSafe()).AppendLine();
+                    ctx.Log.AppendFormat(CultureInfo.InvariantCulture, "{0,-38} {1,-38} {2}", reader[0].ToStringSafe(), reader[1].ToStringSafe(), reader[2].ToStringSafe()).AppendLine();
                 }
 
                 ctx.Log.AppendLine(ctx.SeparatingLine);
@@ -229,7 +229,7 @@ public static partial class DatabaseTool
             {
                 while (reader.Read())
                 {
-                    ctx.Log.AppendFormat(CultureInfo.InvariantCulture, "{0,-38} {1,-38} {2,-15} {3,-15}", ((object)reader[0]).ToStringSafe(), ((object)reader[1]).ToStringSafe(), ((object)reader[2]).ToStringSafe(), ((object)reader[3]).ToStringSafe()).AppendLine();
+                    ctx.Log.AppendFormat(CultureInfo.InvariantCulture, "{0,-38} {1,-38} {2,-15} {3,-15}", reader[0].ToStringSafe(), reader[1].ToStringSafe(), reader[2].ToStringSafe(), reader[3].ToStringSafe()).AppendLine();
                 }
 
                 ctx.Log.AppendLine(ctx.SeparatingLine);
@@ -435,7 +435,7 @@ public static partial class DatabaseTool
             {
                 while (reader.Read())
                 {
-                    ctx.Log.AppendFormat(CultureInfo.InvariantCulture, "{0,-38} {1,-38} {2}", ((object)reader[0]).ToStringSafe(), ((object)reader[1]).ToStringSafe(), ((object)reader[2]).ToStringSafe()).AppendLine();
+                    ctx.Log.AppendFormat(CultureInfo.InvariantCulture, "{0,-38} {1,-38} {2}", reader[0].ToStringSafe(), reader[1].ToStringSafe(), reader[2].ToStringSafe()).AppendLine();
                 }
 
                 ctx.Log.AppendLine(ctx.SeparatingLine);
@@ -500,13 +500,13 @@ public static partial class DatabaseTool
                 while (reader.Read())
                 {
                     ctx.Log.AppendFormat(CultureInfo.InvariantCulture, "{0,-38} {1,-38} {2,-20} {3,-20} {4,-20} {5,-20} {6,-20}",
-                        ((object)reader[0]).ToStringSafe(),
-                        ((object)reader[1]).ToStringSafe(),
-                        ((object)reader[2]).ToStringSafe(),
-                        ((object)reader[3]).ToStringSafe(),
-                        ((object)reader[4]).ToStringSafe(),
-                        ((object)reader[5]).ToStringSafe(),
-                        ((object)reader[6]).ToStringSafe()).AppendLine();
+                        reader[0].ToStringSafe(),
+                        reader[1].ToStringSafe(),
+                        reader[2].ToStringSafe(),
+                        reader[3].ToStringSafe(),
+                        reader[4].ToStringSafe(),
+                        reader[5].ToStringSafe(),
+                        reader[6].ToStringSafe()).AppendLine();
                 }
 
                 ctx.Log.AppendLine(ctx.SeparatingLine);

@@ -251,7 +251,7 @@ namespace ZenlaNia.Citavi.Persistence
 				// string value is not added as well.
 				if (updateHandler is null || !updateHandler.Invoke(token, child, propertyValues))
 				{
-					if ((object)propertyDescriptor != null)
+					if (propertyDescriptor != null)
 						propertyValues.Add(new PropertyValuePair<T>(propertyDescriptor, child.Value.ToString()));
 				}
 			}

@@ -18,7 +18,7 @@ namespace ZenlaNia.Citavi.Persistence
 				{
 					try
 					{
-						using (var command = (SQLiteCommand)connection.CreateCommand())
+						using (var command = connection.CreateCommand())
 						{
 							var columns = DatabaseTool.GetTableColumns(command, "Account");
 
