@@ -599,7 +599,6 @@ namespace ZenlaNia.Citavi.Persistence
 						Telemetry.TrackTrace("PersistenceManager.TrackModified: LiveMap.TryAdd failed", SeverityLevel.Warning, ("entity", $"{entity.GetType().Name}: {(entity as CitaviEntity)?.Id}"));
 				}
 
-				//Only probably fix for #45567 - Categories not deletable
 				if (Project.ProjectType is not ProjectType.DesktopCloud)
 				{
 					// An Index change that follows a ParentCategory change on the same category is
