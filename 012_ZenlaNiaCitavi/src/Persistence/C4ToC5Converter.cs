@@ -367,7 +367,7 @@ internal static class C4ToC5Converter
 								await command.ExecuteNonQueryAsync(cancellationToken);
 
 								// Query and redirect triggers
-								var accountTriggerText = await ProjectConverter.RedirectTriggers_1(command, "Account", cancellationToken);
+								var accountTriggerText = await ProjectConverter.DropTriggers(command, "Account", cancellationToken);
 
 								// Drop old table
 								command.CommandText = "DROP TABLE Account";
@@ -378,7 +378,7 @@ internal static class C4ToC5Converter
 								await command.ExecuteNonQueryAsync(cancellationToken);
 
 								// Insert new triggers
-								await ProjectConverter.RedirectTriggers_2(command, accountTriggerText, cancellationToken);
+								await ProjectConverter.RestoreTriggers(command, accountTriggerText, cancellationToken);
 							}
 
 							// Create new Category Table
@@ -390,7 +390,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							var triggerText = await ProjectConverter.RedirectTriggers_1(command, "Category", cancellationToken);
+							var triggerText = await ProjectConverter.DropTriggers(command, "Category", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE Category";
@@ -401,7 +401,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_Category_RecordVersion] ON [Category] ([RecordVersion])";
@@ -435,7 +435,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "EntityLink", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "EntityLink", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE EntityLink";
@@ -446,7 +446,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_EntityLink_RecordVersion] ON [EntityLink] ([RecordVersion])";
@@ -465,7 +465,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "Keyword", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "Keyword", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE Keyword";
@@ -476,7 +476,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_Keyword_RecordVersion] ON [Keyword] ([RecordVersion])";
@@ -491,7 +491,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "Library", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "Library", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE Library";
@@ -502,7 +502,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_Library_RecordVersion] ON [Library] ([RecordVersion])";
@@ -525,7 +525,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "Location", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "Location", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE Location";
@@ -536,7 +536,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							#region Update Paths
 
@@ -645,7 +645,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "KnowledgeItem", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "KnowledgeItem", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE KnowledgeItem";
@@ -656,7 +656,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_KnowledgeItem_Reference] ON [KnowledgeItem]([ReferenceID], [QuotationIndex])";
@@ -774,7 +774,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "Periodical", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "Periodical", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE Periodical";
@@ -785,7 +785,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_Periodical_RecordVersion] ON [Periodical] ([RecordVersion])";
@@ -813,7 +813,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "Person", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "Person", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE Person";
@@ -824,7 +824,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// LastNameForSorting used to live inside the XML in ReservedData. It
 							// is moved into its own column and removed from the XML.
@@ -928,7 +928,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "Publisher", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "Publisher", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE Publisher";
@@ -939,7 +939,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_Publisher_RecordVersion] ON [Publisher] ([RecordVersion])";
@@ -1008,7 +1008,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "Reference", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "Reference", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE Reference";
@@ -1019,7 +1019,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_Reference_ID] ON [Reference] ([ID])";
@@ -1137,7 +1137,7 @@ internal static class C4ToC5Converter
 								await command.ExecuteNonQueryAsync(cancellationToken);
 
 								// Query and redirect triggers
-								triggerText = await ProjectConverter.RedirectTriggers_1(command, "Role", cancellationToken);
+								triggerText = await ProjectConverter.DropTriggers(command, "Role", cancellationToken);
 
 								// Drop old table
 								command.CommandText = "DROP TABLE Role";
@@ -1148,7 +1148,7 @@ internal static class C4ToC5Converter
 								await command.ExecuteNonQueryAsync(cancellationToken);
 
 								// Insert new triggers
-								await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+								await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 							}
 
 							//Seriestitle - Protected is NOT NULL and defaults to false
@@ -1165,7 +1165,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "SeriesTitle", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "SeriesTitle", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE SeriesTitle";
@@ -1176,7 +1176,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_SeriesTitle_RecordVersion] ON [SeriesTitle] ([RecordVersion])";
@@ -1201,7 +1201,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Query and redirect triggers
-							triggerText = await ProjectConverter.RedirectTriggers_1(command, "TaskItem", cancellationToken);
+							triggerText = await ProjectConverter.DropTriggers(command, "TaskItem", cancellationToken);
 
 							// Drop old table
 							command.CommandText = "DROP TABLE TaskItem";
@@ -1212,7 +1212,7 @@ internal static class C4ToC5Converter
 							await command.ExecuteNonQueryAsync(cancellationToken);
 
 							// Insert new triggers
-							await ProjectConverter.RedirectTriggers_2(command, triggerText, cancellationToken);
+							await ProjectConverter.RestoreTriggers(command, triggerText, cancellationToken);
 
 							// Index
 							command.CommandText = $"CREATE INDEX [IDX_TaskItem_Reference] ON [TaskItem]([ReferenceID], [ReferenceTaskIndex])";

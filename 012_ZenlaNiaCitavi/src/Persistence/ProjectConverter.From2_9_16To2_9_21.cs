@@ -218,10 +218,10 @@ internal static partial class ProjectConverter
 				command.CommandText = "DROP INDEX IF EXISTS IDX_KnowledgeItem_Reference";
 				await command.ExecuteNonQueryAsync();
 
-				// Whatever RedirectTriggers_1 captures here, before the drop, is replayed by
-				// RedirectTriggers_2 once the new table carries the old name. Both calls must stay
+				// Whatever DropTriggers captures here, before the drop, is replayed by
+				// RestoreTriggers once the new table carries the old name. Both calls must stay
 				// around the drop and rename, in this order.
-				var triggerText = await RedirectTriggers_1(command, "KnowledgeItem");
+				var triggerText = await DropTriggers(command, "KnowledgeItem");
 
 				command.CommandText = "DROP TABLE KnowledgeItem";
 				await command.ExecuteNonQueryAsync();
@@ -232,7 +232,7 @@ internal static partial class ProjectConverter
 				command.CommandText = "CREATE INDEX [IDX_KnowledgeItem_Reference] ON [KnowledgeItem]([ReferenceID], [QuotationIndex])";
 				await command.ExecuteNonQueryAsync();
 
-				await RedirectTriggers_2(command, triggerText);
+				await RestoreTriggers(command, triggerText);
 
 				// The version is stamped last, inside the transaction. A failure in any earlier
 				// statement leaves the old version in place, so the whole step runs again next
@@ -325,7 +325,7 @@ internal static partial class ProjectConverter
 				command.CommandText = "INSERT INTO Reference2 (      ID, Abstract, AbstractRTF, AccessDate, Additions, BibTeXKey, CitationKey, CitationKeyUpdateType, CoverPath, CreatedBy, CreatedOn, CustomField1, CustomField2, CustomField3, CustomField4, CustomField5, CustomField6, CustomField7, CustomField8, CustomField9, [Date], Date2, DefaultLocationId, DOI, Edition, EndPage, Evaluation, EvaluationRTF, HasLabel1, HasLabel2, ISBN, [Language],     ModifiedBy,     ModifiedOn, Notes, [Number], NumberOfVolumes, OnlineAddress, OriginalCheckedBy, OriginalPublication, PageCount, PageCountNumeralSystem, PageRangeNumberingType, PageRangeNumeralSystem, ParallelTitle, PeriodicalID, PlaceOfPublication, Price, PubMedID, Rating, ReferenceType, SequenceNumber, SeriesTitleID, ShortTitle, ShortTitleUpdateType, SourceOfBibliographicInformation, SpecificField1, SpecificField2, SpecificField3, SpecificField4, SpecificField5, SpecificField6, SpecificField7, StartPage, StorageMedium, Subtitle, TableOfContents, TableOfContentsRTF, TextLinks, Title, TitleInOtherLanguages, TitleSupplement, TranslatedTitle, UniformTitle, Volume, [Year], RecordVersion ) SELECT ID, Abstract, AbstractRTF, AccessDate, Additions, BibTeXKey, CitationKey, CitationKeyUpdateType, CoverPath, CreatedBy, CreatedOn, CustomField1, CustomField2, CustomField3, CustomField4, CustomField5, CustomField6, CustomField7, CustomField8, CustomField9, [Date], Date2, DefaultLocationId, DOI, Edition, EndPage, Evaluation, EvaluationRtf, HasLabel1, HasLabel2, ISBN, [Language], LastModifiedBy, LastModifiedOn, Notes, [Number], NumberOfVolumes, OnlineAddress, OriginalCheckedBy, OriginalPublication, PageCount, PageCountNumeralSystem, PageRangeNumberingType, PageRangeNumeralSystem, ParallelTitle, PeriodicalID, PlaceOfPublication, Price, PubMedID, Rating, ReferenceType, SequenceNumber, SeriesTitleID, ShortTitle, ShortTitleUpdateType, SourceOfBibliographicInformation, SpecificField1, SpecificField2, SpecificField3, SpecificField4, SpecificField5, SpecificField6, SpecificField7, StartPage, StorageMedium, Subtitle, TableOfContents, TableOfContentsRTF, TextLinks, Title, TitleInOtherLanguages, TitleSupplement, TranslatedTitle, UniformTitle, Volume, [Year], RecordVersion FROM Reference";
 				await command.ExecuteNonQueryAsync();
 
-				var triggerText = await RedirectTriggers_1(command, "Reference");
+				var triggerText = await DropTriggers(command, "Reference");
 
 				command.CommandText = "DROP TABLE [Reference]";
 				await command.ExecuteNonQueryAsync();
@@ -333,7 +333,7 @@ internal static partial class ProjectConverter
 				command.CommandText = "ALTER TABLE Reference2 RENAME TO [Reference]";
 				await command.ExecuteNonQueryAsync();
 
-				await RedirectTriggers_2(command, triggerText);
+				await RestoreTriggers(command, triggerText);
 
 				// These indexes are created only after the rename, so they attach to the new table
 				// under the name Reference.
@@ -370,7 +370,7 @@ internal static partial class ProjectConverter
 
 				// triggerText is reused. Each table's captured text must be replayed before the
 				// next table is captured.
-				triggerText = await RedirectTriggers_1(command, "KnowledgeItem");
+				triggerText = await DropTriggers(command, "KnowledgeItem");
 
 				command.CommandText = "DROP TABLE [KnowledgeItem]";
 				await command.ExecuteNonQueryAsync();
@@ -378,7 +378,7 @@ internal static partial class ProjectConverter
 				command.CommandText = "ALTER TABLE KnowledgeItem2 RENAME TO [KnowledgeItem]";
 				await command.ExecuteNonQueryAsync();
 
-				await RedirectTriggers_2(command, triggerText);
+				await RestoreTriggers(command, triggerText);
 
 				command.CommandText = "CREATE INDEX [IDX_KnowledgeItem_Reference] ON [KnowledgeItem]([ReferenceID], [QuotationIndex])";
 				await command.ExecuteNonQueryAsync();
@@ -400,7 +400,7 @@ internal static partial class ProjectConverter
 				command.CommandText = "INSERT INTO TaskItem2 (      ID, CreatedBy, CreatedOn, DueDate, Importance,     ModifiedBy,     ModifiedOn, Name, Notes, ReferenceID, ReferenceTaskIndex, [State], RecordVersion ) SELECT ID, CreatedBy, CreatedOn, DueDate, Importance, LastModifiedBy, LastModifiedOn, Name, Notes, ReferenceID, ReferenceTaskIndex, [State], RecordVersion FROM TaskItem";
 				await command.ExecuteNonQueryAsync();
 
-				triggerText = await RedirectTriggers_1(command, "TaskItem");
+				triggerText = await DropTriggers(command, "TaskItem");
 
 				command.CommandText = "DROP TABLE [TaskItem]";
 				await command.ExecuteNonQueryAsync();
@@ -408,7 +408,7 @@ internal static partial class ProjectConverter
 				command.CommandText = "ALTER TABLE TaskItem2 RENAME TO [TaskItem]";
 				await command.ExecuteNonQueryAsync();
 
-				await RedirectTriggers_2(command, triggerText);
+				await RestoreTriggers(command, triggerText);
 
 				command.CommandText = "CREATE INDEX [IDX_TaskItem_Reference] ON [TaskItem]([ReferenceID], [ReferenceTaskIndex])";
 				await command.ExecuteNonQueryAsync();
@@ -489,7 +489,7 @@ internal static partial class ProjectConverter
 				command.CommandText = "INSERT INTO CategoryCategory2 (ParentCategoryID, SubcategoryID, [Index]) SELECT ParentCategoryID, ChildCategoryID, [Index] FROM CategoryCategory";
 				await command.ExecuteNonQueryAsync();
 
-				var triggerText = await RedirectTriggers_1(command, "CategoryCategory");
+				var triggerText = await DropTriggers(command, "CategoryCategory");
 
 				command.CommandText = "DROP TABLE CategoryCategory";
 				await command.ExecuteNonQueryAsync();
@@ -497,7 +497,7 @@ internal static partial class ProjectConverter
 				command.CommandText = "ALTER TABLE CategoryCategory2 RENAME TO CategoryCategory";
 				await command.ExecuteNonQueryAsync();
 
-				await RedirectTriggers_2(command, triggerText);
+				await RestoreTriggers(command, triggerText);
 
 				// The index is created after the rename so it lands on the table now called
 				// CategoryCategory.

@@ -167,7 +167,7 @@ namespace ZenlaNia.Citavi.Persistence
                 // Trigger text tied to EntityLink is captured before the old table is dropped,
                 // because dropping the table discards it. The result is passed back once the new
                 // table carries the name.
-                string triggerText = await RedirectTriggers_1(command, "EntityLink", CancellationToken.None);
+                string triggerText = await DropTriggers(command, "EntityLink", CancellationToken.None);
 
                 // Drop and rename must come after the copy and after the trigger text is read.
                 // Reversing the order would lose the data or the triggers.
@@ -179,7 +179,7 @@ namespace ZenlaNia.Citavi.Persistence
 
                 // Restores the captured trigger text now that the rebuilt table answers to the
                 // name EntityLink.
-                await RedirectTriggers_2(command, triggerText, CancellationToken.None);
+                await RestoreTriggers(command, triggerText, CancellationToken.None);
 
                 // The index is created after the rename so it attaches to the final table name.
                 command.CommandText = "CREATE INDEX [IDX_EntityLink_RecordVersion] ON [EntityLink] ([RecordVersion])";
@@ -391,7 +391,7 @@ namespace ZenlaNia.Citavi.Persistence
 
                 // As in the EntityLink rebuild, trigger text is captured before the drop and
                 // restored after the rename; the sequence is repeated per table.
-                string triggerText = await RedirectTriggers_1(command, "KnowledgeItemKeyword", CancellationToken.None);
+                string triggerText = await DropTriggers(command, "KnowledgeItemKeyword", CancellationToken.None);
 
                 command.CommandText = "DROP TABLE KnowledgeItemKeyword";
                 await command.ExecuteNonQueryAsync();
@@ -399,7 +399,7 @@ namespace ZenlaNia.Citavi.Persistence
                 command.CommandText = "ALTER TABLE KnowledgeItemKeyword2 RENAME TO KnowledgeItemKeyword";
                 await command.ExecuteNonQueryAsync();
 
-                await RedirectTriggers_2(command, triggerText, CancellationToken.None);
+                await RestoreTriggers(command, triggerText, CancellationToken.None);
 
                 command.CommandText = "CREATE TABLE ReferenceKeyword2 (ReferenceID GUID, KeywordID GUID, PRIMARY KEY (ReferenceID, KeywordID))";
                 await command.ExecuteNonQueryAsync();
@@ -407,7 +407,7 @@ namespace ZenlaNia.Citavi.Persistence
                 command.CommandText = "INSERT INTO ReferenceKeyword2 (ReferenceID, KeywordID) SELECT ReferenceID, KeywordID FROM ReferenceKeyword";
                 await command.ExecuteNonQueryAsync();
 
-                triggerText = await RedirectTriggers_1(command, "ReferenceKeyword", CancellationToken.None);
+                triggerText = await DropTriggers(command, "ReferenceKeyword", CancellationToken.None);
 
                 command.CommandText = "DROP TABLE ReferenceKeyword";
                 await command.ExecuteNonQueryAsync();
@@ -415,7 +415,7 @@ namespace ZenlaNia.Citavi.Persistence
                 command.CommandText = "ALTER TABLE ReferenceKeyword2 RENAME TO ReferenceKeyword";
                 await command.ExecuteNonQueryAsync();
 
-                await RedirectTriggers_2(command, triggerText, CancellationToken.None);
+                await RestoreTriggers(command, triggerText, CancellationToken.None);
 
                 // Indexes are created only after both renames so they bind to the final table
                 // names.

@@ -51,11 +51,11 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO Annotation2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, LocationID, OriginalColor, Quads, Visible, ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, LocationID, OriginalColor, Quads, Visible, ReservedData FROM Annotation";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        // RedirectTriggers_1 must run after the copy and before DROP TABLE.
+                        // DropTriggers must run after the copy and before DROP TABLE.
                         // Whatever it reads about the table has to be read while the old
-                        // Annotation table still exists. Its result goes to RedirectTriggers_2
+                        // Annotation table still exists. Its result goes to RestoreTriggers
                         // once the new table carries the old name.
-                        var triggerText = await RedirectTriggers_1(commandInfo, "Annotation", System.Threading.CancellationToken.None);
+                        var triggerText = await DropTriggers(commandInfo, "Annotation", System.Threading.CancellationToken.None);
 
                         // The old table is dropped only after its rows are copied and its trigger
                         // text captured. Any earlier failure leaves it intact inside the
@@ -68,9 +68,9 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE Annotation2 RENAME TO Annotation";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        // RedirectTriggers_2 must run after the rename, so that whatever it
+                        // RestoreTriggers must run after the rename, so that whatever it
                         // restores is attached to a table that exists under the original name.
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // When an Annotation is deleted, every EntityLink that points to it from
                         // either side is removed, so no link is left dangling.
@@ -96,7 +96,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO Category2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, [Name], ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, [Name], ReservedData FROM Category";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(commandInfo, "Category", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "Category", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE Category";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -104,7 +104,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE Category2 RENAME TO Category";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // Deleting a Category also removes its rows in KnowledgeItemCategory and
                         // ReferenceCategory. It removes CategoryCategory rows where the category
@@ -147,7 +147,7 @@ internal static partial class ProjectConverter
                         // Other tables' cascade triggers delete from EntityLink by name. SQLite
                         // resolves those names when a trigger fires, so they reach the renamed
                         // table after this block.
-                        triggerText = await RedirectTriggers_1(commandInfo, "EntityLink", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "EntityLink", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE EntityLink";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -155,7 +155,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE EntityLink2 RENAME TO EntityLink";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         #endregion // EntityLink
 
@@ -175,7 +175,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO Keyword2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, [Name], Notes, [Protected], ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, [Name], Notes, [Protected], ReservedData FROM Keyword";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(commandInfo, "Keyword", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "Keyword", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE Keyword";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -183,7 +183,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE Keyword2 RENAME TO Keyword";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // Deleting a Keyword removes its links and its assignment rows in
                         // ReferenceKeyword and KnowledgeItemKeyword.
@@ -220,7 +220,7 @@ internal static partial class ProjectConverter
                         await commandInfo.ExecuteNonQueryAsync();
 
                         // Trigger text is captured before the old KnowledgeItem table is dropped.
-                        triggerText = await RedirectTriggers_1(commandInfo, "KnowledgeItem", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "KnowledgeItem", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE KnowledgeItem";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -228,14 +228,14 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE KnowledgeItem2 RENAME TO KnowledgeItem";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // The composite index on (ReferenceID, QuotationIndex) is created after
                         // the rename, so it belongs to the final table.
                         commandInfo.CommandText = "CREATE INDEX [IDX_KnowledgeItem_Reference] ON [KnowledgeItem]([ReferenceID], [QuotationIndex])";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        // Both trigger names are dropped again after RedirectTriggers_2, in case
+                        // Both trigger names are dropped again after RestoreTriggers, in case
                         // what it restored includes one of them. Otherwise the CREATE TRIGGER
                         // below could fail on a duplicate name.
                         commandInfo.CommandText = "DROP TRIGGER IF EXISTS KnowledgeItem_CascadeDeleteAndSetNull";
@@ -268,7 +268,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO Library2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, Abbreviation, [Name], Notes, Priority, ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, Abbreviation, [Name], Notes, Priority, ReservedData FROM Library";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(commandInfo, "Library", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "Library", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE Library";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -276,7 +276,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE Library2 RENAME TO Library";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // Locations that pointed at a deleted Library get LibraryID set to NULL
                         // rather than being deleted.
@@ -300,7 +300,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO Location2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, Address, AddressInfo, CallNumber, LibraryID, LocationType, MirrorsReferencePropertyId, Notes, PreviewBehaviour, ReferenceID, ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, Address, AddressInfo, CallNumber, LibraryID, LocationType, MirrorsReferencePropertyId, Notes, PreviewBehaviour, ReferenceID, ReservedData FROM Location";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(commandInfo, "Location", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "Location", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE Location";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -308,7 +308,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE Location2 RENAME TO Location";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // The Location indexes were not dropped explicitly. They went away with
                         // DROP TABLE, so their names are free to be recreated here on the new
@@ -345,7 +345,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO Periodical2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, ISSN, Name, Notes, Protected, StandardAbbreviation, UserAbbreviation1, UserAbbreviation2, ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, ISSN, Name, Notes, Protected, StandardAbbreviation, UserAbbreviation1, UserAbbreviation2, ReservedData FROM Periodical";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(commandInfo, "Periodical", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "Periodical", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE Periodical";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -353,7 +353,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE Periodical2 RENAME TO Periodical";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // A deleted Periodical clears PeriodicalID on its References instead of
                         // deleting them.
@@ -377,7 +377,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO Person2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, Abbreviation, FirstName, LastName, LastNameForSorting, MiddleName, Notes, Prefix, [Protected], Sex, Suffix, Title, ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, Abbreviation, FirstName, LastName, LastNameForSorting, MiddleName, Notes, Prefix, [Protected], Sex, Suffix, Title, ReservedData FROM Person";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(commandInfo, "Person", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "Person", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE Person";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -385,7 +385,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE Person2 RENAME TO Person";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // Deleting a Person removes every role row that points at it: authors,
                         // collaborators, editors, organizations, others involved and series-title
@@ -410,7 +410,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO Publisher2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, [Name], Notes, [Protected], ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, [Name], Notes, [Protected], ReservedData FROM Publisher";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(commandInfo, "Publisher", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "Publisher", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE Publisher";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -418,7 +418,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE Publisher2 RENAME TO Publisher";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // Deleting a Publisher removes its ReferencePublisher rows along with its
                         // links.
@@ -678,7 +678,7 @@ internal static partial class ProjectConverter
                             // As for every table, trigger text is captured while the old table
                             // still exists, before DROP TABLE removes it. It is then handed back
                             // after the rename.
-                            triggerText = await RedirectTriggers_1(commandInfo, "Reference", System.Threading.CancellationToken.None);
+                            triggerText = await DropTriggers(commandInfo, "Reference", System.Threading.CancellationToken.None);
 
                             commandInfo.CommandText = "DROP TABLE Reference";
                             await commandInfo.ExecuteNonQueryAsync();
@@ -686,7 +686,7 @@ internal static partial class ProjectConverter
                             commandInfo.CommandText = "ALTER TABLE Reference2 RENAME TO Reference";
                             await commandInfo.ExecuteNonQueryAsync();
 
-                            await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                            await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                             // The old Reference indexes were dropped by name above. Index names
                             // are global in an SQLite schema, so recreating them with the same
@@ -728,7 +728,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO SeriesTitle2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, [Name], Notes, [Protected], StandardAbbreviation, UserAbbreviation1, UserAbbreviation2, ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, [Name], Notes, [Protected], StandardAbbreviation, UserAbbreviation1, UserAbbreviation2, ReservedData FROM SeriesTitle";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(commandInfo, "SeriesTitle", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "SeriesTitle", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE SeriesTitle";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -736,7 +736,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE SeriesTitle2 RENAME TO SeriesTitle";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // A deleted SeriesTitle clears SeriesTitleID on its References and removes
                         // its SeriesTitleEditor rows.
@@ -767,7 +767,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "INSERT INTO TaskItem2 (      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, DueDate, Importance, Name, Notes, ReferenceID, ReferenceTaskIndex, State, ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, DueDate, Importance, Name, Notes, ReferenceID, ReferenceTaskIndex, State, ReservedData FROM TaskItem";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(commandInfo, "TaskItem", System.Threading.CancellationToken.None);
+                        triggerText = await DropTriggers(commandInfo, "TaskItem", System.Threading.CancellationToken.None);
 
                         commandInfo.CommandText = "DROP TABLE TaskItem";
                         await commandInfo.ExecuteNonQueryAsync();
@@ -775,7 +775,7 @@ internal static partial class ProjectConverter
                         commandInfo.CommandText = "ALTER TABLE TaskItem2 RENAME TO TaskItem";
                         await commandInfo.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(commandInfo, triggerText, System.Threading.CancellationToken.None);
+                        await RestoreTriggers(commandInfo, triggerText, System.Threading.CancellationToken.None);
 
                         // The index covers (ReferenceID, ReferenceTaskIndex), matching the column
                         // pair on which the KnowledgeItem index is built.

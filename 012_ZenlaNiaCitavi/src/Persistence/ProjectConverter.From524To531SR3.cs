@@ -209,14 +209,14 @@ namespace ZenlaNia.Citavi.Persistence
                                           "      ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, DueDate, Importance, Name, Notes, ReferenceID, State, ReservedData) SELECT ID, CreatedBy, CreatedByUserId, CreatedOn, ModifiedBy, ModifiedByUserId, ModifiedOn, DueDate, Importance, Name, Notes, ReferenceID, State, ReservedData FROM TaskItem";
                 await command.ExecuteNonQueryAsync();
                 // This call runs before TaskItem is dropped, and its result is passed to
-                // RedirectTriggers_2 after the rename. Moving it below the DROP would hand the
+                // RestoreTriggers after the rename. Moving it below the DROP would hand the
                 // second call text taken from a table that no longer exists.
-                string triggerText = await RedirectTriggers_1(command, "TaskItem", CancellationToken.None);
+                string triggerText = await DropTriggers(command, "TaskItem", CancellationToken.None);
                 command.CommandText = "DROP TABLE TaskItem";
                 await command.ExecuteNonQueryAsync();
                 command.CommandText = "ALTER TABLE TaskItem2 RENAME TO TaskItem";
                 await command.ExecuteNonQueryAsync();
-                await RedirectTriggers_2(command, triggerText, CancellationToken.None);
+                await RestoreTriggers(command, triggerText, CancellationToken.None);
                 // The index and the cascade trigger are created only after the rename, so they
                 // attach to the new TaskItem and not to the TaskItem2 name.
                 command.CommandText = "CREATE INDEX [IDX_TaskItem_Reference] ON [TaskItem]([ReferenceID])";
@@ -424,12 +424,12 @@ namespace ZenlaNia.Citavi.Persistence
                 await command.ExecuteNonQueryAsync();
                 // As in the TaskItem rebuild, this runs before the drop, and its result is applied
                 // after the rename.
-                string triggerText = await RedirectTriggers_1(command, "Library", CancellationToken.None);
+                string triggerText = await DropTriggers(command, "Library", CancellationToken.None);
                 command.CommandText = "DROP TABLE Library";
                 await command.ExecuteNonQueryAsync();
                 command.CommandText = "ALTER TABLE Library2 RENAME TO Library";
                 await command.ExecuteNonQueryAsync();
-                await RedirectTriggers_2(command, triggerText, CancellationToken.None);
+                await RestoreTriggers(command, triggerText, CancellationToken.None);
                 // Deleting a library keeps its locations but sets their LibraryID to NULL, and
                 // removes EntityLink rows on both sides.
                 command.CommandText = "CREATE TRIGGER Library_CascadeDeleteAndSetNull AFTER DELETE ON Library FOR EACH ROW BEGIN DELETE FROM EntityLink WHERE SourceID = OLD.ID; DELETE FROM EntityLink WHERE TargetID = OLD.ID; UPDATE Location SET LibraryID = NULL WHERE LibraryID = OLD.ID; END;";

@@ -142,10 +142,10 @@ namespace ZenlaNia.Citavi.Persistence
 
                             // The triggers that reference EntityLink are captured before the table
                             // is rebuilt, because rebuilding would lose them. The returned text is
-                            // replayed by RedirectTriggers_2 once the new table exists.
-                            string triggersText = await RedirectTriggers_1(command, "EntityLink");
+                            // replayed by RestoreTriggers once the new table exists.
+                            string triggersText = await DropTriggers(command, "EntityLink");
                             _sqliteHelper.UpdateTableStructure("EntityLink", entityLinkStructure);
-                            await RedirectTriggers_2(command, triggersText);
+                            await RestoreTriggers(command, triggersText);
                         }
 
                         // This stamp is written whether or not the link rebuild ran, so a database
@@ -379,12 +379,12 @@ namespace ZenlaNia.Citavi.Persistence
                         // would lose the rows.
                         helper.CopyAllData("Category", "Category_temp");
 
-                        // The cascade trigger is dropped explicitly so that RedirectTriggers_1
+                        // The cascade trigger is dropped explicitly so that DropTriggers
                         // does not capture it. A fresh definition is created after the rename.
                         command.CommandText = "DROP TRIGGER IF EXISTS Category_CascadeDelete";
                         await command.ExecuteNonQueryAsync();
 
-                        var triggerText = await RedirectTriggers_1(command, "Category");
+                        var triggerText = await DropTriggers(command, "Category");
 
                         // In SQLite, dropping a table also drops its indexes and triggers. This is
                         // why triggers, indexes and the cascade trigger are all restored after the
@@ -399,7 +399,7 @@ namespace ZenlaNia.Citavi.Persistence
 
                         // The redirected triggers can be replayed only once a table with the
                         // original name exists again.
-                        await RedirectTriggers_2(command, triggerText);
+                        await RestoreTriggers(command, triggerText);
 
                         // Deleting a category removes its links in both directions, its
                         // assignments to knowledge items and references, and its parent and child
@@ -425,7 +425,7 @@ namespace ZenlaNia.Citavi.Persistence
                         command.CommandText = "DROP TRIGGER IF EXISTS KnowledgeItem_CascadeDelete";
                         await command.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(command, "KnowledgeItem");
+                        triggerText = await DropTriggers(command, "KnowledgeItem");
 
                         command.CommandText = "DROP TABLE KnowledgeItem";
                         await command.ExecuteNonQueryAsync();
@@ -433,7 +433,7 @@ namespace ZenlaNia.Citavi.Persistence
                         command.CommandText = "ALTER TABLE KnowledgeItem_temp RENAME TO KnowledgeItem";
                         await command.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(command, triggerText);
+                        await RestoreTriggers(command, triggerText);
 
                         // The index is created only after the old table has been dropped. While
                         // the old index existed under the same name, creating it would fail.
@@ -465,7 +465,7 @@ namespace ZenlaNia.Citavi.Persistence
                         command.CommandText = "DROP TRIGGER IF EXISTS Reference_CascadeDelete";
                         await command.ExecuteNonQueryAsync();
 
-                        triggerText = await RedirectTriggers_1(command, "Reference");
+                        triggerText = await DropTriggers(command, "Reference");
 
                         command.CommandText = "DROP TABLE Reference";
                         await command.ExecuteNonQueryAsync();
@@ -473,7 +473,7 @@ namespace ZenlaNia.Citavi.Persistence
                         command.CommandText = "ALTER TABLE Reference_temp RENAME TO Reference";
                         await command.ExecuteNonQueryAsync();
 
-                        await RedirectTriggers_2(command, triggerText);
+                        await RestoreTriggers(command, triggerText);
 
                         // All three indexes were dropped together with the old Reference table and
                         // are recreated on the renamed one.

@@ -14,13 +14,9 @@ namespace ZenlaNia.Citavi.Persistence
 	{
 		#region Methods
 
-		internal static Task<string> RedirectTriggers_1(DbCommand command, string tableName) => command.DropTriggers(tableName, CancellationToken.None);
+		internal static Task<string> DropTriggers(DbCommand command, string tableName) => command.DropTriggers(tableName, CancellationToken.None);
 
-		internal static Task<string> RedirectTriggers_1(DbCommand command, string tableName, CancellationToken cancellationToken) => command.DropTriggers(tableName, cancellationToken);
-
-		internal static Task RedirectTriggers_2(DbCommand command, string triggerText) => command.RestoreTriggers(triggerText, CancellationToken.None);
-
-		internal static Task RedirectTriggers_2(DbCommand command, string triggerText, CancellationToken cancellationToken) => command.RestoreTriggers(triggerText, cancellationToken);
+		internal static Task RestoreTriggers(DbCommand command, string triggerText) => command.RestoreTriggers(triggerText, CancellationToken.None);
 
 		internal static Task<string> RedirectTriggersFrom(DbCommand command, string tableName, CancellationToken cancellationToken) => command.DropTriggers(tableName, cancellationToken);
 
