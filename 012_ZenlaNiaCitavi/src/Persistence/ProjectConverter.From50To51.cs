@@ -207,12 +207,12 @@ namespace ZenlaNia.Citavi.Persistence
 						// This variable holds the saved trigger text for every later table as
 						// well. It is always overwritten before the matching restore call, so each
 						// table only replays its own triggers.
-						var serviceReleaseSqlTriggerText = await RedirectTriggers(command, "Category", CancellationToken.None);
+						var triggerText = await RedirectTriggers(command, "Category", CancellationToken.None);
 						command.CommandText = "DROP TABLE Category";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE Category2 RENAME TO [Category]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -242,12 +242,12 @@ namespace ZenlaNia.Citavi.Persistence
 								await command.ExecuteNonQueryAsync();
 							}
 						}
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "CategoryCategory", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "CategoryCategory", CancellationToken.None);
 						command.CommandText = "DROP TABLE CategoryCategory";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE CategoryCategory2 RENAME TO [CategoryCategory]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -307,12 +307,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "EntityLink", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "EntityLink", CancellationToken.None);
 						command.CommandText = "DROP TABLE EntityLink";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE EntityLink2 RENAME TO [EntityLink]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -356,12 +356,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "Keyword", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "Keyword", CancellationToken.None);
 						command.CommandText = "DROP TABLE Keyword";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE Keyword2 RENAME TO [Keyword]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -431,12 +431,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "KnowledgeItem", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "KnowledgeItem", CancellationToken.None);
 						command.CommandText = "DROP TABLE KnowledgeItem";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE KnowledgeItem2 RENAME TO [KnowledgeItem]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -464,12 +464,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "KnowledgeItemCategory", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "KnowledgeItemCategory", CancellationToken.None);
 						command.CommandText = "DROP TABLE KnowledgeItemCategory";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE KnowledgeItemCategory2 RENAME TO [KnowledgeItemCategory]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -496,12 +496,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "KnowledgeItemKeyword", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "KnowledgeItemKeyword", CancellationToken.None);
 						command.CommandText = "DROP TABLE KnowledgeItemKeyword";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE KnowledgeItemKeyword2 RENAME TO [KnowledgeItemKeyword]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -544,12 +544,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "Library", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "Library", CancellationToken.None);
 						command.CommandText = "DROP TABLE Library";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE Library2 RENAME TO [Library]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -599,12 +599,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "Location", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "Location", CancellationToken.None);
 						command.CommandText = "DROP TABLE Location";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE Location2 RENAME TO [Location]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -652,12 +652,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "Periodical", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "Periodical", CancellationToken.None);
 						command.CommandText = "DROP TABLE Periodical";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE Periodical2 RENAME TO [Periodical]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -710,12 +710,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "Person", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "Person", CancellationToken.None);
 						command.CommandText = "DROP TABLE Person";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE Person2 RENAME TO [Person]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -784,12 +784,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "Publisher", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "Publisher", CancellationToken.None);
 						command.CommandText = "DROP TABLE Publisher";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE Publisher2 RENAME TO [Publisher]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -985,12 +985,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "Reference", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "Reference", CancellationToken.None);
 						command.CommandText = "DROP TABLE Reference";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE Reference2 RENAME TO [Reference]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1017,12 +1017,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "ReferenceAuthor", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "ReferenceAuthor", CancellationToken.None);
 						command.CommandText = "DROP TABLE ReferenceAuthor";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE ReferenceAuthor2 RENAME TO [ReferenceAuthor]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1046,12 +1046,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "ReferenceCategory", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "ReferenceCategory", CancellationToken.None);
 						command.CommandText = "DROP TABLE ReferenceCategory";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE ReferenceCategory2 RENAME TO [ReferenceCategory]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1075,12 +1075,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "ReferenceCollaborator", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "ReferenceCollaborator", CancellationToken.None);
 						command.CommandText = "DROP TABLE ReferenceCollaborator";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE ReferenceCollaborator2 RENAME TO [ReferenceCollaborator]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1104,12 +1104,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "ReferenceEditor", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "ReferenceEditor", CancellationToken.None);
 						command.CommandText = "DROP TABLE ReferenceEditor";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE ReferenceEditor2 RENAME TO [ReferenceEditor]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1134,12 +1134,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "ReferenceOrganization", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "ReferenceOrganization", CancellationToken.None);
 						command.CommandText = "DROP TABLE ReferenceOrganization";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE ReferenceOrganization2 RENAME TO [ReferenceOrganization]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1166,12 +1166,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "ReferenceKeyword", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "ReferenceKeyword", CancellationToken.None);
 						command.CommandText = "DROP TABLE ReferenceKeyword";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE ReferenceKeyword2 RENAME TO [ReferenceKeyword]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1196,12 +1196,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "ReferenceOthersInvolved", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "ReferenceOthersInvolved", CancellationToken.None);
 						command.CommandText = "DROP TABLE ReferenceOthersInvolved";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE ReferenceOthersInvolved2 RENAME TO [ReferenceOthersInvolved]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1226,12 +1226,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "ReferencePublisher", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "ReferencePublisher", CancellationToken.None);
 						command.CommandText = "DROP TABLE ReferencePublisher";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE ReferencePublisher2 RENAME TO [ReferencePublisher]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1254,12 +1254,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "ReferenceReference", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "ReferenceReference", CancellationToken.None);
 						command.CommandText = "DROP TABLE ReferenceReference";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE ReferenceReference2 RENAME TO [ReferenceReference]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1302,12 +1302,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "SeriesTitle", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "SeriesTitle", CancellationToken.None);
 						command.CommandText = "DROP TABLE SeriesTitle";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE SeriesTitle2 RENAME TO [SeriesTitle]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1332,12 +1332,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "SeriesTitleEditor", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "SeriesTitleEditor", CancellationToken.None);
 						command.CommandText = "DROP TABLE SeriesTitleEditor";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE SeriesTitleEditor2 RENAME TO [SeriesTitleEditor]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 
@@ -1382,12 +1382,12 @@ namespace ZenlaNia.Citavi.Persistence
 							}
 						}
 
-						serviceReleaseSqlTriggerText = await RedirectTriggers(command, "TaskItem", CancellationToken.None);
+						triggerText = await RedirectTriggers(command, "TaskItem", CancellationToken.None);
 						command.CommandText = "DROP TABLE TaskItem";
 						await command.ExecuteNonQueryAsync();
 						command.CommandText = "ALTER TABLE TaskItem2 RENAME TO [TaskItem]";
 						await command.ExecuteNonQueryAsync();
-						await RedirectTriggersRestore(command, serviceReleaseSqlTriggerText, CancellationToken.None);
+						await RedirectTriggersRestore(command, triggerText, CancellationToken.None);
 
 						#endregion
 						}
