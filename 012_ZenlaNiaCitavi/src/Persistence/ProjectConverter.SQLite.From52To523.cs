@@ -43,13 +43,13 @@ namespace ZenlaNia.Citavi.Persistence
             try
                {
                // Settings
-               if( !reader.IsDBNull( 0 ) )
+               if( !reader.IsDBNull( ProjectSettingsSettings ) )
                   {
                   field = "UserSettings";
                   value = "Reading...";
                   // The placeholder is set before each read so that, if the read throws, the error
                   // message shows the field being read instead of the previous field's value.
-                  value = reader[0].ToString();
+                  value = reader[ProjectSettingsSettings].ToString();
                   // The same stored XML is loaded into both objects, and each one takes its own
                   // settings from it.
                   projectSettings.LoadXmlC4( value );
@@ -61,14 +61,14 @@ namespace ZenlaNia.Citavi.Persistence
                value = "Reading...";
                // A NULL LastChangeTime is stored as Environment.NullDate rather than being left
                // unset.
-               value = ( reader.IsDBNull( 1 ) ? Environment.NullDate : reader.GetDateTime( 1 ) ).ToString();
-               projectSettings.SetLastChangeTime( reader.IsDBNull( 1 ) ? Environment.NullDate : reader.GetDateTime( 1 ) );
+               value = ( reader.IsDBNull( ProjectSettingsLastChangeTime ) ? Environment.NullDate : reader.GetDateTime( ProjectSettingsLastChangeTime ) ).ToString();
+               projectSettings.SetLastChangeTime( reader.IsDBNull( ProjectSettingsLastChangeTime ) ? Environment.NullDate : reader.GetDateTime( ProjectSettingsLastChangeTime ) );
 
                // LastReferenceId
                field = "LastReferenceId";
                value = "Reading...";
                // A NULL LastReferenceID becomes Guid.Empty.
-               var lastReferenceId = ( reader.IsDBNull( 2 ) ? Guid.Empty : reader.GetGuid( 2 ) );
+               var lastReferenceId = ( reader.IsDBNull( ProjectSettingsLastReferenceId ) ? Guid.Empty : reader.GetGuid( ProjectSettingsLastReferenceId ) );
                projectUserSettings.LastReferenceId = lastReferenceId;
                }
             catch( Exception exception )
