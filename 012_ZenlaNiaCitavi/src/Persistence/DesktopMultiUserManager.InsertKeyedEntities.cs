@@ -53,7 +53,7 @@ namespace ZenlaNia.Citavi.Persistence
             Action<IEnumerable<T>> addToCollection,
             Func<T, T, IEnumerable<ZenlaNia.Citavi.Reference>> mergeReferences,
             ReferencePropertyId affectedReferencePropertyId,
-            Func<T, T, Dictionary<ZenlaNia.Citavi.Reference, List<Enum>>> mergeReferences2,
+            Func<T, T, Dictionary<ZenlaNia.Citavi.Reference, List<Enum>>> mergeReferencesWithChangedProperties,
             Func<T, T, IEnumerable<ZenlaNia.Citavi.KnowledgeItem>> mergeKnowledgeItems,
             KnowledgeItemPropertyId affectedKnowledgeItemPropertyId,
             Func<T, ZenlaNia.Citavi.KnowledgeItem, int> findIndexOfKnowledgeItem,
@@ -113,12 +113,12 @@ namespace ZenlaNia.Citavi.Persistence
                             EntityChangeUtility.SetDirty(entityChange, affectedReferencePropertyId);
                         }
                     }
-                    if (mergeReferences2 != null)
+                    if (mergeReferencesWithChangedProperties != null)
                     {
                         // This variant reports for each reference its own list of changed
                         // properties, instead of the single fixed property id used by the other
                         // merges.
-                        foreach (KeyValuePair<Reference, List<Enum>> kvp in mergeReferences2(conflictingEntity, existingEntity))
+                        foreach (KeyValuePair<Reference, List<Enum>> kvp in mergeReferencesWithChangedProperties(conflictingEntity, existingEntity))
                         {
                             EntityChangeUtility.SetDirty(GetOrCreateEntityChange(kvp.Key, EntityState.Modified), kvp.Value);
                         }
