@@ -40,7 +40,7 @@ namespace ZenlaNia.Citavi.Persistence {
 				Logger.Debug($"Start applying .../{pair.citaviEntity.Id}");
 				var local = Project.PersistenceManager.GetCurrentEntityFromServer(pair.citaviEntity.Id) as Reference;
 
-				var client = Project.PersistenceManager.GetAbilyRealtimeClient();
+				var client = Project.PersistenceManager.GetAblyRealtimeClient();
 				if (client is not null)
 				{
 					Logger.Debug("Has ably client.");
@@ -128,7 +128,7 @@ namespace ZenlaNia.Citavi.Persistence {
                 // instead.
                 if (Project.PersistenceManager.GetCurrentEntityFromServer(pair.citaviEntity.Id) is T local && local.EntityVersion != remote.EntityVersion)
                 {
-					var client = Project.PersistenceManager.GetAbilyRealtimeClient();
+					var client = Project.PersistenceManager.GetAblyRealtimeClient();
 					if (client is not null)
 					{
 						Logger.Debug($"Has ably client, vers is {local.EntityVersion}");
@@ -302,7 +302,7 @@ namespace ZenlaNia.Citavi.Persistence {
                 // Deleted fallback here.
                 if (Project.PersistenceManager.GetCurrentEntityFromServer(pair.citaviEntity.Id) is T local && local.EntityVersion != remote.EntityVersion)
                 {
-					var client = Project.PersistenceManager.GetAbilyRealtimeClient();
+					var client = Project.PersistenceManager.GetAblyRealtimeClient();
 					if (client is not null)
 					{
 						Logger.Debug($"Has ably client, vers is {local.EntityVersion}");
