@@ -118,7 +118,7 @@ namespace ZenlaNia.Citavi
 		/// </summary>
 		internal void OnCategoriesChanged(ProjectCategoriesEventArgs e)
 		{
-			// Bugfix SCRUM-5473: Ensure that all Categories have no buffered ClassificationCode.
+			// Ensure that all Categories have no buffered ClassificationCode.
 			if (_allCategories != null)
 			{
 				_allCategories._classificationCacheDictionary = null;
@@ -254,7 +254,7 @@ namespace ZenlaNia.Citavi
 			ProjectType = desktopConfiguration.ProjectType;
 			DesktopProjectConfiguration = desktopConfiguration;
 			desktopConfiguration.Project = this;
-			// Bugfix: SCRUM-8257 : Apply restrictions here.
+			// Apply restrictions here.
 			if(desktopConfiguration.CloudProjectInfo != null)
 			{
 				CitaviEngine.LicenseManager.ApplyTrialLicenseRestrictions(desktopConfiguration);
@@ -510,7 +510,7 @@ namespace ZenlaNia.Citavi
 				
 				return PersistenceManager.ChangeMap.Where(item =>
 				{
-					// Any Category was added OR removed? Bugfix SCRUM-5657
+					// Any Category was added OR removed?
 					if (item.Key is Category && item.Value.EntityState == EntityState.Added)
 						return true;
 					else if (item.Value.EntityState == EntityState.Modified)
@@ -1667,7 +1667,7 @@ namespace ZenlaNia.Citavi
 
 				destination.EntityLinks.AddRange(entityLinks.CloneCollection(destination, cloneOptions));
 
-				// Bugfix: SCRUM-8423 : Highlight ordering dependend on the owner of the logged user after dupicating a project
+				// Highlight ordering dependend on the owner of the logged user after dupicating a project
 				ClonePool.Instance.RestoreKnowledgeItemOrder(destination);
 				// Target Contacts.
 				await destination.Contacts.InitializeAsync();
@@ -1690,7 +1690,6 @@ namespace ZenlaNia.Citavi
 				destination.ProjectSettings.SavedSearches = this.ProjectSettings.SavedSearches.JsonClone();
 				destination.ProjectSettings.ColorScheme = this.ProjectSettings.ColorScheme;
 				destination.ProjectSettings.IsUtc = this.ProjectSettings.IsUtc;
-				// Bugfix: SCRUM-5980
 				destination.DesktopProjectConfiguration.WasUtcWhenLoaded = this.ProjectSettings.IsUtc;
 
 				// Configure ProjectUserSettings
@@ -1701,7 +1700,6 @@ namespace ZenlaNia.Citavi
 				destination.ProjectUserSettings.SortOrderImport = ProjectUserSettings.SortOrderImport.ToList();
 				if (ProjectUserSettings.ActiveCategoryId != Guid.Empty)
 				{
-					// Bugfix: SCRUM-8338
 					if (cloneOptions.CreateNewId)
 					{
 						// With CreateNewId, saved ids are mapped to the clones' ids through the
@@ -1719,7 +1717,6 @@ namespace ZenlaNia.Citavi
 
 				if (ProjectUserSettings.DefaultLocations.Any())
 				{
-					// Bugfix: SCRUM-8338
 					if (cloneOptions.CreateNewId)
 					{
 						// Each key becomes the id of the cloned location's reference and each
@@ -1737,7 +1734,6 @@ namespace ZenlaNia.Citavi
 
 				if (ProjectUserSettings.ExpandedCategoryNodes.Any())
 				{
-					// Bugfix: SCRUM-8338
 					if (cloneOptions.CreateNewId)
 					{
 						// Ids without a clone result are dropped, and the join keeps the order of
@@ -1752,7 +1748,6 @@ namespace ZenlaNia.Citavi
 
 				if (ProjectUserSettings.LastAssignedCategoryIds.Any())
 				{
-					// Bugfix: SCRUM-8338
 					if (cloneOptions.CreateNewId)
 					{
 						destination.ProjectUserSettings.LastAssignedCategoryIds = ProjectUserSettings.LastAssignedCategoryIds.Join(categoryClones.Item3, id => id, result => result.Item1.Id, (id, result) => new { id, result }).Select(a => a.result.Item2.Id).ToList();
@@ -1765,7 +1760,6 @@ namespace ZenlaNia.Citavi
 
 				if (ProjectUserSettings.LastReferenceId != Guid.Empty)
 				{
-					// Bugfix: SCRUM-8338
 					if (cloneOptions.CreateNewId)
 					{
 						destination.ProjectUserSettings.LastReferenceId = (from result in referenceClones.Item3
@@ -1838,7 +1832,6 @@ namespace ZenlaNia.Citavi
 					// stop disposal.
 					try
 					{
-						// Bugfix: SCRUM-5936
 						CitaviEngine.AblyClient.CloseProjectChannel(this);
 						RemoveFromDbServerLicenseIfNeeded();
 					}
@@ -1852,7 +1845,6 @@ namespace ZenlaNia.Citavi
 				case ProjectType.DesktopSQLite:
 				case ProjectType.DesktopSqlServer:
 					RemoveFromDbServerLicenseIfNeeded();
-					// Bugfix: SCRUM-7274
 					if (!string.IsNullOrEmpty(AdminSettings.DbServerConnectionString))
 					{
 						// Only when this is the engine's sole remaining project and a DB server
@@ -1915,7 +1907,7 @@ namespace ZenlaNia.Citavi
 							}
 						}
 
-						// Delete AttachmentsFolder [Bugfix: SCRUM-9631].
+						// Delete AttachmentsFolder.
 						try
 						{
 							if (Directory.Exists(attachmentsFolder) && Path2.IsBelowFolder(new DirectoryInfo(attachmentsFolder), Path.GetTempPath()))
@@ -1934,7 +1926,6 @@ namespace ZenlaNia.Citavi
 
 					}
 
-					// Bugfix: SCRUM-9631
 					if (!String.IsNullOrEmpty(Key))
 					{
 						// Uses Key, which the disposing block clears further down, so this must
@@ -2797,7 +2788,6 @@ namespace ZenlaNia.Citavi
 
 			try
 			{
-                // Bugfix: SCRUM-8608
                 if (IsSaving)
                 {
                     // A background save task for this project is already running or pending. This
@@ -2810,7 +2800,6 @@ namespace ZenlaNia.Citavi
                     return;
                 }
 
-				// Bugfix: SCRUM-7959
 				if (this.IsSaveFaulted)
 				{
 					// A faulted task is restarted rather than replaced when the caller asks for a
@@ -2839,7 +2828,6 @@ namespace ZenlaNia.Citavi
 						}
 					}
 					
-					// Bugfix SCRUM-9938
 					// Changes might already exist in the LiveMap.
 					await StoreLiveMapBackgroundTask.StartIfNeededAsync(this);
 
@@ -2875,7 +2863,6 @@ namespace ZenlaNia.Citavi
 							}
 						}
 
-						// Bugfix SCRUM-7274, SCRUM-7799
 						if (this.DesktopProjectConfiguration?.CloudProjectInfo?.IsSaveDisabledByAnotherUser ?? false)
 						{
 							// When another user has disabled saving, the call returns without
@@ -2969,10 +2956,9 @@ namespace ZenlaNia.Citavi
 			// The project leaves its current engine before the type changes and joins the desktop
 			// engine afterwards. Its name is reset so it is derived again from the new file path.
 			Engine.Projects.Remove(this);
-			// Bugfix: SCRUM-9926
 			ProjectType = ProjectType.DesktopSQLite;
 
-			// Bugfix: SCRUM-7933 : Reset the project name
+			// Reset the project name
 			_name = null;
 
 			Engine = engine;
@@ -2981,12 +2967,10 @@ namespace ZenlaNia.Citavi
 			this.DesktopProjectConfiguration = await DesktopProjectConfiguration.OpenAsync(this.Engine, filePath);
 			this.DesktopProjectConfiguration.Project = this;
 
-			// Bugfix: SCRUM-8144
 			await this.DesktopProjectConfiguration.SQLiteProjectInfo.ResetAsync(filePath);
 
 			_persistenceManager = new PersistenceManager(this);
 
-			// Bugfix: SCRUM-8090
 			if (previousAttachmentsUri != Addresses.AttachmentsUri)
 			{
 				var linkedResources =
@@ -2996,7 +2980,6 @@ namespace ZenlaNia.Citavi
 					linkedResource.MoveToNewAttachmentsFolderAsync(previousAttachmentsUri);
 			}
 
-			// Bugfix: SCRUM-10563
 			// Track all entities so they are inserted.
 			PersistenceManager.TrackAllEntitiesAsInserted();
 			

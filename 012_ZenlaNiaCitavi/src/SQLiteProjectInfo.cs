@@ -321,8 +321,6 @@ namespace ZenlaNia.Citavi
 
                             using (var command = (SQLiteCommand)connection.CreateCommand())
                             {
-                                // #35223
-                                // #36696
                                 if (Path2.GetDriveType(DesktopProjectConfiguration.ConnectionIdentifier) == DriveType.Removable)
                                 {
                                     Telemetry.TrackTrace("EvaluateC5DbVersionAndPermission > Removable Drive Integrity Check", SeverityLevel.Verbose, ("Description", "Doing a compulsory 'PRAGMA quick_check' because project is on removable drive"));

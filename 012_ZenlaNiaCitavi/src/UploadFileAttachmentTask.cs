@@ -393,7 +393,7 @@ namespace ZenlaNia.Citavi
 		{
 			bool removedLocation = false;
 
-			// If the original attachment was a folder and all its contents are removed, an exception is thrown. Ticket #41291
+			// If the original attachment was a folder and all its contents are removed, an exception is thrown.
 			try
 			{
 				if (new DirectoryInfo(LinkedResource.UriString).Exists && ParentEntity is Location location)
@@ -405,7 +405,6 @@ namespace ZenlaNia.Citavi
 			}
 			catch (Exception ex) { Telemetry.TrackException(ex, SeverityLevel.Warning); }
 
-			// Ticket #41291
 			if (removedLocation)
 			{
 				throw new LocationIsDirectoryException();

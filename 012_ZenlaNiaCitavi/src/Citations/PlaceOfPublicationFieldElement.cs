@@ -189,7 +189,7 @@ namespace ZenlaNia.Citavi.Citations
 
 			var placeholderCitation = citation as PlaceholderCitation;
 
-			//in case this PlaceOfPublicationFieldElement is within an template with conditions that suppresses placeholder citations with PersonOnly a DateTimeOnly we need to stop the processing and return here, see #15658
+			//in case this PlaceOfPublicationFieldElement is within an template with conditions that suppresses placeholder citations with PersonOnly a DateTimeOnly we need to stop the processing and return here
 			if (placeholderCitation != null)
 				if (placeholderCitation.PersonOnly && template.StructuralPersonFieldElement != null && !CitationsUtility.ContainsCondition(template, BuiltInTemplateCondition.PlaceholderCitationFormatPersonOnly) ||
 					placeholderCitation.YearOnly && template.StructuralDateTimeFieldElement != null && !CitationsUtility.ContainsCondition(template, BuiltInTemplateCondition.PlaceholderCitationFormatYearOnly))

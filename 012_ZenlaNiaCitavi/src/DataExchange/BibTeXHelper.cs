@@ -1026,13 +1026,13 @@ namespace ZenlaNia.Citavi.DataExchange
 
 					if (addShortTitle && !String.IsNullOrEmpty(subtitle))
 					{
-						// Fixed #5728 - Issues with a title ending with a punctuation mark, like '2017!', '2017?' or '2017.' and the shortTitle field
+						// Issues with a title ending with a punctuation mark, like '2017!', '2017?' or '2017.' and the shortTitle field
 
 						if (titleField.Length > 0 && IsPunctuation(titleField[titleField.Length - 1]))
 							titleField.Append(" ");
 						else
 						{
-							// Fixed #5668 - Title, sub-title and title supplement are not connected with spaces when merging the three into one field
+							// Title, sub-title and title supplement are not connected with spaces when merging the three into one field
 
 							// If MergeTitleFieldsShortTitleSeperator ends with " " no need to add another space.
 							if (exportSetting.MergeTitleFieldsShortTitleSeperator.EndsWith(" "))
@@ -1059,12 +1059,12 @@ namespace ZenlaNia.Citavi.DataExchange
 						reference.ReferenceType.ReferenceTypeId != ReferenceTypeId.Patent &&
                         reference.ReferenceType.ReferenceTypeId != ReferenceTypeId.Thesis)
 					{
-						// Fixed #5728 - Issues with a title ending with a punctuation mark, like '2017!', '2017?' or '2017.' and the shortTitle field
+						// Issues with a title ending with a punctuation mark, like '2017!', '2017?' or '2017.' and the shortTitle field
 						if (titleField.Length > 0 && IsPunctuation(titleField[titleField.Length - 1]))
 							titleField.Append(" ");
 						else
 						{
-							// Fixed #5668 - Title, sub-title and title supplement are not connected with spaces when merging the three into one field
+							// Title, sub-title and title supplement are not connected with spaces when merging the three into one field
 
 							// If MergeTitleFieldsTitleSupplementSeperator ends with " " no need to add another space.
 							if (exportSetting.MergeTitleFieldsTitleSupplementSeperator.EndsWith(" "))
@@ -1162,7 +1162,7 @@ namespace ZenlaNia.Citavi.DataExchange
 					break;
 			}
 
-			// #11564 - Empty place is shown as {},
+			// Empty place is shown as {},
 			if (String.IsNullOrEmpty(value))
 				return null;
 
@@ -1325,7 +1325,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			teXString = teXString.Replace("#", "{\\#}");
 			teXString = teXString.Replace("~", "{\\~{}}");
 			teXString = teXString.Replace('\u2011'.ToString(), "{\\hbox{-}}");
-			teXString = teXString.Replace('\u00A0'.ToString(), "~"); //Fixes CIT-682/#11619 - Non-breakable spaces result in errors in LaTeX
+			teXString = teXString.Replace('\u00A0'.ToString(), "~"); //Non-breakable spaces result in errors in LaTeX
 			teXString = teXString.Replace(" \\ ", " $\\backslash$ ");
 		}
 

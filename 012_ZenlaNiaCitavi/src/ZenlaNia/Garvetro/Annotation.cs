@@ -407,7 +407,7 @@ namespace ZenlaNia.Citavi
                 var property = (AnnotationPropertyDescriptor)propertyValue.Property;
 
                 // Id values from other users are always skipped.
-                if (property == AnnotationPropertyDescriptor.Id) continue; // We don't allow ID changes. BUG#68265
+                if (property == AnnotationPropertyDescriptor.Id) continue; // We don't allow ID changes.
 
                 // Properties without a table field are set through the public descriptor, which
                 // raises its own notification; table-backed ones are written raw and notified here
@@ -439,7 +439,7 @@ namespace ZenlaNia.Citavi
             {
                 var property = (AnnotationPropertyDescriptor)propertyValue.Property;
 
-                if (property == AnnotationPropertyDescriptor.Id) continue; // We don't allow ID changes. BUG#68265
+                if (property == AnnotationPropertyDescriptor.Id) continue; // We don't allow ID changes.
 
                 var descriptor = (AnnotationTableFieldDescriptor)property.CorrespondingTableFieldDescriptor;
                 if (descriptor is null)
