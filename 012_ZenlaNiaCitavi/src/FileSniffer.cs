@@ -34,8 +34,8 @@ namespace ZenlaNia.Citavi
 			}
 			// The file must also contain "%%EOF" in its last 2048 bytes, which rejects truncated
 			// downloads.
-			int num = Math.Min(bytes.Length, 2048);
-			ReadOnlySpan<byte> haystack = new ReadOnlySpan<byte>(bytes, bytes.Length - num, num);
+			int tailLength = Math.Min(bytes.Length, 2048);
+			ReadOnlySpan<byte> haystack = new ReadOnlySpan<byte>(bytes, bytes.Length - tailLength, tailLength);
 			byte[] needle = Encoding.ASCII.GetBytes("%%EOF");
 			return LastIndexOf(haystack, needle) >= 0;
 		}
@@ -66,20 +66,20 @@ namespace ZenlaNia.Citavi
 		{
 			// Scans backwards so the last match is found; a haystack shorter than the needle
 			// yields -1.
-			for (int num = haystack.Length - needle.Length; num >= 0; num--)
+			for (int start = haystack.Length - needle.Length; start >= 0; start--)
 			{
-				bool flag = true;
+				bool matches = true;
 				for (int i = 0; i < needle.Length; i++)
 				{
-					if (haystack[num + i] != needle[i])
+					if (haystack[start + i] != needle[i])
 					{
-						flag = false;
+						matches = false;
 						break;
 					}
 				}
-				if (flag)
+				if (matches)
 				{
-					return num;
+					return start;
 				}
 			}
 			return -1;

@@ -282,13 +282,13 @@ namespace ZenlaNia.Citavi.Citations
 					// The result is removed from the list it was found in before the wrapped chain
 					// is placed, so it never appears twice.
 					var groupingResults = result.ParentResult == null ? results : result.ParentResult.Results;
-					var num = groupingResults.IndexOf(result);
+					var resultIndex = groupingResults.IndexOf(result);
 					groupingResults.Remove(result);
 					if (table == null)
 					{
 						// No existing ancestor was found, so the outermost new heading takes the
 						// original result's position and keeps the order of the list.
-						groupingResults.Insert(num, resultA);
+						groupingResults.Insert(resultIndex, resultA);
 					}
 					else
 					{
@@ -297,10 +297,10 @@ namespace ZenlaNia.Citavi.Citations
 						// ancestor it is attached to. For example, an ancestor at level 2 and a
 						// moved top at level 3 give 2 - 3 + 1 = 0, so no change is needed; a moved
 						// top at level 1 would be shifted by 2.
-						var num2 = table.Level - resultA.Level + 1;
+						var levelShift = table.Level - resultA.Level + 1;
 						foreach (var hit in resultA.TraverseHierarchy(r => r.HasResults, r => r.Results))
 						{
-							hit.Level += num2;
+							hit.Level += levelShift;
 						}
 					}
 				}
@@ -320,8 +320,8 @@ namespace ZenlaNia.Citavi.Citations
 						Level = 1
 					};
 					// The ungrouped section is placed at index 0 or appended at the end.
-					var num3 = UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Top ? 0 : results.Count;
-					results.Insert(num3, referencesSettings);
+					var insertIndex = UngroupedReferencesSettings.Position == UngroupedReferencesPosition.Top ? 0 : results.Count;
+					results.Insert(insertIndex, referencesSettings);
 				}
 			}
 

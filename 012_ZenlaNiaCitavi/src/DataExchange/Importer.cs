@@ -1517,18 +1517,18 @@ namespace ZenlaNia.Citavi.DataExchange
 
             foreach (var keywordString in KeywordRegex.Split(text))
             {
-                var text1 = keywordString.Trim();
-                if (!string.IsNullOrEmpty(text1))
+                var trimmedKeyword = keywordString.Trim();
+                if (!string.IsNullOrEmpty(trimmedKeyword))
                 {
                     Keyword k;
-                    if (_parsedKeywordsCache.ContainsKey(text1))
+                    if (_parsedKeywordsCache.ContainsKey(trimmedKeyword))
                     {
-                        k = _parsedKeywordsCache[text1];
+                        k = _parsedKeywordsCache[trimmedKeyword];
                     }
                     else
                     {
-                        k = new Keyword(this.Project, text1);
-                        _parsedKeywordsCache.Add(text1, k);
+                        k = new Keyword(this.Project, trimmedKeyword);
+                        _parsedKeywordsCache.Add(trimmedKeyword, k);
                     }
 
                     if (keywords.FindKey(k.Key) == null)
