@@ -319,7 +319,7 @@ namespace ZenlaNia.Citavi
                         {
                             DesktopProjectConfiguration.SQLiteProjectInfo.IsProtected = connection.IsEncrypted;
 
-                            using (var command = (SQLiteCommand)connection.CreateCommand())
+                            using (var command = connection.CreateCommand())
                             {
                                 if (Path2.GetDriveType(DesktopProjectConfiguration.ConnectionIdentifier) == DriveType.Removable)
                                 {

@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Settings
             lock (_cache) { if (_cache.TryGetValue(name, out var cached)) return cached; }
 
             using (var sqlConnection = GarretraSqlConnection.CreateAndOpen(DbServerConnectionString))
-            using (var command = (SqlCommand)sqlConnection.CreateCommand())
+            using (var command = sqlConnection.CreateCommand())
             {
                 // Parameter size is the name length, so the NVarChar parameter matches the name
                 // exactly.
@@ -106,7 +106,7 @@ namespace ZenlaNia.Citavi.Settings
             lock (_cache) { if (_cache.TryGetValue(name, out var cached)) return cached; }
 
             using (var sqlConnection = await GarretraSqlConnection.CreateAndOpenAsync(DbServerConnectionString, cancellationToken))
-            using (var command = (SqlCommand)sqlConnection.CreateCommand())
+            using (var command = sqlConnection.CreateCommand())
             {
                 command.Parameters.Add("@Name", System.Data.SqlDbType.NVarChar, name.Length).Value = name;
                 command.CommandText = @"SELECT [Value] FROM Citavi6.Settings WHERE Name = @Name";
@@ -135,7 +135,7 @@ namespace ZenlaNia.Citavi.Settings
             if (string.IsNullOrEmpty(name)) throw new InvalidOperationException("Missing setting name");
 
             using (var sqlConnection = GarretraSqlConnection.CreateAndOpen(DbServerConnectionString))
-            using (var command = (SqlCommand)sqlConnection.CreateCommand())
+            using (var command = sqlConnection.CreateCommand())
             {
                 var valueAsString = string.Empty;
 
@@ -164,7 +164,7 @@ namespace ZenlaNia.Citavi.Settings
             if (string.IsNullOrEmpty(name)) throw new InvalidOperationException("Missing setting name");
 
             using (var sqlConnection = await GarretraSqlConnection.CreateAndOpenAsync(DbServerConnectionString, cancellationToken))
-            using (var command = (SqlCommand)sqlConnection.CreateCommand())
+            using (var command = sqlConnection.CreateCommand())
             {
                 var valueAsString = string.Empty;
 
@@ -223,7 +223,7 @@ namespace ZenlaNia.Citavi.Settings
 
         private static bool HasSetting(string name, GarretraSqlConnection connection)
         {
-            using (var hasSettingCommand = (SqlCommand)connection.CreateCommand())
+            using (var hasSettingCommand = connection.CreateCommand())
             {
                 hasSettingCommand.CommandText = "SELECT COUNT(*) FROM Citavi6.[Settings] WHERE [Name] = @Name";
                 hasSettingCommand.Parameters.AddWithValue("@Name", name);
@@ -236,7 +236,7 @@ namespace ZenlaNia.Citavi.Settings
 
         private static async Task<bool> HasSettingAsync(string name, GarretraSqlConnection connection, CancellationToken cancellationToken)
         {
-            using (var hasSettingCommand = (SqlCommand)connection.CreateCommand())
+            using (var hasSettingCommand = connection.CreateCommand())
             {
                 hasSettingCommand.CommandText = "SELECT COUNT(*) FROM Citavi6.[Settings] WHERE [Name] = @Name";
                 hasSettingCommand.Parameters.AddWithValue("@Name", name);
