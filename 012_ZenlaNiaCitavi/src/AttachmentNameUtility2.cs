@@ -171,8 +171,7 @@ namespace ZenlaNia.Citavi
                     if (periodical == null)
                         return null;
 
-                    var standardAbbreviation = periodical.StandardAbbreviation;
-                    return standardAbbreviation;
+                    return periodical.StandardAbbreviation;
 
                 default:
                     return ReferencePropertyDescriptor.GetPropertyDescriptor(propertyId).GetValueAsString(reference);

@@ -448,8 +448,7 @@ namespace ZenlaNia.Citavi
 
 			var enumValueName = $"{nameof(SourceOfBibliographicInformationPreset)}_{value}";
 			// ResourceManager.GetString returns null when the resource key is missing.
-			var nameLocalized = ZenlaNia.Resources.Enums.ResourceManager.GetString(enumValueName);
-			return nameLocalized;
+			return ZenlaNia.Resources.Enums.ResourceManager.GetString(enumValueName);
 		}
 
 		/// <summary>

@@ -280,8 +280,7 @@ namespace ZenlaNia.Citavi.DataExchange
 				.Append("&Signature=")
 				.Append(this.PercentEncodeRfc3986(signature));
 
-			var url = urlBuilder.ToString();
-			return url;
+			return urlBuilder.ToString();
 		}
 
 		/// <summary>

@@ -110,8 +110,7 @@ namespace ZenlaNia.Citavi.DataExchange
       // CreateExportFilter can return null, which would make the next line throw.
       var exportFilter = this.CreateExportFilter(transformer, type);
       exportFilter.DataExchangeProperty = property;
-      var task = exportFilter.ExportAsync(stream, token, progress);
-      return task;
+      return exportFilter.ExportAsync(stream, token, progress);
     }
 
 

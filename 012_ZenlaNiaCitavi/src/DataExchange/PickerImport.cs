@@ -567,8 +567,7 @@ namespace ZenlaNia.Citavi.DataExchange
 				{
 					var cois = new COInS();
 					content = content.Replace("ImportFormat:coins" + Environment.NewLine, string.Empty);
-					var returnReferences = cois.Import(content, project);
-					return returnReferences;
+					return cois.Import(content, project);
 				}
 				else if (importFormat == "asin")
 				{

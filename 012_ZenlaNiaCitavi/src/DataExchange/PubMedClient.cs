@@ -116,8 +116,7 @@ namespace ZenlaNia.Citavi.DataExchange
 						return null;
 					}
 					
-					var pmid = record.Attribute(XName.Get("pmid")).Value;
-					return pmid;
+					return record.Attribute(XName.Get("pmid")).Value;
 				}
 			}
 			catch (Exception e)
@@ -167,8 +166,7 @@ namespace ZenlaNia.Citavi.DataExchange
 						return null;
 					}
 
-					var pmcid = record.Attribute(XName.Get("pmcid")).Value;
-					return pmcid;
+					return record.Attribute(XName.Get("pmcid")).Value;
 				}
 			}
 			catch (Exception e)

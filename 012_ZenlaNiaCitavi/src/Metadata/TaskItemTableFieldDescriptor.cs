@@ -276,8 +276,7 @@ namespace ZenlaNia.Citavi.Metadata
 						var valueForHashNotNull = item._valueData.Name;
 						// A SHA-1 hex string is 40 characters, which matches SqlDbLength 40 and
 						// the VarChar column type below.
-						string hash = ZenlaNia.Security.SecurityUtility.GetSha1Hash(valueForHashNotNull.ToLowerInvariant());
-						return hash;
+						return ZenlaNia.Security.SecurityUtility.GetSha1Hash(valueForHashNotNull.ToLowerInvariant());
 					}
 				case TaskItemTableFieldId.Notes:
 					return (object) item._valueData.Notes.GetDBValue();

@@ -139,8 +139,7 @@ namespace ZenlaNia.Citavi.DataExchange
 			// Reduces the overall index to a position within the loaded page, so index 23 with a
 			// page size of 10 reads element 3.
 			index = index % _maximumRecords;
-			string result = ConvertMARCXMLToUSMARC(_recordElements[index]);
-			return result;
+			return ConvertMARCXMLToUSMARC(_recordElements[index]);
 		}
 		#endregion
 	}

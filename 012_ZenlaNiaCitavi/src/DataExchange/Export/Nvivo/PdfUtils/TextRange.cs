@@ -352,8 +352,7 @@ namespace ZenlaNia.Citavi.DataExchange.Export.Nvivo.PdfUtils
 			if (aTextRange == null)
 				return -1;
 
-			int cmp = StartPosition.CompareTo(aTextRange.StartPosition);
-			return cmp;
+			return StartPosition.CompareTo(aTextRange.StartPosition);
 		}
 
 		public override bool Equals(Range aRange)

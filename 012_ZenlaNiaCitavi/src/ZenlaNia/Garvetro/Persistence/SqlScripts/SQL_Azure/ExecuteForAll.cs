@@ -125,8 +125,7 @@ using ZenlaNia.Citavi.Persistence.SqlScripts;
 
             if (!string.IsNullOrEmpty(orderByValues.Item1))
             {
-                var orderByExpression = $"ORDER BY b.{orderByValues.Item1} {orderByValues.Item2}";
-                return orderByExpression;
+                return $"ORDER BY b.{orderByValues.Item1} {orderByValues.Item2}";
             }
             
             return null;
