@@ -24,7 +24,7 @@ namespace ZenlaNia.Citavi
 		/// </summary>
 		internal static int ExecuteCallbacks<T>(string messageKey, T parameter, object validationParameter = null)
 		{
-			int num = 0;
+			int executedCount = 0;
 			var source = from i in _callbacks
 				where i.Value.Key == messageKey
 				select i;
@@ -39,11 +39,11 @@ namespace ZenlaNia.Citavi
 						// The parameter is stored on the callback before Execute runs it.
 						callback.SetParameter(parameter);
 						callback.Execute();
-						num++;
+						executedCount++;
 					}
 				}
 
-			return num;
+			return executedCount;
 		}
 
 		internal static Guid Register<T>(string messageKey, Action<T> callbackHandler, Func<object, bool> validationFunction = null)
@@ -68,7 +68,7 @@ namespace ZenlaNia.Citavi
 
 		internal static int Unregister(string messageKey, object validationParameter = null)
 		{
-			int num = 0;
+			int removedCount = 0;
 			// ToList takes a snapshot, so entries can be removed while looping.
 			foreach (var item in _callbacks.ToList())
 			{
@@ -81,10 +81,10 @@ namespace ZenlaNia.Citavi
 							continue;
 
 					Unregister(item.Key);
-					num++;
+					removedCount++;
 				}
 			}
-			return num;
+			return removedCount;
 		}
 	}
 }

@@ -838,15 +838,15 @@ namespace ZenlaNia.Citavi.DataExchange
 
         private static int ColNameToIndex(string colName)
         {
-            int num = 0;
+            int columnNumber = 0;
             foreach (var ch in colName)
             {
-                num *= 26;
+                columnNumber *= 26;
                 // Expects upper-case letters: "A" gives 0, "Z" gives 25, "AA" gives 26. An empty
                 // name gives -1.
-                num += (ch - 'A' + 1);
+                columnNumber += (ch - 'A' + 1);
             }
-            return num - 1;
+            return columnNumber - 1;
         }
         
         private static string GetColLetters(string cellRef)

@@ -537,18 +537,18 @@ namespace ZenlaNia.Citavi.Metadata
                 string[] anyClassificationParts = anyClassification.Split(new char[] { '.' }),
                          otherClassificationParts = otherClassification.Split(new char[] { '.' });
                 int count = Math.Min(anyClassificationParts.Length, otherClassificationParts.Length);
-                int num = 0;
+                int segmentComparison = 0;
                 for (int i = 0; i < count; i++)
                 {
-                    num = int.Parse(anyClassificationParts[i]).CompareTo(int.Parse(otherClassificationParts[i]));
-                    if (num != 0)
+                    segmentComparison = int.Parse(anyClassificationParts[i]).CompareTo(int.Parse(otherClassificationParts[i]));
+                    if (segmentComparison != 0)
                     {
                         break;
                     }
                 }
                 // When all shared segments are equal, the one with fewer segments sorts first. For
                 // example, "3.1" against "3.1.4" gives 2 compared with 3, which is -1.
-                return num == 0 ? anyClassificationParts.Length.CompareTo(otherClassificationParts.Length) : num;
+                return segmentComparison == 0 ? anyClassificationParts.Length.CompareTo(otherClassificationParts.Length) : segmentComparison;
             }
             catch (Exception ex)
             {

@@ -35,11 +35,11 @@ namespace ZenlaNia.Citavi.Serialization
             reader.Read();
             while (reader.TokenType == JsonToken.PropertyName)
             {
-                string text = reader.Value as string;
-                int? num = reader.ReadAsInt32();
-                if ((text == "Major" || text == "Minor" || text == "Build" || text == "Revision") && !(num < 0))
+                string propertyName = reader.Value as string;
+                int? part = reader.ReadAsInt32();
+                if ((propertyName == "Major" || propertyName == "Minor" || propertyName == "Build" || propertyName == "Revision") && !(part < 0))
                 {
-                    value += string.Format("{0}.", num);
+                    value += string.Format("{0}.", part);
                 }
                 reader.Read();
             }
