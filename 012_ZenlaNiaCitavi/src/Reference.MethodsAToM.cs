@@ -388,9 +388,9 @@ namespace ZenlaNia.Citavi
 				// Beyond 25 the index maps to two letters, the first counting whole blocks of 26
 				// and the second the remainder. For example, 26 gives "aa", 27 gives "ab", 51
 				// gives "az", 52 gives "ba" and 701 gives "zz".
-				var np = ( (char)( 97 + ( Math.Floor( Convert.ToDecimal( index ) / 26 ) ) - 1 ) ).ToString();
-				var rp = ( (char)( 97 + index % 26 ) ).ToString();
-				return np + rp;
+				var firstLetter = ( (char)( 97 + ( Math.Floor( Convert.ToDecimal( index ) / 26 ) ) - 1 ) ).ToString();
+				var secondLetter = ( (char)( 97 + index % 26 ) ).ToString();
+				return firstLetter + secondLetter;
 			}
 		}
 
