@@ -133,7 +133,7 @@ namespace ZenlaNia.Citavi.Shell
 					//Ensure Selection in list view
 					if (ensureVisibleAndSelect && knowledgeItem.KnowledgeItemType != KnowledgeItemType.File)
 					{
-						//Select and Activate (#2754)
+						//Select and Activate
 						if (quotationSmartRepeater.DataSource.Contains(knowledgeItem))
 						{
 							SelectKnowledgeItemInListView(knowledgeItem);

@@ -388,7 +388,7 @@ namespace ZenlaNia.Citavi.Shell
                 case ReferencePropertyId.ArxivId:
                     // Validate commits the pending edit first, so the lookup uses the identifier
                     // just typed. If validation is cancelled, no lookup runs.
-                    if (!Validate()) return; //Fix for CIT-2482
+                    if (!Validate()) return;
                     // The public ActiveReference is used here because ISBN validation may have
                     // switched to another reference.
                     ReferenceUtility.CompleteTitleData(ActiveReference, this, ReferenceIdentifierType.Arxiv);
@@ -411,11 +411,11 @@ namespace ZenlaNia.Citavi.Shell
                     EditCustomField(labelAndEditorPair);
                     break;
                 case ReferencePropertyId.Doi:
-                    if (!Validate()) return; //Fix for CIT-2482
+                    if (!Validate()) return;
                     ReferenceUtility.CompleteTitleData(ActiveReference, this, ReferenceIdentifierType.Doi);
                     break;
                 case ReferencePropertyId.Isbn:
-                    if (!Validate()) return; //Fix for CIT-2482
+                    if (!Validate()) return;
                     ReferenceUtility.CompleteTitleData(ActiveReference, this, ReferenceIdentifierType.Isbn);
                     break;
                 case ReferencePropertyId.Notes:
@@ -429,11 +429,11 @@ namespace ZenlaNia.Citavi.Shell
                     EditPageRangeNumeralSystem(labelAndEditorPair);
                     break;
                 case ReferencePropertyId.PubMedId:
-                    if (!Validate()) return; //Fix for CIT-2482
+                    if (!Validate()) return;
                     ReferenceUtility.CompleteTitleData(ActiveReference, this, ReferenceIdentifierType.PubMedId);
                     break;
                 case ReferencePropertyId.PmcId:
-                    if (!Validate()) return; //Fix for CIT-2482
+                    if (!Validate()) return;
                     ReferenceUtility.CompleteTitleData(ActiveReference, this, ReferenceIdentifierType.PmcId);
                     break;
             }

@@ -122,7 +122,7 @@ namespace ZenlaNia.Citavi.Shell
                             // This relies on a fixed row order in the top grid. The row at index 1
                             // is the one used as the "no keyword" entry here, while the default
                             // branch uses index 0.
-                            var targetRow = referenceEditorKeywordsTopGrid.Rows[1]; // index 0 is no longer visibe #1307
+                            var targetRow = referenceEditorKeywordsTopGrid.Rows[1]; // index 0 is no longer visibe
                             if (referenceEditorKeywordsTopGrid.ActiveRow != targetRow || referenceEditorKeywordsTopGrid.Selected.Rows.Count != 1 || referenceEditorKeywordsTopGrid.Selected.Rows[0] != targetRow)
                             {
                                 referenceEditorKeywordsTopGrid.Selected.Rows.Clear();
@@ -165,7 +165,7 @@ namespace ZenlaNia.Citavi.Shell
                             }
                             // Same fixed row order as the keywords top grid: index 1 is the entry
                             // selected for the "no group" filter.
-                            var targetRow = referenceEditorGroupsTopGrid.Rows[1]; // index 0 is no longer visibe #1307
+                            var targetRow = referenceEditorGroupsTopGrid.Rows[1]; // index 0 is no longer visibe
                             if (referenceEditorGroupsTopGrid.ActiveRow != targetRow || referenceEditorGroupsTopGrid.Selected.Rows.Count != 1 || referenceEditorGroupsTopGrid.Selected.Rows[0] != targetRow)
                             {
                                 referenceEditorGroupsTopGrid.Selected.Rows.Clear();
