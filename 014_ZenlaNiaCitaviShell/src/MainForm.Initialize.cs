@@ -254,17 +254,17 @@ namespace ZenlaNia.Citavi.Shell
 
                 // Each popup tool gets its own filter control instance, and each instance is
                 // scaled before it is attached.
-                var filterDropDownContainer1 = new FilterDropDownControl();
-                filterDropDownContainer1.Scale(Control2.AutoScaleSize);
-                ((PopupControlContainerTool)KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterByCategory"]).Control = filterDropDownContainer1;
+                var knowledgeItemsCategoryFilterDropDown = new FilterDropDownControl();
+                knowledgeItemsCategoryFilterDropDown.Scale(Control2.AutoScaleSize);
+                ((PopupControlContainerTool)KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterByCategory"]).Control = knowledgeItemsCategoryFilterDropDown;
 
-                var filterDropDownContainer2 = new FilterDropDownControl();
-                filterDropDownContainer2.Scale(Control2.AutoScaleSize);
-                ((PopupControlContainerTool)KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterByGroup"]).Control = filterDropDownContainer2;
+                var knowledgeItemsGroupFilterDropDown = new FilterDropDownControl();
+                knowledgeItemsGroupFilterDropDown.Scale(Control2.AutoScaleSize);
+                ((PopupControlContainerTool)KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterByGroup"]).Control = knowledgeItemsGroupFilterDropDown;
 
-                var filterDropDownContainer3 = new FilterDropDownControl();
-                filterDropDownContainer3.Scale(Control2.AutoScaleSize);
-                ((PopupControlContainerTool)KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterByKeyword"]).Control = filterDropDownContainer3;
+                var knowledgeItemsKeywordFilterDropDown = new FilterDropDownControl();
+                knowledgeItemsKeywordFilterDropDown.Scale(Control2.AutoScaleSize);
+                ((PopupControlContainerTool)KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterByKeyword"]).Control = knowledgeItemsKeywordFilterDropDown;
                 KnowledgeOrganizerKnowledgeItemsTBM.EndUpdate(false);
 
                 #endregion
@@ -524,17 +524,17 @@ namespace ZenlaNia.Citavi.Shell
 
                 // These three filter popups belong to the reference editor filter toolbar and are
                 // separate from the knowledge organizer's three.
-                var filterDropDownContainer4 = new FilterDropDownControl();
-                filterDropDownContainer4.Scale(Control2.AutoScaleSize);
-                ((PopupControlContainerTool)ReferenceEditorFilterTBM.Tools["FilterByCategory"]).Control = filterDropDownContainer4;
+                var referencesCategoryFilterDropDown = new FilterDropDownControl();
+                referencesCategoryFilterDropDown.Scale(Control2.AutoScaleSize);
+                ((PopupControlContainerTool)ReferenceEditorFilterTBM.Tools["FilterByCategory"]).Control = referencesCategoryFilterDropDown;
 
-                var filterDropDownContainer5 = new FilterDropDownControl();
-                filterDropDownContainer5.Scale(Control2.AutoScaleSize);
-                ((PopupControlContainerTool)ReferenceEditorFilterTBM.Tools["FilterByGroup"]).Control = filterDropDownContainer5;
+                var referencesGroupFilterDropDown = new FilterDropDownControl();
+                referencesGroupFilterDropDown.Scale(Control2.AutoScaleSize);
+                ((PopupControlContainerTool)ReferenceEditorFilterTBM.Tools["FilterByGroup"]).Control = referencesGroupFilterDropDown;
 
-                var filterDropDownContainer6 = new FilterDropDownControl();
-                filterDropDownContainer6.Scale(Control2.AutoScaleSize);
-                ((PopupControlContainerTool)ReferenceEditorFilterTBM.Tools["FilterByKeyword"]).Control = filterDropDownContainer6;
+                var referencesKeywordFilterDropDown = new FilterDropDownControl();
+                referencesKeywordFilterDropDown.Scale(Control2.AutoScaleSize);
+                ((PopupControlContainerTool)ReferenceEditorFilterTBM.Tools["FilterByKeyword"]).Control = referencesKeywordFilterDropDown;
 
                 #endregion
 
