@@ -379,10 +379,10 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					// BeginUpdate and EndUpdate are paired only when no outer update is already
 					// running, so this method never ends an outer caller's batch early.
-					var wasUpdating2 = this.KnowledgeOrganizerKnowledgeItemsTBM.IsUpdating;
+					var wasUpdating = this.KnowledgeOrganizerKnowledgeItemsTBM.IsUpdating;
 					try
 					{
-						if (wasUpdating2 != true)
+						if (wasUpdating != true)
 							this.KnowledgeOrganizerKnowledgeItemsTBM.BeginUpdate();
 
 						this.KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterBarEditor"].SharedProps.Visible = false;
@@ -396,30 +396,30 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					finally
 					{
-						if (wasUpdating2 != true)
+						if (wasUpdating != true)
 							this.KnowledgeOrganizerKnowledgeItemsTBM.EndUpdate();
 					}
 				}
 				else
 				{
-					var wasUpdating2 = this.KnowledgeOrganizerKnowledgeItemsTBM.IsUpdating;
+					var wasUpdating = this.KnowledgeOrganizerKnowledgeItemsTBM.IsUpdating;
 					try
 					{
-						if (wasUpdating2 != true)
+						if (wasUpdating != true)
 							this.KnowledgeOrganizerKnowledgeItemsTBM.BeginUpdate();
 
-						var t = ((PopupControlContainerTool)this.KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterBarEditor"]);
+						var filterBarEditorTool = ((PopupControlContainerTool)this.KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterBarEditor"]);
 
 						// A new FilterEditor is built on every call but attached only when the
 						// tool has no control yet.
-						var c = new FilterEditor();
-						c.Scale(Control2.AutoScaleSize);
-						if (t.Control is null)
-							t.Control = c;
-						t.SharedProps.Enabled = true;
-						t.SharedProps.Visible = true;
-						t.SharedProps.Caption = this._knowledgeOrganizerFilterSet.Name.Truncate(40, true).ToToolbarString(true);
-						t.SharedProps.ToolTipText = this._knowledgeOrganizerFilterSet.Description;
+						var filterEditor = new FilterEditor();
+						filterEditor.Scale(Control2.AutoScaleSize);
+						if (filterBarEditorTool.Control is null)
+							filterBarEditorTool.Control = filterEditor;
+						filterBarEditorTool.SharedProps.Enabled = true;
+						filterBarEditorTool.SharedProps.Visible = true;
+						filterBarEditorTool.SharedProps.Caption = this._knowledgeOrganizerFilterSet.Name.Truncate(40, true).ToToolbarString(true);
+						filterBarEditorTool.SharedProps.ToolTipText = this._knowledgeOrganizerFilterSet.Description;
 
 						this.KnowledgeOrganizerKnowledgeItemsTBM.Tools["FilterByMore"].SharedProps.Caption = Resources.Tools.MainForm_FilterByMore_ProjectShell;
 						this.KnowledgeOrganizerKnowledgeItemsTBM.Tools["ClearFilter"].SharedProps.Enabled = true;
@@ -431,7 +431,7 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					finally
 					{
-						if (wasUpdating2 != true)
+						if (wasUpdating != true)
 							this.KnowledgeOrganizerKnowledgeItemsTBM.EndUpdate();
 					}
 				}
