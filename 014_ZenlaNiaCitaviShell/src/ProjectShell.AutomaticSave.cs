@@ -41,8 +41,8 @@ namespace ZenlaNia.Citavi.Shell
                     await this.SaveAsync(this._primaryMainForm, SaveType.Auto);
 
                     // Falls beim Speichern ein Fehler auftrat, dann zeigen wir diesen im Interface an.
-                    var t = this._project.SaveTask;
-                    if (this._project.IsSaveFaulted && t?.ErrorInfo?.SeverityLevel == BackgroundTaskErrorInfo.BackgroundTaskErrorSeverityLevel.ApplicationPopup)
+                    var saveTask = this._project.SaveTask;
+                    if (this._project.IsSaveFaulted && saveTask?.ErrorInfo?.SeverityLevel == BackgroundTaskErrorInfo.BackgroundTaskErrorSeverityLevel.ApplicationPopup)
                     {
                         // The dialog appears only while the main form has focus, and at most once
                         // every two minutes.
@@ -50,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell
                         {
                             this._lastSaveWarningMessage = DateTime.Now;
 
-                            Program.ShowBackgroundTaskErrorDialog(t);
+                            Program.ShowBackgroundTaskErrorDialog(saveTask);
                         }
                     }
                 }
