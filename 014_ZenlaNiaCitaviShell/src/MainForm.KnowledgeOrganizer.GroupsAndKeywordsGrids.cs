@@ -215,8 +215,8 @@ public partial class MainForm : ProjectShellForm
             dragDropBag.SelectedRows.Count > 0)
         {
             // First, test if mouse is over a valid row:
-            var point2 = this.knowledgeOrganizerGroupsGrid.PointToClient(new Point(e.X, e.Y));
-            var row = this.knowledgeOrganizerGroupsGrid.GetRowFromPoint(point2);
+            var point = this.knowledgeOrganizerGroupsGrid.PointToClient(new Point(e.X, e.Y));
+            var row = this.knowledgeOrganizerGroupsGrid.GetRowFromPoint(point);
             if (row != null)
             {
                 var group = row.GetSourceItem<Group, KnowledgeOrganizerGroupDisplayItem>();
@@ -338,14 +338,14 @@ public partial class MainForm : ProjectShellForm
             dragDropBag.SelectedRows != null &&
             dragDropBag.SelectedRows.Count > 0)
         {
-            var point2 = this.knowledgeOrganizerGroupsGrid.PointToClient(new Point(e.X, e.Y));
+            var point = this.knowledgeOrganizerGroupsGrid.PointToClient(new Point(e.X, e.Y));
             // Within 20 pixels of the top or bottom edge the grid scrolls one line, so groups
             // outside the view can be reached during a drag.
-            if (point2.Y < 20)
+            if (point.Y < 20)
                 this.knowledgeOrganizerGroupsGrid.ActiveRowScrollRegion.Scroll(Infragistics.Win.UltraWinGrid.RowScrollAction.LineUp);
-            else if (point2.Y > knowledgeOrganizerGroupsGrid.Height - 20)
+            else if (point.Y > knowledgeOrganizerGroupsGrid.Height - 20)
                 this.knowledgeOrganizerGroupsGrid.ActiveRowScrollRegion.Scroll(Infragistics.Win.UltraWinGrid.RowScrollAction.LineDown);
-            var row = this.knowledgeOrganizerGroupsGrid.GetRowFromPoint(point2);
+            var row = this.knowledgeOrganizerGroupsGrid.GetRowFromPoint(point);
             if (row != null)
             {
                 var group = row.GetSourceItem<Group, KnowledgeOrganizerGroupDisplayItem>();
@@ -407,8 +407,8 @@ public partial class MainForm : ProjectShellForm
             dragDropBag.SelectedRows.Count > 0)
         {
             // First, test if mouse is over a valid row:
-            var point2 = this.knowledgeOrganizerGroupsTopGrid.PointToClient(new Point(e.X, e.Y));
-            var row = this.knowledgeOrganizerGroupsTopGrid.GetRowFromPoint(point2);
+            var point = this.knowledgeOrganizerGroupsTopGrid.PointToClient(new Point(e.X, e.Y));
+            var row = this.knowledgeOrganizerGroupsTopGrid.GetRowFromPoint(point);
             // Notes can be dropped on any row except the first one, All Items. Notes that already
             // have no group are rejected, because clearing their groups would change nothing.
             if (row != null && row.VisibleIndex != 0 &&  //Anything except the first row
@@ -467,8 +467,8 @@ public partial class MainForm : ProjectShellForm
             dragDropBag.SelectedRows.Count > 0)
         {
             // First, test if mouse is over a valid row:
-            var point2 = this.knowledgeOrganizerGroupsTopGrid.PointToClient(new Point(e.X, e.Y));
-            var row = this.knowledgeOrganizerGroupsTopGrid.GetRowFromPoint(point2);
+            var point = this.knowledgeOrganizerGroupsTopGrid.PointToClient(new Point(e.X, e.Y));
+            var row = this.knowledgeOrganizerGroupsTopGrid.GetRowFromPoint(point);
             if (row != null && row.VisibleIndex != 0 && //Anything except the first row
                 !dragDropBag.SourceIsKnowledgeItemsWithNoGroup)
             {
@@ -519,8 +519,8 @@ public partial class MainForm : ProjectShellForm
             dragDropBag.SelectedRows.Count > 0)
         {
             // First, test if mouse is over a valid row:
-            var point2 = this.knowledgeOrganizerKeywordsGrid.PointToClient(new Point(e.X, e.Y));
-            var row = this.knowledgeOrganizerKeywordsGrid.GetRowFromPoint(point2);
+            var point = this.knowledgeOrganizerKeywordsGrid.PointToClient(new Point(e.X, e.Y));
+            var row = this.knowledgeOrganizerKeywordsGrid.GetRowFromPoint(point);
             if (row != null)
             {
                 var keyword = row.GetSourceItem<Keyword, KnowledgeOrganizerKeywordDisplayItem>();

@@ -307,7 +307,7 @@ namespace ZenlaNia.Citavi.Shell
                 if (_taskPlannerInitialized)
                 {
                     // Overwrite DataErrorMessage when empty value is entered in grid
-                    var resources2 = Infragistics.Win.UltraWinGrid.Resources.Customizer;
+                    var gridResources = Infragistics.Win.UltraWinGrid.Resources.Customizer;
 
                     // Same pattern as for the navigation strings: English resets to the grid's
                     // built-in messages, and other languages install translated messages. This
@@ -316,14 +316,14 @@ namespace ZenlaNia.Citavi.Shell
                     switch (Program.Engine.Settings.General.UICulture.TwoLetterISOLanguageName)
                     {
                         case "en":
-                            resources2.ResetCustomizedString("DataErrorCellUpdateUnableToUpdateValue");
-                            resources2.ResetCustomizedString("ErrMSgEditorValNotValid");
-                            resources2.ResetCustomizedString("DataErrorMessageTitle");
+                            gridResources.ResetCustomizedString("DataErrorCellUpdateUnableToUpdateValue");
+                            gridResources.ResetCustomizedString("ErrMSgEditorValNotValid");
+                            gridResources.ResetCustomizedString("DataErrorMessageTitle");
                             break;
                         default:
-                            resources2.SetCustomizedString("DataErrorCellUpdateUnableToUpdateValue", Strings.DataErrorCellUpdateUnableToUpdateValue);
-                            resources2.SetCustomizedString("ErrMSgEditorValNotValid", Strings.ErrMsgEditorValNotValid);
-                            resources2.SetCustomizedString("DataErrorMessageTitle", Strings.DataErrorMessageTitle);
+                            gridResources.SetCustomizedString("DataErrorCellUpdateUnableToUpdateValue", Strings.DataErrorCellUpdateUnableToUpdateValue);
+                            gridResources.SetCustomizedString("ErrMSgEditorValNotValid", Strings.ErrMsgEditorValNotValid);
+                            gridResources.SetCustomizedString("DataErrorMessageTitle", Strings.DataErrorMessageTitle);
                             break;
                     }
 

@@ -174,12 +174,12 @@ namespace ZenlaNia.Citavi.Shell
                     taskPlannerAdvancedSelectionPanel.Visible = false;
                     this.TaskPlannerExplorerBarTBM.Tools["ShowAdvancedTaskPlanningSelectionTools"].SharedProps.AppearancesSmall.ResetAppearanceOnToolbar();
                     this.TaskPlannerExplorerBarTBM.Tools["ShowAdvancedTaskPlanningSelectionTools"].SharedProps.AppearancesSmall.ResetHotTrackAppearanceOnToolbar();
-                    var appearance2 = this.TaskPlannerExplorerBarTBM.Tools["ShowQuickTaskPlanningSelectionTools"].SharedProps.AppearancesSmall.AppearanceOnToolbar;
-                    appearance2.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
-                    appearance2.BackGradientAlignment = Infragistics.Win.GradientAlignment.Element;
-                    appearance2.BackColor = ColorScheme.DarkDark;
-                    appearance2.BackColor2 = ColorScheme.DarkDark;
-                    appearance2.ForeColor = Color.White;
+                    var quickSelectionToolsAppearance = this.TaskPlannerExplorerBarTBM.Tools["ShowQuickTaskPlanningSelectionTools"].SharedProps.AppearancesSmall.AppearanceOnToolbar;
+                    quickSelectionToolsAppearance.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+                    quickSelectionToolsAppearance.BackGradientAlignment = Infragistics.Win.GradientAlignment.Element;
+                    quickSelectionToolsAppearance.BackColor = ColorScheme.DarkDark;
+                    quickSelectionToolsAppearance.BackColor2 = ColorScheme.DarkDark;
+                    quickSelectionToolsAppearance.ForeColor = Color.White;
                     this.TaskPlannerExplorerBarTBM.Tools["ShowQuickTaskPlanningSelectionTools"].SharedProps.AppearancesSmall.HotTrackAppearanceOnToolbar.ForeColor = Color.Black;
                     break;
             }

@@ -764,13 +764,13 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					else
 					{
-						ZenlaNia.Citavi.Project project2 = tag as ZenlaNia.Citavi.Project;
+						ZenlaNia.Citavi.Project taggedProject = tag as ZenlaNia.Citavi.Project;
 
 						// A project that is already open in another form is brought to the front
 						// instead of being reopened.
-						if (project2 != null && Application.OpenForms[project2.Name] != null)
+						if (taggedProject != null && Application.OpenForms[taggedProject.Name] != null)
 						{
-							Application.OpenForms[project2.Name].Activate();
+							Application.OpenForms[taggedProject.Name].Activate();
 						}
 						else
 						{
