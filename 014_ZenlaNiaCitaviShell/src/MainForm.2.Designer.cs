@@ -1,6 +1,0 @@
-namespace ZenlaNia.Citavi.Shell
-{
-    partial class MainForm
-    {
-    }
-}
