@@ -686,8 +686,8 @@ namespace ZenlaNia.Citavi.Shell
                             if (!isReadWrite) return Task.CompletedTask;
                             try
                             {
-                                var t = Clipboard.GetText();
-                                taskPlannerGrid.ActiveCell.SelText = t;
+                                var clipboardText = Clipboard.GetText();
+                                taskPlannerGrid.ActiveCell.SelText = clipboardText;
                             }
                             catch (Exception ex)
                             {

@@ -228,11 +228,11 @@ namespace ZenlaNia.Citavi.Shell
 			switch (ActiveKnowledgeOrganizerFilterTab)
 			{
 				case KnowledgeOrganizerFilterTab.Categories:
-					var c = _knowledgeOrganizerFilterSet.Filters[0].Category;
+					var category = _knowledgeOrganizerFilterSet.Filters[0].Category;
 					// The category's list is reordered first; afterwards each dragged item's new
 					// list index is looked up so the same items can be selected again at their new
 					// rows.
-					c.KnowledgeItems.MoveRange(bag.KnowledgeItems, targetKnowledgeItem);
+					category.KnowledgeItems.MoveRange(bag.KnowledgeItems, targetKnowledgeItem);
 					var allEventsEnabled1 = knowledgeOrganizerGrid.EventManager.AllEventsEnabled;
 					try
 					{
@@ -244,7 +244,7 @@ namespace ZenlaNia.Citavi.Shell
 						var i = 0;
 						foreach (var knowledgeItem in bag.KnowledgeItems)
 						{
-							var row = knowledgeOrganizerGrid.Rows.GetRowWithListIndex(c.KnowledgeItems.IndexOf(knowledgeItem));
+							var row = knowledgeOrganizerGrid.Rows.GetRowWithListIndex(category.KnowledgeItems.IndexOf(knowledgeItem));
 							// The first dragged item becomes the active row, which keeps focus on
 							// the start of the moved block.
 							if (i == 0) knowledgeOrganizerGrid.ActiveRow = row;
@@ -258,8 +258,8 @@ namespace ZenlaNia.Citavi.Shell
 					}
 					break;
 				case KnowledgeOrganizerFilterTab.Keywords:
-					var k = _knowledgeOrganizerFilterSet.Filters[0].Keyword;
-					k.KnowledgeItems.MoveRange(bag.KnowledgeItems, targetKnowledgeItem);
+					var keyword = _knowledgeOrganizerFilterSet.Filters[0].Keyword;
+					keyword.KnowledgeItems.MoveRange(bag.KnowledgeItems, targetKnowledgeItem);
 					var allEventsEnabled = knowledgeOrganizerGrid.EventManager.AllEventsEnabled;
 					try
 					{
@@ -268,7 +268,7 @@ namespace ZenlaNia.Citavi.Shell
 						var i = 0;
 						foreach (var knowledgeItem in bag.KnowledgeItems)
 						{
-							var row = knowledgeOrganizerGrid.Rows.GetRowWithListIndex(k.KnowledgeItems.IndexOf(knowledgeItem));
+							var row = knowledgeOrganizerGrid.Rows.GetRowWithListIndex(keyword.KnowledgeItems.IndexOf(knowledgeItem));
 							if (i == 0) knowledgeOrganizerGrid.ActiveRow = row;
 							row.Selected = true;
 							i++;
