@@ -100,14 +100,14 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
         public void Initialize(FileImportDataExchangeProperty dataExchangeProperty)
         {
             var stringBuilder = new System.Text.StringBuilder();
-            int num = 100;
+            int linesLeft = 100;
             using (StreamReader streamReader = new StreamReader(dataExchangeProperty.FileName, dataExchangeProperty.Encoding))
             {
                 while (!streamReader.EndOfStream)
                 {
                     stringBuilder.AppendLine(streamReader.ReadLine());
-                    num--;
-                    if (num == 0)
+                    linesLeft--;
+                    if (linesLeft == 0)
                         break;
                 }
             }
@@ -115,33 +115,33 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
             {
                 System.Windows.Forms.RadioButton radioButton = null;
                 {
-                    int num1 = 0;
+                    int highestCount = 0;
                     {
                         // Strict greater-than means a tie keeps the earlier layout, so the order
                         // of these four tests sets the priority. A layout needs at least one match
                         // to win.
                         var count1 = new TextTransformerTagLayout2LettersDoubleDotRegex().Matches(this.previewTextEditor.Text).Count;
-                        if (count1 > num1)
+                        if (count1 > highestCount)
                         {
-                            num1 = count1;
+                            highestCount = count1;
                             radioButton = this.tagLayout2LettersDoubleDotRadioButton;
                         }
                         var count2 = new TextTransformerTagLayout2LettersHyphenRegex().Matches(this.previewTextEditor.Text).Count;
-                        if (count2 > num1)
+                        if (count2 > highestCount)
                         {
-                            num1 = count2;
+                            highestCount = count2;
                             radioButton = this.tagLayout2LettersHyphenRadioButton;
                         }
                         var count3 = new TextTransformerTagLayoutXLettersDoubleDotRegex().Matches(this.previewTextEditor.Text).Count;
-                        if (count3 > num1)
+                        if (count3 > highestCount)
                         {
-                            num1 = count3;
+                            highestCount = count3;
                             radioButton = this.tagLayoutXLettersDoubleDotRadioButton;
                         }
                         var count4 = new TextTransformerTagLayoutXNumbersWhitespaceRegex().Matches(this.previewTextEditor.Text).Count;
-                        if (count4 > num1)
+                        if (count4 > highestCount)
                         {
-                            num1 = count4;
+                            highestCount = count4;
                             radioButton = this.tagLayoutXNumbersWhitespaceRadioButton;
                         }
                         if (radioButton != null)
