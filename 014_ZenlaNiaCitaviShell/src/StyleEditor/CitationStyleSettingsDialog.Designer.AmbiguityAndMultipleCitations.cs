@@ -539,7 +539,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             footnotesMultipleEntrySortTree.ShowRootLines = false;
             footnotesMultipleEntrySortTree.Size = new Size(358, 92);
             footnotesMultipleEntrySortTree.TabIndex = 9;
-            footnotesMultipleEntrySortTree.DoubleClick += sortTree_DoubleClîck;
+            footnotesMultipleEntrySortTree.DoubleClick += sortTree_DoubleClick;
             //
             //footnotesMultipleEntryCustomizeSortButton
             //

@@ -584,7 +584,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			this.bibliographySortTree.ShowRootLines = false;
 			this.bibliographySortTree.Size = new System.Drawing.Size(360, 75);
 			this.bibliographySortTree.TabIndex = 9;
-			this.bibliographySortTree.DoubleClick += new System.EventHandler(this.sortTree_DoubleClîck);
+			this.bibliographySortTree.DoubleClick += new System.EventHandler(this.sortTree_DoubleClick);
 			// 
 			// bibliographySortOptionOrderOfAppearanceRadioButton
 			// 

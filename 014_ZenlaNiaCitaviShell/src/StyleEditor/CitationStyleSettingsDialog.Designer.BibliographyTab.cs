@@ -530,7 +530,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             compositeCitationSortTree.ShowRootLines = false;
             compositeCitationSortTree.Size = new Size(359, 75);
             compositeCitationSortTree.TabIndex = 8;
-            compositeCitationSortTree.DoubleClick += new EventHandler(sortTree_DoubleClîck);
+            compositeCitationSortTree.DoubleClick += new EventHandler(sortTree_DoubleClick);
             compositeCitationSortOptionAuthorYearAscendingTitleRadioButton.AutoSize = true;
         }
     }

@@ -156,7 +156,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             this.inTextCitationsMultipleEntrySortTree.ShowRootLines = false;
             this.inTextCitationsMultipleEntrySortTree.Size = new System.Drawing.Size(358, 85);
             this.inTextCitationsMultipleEntrySortTree.TabIndex = 9;
-            this.inTextCitationsMultipleEntrySortTree.DoubleClick += new System.EventHandler(this.sortTree_DoubleClîck);
+            this.inTextCitationsMultipleEntrySortTree.DoubleClick += new System.EventHandler(this.sortTree_DoubleClick);
             // 
             // inTextSortOptionCustomRadioButton
             // 

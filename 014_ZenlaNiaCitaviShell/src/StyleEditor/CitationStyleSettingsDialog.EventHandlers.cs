@@ -25,7 +25,7 @@ public partial class CitationStyleSettingsDialog : FormBase
 {
 #region Methods
 
-private void sortTree_DoubleClîck(object sender, EventArgs e)
+private void sortTree_DoubleClick(object sender, EventArgs e)
 {
 	// The flag guards against re-entry while the sorting customization runs; it is cleared in
 	// finally even if the customization throws or the sender is not one of the four trees.
