@@ -136,8 +136,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 				using (Graphics graphics = CreateGraphics())
 				{
-					SizeF result = graphics.MeasureString(Text, Environment.DefaultFont, new PointF(0, 0), _stringFormat);
-					return result;
+					return graphics.MeasureString(Text, Environment.DefaultFont, new PointF(0, 0), _stringFormat);
 				}
 			}
 		}

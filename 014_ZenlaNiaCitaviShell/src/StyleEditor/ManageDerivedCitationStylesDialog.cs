@@ -321,20 +321,17 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		{
 			// The ...ButError states are included so that an entry whose upload failed is sent
 			// again on the next save. The same holds for the delete and update queries below.
-			var toBeAdded = CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.NewToBeAdded.ToString() || item.CloudState == CloudState.NewErrorAdding.ToString()).ToList();
-			return toBeAdded;
+			return CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.NewToBeAdded.ToString() || item.CloudState == CloudState.NewErrorAdding.ToString()).ToList();
 		}
 
 		private List<CitationStyleDerivedInfo> GetCitationStyleDerivedInfosToBeDeleted(bool includeItemsWithError = true)
 		{
-			var toBeDeleted = CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.ExistingToBeDeleted.ToString() || item.CloudState == CloudState.ExistingErrorDeleting.ToString()).ToList();
-			return toBeDeleted;
+			return CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.ExistingToBeDeleted.ToString() || item.CloudState == CloudState.ExistingErrorDeleting.ToString()).ToList();
 		}
 
 		private List<CitationStyleDerivedInfo> GetCitationStyleDerivedInfosToBeUpdated(bool includeItemsWithError = true)
 		{
-			var toBeUpdated = CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.ExistingToBeUpdated.ToString() || item.CloudState == CloudState.ExistingErrorUpdating.ToString()).ToList();
-			return toBeUpdated;
+			return CitationStyleDerivedInfoCollection.Where(item => item.CloudState == CloudState.ExistingToBeUpdated.ToString() || item.CloudState == CloudState.ExistingErrorUpdating.ToString()).ToList();
 		}
 
 		private async Task RefreshMainGridAsync(CancellationToken cancellationToken)

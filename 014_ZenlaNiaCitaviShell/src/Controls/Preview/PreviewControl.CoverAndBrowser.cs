@@ -519,8 +519,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         {
             if (_webView2Browser != null && _webView2Browser.CoreWebView2 != null)
             {
-                string htmlContent = await _webView2Browser.CoreWebView2.ExecuteScriptAsync(script);
-                return htmlContent;
+                return await _webView2Browser.CoreWebView2.ExecuteScriptAsync(script);
             }
             return "";
         }

@@ -78,8 +78,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
         {
             if (_pdfViewControl == null)
                 return null;
-            var plaintext = _pdfViewControl.GetPlainText();
-            return plaintext;
+            return _pdfViewControl.GetPlainText();
         }
 
         private Content GetPdfContentInfo(int maxWordCount, bool quadsOnly = false, params ContentType[] contentTypes)
