@@ -1879,28 +1879,28 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			var columnOnlineStateValueList = e.Layout.ValueLists.Add("CloudStateValueList");
 
 			var valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.None);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.Empty);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.Empty);
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingUnchanged);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateExisting);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateExisting);
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingToBeUpdated);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateEditing);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateEditing);
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingBusyUpdating);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateWaiting);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateWaiting);
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingErrorUpdating);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateError);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateError);
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingToBeDeleted);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateDeleting);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateDeleting);
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingBusyDeleting);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateWaiting);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateWaiting);
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.ExistingErrorDeleting);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateError);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateError);
 			// Not Yet Synced Remotely
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.NewToBeAdded);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateNew);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateNew);
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.NewBusyAdding);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateWaiting);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateWaiting);
 			valueListItem = columnOnlineStateValueList.ValueListItems.Add(CloudState.NewErrorAdding);
-			valueListItem.Appearance.Image = Control2.ScaleBitmap((Bitmap)Properties.Resources.CloudStateError);
+			valueListItem.Appearance.Image = Control2.ScaleBitmap(Properties.Resources.CloudStateError);
 			columnOnlineStateValueList.DisplayStyle = ValueListDisplayStyle.Picture;
 
 			columnOnlineState.ValueList = columnOnlineStateValueList;
