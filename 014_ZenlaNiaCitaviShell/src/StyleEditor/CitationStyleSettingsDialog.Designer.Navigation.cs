@@ -41,7 +41,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             technicalInformationNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             technicalInformationNavigationButton.TabIndex = 18;
             technicalInformationNavigationButton.Text = "Technische Informationen";
-            technicalInformationNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged2);
+            technicalInformationNavigationButton.CheckedChanged += new System.EventHandler(pageNavigationButton_CheckedChanged);
 
             replacementsNavigationButton.Dock = System.Windows.Forms.DockStyle.Top;
             replacementsNavigationButton.Location = new System.Drawing.Point(0, 190);
@@ -50,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             replacementsNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             replacementsNavigationButton.TabIndex = 17;
             replacementsNavigationButton.Text = "Ersetzungen";
-            replacementsNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged2);
+            replacementsNavigationButton.CheckedChanged += new System.EventHandler(pageNavigationButton_CheckedChanged);
 
             quotationAffixesNavigationButton.Dock = System.Windows.Forms.DockStyle.Top;
             quotationAffixesNavigationButton.Location = new System.Drawing.Point(0, 161);
@@ -59,7 +59,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             quotationAffixesNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             quotationAffixesNavigationButton.TabIndex = 16;
             quotationAffixesNavigationButton.Text = "Zitat-Affixe";
-            quotationAffixesNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged2);
+            quotationAffixesNavigationButton.CheckedChanged += new System.EventHandler(pageNavigationButton_CheckedChanged);
 
             multipleReferencesNavigationButton.Dock = System.Windows.Forms.DockStyle.Top;
             multipleReferencesNavigationButton.Location = new System.Drawing.Point(0, 132);
@@ -68,7 +68,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             multipleReferencesNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             multipleReferencesNavigationButton.TabIndex = 15;
             multipleReferencesNavigationButton.Text = "Mehrfach-Nachweise";
-            multipleReferencesNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged2);
+            multipleReferencesNavigationButton.CheckedChanged += new System.EventHandler(pageNavigationButton_CheckedChanged);
 
             ambiguousReferencesNavigationButton.Dock = System.Windows.Forms.DockStyle.Top;
             ambiguousReferencesNavigationButton.Location = new System.Drawing.Point(0, 87);
@@ -77,7 +77,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             ambiguousReferencesNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             ambiguousReferencesNavigationButton.TabIndex = 14;
             ambiguousReferencesNavigationButton.Text = "Mehrdeutige Nachweise";
-            ambiguousReferencesNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged2);
+            ambiguousReferencesNavigationButton.CheckedChanged += new System.EventHandler(pageNavigationButton_CheckedChanged);
 
             bibliographyNavigationButton.Dock = System.Windows.Forms.DockStyle.Top;
             bibliographyNavigationButton.Location = new System.Drawing.Point(0, 58);
@@ -86,7 +86,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             bibliographyNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             bibliographyNavigationButton.TabIndex = 13;
             bibliographyNavigationButton.Text = "Literaturverzeichnis";
-            bibliographyNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged2);
+            bibliographyNavigationButton.CheckedChanged += new System.EventHandler(pageNavigationButton_CheckedChanged);
 
             classificationNavigationButton.Dock = System.Windows.Forms.DockStyle.Top;
             classificationNavigationButton.Location = new System.Drawing.Point(0, 29);
@@ -95,7 +95,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             classificationNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             classificationNavigationButton.TabIndex = 12;
             classificationNavigationButton.Text = "Einordnung";
-            classificationNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged2);
+            classificationNavigationButton.CheckedChanged += new System.EventHandler(pageNavigationButton_CheckedChanged);
 
             helpTextNavigationButton.Checked = true;
             helpTextNavigationButton.CheckState = System.Windows.Forms.CheckState.Checked;
@@ -106,7 +106,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             helpTextNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             helpTextNavigationButton.TabIndex = 11;
             helpTextNavigationButton.Text = "Hilfetext";
-            helpTextNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged2);
+            helpTextNavigationButton.CheckedChanged += new System.EventHandler(pageNavigationButton_CheckedChanged);
 
             navigationLinePanel.Controls.Add(navigationInnerLinePanel);
             navigationLinePanel.Dock = System.Windows.Forms.DockStyle.Top;
@@ -143,7 +143,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             citationClassNumberReferencesNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             citationClassNumberReferencesNavigationButton.TabIndex = 20;
             citationClassNumberReferencesNavigationButton.Text = "Nummernnachweise";
-            citationClassNumberReferencesNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged1);
+            citationClassNumberReferencesNavigationButton.CheckedChanged += new System.EventHandler(citationClassNavigationButton_CheckedChanged);
 
             var kiAppearance = new Infragistics.Win.Appearance();
             kiAppearance.BackColor = System.Drawing.Color.Transparent;
@@ -167,7 +167,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             citationClassTextReferencesNavigationButton.Style = Infragistics.Win.EditCheckStyle.Toggle;
             citationClassTextReferencesNavigationButton.TabIndex = 19;
             citationClassTextReferencesNavigationButton.Text = "Textnachweise";
-            citationClassTextReferencesNavigationButton.CheckedChanged += new System.EventHandler(navigationButton_CheckedChanged1);
+            citationClassTextReferencesNavigationButton.CheckedChanged += new System.EventHandler(citationClassNavigationButton_CheckedChanged);
 
             _CitationStyleSettingsDialog_Toolbars_Dock_Area_Left.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
             _CitationStyleSettingsDialog_Toolbars_Dock_Area_Left.BackColor = System.Drawing.Color.White;

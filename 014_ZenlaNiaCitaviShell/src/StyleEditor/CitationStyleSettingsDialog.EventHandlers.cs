@@ -263,7 +263,7 @@ private void listFormatRadioButton_CheckedChanged(object sender, System.EventArg
 private void mainTabControl_SelectedTabChanged(object sender, SelectedTabChangedEventArgs e)
 {
     // While navigation is driven from the buttons, changing the tab must not set a button again.
-    if (_userIsNavigating || _userIsNavigating2)
+    if (_userIsNavigating || _userIsNavigatingPages)
         return;
 
     if (e.Tab == null) return;

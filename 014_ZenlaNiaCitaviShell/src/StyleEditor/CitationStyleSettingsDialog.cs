@@ -51,9 +51,9 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		/// </summary>
 		CitationStyleSettingsDialogTab _initialTabPage = CitationStyleSettingsDialogTab.Classification;
 		bool _userIsNavigating;
-		List<Infragistics.Win.UltraWinEditors.UltraCheckEditor> _navigationButtons;
-		bool _userIsNavigating2;
-		List<Infragistics.Win.UltraWinEditors.UltraCheckEditor> _navigationButtons2;
+		List<Infragistics.Win.UltraWinEditors.UltraCheckEditor> _citationClassNavigationButtons;
+		bool _userIsNavigatingPages;
+		List<Infragistics.Win.UltraWinEditors.UltraCheckEditor> _pageNavigationButtons;
 
 		#endregion
 

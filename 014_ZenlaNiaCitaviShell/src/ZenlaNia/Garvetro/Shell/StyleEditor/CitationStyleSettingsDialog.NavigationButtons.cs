@@ -16,7 +16,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         /// <summary>
         /// Find navigation buttons and check the one to which the user is navigating
         /// </summary>
-        private void navigationButton_CheckedChanged1(object sender, EventArgs e)
+        private void citationClassNavigationButton_CheckedChanged(object sender, EventArgs e)
         {
             // Handles the two citation-class buttons; checking one unchecks the other, then sets
             // the titles, the citation system and the view.
@@ -40,12 +40,12 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 _userIsNavigating = true;
 
                 // The list is built on first use, after the designer has created the buttons.
-                if (_navigationButtons == null)
+                if (_citationClassNavigationButtons == null)
                 {
-                    _navigationButtons = new List<UltraCheckEditor> { citationClassTextReferencesNavigationButton, citationClassNumberReferencesNavigationButton };
+                    _citationClassNavigationButtons = new List<UltraCheckEditor> { citationClassTextReferencesNavigationButton, citationClassNumberReferencesNavigationButton };
                 }
 
-                foreach (var navigationButton in _navigationButtons)
+                foreach (var navigationButton in _citationClassNavigationButtons)
                 {
                     if (navigationButton == sender) continue;
 
@@ -84,11 +84,11 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         /// <summary>
         /// Find navigation buttons and check the one to which the user is navigating
         /// </summary>
-        private void navigationButton_CheckedChanged2(object sender, EventArgs e)
+        private void pageNavigationButton_CheckedChanged(object sender, EventArgs e)
         {
             // Set while the other page buttons are being unchecked below, so their CheckedChanged
             // events do nothing.
-            if (_userIsNavigating2) return;
+            if (_userIsNavigatingPages) return;
             // Moves focus off the clicked button before the tab page changes.
             mainTabControl.Focus();
 
@@ -105,12 +105,12 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             {
                 try
                 {
-                    _userIsNavigating2 = true;
-                    if (_navigationButtons2 == null)
+                    _userIsNavigatingPages = true;
+                    if (_pageNavigationButtons == null)
                     {
                         // Only buttons in this list get unchecked when another is picked; a new
                         // page button must be added here and to the chain below.
-                        _navigationButtons2 = new List<UltraCheckEditor>
+                        _pageNavigationButtons = new List<UltraCheckEditor>
                         {
                             helpTextNavigationButton,
                             classificationNavigationButton,
@@ -123,7 +123,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                         };
                     }
 
-                    foreach (var navigationButton in _navigationButtons2)
+                    foreach (var navigationButton in _pageNavigationButtons)
                     {
                         if (navigationButton == sender) continue;
 
@@ -167,7 +167,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 }
                 finally
                 {
-                    _userIsNavigating2 = false;
+                    _userIsNavigatingPages = false;
                 }
             }
         }
