@@ -46,73 +46,73 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             #region Page multi element
             // SelectedItem is cast directly to NumberingStyle, so every numbering style editor
             // must hold a NumberingStyle value here; a null SelectedItem would throw on unboxing.
-            var numberingStyle0 = (NumberingStyle)pageMultiNumberingStyleEditor.SelectedItem;
+            var pageMultiNumberingStyle = (NumberingStyle)pageMultiNumberingStyleEditor.SelectedItem;
             // NumberingStyle.None means no range end is written for this size, so the separator,
             // end example and both font style editors are switched off. Every block below follows
             // this same rule for its own editor.
-            var value0 = numberingStyle0 != NumberingStyle.Empty;
+            var pageMultiHasRangeEnd = pageMultiNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            pageMultiSeparatorEditor.Enabled = value0;
-            pageMultiSeparatorEditor.BackColor = value0 ? forceEnableBackColor : forceDisableBackColor;
-            pageMultiSeparatorLabel.ForeColor = value0 ? forceEnableForeColor : forceDisableForeColor;
+            pageMultiSeparatorEditor.Enabled = pageMultiHasRangeEnd;
+            pageMultiSeparatorEditor.BackColor = pageMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            pageMultiSeparatorLabel.ForeColor = pageMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
             // The separator editor is hidden as well as disabled when no range end applies, while
             // its label stays visible and is only greyed.
-            pageMultiSeparatorEditor.Visible = value0;
+            pageMultiSeparatorEditor.Visible = pageMultiHasRangeEnd;
 
             // End
-            pageMultiEndLabel.ForeColor = value0 ? forceEnableForeColor : forceDisableForeColor;
+            pageMultiEndLabel.ForeColor = pageMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
             // The end example label is hidden rather than greyed, so no example is shown for a
             // style without an end.
-            pageMultiEndExampleLabel.Visible = value0;
+            pageMultiEndExampleLabel.Visible = pageMultiHasRangeEnd;
 
             // Font style
-            pageMultiSeparatorFontStyleEditor.Enabled = value0;
-            pageMultiSeparatorFontStyleEditor.BackColor = value0 ? forceEnableBackColor : forceDisableBackColor;
-            pageMultiEndFontStyleEditor.Enabled = value0;
-            pageMultiEndFontStyleEditor.BackColor = value0 ? forceEnableBackColor : forceDisableBackColor;
+            pageMultiSeparatorFontStyleEditor.Enabled = pageMultiHasRangeEnd;
+            pageMultiSeparatorFontStyleEditor.BackColor = pageMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            pageMultiEndFontStyleEditor.Enabled = pageMultiHasRangeEnd;
+            pageMultiEndFontStyleEditor.BackColor = pageMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Page one element
-            var numberingStyle1 = (NumberingStyle)pageOneNumberingStyleEditor.SelectedItem;
-            var value1 = numberingStyle1 != NumberingStyle.Empty;
+            var pageOneNumberingStyle = (NumberingStyle)pageOneNumberingStyleEditor.SelectedItem;
+            var pageOneHasRangeEnd = pageOneNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            pageOneSeparatorEditor.Enabled = value1;
-            pageOneSeparatorEditor.BackColor = value1 ? forceEnableBackColor : forceDisableBackColor;
-            pageOneSeparatorLabel.ForeColor = value1 ? forceEnableForeColor : forceDisableForeColor;
-            pageOneSeparatorEditor.Visible = value1;
+            pageOneSeparatorEditor.Enabled = pageOneHasRangeEnd;
+            pageOneSeparatorEditor.BackColor = pageOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            pageOneSeparatorLabel.ForeColor = pageOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            pageOneSeparatorEditor.Visible = pageOneHasRangeEnd;
 
             // End
-            pageOneEndLabel.ForeColor = value1 ? forceEnableForeColor : forceDisableForeColor;
-            pageOneEndExampleLabel.Visible = value1;
+            pageOneEndLabel.ForeColor = pageOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            pageOneEndExampleLabel.Visible = pageOneHasRangeEnd;
 
             // Font style
-            pageOneSeparatorFontStyleEditor.Enabled = value1;
-            pageOneSeparatorFontStyleEditor.BackColor = value1 ? forceEnableBackColor : forceDisableBackColor;
-            pageOneEndFontStyleEditor.Enabled = value1;
-            pageOneEndFontStyleEditor.BackColor = value1 ? forceEnableBackColor : forceDisableBackColor;
+            pageOneSeparatorFontStyleEditor.Enabled = pageOneHasRangeEnd;
+            pageOneSeparatorFontStyleEditor.BackColor = pageOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            pageOneEndFontStyleEditor.Enabled = pageOneHasRangeEnd;
+            pageOneEndFontStyleEditor.BackColor = pageOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Page two element
-            var numberingStyle2 = (NumberingStyle)pageTwoNumberingStyleEditor.SelectedItem;
-            var value2 = numberingStyle2 != NumberingStyle.Empty;
+            var pageTwoNumberingStyle = (NumberingStyle)pageTwoNumberingStyleEditor.SelectedItem;
+            var pageTwoHasRangeEnd = pageTwoNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            pageTwoSeparatorEditor.Enabled = value2;
-            pageTwoSeparatorEditor.BackColor = value2 ? forceEnableBackColor : forceDisableBackColor;
-            pageTwoSeparatorLabel.ForeColor = value2 ? forceEnableForeColor : forceDisableForeColor;
-            pageTwoSeparatorEditor.Visible = value2;
+            pageTwoSeparatorEditor.Enabled = pageTwoHasRangeEnd;
+            pageTwoSeparatorEditor.BackColor = pageTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            pageTwoSeparatorLabel.ForeColor = pageTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            pageTwoSeparatorEditor.Visible = pageTwoHasRangeEnd;
 
             // End
-            pageTwoEndLabel.ForeColor = value2 ? forceEnableForeColor : forceDisableForeColor;
-            pageTwoEndExampleLabel.Visible = value2;
+            pageTwoEndLabel.ForeColor = pageTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            pageTwoEndExampleLabel.Visible = pageTwoHasRangeEnd;
 
             // Font style
-            pageTwoSeparatorFontStyleEditor.Enabled = value2;
-            pageTwoSeparatorFontStyleEditor.BackColor = value2 ? forceEnableBackColor : forceDisableBackColor;
-            pageTwoEndFontStyleEditor.Enabled = value2;
-            pageTwoEndFontStyleEditor.BackColor = value2 ? forceEnableBackColor : forceDisableBackColor;
+            pageTwoSeparatorFontStyleEditor.Enabled = pageTwoHasRangeEnd;
+            pageTwoSeparatorFontStyleEditor.BackColor = pageTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            pageTwoEndFontStyleEditor.Enabled = pageTwoHasRangeEnd;
+            pageTwoEndFontStyleEditor.BackColor = pageTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
             #endregion
 
@@ -121,264 +121,264 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             #region Column multi element
             // The numbered locals skip 3, 7, 11 and 15; each group of three belongs to one
             // numbering type.
-            var numberingStyle4 = (NumberingStyle)columnMultiNumberingStyleEditor.SelectedItem;
-            var value4 = numberingStyle4 != NumberingStyle.Empty;
+            var columnMultiNumberingStyle = (NumberingStyle)columnMultiNumberingStyleEditor.SelectedItem;
+            var columnMultiHasRangeEnd = columnMultiNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            columnMultiSeparatorEditor.Enabled = value4;
-            columnMultiSeparatorEditor.BackColor = value4 ? forceEnableBackColor : forceDisableBackColor;
-            columnMultiSeparatorLabel.ForeColor = value4 ? forceEnableForeColor : forceDisableForeColor;
-            columnMultiSeparatorEditor.Visible = value4;
+            columnMultiSeparatorEditor.Enabled = columnMultiHasRangeEnd;
+            columnMultiSeparatorEditor.BackColor = columnMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            columnMultiSeparatorLabel.ForeColor = columnMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            columnMultiSeparatorEditor.Visible = columnMultiHasRangeEnd;
 
             // End
-            columnMultiEndLabel.ForeColor = value4 ? forceEnableForeColor : forceDisableForeColor;
-            columnMultiEndExampleLabel.Visible = value4;
+            columnMultiEndLabel.ForeColor = columnMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            columnMultiEndExampleLabel.Visible = columnMultiHasRangeEnd;
 
             // Font style
-            columnMultiSeparatorFontStyleEditor.Enabled = value4;
-            columnMultiSeparatorFontStyleEditor.BackColor = value4 ? forceEnableBackColor : forceDisableBackColor;
-            columnMultiEndFontStyleEditor.Enabled = value4;
-            columnMultiEndFontStyleEditor.BackColor = value4 ? forceEnableBackColor : forceDisableBackColor;
+            columnMultiSeparatorFontStyleEditor.Enabled = columnMultiHasRangeEnd;
+            columnMultiSeparatorFontStyleEditor.BackColor = columnMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            columnMultiEndFontStyleEditor.Enabled = columnMultiHasRangeEnd;
+            columnMultiEndFontStyleEditor.BackColor = columnMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Column one element
-            var numberingStyle5 = (NumberingStyle)columnOneNumberingStyleEditor.SelectedItem;
-            var value5 = numberingStyle5 != NumberingStyle.Empty;
+            var columnOneNumberingStyle = (NumberingStyle)columnOneNumberingStyleEditor.SelectedItem;
+            var columnOneHasRangeEnd = columnOneNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            columnOneSeparatorEditor.Enabled = value5;
-            columnOneSeparatorEditor.BackColor = value5 ? forceEnableBackColor : forceDisableBackColor;
-            columnOneSeparatorLabel.ForeColor = value5 ? forceEnableForeColor : forceDisableForeColor;
-            columnOneSeparatorEditor.Visible = value5;
+            columnOneSeparatorEditor.Enabled = columnOneHasRangeEnd;
+            columnOneSeparatorEditor.BackColor = columnOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            columnOneSeparatorLabel.ForeColor = columnOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            columnOneSeparatorEditor.Visible = columnOneHasRangeEnd;
 
             // End
-            columnOneEndLabel.ForeColor = value5 ? forceEnableForeColor : forceDisableForeColor;
-            columnOneEndExampleLabel.Visible = value5;
+            columnOneEndLabel.ForeColor = columnOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            columnOneEndExampleLabel.Visible = columnOneHasRangeEnd;
 
             // Font style
-            columnOneSeparatorFontStyleEditor.Enabled = value5;
-            columnOneSeparatorFontStyleEditor.BackColor = value5 ? forceEnableBackColor : forceDisableBackColor;
-            columnOneEndFontStyleEditor.Enabled = value5;
-            columnOneEndFontStyleEditor.BackColor = value5 ? forceEnableBackColor : forceDisableBackColor;
+            columnOneSeparatorFontStyleEditor.Enabled = columnOneHasRangeEnd;
+            columnOneSeparatorFontStyleEditor.BackColor = columnOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            columnOneEndFontStyleEditor.Enabled = columnOneHasRangeEnd;
+            columnOneEndFontStyleEditor.BackColor = columnOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Column two element
-            var numberingStyle6 = (NumberingStyle)columnTwoNumberingStyleEditor.SelectedItem;
-            var value6 = numberingStyle6 != NumberingStyle.Empty;
+            var columnTwoNumberingStyle = (NumberingStyle)columnTwoNumberingStyleEditor.SelectedItem;
+            var columnTwoHasRangeEnd = columnTwoNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            columnTwoSeparatorEditor.Enabled = value6;
-            columnTwoSeparatorEditor.BackColor = value6 ? forceEnableBackColor : forceDisableBackColor;
-            columnTwoSeparatorLabel.ForeColor = value6 ? forceEnableForeColor : forceDisableForeColor;
-            columnTwoSeparatorEditor.Visible = value6;
+            columnTwoSeparatorEditor.Enabled = columnTwoHasRangeEnd;
+            columnTwoSeparatorEditor.BackColor = columnTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            columnTwoSeparatorLabel.ForeColor = columnTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            columnTwoSeparatorEditor.Visible = columnTwoHasRangeEnd;
 
             // End
-            columnTwoEndLabel.ForeColor = value6 ? forceEnableForeColor : forceDisableForeColor;
-            columnTwoEndExampleLabel.Visible = value6;
+            columnTwoEndLabel.ForeColor = columnTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            columnTwoEndExampleLabel.Visible = columnTwoHasRangeEnd;
 
             // Font style
-            columnTwoSeparatorFontStyleEditor.Enabled = value6;
-            columnTwoSeparatorFontStyleEditor.BackColor = value6 ? forceEnableBackColor : forceDisableBackColor;
-            columnTwoEndFontStyleEditor.Enabled = value6;
-            columnTwoEndFontStyleEditor.BackColor = value6 ? forceEnableBackColor : forceDisableBackColor;
+            columnTwoSeparatorFontStyleEditor.Enabled = columnTwoHasRangeEnd;
+            columnTwoSeparatorFontStyleEditor.BackColor = columnTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            columnTwoEndFontStyleEditor.Enabled = columnTwoHasRangeEnd;
+            columnTwoEndFontStyleEditor.BackColor = columnTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
             #endregion
 
             #region Paragraph range size
 
             #region Paragraph multi element
-            var numberingStyle8 = (NumberingStyle)paragraphMultiNumberingStyleEditor.SelectedItem;
-            var value8 = numberingStyle8 != NumberingStyle.Empty;
+            var paragraphMultiNumberingStyle = (NumberingStyle)paragraphMultiNumberingStyleEditor.SelectedItem;
+            var paragraphMultiHasRangeEnd = paragraphMultiNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            paragraphMultiSeparatorEditor.Enabled = value8;
-            paragraphMultiSeparatorEditor.BackColor = value8 ? forceEnableBackColor : forceDisableBackColor;
-            paragraphMultiSeparatorLabel.ForeColor = value8 ? forceEnableForeColor : forceDisableForeColor;
-            paragraphMultiSeparatorEditor.Visible = value8;
+            paragraphMultiSeparatorEditor.Enabled = paragraphMultiHasRangeEnd;
+            paragraphMultiSeparatorEditor.BackColor = paragraphMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            paragraphMultiSeparatorLabel.ForeColor = paragraphMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            paragraphMultiSeparatorEditor.Visible = paragraphMultiHasRangeEnd;
 
             // End
-            paragraphMultiEndLabel.ForeColor = value8 ? forceEnableForeColor : forceDisableForeColor;
-            paragraphMultiEndExampleLabel.Visible = value8;
+            paragraphMultiEndLabel.ForeColor = paragraphMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            paragraphMultiEndExampleLabel.Visible = paragraphMultiHasRangeEnd;
 
             // Font style
-            paragraphMultiSeparatorFontStyleEditor.Enabled = value8;
-            paragraphMultiSeparatorFontStyleEditor.BackColor = value8 ? forceEnableBackColor : forceDisableBackColor;
-            paragraphMultiEndFontStyleEditor.Enabled = value8;
-            paragraphMultiEndFontStyleEditor.BackColor = value8 ? forceEnableBackColor : forceDisableBackColor;
+            paragraphMultiSeparatorFontStyleEditor.Enabled = paragraphMultiHasRangeEnd;
+            paragraphMultiSeparatorFontStyleEditor.BackColor = paragraphMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            paragraphMultiEndFontStyleEditor.Enabled = paragraphMultiHasRangeEnd;
+            paragraphMultiEndFontStyleEditor.BackColor = paragraphMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Paragraph one element
-            var numberingStyle9 = (NumberingStyle)paragraphOneNumberingStyleEditor.SelectedItem;
-            var value9 = numberingStyle9 != NumberingStyle.Empty;
+            var paragraphOneNumberingStyle = (NumberingStyle)paragraphOneNumberingStyleEditor.SelectedItem;
+            var paragraphOneHasRangeEnd = paragraphOneNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            paragraphOneSeparatorEditor.Enabled = value9;
-            paragraphOneSeparatorEditor.BackColor = value9 ? forceEnableBackColor : forceDisableBackColor;
-            paragraphOneSeparatorLabel.ForeColor = value9 ? forceEnableForeColor : forceDisableForeColor;
-            paragraphOneSeparatorEditor.Visible = value9;
+            paragraphOneSeparatorEditor.Enabled = paragraphOneHasRangeEnd;
+            paragraphOneSeparatorEditor.BackColor = paragraphOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            paragraphOneSeparatorLabel.ForeColor = paragraphOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            paragraphOneSeparatorEditor.Visible = paragraphOneHasRangeEnd;
 
             // End
-            paragraphOneEndLabel.ForeColor = value9 ? forceEnableForeColor : forceDisableForeColor;
-            paragraphOneEndExampleLabel.Visible = value9;
+            paragraphOneEndLabel.ForeColor = paragraphOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            paragraphOneEndExampleLabel.Visible = paragraphOneHasRangeEnd;
 
             // Font style
-            paragraphOneSeparatorFontStyleEditor.Enabled = value9;
-            paragraphOneSeparatorFontStyleEditor.BackColor = value9 ? forceEnableBackColor : forceDisableBackColor;
-            paragraphOneEndFontStyleEditor.Enabled = value9;
-            paragraphOneEndFontStyleEditor.BackColor = value9 ? forceEnableBackColor : forceDisableBackColor;
+            paragraphOneSeparatorFontStyleEditor.Enabled = paragraphOneHasRangeEnd;
+            paragraphOneSeparatorFontStyleEditor.BackColor = paragraphOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            paragraphOneEndFontStyleEditor.Enabled = paragraphOneHasRangeEnd;
+            paragraphOneEndFontStyleEditor.BackColor = paragraphOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Paragraph two element
-            var numberingStyle10 = (NumberingStyle)paragraphTwoNumberingStyleEditor.SelectedItem;
-            var value10 = numberingStyle10 != NumberingStyle.Empty;
+            var paragraphTwoNumberingStyle = (NumberingStyle)paragraphTwoNumberingStyleEditor.SelectedItem;
+            var paragraphTwoHasRangeEnd = paragraphTwoNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            paragraphTwoSeparatorEditor.Enabled = value10;
-            paragraphTwoSeparatorEditor.BackColor = value10 ? forceEnableBackColor : forceDisableBackColor;
-            paragraphTwoSeparatorLabel.ForeColor = value10 ? forceEnableForeColor : forceDisableForeColor;
-            paragraphTwoSeparatorEditor.Visible = value10;
+            paragraphTwoSeparatorEditor.Enabled = paragraphTwoHasRangeEnd;
+            paragraphTwoSeparatorEditor.BackColor = paragraphTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            paragraphTwoSeparatorLabel.ForeColor = paragraphTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            paragraphTwoSeparatorEditor.Visible = paragraphTwoHasRangeEnd;
 
             // End
-            paragraphTwoEndLabel.ForeColor = value10 ? forceEnableForeColor : forceDisableForeColor;
-            paragraphTwoEndExampleLabel.Visible = value10;
+            paragraphTwoEndLabel.ForeColor = paragraphTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            paragraphTwoEndExampleLabel.Visible = paragraphTwoHasRangeEnd;
 
             // Font style
-            paragraphTwoSeparatorFontStyleEditor.Enabled = value10;
-            paragraphTwoSeparatorFontStyleEditor.BackColor = value10 ? forceEnableBackColor : forceDisableBackColor;
-            paragraphTwoEndFontStyleEditor.Enabled = value10;
-            paragraphTwoEndFontStyleEditor.BackColor = value10 ? forceEnableBackColor : forceDisableBackColor;
+            paragraphTwoSeparatorFontStyleEditor.Enabled = paragraphTwoHasRangeEnd;
+            paragraphTwoSeparatorFontStyleEditor.BackColor = paragraphTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            paragraphTwoEndFontStyleEditor.Enabled = paragraphTwoHasRangeEnd;
+            paragraphTwoEndFontStyleEditor.BackColor = paragraphTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
             #endregion
 
             #region Margin range size
 
             #region Margin multi element
-            var numberingStyle12 = (NumberingStyle)marginMultiNumberingStyleEditor.SelectedItem;
-            var value12 = numberingStyle12 != NumberingStyle.Empty;
+            var marginMultiNumberingStyle = (NumberingStyle)marginMultiNumberingStyleEditor.SelectedItem;
+            var marginMultiHasRangeEnd = marginMultiNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            marginMultiSeparatorEditor.Enabled = value12;
-            marginMultiSeparatorEditor.BackColor = value12 ? forceEnableBackColor : forceDisableBackColor;
-            marginMultiSeparatorLabel.ForeColor = value12 ? forceEnableForeColor : forceDisableForeColor;
-            marginMultiSeparatorEditor.Visible = value12;
+            marginMultiSeparatorEditor.Enabled = marginMultiHasRangeEnd;
+            marginMultiSeparatorEditor.BackColor = marginMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            marginMultiSeparatorLabel.ForeColor = marginMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            marginMultiSeparatorEditor.Visible = marginMultiHasRangeEnd;
 
             // End
-            marginMultiEndLabel.ForeColor = value12 ? forceEnableForeColor : forceDisableForeColor;
-            marginMultiEndExampleLabel.Visible = value12;
+            marginMultiEndLabel.ForeColor = marginMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            marginMultiEndExampleLabel.Visible = marginMultiHasRangeEnd;
 
             // Font style
-            marginMultiSeparatorFontStyleEditor.Enabled = value12;
-            marginMultiSeparatorFontStyleEditor.BackColor = value12 ? forceEnableBackColor : forceDisableBackColor;
-            marginMultiEndFontStyleEditor.Enabled = value12;
-            marginMultiEndFontStyleEditor.BackColor = value12 ? forceEnableBackColor : forceDisableBackColor;
+            marginMultiSeparatorFontStyleEditor.Enabled = marginMultiHasRangeEnd;
+            marginMultiSeparatorFontStyleEditor.BackColor = marginMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            marginMultiEndFontStyleEditor.Enabled = marginMultiHasRangeEnd;
+            marginMultiEndFontStyleEditor.BackColor = marginMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Margin one element
-            var numberingStyle13 = (NumberingStyle)marginOneNumberingStyleEditor.SelectedItem;
-            var value13 = numberingStyle13 != NumberingStyle.Empty;
+            var marginOneNumberingStyle = (NumberingStyle)marginOneNumberingStyleEditor.SelectedItem;
+            var marginOneHasRangeEnd = marginOneNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            marginOneSeparatorEditor.Enabled = value13;
-            marginOneSeparatorEditor.BackColor = value13 ? forceEnableBackColor : forceDisableBackColor;
-            marginOneSeparatorLabel.ForeColor = value13 ? forceEnableForeColor : forceDisableForeColor;
-            marginOneSeparatorEditor.Visible = value13;
+            marginOneSeparatorEditor.Enabled = marginOneHasRangeEnd;
+            marginOneSeparatorEditor.BackColor = marginOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            marginOneSeparatorLabel.ForeColor = marginOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            marginOneSeparatorEditor.Visible = marginOneHasRangeEnd;
 
             // End
-            marginOneEndLabel.ForeColor = value13 ? forceEnableForeColor : forceDisableForeColor;
-            marginOneEndExampleLabel.Visible = value13;
+            marginOneEndLabel.ForeColor = marginOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            marginOneEndExampleLabel.Visible = marginOneHasRangeEnd;
 
             // Font style
-            marginOneSeparatorFontStyleEditor.Enabled = value13;
-            marginOneSeparatorFontStyleEditor.BackColor = value13 ? forceEnableBackColor : forceDisableBackColor;
-            marginOneEndFontStyleEditor.Enabled = value13;
-            marginOneEndFontStyleEditor.BackColor = value13 ? forceEnableBackColor : forceDisableBackColor;
+            marginOneSeparatorFontStyleEditor.Enabled = marginOneHasRangeEnd;
+            marginOneSeparatorFontStyleEditor.BackColor = marginOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            marginOneEndFontStyleEditor.Enabled = marginOneHasRangeEnd;
+            marginOneEndFontStyleEditor.BackColor = marginOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Margin two element
-            var numberingStyle14 = (NumberingStyle)marginTwoNumberingStyleEditor.SelectedItem;
-            var value14 = numberingStyle14 != NumberingStyle.Empty;
+            var marginTwoNumberingStyle = (NumberingStyle)marginTwoNumberingStyleEditor.SelectedItem;
+            var marginTwoHasRangeEnd = marginTwoNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            marginTwoSeparatorEditor.Enabled = value14;
-            marginTwoSeparatorEditor.BackColor = value14 ? forceEnableBackColor : forceDisableBackColor;
-            marginTwoSeparatorLabel.ForeColor = value14 ? forceEnableForeColor : forceDisableForeColor;
-            marginTwoSeparatorEditor.Visible = value14;
+            marginTwoSeparatorEditor.Enabled = marginTwoHasRangeEnd;
+            marginTwoSeparatorEditor.BackColor = marginTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            marginTwoSeparatorLabel.ForeColor = marginTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            marginTwoSeparatorEditor.Visible = marginTwoHasRangeEnd;
 
             // End
-            marginTwoEndLabel.ForeColor = value14 ? forceEnableForeColor : forceDisableForeColor;
-            marginTwoEndExampleLabel.Visible = value14;
+            marginTwoEndLabel.ForeColor = marginTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            marginTwoEndExampleLabel.Visible = marginTwoHasRangeEnd;
 
             // Font style
-            marginTwoSeparatorFontStyleEditor.Enabled = value14;
-            marginTwoSeparatorFontStyleEditor.BackColor = value14 ? forceEnableBackColor : forceDisableBackColor;
-            marginTwoEndFontStyleEditor.Enabled = value14;
-            marginTwoEndFontStyleEditor.BackColor = value14 ? forceEnableBackColor : forceDisableBackColor;
+            marginTwoSeparatorFontStyleEditor.Enabled = marginTwoHasRangeEnd;
+            marginTwoSeparatorFontStyleEditor.BackColor = marginTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            marginTwoEndFontStyleEditor.Enabled = marginTwoHasRangeEnd;
+            marginTwoEndFontStyleEditor.BackColor = marginTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
             #endregion
 
             #region Other range size
 
             #region Other multi element
-            var numberingStyle16 = (NumberingStyle)otherMultiNumberingStyleEditor.SelectedItem;
-            var value16 = numberingStyle16 != NumberingStyle.Empty;
+            var otherMultiNumberingStyle = (NumberingStyle)otherMultiNumberingStyleEditor.SelectedItem;
+            var otherMultiHasRangeEnd = otherMultiNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            otherMultiSeparatorEditor.Enabled = value16;
-            otherMultiSeparatorEditor.BackColor = value16 ? forceEnableBackColor : forceDisableBackColor;
-            otherMultiSeparatorLabel.ForeColor = value16 ? forceEnableForeColor : forceDisableForeColor;
-            otherMultiSeparatorEditor.Visible = value16;
+            otherMultiSeparatorEditor.Enabled = otherMultiHasRangeEnd;
+            otherMultiSeparatorEditor.BackColor = otherMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            otherMultiSeparatorLabel.ForeColor = otherMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            otherMultiSeparatorEditor.Visible = otherMultiHasRangeEnd;
 
             // End
-            otherMultiEndLabel.ForeColor = value16 ? forceEnableForeColor : forceDisableForeColor;
-            otherMultiEndExampleLabel.Visible = value16;
+            otherMultiEndLabel.ForeColor = otherMultiHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            otherMultiEndExampleLabel.Visible = otherMultiHasRangeEnd;
 
             // Font style
-            otherMultiSeparatorFontStyleEditor.Enabled = value16;
-            otherMultiSeparatorFontStyleEditor.BackColor = value16 ? forceEnableBackColor : forceDisableBackColor;
-            otherMultiEndFontStyleEditor.Enabled = value16;
-            otherMultiEndFontStyleEditor.BackColor = value16 ? forceEnableBackColor : forceDisableBackColor;
+            otherMultiSeparatorFontStyleEditor.Enabled = otherMultiHasRangeEnd;
+            otherMultiSeparatorFontStyleEditor.BackColor = otherMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            otherMultiEndFontStyleEditor.Enabled = otherMultiHasRangeEnd;
+            otherMultiEndFontStyleEditor.BackColor = otherMultiHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Other one element
-            var numberingStyle17 = (NumberingStyle)otherOneNumberingStyleEditor.SelectedItem;
-            var value17 = numberingStyle17 != NumberingStyle.Empty;
+            var otherOneNumberingStyle = (NumberingStyle)otherOneNumberingStyleEditor.SelectedItem;
+            var otherOneHasRangeEnd = otherOneNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            otherOneSeparatorEditor.Enabled = value17;
-            otherOneSeparatorEditor.BackColor = value17 ? forceEnableBackColor : forceDisableBackColor;
-            otherOneSeparatorLabel.ForeColor = value17 ? forceEnableForeColor : forceDisableForeColor;
-            otherOneSeparatorEditor.Visible = value17;
+            otherOneSeparatorEditor.Enabled = otherOneHasRangeEnd;
+            otherOneSeparatorEditor.BackColor = otherOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            otherOneSeparatorLabel.ForeColor = otherOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            otherOneSeparatorEditor.Visible = otherOneHasRangeEnd;
 
             // End
-            otherOneEndLabel.ForeColor = value17 ? forceEnableForeColor : forceDisableForeColor;
-            otherOneEndExampleLabel.Visible = value17;
+            otherOneEndLabel.ForeColor = otherOneHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            otherOneEndExampleLabel.Visible = otherOneHasRangeEnd;
 
             // Font style
-            otherOneSeparatorFontStyleEditor.Enabled = value17;
-            otherOneSeparatorFontStyleEditor.BackColor = value17 ? forceEnableBackColor : forceDisableBackColor;
-            otherOneEndFontStyleEditor.Enabled = value17;
-            otherOneEndFontStyleEditor.BackColor = value17 ? forceEnableBackColor : forceDisableBackColor;
+            otherOneSeparatorFontStyleEditor.Enabled = otherOneHasRangeEnd;
+            otherOneSeparatorFontStyleEditor.BackColor = otherOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            otherOneEndFontStyleEditor.Enabled = otherOneHasRangeEnd;
+            otherOneEndFontStyleEditor.BackColor = otherOneHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
 
             #region Other two element
-            var numberingStyle18 = (NumberingStyle)otherTwoNumberingStyleEditor.SelectedItem;
-            var value18 = numberingStyle18 != NumberingStyle.Empty;
+            var otherTwoNumberingStyle = (NumberingStyle)otherTwoNumberingStyleEditor.SelectedItem;
+            var otherTwoHasRangeEnd = otherTwoNumberingStyle != NumberingStyle.Empty;
 
             // Separator
-            otherTwoSeparatorEditor.Enabled = value18;
-            otherTwoSeparatorEditor.BackColor = value18 ? forceEnableBackColor : forceDisableBackColor;
-            otherTwoSeparatorLabel.ForeColor = value18 ? forceEnableForeColor : forceDisableForeColor;
-            otherTwoSeparatorEditor.Visible = value18;
+            otherTwoSeparatorEditor.Enabled = otherTwoHasRangeEnd;
+            otherTwoSeparatorEditor.BackColor = otherTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            otherTwoSeparatorLabel.ForeColor = otherTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            otherTwoSeparatorEditor.Visible = otherTwoHasRangeEnd;
 
             // End
-            otherTwoEndLabel.ForeColor = value18 ? forceEnableForeColor : forceDisableForeColor;
-            otherTwoEndExampleLabel.Visible = value18;
+            otherTwoEndLabel.ForeColor = otherTwoHasRangeEnd ? forceEnableForeColor : forceDisableForeColor;
+            otherTwoEndExampleLabel.Visible = otherTwoHasRangeEnd;
 
             // Font style
-            otherTwoSeparatorFontStyleEditor.Enabled = value18;
-            otherTwoSeparatorFontStyleEditor.BackColor = value18 ? forceEnableBackColor : forceDisableBackColor;
-            otherTwoEndFontStyleEditor.Enabled = value18;
-            otherTwoEndFontStyleEditor.BackColor = value18 ? forceEnableBackColor : forceDisableBackColor;
+            otherTwoSeparatorFontStyleEditor.Enabled = otherTwoHasRangeEnd;
+            otherTwoSeparatorFontStyleEditor.BackColor = otherTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
+            otherTwoEndFontStyleEditor.Enabled = otherTwoHasRangeEnd;
+            otherTwoEndFontStyleEditor.BackColor = otherTwoHasRangeEnd ? forceEnableBackColor : forceDisableBackColor;
             #endregion
             #endregion
         }
