@@ -175,7 +175,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 		{
 			if (!Visible) return;
 			if (!_eventsEnabled) return;
-			bool boolValue, boolValue2, boolValue3;
+			bool enabled, exitLookupEnabled, subOptionEnabled;
 			var colorReadOnly = ColorScheme.ReadOnly;
 			var colorWhite = KnownColors.White;
 			// Labels show this dark gray when active and DarkGray when inactive. Editors switch
@@ -206,59 +206,59 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			// First-name options apply only when the order includes first names. With a
 			// last-name-only order they are greyed out.
-			boolValue = !((PersonNameOrder)firstGroupPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastNameOnly);
+			enabled = !((PersonNameOrder)firstGroupPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastNameOnly);
 			// Middle-name format is needed only when the usage is not UseDotNameGiven. It is
 			// enabled only when both conditions hold.
-			boolValue3 = ((MiddleNameUsage)firstGroupMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.None);
-			firstGroupFirstNameFormatLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-			firstGroupFirstNameFormatEditor.Enabled = boolValue;
-			firstGroupFirstNameFormatEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			firstGroupFirstAndMiddleNameFontStyleEditor.Enabled = boolValue;
-			firstGroupFirstAndMiddleNameFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			firstGroupMiddleNameFormatLabel.ForeColor = (boolValue && boolValue3) ? colorEnabled : colorDisabled;
-			firstGroupMiddleNameFormatEditor.Enabled = boolValue && boolValue3;
-			firstGroupMiddleNameFormatEditor.BackColor = (boolValue && boolValue3) ? colorWhite : colorReadOnly;
-			firstGroupMiddleNameUsageLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-			firstGroupMiddleNameUsageEditor.Enabled = boolValue;
-			firstGroupMiddleNameUsageEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
+			subOptionEnabled = ((MiddleNameUsage)firstGroupMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.None);
+			firstGroupFirstNameFormatLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+			firstGroupFirstNameFormatEditor.Enabled = enabled;
+			firstGroupFirstNameFormatEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			firstGroupFirstAndMiddleNameFontStyleEditor.Enabled = enabled;
+			firstGroupFirstAndMiddleNameFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			firstGroupMiddleNameFormatLabel.ForeColor = (enabled && subOptionEnabled) ? colorEnabled : colorDisabled;
+			firstGroupMiddleNameFormatEditor.Enabled = enabled && subOptionEnabled;
+			firstGroupMiddleNameFormatEditor.BackColor = (enabled && subOptionEnabled) ? colorWhite : colorReadOnly;
+			firstGroupMiddleNameUsageLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+			firstGroupMiddleNameUsageEditor.Enabled = enabled;
+			firstGroupMiddleNameUsageEditor.BackColor = enabled ? colorWhite : colorReadOnly;
 
 			#endregion First Group
 
 			#region Second Group
 
 			// Same rules as the first group, applied to the second group's editors.
-			boolValue = !((PersonNameOrder)secondGroupPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastNameOnly);
-			boolValue3 = ((MiddleNameUsage)secondGroupMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.None);
-			secondGroupFirstNameFormatLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-			secondGroupFirstNameFormatEditor.Enabled = boolValue;
-			secondGroupFirstNameFormatEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			secondGroupFirstAndMiddleNameFontStyleEditor.Enabled = boolValue;
-			secondGroupFirstAndMiddleNameFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			secondGroupMiddleNameFormatLabel.ForeColor = (boolValue && boolValue3) ? colorEnabled : colorDisabled;
-			secondGroupMiddleNameFormatEditor.Enabled = boolValue && boolValue3;
-			secondGroupMiddleNameFormatEditor.BackColor = (boolValue && boolValue3) ? colorWhite : colorReadOnly;
-			secondGroupMiddleNameUsageLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-			secondGroupMiddleNameUsageEditor.Enabled = boolValue;
-			secondGroupMiddleNameUsageEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
+			enabled = !((PersonNameOrder)secondGroupPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastNameOnly);
+			subOptionEnabled = ((MiddleNameUsage)secondGroupMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.None);
+			secondGroupFirstNameFormatLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+			secondGroupFirstNameFormatEditor.Enabled = enabled;
+			secondGroupFirstNameFormatEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			secondGroupFirstAndMiddleNameFontStyleEditor.Enabled = enabled;
+			secondGroupFirstAndMiddleNameFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			secondGroupMiddleNameFormatLabel.ForeColor = (enabled && subOptionEnabled) ? colorEnabled : colorDisabled;
+			secondGroupMiddleNameFormatEditor.Enabled = enabled && subOptionEnabled;
+			secondGroupMiddleNameFormatEditor.BackColor = (enabled && subOptionEnabled) ? colorWhite : colorReadOnly;
+			secondGroupMiddleNameUsageLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+			secondGroupMiddleNameUsageEditor.Enabled = enabled;
+			secondGroupMiddleNameUsageEditor.BackColor = enabled ? colorWhite : colorReadOnly;
 
 			#endregion Second Group
 
 			#region Last
 
 			// Same rules again, for the last person.
-			boolValue = !((PersonNameOrder)lastPersonPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastNameOnly);
-			boolValue3 = ((MiddleNameUsage)lastPersonMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.None);
-			lastPersonFirstNameFormatLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-			lastPersonFirstNameFormatEditor.Enabled = boolValue;
-			lastPersonFirstNameFormatEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			lastPersonFirstAndMiddleNameFontStyleEditor.Enabled = boolValue;
-			lastPersonFirstAndMiddleNameFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			lastPersonMiddleNameFormatLabel.ForeColor = (boolValue && boolValue3) ? colorEnabled : colorDisabled;
-			lastPersonMiddleNameFormatEditor.Enabled = boolValue && boolValue3;
-			lastPersonMiddleNameFormatEditor.BackColor = (boolValue && boolValue3) ? colorWhite : colorReadOnly;
-			lastPersonMiddleNameUsageLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-			lastPersonMiddleNameUsageEditor.Enabled = boolValue;
-			lastPersonMiddleNameUsageEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
+			enabled = !((PersonNameOrder)lastPersonPersonNameOrderEditor.SelectedItem == PersonNameOrder.LastNameOnly);
+			subOptionEnabled = ((MiddleNameUsage)lastPersonMiddleNameUsageEditor.SelectedItem != MiddleNameUsage.None);
+			lastPersonFirstNameFormatLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+			lastPersonFirstNameFormatEditor.Enabled = enabled;
+			lastPersonFirstNameFormatEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			lastPersonFirstAndMiddleNameFontStyleEditor.Enabled = enabled;
+			lastPersonFirstAndMiddleNameFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			lastPersonMiddleNameFormatLabel.ForeColor = (enabled && subOptionEnabled) ? colorEnabled : colorDisabled;
+			lastPersonMiddleNameFormatEditor.Enabled = enabled && subOptionEnabled;
+			lastPersonMiddleNameFormatEditor.BackColor = (enabled && subOptionEnabled) ? colorWhite : colorReadOnly;
+			lastPersonMiddleNameUsageLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+			lastPersonMiddleNameUsageEditor.Enabled = enabled;
+			lastPersonMiddleNameUsageEditor.BackColor = enabled ? colorWhite : colorReadOnly;
 
 			#endregion Last
 
@@ -266,31 +266,31 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			// All abbreviation settings, including the last-person checkboxes, depend on the
 			// abbreviate group checkbox.
-			boolValue = abbreviateGroupBoxCheckBox.Checked;
-			abbreviateIfMoreThanPersonsEditor.Enabled = boolValue;
-			abbreviateIfMoreThanPersonsEditor.Appearance.BackColor = boolValue ? colorWhite : colorReadOnly;
-			abbreviateUpToPersonEditor.Enabled = boolValue;
-			abbreviateUpToPersonEditor.Appearance.BackColor = boolValue ? colorWhite : colorReadOnly;
-			abbreviationEditor.Enabled = boolValue;
-			abbreviationEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			abbreviationFontStyleEditor.Enabled = boolValue;
-			abbreviationFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			addLastPersonIfAbbreviatedCheckBox.Enabled = boolValue;
-			ignoreLastPersonSeparatorIfAbbreviatedCheckBox.Enabled = boolValue;
+			enabled = abbreviateGroupBoxCheckBox.Checked;
+			abbreviateIfMoreThanPersonsEditor.Enabled = enabled;
+			abbreviateIfMoreThanPersonsEditor.Appearance.BackColor = enabled ? colorWhite : colorReadOnly;
+			abbreviateUpToPersonEditor.Enabled = enabled;
+			abbreviateUpToPersonEditor.Appearance.BackColor = enabled ? colorWhite : colorReadOnly;
+			abbreviationEditor.Enabled = enabled;
+			abbreviationEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			abbreviationFontStyleEditor.Enabled = enabled;
+			abbreviationFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			addLastPersonIfAbbreviatedCheckBox.Enabled = enabled;
+			ignoreLastPersonSeparatorIfAbbreviatedCheckBox.Enabled = enabled;
 
-			boolValue = abbreviateNamePrefixesCheckBox.Checked;
-			namePrefixAbbreviationsEditor.Enabled = boolValue;
-			namePrefixAbbreviationsEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
+			enabled = abbreviateNamePrefixesCheckBox.Checked;
+			namePrefixAbbreviationsEditor.Enabled = enabled;
+			namePrefixAbbreviationsEditor.BackColor = enabled ? colorWhite : colorReadOnly;
 
 			// This is inverted: the suffix style and separator editors are active only while
 			// suffixes are not suppressed.
-			boolValue = !suppressNameSuffixesGroupBoxCheckBox.Checked;
-			nameSuffixesFontStyleEditor.Enabled = boolValue;
-			nameSuffixesFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			nameSuffixesSeparatorEditor.Enabled = boolValue;
-			nameSuffixesSeparatorEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			nameSuffixesSeparatorFontStyleEditor.Enabled = boolValue;
-			nameSuffixesSeparatorFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
+			enabled = !suppressNameSuffixesGroupBoxCheckBox.Checked;
+			nameSuffixesFontStyleEditor.Enabled = enabled;
+			nameSuffixesFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			nameSuffixesSeparatorEditor.Enabled = enabled;
+			nameSuffixesSeparatorEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			nameSuffixesSeparatorFontStyleEditor.Enabled = enabled;
+			nameSuffixesSeparatorFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
 
 			#endregion Abbreviate
 
@@ -302,40 +302,40 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 				// The name rows are shown only when the order includes the name. For the
 				// abbreviation-only order the text editors are hidden (Visible) while their font
 				// style editors are only disabled.
-				boolValue = !(value == OrganizationNameOrder.AbbreviationOnly);
-				organizationTextBeforeNameLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-				organizationTextBeforeNameEditor.Visible = boolValue;
-				organizationTextBeforeNameFontStyleEditor.Enabled = boolValue;
-				organizationTextBeforeNameFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
+				enabled = !(value == OrganizationNameOrder.AbbreviationOnly);
+				organizationTextBeforeNameLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+				organizationTextBeforeNameEditor.Visible = enabled;
+				organizationTextBeforeNameFontStyleEditor.Enabled = enabled;
+				organizationTextBeforeNameFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
 				// The condition is recomputed for every row, so each row can be given its own rule
 				// on its own.
-				boolValue = !(value == OrganizationNameOrder.AbbreviationOnly);
-				organizationNameFontStyleLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-				organizationNamePreviewLabel.Visible = boolValue;
-				organizationNameFontStyleEditor.Enabled = boolValue;
-				organizationNameFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-				boolValue = !(value == OrganizationNameOrder.AbbreviationOnly);
-				organizationTextAfterNameLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-				organizationTextAfterNameEditor.Visible = boolValue;
-				organizationTextAfterNameFontStyleEditor.Enabled = boolValue;
-				organizationTextAfterNameFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
+				enabled = !(value == OrganizationNameOrder.AbbreviationOnly);
+				organizationNameFontStyleLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+				organizationNamePreviewLabel.Visible = enabled;
+				organizationNameFontStyleEditor.Enabled = enabled;
+				organizationNameFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+				enabled = !(value == OrganizationNameOrder.AbbreviationOnly);
+				organizationTextAfterNameLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+				organizationTextAfterNameEditor.Visible = enabled;
+				organizationTextAfterNameFontStyleEditor.Enabled = enabled;
+				organizationTextAfterNameFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
 				// The abbreviation rows are shown only when the order includes the abbreviation.
 				// They are hidden for the name-only order.
-				boolValue = !(value == OrganizationNameOrder.NameOnly);
-				organizationTextBeforeAbbreviationLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-				organizationTextBeforeAbbreviationEditor.Visible = boolValue;
-				organizationTextBeforeAbbreviationFontStyleEditor.Enabled = boolValue;
-				organizationTextBeforeAbbreviationFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-				boolValue = !(value == OrganizationNameOrder.NameOnly);
-				organizationAbbreviationFontStyleLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-				organizationAbbreviationPreviewLabel.Visible = boolValue;
-				organizationAbbreviationFontStyleEditor.Enabled = boolValue;
-				organizationAbbreviationFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-				boolValue = !(value == OrganizationNameOrder.NameOnly);
-				organizationTextAfterAbbreviationLabel.ForeColor = boolValue ? colorEnabled : colorDisabled;
-				organizationTextAfterAbbreviationEditor.Visible = boolValue;
-				organizationTextAfterAbbreviationFontStyleEditor.Enabled = boolValue;
-				organizationTextAfterAbbreviationFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
+				enabled = !(value == OrganizationNameOrder.NameOnly);
+				organizationTextBeforeAbbreviationLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+				organizationTextBeforeAbbreviationEditor.Visible = enabled;
+				organizationTextBeforeAbbreviationFontStyleEditor.Enabled = enabled;
+				organizationTextBeforeAbbreviationFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+				enabled = !(value == OrganizationNameOrder.NameOnly);
+				organizationAbbreviationFontStyleLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+				organizationAbbreviationPreviewLabel.Visible = enabled;
+				organizationAbbreviationFontStyleEditor.Enabled = enabled;
+				organizationAbbreviationFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+				enabled = !(value == OrganizationNameOrder.NameOnly);
+				organizationTextAfterAbbreviationLabel.ForeColor = enabled ? colorEnabled : colorDisabled;
+				organizationTextAfterAbbreviationEditor.Visible = enabled;
+				organizationTextAfterAbbreviationFontStyleEditor.Enabled = enabled;
+				organizationTextAfterAbbreviationFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
 			}
 
 			#endregion Organization Name
@@ -343,20 +343,20 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			// When output is suppressed everywhere inside a multiple citation, the setting for the
 			// first citation in it has no effect, so it is disabled.
-			boolValue = !subsequentRepetitionOutputSuppressedInsideMultipleCitationCheckBox.Checked;
-			subsequentRepetitionOutputSuppressedForFirstCitationInsideMultipleCitationCheckBox.Enabled = boolValue;
+			enabled = !subsequentRepetitionOutputSuppressedInsideMultipleCitationCheckBox.Checked;
+			subsequentRepetitionOutputSuppressedForFirstCitationInsideMultipleCitationCheckBox.Enabled = enabled;
 
 			// Both across-footnote refinements only matter while suppression across footnotes is
 			// not already checked.
-			boolValue = !subsequentRepetitionOutputSuppressedAcrossFootnotesCheckBox.Checked;
-			subsequentRepetitionOutputSuppressedAcrossFootnotesIfSeparatedByMoreThanOneIndexNoCheckBox.Enabled = boolValue;
-			subsequentRepetitionOutputSuppressedAcrossFootnotesIfPreviousCitationNotSolitairCheckBox.Enabled = boolValue;
+			enabled = !subsequentRepetitionOutputSuppressedAcrossFootnotesCheckBox.Checked;
+			subsequentRepetitionOutputSuppressedAcrossFootnotesIfSeparatedByMoreThanOneIndexNoCheckBox.Enabled = enabled;
+			subsequentRepetitionOutputSuppressedAcrossFootnotesIfPreviousCitationNotSolitairCheckBox.Enabled = enabled;
 
 			// The general font style and the ten individual font styles exclude each other.
 			// Exactly one side is enabled at a time.
-			boolValue = subsequentRepetitionOutputUseIndividualFontStylesCheckBox.Checked;
-			subsequentRepetitionOutputGeneralFontStyleEditor.Enabled = !boolValue;
-			subsequentRepetitionOutputGeneralFontStyleEditor.BackColor = (boolValue ? colorReadOnly : colorWhite);
+			enabled = subsequentRepetitionOutputUseIndividualFontStylesCheckBox.Checked;
+			subsequentRepetitionOutputGeneralFontStyleEditor.Enabled = !enabled;
+			subsequentRepetitionOutputGeneralFontStyleEditor.BackColor = (enabled ? colorReadOnly : colorWhite);
 
 			// The order matches the ten gender and team cases filled by the preset handlers below.
 			var subsequentRepetitionOutputTextEditors = new TextEditor[]{
@@ -374,26 +374,26 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			foreach (var textBoxEditor in subsequentRepetitionOutputTextEditors)
 			{
-				textBoxEditor.Enabled = boolValue;
-				textBoxEditor.BackColor = (boolValue ? colorWhite : colorReadOnly);
+				textBoxEditor.Enabled = enabled;
+				textBoxEditor.BackColor = (enabled ? colorWhite : colorReadOnly);
 			}
 			#endregion
 			#region Subsequent Repetition in Bibliography
 
 			// Wording and font for omitted persons apply only when the handling is
 			// OmitPersonsInNextBibliographyReferences.
-			boolValue = (BibliographyRepeatedPersonsOmissionHandling)subsequentRepetitionInBibliographyPersonsOmissionHandlingTextEditor.SelectedItem == BibliographyRepeatedPersonsOmissionHandling.Standard;
-			subsequentRepetitionInBibliographyPersonsOmissionOutputTextEditor.Enabled = boolValue;
-			subsequentRepetitionInBibliographyPersonsOmissionOutputTextEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
-			subsequentRepetitionInBibliographyPersonsOmissionOutputFontStyleEditor.Enabled = boolValue;
-			subsequentRepetitionInBibliographyPersonsOmissionOutputFontStyleEditor.BackColor = boolValue ? colorWhite : colorReadOnly;
+			enabled = (BibliographyRepeatedPersonsOmissionHandling)subsequentRepetitionInBibliographyPersonsOmissionHandlingTextEditor.SelectedItem == BibliographyRepeatedPersonsOmissionHandling.Standard;
+			subsequentRepetitionInBibliographyPersonsOmissionOutputTextEditor.Enabled = enabled;
+			subsequentRepetitionInBibliographyPersonsOmissionOutputTextEditor.BackColor = enabled ? colorWhite : colorReadOnly;
+			subsequentRepetitionInBibliographyPersonsOmissionOutputFontStyleEditor.Enabled = enabled;
+			subsequentRepetitionInBibliographyPersonsOmissionOutputFontStyleEditor.BackColor = enabled ? colorWhite : colorReadOnly;
 
-			boolValue3 = boolValue;
-			subsequentRepetitionInBibliographyLookForRepetitionOfIndividualPersonsCheckBox.Enabled = boolValue3;
+			subOptionEnabled = enabled;
+			subsequentRepetitionInBibliographyLookForRepetitionOfIndividualPersonsCheckBox.Enabled = subOptionEnabled;
 			// "Exit if failed once" requires both the omit handling and the individual-person
 			// lookup. Unchecking the lookup disables it even in omit mode.
-			boolValue2 = (boolValue && subsequentRepetitionInBibliographyLookForRepetitionOfIndividualPersonsCheckBox.Checked);
-			subsequentRepetitionInBibliographyExitLookForRepetitionIfFailedOnceCheckBox.Enabled = boolValue2;
+			exitLookupEnabled = (enabled && subsequentRepetitionInBibliographyLookForRepetitionOfIndividualPersonsCheckBox.Checked);
+			subsequentRepetitionInBibliographyExitLookForRepetitionIfFailedOnceCheckBox.Enabled = exitLookupEnabled;
 
 			#endregion
 		}
