@@ -273,66 +273,66 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         /// </summary>
         private void GetNearestControlChildIndex(DragEventArgs e, ComponentPartDragDropTransport transport, DragDropEffects userInputEffect)
         {
-            ComponentPartControl componentPartControl1 = null;
-            int num1 = int.MaxValue;
+            ComponentPartControl nearestControl = null;
+            int nearestProduct = int.MaxValue;
             Point point = this.PointToClient(new Point(e.X, e.Y));
-            foreach (ComponentPartControl componentPartControl2 in this.ComponentPartControls)
+            foreach (ComponentPartControl candidate in this.ComponentPartControls)
             {
-                int num2 = Math.Abs(componentPartControl2.Left - point.X);
-                int num3 = Math.Abs(componentPartControl2.Top - point.Y);
-                if (num2 * num3 < num1)
+                int leftDistance = Math.Abs(candidate.Left - point.X);
+                int topDistance = Math.Abs(candidate.Top - point.Y);
+                if (leftDistance * topDistance < nearestProduct)
                 {
-                    num1 = num2 * num3;
-                    componentPartControl1 = componentPartControl2;
+                    nearestProduct = leftDistance * topDistance;
+                    nearestControl = candidate;
                 }
-                int num4 = Math.Abs(componentPartControl2.Bottom - point.Y);
-                if (num2 * num4 < num1)
+                int bottomDistance = Math.Abs(candidate.Bottom - point.Y);
+                if (leftDistance * bottomDistance < nearestProduct)
                 {
-                    num1 = num2 * num4;
-                    componentPartControl1 = componentPartControl2;
+                    nearestProduct = leftDistance * bottomDistance;
+                    nearestControl = candidate;
                 }
-                int num5 = Math.Abs(componentPartControl2.Right - point.X);
-                if (num5 * num4 < num1)
+                int rightDistance = Math.Abs(candidate.Right - point.X);
+                if (rightDistance * bottomDistance < nearestProduct)
                 {
-                    num1 = num5 * num4;
-                    componentPartControl1 = componentPartControl2;
+                    nearestProduct = rightDistance * bottomDistance;
+                    nearestControl = candidate;
                 }
-                int num6 = Math.Abs(componentPartControl2.Top - point.Y);
-                if (num5 * num6 < num1)
+                int topDistanceAtRight = Math.Abs(candidate.Top - point.Y);
+                if (rightDistance * topDistanceAtRight < nearestProduct)
                 {
-                    num1 = num5 * num6;
-                    componentPartControl1 = componentPartControl2;
+                    nearestProduct = rightDistance * topDistanceAtRight;
+                    nearestControl = candidate;
                 }
             }
             // In a move, dropping onto one of the dragged parts is refused with -1.
-            if (userInputEffect != DragDropEffects.Copy && transport.ActiveControl != null && transport.ComponentPartControls.ContainsValue(componentPartControl1))
+            if (userInputEffect != DragDropEffects.Copy && transport.ActiveControl != null && transport.ComponentPartControls.ContainsValue(nearestControl))
             {
                 transport.InsertAtIndex = -1;
             }
-            else if (componentPartControl1.Left + componentPartControl1.Width / 2 > point.X)
+            else if (nearestControl.Left + nearestControl.Width / 2 > point.X)
             {
                 if (userInputEffect != DragDropEffects.Copy && transport.ActiveControl != null)
                 {
                     // In a move, dropping right next to the dragged group would change nothing, so
                     // a neighbour that belongs to the group also yields -1.
-                    if (componentPartControl1.Index == 0)
+                    if (nearestControl.Index == 0)
                     {
-                        if (transport.ComponentPartControls.ContainsValue(componentPartControl1))
+                        if (transport.ComponentPartControls.ContainsValue(nearestControl))
                             transport.InsertAtIndex = -1;
                         else
-                            transport.InsertAtIndex = componentPartControl1.Index;
+                            transport.InsertAtIndex = nearestControl.Index;
                     }
                     else
                     {
-                        ComponentPartControl componentPartControl3 = this.ComponentPartControls[componentPartControl1.Index - 1];
-                        if (transport.ComponentPartControls.ContainsValue(componentPartControl3))
+                        ComponentPartControl neighbour = this.ComponentPartControls[nearestControl.Index - 1];
+                        if (transport.ComponentPartControls.ContainsValue(neighbour))
                             transport.InsertAtIndex = -1;
                         else
-                            transport.InsertAtIndex = componentPartControl1.Index;
+                            transport.InsertAtIndex = nearestControl.Index;
                     }
                 }
                 else
-                    transport.InsertAtIndex = this.ComponentPartControls.IndexOf(componentPartControl1);
+                    transport.InsertAtIndex = this.ComponentPartControls.IndexOf(nearestControl);
             }
             else
             {
@@ -340,24 +340,24 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 {
                     // The last control has no right neighbour, so only the control itself is
                     // checked.
-                    if (componentPartControl1.Index == this.ComponentPartControls.Count - 1)
+                    if (nearestControl.Index == this.ComponentPartControls.Count - 1)
                     {
-                        if (transport.ComponentPartControls.ContainsValue(componentPartControl1))
+                        if (transport.ComponentPartControls.ContainsValue(nearestControl))
                             transport.InsertAtIndex = -1;
                         else
-                            transport.InsertAtIndex = componentPartControl1.Index + 1;
+                            transport.InsertAtIndex = nearestControl.Index + 1;
                     }
                     else
                     {
-                        ComponentPartControl componentPartControl3 = this.ComponentPartControls[componentPartControl1.Index + 1];
-                        if (transport.ComponentPartControls.ContainsValue(componentPartControl3))
+                        ComponentPartControl neighbour = this.ComponentPartControls[nearestControl.Index + 1];
+                        if (transport.ComponentPartControls.ContainsValue(neighbour))
                             transport.InsertAtIndex = -1;
                         else
-                            transport.InsertAtIndex = componentPartControl1.Index + 1;
+                            transport.InsertAtIndex = nearestControl.Index + 1;
                     }
                 }
                 else
-                    transport.InsertAtIndex = componentPartControl1.Index + 1;
+                    transport.InsertAtIndex = nearestControl.Index + 1;
             }
         }
         /// <summary>
@@ -704,13 +704,13 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
         {
             if (!this.SelectedComponentPartControls.Any())
                 return;
-            var list1 = new List<ComponentPart>();
+            var copiedParts = new List<ComponentPart>();
             var collection = new SortedComponentPartControlCollection(this.SelectedComponentPartControls);
             foreach (ComponentPartControl componentPartControl in collection.Values)
-                list1.Add(componentPartControl.ComponentPart);
+                copiedParts.Add(componentPartControl.ComponentPart);
             try
             {
-                Clipboard2.SetDataObject(list1, false);
+                Clipboard2.SetDataObject(copiedParts, false);
             }
             catch (ExternalException ex)
             {
@@ -869,16 +869,16 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                 return;
             if (!Clipboard.GetDataObject().GetDataPresent(typeof(System.Collections.Generic.List<ZenlaNia.Citavi.Citations.ComponentPart>)))
                 return;
-            var list1 = (List<ComponentPart>)Clipboard.GetDataObject().GetData(typeof(System.Collections.Generic.List<ZenlaNia.Citavi.Citations.ComponentPart>));
-            if (list1 == null)
+            var pastedParts = (List<ComponentPart>)Clipboard.GetDataObject().GetData(typeof(System.Collections.Generic.List<ZenlaNia.Citavi.Citations.ComponentPart>));
+            if (pastedParts == null)
                 return;
             // Only the first part's style is compared; pasting across citation styles does
             // nothing.
-            if (list1[0].CitationStyle.Id != Template.CitationStyle.Id)
+            if (pastedParts[0].CitationStyle.Id != Template.CitationStyle.Id)
                 return;
             var templateHasChanged = false;
-            var orderedComponentParts = new List<ComponentPart>(list1.Count);
-            foreach (var componentPart in list1)
+            var orderedComponentParts = new List<ComponentPart>(pastedParts.Count);
+            foreach (var componentPart in pastedParts)
             {
                 var foundComponentPart = Template.CitationStyle.ComponentParts.FindId(componentPart.Id);
                 if (foundComponentPart == null)
@@ -1153,34 +1153,34 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
                             // The shift range is anchored at the first part in the selected
                             // collection. Parts on the far side of the anchor are deselected, and
                             // the span from the anchor to the clicked part is selected.
-                            int index1 = this.ComponentPartControls.IndexOf(this.SelectedComponentPartControls[0]);
+                            int anchorIndex = this.ComponentPartControls.IndexOf(this.SelectedComponentPartControls[0]);
                             List<ComponentPartControl> list = new List<ComponentPartControl>(this.SelectedComponentPartControls);
-                            if (index1 < this.ComponentPartControls.IndexOf(componentPartControl))
+                            if (anchorIndex < this.ComponentPartControls.IndexOf(componentPartControl))
                             {
                                 foreach (ComponentPartControl componentPartControl2 in list)
                                 {
-                                    if (this.ComponentPartControls.IndexOf(componentPartControl2) < index1)
+                                    if (this.ComponentPartControls.IndexOf(componentPartControl2) < anchorIndex)
                                     {
                                         componentPartControl2.Selected = false;
                                     }
                                 }
-                                for (int index2 = index1; index2 <= this.ComponentPartControls.IndexOf(componentPartControl); ++index2)
+                                for (int index = anchorIndex; index <= this.ComponentPartControls.IndexOf(componentPartControl); ++index)
                                 {
-                                    this.ComponentPartControls[index2].Selected = true;
+                                    this.ComponentPartControls[index].Selected = true;
                                 }
                             }
                             else
                             {
                                 foreach (ComponentPartControl componentPartControl2 in list)
                                 {
-                                    if (this.ComponentPartControls.IndexOf(componentPartControl2) > index1)
+                                    if (this.ComponentPartControls.IndexOf(componentPartControl2) > anchorIndex)
                                     {
                                         componentPartControl2.Selected = false;
                                     }
                                 }
-                                for (int index2 = index1; index2 >= this.ComponentPartControls.IndexOf(componentPartControl); --index2)
+                                for (int index = anchorIndex; index >= this.ComponentPartControls.IndexOf(componentPartControl); --index)
                                 {
-                                    this.ComponentPartControls[index2].Selected = true;
+                                    this.ComponentPartControls[index].Selected = true;
                                 }
                             }
                         }
