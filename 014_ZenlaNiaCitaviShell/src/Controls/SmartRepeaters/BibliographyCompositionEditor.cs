@@ -519,18 +519,18 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
                     // The span runs from the active row to the clicked row, including the clicked
                     // row and excluding the active one. Active 2 and clicked 5 add 3, 4, 5. Active
                     // 5 and clicked 2 add 2, 3, 4.
-                    var index1 = _rows.IndexOf(row);
-                    var index2 = _rows.IndexOf(_activeRow);
-                    if (index2 < index1)
+                    var clickedIndex = _rows.IndexOf(row);
+                    var activeIndex = _rows.IndexOf(_activeRow);
+                    if (activeIndex < clickedIndex)
                     {
-                        for (var i = index2 + 1; i <= index1; i++)
+                        for (var i = activeIndex + 1; i <= clickedIndex; i++)
                         {
                             SelectRow(_rows[i], true, false);
                         }
                     }
                     else
                     {
-                        for (var i = index1; i < index2; i++)
+                        for (var i = clickedIndex; i < activeIndex; i++)
                         {
                             SelectRow(_rows[i], true, false);
                         }
