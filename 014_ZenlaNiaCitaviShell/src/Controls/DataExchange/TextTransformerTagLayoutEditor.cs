@@ -199,9 +199,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
                     this.previewTextEditor.SelectionColor = Color.Red;
                 }
             }
-            catch (Exception exception1)
+            catch (Exception exception)
             {
-                Exception exception = exception1;
                 Gibraltar.Agent.Log.Warning(exception, string.Empty, exception.Message, (string)null);
             }
         }
