@@ -167,9 +167,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
             {
                 _eventsSuspended = true;
                 // The viewer zoom is a factor, so 1.25 becomes 125 and the caption reads "125%".
-                var num = Convert.ToInt32(_referenceCoverImageViewer.Zoom * 100.0);
-                zoomToolbar.Tools["ZoomValue"].SharedProps.Caption = num.ToString() + "%";
-                _currentZoom = num;
+                var zoomPercent = Convert.ToInt32(_referenceCoverImageViewer.Zoom * 100.0);
+                zoomToolbar.Tools["ZoomValue"].SharedProps.Caption = zoomPercent.ToString() + "%";
+                _currentZoom = zoomPercent;
             }
             finally
             {
