@@ -146,15 +146,15 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 			dateTimeFieldFontStyleLabel.Text = ZenlaNia.Resources.StyleEditor.FontStyleEditorControl_Caption;
 			dateTimeFieldFontStyleEditor.Localize(uiCulture);
-			var obj = dateTimeFieldFontStyleEditor.SelectedItem;
+			var selectedFontStyle = dateTimeFieldFontStyleEditor.SelectedItem;
 			// When nothing is selected, the text shows the citation style's default font style
 			// name, so the box is never blank.
-			dateTimeFieldFontStyleEditor.Text = obj == null ? ResourceHelper.GetEnumName(defaultFontStyle, uiCulture) : ResourceHelper.GetEnumName((Drawing.FontStyle)obj, uiCulture);
+			dateTimeFieldFontStyleEditor.Text = selectedFontStyle == null ? ResourceHelper.GetEnumName(defaultFontStyle, uiCulture) : ResourceHelper.GetEnumName((Drawing.FontStyle)selectedFontStyle, uiCulture);
 
 			inPrintReplacementLabel.Text = ZenlaNia.Resources.StyleEditor.DateTimeFieldElementPropertyEditorControl_inPrintReplacementLabel;
 			inPrintReplacementFontStyleEditor.Localize(uiCulture);
-			obj = inPrintReplacementFontStyleEditor.SelectedItem;
-			inPrintReplacementFontStyleEditor.Text = obj == null ? ResourceHelper.GetEnumName(defaultFontStyle, uiCulture) : ResourceHelper.GetEnumName((Drawing.FontStyle)obj, uiCulture);
+			selectedFontStyle = inPrintReplacementFontStyleEditor.SelectedItem;
+			inPrintReplacementFontStyleEditor.Text = selectedFontStyle == null ? ResourceHelper.GetEnumName(defaultFontStyle, uiCulture) : ResourceHelper.GetEnumName((Drawing.FontStyle)selectedFontStyle, uiCulture);
 		}
 
 		private void ObserveMainTableLayoutPanel(bool start)
