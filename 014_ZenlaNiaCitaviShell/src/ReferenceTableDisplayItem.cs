@@ -824,19 +824,19 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				// The old keywords are captured before the collection changes, so Cleanup receives
 				// the ones that were linked.
-				List<Keyword> list = new List<Keyword>(Reference.Keywords);
+				List<Keyword> oldKeywords = new List<Keyword>(Reference.Keywords);
 				// An empty value clears all keywords instead of parsing.
 				if (string.IsNullOrEmpty(value))
 				{
 					((NotificationCollection<Keyword>)(object)Reference.Keywords).Clear();
-					((CitaviEntity)Reference).Project.Keywords.Cleanup(list);
+					((CitaviEntity)Reference).Project.Keywords.Cleanup(oldKeywords);
 					return;
 				}
-				List<Keyword> list2 = KeywordTextParser.Parse(value, ((CitaviEntity)Reference).Project);
-				if (!list2.ToString().Equals(text, StringComparison.Ordinal))
+				List<Keyword> parsedKeywords = KeywordTextParser.Parse(value, ((CitaviEntity)Reference).Project);
+				if (!parsedKeywords.ToString().Equals(text, StringComparison.Ordinal))
 				{
-					((NotificationCollection<Keyword>)(object)Reference.Keywords).ReplaceBy((IEnumerable<Keyword>)list2);
-					((CitaviEntity)Reference).Project.Keywords.Cleanup(list);
+					((NotificationCollection<Keyword>)(object)Reference.Keywords).ReplaceBy((IEnumerable<Keyword>)parsedKeywords);
+					((CitaviEntity)Reference).Project.Keywords.Cleanup(oldKeywords);
 				}
 			}
 		}
@@ -1106,18 +1106,18 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			string text = ((object)_reference.Publishers).ToString();
 			if (!value.Equals(text, StringComparison.Ordinal))
 			{
-				List<Publisher> list = _reference.Publishers.ToList();
+				List<Publisher> oldPublishers = _reference.Publishers.ToList();
 				if (string.IsNullOrEmpty(value))
 				{
 					((NotificationCollection<Publisher>)(object)_reference.Publishers).Clear();
-					((CitaviEntity)_reference).Project.Publishers.Cleanup(list);
+					((CitaviEntity)_reference).Project.Publishers.Cleanup(oldPublishers);
 					return;
 				}
-				List<Publisher> list2 = PublisherTextParser.Parse(value, ((CitaviEntity)_reference).Project);
-				if (!list2.ToString().Equals(text, StringComparison.Ordinal))
+				List<Publisher> parsedPublishers = PublisherTextParser.Parse(value, ((CitaviEntity)_reference).Project);
+				if (!parsedPublishers.ToString().Equals(text, StringComparison.Ordinal))
 				{
-					((NotificationCollection<Publisher>)(object)_reference.Publishers).ReplaceBy((IEnumerable<Publisher>)list2);
-					((CitaviEntity)_reference).Project.Publishers.Cleanup(list);
+					((NotificationCollection<Publisher>)(object)_reference.Publishers).ReplaceBy((IEnumerable<Publisher>)parsedPublishers);
+					((CitaviEntity)_reference).Project.Publishers.Cleanup(oldPublishers);
 				}
 			}
 		}
@@ -1804,38 +1804,31 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		{
 		case ReferencePropertyId.Authors:
 		{
-			object value11 = ReferencePropertyDescriptor.Authors.GetValue(_reference);
-			return value11;
+			return ReferencePropertyDescriptor.Authors.GetValue(_reference);
 		}
 		case ReferencePropertyId.AuthorsOrEditorsOrOrganizations:
 		{
-			object value8 = ReferencePropertyDescriptor.AuthorsOrEditorsOrOrganizations.GetValue(_reference);
-			return value8;
+			return ReferencePropertyDescriptor.AuthorsOrEditorsOrOrganizations.GetValue(_reference);
 		}
 		case ReferencePropertyId.Categories:
 		{
-			object value7 = ReferencePropertyDescriptor.Categories.GetValue(_reference);
-			return value7;
+			return ReferencePropertyDescriptor.Categories.GetValue(_reference);
 		}
 		case ReferencePropertyId.Collaborators:
 		{
-			object value4 = ReferencePropertyDescriptor.Collaborators.GetValue(_reference);
-			return value4;
+			return ReferencePropertyDescriptor.Collaborators.GetValue(_reference);
 		}
 		case ReferencePropertyId.Editors:
 		{
-			object value5 = ReferencePropertyDescriptor.Editors.GetValue(_reference);
-			return value5;
+			return ReferencePropertyDescriptor.Editors.GetValue(_reference);
 		}
 		case ReferencePropertyId.Groups:
 		{
-			object value2 = ReferencePropertyDescriptor.Groups.GetValue(_reference);
-			return value2;
+			return ReferencePropertyDescriptor.Groups.GetValue(_reference);
 		}
 		case ReferencePropertyId.Keywords:
 		{
-			object value12 = ReferencePropertyDescriptor.Keywords.GetValue(_reference);
-			return value12;
+			return ReferencePropertyDescriptor.Keywords.GetValue(_reference);
 		}
 		case ReferencePropertyId.Locations:
 		{
@@ -1853,28 +1846,23 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		}
 		case ReferencePropertyId.Organizations:
 		{
-			object value = ReferencePropertyDescriptor.Organizations.GetValue(Reference);
-			return value;
+			return ReferencePropertyDescriptor.Organizations.GetValue(Reference);
 		}
 		case ReferencePropertyId.OthersInvolved:
 		{
-			object value3 = ReferencePropertyDescriptor.OthersInvolved.GetValue(Reference);
-			return value3;
+			return ReferencePropertyDescriptor.OthersInvolved.GetValue(Reference);
 		}
 		case ReferencePropertyId.Publishers:
 		{
-			object value9 = ReferencePropertyDescriptor.Publishers.GetValue(Reference);
-			return value9;
+			return ReferencePropertyDescriptor.Publishers.GetValue(Reference);
 		}
 		case ReferencePropertyId.Tasks:
 		{
-			object value10 = ReferencePropertyDescriptor.Tasks.GetValue(Reference);
-			return value10;
+			return ReferencePropertyDescriptor.Tasks.GetValue(Reference);
 		}
 		case ReferencePropertyId.Translators:
 		{
-			object value6 = ReferencePropertyDescriptor.Translators.GetValue(Reference);
-			return value6;
+			return ReferencePropertyDescriptor.Translators.GetValue(Reference);
 		}
 		default:
 			return null;
@@ -1928,22 +1916,22 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		{
 			IEnumerable<Location> enumerable = null;
 			List<string> list = new List<string>();
-			bool flag = false;
-			bool flag2 = false;
-			bool flag3 = false;
+			bool showDomain = false;
+			bool showPrivateCollection = false;
+			bool showLibrary = false;
 			switch (fanOutProperty.ReferencePropertyDisplayId)
 			{
 			case ReferencePropertyDisplayId.LocationsElectronic:
 				enumerable = _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress);
-				flag = true;
+				showDomain = true;
 				break;
 			case ReferencePropertyDisplayId.LocationsInLibrary:
 				enumerable = _reference.Locations.GetLocationsOfType(LocationType.Library);
-				flag3 = true;
+				showLibrary = true;
 				break;
 			case ReferencePropertyDisplayId.LocationsInPrivateCollection:
 				enumerable = _reference.Locations.GetLocationsOfType(LocationType.PrivateCollection);
-				flag2 = true;
+				showPrivateCollection = true;
 				break;
 			default:
 				enumerable = _reference.Locations.ToList();
@@ -1951,7 +1939,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			}
 			foreach (Location item in enumerable)
 			{
-				list.Add(GetGroupByRowLabelLocation(item, fanOutProperty.ReferencePropertyDisplayId, flag, flag3, flag2));
+				list.Add(GetGroupByRowLabelLocation(item, fanOutProperty.ReferencePropertyDisplayId, showDomain, showLibrary, showPrivateCollection));
 			}
 			list = list.Distinct().ToList();
 			return list.Count;
@@ -2293,32 +2281,32 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		{
 			return string.Empty;
 		}
-		bool flag = false;
+		bool hasScheme = false;
 		if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
 		{
 			url = url.Substring(7);
-			flag = true;
+			hasScheme = true;
 		}
 		else if (url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
 		{
 			url = url.Substring(8);
-			flag = true;
+			hasScheme = true;
 		}
 		else if (url.StartsWith("ftp://", StringComparison.OrdinalIgnoreCase))
 		{
 			url = url.Substring(6);
-			flag = true;
+			hasScheme = true;
 		}
-		if (flag || url.StartsWith("www", StringComparison.OrdinalIgnoreCase) || url.StartsWith("ftp", StringComparison.OrdinalIgnoreCase))
+		if (hasScheme || url.StartsWith("www", StringComparison.OrdinalIgnoreCase) || url.StartsWith("ftp", StringComparison.OrdinalIgnoreCase))
 		{
 			// Cuts at the first '/' or '?', whichever comes first. Without either, the whole
 			// remainder is the host.
-			int num = url.IndexOfAny(new char[2] { '/', '?' });
-			if (num == -1)
+			int hostEnd = url.IndexOfAny(new char[2] { '/', '?' });
+			if (hostEnd == -1)
 			{
 				return url;
 			}
-			return url.Substring(0, num);
+			return url.Substring(0, hostEnd);
 		}
 		return url;
 	}
