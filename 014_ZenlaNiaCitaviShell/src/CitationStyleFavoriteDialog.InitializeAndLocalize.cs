@@ -160,7 +160,7 @@ namespace ZenlaNia.Citavi.Shell
 			advancedSearchPreviewTitleLineLabel.Visible = true;
 			advancedSearchPreviewTitleLineLabel.BringToFront();
 
-			// Apply a fixed width to the advancedSearchCriteriaPanel elements regardless the scrollbar is show or not (OneNote #2144).
+			// Apply a fixed width to the advancedSearchCriteriaPanel elements regardless the scrollbar is show or not.
 
 			// Calculate 25 for the scroll because I don't found a property to get the actual default width of the scroll.
 			var scroll = 25;

@@ -652,7 +652,7 @@ namespace ZenlaNia.Citavi.DataExchange
 		public override string ToString()
 		{
 			string columnLabel = string.Empty;
-			// #12321: changing the behaviour of this ToString method for
+			// Changing the behaviour of this ToString method for
 			// parent properties as well
 			var _importFieldType = this._importFieldType;
 			if (_isParentField)
