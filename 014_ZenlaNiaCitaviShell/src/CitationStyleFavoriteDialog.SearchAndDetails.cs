@@ -373,8 +373,7 @@ namespace ZenlaNia.Citavi.Shell
 
 
                 // The query is not cancellable here; it always runs to completion.
-                var result = await Engine.CitationStyleManager.FindAsync(advancedQuery, CancellationToken.None);
-                return result;
+                return await Engine.CitationStyleManager.FindAsync(advancedQuery, CancellationToken.None);
             }
             finally
             {

@@ -89,8 +89,7 @@ namespace ZenlaNia.Citavi.Shell
 
     async Task<OpenUrlInfo> GetByIdAsync(string id)
     {
-      var transformerInfo = await ServiceManager.GetByIdAsync<OpenUrlInfo>(id);
-      return transformerInfo;
+      return await ServiceManager.GetByIdAsync<OpenUrlInfo>(id);
     }
 
     int GetCount() => ServiceManager.GetCount();

@@ -35,8 +35,7 @@ namespace ZenlaNia.Citavi.Shell
                     return Enumerable.Empty<string>();
                 }
 
-                var result = previewEditor.Text.Split(new char[] { '\r', '\n' }).Select(item => new { original = item, keyword = item.Trim(' ', ';', '\r', '\n') }).Where(a => !string.IsNullOrWhiteSpace(a.keyword)).Select(a => a.keyword).Distinct(StringComparer.InvariantCultureIgnoreCase).ToList();
-                return result;
+                return previewEditor.Text.Split(new char[] { '\r', '\n' }).Select(item => new { original = item, keyword = item.Trim(' ', ';', '\r', '\n') }).Where(a => !string.IsNullOrWhiteSpace(a.keyword)).Select(a => a.keyword).Distinct(StringComparer.InvariantCultureIgnoreCase).ToList();
             }
         }
 
