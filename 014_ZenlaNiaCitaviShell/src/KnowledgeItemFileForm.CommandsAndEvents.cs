@@ -229,66 +229,66 @@ namespace ZenlaNia.Citavi.Shell
 
 				case "NewQuotationFile":
 
-				  KnowledgeItemFormInheritType type;
-				  if (_inheritCategory != null) type = KnowledgeItemFormInheritType.ActiveCategory;
-				  else if (_inheritGroup != null) type = KnowledgeItemFormInheritType.ActiveGroup;
-				  else if (_inheritKeyword != null) type = KnowledgeItemFormInheritType.ActiveKeyword;
-				  else type = KnowledgeItemFormInheritType.None;
+				  KnowledgeItemFormInheritType fileQuotationInheritType;
+				  if (_inheritCategory != null) fileQuotationInheritType = KnowledgeItemFormInheritType.ActiveCategory;
+				  else if (_inheritGroup != null) fileQuotationInheritType = KnowledgeItemFormInheritType.ActiveGroup;
+				  else if (_inheritKeyword != null) fileQuotationInheritType = KnowledgeItemFormInheritType.ActiveKeyword;
+				  else fileQuotationInheritType = KnowledgeItemFormInheritType.None;
 
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.File, QuotationType.DirectQuotation, null, _inheritCategory, _inheritKeyword, _inheritGroup, type);
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.File, QuotationType.DirectQuotation, null, _inheritCategory, _inheritKeyword, _inheritGroup, fileQuotationInheritType);
 				  break;
 
 				case "NewQuotationDirect":
 
-				  KnowledgeItemFormInheritType type2;
-				  if (_inheritCategory != null) type2 = KnowledgeItemFormInheritType.ActiveCategory;
-				  else if (_inheritGroup != null) type2 = KnowledgeItemFormInheritType.ActiveGroup;
-				  else if (_inheritKeyword != null) type2 = KnowledgeItemFormInheritType.ActiveKeyword;
-				  else type2 = KnowledgeItemFormInheritType.None;
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.DirectQuotation, null, _inheritCategory, _inheritKeyword, _inheritGroup, type2);
+				  KnowledgeItemFormInheritType directQuotationInheritType;
+				  if (_inheritCategory != null) directQuotationInheritType = KnowledgeItemFormInheritType.ActiveCategory;
+				  else if (_inheritGroup != null) directQuotationInheritType = KnowledgeItemFormInheritType.ActiveGroup;
+				  else if (_inheritKeyword != null) directQuotationInheritType = KnowledgeItemFormInheritType.ActiveKeyword;
+				  else directQuotationInheritType = KnowledgeItemFormInheritType.None;
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.DirectQuotation, null, _inheritCategory, _inheritKeyword, _inheritGroup, directQuotationInheritType);
 				  break;
 
 				case "NewQuotationIndirect":
 
-				  KnowledgeItemFormInheritType type3;
-				  if (_inheritCategory != null) type3 = KnowledgeItemFormInheritType.ActiveCategory;
-				  else if (_inheritGroup != null) type3 = KnowledgeItemFormInheritType.ActiveGroup;
-				  else if (_inheritKeyword != null) type3 = KnowledgeItemFormInheritType.ActiveKeyword;
-				  else type3 = KnowledgeItemFormInheritType.None;
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.IndirectQuotation, null, _inheritCategory, _inheritKeyword, _inheritGroup, type3);
+				  KnowledgeItemFormInheritType indirectQuotationInheritType;
+				  if (_inheritCategory != null) indirectQuotationInheritType = KnowledgeItemFormInheritType.ActiveCategory;
+				  else if (_inheritGroup != null) indirectQuotationInheritType = KnowledgeItemFormInheritType.ActiveGroup;
+				  else if (_inheritKeyword != null) indirectQuotationInheritType = KnowledgeItemFormInheritType.ActiveKeyword;
+				  else indirectQuotationInheritType = KnowledgeItemFormInheritType.None;
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.IndirectQuotation, null, _inheritCategory, _inheritKeyword, _inheritGroup, indirectQuotationInheritType);
 				  break;
 
 				case "NewQuotationSummary":
 
-				  KnowledgeItemFormInheritType type4;
-				  if (_inheritCategory != null) type4 = KnowledgeItemFormInheritType.ActiveCategory;
-				  else if (_inheritGroup != null) type4 = KnowledgeItemFormInheritType.ActiveGroup;
-				  else if (_inheritKeyword != null) type4 = KnowledgeItemFormInheritType.ActiveKeyword;
-				  else type4 = KnowledgeItemFormInheritType.None;
-				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Summary, null, _inheritCategory, _inheritKeyword, _inheritGroup, type4);
+				  KnowledgeItemFormInheritType summaryInheritType;
+				  if (_inheritCategory != null) summaryInheritType = KnowledgeItemFormInheritType.ActiveCategory;
+				  else if (_inheritGroup != null) summaryInheritType = KnowledgeItemFormInheritType.ActiveGroup;
+				  else if (_inheritKeyword != null) summaryInheritType = KnowledgeItemFormInheritType.ActiveKeyword;
+				  else summaryInheritType = KnowledgeItemFormInheritType.None;
+				  ProjectShell.ShowKnowledgeItemFormForNewQuotation(this, _originalKnowledgeItem.Reference, KnowledgeItemType.Text, QuotationType.Summary, null, _inheritCategory, _inheritKeyword, _inheritGroup, summaryInheritType);
 				  break;
 
 				case "NewThoughtFile":
 
-				  KnowledgeItemFormInheritType type5;
-				  if (_inheritCategory != null) type5 = KnowledgeItemFormInheritType.ActiveCategory;
-				  else if (_inheritGroup != null) type5 = KnowledgeItemFormInheritType.ActiveGroup;
-				  else if (_inheritKeyword != null) type5 = KnowledgeItemFormInheritType.ActiveKeyword;
-				  else type5 = KnowledgeItemFormInheritType.None;
+				  KnowledgeItemFormInheritType fileThoughtInheritType;
+				  if (_inheritCategory != null) fileThoughtInheritType = KnowledgeItemFormInheritType.ActiveCategory;
+				  else if (_inheritGroup != null) fileThoughtInheritType = KnowledgeItemFormInheritType.ActiveGroup;
+				  else if (_inheritKeyword != null) fileThoughtInheritType = KnowledgeItemFormInheritType.ActiveKeyword;
+				  else fileThoughtInheritType = KnowledgeItemFormInheritType.None;
 
 				  // A new file thought gets no source item, whereas the text thought below passes
 				  // _originalKnowledgeItem.
-				  ProjectShell.ShowKnowledgeItemFormForNewThought(KnowledgeItemType.File, null, _inheritCategory, _inheritKeyword, _inheritGroup, type5);
+				  ProjectShell.ShowKnowledgeItemFormForNewThought(KnowledgeItemType.File, null, _inheritCategory, _inheritKeyword, _inheritGroup, fileThoughtInheritType);
 				  break;
 
 				case "NewThoughtMenu":
 				case "NewThoughtText":
-				  KnowledgeItemFormInheritType type6;
-				  if (_inheritCategory != null) type6 = KnowledgeItemFormInheritType.ActiveCategory;
-				  else if (_inheritGroup != null) type6 = KnowledgeItemFormInheritType.ActiveGroup;
-				  else if (_inheritKeyword != null) type6 = KnowledgeItemFormInheritType.ActiveKeyword;
-				  else type6 = KnowledgeItemFormInheritType.None;
-				  ProjectShell.ShowKnowledgeItemFormForNewThought(KnowledgeItemType.Text, _originalKnowledgeItem, _inheritCategory, _inheritKeyword, _inheritGroup, type6);
+				  KnowledgeItemFormInheritType textThoughtInheritType;
+				  if (_inheritCategory != null) textThoughtInheritType = KnowledgeItemFormInheritType.ActiveCategory;
+				  else if (_inheritGroup != null) textThoughtInheritType = KnowledgeItemFormInheritType.ActiveGroup;
+				  else if (_inheritKeyword != null) textThoughtInheritType = KnowledgeItemFormInheritType.ActiveKeyword;
+				  else textThoughtInheritType = KnowledgeItemFormInheritType.None;
+				  ProjectShell.ShowKnowledgeItemFormForNewThought(KnowledgeItemType.Text, _originalKnowledgeItem, _inheritCategory, _inheritKeyword, _inheritGroup, textThoughtInheritType);
 				  break;
 
 				case "Paste":
