@@ -269,7 +269,7 @@ namespace ZenlaNia.Citavi.Shell
 			System.Windows.Forms.Control control = null;
 			// CreatedOn and ModifiedOn share the editor of CreatedBy and ModifiedBy, so asking for
 			// either date focuses the same combined field.
-			switch ((ReferencePropertyId)property.PropertyId)
+			switch (property.PropertyId)
 			{
 				case ReferencePropertyId.Additions: //106
 					control = additionsEditor;

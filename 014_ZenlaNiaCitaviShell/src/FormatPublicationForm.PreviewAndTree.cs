@@ -206,7 +206,7 @@ namespace ZenlaNia.Citavi.Shell
 											foundReferencesPanel.Visible = true;
 										}
 
-										Reference reference = (Reference)placeholderEntry.Reference;
+										Reference reference = placeholderEntry.Reference;
 										_activeReference = reference;
 										_displayReferences.ReplaceBy(new List<Reference>() { reference });
 										// After ReplaceBy, _displayCollection must hold an item
@@ -274,7 +274,7 @@ namespace ZenlaNia.Citavi.Shell
 									}
 									else
 									{
-										Reference reference = (Reference)placeholderEntry.Reference;
+										Reference reference = placeholderEntry.Reference;
 										_activeReference = reference;
 										_displayReferences.ReplaceBy(new List<Reference>() { reference });
 

@@ -393,7 +393,7 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				_eventsSuspended = true;
 
-				switch ((GroupDisplayType)_workingGroup.DisplayType)
+				switch (_workingGroup.DisplayType)
 				{
 					case GroupDisplayType.KnowledgeOrganizer:
 						displayTypeReferenceEditorCheckBox.Checked = false;
@@ -795,7 +795,7 @@ namespace ZenlaNia.Citavi.Shell
 				{
 					_eventsSuspended = true;
 
-					switch ((GroupDisplayType)_workingGroup.DisplayType)
+					switch (_workingGroup.DisplayType)
 					{
 						case GroupDisplayType.KnowledgeOrganizer:
 							displayTypeReferenceEditorCheckBox.Checked = false;

@@ -70,7 +70,7 @@ namespace ZenlaNia.Citavi.Shell
 						if(radioButton.Text.StartsWith(c, StringComparison.OrdinalIgnoreCase))
 						{
 							ActiveControl = radioButton;
-							((RadioButton)radioButton).Checked = true;
+							radioButton.Checked = true;
 							return;
 						}
 					}
@@ -81,7 +81,7 @@ namespace ZenlaNia.Citavi.Shell
 						if(item.RadioButton.Text.StartsWith(c, StringComparison.OrdinalIgnoreCase))
 						{
 							ActiveControl = item.RadioButton;
-							((RadioButton)item.RadioButton).Checked = true;
+							item.RadioButton.Checked = true;
 							return;
 						}
 					}
@@ -93,7 +93,7 @@ namespace ZenlaNia.Citavi.Shell
 						if(radioButton.Text.StartsWith(c, StringComparison.OrdinalIgnoreCase))
 						{
 							ActiveControl = radioButton;
-							((RadioButton)radioButton).Checked = true;
+							radioButton.Checked = true;
 							return;
 						}
 					}
@@ -108,7 +108,7 @@ namespace ZenlaNia.Citavi.Shell
 						if(radioButton.Text.StartsWith(c, StringComparison.OrdinalIgnoreCase))
 						{
 							ActiveControl = radioButton;
-							((RadioButton)radioButton).Checked = true;
+							radioButton.Checked = true;
 							return;
 						}
 					}
@@ -119,7 +119,7 @@ namespace ZenlaNia.Citavi.Shell
 						if(item.RadioButton.Text.StartsWith(c, StringComparison.OrdinalIgnoreCase))
 						{
 							ActiveControl = item.RadioButton;
-							((RadioButton)item.RadioButton).Checked = true;
+							item.RadioButton.Checked = true;
 							return;
 						}
 					}
@@ -131,7 +131,7 @@ namespace ZenlaNia.Citavi.Shell
 						if(radioButton.Text.StartsWith(c, StringComparison.OrdinalIgnoreCase))
 						{
 							ActiveControl = radioButton;
-							((RadioButton)radioButton).Checked = true;
+							radioButton.Checked = true;
 							return;
 						}
 					}
