@@ -119,7 +119,7 @@ namespace ZenlaNia.Controls
 		{
 			get
 			{
-				var form = DockWithinContainer as FormBase ?? (DockWithinContainer as Control)?.FindForm() as FormBase;
+				var form = DockWithinContainer as FormBase ?? DockWithinContainer?.FindForm() as FormBase;
 				form?.RegisterToolbarsManager(this);
 				return form;
 			}
