@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using ZenlaNia.Drawing;
+using ZenlaNia.Controls.WordProcessor;
 
 namespace ZenlaNia.Controls
 {
@@ -30,9 +31,9 @@ namespace ZenlaNia.Controls
 		public enum StandardCommands
 		{
 			// The same numbers the text forms give WordProcessorControl.Command directly.
-			BOLD = 648, ITALIC = 650, UNDERLINE = 649, DOUBLEUNDERLINE = 688, ALLCAPS = 774, SMALLCAPS = 775, HIDDEN = 687,
-			PARALEFT = 772, PARACENTER = 657, PARARIGHT = 658, PARAJUSTIFY = 663, INCREASEINDENT = 659, DECREASEINDENT = 785, LISTBULLET = 747, LISTNUM = 748,
-			SHOWGRIDLINES = 699, SHOWHIDDENTEXT = 686, SHOWPARAGRAPHS = 692, SHOWRULER = 680
+			BOLD = WordProcessorControl.IdBold, ITALIC = WordProcessorControl.IdItalic, UNDERLINE = WordProcessorControl.IdUnderline, DOUBLEUNDERLINE = WordProcessorControl.IdDoubleUnderline, ALLCAPS = WordProcessorControl.IdAllCaps, SMALLCAPS = WordProcessorControl.IdSmallCaps, HIDDEN = WordProcessorControl.IdHidden,
+			PARALEFT = WordProcessorControl.IdParaLeft, PARACENTER = WordProcessorControl.IdParaCenter, PARARIGHT = WordProcessorControl.IdParaRight, PARAJUSTIFY = WordProcessorControl.IdParaJustify, INCREASEINDENT = WordProcessorControl.IdIncreaseIndent, DECREASEINDENT = WordProcessorControl.IdDecreaseIndent, LISTBULLET = WordProcessorControl.IdListBullet, LISTNUM = WordProcessorControl.IdListNumber,
+			SHOWGRIDLINES = WordProcessorControl.IdShowGridLines, SHOWHIDDENTEXT = WordProcessorControl.IdShowHiddenText, SHOWPARAGRAPHS = WordProcessorControl.IdShowParagraphs, SHOWRULER = WordProcessorControl.IdShowRuler
 		}
 
 		/// <summary>Name under which the user's changes to the toolbars are remembered.</summary>
