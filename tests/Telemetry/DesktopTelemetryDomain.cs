@@ -120,8 +120,7 @@ namespace ZenlaNia.Tests.TelemetryClients
 			public string[] TakeLocalLog()
 			{
 				var appender = log4net.LogManager.GetRepository("ITelemetry").GetAppenders().OfType<MemoryAppender>().Single();
-				var entries = appender.PopAllEvents().Select(item => $"{item.Level}|{item.RenderedMessage}|{item.ExceptionObject?.Message}").ToArray();
-				return entries;
+				return appender.PopAllEvents().Select(item => $"{item.Level}|{item.RenderedMessage}|{item.ExceptionObject?.Message}").ToArray();
 			}
 		}
 	}
