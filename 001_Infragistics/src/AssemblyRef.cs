@@ -13,7 +13,7 @@ namespace Infragistics
 		internal const string BaseResourceName = "Infragistics.Win.AppStyling.RunTime.strings";
 
 		// This the prefix with which most Infragistics assemblies are created
-		private const string AssemblyPrefix = "Fensarix";
+		private const string AssemblyPrefix = "Infragistics";
 		 
 		// This constant contains a reference to the design assembly
 		public const string Design = AssemblyPrefix + ".Win.v25.2.Design, Version=" + "25.2.20252.41" +
