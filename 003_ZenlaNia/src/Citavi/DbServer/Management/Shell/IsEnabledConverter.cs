@@ -63,8 +63,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                 return false;
             }
             // Standalone servers never allow changing the owner role, nor editing oneself.
-            var value = user.User != currentUser && server.Properties.Type != ServerType.Standalone && (currentUser.ServerRoles.HasFlag(ServerRole.SysAdmin) || currentUser.DatabaseRoles.HasFlag(DatabaseRole.Owner));
-            return value;
+            return user.User != currentUser && server.Properties.Type != ServerType.Standalone && (currentUser.ServerRoles.HasFlag(ServerRole.SysAdmin) || currentUser.DatabaseRoles.HasFlag(DatabaseRole.Owner));
         }
         
         private bool EnableForUserManager(ManagedUser user, Server server)
@@ -82,8 +81,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
             }
             // Owners cannot be demoted to or from user manager here; user managers may grant this
             // right as well.
-            var value = !user.IsDbOwner && user.User != currentUser && server.Properties.Type != ServerType.Standalone && (currentUser.ServerRoles.HasFlag(ServerRole.SysAdmin) || currentUser.DatabaseRoles.HasFlag(DatabaseRole.Owner) || currentUser.DatabaseRoles.HasFlag(DatabaseRole.UserManager));
-            return value;
+            return !user.IsDbOwner && user.User != currentUser && server.Properties.Type != ServerType.Standalone && (currentUser.ServerRoles.HasFlag(ServerRole.SysAdmin) || currentUser.DatabaseRoles.HasFlag(DatabaseRole.Owner) || currentUser.DatabaseRoles.HasFlag(DatabaseRole.UserManager));
         }
 
         private bool EnableForProjectCreator(ManagedUser user)
@@ -100,8 +98,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
                 return false;
             }
             // Users who already manage users keep project creation locked.
-            var value = !user.IsDbOwner && user.User != currentUser && !user.CanManageUsers;
-            return value;
+            return !user.IsDbOwner && user.User != currentUser && !user.CanManageUsers;
         }
         
         private bool EnableForSettingsAdmin(ManagedUser user)
@@ -117,8 +114,7 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
             if (usergroup is not null) {
                 return false;
             }
-            var value = !user.IsDbOwner && user.User != currentUser;
-            return value;
+            return !user.IsDbOwner && user.User != currentUser;
         }
     }
 }
