@@ -169,7 +169,7 @@ namespace ZenlaNia.Citavi.DbServer.Setup
       var welcomeViewModel = new WelcomeViewModel(_parameters);
       // Only the welcome page can switch language. Its request is forwarded with the culture cast
       // from the sender.
-      welcomeViewModel.RequestLocalize += (a, b) => { OnRequestLocalize(a as CultureInfo); };
+      welcomeViewModel.RequestLocalize += (sender, e) => { OnRequestLocalize(sender as CultureInfo); };
 
       // This order is the wizard order. Next and Previous move by index in this collection.
       _setupPageViewModels = new SetupPageCollection

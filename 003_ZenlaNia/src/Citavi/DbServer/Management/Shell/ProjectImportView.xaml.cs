@@ -357,8 +357,8 @@ namespace ZenlaNia.Citavi.DbServer.Management.Shell
             var invalidCharacters = SqlNameParser.GetInvalidCharacters(ProjectSchemaName);
             if (invalidCharacters.Any())
             {
-                var excplit = DbServerManager.DbServerManager_ProjectImport_UnvalidCharactersInName + "\n" + CollectionUtility.ToString(invalidCharacters, " ");
-                MessageBox.Show(this, excplit, App.Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+                var message = DbServerManager.DbServerManager_ProjectImport_UnvalidCharactersInName + "\n" + CollectionUtility.ToString(invalidCharacters, " ");
+                MessageBox.Show(this, message, App.Title, MessageBoxButton.OK, MessageBoxImage.Warning);
 
                 return true;
             }
