@@ -31,7 +31,7 @@ namespace ZenlaNia.ApplicationInsights
 			{
 				addData,
 				addData2,
-				(subdescription != null ? "Subdescription" : null, (object)subdescription),
+				(subdescription != null ? "Subdescription" : null, subdescription),
 				(userProperty != null ? "UserProperty" : null, userProperty)
 			});
 			Telemetry.TrackException(telemetry, flow, callerFilePath, callerMemberName);

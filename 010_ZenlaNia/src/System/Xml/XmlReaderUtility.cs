@@ -93,7 +93,7 @@ namespace System.Xml
 		{
 			var lineInfo = reader as IXmlLineInfo;
 			return lineInfo != null && lineInfo.HasLineInfo()
-				? (object)Tuple.Create(reader.Depth, reader.Name, lineInfo.LineNumber, lineInfo.LinePosition)
+				? Tuple.Create(reader.Depth, reader.Name, lineInfo.LineNumber, lineInfo.LinePosition)
 				: Tuple.Create(reader.Depth, reader.Name, 0, 0);
 		}
 
