@@ -1,4 +1,4 @@
-// Needs the engine (012_ZenlaNiaCitavi: DbServerLicense, SqlServerDatabaseCreator); built with the engine it references.
+// Needs the engine (ZenlaNia.Citavi: DbServerLicense, SqlServerDatabaseCreator); built with the engine it references.
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;

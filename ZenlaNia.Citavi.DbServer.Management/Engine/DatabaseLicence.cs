@@ -1,4 +1,4 @@
-// Needs the engine (012_ZenlaNiaCitavi: DbServerLicense); built with the engine it references.
+// Needs the engine (ZenlaNia.Citavi: DbServerLicense); built with the engine it references.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Needs the engine (012_ZenlaNiaCitavi: SqlServerDatabaseCreator, SqlServerProjectConverter, the full-text scripts);
+// Needs the engine (ZenlaNia.Citavi: SqlServerDatabaseCreator, SqlServerProjectConverter, the full-text scripts);
 // built with the engine it references.
 using System;
 using System.Collections.Generic;

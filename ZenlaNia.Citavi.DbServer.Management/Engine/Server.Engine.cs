@@ -1,4 +1,4 @@
-// Needs the engine (012_ZenlaNiaCitavi: SqlServerSyntaxVersion, DbServerLicense, CitaviSqlConnectionStringBuilder,
+// Needs the engine (ZenlaNia.Citavi: SqlServerSyntaxVersion, DbServerLicense, CitaviSqlConnectionStringBuilder,
 // SqlServerProjectCreator, SqlServerProjectDropper); built with the engine it references.
 using System;
 using System.Threading;

@@ -15,8 +15,8 @@ namespace ZenlaNia.Tests.DbServerManager
 		[Fact]
 		public void The_backup_program_lies_beside_the_manager_and_reads_the_managers_configuration()
 		{
-			// The manager's bin is 003_ZenlaNia/bin/Debug, the test's tests/bin/Debug.
-			string managerFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "003_ZenlaNia", "bin", "Debug");
+			// The manager's bin is ZenlaNia.Citavi.DbServer.Manager/bin/Debug, the test's tests/bin/Debug.
+			string managerFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "ZenlaNia.Citavi.DbServer.Manager", "bin", "Debug");
 			string backupProgram = Path.Combine(managerFolder, "BackupHelper.exe");
 
 			Assert.True(File.Exists(backupProgram));
