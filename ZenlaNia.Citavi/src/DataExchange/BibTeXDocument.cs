@@ -239,10 +239,10 @@ namespace ZenlaNia.Citavi.DataExchange
                         // Skips locations that mirror the online address. DOI or PubMed locations
                         // are skipped only when the export definition already has that field. Each
                         // remaining location adds its own field line.
-                        if (((object) location.MirrorsReferenceOnlineAddress != ReferencePropertyDescriptor.OnlineAddress) &&
-                            !((object) location.MirrorsReferenceOnlineAddress == ReferencePropertyDescriptor.Doi &&
+                        if ((location.MirrorsReferenceOnlineAddress != ReferencePropertyDescriptor.OnlineAddress) &&
+                            !(location.MirrorsReferenceOnlineAddress == ReferencePropertyDescriptor.Doi &&
                               hasDoiFieldInExportDefinition)
-                            && !((object) location.MirrorsReferenceOnlineAddress == ReferencePropertyDescriptor.PubMedId &&
+                            && !(location.MirrorsReferenceOnlineAddress == ReferencePropertyDescriptor.PubMedId &&
                                  hasPubmedIdFieldInExportDefinition))
                         {
                             text = _bibTeX.CreateBibTeXFieldText(importField, (string) location.Address, exportSettings, exportSettings.UseLaTeXPackage);

@@ -303,7 +303,7 @@ namespace ZenlaNia.Citavi.Metadata
 		public static GroupPropertyDescriptor GetPropertyDescriptor(GroupPropertyId propertyId)
 		{
 			GroupPropertyDescriptor propertyDescriptor = TryGetPropertyDescriptor(propertyId.ToString());
-			if ((object)propertyDescriptor == null)
+			if (propertyDescriptor == null)
 			{
 				throw new KeyNotFoundException(string.Format("PropertyDescriptor {0} does not exist.", propertyId));
 			}
