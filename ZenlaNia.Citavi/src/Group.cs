@@ -601,7 +601,7 @@ namespace ZenlaNia.Citavi
 				if (property == GroupPropertyDescriptor.Id)
 					continue;
 
-				var tableField = (GroupTableFieldDescriptor)(object)property.CorrespondingTableFieldDescriptor;
+				var tableField = (GroupTableFieldDescriptor)property.CorrespondingTableFieldDescriptor;
 
 				if (tableField == null)
 					yield return (propertyValue, property.WillUpdate(this, propertyValue.Value));

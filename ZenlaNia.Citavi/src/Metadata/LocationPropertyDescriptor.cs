@@ -317,10 +317,10 @@ namespace ZenlaNia.Citavi.Metadata
 				case LocationPropertyId.Notes:
 					// GetCompareValue is applied to both sides before the culture-aware
 					// comparison, so both are compared in the same normalized form.
-					return StringComparer.CurrentCulture.Compare(((object)GetValue(x)).ToString().GetCompareValue(), ((object)GetValue(y)).ToString().GetCompareValue());
+					return StringComparer.CurrentCulture.Compare(GetValue(x).ToString().GetCompareValue(), GetValue(y).ToString().GetCompareValue());
 
 				case LocationPropertyId.CallNumber:
-					return _callNumberComparer.Compare(((object)GetValue(x)).ToString().GetCompareValue(), ((object)GetValue(y)).ToString().GetCompareValue());
+					return _callNumberComparer.Compare(GetValue(x).ToString().GetCompareValue(), GetValue(y).ToString().GetCompareValue());
 
 				// These have no meaningful order, so all locations count as equal.
 				case LocationPropertyId.Annotations:

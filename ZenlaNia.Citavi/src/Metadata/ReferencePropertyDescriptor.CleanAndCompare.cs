@@ -152,7 +152,7 @@ public sealed partial class ReferencePropertyDescriptor : CitaviPropertyDescript
                 xCategories.Sort();
                 var yCategories = y.Categories.ToList();
                 yCategories.Sort();
-                return ((IEnumerable<Category>)xCategories).CompareTo(yCategories);
+                return xCategories.CompareTo(yCategories);
 
             case ReferencePropertyId.ChildReferences:
                 return x.ChildReferences.CompareTo(y.ChildReferences);
@@ -244,7 +244,7 @@ public sealed partial class ReferencePropertyDescriptor : CitaviPropertyDescript
                     y.Locations.AutoSort = true;
                     y.ResumePropertyChangeNotification();
                 }
-                return x.Locations.CompareTo((IEnumerable<Location>)y.Locations, null, true);
+                return x.Locations.CompareTo(y.Locations, null, true);
 
             case ReferencePropertyId.AccessDate:
             case ReferencePropertyId.OriginalCheckedBy:
@@ -524,7 +524,7 @@ public sealed partial class ReferencePropertyDescriptor : CitaviPropertyDescript
                 return x.ShortTitleUpdateType.CompareTo(y.ShortTitleUpdateType);
 
             case ReferencePropertyId.StaticIds:
-                return ((IEnumerable<Guid>)x.StaticIds).CompareTo(y.StaticIds);
+                return x.StaticIds.CompareTo(y.StaticIds);
 
             case ReferencePropertyId.TableOfContentsComplexity:
                 return x.TableOfContents.TextComplexity.CompareTo(y.TableOfContents.TextComplexity);
