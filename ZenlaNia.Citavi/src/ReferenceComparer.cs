@@ -133,7 +133,7 @@ namespace ZenlaNia.Citavi
 
 			// Both references are children. Different parents are ordered like their parents,
 			// which keeps each family together.
-			if (x.ParentReference != y.ParentReference)
+			if ((object)x.ParentReference != (object)y.ParentReference)
 				return AuthorYearTitleAscending.Compare(x.ParentReference, y.ParentReference);
 
 			// Still here? That means the parent references are equal, so sort by siblings.
