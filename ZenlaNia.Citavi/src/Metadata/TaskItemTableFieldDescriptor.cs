@@ -261,13 +261,13 @@ namespace ZenlaNia.Citavi.Metadata
 			{
 				case TaskItemTableFieldId.DueDate:
 					// GetDBValue turns the in-memory value into the form written to the column.
-					return (object) item._valueData.DueDate.GetDBValue();
+					return item._valueData.DueDate.GetDBValue();
 				case TaskItemTableFieldId.Importance:
 					// Importance is written as a short to match its SmallInt column, even though
 					// DataType reports int.
 					return System.Convert.ToInt16(item._valueData.Importance);
 				case TaskItemTableFieldId.Name:
-					return (object) item._valueData.Name.GetDBValue();
+					return item._valueData.Name.GetDBValue();
 				case TaskItemTableFieldId.NameId:
 					{
 						// The hash input is the lowercased name, so names that differ only in case
@@ -279,7 +279,7 @@ namespace ZenlaNia.Citavi.Metadata
 						return ZenlaNia.Security.SecurityUtility.GetSha1Hash(valueForHashNotNull.ToLowerInvariant());
 					}
 				case TaskItemTableFieldId.Notes:
-					return (object) item._valueData.Notes.GetDBValue();
+					return item._valueData.Notes.GetDBValue();
 				case TaskItemTableFieldId.ReferenceID:
 					switch (item.Project.ProjectType)
                     {
@@ -293,14 +293,14 @@ namespace ZenlaNia.Citavi.Metadata
 					    return item._reference.Id;
 					return System.DBNull.Value;
 				case TaskItemTableFieldId.ReservedData:
-					return (object) item._valueData.ReservedData.GetDBValue();
+					return item._valueData.ReservedData.GetDBValue();
 				case TaskItemTableFieldId.State:
 					// State is also written as a short, although its column type is TinyInt.
 					return System.Convert.ToInt16(item._valueData.State);
 				case TaskItemTableFieldId.AssignedTo:
-					return (object) item._valueData.AssignedTo.GetDBValue();
+					return item._valueData.AssignedTo.GetDBValue();
 				case TaskItemTableFieldId.AssignedOn:
-					return (object) item._valueData.AssignedOn.GetDBValue();
+					return item._valueData.AssignedOn.GetDBValue();
 				default:
 					return base.GetValueForDb(item);
 			}
