@@ -445,27 +445,27 @@ namespace ZenlaNia.Citavi.Metadata
         /// <inheritdoc></inheritdoc>
         string ICitaviPropertyDescriptor.GetNameLocalized(object item, bool shortVersion)
         {
-            var obj = item as Category;
-            // The null check is on item, not on obj. A non-null item that is not a Category passes
+            var category = item as Category;
+            // The null check is on item, not on category. A non-null item that is not a Category passes
             // null on as the category.
             if (item == null)
             {
                 return GetNameLocalized(shortVersion);
             }
-            return GetNameLocalized(obj, shortVersion);
+            return GetNameLocalized(category, shortVersion);
         }
 
         /// <inheritdoc></inheritdoc>
         object ICitaviPropertyDescriptor.GetValue(object item)
         {
-            var obj = item as Category;
+            var category = item as Category;
             // A non-null item of another type reaches GetValue as null, and most branches of
             // GetValue would then dereference it.
             if (item == null)
             {
                 return null;
             }
-            return GetValue(obj);
+            return GetValue(category);
         }
         async Task<string> ICitaviPropertyDescriptor.GetValueAsStringAsync(object item)
         {

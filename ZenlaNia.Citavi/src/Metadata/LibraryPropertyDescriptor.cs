@@ -318,7 +318,7 @@ namespace ZenlaNia.Citavi.Metadata
                     // CheckLibrary is turned off for each location pair because the owning
                     // libraries are the records being compared here. Checking them again from the
                     // location side would compare the same records a second time.
-                    var options2 = new CheckLocationDifferenceOptions
+                    var locationOptions = new CheckLocationDifferenceOptions
                     {
                         CheckLibrary = false
                     };
@@ -336,7 +336,7 @@ namespace ZenlaNia.Citavi.Metadata
                         if (l1 == l2)
                             continue;
 
-                        if (LocationPropertyDescriptor.GetDifferences(l1, l2, options2).Any())
+                        if (LocationPropertyDescriptor.GetDifferences(l1, l2, locationOptions).Any())
                         {
                             diffs.Add(LibraryPropertyDescriptor.Locations);
                             break;
