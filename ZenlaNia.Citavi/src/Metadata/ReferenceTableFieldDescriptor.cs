@@ -1024,8 +1024,8 @@ namespace ZenlaNia.Citavi.Metadata
           // The RTF column is written only when a source format is set and that format is not
           // Html. For format 0 or Html it is NULL. The plain text column is always written.
           // Evaluation and table of contents follow the same rule.
-          var abstractTextSourceTextFormat1 = item._abstract._valueData.TextSourceTextFormat;
-          if (abstractTextSourceTextFormat1 == 0 || abstractTextSourceTextFormat1 == TextFormat.Html)
+          var abstractTextSourceTextFormat = item._abstract._valueData.TextSourceTextFormat;
+          if (abstractTextSourceTextFormat == 0 || abstractTextSourceTextFormat == TextFormat.Html)
             return DBNull.Value;
           return item._abstract._valueData?.TextRtf.GetDBValue();
         case ReferenceTableFieldId.AbstractHtml:
@@ -1095,8 +1095,8 @@ namespace ZenlaNia.Citavi.Metadata
         case ReferenceTableFieldId.Evaluation:
           return item._evaluation.Text.GetDBValue();
         case ReferenceTableFieldId.EvaluationFormatted:
-          var evaluationTextSourceTextFormat1 = item._evaluation._valueData.TextSourceTextFormat;
-          if (evaluationTextSourceTextFormat1 == 0 || evaluationTextSourceTextFormat1 == TextFormat.Html)
+          var evaluationTextSourceTextFormat = item._evaluation._valueData.TextSourceTextFormat;
+          if (evaluationTextSourceTextFormat == 0 || evaluationTextSourceTextFormat == TextFormat.Html)
             return DBNull.Value;
           return item._evaluation._valueData?.TextRtf.GetDBValue();
         case ReferenceTableFieldId.EvaluationHtml:
@@ -1228,8 +1228,8 @@ namespace ZenlaNia.Citavi.Metadata
         case ReferenceTableFieldId.TableOfContents:
           return item._tableOfContents.Text.GetDBValue();
         case ReferenceTableFieldId.TableOfContentsFormatted:
-          var tableOfContentsTextSourceTextFormat1 = item._tableOfContents._valueData.TextSourceTextFormat;
-          if (tableOfContentsTextSourceTextFormat1 == 0 || tableOfContentsTextSourceTextFormat1 == TextFormat.Html)
+          var tableOfContentsTextSourceTextFormat = item._tableOfContents._valueData.TextSourceTextFormat;
+          if (tableOfContentsTextSourceTextFormat == 0 || tableOfContentsTextSourceTextFormat == TextFormat.Html)
             return DBNull.Value;
           return item._tableOfContents._valueData?.TextRtf.GetDBValue();
         case ReferenceTableFieldId.TableOfContentsHtml:

@@ -68,7 +68,7 @@ namespace Microsoft.Win32
 				if (type.IsEnum) return (T)(text != null ? Enum.Parse(type, text.Trim(), true) : Enum.ToObject(type, value));
 				if (type == typeof(bool) && text != null)
 				{
-					if (bool.TryParse(text.Trim(), out var flag)) return (T)(object)flag;
+					if (bool.TryParse(text.Trim(), out var parsedBool)) return (T)(object)parsedBool;
 					return (T)(object)(text.Trim() != "0");
 				}
 				if (type == typeof(bool)) return (T)(object)(System.Convert.ToInt64(value, CultureInfo.InvariantCulture) != 0);
