@@ -130,11 +130,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			if (((NotificationCollection<Person>)(object)_reference.Authors).Count > 50)
+			if (_reference.Authors.Count > 50)
 			{
-				return ((IEnumerable<Person>)((NotificationCollection<Person>)(object)_reference.Authors).Take(50)).ToString("; ") + " et al.";
+				return _reference.Authors.Take(50).ToString("; ") + " et al.";
 			}
-			return ((object)_reference.Authors).ToString();
+			return _reference.Authors.ToString();
 		}
 	}
 
@@ -144,15 +144,15 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		{
 			if (_reference.AuthorsOrEditorsOrOrganizations.Count > 50)
 			{
-				return ((IEnumerable<Person>)_reference.AuthorsOrEditorsOrOrganizations.Take(50)).ToString("; ") + " et al.";
+				return _reference.AuthorsOrEditorsOrOrganizations.Take(50).ToString("; ") + " et al.";
 			}
-			return ((object)_reference.AuthorsOrEditorsOrOrganizations).ToString();
+			return _reference.AuthorsOrEditorsOrOrganizations.ToString();
 		}
 	}
 
 	public string BibTeXKey => _reference.BibTeXKey;
 
-	public string Categories => ((object)_reference.Categories).ToString();
+	public string Categories => _reference.Categories.ToString();
 
 	public string CitationKey => _reference.CitationKey;
 
@@ -160,11 +160,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			if (((NotificationCollection<Person>)(object)_reference.Collaborators).Count > 50)
+			if (_reference.Collaborators.Count > 50)
 			{
-				return ((IEnumerable<Person>)((NotificationCollection<Person>)(object)_reference.Collaborators).Take(50)).ToString("; ") + " et al.";
+				return _reference.Collaborators.Take(50).ToString("; ") + " et al.";
 			}
-			return ((object)_reference.Collaborators).ToString();
+			return _reference.Collaborators.ToString();
 		}
 	}
 
@@ -365,11 +365,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			if (((NotificationCollection<Person>)(object)_reference.Editors).Count > 50)
+			if (_reference.Editors.Count > 50)
 			{
-				return ((IEnumerable<Person>)((NotificationCollection<Person>)(object)_reference.Editors).Take(50)).ToString("; ") + " et al.";
+				return _reference.Editors.Take(50).ToString("; ") + " et al.";
 			}
-			return ((object)_reference.Editors).ToString();
+			return _reference.Editors.ToString();
 		}
 	}
 
@@ -413,7 +413,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			}
 			// The index goes straight into the collection without a range check. It must come from
 			// a count taken on the same, unchanged collection.
-			return ((object)((NotificationCollection<Person>)(object)_reference.Authors)[groupByFanOutListIndex]).ToString();
+			return _reference.Authors[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -426,7 +426,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return AuthorsOrEditorsOrOrganizations;
 			}
-			return ((object)_reference.AuthorsOrEditorsOrOrganizations[groupByFanOutListIndex]).ToString();
+			return _reference.AuthorsOrEditorsOrOrganizations[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -439,7 +439,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return Categories;
 			}
-			return ((object)((NotificationCollection<Category>)(object)_reference.Categories)[groupByFanOutListIndex]).ToString();
+			return _reference.Categories[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -452,7 +452,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return Collaborators;
 			}
-			return ((object)((NotificationCollection<Person>)(object)_reference.Collaborators)[groupByFanOutListIndex]).ToString();
+			return _reference.Collaborators[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -508,9 +508,9 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			int groupByFanOutListIndex = GetGroupByFanOutListIndex(ReferencePropertyId.Editors);
 			if (groupByFanOutListIndex == -1)
 			{
-				return ((object)_reference.Editors).ToString();
+				return _reference.Editors.ToString();
 			}
-			return ((object)((NotificationCollection<Person>)(object)_reference.Editors)[groupByFanOutListIndex]).ToString();
+			return _reference.Editors[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -523,7 +523,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return Groups;
 			}
-			return ((object)((NotificationCollection<Group>)(object)_reference.Groups)[groupByFanOutListIndex]).ToString();
+			return _reference.Groups[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -536,7 +536,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return Keywords;
 			}
-			return ((object)((NotificationCollection<Keyword>)(object)_reference.Keywords)[groupByFanOutListIndex]).ToString();
+			return _reference.Keywords[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -668,7 +668,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return Organizations;
 			}
-			return ((object)((NotificationCollection<Person>)(object)_reference.Organizations)[groupByFanOutListIndex]).ToString();
+			return _reference.Organizations[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -705,7 +705,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return OthersInvolved;
 			}
-			return ((object)((NotificationCollection<Person>)(object)_reference.OthersInvolved)[groupByFanOutListIndex]).ToString();
+			return _reference.OthersInvolved[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -718,7 +718,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return Publishers;
 			}
-			return ((object)((NotificationCollection<Publisher>)(object)_reference.Publishers)[groupByFanOutListIndex]).ToString();
+			return _reference.Publishers[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -731,7 +731,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return Tasks;
 			}
-			return ((object)((NotificationCollection<TaskItem>)(object)_reference.Tasks)[groupByFanOutListIndex]).ToString();
+			return _reference.Tasks[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -744,7 +744,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return Translators;
 			}
-			return ((object)((NotificationCollection<Person>)(object)_reference.Translators)[groupByFanOutListIndex]).ToString();
+			return _reference.Translators[groupByFanOutListIndex].ToString();
 		}
 	}
 
@@ -772,7 +772,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		}
 	}
 
-	public string Groups => ((object)_reference.Groups).ToString();
+	public string Groups => _reference.Groups.ToString();
 
 	/// <summary>
 	/// Only electronic locations holding one of the four attachment kinds count. Online, remote and
@@ -811,7 +811,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			return ((object)_reference.Keywords).ToString();
+			return _reference.Keywords.ToString();
 		}
 		// The value must not be null, since it is trimmed directly. Leading and trailing spaces
 		// and semicolons are dropped before comparing, so "a; b; " equals "a; b". Identical text
@@ -819,7 +819,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		set
 		{
 			value = value.Trim(' ', ';');
-			string text = ((object)Reference.Keywords).ToString();
+			string text = Reference.Keywords.ToString();
 			if (!value.Equals(text, StringComparison.Ordinal))
 			{
 				// The old keywords are captured before the collection changes, so Cleanup receives
@@ -828,14 +828,14 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 				// An empty value clears all keywords instead of parsing.
 				if (string.IsNullOrEmpty(value))
 				{
-					((NotificationCollection<Keyword>)(object)Reference.Keywords).Clear();
+					Reference.Keywords.Clear();
 					((CitaviEntity)Reference).Project.Keywords.Cleanup(oldKeywords);
 					return;
 				}
 				List<Keyword> parsedKeywords = KeywordTextParser.Parse(value, ((CitaviEntity)Reference).Project);
 				if (!parsedKeywords.ToString().Equals(text, StringComparison.Ordinal))
 				{
-					((NotificationCollection<Keyword>)(object)Reference.Keywords).ReplaceBy((IEnumerable<Keyword>)parsedKeywords);
+					Reference.Keywords.ReplaceBy((IEnumerable<Keyword>)parsedKeywords);
 					((CitaviEntity)Reference).Project.Keywords.Cleanup(oldKeywords);
 				}
 			}
@@ -867,9 +867,9 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	/// </summary>
 	public string Locations => ((IEnumerable<string>)((from location in (NotificationCollection<Location>)(object)_reference.Locations
 		where location.LocationType == LocationType.ElectronicAddress
-		select ((object)location.Address).ToString()).Concat(from location in (NotificationCollection<Location>)(object)_reference.Locations
+		select location.Address.ToString()).Concat(from location in (NotificationCollection<Location>)(object)_reference.Locations
 		where location.LocationType != LocationType.ElectronicAddress
-		select ((object)location).ToString()))).ToString("; ");
+		select location.ToString()))).ToString("; ");
 
 	public string LocationsElectronic => ((IEnumerable<LinkedResource>)(from location in (NotificationCollection<Location>)(object)_reference.Locations
 		where location.LocationType == LocationType.ElectronicAddress
@@ -947,11 +947,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			if (((NotificationCollection<Person>)(object)_reference.Organizations).Count > 50)
+			if (_reference.Organizations.Count > 50)
 			{
-				return ((IEnumerable<Person>)((NotificationCollection<Person>)(object)_reference.Organizations).Take(50)).ToString("; ") + " et al.";
+				return _reference.Organizations.Take(50).ToString("; ") + " et al.";
 			}
-			return ((object)_reference.Organizations).ToString();
+			return _reference.Organizations.ToString();
 		}
 	}
 
@@ -983,11 +983,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			if (((NotificationCollection<Person>)(object)_reference.OthersInvolved).Count > 50)
+			if (_reference.OthersInvolved.Count > 50)
 			{
-				return ((IEnumerable<Person>)((NotificationCollection<Person>)(object)_reference.OthersInvolved).Take(50)).ToString("; ") + " et al.";
+				return _reference.OthersInvolved.Take(50).ToString("; ") + " et al.";
 			}
-			return ((object)_reference.OthersInvolved).ToString();
+			return _reference.OthersInvolved.ToString();
 		}
 	}
 
@@ -1054,7 +1054,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		}
 	}
 
-	public string Periodical => ((object)_reference.Periodical)?.ToString() ?? string.Empty;
+	public string Periodical => _reference.Periodical?.ToString() ?? string.Empty;
 
 	public string PlaceOfPublication
 	{
@@ -1096,27 +1096,27 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			return ((object)_reference.Publishers).ToString();
+			return _reference.Publishers.ToString();
 		}
 		// The value must not be null. Trimming, comparison and cleanup follow the same steps as
 		// the Keywords setter.
 		set
 		{
 			value = value.Trim(' ', ';');
-			string text = ((object)_reference.Publishers).ToString();
+			string text = _reference.Publishers.ToString();
 			if (!value.Equals(text, StringComparison.Ordinal))
 			{
 				List<Publisher> oldPublishers = _reference.Publishers.ToList();
 				if (string.IsNullOrEmpty(value))
 				{
-					((NotificationCollection<Publisher>)(object)_reference.Publishers).Clear();
+					_reference.Publishers.Clear();
 					((CitaviEntity)_reference).Project.Publishers.Cleanup(oldPublishers);
 					return;
 				}
 				List<Publisher> parsedPublishers = PublisherTextParser.Parse(value, ((CitaviEntity)_reference).Project);
 				if (!parsedPublishers.ToString().Equals(text, StringComparison.Ordinal))
 				{
-					((NotificationCollection<Publisher>)(object)_reference.Publishers).ReplaceBy((IEnumerable<Publisher>)parsedPublishers);
+					_reference.Publishers.ReplaceBy((IEnumerable<Publisher>)parsedPublishers);
 					((CitaviEntity)_reference).Project.Publishers.Cleanup(oldPublishers);
 				}
 			}
@@ -1145,7 +1145,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 
 	public string ReferenceType => _reference.ReferenceType.NameLocalizedAsChild;
 
-	public string SeriesTitle => ((object)_reference.SeriesTitle)?.ToString() ?? string.Empty;
+	public string SeriesTitle => _reference.SeriesTitle?.ToString() ?? string.Empty;
 
 	public string SeriesTitleEditors
 	{
@@ -1155,7 +1155,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return string.Empty;
 			}
-			return ((object)_reference.SeriesTitleEditors).ToString();
+			return _reference.SeriesTitleEditors.ToString();
 		}
 	}
 
@@ -1290,7 +1290,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		}
 	}
 
-	public string Tasks => ((object)_reference.Tasks).ToString();
+	public string Tasks => _reference.Tasks.ToString();
 
 	public string TextLinks
 	{
@@ -1356,11 +1356,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			if (((NotificationCollection<Person>)(object)_reference.Translators).Count > 50)
+			if (_reference.Translators.Count > 50)
 			{
-				return ((IEnumerable<Person>)((NotificationCollection<Person>)(object)_reference.Translators).Take(50)).ToString("; ") + " et al.";
+				return _reference.Translators.Take(50).ToString("; ") + " et al.";
 			}
-			return ((object)_reference.Translators).ToString();
+			return _reference.Translators.ToString();
 		}
 	}
 
@@ -1876,37 +1876,37 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		case ReferencePropertyId.Authors:
 		{
 			ReferencePersonCollection referencePersonCollection5 = (ReferencePersonCollection)ReferencePropertyDescriptor.Authors.GetValue(_reference);
-			return ((NotificationCollection<Person>)(object)referencePersonCollection5).Count;
+			return referencePersonCollection5.Count;
 		}
 		case ReferencePropertyId.AuthorsOrEditorsOrOrganizations:
 		{
 			ReferencePersonCollection referencePersonCollection = (ReferencePersonCollection)ReferencePropertyDescriptor.AuthorsOrEditorsOrOrganizations.GetValue(_reference);
-			return ((NotificationCollection<Person>)(object)referencePersonCollection).Count;
+			return referencePersonCollection.Count;
 		}
 		case ReferencePropertyId.Categories:
 		{
 			ReferenceCategoryCollection referenceCategoryCollection2 = (ReferenceCategoryCollection)ReferencePropertyDescriptor.Categories.GetValue(_reference);
-			return ((NotificationCollection<Category>)(object)referenceCategoryCollection2).Count;
+			return referenceCategoryCollection2.Count;
 		}
 		case ReferencePropertyId.Collaborators:
 		{
 			ReferencePersonCollection referencePersonCollection4 = (ReferencePersonCollection)ReferencePropertyDescriptor.Collaborators.GetValue(_reference);
-			return ((NotificationCollection<Person>)(object)referencePersonCollection4).Count;
+			return referencePersonCollection4.Count;
 		}
 		case ReferencePropertyId.Editors:
 		{
 			ReferencePersonCollection referencePersonCollection6 = (ReferencePersonCollection)ReferencePropertyDescriptor.Editors.GetValue(_reference);
-			return ((NotificationCollection<Person>)(object)referencePersonCollection6).Count;
+			return referencePersonCollection6.Count;
 		}
 		case ReferencePropertyId.Groups:
 		{
 			ReferenceGroupCollection referenceGroupCollection = (ReferenceGroupCollection)ReferencePropertyDescriptor.Groups.GetValue(_reference);
-			return ((NotificationCollection<Group>)(object)referenceGroupCollection).Count;
+			return referenceGroupCollection.Count;
 		}
 		case ReferencePropertyId.Keywords:
 		{
 			ReferenceKeywordCollection referenceKeywordCollection = (ReferenceKeywordCollection)ReferencePropertyDescriptor.Keywords.GetValue(_reference);
-			return ((NotificationCollection<Keyword>)(object)referenceKeywordCollection).Count;
+			return referenceKeywordCollection.Count;
 		}
 		// Counts distinct labels, not locations, so two locations with the same label produce one
 		// fanned-out row. The flags only affect labels for the unfiltered case. The subset
@@ -1947,27 +1947,27 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		case ReferencePropertyId.Organizations:
 		{
 			ReferencePersonCollection referencePersonCollection2 = (ReferencePersonCollection)ReferencePropertyDescriptor.Organizations.GetValue(Reference);
-			return ((NotificationCollection<Person>)(object)referencePersonCollection2).Count;
+			return referencePersonCollection2.Count;
 		}
 		case ReferencePropertyId.OthersInvolved:
 		{
 			ReferencePersonCollection referencePersonCollection7 = (ReferencePersonCollection)ReferencePropertyDescriptor.OthersInvolved.GetValue(Reference);
-			return ((NotificationCollection<Person>)(object)referencePersonCollection7).Count;
+			return referencePersonCollection7.Count;
 		}
 		case ReferencePropertyId.Publishers:
 		{
 			ReferencePublisherCollection referencePublisherCollection = (ReferencePublisherCollection)ReferencePropertyDescriptor.Publishers.GetValue(Reference);
-			return ((NotificationCollection<Publisher>)(object)referencePublisherCollection).Count;
+			return referencePublisherCollection.Count;
 		}
 		case ReferencePropertyId.Tasks:
 		{
 			ReferenceReferenceTaskCollection referenceReferenceTaskCollection = (ReferenceReferenceTaskCollection)ReferencePropertyDescriptor.Tasks.GetValue(Reference);
-			return ((NotificationCollection<TaskItem>)(object)referenceReferenceTaskCollection).Count;
+			return referenceReferenceTaskCollection.Count;
 		}
 		case ReferencePropertyId.Translators:
 		{
 			ReferencePersonCollection referencePersonCollection3 = (ReferencePersonCollection)ReferencePropertyDescriptor.Translators.GetValue(_reference);
-			return ((NotificationCollection<Person>)(object)referencePersonCollection3).Count;
+			return referencePersonCollection3.Count;
 		}
 		// Properties that do not fan out count as one row. An empty fan-out collection counts 0.
 		default:
@@ -2029,12 +2029,12 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 					LinkedResourceType.NotAnUri => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
 					LinkedResourceType.RemoteUri => showDomain ? string.Format(Strings.ElectronicAddressInfo_Remote_LocationLabel_withDomain_short, location.Address.Resolve().Host) : location.Address.GetGroupByRowLabel(true), 
 					LinkedResourceType.AttachmentRemote => (groupBy == ReferencePropertyDisplayId.LocationsElectronic) ? location.Address.GetGroupByRowLabel(false) : location.Address.GetGroupByRowLabel(true), 
-					_ => location.Address.GetGroupByRowLabel(true) + ": " + ((object)location).ToString(), 
+					_ => location.Address.GetGroupByRowLabel(true) + ": " + location.ToString(), 
 				};
 			case LocationType.PrivateCollection:
 				if (showPrivateCollection)
 				{
-					return string.Format(Strings.AddressInfo_LocationTypePrivateCollection_LocationLabel_withCollection, ((object)location).ToString());
+					return string.Format(Strings.AddressInfo_LocationTypePrivateCollection_LocationLabel_withCollection, location.ToString());
 				}
 				return Strings.AddressInfo_LocationTypePrivateCollection_LocationLabel;
 			case LocationType.Library:
@@ -2042,7 +2042,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 				{
 					if (location.Library != null)
 					{
-						return ((object)location.Library).ToString();
+						return location.Library.ToString();
 					}
 					return Strings.NA;
 				}
@@ -2059,11 +2059,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 				{
 					return Strings.NA;
 				}
-				return ((object)location.Library).ToString();
+				return location.Library.ToString();
 			}
 			if (showLibrary)
 			{
-				return string.Format(Strings.AddressInfo_LocationTypeLibrary_LocationLabel_withLibrary, (location.Library == null) ? Strings.NA : ((object)location.Library).ToString());
+				return string.Format(Strings.AddressInfo_LocationTypeLibrary_LocationLabel_withLibrary, (location.Library == null) ? Strings.NA : location.Library.ToString());
 			}
 			return Strings.AddressInfo_LocationTypeLibrary_LocationLabel;
 		case ReferencePropertyDisplayId.LocationsElectronic:
@@ -2078,7 +2078,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 					LinkedResourceType.NotAnUri => location.Address.GetGroupByRowLabel(false), 
 					LinkedResourceType.RemoteUri => string.Format(Strings.ElectronicAddressInfo_Remote_LocationLabel_withDomain_short, location.Address.Resolve().Host), 
 					LinkedResourceType.AttachmentRemote => location.Address.GetGroupByRowLabel(false), 
-					_ => location.Address.GetGroupByRowLabel(true) + ": " + ((object)location).ToString(), 
+					_ => location.Address.GetGroupByRowLabel(true) + ": " + location.ToString(), 
 				};
 			}
 			return string.Empty;
@@ -2320,7 +2320,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		ReferencePropertyDescriptor propertyDescriptor = ReferencePropertyDescriptor.GetPropertyDescriptor(personRole.ToString());
 		ReferencePersonCollection referencePersonCollection = (ReferencePersonCollection)propertyDescriptor.GetValue(_reference);
 		value = value.Trim(' ', ';');
-		string text = ((object)referencePersonCollection).ToString();
+		string text = referencePersonCollection.ToString();
 		if (text.Equals(value, StringComparison.Ordinal))
 		{
 			return;
@@ -2330,7 +2330,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		List<Person> list = new List<Person>(referencePersonCollection);
 		if (string.IsNullOrEmpty(value))
 		{
-			((NotificationCollection<Person>)(object)referencePersonCollection).Clear();
+			referencePersonCollection.Clear();
 			((CitaviEntity)_reference).Project.Persons.Cleanup(list);
 			return;
 		}
@@ -2342,7 +2342,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		List<Person> list2 = PersonTextParser.ParseJoinedPersonNames(value, personTextParserSettings, ((CitaviEntity)_reference).Project);
 		if (!list2.ToString().Equals(text, StringComparison.Ordinal))
 		{
-			((NotificationCollection<Person>)(object)referencePersonCollection).ReplaceBy((IEnumerable<Person>)list2);
+			referencePersonCollection.ReplaceBy((IEnumerable<Person>)list2);
 			((CitaviEntityCollection<Person>)(object)referencePersonCollection).Project.Persons.Cleanup(list);
 		}
 	}
@@ -2513,7 +2513,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		// Raises the descriptor's text as the property name. A column refreshes only when that
 		// text equals one of this item's property names.
 		default:
-			OnPropertyChanged(((object)referencePropertyDescriptor2).ToString());
+			OnPropertyChanged(referencePropertyDescriptor2.ToString());
 			break;
 		}
 	}
