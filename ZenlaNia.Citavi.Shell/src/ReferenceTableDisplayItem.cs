@@ -209,9 +209,9 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		}
 	}
 
-	public string CreatedBy => ((CitaviEntity)_reference).Created.FullName;
+	public string CreatedBy => _reference.Created.FullName;
 
-	public DateTime CreatedOn => ((CitaviEntity)_reference).CreatedOn;
+	public DateTime CreatedOn => _reference.CreatedOn;
 
 	public string CustomField1
 	{
@@ -790,7 +790,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 
 	public bool HasLabel2 => _reference.HasLabel2;
 
-	public string ID => ((CitaviEntity)_reference).Id.ToString();
+	public string ID => _reference.Id.ToString();
 
 	public string Isbn
 	{
@@ -829,14 +829,14 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 				if (string.IsNullOrEmpty(value))
 				{
 					Reference.Keywords.Clear();
-					((CitaviEntity)Reference).Project.Keywords.Cleanup(oldKeywords);
+					Reference.Project.Keywords.Cleanup(oldKeywords);
 					return;
 				}
-				List<Keyword> parsedKeywords = KeywordTextParser.Parse(value, ((CitaviEntity)Reference).Project);
+				List<Keyword> parsedKeywords = KeywordTextParser.Parse(value, Reference.Project);
 				if (!parsedKeywords.ToString().Equals(text, StringComparison.Ordinal))
 				{
-					Reference.Keywords.ReplaceBy((IEnumerable<Keyword>)parsedKeywords);
-					((CitaviEntity)Reference).Project.Keywords.Cleanup(oldKeywords);
+					Reference.Keywords.ReplaceBy(parsedKeywords);
+					Reference.Project.Keywords.Cleanup(oldKeywords);
 				}
 			}
 		}
@@ -891,9 +891,9 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		where location.LocationType == LocationType.PrivateCollection && !string.IsNullOrEmpty(location.CallNumber)
 		select location.CallNumber)).ToString("; ");
 
-	public string ModifiedBy => ((CitaviEntity)_reference).Modified.FullName;
+	public string ModifiedBy => _reference.Modified.FullName;
 
-	public DateTime ModifiedOn => ((CitaviEntity)_reference).ModifiedOn;
+	public DateTime ModifiedOn => _reference.ModifiedOn;
 
 	public string Notes
 	{
@@ -1110,14 +1110,14 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 				if (string.IsNullOrEmpty(value))
 				{
 					_reference.Publishers.Clear();
-					((CitaviEntity)_reference).Project.Publishers.Cleanup(oldPublishers);
+					_reference.Project.Publishers.Cleanup(oldPublishers);
 					return;
 				}
-				List<Publisher> parsedPublishers = PublisherTextParser.Parse(value, ((CitaviEntity)_reference).Project);
+				List<Publisher> parsedPublishers = PublisherTextParser.Parse(value, _reference.Project);
 				if (!parsedPublishers.ToString().Equals(text, StringComparison.Ordinal))
 				{
-					_reference.Publishers.ReplaceBy((IEnumerable<Publisher>)parsedPublishers);
-					((CitaviEntity)_reference).Project.Publishers.Cleanup(oldPublishers);
+					_reference.Publishers.ReplaceBy(parsedPublishers);
+					_reference.Project.Publishers.Cleanup(oldPublishers);
 				}
 			}
 		}
@@ -2331,7 +2331,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		if (string.IsNullOrEmpty(value))
 		{
 			referencePersonCollection.Clear();
-			((CitaviEntity)_reference).Project.Persons.Cleanup(list);
+			_reference.Project.Persons.Cleanup(list);
 			return;
 		}
 		// A comma selects "last name, first name" parsing. Organizations and comma-free text keep
@@ -2339,11 +2339,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		PersonTextParserSettings personTextParserSettings = ((personRole != PersonRole.Organization && value.IndexOf(",", StringComparison.Ordinal) != -1) ? PersonTextParserSettings.Semicolon_LastNameFirstnameWithComma : PersonTextParserSettings.Semicolon_KeepAsFullName);
 		// Repeated names stay as separate persons instead of being merged.
 		personTextParserSettings.AllowDuplicates = true;
-		List<Person> list2 = PersonTextParser.ParseJoinedPersonNames(value, personTextParserSettings, ((CitaviEntity)_reference).Project);
+		List<Person> list2 = PersonTextParser.ParseJoinedPersonNames(value, personTextParserSettings, _reference.Project);
 		if (!list2.ToString().Equals(text, StringComparison.Ordinal))
 		{
-			referencePersonCollection.ReplaceBy((IEnumerable<Person>)list2);
-			((CitaviEntityCollection<Person>)(object)referencePersonCollection).Project.Persons.Cleanup(list);
+			referencePersonCollection.ReplaceBy(list2);
+			referencePersonCollection.Project.Persons.Cleanup(list);
 		}
 	}
 
