@@ -545,7 +545,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		get
 		{
 			int groupByFanOutListIndex = GetGroupByFanOutListIndex(ReferencePropertyId.Locations);
-			if (groupByFanOutListIndex == -1 && !((IEnumerable<Location>)(object)_reference.Locations).Any())
+			if (groupByFanOutListIndex == -1 && !_reference.Locations.Any())
 			{
 				return string.Empty;
 			}
@@ -554,7 +554,7 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			// row indices shift. Example: labels A, A, B give multiplicity 2, index 0 is A and
 			// index 1 is B.
 			List<string> list = new List<string>();
-			foreach (Location item in (NotificationCollection<Location>)(object)_reference.Locations)
+			foreach (Location item in _reference.Locations)
 			{
 				list.Add(GetGroupByRowLabelLocation(item));
 			}
@@ -580,12 +580,12 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		{
 			// Only electronic locations count, and labels are deduplicated as in GroupByLocations.
 			int groupByFanOutListIndex = GetGroupByFanOutListIndex(ReferencePropertyId.Locations, ReferencePropertyDisplayId.LocationsElectronic);
-			if (groupByFanOutListIndex == -1 && !((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.ElectronicAddress).Any())
+			if (groupByFanOutListIndex == -1 && !_reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress).Any())
 			{
 				return string.Empty;
 			}
 			List<string> list = new List<string>();
-			foreach (Location item in ((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.ElectronicAddress))
+			foreach (Location item in _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress))
 			{
 				list.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsElectronic));
 			}
@@ -607,12 +607,12 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		get
 		{
 			int groupByFanOutListIndex = GetGroupByFanOutListIndex(ReferencePropertyId.Locations, ReferencePropertyDisplayId.LocationsInLibrary);
-			if (groupByFanOutListIndex == -1 && !((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.Library).Any())
+			if (groupByFanOutListIndex == -1 && !_reference.Locations.GetLocationsOfType(LocationType.Library).Any())
 			{
 				return string.Empty;
 			}
 			List<string> list = new List<string>();
-			foreach (Location item in ((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.Library))
+			foreach (Location item in _reference.Locations.GetLocationsOfType(LocationType.Library))
 			{
 				list.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsInLibrary));
 			}
@@ -634,12 +634,12 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		get
 		{
 			int groupByFanOutListIndex = GetGroupByFanOutListIndex(ReferencePropertyId.Locations, ReferencePropertyDisplayId.LocationsInPrivateCollection);
-			if (groupByFanOutListIndex == -1 && !((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.PrivateCollection).Any())
+			if (groupByFanOutListIndex == -1 && !_reference.Locations.GetLocationsOfType(LocationType.PrivateCollection).Any())
 			{
 				return string.Empty;
 			}
 			List<string> list = new List<string>();
-			foreach (Location item in ((IEnumerable<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.PrivateCollection))
+			foreach (Location item in _reference.Locations.GetLocationsOfType(LocationType.PrivateCollection))
 			{
 				list.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsInPrivateCollection));
 			}
@@ -857,39 +857,39 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	/// <summary>
 	/// Only locations that name a library contribute.
 	/// </summary>
-	public string Library => ((IEnumerable<Library>)(from location in (NotificationCollection<Location>)(object)_reference.Locations
+	public string Library => (from location in _reference.Locations
 		where location.Library != null
-		select location.Library)).ToString("; ");
+		select location.Library).ToString("; ");
 
 	/// <summary>
 	/// Electronic addresses are listed first and all other locations after them, whatever order the
 	/// locations are stored in.
 	/// </summary>
-	public string Locations => ((IEnumerable<string>)((from location in (NotificationCollection<Location>)(object)_reference.Locations
+	public string Locations => (from location in _reference.Locations
 		where location.LocationType == LocationType.ElectronicAddress
-		select location.Address.ToString()).Concat(from location in (NotificationCollection<Location>)(object)_reference.Locations
+		select location.Address.ToString()).Concat(from location in _reference.Locations
 		where location.LocationType != LocationType.ElectronicAddress
-		select location.ToString()))).ToString("; ");
+		select location.ToString()).ToString("; ");
 
-	public string LocationsElectronic => ((IEnumerable<LinkedResource>)(from location in (NotificationCollection<Location>)(object)_reference.Locations
+	public string LocationsElectronic => (from location in _reference.Locations
 		where location.LocationType == LocationType.ElectronicAddress
-		select location.Address)).ToString("; ");
+		select location.Address).ToString("; ");
 
-	public string LocationsInLibrary => ((IEnumerable<Location>)((NotificationCollection<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.Library)).ToString("; ");
+	public string LocationsInLibrary => _reference.Locations.GetLocationsOfType(LocationType.Library).ToString("; ");
 
-	public string LocationsInPrivateCollection => ((IEnumerable<Location>)((NotificationCollection<Location>)(object)_reference.Locations).GetLocationsOfType(LocationType.PrivateCollection)).ToString("; ");
+	public string LocationsInPrivateCollection => _reference.Locations.GetLocationsOfType(LocationType.PrivateCollection).ToString("; ");
 
-	public string LocationsInLibraryCallNumber => ((IEnumerable<string>)(from location in (NotificationCollection<Location>)(object)_reference.Locations
+	public string LocationsInLibraryCallNumber => (from location in _reference.Locations
 		where location.LocationType == LocationType.Library && !string.IsNullOrEmpty(location.CallNumber)
-		select location.CallNumber)).ToString("; ");
+		select location.CallNumber).ToString("; ");
 
-	public string LocationsInPrivateCollectionAddress => ((IEnumerable<LinkedResource>)(from location in (NotificationCollection<Location>)(object)_reference.Locations
+	public string LocationsInPrivateCollectionAddress => (from location in _reference.Locations
 		where location.LocationType == LocationType.PrivateCollection && !LinkedResource.IsNullOrEmpty(location.Address)
-		select location.Address)).ToString("; ");
+		select location.Address).ToString("; ");
 
-	public string LocationsInPrivateCollectionCallNumber => ((IEnumerable<string>)(from location in (NotificationCollection<Location>)(object)_reference.Locations
+	public string LocationsInPrivateCollectionCallNumber => (from location in _reference.Locations
 		where location.LocationType == LocationType.PrivateCollection && !string.IsNullOrEmpty(location.CallNumber)
-		select location.CallNumber)).ToString("; ");
+		select location.CallNumber).ToString("; ");
 
 	public string ModifiedBy => _reference.Modified.FullName;
 
