@@ -69,14 +69,14 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			List<EntityLink> list = Reference.EntityLinks.Where((EntityLink entityLink) => entityLink.Source == Reference && entityLink.Target is Reference).ToList();
-			if (!list.Any())
+			List<EntityLink> sourceReferenceLinks = Reference.EntityLinks.Where((EntityLink entityLink) => entityLink.Source == Reference && entityLink.Target is Reference).ToList();
+			if (!sourceReferenceLinks.Any())
 			{
 				return string.Empty;
 			}
-			list.Sort();
+			sourceReferenceLinks.Sort();
 			StringBuilder stringBuilder = new StringBuilder();
-			foreach (EntityLink item in list)
+			foreach (EntityLink item in sourceReferenceLinks)
 			{
 				stringBuilder.Append(string.IsNullOrEmpty(item.TargetData) ? ((CitaviEntity)item.Target).ToString() : $"{item.Target} ({item.TargetData})");
 				stringBuilder.Append("; ");
@@ -553,22 +553,22 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			// locations. It must be built exactly as in GetGroupByFanOutPropertyMultiplicity or
 			// row indices shift. Example: labels A, A, B give multiplicity 2, index 0 is A and
 			// index 1 is B.
-			List<string> list = new List<string>();
+			List<string> labels = new List<string>();
 			foreach (Location item in _reference.Locations)
 			{
-				list.Add(GetGroupByRowLabelLocation(item));
+				labels.Add(GetGroupByRowLabelLocation(item));
 			}
-			list = list.Distinct().ToList();
+			labels = labels.Distinct().ToList();
 			// Not fanned out but with at least one location: the row groups under the first
 			// distinct label only.
 			if (groupByFanOutListIndex == -1)
 			{
-				return list.First();
+				return labels.First();
 			}
 			// An index past the distinct labels yields an empty group label rather than throwing.
-			if (groupByFanOutListIndex < list.Count)
+			if (groupByFanOutListIndex < labels.Count)
 			{
-				return list[groupByFanOutListIndex];
+				return labels[groupByFanOutListIndex];
 			}
 			return string.Empty;
 		}
@@ -584,19 +584,19 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return string.Empty;
 			}
-			List<string> list = new List<string>();
+			List<string> labels = new List<string>();
 			foreach (Location item in _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress))
 			{
-				list.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsElectronic));
+				labels.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsElectronic));
 			}
-			list = list.Distinct().ToList();
+			labels = labels.Distinct().ToList();
 			if (groupByFanOutListIndex == -1)
 			{
-				return list.First();
+				return labels.First();
 			}
-			if (groupByFanOutListIndex < list.Count)
+			if (groupByFanOutListIndex < labels.Count)
 			{
-				return list[groupByFanOutListIndex];
+				return labels[groupByFanOutListIndex];
 			}
 			return string.Empty;
 		}
@@ -611,19 +611,19 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return string.Empty;
 			}
-			List<string> list = new List<string>();
+			List<string> labels = new List<string>();
 			foreach (Location item in _reference.Locations.GetLocationsOfType(LocationType.Library))
 			{
-				list.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsInLibrary));
+				labels.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsInLibrary));
 			}
-			list = list.Distinct().ToList();
+			labels = labels.Distinct().ToList();
 			if (groupByFanOutListIndex == -1)
 			{
-				return list.First();
+				return labels.First();
 			}
-			if (groupByFanOutListIndex < list.Count)
+			if (groupByFanOutListIndex < labels.Count)
 			{
-				return list[groupByFanOutListIndex];
+				return labels[groupByFanOutListIndex];
 			}
 			return string.Empty;
 		}
@@ -638,19 +638,19 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 			{
 				return string.Empty;
 			}
-			List<string> list = new List<string>();
+			List<string> labels = new List<string>();
 			foreach (Location item in _reference.Locations.GetLocationsOfType(LocationType.PrivateCollection))
 			{
-				list.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsInPrivateCollection));
+				labels.Add(GetGroupByRowLabelLocation(item, ReferencePropertyDisplayId.LocationsInPrivateCollection));
 			}
-			list = list.Distinct().ToList();
+			labels = labels.Distinct().ToList();
 			if (groupByFanOutListIndex == -1)
 			{
-				return list.First();
+				return labels.First();
 			}
-			if (groupByFanOutListIndex < list.Count)
+			if (groupByFanOutListIndex < labels.Count)
 			{
-				return list[groupByFanOutListIndex];
+				return labels[groupByFanOutListIndex];
 			}
 			// An index past the distinct labels yields an empty group label.
 			return string.Empty;
@@ -1038,14 +1038,14 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 	{
 		get
 		{
-			List<EntityLink> list = Reference.EntityLinks.Where((EntityLink entityLink) => entityLink.Target == Reference && entityLink.Source is Reference).ToList();
-			if (!list.Any())
+			List<EntityLink> targetReferenceLinks = Reference.EntityLinks.Where((EntityLink entityLink) => entityLink.Target == Reference && entityLink.Source is Reference).ToList();
+			if (!targetReferenceLinks.Any())
 			{
 				return string.Empty;
 			}
-			list.Sort();
+			targetReferenceLinks.Sort();
 			StringBuilder stringBuilder = new StringBuilder();
-			foreach (EntityLink item in list)
+			foreach (EntityLink item in targetReferenceLinks)
 			{
 				stringBuilder.Append(string.IsNullOrEmpty(item.SourceData) ? ((CitaviEntity)item.Source).ToString() : $"{item.Source} ({item.SourceData})");
 				stringBuilder.Append("; ");
@@ -1875,38 +1875,38 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		{
 		case ReferencePropertyId.Authors:
 		{
-			ReferencePersonCollection referencePersonCollection5 = (ReferencePersonCollection)ReferencePropertyDescriptor.Authors.GetValue(_reference);
-			return referencePersonCollection5.Count;
+			ReferencePersonCollection authors = (ReferencePersonCollection)ReferencePropertyDescriptor.Authors.GetValue(_reference);
+			return authors.Count;
 		}
 		case ReferencePropertyId.AuthorsOrEditorsOrOrganizations:
 		{
-			ReferencePersonCollection referencePersonCollection = (ReferencePersonCollection)ReferencePropertyDescriptor.AuthorsOrEditorsOrOrganizations.GetValue(_reference);
-			return referencePersonCollection.Count;
+			ReferencePersonCollection authorsOrEditorsOrOrganizations = (ReferencePersonCollection)ReferencePropertyDescriptor.AuthorsOrEditorsOrOrganizations.GetValue(_reference);
+			return authorsOrEditorsOrOrganizations.Count;
 		}
 		case ReferencePropertyId.Categories:
 		{
-			ReferenceCategoryCollection referenceCategoryCollection2 = (ReferenceCategoryCollection)ReferencePropertyDescriptor.Categories.GetValue(_reference);
-			return referenceCategoryCollection2.Count;
+			ReferenceCategoryCollection categories = (ReferenceCategoryCollection)ReferencePropertyDescriptor.Categories.GetValue(_reference);
+			return categories.Count;
 		}
 		case ReferencePropertyId.Collaborators:
 		{
-			ReferencePersonCollection referencePersonCollection4 = (ReferencePersonCollection)ReferencePropertyDescriptor.Collaborators.GetValue(_reference);
-			return referencePersonCollection4.Count;
+			ReferencePersonCollection collaborators = (ReferencePersonCollection)ReferencePropertyDescriptor.Collaborators.GetValue(_reference);
+			return collaborators.Count;
 		}
 		case ReferencePropertyId.Editors:
 		{
-			ReferencePersonCollection referencePersonCollection6 = (ReferencePersonCollection)ReferencePropertyDescriptor.Editors.GetValue(_reference);
-			return referencePersonCollection6.Count;
+			ReferencePersonCollection editors = (ReferencePersonCollection)ReferencePropertyDescriptor.Editors.GetValue(_reference);
+			return editors.Count;
 		}
 		case ReferencePropertyId.Groups:
 		{
-			ReferenceGroupCollection referenceGroupCollection = (ReferenceGroupCollection)ReferencePropertyDescriptor.Groups.GetValue(_reference);
-			return referenceGroupCollection.Count;
+			ReferenceGroupCollection groups = (ReferenceGroupCollection)ReferencePropertyDescriptor.Groups.GetValue(_reference);
+			return groups.Count;
 		}
 		case ReferencePropertyId.Keywords:
 		{
-			ReferenceKeywordCollection referenceKeywordCollection = (ReferenceKeywordCollection)ReferencePropertyDescriptor.Keywords.GetValue(_reference);
-			return referenceKeywordCollection.Count;
+			ReferenceKeywordCollection keywords = (ReferenceKeywordCollection)ReferencePropertyDescriptor.Keywords.GetValue(_reference);
+			return keywords.Count;
 		}
 		// Counts distinct labels, not locations, so two locations with the same label produce one
 		// fanned-out row. The flags only affect labels for the unfiltered case. The subset
@@ -1914,60 +1914,60 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		// the lists built in the GroupByLocations* properties.
 		case ReferencePropertyId.Locations:
 		{
-			IEnumerable<Location> enumerable = null;
-			List<string> list = new List<string>();
+			IEnumerable<Location> locations = null;
+			List<string> labels = new List<string>();
 			bool showDomain = false;
 			bool showPrivateCollection = false;
 			bool showLibrary = false;
 			switch (fanOutProperty.ReferencePropertyDisplayId)
 			{
 			case ReferencePropertyDisplayId.LocationsElectronic:
-				enumerable = _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress);
+				locations = _reference.Locations.GetLocationsOfType(LocationType.ElectronicAddress);
 				showDomain = true;
 				break;
 			case ReferencePropertyDisplayId.LocationsInLibrary:
-				enumerable = _reference.Locations.GetLocationsOfType(LocationType.Library);
+				locations = _reference.Locations.GetLocationsOfType(LocationType.Library);
 				showLibrary = true;
 				break;
 			case ReferencePropertyDisplayId.LocationsInPrivateCollection:
-				enumerable = _reference.Locations.GetLocationsOfType(LocationType.PrivateCollection);
+				locations = _reference.Locations.GetLocationsOfType(LocationType.PrivateCollection);
 				showPrivateCollection = true;
 				break;
 			default:
-				enumerable = _reference.Locations.ToList();
+				locations = _reference.Locations.ToList();
 				break;
 			}
-			foreach (Location item in enumerable)
+			foreach (Location item in locations)
 			{
-				list.Add(GetGroupByRowLabelLocation(item, fanOutProperty.ReferencePropertyDisplayId, showDomain, showLibrary, showPrivateCollection));
+				labels.Add(GetGroupByRowLabelLocation(item, fanOutProperty.ReferencePropertyDisplayId, showDomain, showLibrary, showPrivateCollection));
 			}
-			list = list.Distinct().ToList();
-			return list.Count;
+			labels = labels.Distinct().ToList();
+			return labels.Count;
 		}
 		case ReferencePropertyId.Organizations:
 		{
-			ReferencePersonCollection referencePersonCollection2 = (ReferencePersonCollection)ReferencePropertyDescriptor.Organizations.GetValue(Reference);
-			return referencePersonCollection2.Count;
+			ReferencePersonCollection organizations = (ReferencePersonCollection)ReferencePropertyDescriptor.Organizations.GetValue(Reference);
+			return organizations.Count;
 		}
 		case ReferencePropertyId.OthersInvolved:
 		{
-			ReferencePersonCollection referencePersonCollection7 = (ReferencePersonCollection)ReferencePropertyDescriptor.OthersInvolved.GetValue(Reference);
-			return referencePersonCollection7.Count;
+			ReferencePersonCollection othersInvolved = (ReferencePersonCollection)ReferencePropertyDescriptor.OthersInvolved.GetValue(Reference);
+			return othersInvolved.Count;
 		}
 		case ReferencePropertyId.Publishers:
 		{
-			ReferencePublisherCollection referencePublisherCollection = (ReferencePublisherCollection)ReferencePropertyDescriptor.Publishers.GetValue(Reference);
-			return referencePublisherCollection.Count;
+			ReferencePublisherCollection publishers = (ReferencePublisherCollection)ReferencePropertyDescriptor.Publishers.GetValue(Reference);
+			return publishers.Count;
 		}
 		case ReferencePropertyId.Tasks:
 		{
-			ReferenceReferenceTaskCollection referenceReferenceTaskCollection = (ReferenceReferenceTaskCollection)ReferencePropertyDescriptor.Tasks.GetValue(Reference);
-			return referenceReferenceTaskCollection.Count;
+			ReferenceReferenceTaskCollection tasks = (ReferenceReferenceTaskCollection)ReferencePropertyDescriptor.Tasks.GetValue(Reference);
+			return tasks.Count;
 		}
 		case ReferencePropertyId.Translators:
 		{
-			ReferencePersonCollection referencePersonCollection3 = (ReferencePersonCollection)ReferencePropertyDescriptor.Translators.GetValue(_reference);
-			return referencePersonCollection3.Count;
+			ReferencePersonCollection translators = (ReferencePersonCollection)ReferencePropertyDescriptor.Translators.GetValue(_reference);
+			return translators.Count;
 		}
 		// Properties that do not fan out count as one row. An empty fan-out collection counts 0.
 		default:
@@ -2327,11 +2327,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		}
 		// The old persons are captured before the collection changes, so Cleanup receives the ones
 		// that were linked.
-		List<Person> list = new List<Person>(referencePersonCollection);
+		List<Person> oldPersons = new List<Person>(referencePersonCollection);
 		if (string.IsNullOrEmpty(value))
 		{
 			referencePersonCollection.Clear();
-			_reference.Project.Persons.Cleanup(list);
+			_reference.Project.Persons.Cleanup(oldPersons);
 			return;
 		}
 		// A comma selects "last name, first name" parsing. Organizations and comma-free text keep
@@ -2339,11 +2339,11 @@ internal class ReferenceTableDisplayItem : IDisplayItem<Reference>, INotifyPrope
 		PersonTextParserSettings personTextParserSettings = ((personRole != PersonRole.Organization && value.IndexOf(",", StringComparison.Ordinal) != -1) ? PersonTextParserSettings.Semicolon_LastNameFirstnameWithComma : PersonTextParserSettings.Semicolon_KeepAsFullName);
 		// Repeated names stay as separate persons instead of being merged.
 		personTextParserSettings.AllowDuplicates = true;
-		List<Person> list2 = PersonTextParser.ParseJoinedPersonNames(value, personTextParserSettings, _reference.Project);
-		if (!list2.ToString().Equals(text, StringComparison.Ordinal))
+		List<Person> parsedPersons = PersonTextParser.ParseJoinedPersonNames(value, personTextParserSettings, _reference.Project);
+		if (!parsedPersons.ToString().Equals(text, StringComparison.Ordinal))
 		{
-			referencePersonCollection.ReplaceBy(list2);
-			referencePersonCollection.Project.Persons.Cleanup(list);
+			referencePersonCollection.ReplaceBy(parsedPersons);
+			referencePersonCollection.Project.Persons.Cleanup(oldPersons);
 		}
 	}
 
