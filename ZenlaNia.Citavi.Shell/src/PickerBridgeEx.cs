@@ -992,7 +992,8 @@ namespace ZenlaNia.Citavi.Shell
 											hunters.Append(hunter);
 											hunters.AppendLine("//%%%%%%%%%%%%%%%%%%%%%%%%%%");
 										}
-										File.WriteAllText(pipeData.Argument, hunters.ToString());
+										if (Path2.IsBelowFolder(new FileInfo(pipeData.Argument), Path.GetTempPath()))
+											File.WriteAllText(pipeData.Argument, hunters.ToString());
 									}
 									break;
 								#endregion
