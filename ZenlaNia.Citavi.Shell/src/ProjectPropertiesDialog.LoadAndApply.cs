@@ -105,7 +105,7 @@ namespace ZenlaNia.Citavi.Shell
 					Project.Addresses.RefreshAttachmentsFolderPath();
 
 					CitaviSqlConnectionStringBuilder connectionStringBuilder  = new CitaviSqlConnectionStringBuilder(Project.DesktopProjectConfiguration.SqlServerProjectInfo.ConnectionString);
-					fileNameEditor.Text = connectionStringBuilder.ToString( false, PasswordHandling.PassThrough);
+					fileNameEditor.Text = connectionStringBuilder.ToString( false, PasswordHandling.Masked);
 						
 					if (!Program.Engine.Settings.General.UseRelativePaths)
 					{
