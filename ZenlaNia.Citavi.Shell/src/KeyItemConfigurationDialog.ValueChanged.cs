@@ -16,13 +16,13 @@ namespace ZenlaNia.Citavi.Shell
             // Nothing is written before the dialog is filled or while no property is selected.
             if (!_isInit || _lastIndex == -1) return;
 
-            // Setting a control below re-raises this handler, and the nested call returns at the
-            // check above. The guard is re-armed at the end.
-            _isInit = false;
-
             var referencePropertyId = _lastReferenceProperties[_lastIndex];
             // FullTitle has no editable key item.
             if (referencePropertyId == ReferencePropertyId.FullTitle) return;
+
+            // Setting a control below re-raises this handler, and the nested call returns at the
+            // check above. The guard is re-armed at the end.
+            _isInit = false;
 
             var keyItem = _activeTemplate[referencePropertyId];
 
