@@ -158,14 +158,12 @@ namespace ZenlaNia.Citavi.Persistence
 
             using (var command = connection.CreateCommand())
             {
-                // The drop and create always target #IDs, whatever idTableName holds; the bulk
-                // copy below writes to idTableName, so a name other than "#IDs" reaches a table
-                // this method never creates.
-                command.CommandText = "drop table if exists #IDs";
+                // The drop and create target idTableName, the table the bulk copy below writes to.
+                command.CommandText = $"drop table if exists {SqlCommandExtensions.QuoteName(idTableName)}";
                 await command.ExecuteNonQueryAsync();
                 // The primary key rejects duplicates, so a repeated Guid in ids makes the bulk
                 // copy fail.
-                command.CommandText = "create table #IDs (ID uniqueidentifier primary key)";
+                command.CommandText = $"create table {SqlCommandExtensions.QuoteName(idTableName)} (ID uniqueidentifier primary key)";
                 await command.ExecuteNonQueryAsync();
             }
 
