@@ -69,10 +69,10 @@ namespace ZenlaNia.Citavi
         public bool AddEntitiesToRecycleBin(IEnumerable<CitaviEntity> entities, object owner = null)
         {
             var anyAlreadyTrackedAsModified = false;
-            // The limit applies at 250 items: 249 pass and 250 raise the event. When the event is
-            // raised, the return value is the handler's Ignore flag, and nothing is added to the
-            // bin in that path.
-            if (IgnoreCapacity || entities.Count() >= MaximumRangeAllowed)
+            // Unless IgnoreCapacity is set, the limit applies at 250 items: 249 pass and 250 raise
+            // the event. When the event is raised, the return value is the handler's Ignore flag,
+            // and nothing is added to the bin in that path.
+            if (!IgnoreCapacity && entities.Count() >= MaximumRangeAllowed)
             {
                 return OnMaxRecycleBinCapacityExceeded(entities.Count(), owner);
             }
@@ -174,7 +174,7 @@ namespace ZenlaNia.Citavi
         public async Task<bool> AddEntitiesToRecycleBinAsync(IEnumerable<CitaviEntity> entities, object owner = null)
         {
             var anyAlreadyTrackedAsModified = false;
-            if (IgnoreCapacity || entities.Count() >= MaximumRangeAllowed)
+            if (!IgnoreCapacity && entities.Count() >= MaximumRangeAllowed)
             {
                 return OnMaxRecycleBinCapacityExceeded(entities.Count(), owner);
             }

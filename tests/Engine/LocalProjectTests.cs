@@ -13,6 +13,33 @@ namespace ZenlaNia.Tests.Engine
 {
 	public class LocalProjectTests
 	{
+		// A local project as the program makes one without a licence (refused, file written), opened on its demo path.
+		static async Task<Project> CreateAndOpenAsync()
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(folder, "user"), null), CancellationToken.None);
+			var path = Path.Combine(folder, "Literature.ctv6");
+			await Assert.ThrowsAsync<ArgumentException>(() => engine.Projects.AddAsync(new ProjectCreationOptions { ProjectType = ProjectType.DesktopSQLite, ConnectionString = path }));
+			var configuration = await DesktopProjectConfiguration.OpenDemoProjectAsync(engine, ProjectType.DesktopSQLite, path, CancellationToken.None);
+			return await engine.Projects.OpenAsync(configuration, null, CancellationToken.None);
+		}
+
+		[Fact]
+		public async Task RecycleBinTakesSmallBatchesWhenCapacityIsIgnored()
+		{
+			var project = await CreateAndOpenAsync();
+			var first = project.References.Add(ReferenceType.Book, "Deep Water");
+			var second = project.References.Add(ReferenceType.Book, "Shallow Water");
+			await project.SaveAsync();
+			typeof(RecycleBinManager).GetProperty("IgnoreCapacity", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project.RecycleBinManager, true);
+
+			Assert.True(project.RecycleBinManager.AddEntitiesToRecycleBin(new[] { first }));
+			Assert.True(await project.RecycleBinManager.AddEntitiesToRecycleBinAsync(new[] { second }));
+			Assert.NotNull(project.RecycleBinManager.GetUncommitedItemById(first.Id));
+			Assert.NotNull(project.RecycleBinManager.GetUncommitedItemById(second.Id));
+		}
+
 		[Fact]
 		public async Task LocalProjectIsCreatedButNotOpenedWithoutLicence()
 		{
