@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
@@ -38,6 +40,27 @@ namespace ZenlaNia.Tests.Engine
 			Assert.True(await project.RecycleBinManager.AddEntitiesToRecycleBinAsync(new[] { second }));
 			Assert.NotNull(project.RecycleBinManager.GetUncommitedItemById(first.Id));
 			Assert.NotNull(project.RecycleBinManager.GetUncommitedItemById(second.Id));
+		}
+
+		[Fact]
+		public async Task DeletedReferenceTakesThePendingChangesOfItsLocationsAlong()
+		{
+			var project = await CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			var location = reference.Locations.Add(LocationType.ElectronicAddress, "https://example.org/deep-water");
+			await project.SaveAsync();
+			location.Notes = "tide tables";
+
+			// As another user's delete of the reference reaches this project in a sync; the location's annotations were never read.
+			var persistenceManager = typeof(Project).GetProperty("PersistenceManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(project);
+			var isMultiUserSync = persistenceManager.GetType().GetProperty("IsMultiUserSync", BindingFlags.NonPublic | BindingFlags.Instance);
+			var manager = Activator.CreateInstance(typeof(CitaviEngine).Assembly.GetType("ZenlaNia.Citavi.Persistence.DesktopDbMultiUserManager"), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { project }, null);
+			isMultiUserSync.SetValue(persistenceManager, true);
+			manager.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).Single(m => m.Name == "Delete" && m.IsGenericMethod).MakeGenericMethod(typeof(Reference)).Invoke(manager, new object[] { new[] { reference }, false });
+			isMultiUserSync.SetValue(persistenceManager, false);
+
+			foreach (var map in new[] { "ChangeMap", "LiveMap" })
+				Assert.False(((IDictionary)persistenceManager.GetType().GetProperty(map).GetValue(persistenceManager)).Contains(location), map);
 		}
 
 		[Fact]

@@ -155,13 +155,10 @@ namespace ZenlaNia.Citavi.Persistence
                                             this.Project.PersistenceManager.ChangeMap.Remove(annotation);
                                             this.Project.PersistenceManager.LiveMap.TryRemove(annotation, out _);
                                         }
-
-                                        // A location is purged only inside the check for non-null
-                                        // annotations, so a location whose annotation field was
-                                        // never loaded keeps its change-map entries.
-                                        this.Project.PersistenceManager.ChangeMap.Remove(loc);
-                                        this.Project.PersistenceManager.LiveMap.TryRemove(loc, out _);
                                     }
+
+                                    this.Project.PersistenceManager.ChangeMap.Remove(loc);
+                                    this.Project.PersistenceManager.LiveMap.TryRemove(loc, out _);
                                 }
 
                             if (reference._quotations != null)
