@@ -528,7 +528,7 @@ public partial class WizardConnectionView : Window
 			var message = Process.Message;
 			Process.Reset();
 			Process.Message = message;
-			Process.IsComplete = true;
+			Process.IsComplete = Process.IsSuccesfull;
 		}
 	}
 	private bool IsServerConnectionInputComplete()
