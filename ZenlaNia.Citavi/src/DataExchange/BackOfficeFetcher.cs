@@ -91,18 +91,19 @@ namespace ZenlaNia.Citavi.DataExchange
 
         public override async Task<IFetchResultSet> FetchAsync(CancellationToken token)
         {
+            string username = _username, password = _password, group = _group;
             if (Transformer != null)
             {
-                // The credentials are replaced in place with their encrypted form, and only when a
-                // transformer is set.
-                if (!string.IsNullOrEmpty(_password))
-                    _password = CryptographyHelper.EncryptWithoutPadding(_password);
+                // The credentials are sent in their encrypted form, and only when a transformer is
+                // set; the fields keep the plain values, so a later search encrypts them afresh.
+                if (!string.IsNullOrEmpty(password))
+                    password = CryptographyHelper.EncryptWithoutPadding(password);
 
-                if (!string.IsNullOrEmpty(_username))
-                    _username = CryptographyHelper.EncryptWithoutPadding(_username);
+                if (!string.IsNullOrEmpty(username))
+                    username = CryptographyHelper.EncryptWithoutPadding(username);
 
-                if (!string.IsNullOrEmpty(_group))
-                    _group = CryptographyHelper.EncryptWithoutPadding(_group);
+                if (!string.IsNullOrEmpty(group))
+                    group = CryptographyHelper.EncryptWithoutPadding(group);
             }
 
             try
@@ -110,6 +111,9 @@ namespace ZenlaNia.Citavi.DataExchange
                 var termInfo = new OnlineSearchTermQueryInfo();
 
                 termInfo.TransformerId = Transformer.Id.ToString();
+                termInfo.Username = username;
+                termInfo.Password = password;
+                termInfo.Group = group;
 
                 foreach (SearchTerm term in ((OnlineImportDataExchangeProperty) DataExchangeProperty).SearchTerms)
                 {
