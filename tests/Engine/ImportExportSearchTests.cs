@@ -170,6 +170,21 @@ namespace ZenlaNia.Tests.Engine
 		}
 
 		[Fact]
+		public void BibliographyEntrySearchRunAgainRaisesResetOnAnEmptiedList()
+		{
+			var document = new BibliographyDocument("References\nCurie, Marie: Radioactive Substances. Paris 1904\n", null);
+			document.FindBibliograhyEntries();
+			// As the bound grid of the bibliography import step reads the list when told to reset.
+			var countsAtReset = new List<int>();
+			((System.ComponentModel.IBindingList)document).ListChanged += (sender, e) => { if (e.ListChangedType == System.ComponentModel.ListChangedType.Reset) countsAtReset.Add(document.Count); };
+
+			document.FindBibliograhyEntries();
+
+			Assert.Equal(new[] { 0 }, countsAtReset);
+			Assert.Single(document);
+		}
+
+		[Fact]
 		public async Task TitleOrEmptyCallNumberSearchFindsTheReferenceOnce()
 		{
 			var project = await OpenProjectAsync();

@@ -60,12 +60,12 @@ namespace ZenlaNia.Citavi.DataExchange
 		}
 
 		/// <summary>
-		/// Reset is raised before the items are removed.
+		/// Reset is raised after the items are removed.
 		/// </summary>
 		public new void Clear()
 		{
-			OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, 0));
 			base.Clear();
+			OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, 0));
 		}
 
 		public List<DataExchangeProperty> CreateDataExchangeProperties()
