@@ -258,7 +258,7 @@ namespace ZenlaNia.Citavi.DataExchange
 					await ProcessAnnotationsAsync(cancellationToken);
 				}
 
-				// Step 6: Process standalone notes and add them to references
+				// Step 6: Process standalone notes and add them as thoughts
 				if (_notes.Any())
 				{
 					OnProgress();
@@ -922,7 +922,7 @@ namespace ZenlaNia.Citavi.DataExchange
 					// Save image to temporary file
 					var fileExtension = ZenlaNia.Drawing.ImageUtility.GetFileExtensionFromContentType(contentType);
 
-					KnowledgeItem imageKnowledgeItem = new KnowledgeItem(reference, KnowledgeItemType.File)
+					KnowledgeItem imageKnowledgeItem = new KnowledgeItem(Project, reference, KnowledgeItemType.File, QuotationType.None, Metadata.ReferencePropertyId.None)
 					{
 						CoreStatement = string.Format("{0} #{1}", ZenlaNia.Resources.Strings.ZoteroImportImageFromNote, imageIndex),
 					};
@@ -936,7 +936,10 @@ namespace ZenlaNia.Citavi.DataExchange
 
 					// Add as KnowledgeItem with linked resource
 					imageKnowledgeItem.Address = new LinkedResource(tempPath, AttachmentAction.Copy, AttachmentNaming.Keep);
-					reference.Quotations.Add(imageKnowledgeItem);
+					if (reference == null)
+						ProjectThoughts.Add(imageKnowledgeItem);
+					else
+						reference.Quotations.Add(imageKnowledgeItem);
 				}
 				catch (Exception ex)
 				{
@@ -1211,16 +1214,18 @@ namespace ZenlaNia.Citavi.DataExchange
 				try
 				{
 					var noteData = zoteroNote?.Data;
-					// Notes without a parent, or whose parent was not converted, are skipped.
-					if (noteData == null || string.IsNullOrEmpty(noteData.ParentItem))
+					// Notes without a parent become thoughts of the project; notes whose parent was
+					// not converted are skipped.
+					if (noteData == null)
 						continue;
 
 					// Get the parent Reference from our mapping
-					if (!_referenceMap.TryGetValue(noteData.ParentItem, out var reference))
+					Reference reference = null;
+					if (!string.IsNullOrEmpty(noteData.ParentItem) && !_referenceMap.TryGetValue(noteData.ParentItem, out reference))
 						continue;
 
-					// Create a knowledge item from the note
-					KnowledgeItem knowledgeItem = new KnowledgeItem(reference)
+					// Create a knowledge item from the note; a thought takes no quotation type
+					KnowledgeItem knowledgeItem = reference == null ? new KnowledgeItem(Project) : new KnowledgeItem(reference)
 					{
 						QuotationType = QuotationType.Comment
 					};
@@ -1261,8 +1266,11 @@ namespace ZenlaNia.Citavi.DataExchange
 						!string.IsNullOrWhiteSpace(knowledgeItem.TextHtml) ||
 						!string.IsNullOrWhiteSpace(knowledgeItem.Text))
 					{
-						// Add the knowledge item to the reference
-						reference.Quotations.Add(knowledgeItem);
+						// Add the knowledge item to the reference, or as a thought
+						if (reference == null)
+							ProjectThoughts.Add(knowledgeItem);
+						else
+							reference.Quotations.Add(knowledgeItem);
 
 						// Process any large images that were extracted from this note
 						// This ensures images referenced in notes with 'data-attachment-key' attributes
