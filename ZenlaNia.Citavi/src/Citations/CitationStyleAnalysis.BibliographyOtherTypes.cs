@@ -256,9 +256,9 @@ namespace ZenlaNia.Citavi.Citations
 
                 // The three page prefixes are trimmed, so whitespace-only prefixes count as empty.
                 if (!string.IsNullOrEmpty(pageRangeFieldElement.PageOnePrefix.Text.Trim()) || !string.IsNullOrEmpty(pageRangeFieldElement.PageTwoPrefix.Text.Trim()) || !string.IsNullOrEmpty(pageRangeFieldElement.PageMultiPrefix.Text.Trim()))
-                    _bibliographyJournalArticlePageRangeUsesPrefix = StyleFinderStyleUsesProperty.No;
-                else
                     _bibliographyJournalArticlePageRangeUsesPrefix = StyleFinderStyleUsesProperty.Yes;
+                else
+                    _bibliographyJournalArticlePageRangeUsesPrefix = StyleFinderStyleUsesProperty.No;
 
                 return _bibliographyJournalArticlePageRangeUsesPrefix;
             }
