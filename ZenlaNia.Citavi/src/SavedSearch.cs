@@ -46,7 +46,7 @@ namespace ZenlaNia.Citavi
 		/// </summary>
 		public SavedSearch( XmlReader r )
 		{
-			while ( r.Read() )
+			while ( XmlReaderUtility.ReadToElement( r ) )
 			{
 				if ( r.NodeType == XmlNodeType.Element )
 				{
