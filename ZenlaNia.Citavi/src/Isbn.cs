@@ -343,8 +343,8 @@ namespace ZenlaNia.Citavi
 					return isbn13;
 
 				// Drops the first three characters, which must be the prefix with no hyphen inside
-				// it for the positions below to hold.
-				isbn13 = isbn13.Substring(3);
+				// it for the positions below to hold, and the hyphen that follows the prefix.
+				isbn13 = isbn13.Substring(3).TrimStart('-');
 
 				var sourceHyphens = Regex.Matches(isbn13, "-");
 

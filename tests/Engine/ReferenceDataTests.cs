@@ -297,6 +297,12 @@ namespace ZenlaNia.Tests.Engine
 		}
 
 		[Fact]
+		public void HyphenatedIsbn13GivesHyphenatedIsbn10()
+		{
+			Assert.Equal("3-16-148410-X", new Isbn("978-3-16-148410-0").Isbn10);
+		}
+
+		[Fact]
 		public async Task NameEndingInUndIsParsed()
 		{
 			var project = await CreateAndOpenAsync();
