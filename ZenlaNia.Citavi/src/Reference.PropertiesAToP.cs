@@ -163,15 +163,15 @@ namespace ZenlaNia.Citavi
                             value = Project.BibTeXKeyAssistant.GenerateKey(this, false);
                         }
                     }
+                    // The old key is removed before the new one is registered, so a key changed
+                    // only in case stays registered; a cleared key is only removed.
+                    if (!string.IsNullOrEmpty(_valueData.BibTeXKey))
+                    {
+                        Project.BibTeXKeyAssistant.BibTeXKeyDictionary.Remove(_valueData.BibTeXKey);
+                    }
                     if (!string.IsNullOrEmpty(value))
                     {
-                        // The new key is registered before the old one is removed. When the key is
-                        // cleared this block is skipped, so neither dictionary operation runs.
                         this.Project.BibTeXKeyAssistant.BibTeXKeyDictionary[value] = Id;
-                        if (!string.IsNullOrEmpty(_valueData.BibTeXKey))
-                        {
-                            Project.BibTeXKeyAssistant.BibTeXKeyDictionary.Remove(_valueData.BibTeXKey);
-                        }
                     }
                 }
             }

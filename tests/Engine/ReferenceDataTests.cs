@@ -303,6 +303,33 @@ namespace ZenlaNia.Tests.Engine
 		}
 
 		[Fact]
+		public async Task ClearedBibTeXKeyIsFreeForAnotherReference()
+		{
+			var project = await CreateAndOpenAsync();
+			var settings = project.Engine.Settings.BibTeXCitationKey;
+			var enabled = settings.IsTeXEnabled;
+			settings.IsTeXEnabled = true;
+			try
+			{
+				var first = project.References.Add(ReferenceType.Book, "Deep Water");
+				var second = project.References.Add(ReferenceType.Book, "Shallow Water");
+				first.BibTeXKey = "Miller2020";
+				first.BibTeXKey = string.Empty;
+				second.BibTeXKey = "Miller2020";
+				Assert.Equal("Miller2020", second.BibTeXKey);
+
+				// A key changed only in case stays taken.
+				second.BibTeXKey = "miller2020";
+				first.BibTeXKey = "MILLER2020";
+				Assert.NotEqual("MILLER2020", first.BibTeXKey);
+			}
+			finally
+			{
+				settings.IsTeXEnabled = enabled;
+			}
+		}
+
+		[Fact]
 		public async Task NameEndingInUndIsParsed()
 		{
 			var project = await CreateAndOpenAsync();
