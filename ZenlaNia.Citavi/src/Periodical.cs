@@ -514,11 +514,11 @@ namespace ZenlaNia.Citavi
 				throw new InvalidOperationException($"Cannot merge this periodical with a {nameof(ProjectPeriodicalCollection)} which contains this periodical.");
 			}
 
-			// Key properties are excluded here; MergePropertyValues fills them only when the new
-			// key collides with no other periodical.
+			// Key properties are included; MergePropertyValues fills them only when the new key
+			// collides with no other periodical.
 			var integratedProperties = PeriodicalPropertyDescriptor.GetPropertyDescriptors().Where(
 				propertyDescriptor =>
-					propertyDescriptor.CanSetValue && !propertyDescriptor.IsPartOfKey
+					propertyDescriptor.CanSetValue
 				);
 			var mergedProperties = new List<PeriodicalPropertyDescriptor>();
 
@@ -593,11 +593,12 @@ namespace ZenlaNia.Citavi
 					if (string.IsNullOrEmpty(Name) && !string.IsNullOrEmpty(periodical.Name))
 					{
 						// Checked before assigning, since the Name setter would throw a
-						// ConstraintException on a duplicate key.
+						// ConstraintException on a duplicate key, also on the key of the
+						// periodical to be discarded, which is removed only after the merge.
 						var key = FormatFullName(StandardAbbreviation, periodical.Name, Issn);
 						var existingPeriodical = Project.Periodicals.FindKey(key);
 
-						if (existingPeriodical != null && existingPeriodical != this && existingPeriodical != periodical)
+						if (existingPeriodical != null && existingPeriodical != this)
 						{
 							return false;
 						}
@@ -644,7 +645,7 @@ namespace ZenlaNia.Citavi
 						var key = FormatFullName(periodical.StandardAbbreviation, Name, Issn);
 						var existingPeriodical = Project.Periodicals.FindKey(key);
 
-						if (existingPeriodical != null && existingPeriodical != this && existingPeriodical != periodical)
+						if (existingPeriodical != null && existingPeriodical != this)
 						{
 							return false;
 						}

@@ -330,6 +330,20 @@ namespace ZenlaNia.Tests.Engine
 		}
 
 		[Fact]
+		public async Task MergedPeriodicalTakesTheNameAndAbbreviationItLacks()
+		{
+			var project = await CreateAndOpenAsync();
+			var abbreviated = project.Periodicals.Add(new Periodical(project) { StandardAbbreviation = "J. Biol." });
+			abbreviated.Merge(project.Periodicals.Add("Journal of Biology"));
+			Assert.Equal("Journal of Biology", abbreviated.Name);
+
+			// A name that would give the key the discarded periodical still holds is not taken; the merge goes through.
+			var full = project.Periodicals.Add(new Periodical(project, "Ocean Letters") { StandardAbbreviation = "Ocean Lett." });
+			project.Periodicals.Add(new Periodical(project) { StandardAbbreviation = "Ocean Lett." }).Merge(full);
+			Assert.DoesNotContain(full, project.Periodicals);
+		}
+
+		[Fact]
 		public async Task NameEndingInUndIsParsed()
 		{
 			var project = await CreateAndOpenAsync();
