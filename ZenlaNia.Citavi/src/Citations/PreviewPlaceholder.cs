@@ -218,8 +218,10 @@ namespace ZenlaNia.Citavi.Citations
 					}
 
 					// IndexOf gives -1 for a reference absent from the bibliography, so such
-					// references sort ahead of all listed ones.
-					indexReferences.Sort((x, y) => Publication.CitationManager.BibliographyCitations.IndexOf(x).CompareTo(Publication.CitationManager.BibliographyCitations.IndexOf(y)));
+					// references sort ahead of all listed ones. Without a publication there is no
+					// bibliography, and the references keep their order of appearance.
+					if (Publication != null)
+						indexReferences.Sort((x, y) => Publication.CitationManager.BibliographyCitations.IndexOf(x).CompareTo(Publication.CitationManager.BibliographyCitations.IndexOf(y)));
 
 					references.AddRange(indexReferences);
 
