@@ -56,6 +56,7 @@ namespace ZenlaNia.Citavi
 			var remoteUri = new Uri((string)LinkedResource);
 			var fileName = Path.GetFileName(destinationPath);
 			var extension = Path.GetExtension(destinationPath);
+			LinkedResource.ParentInternal.CitaviEntity.Project.Addresses.EnsureFolderExists(LinkedResource.ParentInternal.CitaviFolder);
 
 			var webClient = new WebClient();
 			var timedOut = false;
@@ -100,6 +101,17 @@ namespace ZenlaNia.Citavi
 				// never renamed into the cache.
 				ThrowIfDownloadedContentIsWebPage(webClient, destinationPath);
 				destinationPath = TryCorrectFileExtension(webClient, destinationPath, fileName, extension);
+				LinkedResource.SetCachingCompleted(destinationPath);
+			}
+			catch
+			{
+				// A partial download is deleted so it is never taken for the cached copy, and the
+				// failure is recorded before rethrowing so the resource leaves the Running state
+				// set in ValidateStart.
+				try { File.Delete(destinationPath); }
+				catch {}
+				LinkedResource.SetCachingFailed();
+				throw;
 			}
 			finally
 			{
@@ -120,7 +132,7 @@ namespace ZenlaNia.Citavi
 			if (serverExt != null && !extension.Equals(serverExt, StringComparison.OrdinalIgnoreCase))
 			{
 				var correctFileName = Path.ChangeExtension(fileName, serverExt);
-				var correctedPath = Path.Combine(_linkedResource.ParentInternal.CitaviEntity.Project.Addresses.GetFolderPath(CitaviFolder.ProjectCacheRemoteAttachments), correctFileName);
+				var correctedPath = Path.Combine(_linkedResource.ParentInternal.CitaviEntity.Project.Addresses.GetFolderPath(_linkedResource.ParentInternal.CitaviFolder), correctFileName);
 				// File.Move fails when the target exists, so an older cached copy with the
 				// corrected name is removed first.
 				if (File.Exists(correctedPath))

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+using ZenlaNia.Citavi;
+
+namespace ZenlaNia.Tests.Engine
+{
+	public class RemoteUriAndMessageTests
+	{
+		[Fact]
+		public async Task WebAddressServedAsPdfIsCachedUnderThePdfNameAfterAFailedTry()
+		{
+			// A web page address without an extension: first the server fails, then it answers with a PDF. The retry
+			// caches the file, named ".pdf" rather than ".html", and the address resolves to it.
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			var prefix = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+			listener.Stop();
+			using var server = new HttpListener();
+			server.Prefixes.Add(prefix);
+			server.Start();
+			_ = Task.Run(async () =>
+			{
+				var failed = await server.GetContextAsync();
+				failed.Response.StatusCode = 500;
+				failed.Response.Close();
+				var context = await server.GetContextAsync();
+				var body = Encoding.ASCII.GetBytes("%PDF-1.4\n%%EOF\n");
+				context.Response.ContentType = "application/pdf";
+				context.Response.ContentLength64 = body.Length;
+				context.Response.OutputStream.Write(body, 0, body.Length);
+				context.Response.Close();
+			});
+
+			var folder = Path.Combine(Path.GetTempPath(), "remote-" + Guid.NewGuid().ToString("N"));
+			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(folder, "user"), null), CancellationToken.None);
+			var path = Path.Combine(folder, "Literature.ctv6");
+			await Assert.ThrowsAsync<ArgumentException>(() => engine.Projects.AddAsync(new ProjectCreationOptions { ProjectType = ProjectType.DesktopSQLite, ConnectionString = path }));
+			var project = await engine.Projects.OpenAsync(await DesktopProjectConfiguration.OpenDemoProjectAsync(engine, ProjectType.DesktopSQLite, path, CancellationToken.None), null, CancellationToken.None);
+			var reference = new Reference(project, ReferenceType.JournalArticle, "Paper");
+			project.References.Add(reference);
+			var location = new Location(reference, LocationType.ElectronicAddress, prefix + "paper");
+			reference.Locations.Add(location);
+
+			var cacheFolder = project.Addresses.GetFolderPath(CitaviFolder.ProjectCache);
+			try
+			{
+				for (var attempt = 0; attempt < 2; attempt++)
+				{
+					location.Address.RefreshCachingStatus();
+					await location.Address.CacheAsync();
+				}
+
+				var cached = location.Address.Resolve();
+				Assert.True(cached.IsFile);
+				Assert.Equal(location.Id + ".pdf", Path.GetFileName(cached.LocalPath));
+				Assert.StartsWith("%PDF", File.ReadAllText(cached.LocalPath));
+			}
+			finally
+			{
+				if (Directory.Exists(cacheFolder)) Directory.Delete(cacheFolder, true);
+			}
+		}
+
+	}
+}
