@@ -81,10 +81,10 @@ public class GenericSignalRCallback<T> : GenericSignalRCallback
 	public override void Execute() => CallbackHandler?.Invoke(Parameter);
 
 	/// <summary>
-	/// Only the handler is registered and the third argument is null. CanExecute and this
-	/// instance's Parameter are not passed to the factory here.
+	/// The handler is registered together with CanExecute. This instance's Parameter is not
+	/// passed to the factory here.
 	/// </summary>
-	public override Guid Register(string messageKey) => GenericSignalRCallbackFactory.Register<T>(messageKey, CallbackHandler, null);
+	public override Guid Register(string messageKey) => GenericSignalRCallbackFactory.Register<T>(messageKey, CallbackHandler, CanExecute);
 
 	/// <summary>
 	/// This is a direct cast, so a value of another type throws InvalidCastException. A null is

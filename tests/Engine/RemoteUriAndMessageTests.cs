@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -67,5 +69,21 @@ namespace ZenlaNia.Tests.Engine
 			}
 		}
 
+		[Fact]
+		public void RegisteredCallbackRunsOnlyForMessagesItsCanExecuteAccepts()
+		{
+			// A project's messages carry its key; a callback registered with CanExecute runs only for the accepted key.
+			var messageKey = "Test" + Guid.NewGuid().ToString("N");
+			var received = new List<string>();
+			var callback = new GenericSignalRCallback<string>(received.Add) { CanExecute = projectKey => (string)projectKey == "a" };
+			var id = callback.Register(messageKey);
+			var execute = typeof(CitaviEngine).Assembly.GetType("ZenlaNia.Citavi.GenericSignalRCallbackFactory").GetMethod("ExecuteCallbacks", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(typeof(string));
+
+			execute.Invoke(null, new object[] { messageKey, "for b", "b" });
+			execute.Invoke(null, new object[] { messageKey, "for a", "a" });
+			callback.Unregister(id);
+
+			Assert.Equal(new[] { "for a" }, received);
+		}
 	}
 }
