@@ -295,9 +295,9 @@ namespace ZenlaNia.Citavi.Serialization
 
 			var cachedKey = new Tuple<CitaviEntityCloneOption?, CitaviSerializationContextType>(cloneOption, context);
 			JsonSerializerSettings jsonSettings;
-			if (!_deserializationSettingsCache.TryGetValue(cachedKey, out jsonSettings))
+			lock (_deserializeLockObject)
 			{
-				lock (_deserializeLockObject)
+				if (!_deserializationSettingsCache.TryGetValue(cachedKey, out jsonSettings))
 				{
 					jsonSettings = new JsonSerializerSettings();
 					// A null clone option is cached under its own key but configured as
@@ -339,9 +339,9 @@ namespace ZenlaNia.Citavi.Serialization
 				return null;
 
 			JsonSerializerSettings jsonSettings;
-			if (!_serializationSettingsCache.TryGetValue(context, out jsonSettings))
+			lock (_serializeLockObject)
 			{
-				lock (_serializeLockObject)
+				if (!_serializationSettingsCache.TryGetValue(context, out jsonSettings))
 				{
 					jsonSettings = new JsonSerializerSettings();
 					jsonSettings.Configure(context);
