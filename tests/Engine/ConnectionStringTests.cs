@@ -1,4 +1,7 @@
+using System;
 using System.Data.Common;
+using System.IO;
+using System.Xml;
 using Xunit;
 using ZenlaNia.Citavi;
 using ZenlaNia.Citavi.Settings;
@@ -16,6 +19,18 @@ namespace ZenlaNia.Tests.Engine
 			var written = new DbConnectionStringBuilder { ConnectionString = project.ConnectionString };
 			Assert.Equal("Literature", written["Initial Catalog"]);
 			Assert.Equal("anna", written["User ID"]);
+		}
+
+		[Fact]
+		public void DbServerEntryWithUnreadableConnectionStringDoesNotExist()
+		{
+			// The XML reader keeps a connection string it cannot parse as read; checking that entry finds no project.
+			using var reader = XmlReader.Create(new StringReader("<KnownProject><ProjectType>DesktopSqlServer</ProjectType><ConnectionString>Data Source=dbserver;Initial Catalog</ConnectionString></KnownProject>"));
+			reader.MoveToContent();
+			var project = new KnownProject(reader, new Version(6, 0));
+
+			Assert.Equal("Data Source=dbserver;Initial Catalog", project.ConnectionString);
+			Assert.False(project.Exists());
 		}
 	}
 }

@@ -481,12 +481,12 @@ namespace ZenlaNia.Citavi.Settings
 
                     case ProjectType.DesktopSqlServer:
 
-                        // A two-second connect timeout keeps an unreachable server from stalling
-                        // the check.
-                        var sqlServerConnectionStringBuilder = new CitaviSqlConnectionStringBuilder(ConnectionString) { ConnectTimeout = 2 };
-                        
                         try
                         {
+                            // A two-second connect timeout keeps an unreachable server from
+                            // stalling the check.
+                            var sqlServerConnectionStringBuilder = new CitaviSqlConnectionStringBuilder(ConnectionString) { ConnectTimeout = 2 };
+
                             using (var connection = GarretraSqlConnection.CreateAndOpen(sqlServerConnectionStringBuilder.ToString(false, PasswordHandling.Decrypt)))
                             {
                                 using (DbCommand command = connection.CreateCommand())
