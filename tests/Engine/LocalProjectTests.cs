@@ -15,22 +15,10 @@ namespace ZenlaNia.Tests.Engine
 {
 	public class LocalProjectTests
 	{
-		// A local project as the program makes one without a licence (refused, file written), opened on its demo path.
-		static async Task<Project> CreateAndOpenAsync()
-		{
-			var folder = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(folder, "user"), null), CancellationToken.None);
-			var path = Path.Combine(folder, "Literature.ctv6");
-			await Assert.ThrowsAsync<ArgumentException>(() => engine.Projects.AddAsync(new ProjectCreationOptions { ProjectType = ProjectType.DesktopSQLite, ConnectionString = path }));
-			var configuration = await DesktopProjectConfiguration.OpenDemoProjectAsync(engine, ProjectType.DesktopSQLite, path, CancellationToken.None);
-			return await engine.Projects.OpenAsync(configuration, null, CancellationToken.None);
-		}
-
 		[Fact]
 		public async Task RecycleBinTakesSmallBatchesWhenCapacityIsIgnored()
 		{
-			var project = await CreateAndOpenAsync();
+			var project = await ReferenceDataTests.CreateAndOpenAsync();
 			var first = project.References.Add(ReferenceType.Book, "Deep Water");
 			var second = project.References.Add(ReferenceType.Book, "Shallow Water");
 			await project.SaveAsync();
@@ -45,7 +33,7 @@ namespace ZenlaNia.Tests.Engine
 		[Fact]
 		public async Task DeletedReferenceTakesThePendingChangesOfItsLocationsAlong()
 		{
-			var project = await CreateAndOpenAsync();
+			var project = await ReferenceDataTests.CreateAndOpenAsync();
 			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
 			var location = reference.Locations.Add(LocationType.ElectronicAddress, "https://example.org/deep-water");
 			await project.SaveAsync();

@@ -12,7 +12,7 @@ namespace ZenlaNia.Tests.Engine
 	public class ReferenceDataTests
 	{
 		// A local project as the program makes one without a licence (refused, file written), opened on its demo path.
-		static async Task<Project> CreateAndOpenAsync()
+		internal static async Task<Project> CreateAndOpenAsync()
 		{
 			var folder = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);

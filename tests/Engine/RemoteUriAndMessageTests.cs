@@ -39,11 +39,7 @@ namespace ZenlaNia.Tests.Engine
 				context.Response.Close();
 			});
 
-			var folder = Path.Combine(Path.GetTempPath(), "remote-" + Guid.NewGuid().ToString("N"));
-			var engine = await CitaviEngine.CreateDesktopEngineAsync(new CitaviDesktopEngineConfiguration(CitaviEngineType.Desktop, Path.Combine(folder, "user"), null), CancellationToken.None);
-			var path = Path.Combine(folder, "Literature.ctv6");
-			await Assert.ThrowsAsync<ArgumentException>(() => engine.Projects.AddAsync(new ProjectCreationOptions { ProjectType = ProjectType.DesktopSQLite, ConnectionString = path }));
-			var project = await engine.Projects.OpenAsync(await DesktopProjectConfiguration.OpenDemoProjectAsync(engine, ProjectType.DesktopSQLite, path, CancellationToken.None), null, CancellationToken.None);
+			var project = await ReferenceDataTests.CreateAndOpenAsync();
 			var reference = new Reference(project, ReferenceType.JournalArticle, "Paper");
 			project.References.Add(reference);
 			var location = new Location(reference, LocationType.ElectronicAddress, prefix + "paper");
