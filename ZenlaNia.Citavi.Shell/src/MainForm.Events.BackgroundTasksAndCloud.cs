@@ -70,9 +70,17 @@ namespace ZenlaNia.Citavi.Shell
 		{
 			if (this.Project == null || this.Project.IsDisposed) return;
 
-			// The handler is async void, so the raiser may read RemoveFromList before this await
-			// completes.
-			e.RemoveFromList = await this.ProjectShell.HandleBackgroundTaskFaulted(e.BackgroundTask);
+			// The handler is async void, so the raiser reads RemoveFromList as soon as this await
+			// yields: a handling still running keeps the task listed and removes it afterwards if
+			// it asks to.
+			var handling = this.ProjectShell.HandleBackgroundTaskFaulted(e.BackgroundTask);
+			if (handling.IsCompleted)
+			{
+				e.RemoveFromList = await handling;
+				return;
+			}
+			e.RemoveFromList = false;
+			if (await handling) CitaviEngine.BackgroundTasks.Remove(e.BackgroundTask);
 		}
 		private void BackgroundTasks_BackgroundTaskCompleted(object sender, BackgroundTaskRemoveableEventArgs e)
 		{
