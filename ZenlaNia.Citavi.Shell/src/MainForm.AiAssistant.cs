@@ -113,7 +113,7 @@ namespace ZenlaNia.Citavi.Shell
 			reference.Locations.ForEach(x => x.Address.RefreshCachingStatus());
 
 			// Skip if already cached, or if any location in the reference already owns a cache file.
-			bool hasCache = location.Address.CachingStatus == CachingStatus.Waiting ||
+			bool hasCache = location.Address.CachingStatus == CachingStatus.Available ||
 							reference.Locations.Any(x => !string.IsNullOrEmpty(x.Address.CacheFilePath));
 
 			if (hasCache) return true;
@@ -157,9 +157,9 @@ namespace ZenlaNia.Citavi.Shell
 			int timeoutCounter = 0;
 			while (backgroundTask.Status == BackgroundTaskStatus.Running)
 			{
-				// Success means a cache file path is set while the status reads Pending. The task
+				// Success means a cache file path is set while the status reads Available. The task
 				// is then cancelled, because the file is already there.
-				bool succeeded = location.Address.CachingStatus == CachingStatus.Waiting &&
+				bool succeeded = location.Address.CachingStatus == CachingStatus.Available &&
 								 !string.IsNullOrEmpty(location.Address.CacheFilePath);
 				bool timedOut = timeoutCounter >= 10;
 
