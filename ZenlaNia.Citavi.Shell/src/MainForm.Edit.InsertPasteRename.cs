@@ -140,11 +140,15 @@ namespace ZenlaNia.Citavi.Shell
                                                 ProjectShell.ShowOnlineSearchForm(nativeSearchParameters);
                                                 break;
 
-                                            // The notes are not checked for empty here, unlike the
-                                            // online search case. Empty notes make the
-                                            // deserialized result null, and reading SearchText
-                                            // from it would throw.
+                                            // As in the online search case, empty notes return
+                                            // early, because deserializing them gives no search
+                                            // fields to restore.
                                             case ImportGroupType.AIAssistant:
+                                                if (string.IsNullOrEmpty(importGroup.Notes))
+                                                {
+                                                    MessageBox.Show(this, Strings.ImportGroup_NoInformationAvailable, ProductName);
+                                                    return;
+                                                }
                                                 // The workspace is switched and the fields are
                                                 // cleared before they are filled, so values from an
                                                 // earlier search do not mix with the restored ones.
