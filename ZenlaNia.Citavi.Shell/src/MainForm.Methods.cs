@@ -50,8 +50,8 @@ namespace ZenlaNia.Citavi.Shell
                 {
                     // linkedResources is a deferred query, so each pass re-reads the project's
                     // locations, knowledge items and cover paths. The loop ends once none of them
-                    // reports Synchronizing, polling every 500 ms.
-                    while (linkedResources.Any(i => i.LinkedResourceStatus == LinkedResourceStatus.Attaching))
+                    // reports Attaching, polling every 500 ms; missing ones are skipped.
+                    while (linkedResources.Any(i => i != null && i.LinkedResourceStatus == LinkedResourceStatus.Attaching))
                         await Task.Delay(500);
                 }
             }, Strings.CopyOrMoveToProjectWizard_AttachmentsBeeingMoved);
