@@ -208,6 +208,7 @@ public partial class WizardConnectionView : Window
 		{
 			Telemetry.TrackException(ex);
 			MessageBox.Show(this, ex.Message, App.Title, MessageBoxButton.OK, MessageBoxImage.Error);
+			return;
 		}
 		finally
 		{
@@ -217,8 +218,8 @@ public partial class WizardConnectionView : Window
 		}
 
 		// Runs after the finally block, so the busy flag and wait cursor are already cleared when
-		// the long process starts. Returning early from a failed check or a declined backup
-		// warning skips this call.
+		// the long process starts. Returning early from a failed or throwing check or a declined
+		// backup warning skips this call.
 		await InitializeWizardProcessAsync();
 	}
 
