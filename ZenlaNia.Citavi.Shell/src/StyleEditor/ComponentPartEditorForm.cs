@@ -359,7 +359,6 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 			}
 
 			this.mainComponentPartEditor.Accept();
-			this.mainComponentPartEditor.ComponentPart.EndEdit();
 
 			if(Program.Settings.Warnings.YearField)
 			{
@@ -398,7 +397,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
 						messageBox.ShowDialog(this);
 						// When the message box is cancelled, this returns without setting
-						// DialogResult, so the form stays open.
+						// DialogResult or ending the edit, so the form stays open and Cancel can
+						// still revert.
 						if(messageBox.DialogResult == DialogResult.OK)
 						{
 							switch(messageBox.Result)
@@ -430,6 +430,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 					}
 				}
 			}
+			this.mainComponentPartEditor.ComponentPart.EndEdit();
 			DialogResult = DialogResult.OK;
 		}
 		/// <summary>
