@@ -4,6 +4,7 @@ using ZenlaNia.Controls;
 using ZenlaNia.Drawing;
 using ZenlaNia.Resources;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
@@ -162,9 +163,9 @@ namespace ZenlaNia.Citavi.Shell
 
                             if (MessageBox.Show(this, message, ProductName, MessageBoxButtons.YesNo) == DialogResult.No)
                             {
-                                // Answering No keeps focus in the box, but the list below is still
-                                // applied.
-                                e.Cancel = true;
+                                // Answering No keeps only the first person of each full name,
+                                // ignoring case in the current culture.
+                                personsList = personsList.Distinct(p => p.ToString(), StringComparer.CurrentCultureIgnoreCase).ToList();
                             }
                         }
 
