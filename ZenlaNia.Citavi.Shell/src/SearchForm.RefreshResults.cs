@@ -32,11 +32,11 @@ namespace ZenlaNia.Citavi.Shell
 			{
 				// MS SQL Server: Check if it is enabled.
 				// SQLite: Check if files are present.
-				if (Project.ProjectType != ProjectType.DesktopSQLite
-					&& (Project.ProjectType != ProjectType.DesktopSqlServer || !Project.DesktopProjectConfiguration.SqlServerProjectInfo.IsFullTextSearchEnabled))
+				if (Project.ProjectType == ProjectType.DesktopSQLite
+					|| (Project.ProjectType == ProjectType.DesktopSqlServer && !Project.DesktopProjectConfiguration.SqlServerProjectInfo.IsFullTextSearchEnabled))
 				{
-					// SQLite projects never reach this point, and SQL Server projects only do when
-					// full-text search is disabled. The warning shows only above 50 linked files,
+					// Only SQLite projects and SQL Server projects with full-text search disabled
+					// reach this point. The warning shows only above 50 linked files,
 					// extracted-text items or file references.
 					var numberOfFilesThatNeedFullTextExtraction = Project.AllLocations.Where(location => location.LocationType == LocationType.ElectronicAddress && (location.Address.LinkedResourceType == LinkedResourceType.AttachmentFile || location.Address.LinkedResourceType == LinkedResourceType.ExtractedTextOnly || location.Address.LinkedResourceType == LinkedResourceType.AbsoluteFileUri)).Count();
 					if (numberOfFilesThatNeedFullTextExtraction > 50)
@@ -44,7 +44,7 @@ namespace ZenlaNia.Citavi.Shell
 						var projectType = Project.ProjectType;
 						string description;
 
-						// Every project type other than SQL Server gets the SQLite wording.
+						// SQLite projects get the SQLite wording.
 						switch (projectType)
 						{
 							case ProjectType.DesktopSqlServer:
