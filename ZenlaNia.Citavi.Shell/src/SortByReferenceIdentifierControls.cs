@@ -452,12 +452,15 @@ namespace ZenlaNia.Citavi.Shell
         {
             get => _keyword;
 
-            // Assigning the same group again keeps the cached collections. A different group drops
-            // the cached references so they are rebuilt for the new group.
+            // Assigning the same group again keeps the cached collections. A different group disposes
+            // and drops the cached references and knowledge items so they are rebuilt for the new group.
             private set
             {
                 if (value == _keyword) return;
 
+                if (_knowledgeItems != null) _knowledgeItems.Dispose();
+                if (_references != null) _references.Dispose();
+                _knowledgeItems = null;
                 _references = null;
                 _keyword = value;
             }
