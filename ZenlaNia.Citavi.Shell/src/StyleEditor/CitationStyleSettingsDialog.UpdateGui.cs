@@ -294,7 +294,7 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
 
             var mergeAll = optionMergeAllReferencesFromMultipleCitationsCheckBox.Checked;
             var mergeNonRecurring = optionMergeNonRecurringReferencesFromMultipleCitationsCheckBox.Checked;
-            // Sub-index options matter only when references from multiple citations are merged,
+            // The group boxes below matter only when references from multiple citations are merged,
             // whether all of them or only the non-recurring ones.
             var subIndexSettingsEnabled = mergeAll || mergeNonRecurring;
             var visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && subIndexSettingsEnabled;
@@ -304,7 +304,8 @@ namespace ZenlaNia.Citavi.Shell.StyleEditor
             if (compositeCitationSeparatingTextGroupBox.Visible != visible) compositeCitationSeparatingTextGroupBox.Visible = visible;
             if (compositeCitationSortingGroupBox.Visible != visible) compositeCitationSortingGroupBox.Visible = visible;
 
-            visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && subIndexSettingsEnabled;
+            // The sub-index panels show only when all references are merged.
+            visible = citationSystem == BackOffice.CitationSystem.InTextReferenceNumber && mergeAll;
             if (subIndexNumbersInMultipleCitationsPanel.Visible != visible) subIndexNumbersInMultipleCitationsPanel.Visible = visible;
             if (subIndexNumbersInMultipleCitationsSeparatorPanel.Visible != visible) subIndexNumbersInMultipleCitationsSeparatorPanel.Visible = visible;
             if (rangifySubIndexNumbersInMultipleCitationPanel.Visible != visible) rangifySubIndexNumbersInMultipleCitationPanel.Visible = visible;
