@@ -595,6 +595,7 @@ namespace ZenlaNia.Citavi.Citations
 				{
 					var copy = (ComponentPart)binaryFormatter.Deserialize(memStream);
 					_id = copy._id;
+					Version = copy.Version;
 					_name = copy._name;
 					_notes = copy._notes;
 					_punctuationAfter.Text = copy._punctuationAfter.Text;
