@@ -255,8 +255,7 @@ namespace ZenlaNia.Citavi.Shell
                                 _inheritCategory.KnowledgeItems.AddNextItemAtIndex = _inheritCategory.KnowledgeItems.IndexOf(_inheritFromKnowledgeItem) + 1;
                             }
 
-                            // In the ActiveCategory and ActiveKeyword branches the item is added
-                            // here, and then added again by the shared add after the switch.
+                            // The item is added here, while the insertion index is still set.
                             if (_workingKnowledgeItem.Reference == null) Project.Thoughts.Add(_originalKnowledgeItem);
                             else _originalKnowledgeItem.Reference.Quotations.Add(_originalKnowledgeItem);
 
@@ -288,7 +287,7 @@ namespace ZenlaNia.Citavi.Shell
                             {
                                 // For a comment, the new item's categories and keywords that also
                                 // hold the source quotation get an insertion point right after it.
-                                // These points are reset before the shared add below runs.
+                                // These points are reset before the add below runs.
                                 inheritCategoriesList = new List<Category>(_originalKnowledgeItem.Categories.Count);
 
                                 foreach (Category category in _originalKnowledgeItem.Categories)
@@ -324,11 +323,16 @@ namespace ZenlaNia.Citavi.Shell
                                     keyword.KnowledgeItems.AddNextItemAtIndex = -1;
                             }
 
+                            if (_workingKnowledgeItem.Reference == null) Project.Thoughts.Add(_originalKnowledgeItem);
+                            else _originalKnowledgeItem.Reference.Quotations.Add(_originalKnowledgeItem);
+
+                            break;
+                        default:
+                            if (_workingKnowledgeItem.Reference == null) Project.Thoughts.Add(_originalKnowledgeItem);
+                            else _originalKnowledgeItem.Reference.Quotations.Add(_originalKnowledgeItem);
+
                             break;
                     }
-
-                    if (_workingKnowledgeItem.Reference == null) Project.Thoughts.Add(_originalKnowledgeItem);
-                    else _originalKnowledgeItem.Reference.Quotations.Add(_originalKnowledgeItem);
 
                     if (Project.ProjectType == ProjectType.DesktopCloud)
                         previewControl.ShowKnowledgeItemFilePreview(_originalKnowledgeItem);
