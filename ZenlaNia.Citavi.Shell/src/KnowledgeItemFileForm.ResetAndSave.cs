@@ -287,7 +287,7 @@ namespace ZenlaNia.Citavi.Shell
                             {
                                 // For a comment, the new item's categories and keywords that also
                                 // hold the source quotation get an insertion point right after it.
-                                // These points are reset before the add below runs.
+                                // These points are reset once the item has been added below.
                                 inheritCategoriesList = new List<Category>(_originalKnowledgeItem.Categories.Count);
 
                                 foreach (Category category in _originalKnowledgeItem.Categories)
@@ -311,6 +311,9 @@ namespace ZenlaNia.Citavi.Shell
                                 }
                             }
 
+                            if (_workingKnowledgeItem.Reference == null) Project.Thoughts.Add(_originalKnowledgeItem);
+                            else _originalKnowledgeItem.Reference.Quotations.Add(_originalKnowledgeItem);
+
                             if (inheritCategoriesList != null)
                             {
                                 foreach (var category in inheritCategoriesList)
@@ -322,9 +325,6 @@ namespace ZenlaNia.Citavi.Shell
                                 foreach (var keyword in inheritKeywordsList)
                                     keyword.KnowledgeItems.AddNextItemAtIndex = -1;
                             }
-
-                            if (_workingKnowledgeItem.Reference == null) Project.Thoughts.Add(_originalKnowledgeItem);
-                            else _originalKnowledgeItem.Reference.Quotations.Add(_originalKnowledgeItem);
 
                             break;
                         default:
