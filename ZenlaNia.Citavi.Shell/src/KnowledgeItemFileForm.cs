@@ -309,7 +309,7 @@ namespace ZenlaNia.Citavi.Shell
 
 				if (components != null) components.Dispose();
 
-				if (RequiredFieldsEmpty && string.IsNullOrEmpty(_originalKnowledgeItem.Address) && _isNew == false)
+				if (_wasNew && string.IsNullOrEmpty(_originalKnowledgeItem.Address) && _isNew == false)
 				{
 					if (_originalKnowledgeItem.Reference == null)
 						Project.Thoughts.Remove(_originalKnowledgeItem);
