@@ -18,7 +18,7 @@ namespace ZenlaNia.Citavi.Shell
 			messageBoxShown = false;
 
 			// Without a reference or a quotation start page there is nothing to compare, so the
-			// method returns true.
+			// method returns true to proceed, or false (not implausible) with askUser false.
 			if (knowledgeItem.Reference is object &&
 				knowledgeItem.PageRange.StartPage.Number.HasValue)
 			{
@@ -84,7 +84,8 @@ namespace ZenlaNia.Citavi.Shell
 				}
 			}
 
-			return true;
+			// With askUser false, no check failed when the method gets here.
+			return askUser;
 		}
 	}
 }
