@@ -50,7 +50,7 @@ namespace ZenlaNia.Citavi.Shell
 					// the numbering is Arabic. Example: page count 10 and quotation 9–11 fails
 					// because 11 > 10.
 					if (knowledgeItem.Reference.PageCount.Count.HasValue &&
-						knowledgeItem.PageRange.NumberingType == NumberingType.ArabicNumbering)
+						knowledgeItem.PageRange.NumeralSystem == NumeralSystem.Arabic)
 					{
 						pageCountPlausibilityFailed =
 							knowledgeItem.PageRange.StartPage.Number.Value > knowledgeItem.Reference.PageCount.Count.Value ||

@@ -32,5 +32,17 @@ namespace ZenlaNia.Tests.Shell
 			Assert.False(CheckPagePlausibilityWithoutAsking(quotation));
 			project.Close();
 		}
+
+		[Fact]
+		public async Task QuotationBeyondTheBooksPageCountIsImplausible()
+		{
+			var project = await ReferenceDataTests.CreateAndOpenAsync();
+			var reference = project.References.Add(ReferenceType.Book, "Deep Water");
+			reference.PageCount = (PageCount)"10";
+			var quotation = reference.Quotations.Add(new KnowledgeItem(reference, QuotationType.DirectQuotation) { Text = "The waves rise at night.", PageRange = (PageRange)"12-15" });
+
+			Assert.True(CheckPagePlausibilityWithoutAsking(quotation));
+			project.Close();
+		}
 	}
 }
