@@ -337,7 +337,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
 
                 // OPTION 1: Get page range based on the hosting reference.
                 //           -- OR --
-                if (reference.HasCoreField(ReferenceTypeCoreFieldId.PageRange) && reference.PageRange != PageRange.Empty && reference.PageRange.NumberingType == NumberingType.Arabic && (reference.PageRange.Count ?? -1) == PdfViewControl.PageCount && content.Annotation.Quads.Any())
+                if (reference.HasCoreField(ReferenceTypeCoreFieldId.PageRange) && reference.PageRange != PageRange.Empty && reference.PageRange.NumeralSystem == NumeralSystem.Arabic && (reference.PageRange.Count ?? -1) == PdfViewControl.PageCount && content.Annotation.Quads.Any())
                 {
                     var startPageNumber = reference.PageRange.StartPage.Number.Value;
                     var annotationMin_PageIndex = content.Annotation.Quads.Min(q => q.PageIndex);
@@ -372,7 +372,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                     var result = reference.Quotations.SelectMany(q => q.EntityLinks, (q, e) => new { q, e })
                         .Select(a => new { a.q, a.e, annot = a.e.Target as Annotation })
                         .Where(a => a.q != knowledgeItem
-                            && a.q.PageRange.NumberingType == NumberingType.Arabic
+                            && a.q.PageRange.NumeralSystem == NumeralSystem.Arabic
                             && (a.q.PageRange.StartPage.Number.HasValue && a.e.Indication.Equals("PdfKnowledgeItem", StringComparison.OrdinalIgnoreCase))
                             && a.annot != null
                             && PdfViewControl.Location != null
@@ -427,7 +427,7 @@ namespace ZenlaNia.Citavi.Shell.Controls.Preview
                         var result2 = reference.Quotations.SelectMany(q => q.EntityLinks, (q, e) => new { q, e })
                             .Select(a => new { a.q, a.e, annot = a.e.Target as Annotation })
                             .Where(a => a.q != knowledgeItem 
-                                && a.q.PageRange.NumberingType == NumberingType.Arabic
+                                && a.q.PageRange.NumeralSystem == NumeralSystem.Arabic
                                 && (a.q.PageRange.StartPage.Number.HasValue && a.e.Indication.Equals("PdfKnowledgeItem", StringComparison.OrdinalIgnoreCase))
                                 && a.annot != null
                                 && PdfViewControl.Location != null
