@@ -339,7 +339,8 @@ namespace ZenlaNia.Citavi
 		{
 			try
 			{
-				if (isbn13.Replace("-", string.Empty).Trim().Length != 13)
+				// Only an ISBN-13 with the 978 prefix has an ISBN-10 form; any other comes back unchanged.
+				if (isbn13.Replace("-", string.Empty).Trim().Length != 13 || !isbn13.StartsWith("978"))
 					return isbn13;
 
 				// Drops the first three characters, which must be the prefix with no hyphen inside

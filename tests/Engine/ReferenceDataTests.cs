@@ -303,6 +303,13 @@ namespace ZenlaNia.Tests.Engine
 		}
 
 		[Fact]
+		public void Isbn13With979PrefixKeepsItsPrefix()
+		{
+			Assert.Equal("979-10-90636-07-1", new Isbn("979-10-90636-07-1").Isbn10);
+			Assert.False(new Isbn("9791090636071").Equals(new Isbn("9781090636072")));
+		}
+
+		[Fact]
 		public async Task ClearedBibTeXKeyIsFreeForAnotherReference()
 		{
 			var project = await CreateAndOpenAsync();
