@@ -393,7 +393,7 @@ namespace ZenlaNia.Citavi.Citations
 						#region if( savedSchemaVersion < 2.9 )
 
 						if( savedSchemaVersion.Major < 3 && savedSchemaVersion.Minor < 9 )
-							_referenceTypeId = ReferenceType.ConvertLegacyReferenceTypeId( r.ReadElementContentAsString() ).ReferenceTypeId;
+							_referenceTypeId = ReferenceType.ConvertLegacyReferenceTypeId( r.ReadElementContentAsString() )?.ReferenceTypeId ?? ReferenceTypeId.None;
 						else
 							_referenceTypeId = r.ReadEnum<ReferenceTypeId>();
 
