@@ -234,8 +234,6 @@ namespace ZenlaNia.Citavi.DataExchange
 
                     if (reference == null)
                         return null;
-
-                    reference.Doi = referenceIdentifier.Value;
                 }
                 else if (referenceIdentifier.Type == ReferenceIdentifierType.Arxiv)
                 {
