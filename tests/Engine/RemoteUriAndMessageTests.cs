@@ -8,7 +8,9 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
+using Qsrmessage;
 using ZenlaNia.Citavi;
+using ZenlaNia.Citavi.DataExchange.Export.Connector;
 
 namespace ZenlaNia.Tests.Engine
 {
@@ -80,6 +82,23 @@ namespace ZenlaNia.Tests.Engine
 			callback.Unregister(id);
 
 			Assert.Equal(new[] { "for a" }, received);
+		}
+
+		[Fact]
+		public async Task ConnectorSaveThrowsWhenTheStatementIsNotExecuted()
+		{
+			// Without a client, or with one whose calls fail (it answers null), the export must not go on as if the schema were written.
+			var saverType = typeof(CitaviEngine).Assembly.GetType("ZenlaNia.Citavi.Persistence.Save.GrpcSaver");
+			foreach (var client in new IConnectorClient[] { null, new FailingConnectorClient() })
+			{
+				var saver = Activator.CreateInstance(saverType, new object[] { client, "project" });
+				await Assert.ThrowsAnyAsync<Exception>(() => (Task)saverType.GetMethod("CreateProjectSchema").Invoke(saver, null));
+			}
+		}
+
+		class FailingConnectorClient : IConnectorClient
+		{
+			public Task<QueryReply> ExecStatementAsync(string sql) => Task.FromResult<QueryReply>(null);
 		}
 	}
 }

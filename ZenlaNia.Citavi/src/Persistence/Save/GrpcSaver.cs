@@ -362,29 +362,27 @@ namespace ZenlaNia.Citavi.Persistence.Save
 
         /// <summary>
         /// Retries recursively until retryIndex reaches the maximum; only the last failure is
-        /// tracked, and a failed call returns null rather than throwing.
+        /// tracked and then thrown, so the caller sees that the rows were not written. A null
+        /// reply, which is how the connector client reports a failed call, counts as a failure.
         /// </summary>
         private async Task<Qsrmessage.QueryReply> ExecStatement(string sqlMessage, int retryIndex = 0)
         {
             try
             {
-                return await _connectorClient.ExecStatementAsync(sqlMessage);
+                return await _connectorClient.ExecStatementAsync(sqlMessage) ?? throw new InvalidOperationException("The connector did not execute the statement.");
             }
             catch (Exception e)
             {
                 if (retryIndex == _execStatementMaxRetryCount)
                 {
                     e.TrackException();
+                    throw;
                 }
                 else
                 {
-                    // The reply of the retry is discarded, so the method returns null even when
-                    // the retry succeeds.
-                    await ExecStatement(sqlMessage, retryIndex + 1);
+                    return await ExecStatement(sqlMessage, retryIndex + 1);
                 }
             }
-
-            return null;
         }
     }
 }
