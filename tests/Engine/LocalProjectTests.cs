@@ -123,5 +123,36 @@ namespace ZenlaNia.Tests.Engine
 
 			Assert.True(File.Exists(Path.Combine(source, "notes.txt")));
 		}
+
+		[Fact]
+		public async Task UtcConversionUsesTheOffsetOfEachDate()
+		{
+			// Adelaide is 9:30 ahead in its winter (July) and 10:30 in its summer (January).
+			var project = await ReferenceDataTests.CreateAndOpenAsync();
+			var winter = project.References.Add(ReferenceType.Book, "Winter");
+			var summer = project.References.Add(ReferenceType.Book, "Summer");
+			await project.SaveAsync();
+			typeof(ProjectSettings).GetProperty("IsUtc").SetValue(project.ProjectSettings, false);
+			var path = project.DesktopProjectConfiguration.ConnectionString;
+			using (var connection = new SQLiteConnection("Data Source=" + path))
+			{
+				connection.Open();
+				using var command = connection.CreateCommand();
+				command.CommandText = "UPDATE Reference SET CreatedOn = CASE ID WHEN @Winter THEN '2020-07-01 12:00:00' ELSE '2020-01-15 12:00:00' END";
+				command.Parameters.AddWithValue("@Winter", winter.Id);
+				command.ExecuteNonQuery();
+			}
+
+			var converter = typeof(CitaviEngine).Assembly.GetType("ZenlaNia.Citavi.Persistence.UtcConverter");
+			await (Task)converter.GetMethod("ExecuteAsync", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(Project), typeof(IProgress<PercentageAndTextProgressInfo>), typeof(CancellationToken), typeof(string), typeof(string) }, null).Invoke(null, new object[] { project, null, CancellationToken.None, "Australia/Adelaide", null });
+
+			using (var connection = new SQLiteConnection("Data Source=" + path))
+			{
+				connection.Open();
+				using var command = connection.CreateCommand();
+				command.CommandText = "SELECT group_concat(Title || ' ' || datetime(CreatedOn), ', ') FROM (SELECT Title, CreatedOn FROM Reference ORDER BY Title)";
+				Assert.Equal("Summer 2020-01-15 01:30:00, Winter 2020-07-01 02:30:00", command.ExecuteScalar());
+			}
+		}
 	}
 }

@@ -106,35 +106,45 @@ namespace ZenlaNia.Citavi.Persistence
 		}
 		private static async Task UpdateAsync(Project project, TableDescriptor tableDescriptor, DbCommand command, CancellationToken cancellationToken, TimeZoneInfo info)
 		{
-			// A single offset taken for the current moment is applied to every stored date,
-			// whatever its season. Only whole hours are used, so an offset of +5:30 shifts by 5
-			// hours.
-			var utcOffset = info.GetUtcOffset(DateTime.Now);
-			var utcOffsetHour = utcOffset.Hours;
+			// Each date is shifted by the offset its zone had at that date, to the minute: the
+			// changes of the offset are found day by day (then to the minute) from 1970 to 2100, and
+			// the SQL picks the shift of the range a date falls in; the last shift also holds after
+			// 2100. The sign is reversed to go from local time to UTC: at +2 the SQL subtracts 120
+			// minutes, at -5 it adds 300, at +5:30 it subtracts 330, and at 0 it adds 0.
+			var shifts = new List<KeyValuePair<DateTime, int>>();
+			var utcOffset = info.GetUtcOffset(new DateTime(1970, 1, 1));
+			for (var day = new DateTime(1970, 1, 2); day.Year < 2100; day = day.AddDays(1))
+			{
+				if (info.GetUtcOffset(day) == utcOffset)
+					continue;
 
-			// The sign is reversed to go from local time to UTC: at +2 the SQL subtracts 2 hours,
-			// at -5 it adds 5, and at 0 it adds 0.
-			var utcOffsetSignum = utcOffsetHour > 0
-				? "-"
-				: "+";
-
-			if (utcOffsetHour < 0)
-				utcOffsetHour *= -1;
+				var before = day.AddDays(-1);
+				var change = day;
+				while (change - before > TimeSpan.FromMinutes(1))
+				{
+					var middle = before.AddMinutes((int)(change - before).TotalMinutes / 2);
+					if (info.GetUtcOffset(middle) == utcOffset)
+						before = middle;
+					else
+						change = middle;
+				}
+				shifts.Add(new KeyValuePair<DateTime, int>(change, -(int)utcOffset.TotalMinutes));
+				utcOffset = info.GetUtcOffset(change);
+			}
+			shifts.Add(new KeyValuePair<DateTime, int>(new DateTime(2100, 1, 1), -(int)utcOffset.TotalMinutes));
 
 			string dateAdd;
 
 			switch (project.PersistenceManager.DatabaseType)
 			{
 				case DatabaseType.SQLite:
-					dateAdd = $"datetime([DATE], '{utcOffsetSignum}{utcOffsetHour} hour')";
+					dateAdd = FormattableString.Invariant($"datetime([DATE], CASE{string.Concat(shifts.Select(i => FormattableString.Invariant($" WHEN datetime([DATE]) < '{i.Key:yyyy-MM-dd HH:mm:ss}' THEN '{i.Value} minutes'")))} ELSE '{shifts.Last().Value} minutes' END)");
 					break;
 				case DatabaseType.SqlServerCE:
 				case DatabaseType.SqlServerLegacy:
-					// dateadd takes a signed number, so the plus sign is dropped. SQLite needs the
-					// explicit '+N hour' modifier.
-					if (utcOffsetSignum == "+")
-						utcOffsetSignum = String.Empty;
-					dateAdd = $"dateadd(hour, {utcOffsetSignum}{utcOffsetHour}, [DATE])";
+					// dateadd takes a signed number of minutes. SQLite needs the 'N minutes' modifier,
+					// and SQL Server reads the ISO form with T whatever its language.
+					dateAdd = FormattableString.Invariant($"dateadd(minute, CASE{string.Concat(shifts.Select(i => FormattableString.Invariant($" WHEN [DATE] < '{i.Key:yyyy-MM-ddTHH:mm:ss}' THEN {i.Value}")))} ELSE {shifts.Last().Value} END, [DATE])");
 					break;
 
 				default:
