@@ -599,7 +599,7 @@ namespace ZenlaNia.Citavi.Shell
 
         #endregion implicit interface implementations for ICondition
 
-        object ICloneable.Clone() => new GroupListQuotationDirectIconCondition();
+        object ICloneable.Clone() => new GroupListQuotationCommentIconCondition();
     }
 
     internal class GroupListQuotationDirectIconCondition : ICondition, ICloneable
