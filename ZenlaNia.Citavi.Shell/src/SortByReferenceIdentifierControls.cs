@@ -675,7 +675,7 @@ namespace ZenlaNia.Citavi.Shell
 
         #endregion implicit interface implementations for ICondition
 
-        object ICloneable.Clone() => new GroupListQuotationDirectIconCondition();
+        object ICloneable.Clone() => new GroupListQuotationFileIconCondition();
     }
 
     internal class GroupListQuotationIndirectIconCondition : ICondition, ICloneable
