@@ -710,7 +710,7 @@ namespace ZenlaNia.Citavi.Shell
 
         #endregion implicit interface implementations for ICondition
 
-        object ICloneable.Clone() => new GroupListQuotationDirectIconCondition();
+        object ICloneable.Clone() => new GroupListQuotationIndirectIconCondition();
     }
 
     internal class GroupListQuotationSummaryIconCondition : ICondition, ICloneable
