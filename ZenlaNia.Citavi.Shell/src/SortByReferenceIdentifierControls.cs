@@ -745,7 +745,7 @@ namespace ZenlaNia.Citavi.Shell
 
         #endregion implicit interface implementations for ICondition
 
-        object ICloneable.Clone() => new GroupListQuotationDirectIconCondition();
+        object ICloneable.Clone() => new GroupListQuotationSummaryIconCondition();
     }
 
     internal class GroupListSubheadingIconCondition : ICondition, ICloneable
