@@ -783,7 +783,7 @@ namespace ZenlaNia.Citavi.Shell
 
         #endregion implicit interface implementations for ICondition
 
-        object ICloneable.Clone() => new GroupListQuotationDirectIconCondition();
+        object ICloneable.Clone() => new GroupListSubheadingIconCondition();
     }
 
     internal class GroupListThoughtFileIconCondition : ICondition, ICloneable
