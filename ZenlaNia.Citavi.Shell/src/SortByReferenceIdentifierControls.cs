@@ -821,7 +821,7 @@ namespace ZenlaNia.Citavi.Shell
 
         #endregion implicit interface implementations for ICondition
 
-        object ICloneable.Clone() => new GroupListQuotationDirectIconCondition();
+        object ICloneable.Clone() => new GroupListThoughtFileIconCondition();
     }
 
     internal class GroupListThoughtTextIconCondition : ICondition, ICloneable
