@@ -80,24 +80,24 @@ namespace ZenlaNia.Citavi.Shell
 			// for all display names in this list.
 			var languageOs = new List<int> { 0 };
 			ConcentrationArea concentrationArea;
-			// Both Undefined and BusinessAndEconomics are skipped here, so neither appears among
-			// the sorted entries; BusinessAndEconomics survives only as the text of the top entry.
+			// Both Undefined and All are skipped here, so neither appears among the sorted entries;
+			// All survives only as the text of the top entry.
 			foreach (var value in Enum.GetValues(typeof(ConcentrationArea)))
 			{
 				concentrationArea = (ConcentrationArea)value;
 
 				// Ignore the Undefined value since we want to list is as the first item with "All" as his
 				// text and use null instead of ConcentrationArea.Undefined as his value.
-				if (concentrationArea == ConcentrationArea.None || concentrationArea == ConcentrationArea.Economics)
+				if (concentrationArea == ConcentrationArea.None || concentrationArea == ConcentrationArea.All)
 				{ }
 				else
 					listItems.Add(concentrationArea, concentrationArea.GetEnumName(languageOs));
 			}
 			listItems.Sort();
-			// The top entry pairs the Undefined value with the display name of
-			// BusinessAndEconomics, so that name is the "all areas" text. It is inserted after
-			// Sort so it stays first no matter how it would sort.
-			listItems.Insert(0, new ComboBoxHelper(ConcentrationArea.None, ConcentrationArea.Economics.GetEnumName(languageOs))); // Add an entry at the top of the list
+			// The top entry pairs the Undefined value with the display name of All, so that name
+			// is the "all areas" text. It is inserted after Sort so it stays first no matter how it
+			// would sort.
+			listItems.Insert(0, new ComboBoxHelper(ConcentrationArea.None, ConcentrationArea.All.GetEnumName(languageOs))); // Add an entry at the top of the list
 			simpleConcentrationAreaEditor.ListItems = listItems;
 			// Undefined is the "no filter" value: SimpleSearchQueryCitationStyleAsync leaves the
 			// query's ConcentrationArea unset when this item is selected.
