@@ -158,8 +158,7 @@ namespace ZenlaNia.Citavi.Shell
                             }
 
                             // The citation preview is added only when the image has a reference;
-                            // index is advanced only here, so an image without a reference does
-                            // not count as a written entry.
+                            // index is advanced either way, as the image or its message is written.
                             if (knowledgeItem.Reference != null)
                             {
                                 knowledgePreviewEditor.AppendText("\r\n\r\n");
@@ -177,14 +176,14 @@ namespace ZenlaNia.Citavi.Shell
 
                                 knowledgePreviewEditor.Select(knowledgePreviewEditor.TextLength, 0);
                                 knowledgePreviewEditor.SelectionBackColor = System.Drawing.Color.White;
-                                index++;
                             }
+                            index++;
                             break;
                         case KnowledgeItemType.Text:
                             knowledgePreviewEditor.Select(knowledgePreviewEditor.TextLength, 0);
-                            // Quotes insert CoreStatement as plain text and never advance index or
-                            // add a citation.
+                            // Quotes insert CoreStatement as plain text and add no citation.
                             knowledgePreviewEditor.SelectedText = knowledgeItem.CoreStatement;
+                            index++;
                             break;
                         default:
                             knowledgePreviewEditor.Select(knowledgePreviewEditor.TextLength, 0);
@@ -205,8 +204,8 @@ namespace ZenlaNia.Citavi.Shell
 
                                 knowledgePreviewEditor.Select(knowledgePreviewEditor.TextLength, 0);
                                 knowledgePreviewEditor.SelectionBackColor = System.Drawing.Color.White;
-                                index++;
                             }
+                            index++;
                             break;
                     }
                 }
