@@ -309,70 +309,78 @@ public partial class WizardConnectionView : Window
 
 	private async void Open_Executed(object sender, ExecutedRoutedEventArgs e)
 	{
-		string connectionString = BuildConnectionString();
-		// An empty or null result means the dialog was cancelled, and nothing is changed.
-		connectionString = ServerConnectionDialog.Show(this.ToFormsParent(), connectionString);
-
-		if (string.IsNullOrEmpty(connectionString))
+		try
 		{
-			return;
-		}
+			string connectionString = BuildConnectionString();
+			// An empty or null result means the dialog was cancelled, and nothing is changed.
+			connectionString = ServerConnectionDialog.Show(this.ToFormsParent(), connectionString);
 
-		_server = await SqlConnectionParser.ConvertToServerConnectionAsync(connectionString);
-
-		var parser = new SqlConnectionStringBuilder(connectionString);
-		if (parser.IntegratedSecurity)
-		{
-			ServerAccess.LoginType = LoginType.ActiveDirectory;
-		}
-		else
-		{
-			ServerAccess.LoginType = LoginType.SQL;
-			ServerAccess.SqlLoginName = parser.UserID;
-			ServerAccess.SqlLoginPassword = parser.Password;
-		}
-
-		var dataSource = parser.DataSource;
-		// Splits "host\instance", "host:port" and "host,port". For example, "srv\inst,1433" gives
-		// ["srv","inst","1433"]: part 1 is the instance and part 2 the port.
-		var parts = dataSource.Split(new string[] { @"\\", @"\", @":", @"," }, StringSplitOptions.RemoveEmptyEntries).ToList();
-
-		if (parts.Count > 0)
-		{
-			if (parts[0].Equals(Server.LocalServerName, StringComparison.OrdinalIgnoreCase))
+			if (string.IsNullOrEmpty(connectionString))
 			{
-				Server.ServerLocation = WizardServerLocation.Local;
+				return;
+			}
+
+			_server = await SqlConnectionParser.ConvertToServerConnectionAsync(connectionString);
+
+			var parser = new SqlConnectionStringBuilder(connectionString);
+			if (parser.IntegratedSecurity)
+			{
+				ServerAccess.LoginType = LoginType.ActiveDirectory;
 			}
 			else
 			{
-				Server.NetworkServerName = parts[0];
-				Server.ServerLocation = WizardServerLocation.Network;
+				ServerAccess.LoginType = LoginType.SQL;
+				ServerAccess.SqlLoginName = parser.UserID;
+				ServerAccess.SqlLoginPassword = parser.Password;
+			}
+
+			var dataSource = parser.DataSource;
+			// Splits "host\instance", "host:port" and "host,port". For example, "srv\inst,1433" gives
+			// ["srv","inst","1433"]: part 1 is the instance and part 2 the port.
+			var parts = dataSource.Split(new string[] { @"\\", @"\", @":", @"," }, StringSplitOptions.RemoveEmptyEntries).ToList();
+
+			if (parts.Count > 0)
+			{
+				if (parts[0].Equals(Server.LocalServerName, StringComparison.OrdinalIgnoreCase))
+				{
+					Server.ServerLocation = WizardServerLocation.Local;
+				}
+				else
+				{
+					Server.NetworkServerName = parts[0];
+					Server.ServerLocation = WizardServerLocation.Network;
+				}
+			}
+			if (parts.Count > 1)
+			{
+				var port = -1;
+				// A numeric second part is treated as a port and clears the instance. A non-numeric
+				// one is treated as an instance name and clears the port.
+				if (int.TryParse(parts[1], out port))
+				{
+					Server.NetworkServerPort = port.ToString();
+					Server.InstanceName = null; // no port and not instance in common format
+				}
+				else
+				{
+					Server.InstanceName = parts[1]; // seems a not numeric value, instance name
+					Server.NetworkServerPort = null;
+				}
+			}
+			// maybe in other standard format also port e.g. localhost:54XXX or localhost,54XXX
+			if (parts.Count > 2)
+			{
+				var port = -1;
+				if (int.TryParse(parts[2], out port))
+				{
+					Server.NetworkServerPort = port.ToString();
+				}
 			}
 		}
-		if (parts.Count > 1)
+		catch (Exception ex)
 		{
-			var port = -1;
-			// A numeric second part is treated as a port and clears the instance. A non-numeric
-			// one is treated as an instance name and clears the port.
-			if (int.TryParse(parts[1], out port))
-			{
-				Server.NetworkServerPort = port.ToString();
-				Server.InstanceName = null; // no port and not instance in common format
-			}
-			else
-			{
-				Server.InstanceName = parts[1]; // seems a not numeric value, instance name
-				Server.NetworkServerPort = null;
-			}
-		}
-		// maybe in other standard format also port e.g. localhost:54XXX or localhost,54XXX
-		if (parts.Count > 2)
-		{
-			var port = -1;
-			if (int.TryParse(parts[2], out port))
-			{
-				Server.NetworkServerPort = port.ToString();
-			}
+			Telemetry.TrackException(ex);
+			MessageBox.Show(this, ex.Message, App.Title, MessageBoxButton.OK, MessageBoxImage.Error);
 		}
 	}
 
