@@ -130,6 +130,22 @@ namespace ZenlaNia.Tests.Installer
 		}
 
 		[Fact]
+		public void Install_ArchiveWithDamagedEntry_InstallsNothing()
+		{
+			string target = Path.Combine(_folder, "Citavi 3");
+			string archive = CreateArchive("Bin/Citavi.exe", "Readme.txt");
+			byte[] bytes = File.ReadAllBytes(archive);
+			bytes[14] ^= 0xFF; // the first entry's checksum
+			File.WriteAllBytes(archive, bytes);
+			var installer = new MainInstaller { InstallPath = target, InstallOptions = InstallOptions.InstallCitavi };
+			installer.AddInstallFileStream(AppType.Citavi, archive);
+
+			installer.RunInstallation();
+
+			Assert.False(File.Exists(Path.Combine(target, "Bin", "Citavi.exe")));
+		}
+
+		[Fact]
 		public void Install_FolderPathTakenByAFile_ReportsFailure()
 		{
 			string target = Path.Combine(_folder, "Citavi 3");

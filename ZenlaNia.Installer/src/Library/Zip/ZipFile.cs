@@ -193,8 +193,9 @@ namespace ZenlaNia.Installer.Library.Zip
                         }
                         catch (Exception ex)
                         {
-                            // A failed entry is traced and extraction continues with the next one.
+                            // A failed entry is traced and ends the extraction, so the caller sees the failure.
                             Diagnostics.Trace(ex);
+                            throw;
                         }
                     }
                 }
