@@ -272,9 +272,10 @@ namespace ZenlaNia.Installer.Library.Zip
             }
             catch(Exception ex)
             {
-                // Errors are traced only; the caller cannot tell a partial copy from a complete
-                // one.
+                // Errors are traced and rethrown, so the caller can tell a partial copy from a
+                // complete one.
                 Diagnostics.Trace(ex);
+                throw;
             }            
         }
     }
