@@ -731,9 +731,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 					var canCreateLink = false;
 					if (!hasLink)
 					{
-						// This cast requires the row to be hosted directly in a MainForm.
-						var mainForm = (MainForm)TopLevelControl;
-						if (mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == PreviewType.Pdf)
+						// A row not hosted directly in a MainForm cannot create a link.
+						var mainForm = TopLevelControl as MainForm;
+						if (mainForm != null && mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == PreviewType.Pdf)
 						{
 							canCreateLink = true;
 						}
@@ -819,8 +819,8 @@ namespace ZenlaNia.Citavi.Shell.Controls.SmartRepeaters
 					// button is hidden.
 					if (!hasLink)
 					{
-						var mainForm = (MainForm)TopLevelControl;
-						if (mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == PreviewType.Pdf)
+						var mainForm = TopLevelControl as MainForm;
+						if (mainForm != null && mainForm.ActiveRightPaneTab == RightPaneTab.Preview && mainForm.PreviewControl.ActivePreviewType == PreviewType.Pdf)
 						{
 							canCreateLink = true;
 						}
