@@ -217,7 +217,7 @@ namespace ZenlaNia.Citavi.Shell
 
 			SavePreviewSettings();
 
-			if (Project.ProjectType == ProjectType.DesktopCloud)
+			if (e.Cancel == false && Project.ProjectType == ProjectType.DesktopCloud)
 				DeleteTempFileCopy();
 
 			base.OnClosing(e);
