@@ -51,9 +51,9 @@ namespace ZenlaNia.Citavi.Shell
             }
             else if (sender == textRemoveCharCountTextEditor)
             {
-                // Non-empty text must parse as an Int16 (-32768 to 32767), or Convert.ToInt16
-                // throws. Empty text stores 1 and writes "1" back to the editor.
-                if (textRemoveCharCountTextEditor.TextLength > 0) ((TextKeyItem)keyItem).NumberOfChars = Convert.ToInt16(textRemoveCharCountTextEditor.Text);
+                // Text that does not parse as an Int16 (-32768 to 32767), empty text included,
+                // stores 1 and writes "1" back to the editor.
+                if (short.TryParse(textRemoveCharCountTextEditor.Text, out var numberOfChars)) ((TextKeyItem)keyItem).NumberOfChars = numberOfChars;
                 else
                 {
                     ((TextKeyItem)keyItem).NumberOfChars = 1;
@@ -68,9 +68,9 @@ namespace ZenlaNia.Citavi.Shell
             }
             else if (sender == textRemoveWordCountTextEditor)
             {
-                // Same rule as the character count: empty text becomes 1, and the editor shows
-                // "1".
-                if (textRemoveWordCountTextEditor.TextLength > 0) ((TextKeyItem)keyItem).NumberOfWords = Convert.ToInt16(textRemoveWordCountTextEditor.Text);
+                // Same rule as the character count: empty or unparsable text becomes 1, and the
+                // editor shows "1".
+                if (short.TryParse(textRemoveWordCountTextEditor.Text, out var numberOfWords)) ((TextKeyItem)keyItem).NumberOfWords = numberOfWords;
                 else
                 {
                     ((TextKeyItem)keyItem).NumberOfWords = 1;
@@ -193,25 +193,25 @@ namespace ZenlaNia.Citavi.Shell
             }
             else if (sender == personAbbreviateAfterPersonTextEditor)
             {
-                // Empty text stores 1 but leaves the editor empty. Non-empty text must parse as an
-                // Int16.
-                if (personAbbreviateAfterPersonTextEditor.TextLength > 0) ((PersonKeyItem)keyItem).PersonListElement.MaxPersonCount = Convert.ToInt16(personAbbreviateAfterPersonTextEditor.Text);
+                // Text that does not parse as an Int16, empty text included, stores 1 but leaves
+                // the editor as it is.
+                if (short.TryParse(personAbbreviateAfterPersonTextEditor.Text, out var maxPersonCount)) ((PersonKeyItem)keyItem).PersonListElement.MaxPersonCount = maxPersonCount;
                 else ((PersonKeyItem)keyItem).PersonListElement.MaxPersonCount = 1;
             }
             else if (sender == moreThanThreePersonsAbbreviateAfterPersonTextEditor)
             {
-                if (moreThanThreePersonsAbbreviateAfterPersonTextEditor.TextLength > 0) ((PersonKeyItem)keyItem).PersonListElement.MaxPersonCount = Convert.ToInt16(moreThanThreePersonsAbbreviateAfterPersonTextEditor.Text);
+                if (short.TryParse(moreThanThreePersonsAbbreviateAfterPersonTextEditor.Text, out var maxPersonCount)) ((PersonKeyItem)keyItem).PersonListElement.MaxPersonCount = maxPersonCount;
                 else ((PersonKeyItem)keyItem).PersonListElement.MaxPersonCount = 1;
             }
             else if (sender == personAbbreviateToIndexTextEditor)
             {
-                // Empty text stores 1 without rewriting the editor.
-                if (personAbbreviateToIndexTextEditor.TextLength > 0) ((PersonKeyItem)keyItem).PersonListElement.AbbreviateAfterPersonIndex = Convert.ToInt16(personAbbreviateToIndexTextEditor.Text);
+                // Empty or unparsable text stores 1 without rewriting the editor.
+                if (short.TryParse(personAbbreviateToIndexTextEditor.Text, out var abbreviateAfterPersonIndex)) ((PersonKeyItem)keyItem).PersonListElement.AbbreviateAfterPersonIndex = abbreviateAfterPersonIndex;
                 else ((PersonKeyItem)keyItem).PersonListElement.AbbreviateAfterPersonIndex = 1;
             }
             else if (sender == moreThanThreePersonsAbbreviateToIndexTextEditor)
             {
-                if (moreThanThreePersonsAbbreviateToIndexTextEditor.TextLength > 0) ((PersonKeyItem)keyItem).PersonListElement.AbbreviateAfterPersonIndex = Convert.ToInt16(moreThanThreePersonsAbbreviateToIndexTextEditor.Text);
+                if (short.TryParse(moreThanThreePersonsAbbreviateToIndexTextEditor.Text, out var abbreviateAfterPersonIndex)) ((PersonKeyItem)keyItem).PersonListElement.AbbreviateAfterPersonIndex = abbreviateAfterPersonIndex;
                 else ((PersonKeyItem)keyItem).PersonListElement.AbbreviateAfterPersonIndex = 1;
             }
             else if (sender == personAbbreviateTextEditor) ((PersonKeyItem)keyItem).PersonListElement.AbbreviateText = personAbbreviateTextEditor.Text;
