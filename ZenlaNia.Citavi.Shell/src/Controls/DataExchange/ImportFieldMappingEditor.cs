@@ -92,10 +92,10 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
             if (substitutionsAtBeginTextEditor.TextLength > 0)
             {
                 substitution = new Substitution();
-                // Regex.Escape also escapes "|", so turning "\|" back into "|" lets the user
-                // separate alternatives with "|". Example: the text "a.|b" becomes the pattern
-                // "^a\.|b".
-                substitution.Pattern = "^" + Regex.Escape(substitutionsAtBeginTextEditor.Text).Replace("\\|", "|");
+                // Regex.Escape also escapes "|", so turning "\|" back into "|^" lets the user
+                // separate alternatives with "|", each anchored at the beginning. Example: the
+                // text "a.|b" becomes the pattern "^a\.|^b".
+                substitution.Pattern = "^" + Regex.Escape(substitutionsAtBeginTextEditor.Text).Replace("\\|", "|^");
                 substitution.ReplaceBy = string.Empty;
 
                 _activeField.AddSubstitution(substitution);
@@ -105,9 +105,9 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
             if (substitutionsAtEndTextEditor.TextLength > 0)
             {
                 substitution = new Substitution();
-                // The trailing "$" anchors the pattern at the end, and UpdateActiveField uses it
-                // to tell this kind apart.
-                substitution.Pattern = Regex.Escape(substitutionsAtEndTextEditor.Text).Replace("\\|", "|") + "$";
+                // The "$" after each alternative anchors it at the end, and UpdateActiveField uses
+                // the trailing one to tell this kind apart.
+                substitution.Pattern = Regex.Escape(substitutionsAtEndTextEditor.Text).Replace("\\|", "$|") + "$";
                 substitution.ReplaceBy = string.Empty;
 
                 _activeField.AddSubstitution(substitution);
@@ -483,18 +483,18 @@ namespace ZenlaNia.Citavi.Shell.Controls.DataExchange
             {
                 foreach (Substitution substitution in substitutions)
                 {
-                    // Unescape reverses the escaping in Apply, so "^a\.|b" gives "^a.|b" and the
+                    // Unescape reverses the escaping in Apply, so "^a\.|^b" gives "^a.|^b" and the
                     // begin box shows "a.|b". A leading "^" or a trailing "$" picks the box, and a
                     // later substitution of the same kind overwrites an earlier one.
                     string unescapedPattern = Regex.Unescape(substitution.Pattern);
 
                     if (unescapedPattern.StartsWith("^"))
                     {
-                        substitutionsAtBeginTextEditor.Text = unescapedPattern.Substring(1);
+                        substitutionsAtBeginTextEditor.Text = unescapedPattern.Substring(1).Replace("|^", "|");
                     }
                     else if (unescapedPattern.EndsWith("$"))
                     {
-                        substitutionsAtEndTextEditor.Text = unescapedPattern.Substring(0, unescapedPattern.Length - 1);
+                        substitutionsAtEndTextEditor.Text = unescapedPattern.Substring(0, unescapedPattern.Length - 1).Replace("$|", "|");
                     }
                     else
                     {
