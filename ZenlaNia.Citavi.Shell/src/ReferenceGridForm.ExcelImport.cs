@@ -83,10 +83,12 @@ namespace ZenlaNia.Citavi.Shell
 					}
 
 					var gridDataTable = UltraGridToDataTable_ByIterating(mainGrid, true, true, 0);				
-					// Reads the column named Column4 of the first sheet before headers are
-					// applied. IDs are trimmed and compared case-insensitively, and the header
-					// cell "ID" is also in the set.
-					HashSet<string> excelIds = new HashSet<string>(dsSingleSheets.Tables[0].AsEnumerable().Select(r => Convert.ToString(r["Column4"]).Trim()), StringComparer.OrdinalIgnoreCase);
+					// Reads the first sheet's column whose header cell reads "ID", the last one as
+					// for colIndex below, before headers are applied. Without one the set is empty.
+					// IDs are trimmed and compared case-insensitively, and the header cell "ID" is
+					// also in the set.
+					var excelIdColumn = dsSingleSheets.Tables[0].Columns.Cast<DataColumn>().LastOrDefault(c => dsSingleSheets.Tables[0].Rows[0][c].ToString() == "ID");
+					HashSet<string> excelIds = new HashSet<string>(excelIdColumn == null ? Enumerable.Empty<string>() : dsSingleSheets.Tables[0].AsEnumerable().Select(r => Convert.ToString(r[excelIdColumn]).Trim()), StringComparer.OrdinalIgnoreCase);
 					List<string> missingFromExcel = new List<string>();
 					foreach (DataRow row in gridDataTable.Rows)
 					{
