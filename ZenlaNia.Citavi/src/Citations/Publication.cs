@@ -286,6 +286,7 @@ namespace ZenlaNia.Citavi.Citations
 				var p = progress / recalculations;
 				backgroundWorker.ReportProgressSafe((int) p, "Identifying ambiguous last names...");
 			}
+			CitationManager.IdentifyNameAmbiguity();
 
             // 12 - Identify repeating in-text citations
             if (backgroundWorker != null && recalculations > 0)
