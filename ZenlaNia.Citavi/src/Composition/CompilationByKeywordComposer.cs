@@ -148,13 +148,13 @@ namespace ZenlaNia.Citavi.Composition
 		#region Constructors
 
 		/// <summary>
-		/// Project is not a data member, so it is rebuilt from Keyword after deserialization. This
-		/// throws when Keyword is null, as it is for a composer made from a Project.
+		/// Project is not a data member, so it is rebuilt from Keyword after deserialization. When
+		/// Keyword is null, as it is for a composer made from a Project, the context's project is used.
 		/// </summary>
 		[System.Runtime.Serialization.OnDeserialized]
 		private void OnDeserialized(StreamingContext context)
 		{
-			Project = Keyword.Project;
+			Project = Keyword?.Project ?? ((Serialization.CitaviSerializationContext)context.Context).Project;
 		}
 
 		[Newtonsoft.Json.JsonConstructor]
