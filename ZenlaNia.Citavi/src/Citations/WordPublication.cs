@@ -275,8 +275,8 @@ namespace ZenlaNia.Citavi.Citations
 		public bool IsEmpty
 		{
 			// The document counts as empty only if there are no placeholders, the IsEmpty macro
-			// returns false, and no knowledge item ids are stored.
-			get => WordPlaceholders.Count == 0 && !Document.RunMacro<bool>(WordMacro.IsEmpty) && DocumentUtility.GetKnowledgeItemIds(Document).Count == 0;
+			// returns true, and no knowledge item ids are stored.
+			get => WordPlaceholders.Count == 0 && Document.RunMacro<bool>(WordMacro.IsEmpty) && DocumentUtility.GetKnowledgeItemIds(Document).Count == 0;
 		}
 
 		private bool IsNotificationSuspended { get; set; }
