@@ -630,7 +630,7 @@ namespace ZenlaNia.Citavi.Settings
 					{
 						if (Properties[item.Name] == null)
 						{
-							SetPropertyValue(item.Name, item.SerializedValue);
+							Properties.Add(item.Property);
 							item.IsDirty = false;
 						}
 						item.IsDirty = false;
