@@ -197,5 +197,20 @@ namespace ZenlaNia.Tests.Engine
 
 			Assert.Same(reference, Assert.Single(found));
 		}
+
+		[Fact]
+		public async Task FileImportGoesOnAfterAFileThatFails()
+		{
+			var project = await OpenProjectAsync();
+			var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+			// A ProCite database, whose import definition the back office does not serve; then a picture, which is attached to a new reference.
+			File.WriteAllText(Path.Combine(folder, "library.pdt"), "ProCite");
+			File.WriteAllBytes(Path.Combine(folder, "scan.png"), new byte[] { 1, 2, 3 });
+
+			// As files dropped on the reference list are imported.
+			var imported = await new FileImportSupport().ImportFilesAsync(project, project.Engine.TransformerManager, new List<string> { Path.Combine(folder, "library.pdt"), Path.Combine(folder, "scan.png") });
+
+			Assert.Single(imported);
+		}
 	}
 }

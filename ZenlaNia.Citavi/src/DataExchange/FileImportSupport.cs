@@ -384,60 +384,69 @@ namespace ZenlaNia.Citavi.DataExchange
 					}
 					if (fileInfo.Exists)
 					{
-						var detectionResult = await this.DetectTaggedFileFormatAsync(transformerManager, filePath, detectPersonNameSequence: true);
+						try
+						{
+							var detectionResult = await this.DetectTaggedFileFormatAsync(transformerManager, filePath, detectPersonNameSequence: true);
 
-						// If we can't detect the format, create a reference with the file attached and let the user edit the reference
-						if (detectionResult.FormatId == Guid.Empty || detectionResult.FieldMatchesCount < 10)
-						{
-							var reference = new Reference(project);
-							reference.Locations.Add(filePath, attachmentAction, attachmentNaming);
-							await reference.CompleteTitleDataAsync();
-							references.Add(reference);
-						}
-						else
-						{
-							// Adobe Acrobat pdf file
-							if (detectionResult.FormatId == AdobeAcrobatFileImport.Id)
+							// If we can't detect the format, create a reference with the file attached and let the user edit the reference
+							if (detectionResult.FormatId == Guid.Empty || detectionResult.FieldMatchesCount < 10)
 							{
-								var property = (FileImportDataExchangeProperty)detectionResult.CreateDataExchangeProperty(project);
-								property.AttachmentAction = attachmentAction;
-								property.AttachmentNaming = attachmentNaming;
-								using (var import = new AdobeAcrobatFileImport(property, project.Engine.TransformerManager, project))
-								{
-									var reference = await import.ImportReferenceAsync(filePath, attachmentAction, attachmentNaming);
-									references.Add(reference);
-								}
+								var reference = new Reference(project);
+								reference.Locations.Add(filePath, attachmentAction, attachmentNaming);
+								await reference.CompleteTitleDataAsync();
+								references.Add(reference);
 							}
-							// Other type
 							else
 							{
-								ImportSession importer = null;
-								try
+								// Adobe Acrobat pdf file
+								if (detectionResult.FormatId == AdobeAcrobatFileImport.Id)
 								{
-									var property = detectionResult.CreateDataExchangeProperty(project);
-
-									IEnumerable<Reference> importedReferences;
-									if (detectionResult.FormatId == EndNoteImport.Id)
+									var property = (FileImportDataExchangeProperty)detectionResult.CreateDataExchangeProperty(project);
+									property.AttachmentAction = attachmentAction;
+									property.AttachmentNaming = attachmentNaming;
+									using (var import = new AdobeAcrobatFileImport(property, project.Engine.TransformerManager, project))
 									{
-										importer = new EndNoteImport(property);
+										var reference = await import.ImportReferenceAsync(filePath, attachmentAction, attachmentNaming);
+										references.Add(reference);
 									}
-									else
-									{
-										var transformer = await transformerManager.GetByIdAsync(detectionResult.FormatId);
-										var fetcher = new FetcherFactory().Create(transformer, property);
-										importer = new Importer(fetcher, project);
-									}
-
-									importedReferences = await importer.ImportAsync();
-									references.AddRange(importedReferences);
 								}
-								finally
+								// Other type
+								else
 								{
-									// The importer is disposed even when creating the fetcher or
-									// importing throws.
-									importer?.Dispose();
+									ImportSession importer = null;
+									try
+									{
+										var property = detectionResult.CreateDataExchangeProperty(project);
+
+										IEnumerable<Reference> importedReferences;
+										if (detectionResult.FormatId == EndNoteImport.Id)
+										{
+											importer = new EndNoteImport(property);
+										}
+										else
+										{
+											var transformer = await transformerManager.GetByIdAsync(detectionResult.FormatId);
+											var fetcher = new FetcherFactory().Create(transformer, property);
+											importer = new Importer(fetcher, project);
+										}
+
+										importedReferences = await importer.ImportAsync();
+										references.AddRange(importedReferences);
+									}
+									finally
+									{
+										// The importer is disposed even when creating the fetcher or
+										// importing throws.
+										importer?.Dispose();
+									}
 								}
 							}
+						}
+						catch (Exception exception)
+						{
+							// A file that fails to import is logged and skipped, so the files after it are still
+							// imported.
+							Telemetry.TrackException(exception, SeverityLevel.Error, ExceptionFlow.Informative);
 						}
 					}
 				}
