@@ -212,5 +212,22 @@ namespace ZenlaNia.Tests.Engine
 
 			Assert.Single(imported);
 		}
+
+		[Fact]
+		public async Task BibTeXExportCutToTheMaximumFieldLengthClosesTheTitleBraces()
+		{
+			var project = await OpenProjectAsync();
+			// A BibTeX export definition for books, limited and protecting capitals, as the export wizard sets them.
+			var transformer = new Transformer();
+			transformer.Load(new MemoryStream(Encoding.UTF8.GetBytes("<Transformer><Id>" + Guid.NewGuid() + "</Id><BibTeXExportSettings><FieldDelimiter>Braces</FieldDelimiter><MaxFieldLength>12</MaxFieldLength>"
+				+ "<PlaceCapitalLettersInBraces>True</PlaceCapitalLettersInBraces></BibTeXExportSettings><RecordLayout><Format>TeX</Format><Encoding>65001</Encoding></RecordLayout><Mapping>"
+				+ "<ReferenceTypeMapping defaultReferenceType=\"Unknown\"><Field tag=\"@\" fieldType=\"ReferenceType\" requiredPattern=\"book\" referenceType=\"Book\" /></ReferenceTypeMapping>"
+				+ "<FieldMappingTable><FieldMapping referenceType=\"Book\"><Field tag=\"title\" fieldType=\"Title\" /></FieldMapping></FieldMappingTable></Mapping><FieldEditing /></Transformer>")), "Books.CitaviTX");
+			var property = new FileExportDataExchangeProperty { FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bib"), Transformer = transformer, ExportReferences = new List<Reference> { AddBook(project) } };
+			using (var stream = File.Create(property.FileName))
+				Assert.True(await new Exporter().RunAsync(property, stream));
+
+			Assert.Contains("title = {{Radioactive}}", File.ReadAllText(property.FileName));
+		}
 	}
 }

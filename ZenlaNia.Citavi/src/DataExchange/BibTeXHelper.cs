@@ -209,12 +209,14 @@ namespace ZenlaNia.Citavi.DataExchange
 				}
 			}
 			// -1 means no length limit. Otherwise the value is cut after escaping and brace
-			// wrapping, so the limit counts TeX characters.
+			// wrapping, so the limit counts TeX characters. A command the cut splits is dropped and
+			// the braces it leaves open are closed after it, so the field text stays valid.
 			if(settings.MaxFieldLength != -1)
 			{
 				if(entry.Length > settings.MaxFieldLength)
 				{
-					entry = entry.Substring(0, settings.MaxFieldLength);
+					entry = Regex.Replace(entry.Substring(0, settings.MaxFieldLength), @"\\([A-Za-z]*|[^A-Za-z])$", "");
+					entry += new string('}', Math.Max(0, Regex.Matches(entry, @"(?<!\\)\{").Count - Regex.Matches(entry, @"(?<!\\)\}").Count));
 				}
 			}
 
