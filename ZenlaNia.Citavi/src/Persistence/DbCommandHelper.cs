@@ -210,9 +210,8 @@ namespace ZenlaNia.Citavi.Persistence
 
         public static string GetSelectStatement(string schema, CloudProjectSubset entitySubset, string orderBy = "", string sql = null, bool useIdTable = false, TargetIdType targetIdType = TargetIdType.EntityId, BaseFullDesktopQueryOptions baseFullDesktopQueryOptions = null)
         {
-            // orderBy, useIdTable, targetIdType and baseFullDesktopQueryOptions are accepted but
-            // never used here, so ReferenceFullDesktop gets no option-based column trimming on
-            // this path.
+            // orderBy, useIdTable and targetIdType are accepted but never used here. The options
+            // trim the ReferenceFullDesktop columns and pick the view, as on the cloud path.
             schema ??= string.Empty;
             string basicStatement;
             if (entitySubset == CloudProjectSubset.Category)
@@ -225,7 +224,7 @@ namespace ZenlaNia.Citavi.Persistence
             }
             else
             {
-                basicStatement = GetSelectStatementFromFieldDescriptors(schema, entitySubset);
+                basicStatement = GetSelectStatementFromFieldDescriptors(schema, entitySubset, baseFullDesktopQueryOptions);
             }
 
             return InjectSql(basicStatement, sql);
